@@ -1,0 +1,521 @@
+using Antivirus.HttpServices;
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Resources;
+using System.Runtime.CompilerServices;
+using System.Windows;
+using System.Windows.Controls;
+using TAFactory.IconPack;
+using ElraRo.Base;
+using ElraRo.Scanner;
+using ElraRo.Settings;
+using PriraDor.Common;
+using PriraDor.UI;
+using PriraDor.UIModels;
+using PriraDor.UIModels.UI;
+using Control = System.Windows.Controls.Control;
+using Process = System.Diagnostics.Process;
+
+
+namespace App.Dashboard
+{
+    public sealed partial class MainWindowViewModel : ViewModelBase
+    {
+
+
+
+        /// <summary>
+        /// Records the outcome of a scan (isScan true) or a clean (isScan false) into the stored
+        /// last-scan settings, then refreshes the status display. Returns only the result of the
+        /// malware hand-off at the start; every later failure is logged by the catch and does not
+        /// change the return value.
+        /// </summary>
+        public bool SaveLastScanResults(bool isScan, bool keepStored, bool isWebScan)
+        {
+            // Stage codes used below: registered copies get 6 after a scan and 9 after a clean,
+            // trial copies get 4 or 7, and the web section on a trial gets 5 or 8. The value 1 is
+            // used for a section that was not scanned.
+            int registeredStage, trialStage, trialWebStage;
+            var result = false;
+            try
+            {
+                bool isCleanPending;
+                if (ScanDataContext.Data != null)
+                {
+                    // Only items for which IsMalwareEx holds are passed on. When Data is null this
+                    // is skipped and the method returns false, even if the rest succeeds.
+                    result = AppContext.fdd.dny(ScanDataContext.Data.Where(x => ScanResultExtensions.IsMalwareEx(x)).ToList(), AppContext.fil(), true);
+                }
+
+                // In the scan path this is set only by GetLastScanSettings. When keepStored is
+                // true it stays false.
+                isCleanPending = false;
+                cLastScanSettings LastScan = null;
+                if (isScan)
+                {
+                    // A web-only scan skips this call and the first-scan upload. Only full scans
+                    // report to the server.
+                    if (!isWebScan)
+                    {
+                        ift(true, false);
+                        SaveFirstScanOnServer();
+                    }
+                    // keepStored reuses the stored settings as they are. Otherwise
+                    // GetLastScanSettings builds them and may set isCleanPending.
+                    if (keepStored)
+                        LastScan = AppContext.fdb.ktt();
+                    else
+                        LastScan = GetLastScanSettings(ref isCleanPending, isWebScan);
+                }
+                else
+                {
+                    ift(false, false);
+                    // Data is used below without a null check. This path expects scan results to
+                    // be present after a clean.
+                    isCleanPending = ScanDataContext.cyy();
+                    LastScan = AppContext.fdb.ktt();
+
+                    // knn is assigned twice in this block, first the startup savings and then the
+                    // duplicate savings. Only the second value remains when CleanTotalCount is
+                    // summed below.
+                    LastScan.knn((int)(ScanDataContext.Data.Where(x =>
+                        ScanResultExtensions.IsStartupEx(x) && x.CleanCount > 0).Sum(x => x.SizeSavingsEx)));
+                    LastScan.knf(ScanDataContext.Data.Where(x =>
+                        ScanResultExtensions.IsTempEx(x) && x.CleanCount > 0).Sum(x => x.SizeSavingsEx));
+                    // Registry items count only when CleanCount is exactly 1. The other categories
+                    // accept any positive CleanCount.
+                    LastScan.CleanRegCount = ScanDataContext.Data.Count(x =>
+                        ScanResultExtensions.IsRegLKUEx(x) && x.CleanCount == 1);
+                    LastScan.CleanSecCount = ScanDataContext.Data.Where(x =>
+                        ScanResultExtensions.IsAntivirusEx(x) && x.CleanCount > 0).Count();
+                    LastScan.kno((int)(ScanDataContext.Data.Where(x =>
+                        ScanResultExtensions.IsUnusedEx(x) && x.CleanCount > 0).Sum(x => x.SizeSavingsEx)));
+                    LastScan.knn((int)(ScanDataContext.Data.Where(x =>
+                        ScanResultExtensions.IsDupeEx(x) && x.CleanCount > 0).Sum(x => x.SizeSavingsEx)));
+                    LastScan.CleanWebCount = ScanDataContext.Data.Where(x =>
+                        ScanResultExtensions.IsWebEx(x) && x.CleanCount > 0).Count();
+
+                    LastScan.kne(new DateTime?(DateTime.Now));
+                    // Mixes item counts with the knn and kno size totals. The result is a display
+                    // total, not a count of items.
+                    LastScan.CleanTotalCount = LastScan.CleanRegCount + LastScan.CleanSecCount + LastScan.knn() +
+                                               LastScan.kno() + LastScan.CleanWebCount;
+                    // Full-category licences and registered copies mark the clean complete when
+                    // nothing is pending. The else branch applies to other copies.
+                    if ((EnumExtensions.HasAllFlags(AppContext.ljb(), cEnumsAll.ScanCategories.All) || (AppContext.fdc.kug().kjf() == eRegStats.Registered)))
+                    {
+                        if (!isCleanPending)
+                        {
+                            LastScan.CleanStatus = cEnumsAll.eCleanStatus.CleanComplete;
+                            AppContext.fez(LastScan.maa());
+                        }
+                    }
+                    else
+                    {
+                        int num41 = AppContext.ljf();
+                        // The clean is complete only when the number from ljf equals the errors
+                        // found by the scan, for example 12 fixed out of 12 found. Either way, the
+                        // results are still pushed whenever that number is positive.
+                        if ((num41 == LastScan.TotalErrorCount) && !isCleanPending)
+                        {
+                            LastScan.CleanStatus = cEnumsAll.eCleanStatus.CleanComplete;
+                            AppContext.fez(LastScan.maa());
+                        }
+                        if ((num41 > 0) && !isCleanPending)
+                        {
+                            AppContext.fez(LastScan.maa());
+                        }
+                    }
+                }
+                // Every path below ends by saving through aqo, so the stored settings always
+                // reflect this call.
+                if (LastScan.CleanStatus == cEnumsAll.eCleanStatus.CompletePending)
+                {
+                    if ((ScanDataContext.Data != null) && (ScanDataContext.Data.Count > 0))
+                    {
+                        // A web scan starts again from the stored settings and changes only the
+                        // web fields. This keeps the other sections' results from the last full
+                        // scan.
+                        if (isWebScan)
+                        {
+                            LastScan = AppContext.fdb.ktt();
+                            LastScan.CleanStatus = cEnumsAll.eCleanStatus.CompletePending;
+                            LastScan.knd(new DateTime?(DateTime.Now));
+                            // This replaces the pending flag worked out above. It is later passed
+                            // to InitializeScanSettings when no errors remain.
+                            isCleanPending = ScanDataContext.cxf == 1;
+                            LastScan.WebSecCount = ScanDataContext.Data.Where(x =>
+                                x.SubTypeEx == eScanResultSubType.RegistryWeb ||
+                                x.TypeEx == eScanResultType.WebPrivacy).Count();
+                            ScanSummary.WebSecTotalValue = LastScan.WebSecCount;
+                            LastScan.WebPercent = (int) ScanSummary.WebFoundPercent;
+                            // The non-web counts here are the stored ones from earlier scans. For
+                            // example, stored RegCount 10 and SecCount 2 with 5 web items give 17
+                            // in total.
+                            LastScan.TotalErrorCount = LastScan.RegCount + LastScan.SecCount + LastScan.knj() +
+                                                       LastScan.knk() + LastScan.WebSecCount;
+                            if (LastScan.TotalErrorCount > 0)
+                            {
+                                if (AppContext.fdc.kug().kjf() == eRegStats.Registered)
+                                {
+                                    LastScan.knp(6);
+                                    // The web section gets the scanned stage only when lnd() is
+                                    // positive; otherwise it gets 1.
+                                    LastScan.ScanCleanWebPercent = ScanDataContext.cwx.lnd() > 0 ? 6 : 1;
+                                }
+                                else
+                                {
+                                    LastScan.knp(4);
+                                    LastScan.ScanCleanWebPercent = ScanDataContext.cwx.lnd() > 0 ? 5 : 1;
+                                }
+                                AppContext.fdb.aqo(LastScan);
+                            }
+                            else
+                            {
+                                AppContext.fdb.aqo(InitializeScanSettings(isCleanPending, LastScan, isWebScan));
+                            }
+                        }
+                        else
+                        {
+                            
+                            // Registry totals here are taken from Temporary items that are not
+                            // Unused, matching the junk filter further down. Changing one filter
+                            // without the other makes the section totals disagree.
+                            LastScan.RegCount = ScanDataContext.Data.Count(x =>
+                                x.TypeEx == eScanResultType.Temporary && x.SubTypeEx != eScanResultSubType.Unused);
+                            LastScan.kng(ScanDataContext.Data.Where(x =>
+                                (x.SubTypeComputed() == eScanResultSubType.RegistryRootkit) &&
+                                x.TypeEx == eScanResultType.Registry && x.CleanCount > 0).Count());
+                            LastScan.knh(ScanDataContext.Data.Where(x =>
+                                x.TypeEx == eScanResultType.Registry && x.SubTypeEx == eScanResultSubType.Unused &&
+                                x.CleanCount == 0).Count());
+                            LastScan.kni(ScanDataContext.Data.Where(x =>
+                                x.TypeEx == eScanResultType.Registry && x.SubTypeEx == eScanResultSubType.Unused &&
+                                x.CleanCount > 0).Count());
+                            LastScan.RegStartupDisplayCount = ScanDataContext.Data.Count(x =>
+                                ScanResultExtensions.IsStartupEx(x));
+                            LastScan.SecCount = ScanDataContext.Data.Count(x =>
+                                ScanResultExtensions.IsAntivirusEx(x) && x.CleanCount == 0);
+                            LastScan.SecFileCount = ScanDataContext.Data.Where(x =>
+                                x.SubTypeComputed() == eScanResultSubType.WebBrowser && x.CleanCount > 0).Count();
+                            LastScan.knd(ScanDataContext.Data.Where(x =>
+                                x.SubTypeComputed() == eScanResultSubType.WebRoutine && x.CleanCount > 0).Count());
+                            LastScan.SecRegistryCount = ScanDataContext.Data.Where(x =>
+                                x.SubTypeComputed() == eScanResultSubType.WebRegistry && x.CleanCount > 0).Count();
+                            // This filter asks TypeEx to be both Temporary and AntiVirus, so the
+                            // count is always 0. The next kne call replaces it in any case.
+                            LastScan.kne(ScanDataContext.Data.Where(x =>
+                                x.TypeEx == eScanResultType.Temporary && x.SubTypeEx != eScanResultSubType.Unused &&
+                                x.TypeEx == eScanResultType.AntiVirus && x.CleanCount > 0).Count());
+                            LastScan.knf(ScanDataContext.Data.Where(x =>
+                                x.TypeEx == eScanResultType.Registry && x.SubTypeEx == eScanResultSubType.RootKey &&
+                                x.CleanCount > 0).Count());
+                            // kne and knd are each set twice in a row. Only the later size-sum
+                            // values are kept.
+                            LastScan.kne(Convert.ToInt64(ScanDataContext.Data.Where(x =>
+                                x.TypeEx == eScanResultType.Temporary && x.SubTypeEx != eScanResultSubType.Unused &&
+                                x.CleanCount > 0).Sum(x => x.SizeFValueEx)));
+                            LastScan.knd(Convert.ToInt64(ScanDataContext.Data.Where(x =>
+                                x.IsStartupEx() && x.CleanCount > 0).Sum(x => x.SizeFValueEx)));
+                            
+                            // The (int) casts truncate the summed sizes. Totals that do not fit in
+                            // an int wrap around.
+                            LastScan.knk((int)(ScanDataContext.Data.Where(x =>
+                                x.TypeEx == eScanResultType.Registry && x.SubTypeEx == eScanResultSubType.Unused &&
+                                x.CleanCount > 0).Sum(x => x.SizeFValueEx)));
+                            
+                            
+                            LastScan.knj((int)(ScanDataContext.Data.Where(x =>
+                                x.TypeEx == eScanResultType.Temporary && x.SubTypeEx != eScanResultSubType.Unused &&
+                                x.CleanCount > 0).Sum(x => x.SizeFValueEx)));
+
+                            LastScan.WebSecCount = ScanDataContext.Data.Count(x =>
+                                x.TypeEx == eScanResultType.WebPrivacy &&
+                                x.SubTypeEx == eScanResultSubType.WebDefaultHomepage);
+
+
+
+                            // ScanSummary must get its totals before the percentages below are
+                            // read. The Found percents are read from it after these assignments.
+                            ScanSummary.JunkSize = LastScan.lzw();
+                            ScanSummary.JunkValue = LastScan.knj();
+                            ScanSummary.PrivSize = LastScan.lzz();
+                            ScanSummary.PrivValue = LastScan.knk();
+                            ScanSummary.JunkTotalSize = LastScan.lzw() + LastScan.lzz();
+                            ScanSummary.JunkTotalValue = LastScan.knj() + LastScan.knk();
+                            ScanSummary.RegTotalValue = LastScan.RegCount;
+                            ScanSummary.SecurityTotalValue = LastScan.SecCount;
+                            ScanSummary.WebSecTotalValue = LastScan.WebSecCount;
+
+
+                            LastScan.RegPercent = (int) ScanSummary.RegFoundPercent;
+                            LastScan.JunkPercent = (int) ScanSummary.JunkFoundPercent;
+                            LastScan.SecurityPercent = (int) ScanSummary.SecurityFoundPercent;
+                            LastScan.WebPercent = (int) ScanSummary.WebFoundPercent;
+
+                            LastScan.TotalErrorCount = LastScan.RegCount + LastScan.SecCount + LastScan.knj() +
+                                                       LastScan.knk() + LastScan.WebSecCount;
+                            // When nothing was found, the settings are reset through
+                            // InitializeScanSettings instead of being staged.
+                            if (LastScan.TotalErrorCount > 0)
+                            {
+                                // A clean that is still pending moves each section that has
+                                // finished scanning to "issues remain" (6 registered, 4 trial) or
+                                // "cleaned" (9 registered, 7 trial). Sections that are not done
+                                // keep their stage.
+                                if (!isScan && ScanDataContext.cyy())
+                                {
+
+                                    if (AppContext.fdc.kug().kjf() == eRegStats.Registered)
+                                    {
+                                        LastScan.knp(6);
+                                        LastScan.ScanCleanSecurityPercent =
+                                            IsScanStateDone(LastScan.ScanCleanSecurityPercent)
+                                                ? (LastScan.SecCount > 0
+                                                    ? 6
+                                                    : LastScan.CleanSecCount > 0
+                                                        ? 9
+                                                        : LastScan.ScanCleanSecurityPercent)
+                                                : LastScan.ScanCleanSecurityPercent;
+                                        LastScan.ScanCleanJunkPercent = IsScanStateDone(LastScan.ScanCleanJunkPercent)
+                                            ? (LastScan.JunkPrivCount > 0
+                                                ? 6
+                                                : LastScan.CleanJunkPrivCount > 0
+                                                    ? 9
+                                                    : LastScan.ScanCleanJunkPercent)
+                                            : LastScan.ScanCleanJunkPercent;
+                                        LastScan.ScanCleanRegPercent = IsScanStateDone(LastScan.ScanCleanRegPercent)
+                                            ? (LastScan.RegCount > 0
+                                                ? 6
+                                                : LastScan.CleanRegCount > 0
+                                                    ? 9
+                                                    : LastScan.ScanCleanRegPercent)
+                                            : LastScan.ScanCleanRegPercent;
+                                        // The web section checks CleanSecCount, not a web clean
+                                        // count, when choosing the cleaned stage.
+                                        LastScan.ScanCleanWebPercent = IsScanStateDone(LastScan.ScanCleanWebPercent)
+                                            ? (LastScan.WebSecCount > 0
+                                                ? 6
+                                                : LastScan.CleanSecCount > 0
+                                                    ? 9
+                                                    : LastScan.ScanCleanWebPercent)
+                                            : LastScan.ScanCleanWebPercent;
+                                    }
+                                    else
+                                    {
+                                        LastScan.knp(4);
+                                        LastScan.ScanCleanSecurityPercent = IsScanStateDone(LastScan.ScanCleanSecurityPercent)
+                                            ? (LastScan.SecCount > 0 ? 4 : 7)
+                                            : LastScan.ScanCleanSecurityPercent;
+                                        LastScan.ScanCleanJunkPercent = IsScanStateDone(LastScan.ScanCleanJunkPercent)
+                                            ? (LastScan.JunkPrivCount > 0 ? 4 : 7)
+                                            : LastScan.ScanCleanJunkPercent;
+                                        LastScan.ScanCleanRegPercent = IsScanStateDone(LastScan.ScanCleanRegPercent)
+                                            ? (LastScan.RegCount > 0 ? 4 : 7)
+                                            : LastScan.ScanCleanRegPercent;
+                                        // On a trial the web section always uses its own codes, 5
+                                        // or 8.
+                                        LastScan.ScanCleanWebPercent = IsScanStateDone(LastScan.ScanCleanWebPercent)
+                                            ? (LastScan.WebSecCount > 0 ? 5 : 8)
+                                            : LastScan.ScanCleanWebPercent;
+                                    }
+                                }
+                                else
+                                {
+
+                                    // After a scan, each section gets the scanned stage if
+                                    // IsSectionScanned holds, otherwise 1.
+                                    if (AppContext.fdc.kug().kjf() == eRegStats.Registered)
+                                    {
+                                        LastScan.knp(6);
+                                        LastScan.ScanCleanSecurityPercent = IsSectionScanned(ViewStates.ScanCategory.Malware, LastScan.ScanCleanSecurityPercent)
+                                             ? 6
+                                            : 1;
+                                        LastScan.ScanCleanJunkPercent = IsSectionScanned(ViewStates.ScanCategory.DiskSpeedup, LastScan.ScanCleanJunkPercent)
+                                             ? 6
+                                            : 1;
+                                        LastScan.ScanCleanRegPercent = IsSectionScanned(ViewStates.ScanCategory.SystemSpeedup, LastScan.ScanCleanRegPercent)
+                                             ? 6
+                                            : 1;
+                                        LastScan.ScanCleanWebPercent = IsSectionScanned(ViewStates.ScanCategory.WebProtection, LastScan.ScanCleanWebPercent)
+                                             ? 6
+                                            : 1;
+                                    }
+                                    else
+                                    {
+                                        LastScan.knp(4);
+                                        LastScan.ScanCleanSecurityPercent = IsSectionScanned(ViewStates.ScanCategory.Malware, LastScan.ScanCleanSecurityPercent)
+                                             ? 4
+                                            : 1;
+                                        LastScan.ScanCleanJunkPercent = IsSectionScanned(ViewStates.ScanCategory.DiskSpeedup, LastScan.ScanCleanJunkPercent)
+                                             ? 4
+                                            : 1;
+                                        LastScan.ScanCleanRegPercent = IsSectionScanned(ViewStates.ScanCategory.SystemSpeedup, LastScan.ScanCleanRegPercent)
+                                             ? 4
+                                            : 1;
+                                        LastScan.ScanCleanWebPercent = IsSectionScanned(ViewStates.ScanCategory.WebProtection, LastScan.ScanCleanWebPercent)
+                                             ? 5
+                                            : 1;
+                                    }
+                                }
+                                AppContext.fdb.aqo(LastScan);
+                            }
+                            else
+                            {
+                                AppContext.fdb.aqo(InitializeScanSettings(isCleanPending, LastScan, isWebScan));
+                            }
+                        }
+                    }
+                    else if (isScan && isWebScan)
+                    {
+                        AppContext.fdb.aqo(InitializeScanSettings(isCleanPending, LastScan, isWebScan));
+                    }
+                    else
+                    {
+                        AppContext.fdb.aqo(InitializeScanSettings(isCleanPending, null, isWebScan));
+                    }
+                }
+                else
+                {
+                    // Not pending: the found counters are zeroed and each of the four sections
+                    // gets an equal 25 percent share.
+                    LastScan.WebSecCount = 0;
+                    LastScan.knk(0);
+                    LastScan.knj(0);
+                    LastScan.SecCount = 0;
+                    LastScan.RegCount = 0;
+                    LastScan.TotalErrorCount = 0;
+                    LastScan.knd((long)LastScan.TotalErrorCount);
+                    LastScan.kng(0);
+                    LastScan.knh(0);
+                    LastScan.kni(0);
+                    LastScan.knf(0);
+                    LastScan.SecFileCount = 0;
+                    LastScan.SecRegistryCount = 0;
+                    LastScan.knd(0);
+                    LastScan.kne(0);
+                    LastScan.kne(0L);
+                    LastScan.knd(0L);
+                    LastScan.RegStartupDisplayCount = 0;
+                    LastScan.knk(0);
+                    LastScan.WebSecCount = 0;
+                    LastScan.RegPercent = 25;
+                    LastScan.JunkPercent = 25;
+                    LastScan.SecurityPercent = 25;
+                    LastScan.WebPercent = 25;
+                    LastScan.kne(new DateTime?(DateTime.Now));
+                    if (AppContext.fdc.kug().kjf() == eRegStats.Registered)
+                    {
+
+                        // Registered copies use 6 after a scan and 9 after a clean. A section
+                        // moves stage only if it was done and something in it was cleaned.
+                        registeredStage = (isScan ? 6 : 9);
+                        if (!isWebScan)
+                        {
+                            LastScan.knp(registeredStage);
+                            LastScan.ScanCleanSecurityPercent = (IsScanStateDone(LastScan.ScanCleanSecurityPercent)
+                                ? (LastScan.CleanSecCount > 0 ? registeredStage : LastScan.ScanCleanSecurityPercent)
+                                : LastScan.ScanCleanSecurityPercent);
+                            LastScan.ScanCleanJunkPercent = (IsScanStateDone(LastScan.ScanCleanJunkPercent)
+                                ? LastScan.CleanJunkPrivCount > 0 ? registeredStage : LastScan.ScanCleanJunkPercent
+                                : LastScan.ScanCleanJunkPercent);
+                            LastScan.ScanCleanRegPercent = (IsScanStateDone(LastScan.ScanCleanRegPercent)
+                                ? (LastScan.CleanRegCount > 0 ? registeredStage : LastScan.ScanCleanRegPercent)
+                                : LastScan.ScanCleanRegPercent);
+                        }
+                        else
+                        {
+                            int WebSecCount = ScanDataContext.Data.Count(x =>
+                                x.TypeEx == eScanResultType.WebPrivacy && x.CleanCount > 0);
+
+                            // Web items cleaned earlier put the state back from CleanComplete to
+                            // CompletePending. TotalErrorCount then holds only the web count.
+                            if (WebSecCount > 0)
+                            {
+                                LastScan.knp(registeredStage);
+                                if (LastScan.CleanStatus == cEnumsAll.eCleanStatus.CleanComplete)
+                                {
+                                    LastScan.CleanStatus = cEnumsAll.eCleanStatus.CompletePending;
+                                }
+                                LastScan.WebSecCount = WebSecCount;
+                                LastScan.TotalErrorCount = WebSecCount;
+                            }
+
+                            // Outside a scan the web stage stays as it was. After a scan it
+                            // depends on lnd().
+                            LastScan.ScanCleanWebPercent = (isScan ? ScanDataContext.cwx.lnd() > 0 ? registeredStage : 1 : LastScan.ScanCleanWebPercent);
+                        }
+                    }
+                    else
+                    {
+                        trialStage = (isScan ? 4 : 7);
+                        trialWebStage = (isScan ? 5 : 8);
+                        if (!isWebScan)
+                        {
+                            LastScan.knp(trialStage);
+                            LastScan.ScanCleanSecurityPercent =
+                                (IsScanStateDone(LastScan.ScanCleanSecurityPercent) ? trialStage : LastScan.ScanCleanSecurityPercent);
+                            LastScan.ScanCleanJunkPercent =
+                                (IsScanStateDone(LastScan.ScanCleanJunkPercent) ? trialStage : LastScan.ScanCleanJunkPercent);
+                            LastScan.ScanCleanRegPercent =
+                                (IsScanStateDone(LastScan.ScanCleanRegPercent) ? trialStage : LastScan.ScanCleanRegPercent);
+                            LastScan.ScanCleanWebPercent =
+                                (IsScanStateDone(LastScan.ScanCleanWebPercent) ? trialWebStage : LastScan.ScanCleanWebPercent);
+                        }
+                        else
+                        {
+                            // The trial web stage is set before the counts, and it is set whether
+                            // or not any web items were cleaned.
+                            LastScan.ScanCleanWebPercent = (isScan ? ScanDataContext.cwx.lnd() > 0 ? trialWebStage : 1 : LastScan.ScanCleanWebPercent);
+
+                            int WebSecCount = ScanDataContext.Data.Count(x =>
+                                x.TypeEx == eScanResultType.WebPrivacy && x.CleanCount > 0);
+
+                            if (WebSecCount > 0)
+                            {
+                                // trialStage is used here instead of trialWebStage, which matches
+                                // the non-web sections.
+                                LastScan.knp(trialStage);
+                                if (LastScan.CleanStatus == cEnumsAll.eCleanStatus.CleanComplete)
+                                {
+                                    LastScan.CleanStatus = cEnumsAll.eCleanStatus.CompletePending;
+                                }
+                                LastScan.WebSecCount = WebSecCount;
+                                LastScan.TotalErrorCount = WebSecCount;
+                            }
+                        }
+                    }
+                    AppContext.fdb.aqo(LastScan);
+                }
+
+                // Everything below refreshes the UI and must run after the settings are stored.
+                LastScanSettings = LastScan;
+                RefreshStatus();
+                igf(false);
+                ifw();
+                AppContext.fez(ScanDataContext.Data);
+                // The navigator call is made only after a clean on a trial copy whose licence type
+                // is Startup.
+                if (!isScan && (AppContext.fer == cEnumsAll.LicenseType.Startup))
+                {
+                    if (AppContext.fdc.kug().kjf() == ElraRo.Base.eRegStats.Trial)
+                    {
+                        SectionNavigator.gml(true);
+                    }
+                }
+                CacheHelper.cbx();
+                if (!isWebScan)
+                {
+                    // Web-only runs leave the trial clean flags in place.
+                    ClearTrialCleanFlags();
+                }
+            }
+            catch (Exception exception)
+            {
+                AppContext.fda.emu("MainWindowViewModel|SaveLastScanResults|", exception);
+            }
+            return result;
+        }
+    }
+}

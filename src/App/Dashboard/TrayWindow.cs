@@ -1,0 +1,87 @@
+using System;
+using System.Windows;
+using System.Windows.Interop;
+namespace App.Dashboard
+{
+	/// <summary>
+	/// TrayWindow.xaml 的交互逻辑
+	/// </summary>
+	public sealed partial class TrayWindow : Window
+	{
+		public TrayWindow()
+		{
+			try
+			{
+				InitializeComponent();
+				this.Width = DpiHelper.fxv(this.Width);
+				this.Height = DpiHelper.fxv(this.Height);
+				// The storyboard starts on Loaded, so From and To must be set here, after Width
+				// has been scaled for DPI.
+				slideAnimation.From = new double?(PurchaseLauncher.dim(Width));
+				this.slideAnimation.To = new double?(PurchaseLauncher.din(Width));
+				this.Loaded += new RoutedEventHandler(this.OnLoaded);
+				this.SourceInitialized += new EventHandler(this.OnSourceInitialized);
+			}
+			catch (Exception ex)
+			{
+				AppLogger.fda.emu("WindowTraySecutiry|WindowTraySecutiry|", ex);
+			}
+		}
+		private void OnLoaded(object sender, RoutedEventArgs e)
+		{
+			try
+			{
+				base.Left = PurchaseLauncher.dio(Width);
+				base.Top = PurchaseLauncher.dip(Height);
+			}
+			catch (Exception ex)
+			{
+				AppLogger.fda.emu("WindowTraySecutiry|MainWindow_Loaded|", ex);
+			}
+		}
+		/// <summary>
+		/// 处理Window的初始化事件
+		/// </summary>
+		private void OnSourceInitialized(object sender, EventArgs e)
+		{
+			// The window handle exists only once the source is initialized, so the hook cannot be
+			// added in the constructor.
+			IntPtr handle = new WindowInteropHelper(this).Handle;//获得本窗体的句柄
+			HwndSource hWndSource = HwndSource.FromHwnd(handle);
+			hWndSource.AddHook(new HwndSourceHook(WndProc));
+		}
+		public static int GetLowWord(int value)
+		{
+			return value & 0xFFFF;
+		}
+		/// <summary>
+		/// 处理Window的消息
+		/// </summary>
+		private static IntPtr WndProc(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref Boolean handled)
+		{
+			int num;
+			switch (msg)
+			{
+				case 0x112://0x112==WM_SYSCOMMAND       
+					// The low four bits of the SC_ value are used by the system, so they are
+					// masked off before comparing with SC_CLOSE.
+					num = GetLowWord(wParam.ToInt32()) & 0xFFF0;
+					if (num == 0xF060)//0xF060==SC_CLOSE强行关闭  按下窗口关闭按钮
+					{
+						// Marking the message handled stops default processing, so the close
+						// button and Alt+F4 never close the window.
+						handled = true;
+						return IntPtr.Zero;
+					}
+					else
+					{
+						handled = false;
+					}
+					break;
+				default:
+					break;
+			}
+			return IntPtr.Zero;
+		}
+	}
+}

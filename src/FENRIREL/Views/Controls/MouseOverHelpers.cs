@@ -1,0 +1,66 @@
+using System.Windows;
+using System.Windows.Input;
+
+namespace FENRIREL.Views.Controls {
+  public static class MouseOverHelpers {
+    #region Mouse Over Command
+
+    public static readonly DependencyProperty MouseOverCommand = DependencyProperty.RegisterAttached("MouseOverCommand", typeof(ICommand), typeof(MouseOverHelpers), new PropertyMetadata(null, OnMouseOver));
+
+    static void OnMouseOver(DependencyObject sender, DependencyPropertyChangedEventArgs args) {
+      UIElement uiElement = sender as UIElement;
+      if (uiElement == null) {
+        return;
+      }
+
+      // Removing before adding keeps one handler pair when the command changes. RemoveHandler
+      // matches by target method, so the new delegate instances remove the earlier ones.
+      if (args.OldValue != null) {
+        uiElement.RemoveHandler(UIElement.MouseLeaveEvent, new RoutedEventHandler(HandleMouseOver));
+        uiElement.RemoveHandler(UIElement.MouseEnterEvent, new RoutedEventHandler(OnMouseEnterHandler));
+      }
+
+      if (args.NewValue != null) {
+        // Enter and leave both run the same command, with the routed event args as parameter. The
+        // command must check RoutedEvent to tell them apart.
+        uiElement.AddHandler(UIElement.MouseLeaveEvent, new RoutedEventHandler(HandleMouseOver));
+        uiElement.AddHandler(UIElement.MouseEnterEvent, new RoutedEventHandler(OnMouseEnterHandler));
+      }
+    }
+
+    static void OnMouseEnterHandler(object sender, object e) {
+      var fe = sender as DependencyObject;
+      if (fe == null) {
+        return;
+      }
+
+      // The command is read when the event fires, so rebinding takes effect without re-hooking.
+      var command = fe.GetValue(MouseOverCommand) as ICommand;
+      if (command == null) {
+        return;
+      }
+
+      if (command.CanExecute(e)) {
+        command.Execute(e);
+      }
+    }
+
+
+    static void OnMouseEnterHandler(object sender, RoutedEventArgs eventArgs) {
+      OnMouseEnterHandler(sender, (object) eventArgs);
+    }
+
+    static void HandleMouseOver(object sender, RoutedEventArgs eventArgs) {
+      OnMouseEnterHandler(sender, (object) eventArgs);
+    }
+
+    public static void SetMouseOverCommand(DependencyObject o, ICommand value) {
+      o.SetValue(MouseOverCommand, value);
+    }
+
+    public static ICommand GetMouseOverCommand(DependencyObject o) {
+      return o.GetValue(MouseOverCommand) as ICommand;
+    }
+    #endregion
+  }
+}

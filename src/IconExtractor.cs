@@ -1,0 +1,153 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using TAFactory.IconPack;
+
+public sealed class IconExtractor
+{
+	/// <summary>
+	/// Prefers a 32-pixel icon, then 24, then 16; any other size in the file is skipped in favour
+	/// of the shell-provided icon.
+	/// </summary>
+	public static Icon ExtractBestIcon(string path)
+	{
+		Icon result = null;
+		try
+		{
+			if (path != null)
+			{
+				List<Icon> list = IconHelper.ExtractAllIcons(path);
+				if (list.Count > 0)
+				{
+					result = list.FirstOrDefault((Icon i) => i.Width == 32);
+					if (result == null)
+					{
+						result = list.FirstOrDefault((Icon i) => i.Width == 24);
+					}
+					if (result == null)
+					{
+						result = list.FirstOrDefault((Icon i) => i.Width == 16);
+					}
+				}
+				if (result == null)
+				{
+					// Reached when the file has no icons or none of the three preferred widths.
+					result = IconSource.ExtractIconFromSource(path);
+				}
+				return result;
+			}
+		}
+		catch (Exception)
+		{
+			// Any failure during extraction falls back to the shell icon; a second failure returns
+			// null.
+			try
+			{
+				return IconSource.ExtractIconFromSource(path);
+			}
+			catch (Exception)
+			{
+			}
+		}
+		return result;
+	}
+
+	/// <summary>
+	/// Returns a file URI to a PNG copy of the chosen icon, or null when no icon could be obtained
+	/// or saving failed.
+	/// </summary>
+	public static string ExtractIconAsPngUri(string path)
+	{
+		string resultIconPath = null;
+		Icon icon = null;
+		try
+		{
+			if (path != null)
+			{
+				List<Icon> list = IconHelper.ExtractAllIcons(path);
+				if (list.Count > 0)
+				{
+					icon = list.FirstOrDefault((Icon i) => i.Width == 32);
+					if (icon == null)
+					{
+						icon = list.FirstOrDefault((Icon i) => i.Width == 24);
+					}
+					if (icon == null)
+					{
+						icon = list.FirstOrDefault((Icon i) => i.Width == 16);
+					}
+				}
+				if (icon != null)
+				{
+					resultIconPath = SaveIconAsPng(icon);
+				}
+				else
+				{
+					icon = IconSource.ExtractIconFromSource(path);
+					if (icon != null)
+					{
+						resultIconPath = SaveIconAsPng(icon);
+					}
+				}
+			}
+		}
+		catch (Exception)
+		{
+			try
+			{
+				icon = IconSource.ExtractIconFromSource(path);
+				if (icon != null)
+				{
+					resultIconPath = SaveIconAsPng(icon);
+				}
+			}
+			catch (Exception)
+			{
+			}
+		}
+		return resultIconPath;
+	}
+
+	public static string SaveIconAsPng(Icon favIcon)
+	{
+		// A random file name keeps repeated saves from overwriting each other; the files are not
+		// removed here, so the folder grows with each call.
+		string fileName = Path.Combine(AppContext.AppFavIconPath, Path.GetFileNameWithoutExtension(Path.GetRandomFileName()) + ".png");
+		// The icon is resized to 32x32 before conversion, so every PNG written here has that size.
+		Bitmap bitmap = Bitmap.FromHicon(new Icon(favIcon, new System.Drawing.Size(32, 32)).Handle);
+		bitmap.Save(fileName, ImageFormat.Png);
+		return "file://" + fileName.Replace('\\', '/');
+	}
+
+	public string ImageToDataUrl(System.Drawing.Image fav, ImageFormat iFormat)
+	{
+		MemoryStream memoryStream = new MemoryStream();
+		// The image is written in its own raw format, while the prefix always says BMP, and the
+		// format argument is not used.
+		fav.Save(memoryStream, fav.RawFormat);
+		string str = Convert.ToBase64String(memoryStream.ToArray());
+		memoryStream.Close();
+		return string.Format("url(data:image/bmp;base64,{0})", str);
+	}
+
+	public static string SaveBitmapAsPng(Bitmap img)
+	{
+		// On failure an empty string is returned rather than null.
+		string result = "";
+		try
+		{
+			string text = Path.Combine(AppContext.AppFavIconPath, Path.GetFileNameWithoutExtension(Path.GetRandomFileName()) + ".png");
+			// Bitmap images are scaled to 24x24, unlike icons, which become 32x32.
+			new Bitmap(img, new System.Drawing.Size(24, 24)).Save(text, ImageFormat.Png);
+			result = "file://" + text.Replace('\\', '/');
+		}
+		catch (Exception ex)
+		{
+			AppContext.Helper.WriteLog("cIconExtractor|CreateIconFromImage|", ex);
+		}
+		return result;
+	}
+}

@@ -1,0 +1,326 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Microsoft.Win32;
+
+/// <summary>
+/// Loads country, phone and campaign settings from web lookups into the registry and config.
+/// </summary>
+public sealed class RuntimeParamsLoader
+{
+    private ConfigReader _configReader = new ConfigReader();
+
+    /// <summary>
+    /// Uses the cached "cd" code if there is one. Otherwise it fetches the code, stores it, and
+    /// falls back to "us" when the fetch fails or the result is empty or longer than 4 characters.
+    /// It then copies the phone number stored under "PhNo_&lt;code&gt;" into "PhNo".
+    /// </summary>
+    public void SetCountryCodeAndPhoneFromWeb()
+    {
+        try
+        {
+            String strCountryCode = string.Empty;
+            strCountryCode = AppContext.GetRegistryValue<string>("cd", string.Empty);
+            AppContext.Logger.WriteEvent("Country Code is {0}", strCountryCode);
+            if (String.IsNullOrEmpty(strCountryCode))
+            {
+                AppContext.Logger.WriteEvent("Read Country Code");
+                // need to get country code
+                const string DefaultCountry = "us";
+                if (_configReader.GetFileContent(AppContext.GetCountryCodeUrl(), out strCountryCode))
+                {
+                    // fetch and set country code
+                    strCountryCode = strCountryCode.Replace("\"", "").ToLower();
+                    if (strCountryCode == "gb")
+                        strCountryCode = "uk";
+                    // The fetched value is written before it is checked, so an invalid code is
+                    // briefly stored until the fallback below overwrites it.
+                    AppContext.SetRegistryValue<string>("cd", strCountryCode, RegistryValueKind.String);
+                    AppContext.Logger.WriteEvent("SetCountryCodeAndPhoneFromWeb| country code from web {0}", strCountryCode);
+
+                    if (strCountryCode.Length > 4 || String.IsNullOrEmpty(strCountryCode))
+                    {
+                        AppContext.Logger.WriteEvent("SetCountryCodeAndPhoneFromWeb| somef thing wrong invalid country code {0}", strCountryCode);
+                        strCountryCode = DefaultCountry;
+                        AppContext.SetRegistryValue<string>("cd", strCountryCode, RegistryValueKind.String);
+                    }
+
+
+                }
+                else
+                {
+                    AppContext.Logger.WriteEvent("SetCountryCodeAndPhoneFromWeb| unable to fetch country code from web");
+                    strCountryCode = DefaultCountry;
+                    AppContext.SetRegistryValue<string>("cd", strCountryCode, RegistryValueKind.String);
+
+                }
+
+            }
+
+            String strKeyPhNo = "PhNo_" + strCountryCode;
+            String strPhoneNo = AppContext.GetRegistryValue<string>(strKeyPhNo, "");
+            AppContext.SetRegistryValue<string>("PhNo", strPhoneNo, RegistryValueKind.String);
+            // based on the country code pick up the corresponding phone no and write it to the registry
+
+
+            if (!String.IsNullOrEmpty(strPhoneNo))
+                AppContext.SetRegistryValue<string>("country", strCountryCode, RegistryValueKind.String);
+            else
+            {
+                AppContext.SetRegistryValue<string>("country", "", RegistryValueKind.String);
+                AppContext.SetRegistryValue<int>("IsPhnEnb", 0, RegistryValueKind.DWord);
+            }
+        }
+        catch (Exception ex)
+        {
+            AppContext.Logger.WriteEvent("SetCountryCodeAndPhoneFromWeb", ex);
+        }
+    }
+
+    /// <summary>
+    /// Looks up this machine's address and then downloads a parameter file named after it. Values
+    /// from that file are written to both the registry and config. The finally block always records
+    /// the address, the timestamp and the fetch flag, and writes defaults if the download did not
+    /// succeed.
+    /// </summary>
+    public void DownloadAllRuntimeParams2()
+    {
+        TrackingParams pageParams = null;
+        Dictionary<String, String> pgParams;
+        #region Declarations
+        TrackingParams objPageParams;
+        Boolean bFetchWasSuccessful = false;
+        String strIpAddress = "";
+        String strLastIpDate = "";
+        bool bChange = false;
+        #endregion
+
+        try
+        {
+            // Runs first so the country and phone values are in place even if the parameter
+            // download below fails or returns early.
+            SetCountryCodeAndPhoneFromWeb();
+            pgParams = new Dictionary<string, string>();
+            #region Load CityAppData
+            try
+            {
+                String strSalesWebIpData;
+                if (_configReader.GetFileContent(AppContext.GetIpLookupUrl(), out strSalesWebIpData))
+                {
+                    strIpAddress = strSalesWebIpData.Replace('.', '_');
+                    String strURL = String.Format("{0}{1}.txt", AppContext.GetWebIpBaseUrl(), strIpAddress);
+
+                    if (!_configReader.GetFileContent(strURL, out strSalesWebIpData))
+                    {
+                        AppContext.Logger.WriteEvent("DownloadAllRuntimeParams()|no params found for downloading.. " + strURL);
+                        // This return still runs the finally block. Because bFetchWasSuccessful is
+                        // still false, the defaults are written.
+                        return;
+                    }
+
+                    bFetchWasSuccessful = true;
+                    // The raw response is saved to the debug params file so that the section
+                    // reader, which only reads from a path, can parse it.
+                    AppContext.Logger.WriteLogLine(strSalesWebIpData, AppContext.GetDebugServerParamsPath(), false);
+                    ParamSectionReader sectionReader = new ParamSectionReader(AppContext.GetDebugServerParamsPath());
+                    // IEnumerable.ToDictionary() won't work because some keys may appear twice.
+                    // Write own logic to find section info. Compress to one single section.
+                    List<string> sections = sectionReader.GetSections();
+                    foreach (var section in sections)
+                    {
+                        try
+                        {
+                            // Within a section, only the first value of a repeated key is kept.
+                            // Keys are lower-cased after the Union, so the same key appearing in
+                            // two sections with different case or value makes ToDictionary throw.
+                            // That section is then skipped and the dictionary keeps its earlier
+                            // contents.
+                            pgParams = pgParams
+                                .Union(sectionReader.GetSectionPairs(section)
+                                    .GroupBy(kvp => kvp.Key)
+                                    .Select(grp => grp.First()))
+                                .ToDictionary(kvp => kvp.Key.ToLower(), kvp => kvp.Value);
+                        }
+                        catch (Exception exIns)
+                        {
+                            AppContext.Logger.WriteEvent("DownloadAllRuntimeParams()|inner ex : section : " + section, exIns);
+                        }
+                    }
+
+                    // These registry switches decide whether campaign, source, pixel and publisher
+                    // values from the file may overwrite the stored ones. Each one is enabled only
+                    // when its value is exactly 1.
+                    bool bLogCamParams = AppContext.GetRegistryValue<int>("runcam", 0) == 1;
+                    bool bLogSrcParams = AppContext.GetRegistryValue<int>("runsrc", 0) == 1;
+                    bool bLogPxlParams = AppContext.GetRegistryValue<int>("runpixel", 0) == 1;
+                    bool bLogPubParams = AppContext.GetRegistryValue<int>("runpub", 0) == 1;
+
+                    objPageParams = new TrackingParams();
+                    objPageParams.SetUtmSource(pgParams.Value<string, string>("utm_source", ""));
+                    objPageParams.SetUtmCampaign(pgParams.Value<string, string>("utm_campaign", ""));
+                    // Convert.ToInt32 throws on a non-numeric value. That jumps to the inner
+                    // catch, skipping every write below, so bChange stays false. The fetch flag is
+                    // already true, though, so no defaults are written.
+                    objPageParams.SetLandingPageId(Convert.ToInt32(pgParams.Value<string, string>("shwtutrl", "0")));
+                    objPageParams.SetPriceId(Convert.ToInt32(pgParams.Value<string, string>("showpriceplan", "4")));
+                    // Defaults to 113 when the key is missing. A value of 0 or less is never
+                    // stored, as checked below.
+                    objPageParams.SetPublisherId(Convert.ToInt32(pgParams.Value<string, string>("ppid", "113")));
+                    objPageParams.SetIsTrialLap(Convert.ToInt32(pgParams.Value<string, string>("tcfl", "1")));
+                    objPageParams.SetUpgradeHeartbeatInterval(Convert.ToInt32(pgParams.Value<string, string>("bdlinstm", "120")));
+                    objPageParams.SetUtmPubId(pgParams.Value<string, string>("utm_pubid", ""));
+                    objPageParams.SetUtmMedium(pgParams.Value<string, string>("utm_medium", ""));
+                    objPageParams.SetMsclkid(pgParams.Value<string, string>("msclkid", ""));
+                    objPageParams.SetAt(pgParams.Value<string, string>("at", ""));
+                    objPageParams.SetPxl(pgParams.Value<string, string>("p", ""));
+                    objPageParams.SetCtx(pgParams.Value<string, string>("ctx", ""));
+                    objPageParams.SetPlt(pgParams.Value<string, string>("plt", ""));
+                    objPageParams.SetVa(pgParams.Value<string, string>("va", ""));
+                    objPageParams.SetLpid(pgParams.Value<string, string>("lpid", ""));
+                    objPageParams.SetBtnId(pgParams.Value<string, string>("btnid", ""));
+                    objPageParams.SetVb(pgParams.Value<string, string>("vb", ""));
+                    objPageParams.SetVc(pgParams.Value<string, string>("vc", ""));
+                    objPageParams.SetReferUrl(pgParams.Value<string, string>("referurl", ""));
+                    objPageParams.SetStartPage(Convert.ToInt32(pgParams.Value<string, string>("hdinstpg", "0")));
+                    objPageParams.SetUpgradePage(Convert.ToInt32(pgParams.Value<string, string>("hdunistpg", "0")));
+                    objPageParams.SetGclid(pgParams.Value<string, string>("gclid", ""));
+                    pageParams = objPageParams;
+                    if (!String.IsNullOrEmpty(pageParams.GetUtmCampaign()))
+                    {
+                        if (bLogCamParams)
+                        {
+                            AppContext.SetRegistryValue<string>("utm_campaign", pageParams.GetUtmCampaign(), RegistryValueKind.String);
+                            AppContext.SetConfigValue<string>("utm_campaign", pageParams.GetUtmCampaign(), RegistryValueKind.String);
+
+                        }
+                    }
+                    if (!String.IsNullOrEmpty(pageParams.GetUtmSource()))
+                    {
+                        if (bLogSrcParams)
+                        {
+                            AppContext.SetRegistryValue<string>("utm_source", pageParams.GetUtmSource(), RegistryValueKind.String);
+                            AppContext.SetConfigValue<string>("utm_source", pageParams.GetUtmSource(), RegistryValueKind.String);
+
+                        }
+                    }
+
+                    if (!String.IsNullOrEmpty(pageParams.GetPxl()))
+                    {
+                        if (bLogPxlParams)
+                        {
+                            AppContext.SetRegistryValue<string>("p", pageParams.GetPxl(), RegistryValueKind.String);
+                            AppContext.SetConfigValue<string>("p", pageParams.GetPxl(), RegistryValueKind.String);
+
+                        }
+                    }
+                    if (!String.IsNullOrEmpty(pageParams.GetUtmPubId()))
+                    {
+                        if (bLogPubParams)
+                        {
+                            AppContext.SetRegistryValue<string>("utm_pubid", pageParams.GetUtmPubId(), RegistryValueKind.String);
+                            AppContext.SetConfigValue<string>("utm_pubid", pageParams.GetUtmPubId(), RegistryValueKind.String);
+
+                        }
+                    }
+                    // Unlike the four gated values above, these are written every time, even when
+                    // empty, replacing any earlier values.
+                    AppContext.SetRegistryValue<string>("utm_medium", pageParams.GetUtmMedium(), RegistryValueKind.String);
+                    AppContext.SetRegistryValue<string>("at", pageParams.GetAt(), RegistryValueKind.String);
+                    AppContext.SetRegistryValue<string>("ctx", pageParams.GetCtx(), RegistryValueKind.String);
+                    AppContext.SetRegistryValue<string>("plt", pageParams.GetPlt(), RegistryValueKind.String);
+                    AppContext.SetRegistryValue<string>("va", pageParams.GetVa(), RegistryValueKind.String);
+                    AppContext.SetRegistryValue<string>("lpid", pageParams.GetLpid(), RegistryValueKind.String);
+                    AppContext.SetRegistryValue<string>("btnid", pageParams.GetBtnId(), RegistryValueKind.String);
+                    AppContext.SetRegistryValue<string>("vb", pageParams.GetVb(), RegistryValueKind.String);
+                    AppContext.SetRegistryValue<string>("vc", pageParams.GetVc(), RegistryValueKind.String);
+                    AppContext.SetRegistryValue<string>("referurl", pageParams.GetReferUrl(), RegistryValueKind.String);
+                    AppContext.SetRegistryValue<int>("showpriceplan", pageParams.GetPriceId(), RegistryValueKind.DWord);
+                    AppContext.SetRegistryValue<int>("shwtutrl", pageParams.GetLandingPageId(), RegistryValueKind.DWord);
+                    AppContext.SetConfigValue<string>("utm_medium", pageParams.GetUtmMedium(), RegistryValueKind.String);
+                    AppContext.SetConfigValue<string>("at", pageParams.GetAt(), RegistryValueKind.String);
+                    AppContext.SetConfigValue<string>("ctx", pageParams.GetCtx(), RegistryValueKind.String);
+                    AppContext.SetConfigValue<string>("plt", pageParams.GetPlt(), RegistryValueKind.String);
+                    AppContext.SetConfigValue<string>("va", pageParams.GetVa(), RegistryValueKind.String);
+                    AppContext.SetConfigValue<string>("lpid", pageParams.GetLpid(), RegistryValueKind.String);
+                    AppContext.SetConfigValue<string>("btnid", pageParams.GetBtnId(), RegistryValueKind.String);
+                    AppContext.SetConfigValue<string>("vb", pageParams.GetVb(), RegistryValueKind.String);
+                    AppContext.SetConfigValue<string>("vc", pageParams.GetVc(), RegistryValueKind.String);
+                    AppContext.SetConfigValue<string>("referurl", pageParams.GetReferUrl(), RegistryValueKind.String);
+                    AppContext.SetConfigValue<int>("showpriceplan", pageParams.GetPriceId(), RegistryValueKind.DWord);
+                    AppContext.SetConfigValue<int>("shwtutrl", pageParams.GetLandingPageId(), RegistryValueKind.DWord);
+
+                    AppContext.SetRegistryValue<int>("hdinstpg", pageParams.GetStartPage(), RegistryValueKind.DWord);
+                    AppContext.SetRegistryValue<int>("hdunistpg", pageParams.GetUpgradePage(), RegistryValueKind.DWord);
+                    AppContext.SetConfigValue<int>("bdlinstm", pageParams.GetUpgradeHeartbeatInterval(), RegistryValueKind.DWord);
+                    if (pageParams.GetPublisherId() > 0)
+                    {
+                        AppContext.SetRegistryValue<int>("ppid", pageParams.GetPublisherId(), RegistryValueKind.DWord);
+                        AppContext.SetConfigValue<int>("ppid", pageParams.GetPublisherId(), RegistryValueKind.DWord);
+                    }
+                    AppContext.SetRegistryValue<int>("tcfl", pageParams.GetIsTrialLap(), RegistryValueKind.DWord);
+                    AppContext.SetRegistryValue<string>("msclkid", pageParams.GetMsclkid(), RegistryValueKind.String);
+                    AppContext.SetRegistryValue<string>("gclid", pageParams.GetGclid(), RegistryValueKind.String);
+                    bChange = true;
+                }
+                else
+                {
+                    // With no address lookup, only the publisher, price plan and landing page
+                    // values are reset. The campaign defaults come from the finally block.
+                    AppContext.SetRegistryValue<int>("ppid", 113, RegistryValueKind.DWord);
+                    AppContext.SetConfigValue<int>("ppid", 113, RegistryValueKind.DWord);
+                    AppContext.SetConfigValue<int>("showpriceplan", 4, RegistryValueKind.DWord);
+                    AppContext.SetConfigValue<int>("shwtutrl", 0, RegistryValueKind.DWord);
+                }
+                // The timestamp is set only when no exception occurs before this point, so after a
+                // failure "xdt" is recorded as empty.
+                strLastIpDate = DateTime.UtcNow.ToString("MM-dd-yyy hh:mm:ss tt");
+            }
+            catch (Exception ex1)
+            {
+                AppContext.Logger.WriteEvent(@"DownloadAllRuntimeParams inside trying to download ip page ", ex1);
+            }
+            #endregion
+        }
+        catch (Exception ex)
+        {
+            AppContext.Logger.WriteEvent(@"DownloadAllRuntimeParams", ex);
+        }
+        finally
+        {
+            // Errors here are caught separately so a registry failure cannot escape from the
+            // finally block.
+            try
+            {
+                AppContext.SetRegistryValue<string>("xip", strIpAddress, RegistryValueKind.String);
+                AppContext.SetRegistryValue<string>("xdt", strLastIpDate, RegistryValueKind.String);
+                // "ftc" is "1" only when every parameter from the file was written.
+                AppContext.SetRegistryValue<string>("ftc", ((bChange) ? "1" : "0"), RegistryValueKind.String);
+                AppContext.SetConfigValue<string>("xip", strIpAddress, RegistryValueKind.String);
+                AppContext.SetConfigValue<string>("xdt", strLastIpDate, RegistryValueKind.String);
+                AppContext.SetConfigValue<string>("ftc", ((bChange) ? "1" : "0"), RegistryValueKind.String);
+
+                if (!bFetchWasSuccessful)
+                {
+                    AppContext.SetRegistryValue<string>("utm_source", AppContext.GetDefaultUtmSource(), RegistryValueKind.String);
+                    AppContext.SetConfigValue<string>("utm_source", AppContext.GetDefaultUtmSource(), RegistryValueKind.String);
+                    AppContext.SetRegistryValue<string>("utm_campaign", AppContext.GetDefaultCampaign(), RegistryValueKind.String);
+                    AppContext.SetConfigValue<string>("utm_campaign", AppContext.GetDefaultCampaign(), RegistryValueKind.String);
+                    AppContext.SetRegistryValue<string>("utm_medium", AppContext.GetDefaultUtmMedium(), RegistryValueKind.String);
+                    AppContext.SetConfigValue<string>("utm_medium", AppContext.GetDefaultUtmMedium(), RegistryValueKind.String);
+                    AppContext.SetRegistryValue<string>("p", AppContext.GetDefaultPxl(), RegistryValueKind.String);
+                    AppContext.SetConfigValue<string>("p", AppContext.GetDefaultPxl(), RegistryValueKind.String);
+                    // The value 0 keeps these pages visible when nothing is configured.
+                    AppContext.SetRegistryValue<int>("hdinstpg", 0, RegistryValueKind.DWord); //writing it as 0 if nothing is configured to make start page visible
+                    AppContext.SetRegistryValue<int>("hdunistpg", 0, RegistryValueKind.DWord);//writing it as 0 if nothing is configured to make trial clean upgrade page visible
+
+                }
+            }
+            catch (Exception exxx)
+            {
+                AppContext.Logger.WriteEvent("unable to write ip and date", exxx);
+            }
+        }
+    }
+
+
+}

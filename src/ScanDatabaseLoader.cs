@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.Data.SQLite;
+using System.IO;
+using System.Windows.Forms;
+using ElraRo.SecBase;
+
+public sealed class ScanDatabaseLoader
+{
+	private readonly ScanState cmd;
+
+	public ScanDatabaseLoader()
+	{
+		cmd = new ScanState();
+	}
+
+	/// <summary>
+	/// Returns 0 when the database file is missing or reading fails.
+	/// </summary>
+	public int GetDatabaseVersion()
+	{
+		ScanState currentCmd = null;
+		int dbVer = 0;
+		try
+		{
+			if (PathHelper.kye(AppContext.fiv()))
+			{
+				currentCmd = new ScanState();
+				currentCmd.chf(AppContext.fiv(), false, true, true, "", "");
+				dbVer = currentCmd.kza("select Version from DatabaseDetail");
+				if (currentCmd.chg().State == ConnectionState.Open)
+				{
+					currentCmd.chg().Close();
+				}
+			}
+		}
+		catch (Exception ex)
+		{
+			currentCmd = null;
+			AppContext.fda.emu("cDataLoader|GetDatabaseVersion|", ex);
+			dbVer = 0;
+		}
+		return dbVer;
+	}
+
+	/// <summary>
+	/// The list is always created or cleared first, so on false it is empty. Only string elements
+	/// are added; other types of T read rows but add nothing.
+	/// </summary>
+	public bool FillDataFromDb<T>(ref List<T> datalist1, eSecScanType listName, bool convertToLower, string conditionClause)
+	{
+		if (datalist1 == null)
+		{
+			datalist1 = new List<T>();
+		}
+		else
+		{
+			datalist1.Clear();
+		}
+		SQLiteDataReader sqlReader = null;
+		try
+		{
+			if (!File.Exists(AppContext.fiv()))
+			{
+				return false;
+			}
+			cmd.chg(AppContext.fiv());
+			// conditionClause is appended after the table name as raw SQL text.
+			sqlReader = cmd.kyz("select d from " + EnumKeyResolver.epo(listName) + " " + conditionClause);
+			int counter = 0;
+			while (sqlReader.Read())
+			{
+				counter++;
+				if (typeof(T).Equals(typeof(string)))
+				{
+					string stringVal = sqlReader.GetString(0);
+					if (convertToLower)
+					{
+						stringVal = stringVal.ToLower();
+					}
+					datalist1.Add((T)Convert.ChangeType(stringVal, typeof(string)));
+				}
+			}
+		}
+		catch (Exception ex)
+		{
+			AppContext.fda.emu(string.Format("FilldataFromDB|"), ex);
+			return false;
+		}
+		finally
+		{
+			// This also runs on the early return for a missing file.
+			if (sqlReader != null)
+			{
+				sqlReader.Dispose();
+			}
+			if (cmd.chg() != null)
+			{
+				cmd.chg().Close();
+			}
+		}
+		GC.Collect();
+		return true;
+	}
+}
