@@ -10,6 +10,7 @@ namespace App.Dashboard
     using System.Threading;
     using System.Windows;
     using System.Windows.Threading;
+    using AppContext = global::AppContext;
 
     #endregion
     /// <summary>

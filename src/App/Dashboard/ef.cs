@@ -1,0 +1,127 @@
+namespace App.Dashboard
+{
+    using System;
+    using System.Collections.Generic;
+    using System.IO;
+    using System.IO.Pipes;
+    using System.Threading;
+    using System.Windows.Threading;
+    using AppContext = global::AppContext;
+
+    /// <summary>
+    /// Single instance of the application T. The first copy owns a named mutex and listens on a
+    /// named pipe, both named from the unique id; a later copy sends its command line through the
+    /// pipe and is told to end. The first copy hands the lines to T's vq member on its UI thread.
+    /// </summary>
+    public static class ef<T> where T : class, vq
+    {
+        private static Mutex singleInstanceMutex;
+        private static string channelName;
+        private static Dispatcher dispatcher;
+        private static Thread listener;
+
+        /// <summary>True for the first copy; a later copy forwards its arguments and gets false.</summary>
+        public static bool box(string uniqueName)
+        {
+            bool firstInstance;
+            string applicationIdentifier = uniqueName + Environment.UserName;
+            channelName = applicationIdentifier + "_SingleInstanceChannel";
+            singleInstanceMutex = new Mutex(true, applicationIdentifier, out firstInstance);
+            if (firstInstance)
+            {
+                dispatcher = Dispatcher.CurrentDispatcher;
+                listener = new Thread(Listen) { IsBackground = true, Name = channelName };
+                listener.Start();
+            }
+            else
+            {
+                singleInstanceMutex.Close();
+                singleInstanceMutex = null;
+                SignalFirstInstance(Environment.GetCommandLineArgs());
+            }
+            return firstInstance;
+        }
+
+        /// <summary>Releases the mutex and closes the channel on exit.</summary>
+        public static void kve()
+        {
+            Mutex mutex = singleInstanceMutex;
+            singleInstanceMutex = null;
+            if (mutex != null)
+            {
+                mutex.ReleaseMutex();
+                mutex.Close();
+            }
+            if (listener != null)
+            {
+                listener = null;
+                // Wakes the listener that waits for a connection, so it sees the channel closed.
+                SignalFirstInstance(new string[0]);
+            }
+        }
+
+        private static void SignalFirstInstance(IList<string> args)
+        {
+            try
+            {
+                using (NamedPipeClientStream client = new NamedPipeClientStream(".", channelName, PipeDirection.Out))
+                {
+                    client.Connect(3000);
+                    StreamWriter writer = new StreamWriter(client);
+                    foreach (string arg in args)
+                    {
+                        writer.WriteLine(arg);
+                    }
+                    writer.Flush();
+                }
+            }
+            catch (Exception ex)
+            {
+                AppContext.fda.emu("SingleInstance|SignalFirstInstance|", ex);
+            }
+        }
+
+        private static void Listen()
+        {
+            while (listener != null)
+            {
+                try
+                {
+                    List<string> args = new List<string>();
+                    using (NamedPipeServerStream server = new NamedPipeServerStream(channelName, PipeDirection.In))
+                    {
+                        server.WaitForConnection();
+                        StreamReader reader = new StreamReader(server);
+                        string line;
+                        while ((line = reader.ReadLine()) != null)
+                        {
+                            args.Add(line);
+                        }
+                    }
+                    if (listener != null)
+                    {
+                        dispatcher.BeginInvoke(new Action<IList<string>>(ActivateFirstInstance), args);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    AppContext.fda.emu("SingleInstance|Listen|", ex);
+                    // A client that broke off is skipped; any other failure ends the channel.
+                    if (!(ex is IOException))
+                    {
+                        return;
+                    }
+                }
+            }
+        }
+
+        private static void ActivateFirstInstance(IList<string> args)
+        {
+            T application = System.Windows.Application.Current as T;
+            if (application != null)
+            {
+                application.__nf834f8da871f195ea673aeca(args);
+            }
+        }
+    }
+}
