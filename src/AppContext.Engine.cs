@@ -1,0 +1,9 @@
+public static partial class AppContext
+{
+    public static readonly AppUtilities fde = new AppUtilities();
+
+    public static AppUtilities RegistryUtil
+    {
+        get { return fde; }
+    }
+}

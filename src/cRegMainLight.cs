@@ -1,0 +1,211 @@
+using System;
+using System.Diagnostics;
+using Microsoft.Win32;
+
+/// <summary>
+/// Light registry access by root and key path, on Microsoft.Win32.Registry. The readable and the
+/// short names of each operation hand on to one implementation.
+/// </summary>
+public class cRegMainLight
+{
+    public enum ROOT_KEY
+    {
+        HKEY_CLASSES_ROOT,
+        HKEY_CURRENT_USER,
+        HKEY_LOCAL_MACHINE
+    }
+
+    public enum alt
+    {
+        FirstItem,
+        ShowNormal
+    }
+
+    public enum OpenMode
+    {
+        e_Reg_Default_OpenKeyDisp
+    }
+
+    /// <summary>Root from its name, long ("HKEY_CURRENT_USER") or short ("HKCU").</summary>
+    public static ROOT_KEY lzo(string root)
+    {
+        switch (root.Trim().ToUpperInvariant())
+        {
+            case "HKEY_CLASSES_ROOT":
+            case "HKCR":
+                return ROOT_KEY.HKEY_CLASSES_ROOT;
+            case "HKEY_CURRENT_USER":
+            case "HKCU":
+                return ROOT_KEY.HKEY_CURRENT_USER;
+            case "HKEY_LOCAL_MACHINE":
+            case "HKLM":
+                return ROOT_KEY.HKEY_LOCAL_MACHINE;
+        }
+        throw new ArgumentException("Unknown registry root: " + root);
+    }
+
+    private static RegistryKey Open(ROOT_KEY root, string key, bool writable)
+    {
+        return AppContext.fde.fsv(root).OpenSubKey(key, writable);
+    }
+
+    /// <summary>True when the key exists.</summary>
+    public bool lzj(ROOT_KEY root, string key)
+    {
+        using (RegistryKey registryKey = Open(root, key, false))
+        {
+            return registryKey != null;
+        }
+    }
+
+    /// <summary>True when the key holds the named value.</summary>
+    public bool lzr(ROOT_KEY root, string key, string value)
+    {
+        using (RegistryKey registryKey = Open(root, key, false))
+        {
+            return registryKey != null && registryKey.GetValue(value) != null;
+        }
+    }
+
+    public bool hasSubKeys(ROOT_KEY root, string key)
+    {
+        return this.kkx(root, key);
+    }
+
+    /// <summary>True when the key exists and has subkeys.</summary>
+    public bool kkx(ROOT_KEY root, string key)
+    {
+        using (RegistryKey registryKey = Open(root, key, false))
+        {
+            return registryKey != null && registryKey.SubKeyCount > 0;
+        }
+    }
+
+    public string getRegValueStr(ROOT_KEY root, string key, string value)
+    {
+        return this.klc(root, key, value);
+    }
+
+    /// <summary>The value as text; empty when the key or the value is missing.</summary>
+    public string klc(ROOT_KEY root, string key, string value)
+    {
+        using (RegistryKey registryKey = Open(root, key, false))
+        {
+            object data = (registryKey == null) ? null : registryKey.GetValue(value);
+            return (data == null) ? string.Empty : data.ToString();
+        }
+    }
+
+    public bool RemoveKeyTree(ROOT_KEY root, string key)
+    {
+        return this.klb(root, key);
+    }
+
+    /// <summary>Deletes the key with all its subkeys; false when it is missing or cannot be deleted.</summary>
+    public bool klb(ROOT_KEY root, string key)
+    {
+        try
+        {
+            AppContext.fde.fsv(root).DeleteSubKeyTree(key);
+            return true;
+        }
+        catch (Exception ex)
+        {
+            AppContext.fda.emu("cRegMainLight|RemoveKeyTree", ex);
+            return false;
+        }
+    }
+
+    public bool removeStringValue(ROOT_KEY root, string key, string value)
+    {
+        return this.lzt(root, key, value);
+    }
+
+    /// <summary>Deletes one value; false when the key or the value is missing.</summary>
+    public bool lzt(ROOT_KEY root, string key, string value)
+    {
+        try
+        {
+            using (RegistryKey registryKey = Open(root, key, true))
+            {
+                if (registryKey == null || registryKey.GetValue(value) == null)
+                {
+                    return false;
+                }
+                registryKey.DeleteValue(value);
+                return true;
+            }
+        }
+        catch (Exception ex)
+        {
+            AppContext.fda.emu("cRegMainLight|removeStringValue", ex);
+            return false;
+        }
+    }
+
+    public bool setStringValue(ROOT_KEY root, string key, string name, string data)
+    {
+        return this.kkw(root, key, name, data);
+    }
+
+    /// <summary>Writes a string value, creating the key when needed.</summary>
+    public bool kkw(ROOT_KEY root, string key, string name, string data)
+    {
+        try
+        {
+            using (RegistryKey registryKey = AppContext.fde.fsv(root).CreateSubKey(key))
+            {
+                registryKey.SetValue(name, data ?? string.Empty, RegistryValueKind.String);
+                return true;
+            }
+        }
+        catch (Exception ex)
+        {
+            AppContext.fda.emu("cRegMainLight|setStringValue", ex);
+            return false;
+        }
+    }
+
+    public bool kkv(string path, alt mode)
+    {
+        return this.OpenWithShell(path, OpenMode.e_Reg_Default_OpenKeyDisp);
+    }
+
+    /// <summary>Opens a program, folder or document through the shell.</summary>
+    public bool OpenWithShell(string path, OpenMode mode)
+    {
+        try
+        {
+            Process.Start(new ProcessStartInfo(path) { UseShellExecute = true, WindowStyle = ProcessWindowStyle.Normal });
+            return true;
+        }
+        catch (Exception ex)
+        {
+            AppContext.fda.emu("cRegMainLight|OpenWithShell", ex);
+            return false;
+        }
+    }
+
+    public bool lzn(string keyPath)
+    {
+        return this.SetLastKey(keyPath);
+    }
+
+    /// <summary>Sets the key that regedit shows when it opens next.</summary>
+    public bool SetLastKey(string keyPath)
+    {
+        try
+        {
+            using (RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Applets\Regedit"))
+            {
+                registryKey.SetValue("LastKey", keyPath);
+                return true;
+            }
+        }
+        catch (Exception ex)
+        {
+            AppContext.fda.emu("cRegMainLight|SetLastKey", ex);
+            return false;
+        }
+    }
+}
