@@ -1,0 +1,53 @@
+using System.IO;
+
+namespace ElraRo.Settings
+{
+    /// <summary>
+    /// The one store of the last-scan settings and the trial-clean stats (XML files in the data folder,
+    /// through the serializer). AppContext.fdb, OptimizeModel, LastScanStore, Settings, om_cReadWriteDb,
+    /// ScanData, Database and AppLogger.SettingsStore all hold this one instance.
+    /// </summary>
+    public sealed class LastScanStore
+    {
+        public string LastScanPath { get { return System.IO.Path.Combine(AppContext.DataFolder, "LastScan.xml"); } }
+
+        public string TrialCleanPath { get { return System.IO.Path.Combine(AppContext.DataFolder, "TrialClean.xml"); } }
+
+        /// <summary>True when last-scan settings have been saved.</summary>
+        public bool arc() { return File.Exists(LastScanPath); }
+
+        /// <summary>The saved last-scan settings; new (not scanned) ones when none are saved or the file is unreadable.</summary>
+        public cLastScanSettings ktt()
+        {
+            cLastScanSettings settings = null;
+            return AppContext.fdd.LoadFromFile(ref settings, LastScanPath) && settings != null ? settings : new cLastScanSettings();
+        }
+
+        public bool aqo(cLastScanSettings settings) { return AppContext.fdd.dny(settings, LastScanPath, true); }
+
+        /// <summary>The saved trial-clean stats; new ones when none are saved.</summary>
+        public cTrialCleanStats ktv()
+        {
+            cTrialCleanStats stats = null;
+            return AppContext.fdd.LoadFromFile(ref stats, TrialCleanPath) && stats != null ? stats : new cTrialCleanStats();
+        }
+
+        public bool SaveTrialCleanStats(cTrialCleanStats stats) { return AppContext.fdd.dny(stats, TrialCleanPath, true); }
+
+        public cLastScanSettings GetLastScanSettings() { return ktt(); }
+        public cLastScanSettings LoadLastScanSettings() { return ktt(); }
+        public cLastScanSettings ReadIssuesCounts() { return ktt(); }
+        public cLastScanSettings GetTotals() { return ktt(); }
+        public cLastScanSettings GetScanSummary() { return ktt(); }
+        public cTrialCleanStats GetTrialCleanStats() { return ktv(); }
+        public cTrialCleanStats GetTrialCleanConfigStats() { return ktv(); }
+        public cTrialCleanStats ReadTrialCleanStats() { return ktv(); }
+
+        /// <summary>Saves last-scan settings or trial-clean stats, whichever is given.</summary>
+        public bool SaveSettings(object settings)
+        {
+            cTrialCleanStats stats = settings as cTrialCleanStats;
+            return stats != null ? SaveTrialCleanStats(stats) : aqo(settings as cLastScanSettings);
+        }
+    }
+}

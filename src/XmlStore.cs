@@ -1,0 +1,95 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Xml.Serialization;
+
+/// <summary>
+/// The program's one XML serializer, behind AppContext.fdd (dnj/dny/dnz), XmlHelper, XmlFunctions
+/// and AppLogger.Serializer.
+/// </summary>
+public sealed class XmlStore
+{
+    /// <summary>Saves obj as XML to path; with overwrite false an existing file is kept and false returned.</summary>
+    public bool dny<T>(T obj, string path, bool overwrite)
+    {
+        try
+        {
+            if (obj == null || (!overwrite && File.Exists(path)))
+            {
+                return false;
+            }
+            string folder = Path.GetDirectoryName(path);
+            if (!string.IsNullOrEmpty(folder))
+            {
+                Directory.CreateDirectory(folder);
+            }
+            using (StreamWriter writer = new StreamWriter(path, false))
+            {
+                new XmlSerializer(typeof(T)).Serialize(writer, obj);
+            }
+            return true;
+        }
+        catch (Exception ex)
+        {
+            AppContext.fda.emu("XmlStore|Save|" + path, ex);
+            return false;
+        }
+    }
+
+    public bool dnj<T>(List<T> list, string path) { return dny(list, path, true); }
+
+    /// <summary>Loads a T from an XML file; false (obj untouched) when the file is missing or unreadable.</summary>
+    public bool LoadFromFile<T>(ref T obj, string path)
+    {
+        try
+        {
+            if (!File.Exists(path))
+            {
+                return false;
+            }
+            using (StreamReader reader = new StreamReader(path))
+            {
+                obj = (T)new XmlSerializer(typeof(T)).Deserialize(reader);
+            }
+            return true;
+        }
+        catch (Exception ex)
+        {
+            AppContext.fda.emu("XmlStore|Load|" + path, ex);
+            return false;
+        }
+    }
+
+    /// <summary>A serialized List&lt;T&gt;, given as XML text or as the path of an XML file; empty on failure.</summary>
+    public IEnumerable<T> dnz<T>(string xmlOrPath)
+    {
+        List<T> list = null;
+        try
+        {
+            if (!string.IsNullOrEmpty(xmlOrPath) && !xmlOrPath.TrimStart().StartsWith("<"))
+            {
+                LoadFromFile(ref list, xmlOrPath);
+            }
+            else if (!string.IsNullOrEmpty(xmlOrPath))
+            {
+                using (StringReader reader = new StringReader(xmlOrPath))
+                {
+                    list = (List<T>)new XmlSerializer(typeof(List<T>)).Deserialize(reader);
+                }
+            }
+        }
+        catch (Exception ex)
+        {
+            AppContext.fda.emu("XmlStore|Read|", ex);
+        }
+        return list ?? new List<T>();
+    }
+
+    public bool SaveToFile<T>(T obj, string path, bool overwrite) { return dny(obj, path, overwrite); }
+
+    public bool SerializeToFile<T>(T obj, string path, bool overwrite) { return dny(obj, path, overwrite); }
+
+    public bool SaveLogDetails<T>(T obj, string path, bool overwrite) { return dny(obj, path, overwrite); }
+
+    public IEnumerable<T> Deserialize<T>(string xmlOrPath) { return dnz<T>(xmlOrPath); }
+}
