@@ -301,7 +301,7 @@ namespace ElraRo.Base
 
 
 
-    public sealed class cEnumsAll
+    public sealed partial class cEnumsAll
 
     {
 

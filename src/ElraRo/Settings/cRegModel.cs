@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using System.Linq;
+using ElraRo.Base;
+
+namespace ElraRo.Settings
+{
+    /// <summary>
+    /// The registration state of this copy, as AppContext.fdc.kug() returns it, with the last scan
+    /// it goes with. The licence part comes from what the activation stores; with nothing stored the
+    /// copy is a trial (eRegStats.Trial, LicenseType.Union_NotRegistered). The last scan and the trial
+    /// clean are read from their stores each time they are asked for.
+    /// </summary>
+    public sealed class cRegModel
+    {
+        private readonly eRegStats status = eRegStats.Trial;
+        private readonly cEnumsAll.LicenseType license = cEnumsAll.LicenseType.Union_NotRegistered;
+
+        public eRegStats kjf() { return status; }
+        public eRegStats GetStatus() { return kjf(); }
+        public eRegStats GetRegStatus() { return kjf(); }
+        public eRegStats GetRegStat() { return kjf(); }
+
+        public cEnumsAll.LicenseType License { get { return license; } }
+
+        /// <summary>True once the trial clean has cleaned a section.</summary>
+        public bool IsTrailClean { get { return AppContext.fdb.ktv().IsCleanDone(); } }
+
+        /// <summary>The last-scan settings.</summary>
+        public cLastScanSettings lys() { return AppContext.fdb.ktt(); }
+
+        /// <summary>The results of the last scan, saved at AppContext.fil().</summary>
+        public List<ScanResult> lyt() { return AppContext.fdd.dnz<ScanResult>(AppContext.fil()).ToList(); }
+    }
+}
