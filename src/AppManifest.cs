@@ -87,3 +87,17 @@ internal sealed class AppManifest
     [JsonProperty("isNotShownOnWebsite")]
     public string IsNotShownOnWebsite { get; set; }
 }
+
+/// <summary>
+/// One entry of the catalog's "samples" list.
+/// </summary>
+internal sealed class SampleItem
+{
+}
+
+/// <summary>
+/// One entry of the catalog's "sources" list.
+/// </summary>
+internal sealed class SourceItem
+{
+}

@@ -138,4 +138,18 @@ public static partial class EnumExtensions
         }
         return null;
     }
+
+    /// <summary>
+    /// Yields each defined non-zero member of T whose bits are all set in value.
+    /// </summary>
+    private static IEnumerable<T> enumIterator<T>(T value) where T : struct
+    {
+        foreach (T flag in Enum.GetValues(typeof(T)))
+        {
+            if (Convert.ToInt64(flag) != 0 && value.HasAllFlags(flag))
+            {
+                yield return flag;
+            }
+        }
+    }
 }

@@ -23,11 +23,11 @@ namespace App.Dashboard
 			}
 		}
 
-		public ObservableCollection<SuggestionItem> AutoCompleteItems
+		public ObservableCollection<SelectionModel> AutoCompleteItems
 		{
 			get
 			{
-				return (ObservableCollection<SuggestionItem>)base.GetValue(AutoCompleteComboBox.AutoCompleteItemsProperty);
+				return (ObservableCollection<SelectionModel>)base.GetValue(AutoCompleteComboBox.AutoCompleteItemsProperty);
 			}
 			set
 			{
@@ -45,7 +45,7 @@ namespace App.Dashboard
 			try
 			{
 				comboBox = (AutoCompleteComboBox)sender;
-				comboBox.ItemsSource = (ObservableCollection<SuggestionItem>)e.NewValue;
+				comboBox.ItemsSource = (ObservableCollection<SelectionModel>)e.NewValue;
 			}
 			catch (Exception ex)
 			{
@@ -238,7 +238,7 @@ namespace App.Dashboard
 			{
 				if (e.AddedItems.Count > 0)
 				{
-					SuggestionItem suggestionItem = (SuggestionItem)e.AddedItems[0];
+					SelectionModel suggestionItem = (SelectionModel)e.AddedItems[0];
 					this.selectedText = suggestionItem.SelectedDisplayValue;
 				}
 			}
@@ -400,7 +400,7 @@ namespace App.Dashboard
 			}
 		}
 
-		public static DependencyProperty AutoCompleteItemsProperty = DependencyProperty.Register("AutoCompleteItems", typeof(ObservableCollection<SuggestionItem>), typeof(AutoCompleteComboBox), new UIPropertyMetadata(new ObservableCollection<SuggestionItem>(), new PropertyChangedCallback(AutoCompleteComboBox.OnAutoCompleteItemsChanged)));
+		public static DependencyProperty AutoCompleteItemsProperty = DependencyProperty.Register("AutoCompleteItems", typeof(ObservableCollection<SelectionModel>), typeof(AutoCompleteComboBox), new UIPropertyMetadata(new ObservableCollection<SelectionModel>(), new PropertyChangedCallback(AutoCompleteComboBox.OnAutoCompleteItemsChanged)));
 
 		public static DependencyProperty SelectedContentProperty = DependencyProperty.Register("SelectedContent", typeof(string), typeof(AutoCompleteComboBox), new UIPropertyMetadata("", new PropertyChangedCallback(AutoCompleteComboBox.OnSelectedContentChanged)));
 
@@ -429,6 +429,11 @@ namespace App.Dashboard
 			public SelectedTextEventArgs(string text)
 			{
 				this.text = text;
+			}
+
+			public string imy()
+			{
+				return this.text;
 			}
 
 			private string text;

@@ -138,6 +138,13 @@ namespace ElraRo.Base.SecScanner
 
     }
 
+    [Serializable]
+    public class cRegistryItem
+    {
+    }
 
-
+    [Serializable]
+    public class cBrowserSettings
+    {
+    }
 }

@@ -63,15 +63,15 @@ namespace FENRIREL.ViewModel.Utils {
           }
         }
 
-        // MaxText is read as a ResultLevel. A count above zero shows that level's label; zero or a
+        // MaxText is read as a ScanStates.ScanLevel. A count above zero shows that level's label; zero or a
         // negative count shows the Low label.
         if ((MaxText != null) && value != null && (value is int)) {
-          ResultLevel e = (ResultLevel) MaxText.Value;
+          ScanStates.ScanLevel e = (ScanStates.ScanLevel) MaxText.Value;
           int i = (int) value;
           if (i > 0) {
             return LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(e));
           }
-          return LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(ResultLevel.Low));
+          return LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(ScanStates.ScanLevel.Low));
         }
       }
       catch (Exception e) {

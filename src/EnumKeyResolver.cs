@@ -1,0 +1,62 @@
+using System;
+using System.ComponentModel;
+
+/// <summary>
+/// Gives the text keys, table names and file names that enum members carry in their attributes.
+/// </summary>
+public static class EnumKeyResolver
+{
+    /// <summary>
+    /// The member's [Value], through EnumExtensions.GetCustomValue for the value's own enum type;
+    /// null when it has none.
+    /// </summary>
+    public static string epo(Enum value)
+    {
+        return (string)typeof(EnumExtensions).GetMethod("GetCustomValue")
+            .MakeGenericMethod(value.GetType()).Invoke(null, new object[] { value });
+    }
+
+    public static string GetKey(Enum value)
+    {
+        return epo(value);
+    }
+
+    public static string GetTextKey(Enum value)
+    {
+        return epo(value);
+    }
+
+    public static string GetTitleKey(Enum value)
+    {
+        return epo(value);
+    }
+
+    /// <summary>
+    /// The member's [Description]; null when it has none.
+    /// </summary>
+    public static string GetDetailKey(Enum value)
+    {
+        DescriptionAttribute attribute = GetAttribute<DescriptionAttribute>(value);
+        return attribute != null ? attribute.Description : null;
+    }
+
+    public static string GetDescriptionKey(Enum value)
+    {
+        return GetDetailKey(value);
+    }
+
+    /// <summary>
+    /// The member's [ActionText]; null when it has none.
+    /// </summary>
+    public static string GetShortKey(Enum value)
+    {
+        ActionTextAttribute attribute = GetAttribute<ActionTextAttribute>(value);
+        return attribute != null ? attribute.TextKey : null;
+    }
+
+    private static T GetAttribute<T>(Enum value) where T : Attribute
+    {
+        string name = Enum.GetName(value.GetType(), value);
+        return name == null ? null : Attribute.GetCustomAttribute(value.GetType().GetField(name), typeof(T)) as T;
+    }
+}
