@@ -26,17 +26,17 @@ namespace App.Dashboard
             bool firstInstance;
             string applicationIdentifier = uniqueName + Environment.UserName;
             channelName = applicationIdentifier + "_SingleInstanceChannel";
-            singleInstanceMutex = new Mutex(true, applicationIdentifier, out firstInstance);
+            Mutex mutex = new Mutex(true, applicationIdentifier, out firstInstance);
             if (firstInstance)
             {
+                singleInstanceMutex = mutex;
                 dispatcher = Dispatcher.CurrentDispatcher;
                 listener = new Thread(Listen) { IsBackground = true, Name = channelName };
                 listener.Start();
             }
             else
             {
-                singleInstanceMutex.Close();
-                singleInstanceMutex = null;
+                mutex.Close();
                 SignalFirstInstance(Environment.GetCommandLineArgs());
             }
             return firstInstance;
@@ -83,7 +83,7 @@ namespace App.Dashboard
 
         private static void Listen()
         {
-            while (listener != null)
+            while (listener == Thread.CurrentThread)
             {
                 try
                 {
@@ -98,7 +98,7 @@ namespace App.Dashboard
                             args.Add(line);
                         }
                     }
-                    if (listener != null)
+                    if (listener == Thread.CurrentThread)
                     {
                         dispatcher.BeginInvoke(new Action<IList<string>>(ActivateFirstInstance), args);
                     }

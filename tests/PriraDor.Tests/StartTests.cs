@@ -1,0 +1,92 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using App.Dashboard;
+using ElraRo.Base;
+using ElraRo.Settings;
+using Xunit;
+
+/// <summary>
+/// The start: the registration state that InitializeEngine loads (AppContext.fdc) and the single
+/// instance (ef&lt;T&gt;). Each test uses a data folder and settings key of its own.
+/// </summary>
+[Collection("AppContext")]
+public class StartTests : IDisposable
+{
+    private readonly string folder = Path.Combine(Path.GetTempPath(), "PriraDorStart_" + Guid.NewGuid().ToString("N"));
+
+    public StartTests()
+    {
+        AppContext.DataFolder = folder;
+        AppContext.SettingsKey = @"Software\PriraDorTests\" + Guid.NewGuid().ToString("N");
+    }
+
+    public void Dispose()
+    {
+        if (Directory.Exists(folder))
+        {
+            Directory.Delete(folder, true);
+        }
+    }
+
+    [Fact]
+    public void EmptyStoreGivesAnUnregisteredTrialWithNoResults()
+    {
+        AppContext.fdc.kuh();
+        cRegModel registration = AppContext.fdc.kug();
+
+        Assert.Equal(eRegStats.Trial, registration.kjf());
+        Assert.Equal(eRegStats.Trial, AppContext.Registration.GetLicense().GetStatus());
+        Assert.Equal(eRegStats.Trial, AppContext.RegManager.GetRegModel().GetRegStat());
+        Assert.Equal(cEnumsAll.LicenseType.Union_NotRegistered, AppContext.CurrentLicense);
+        Assert.False(AppContext.IsFullVersion);
+        Assert.False(registration.IsTrailClean);
+        Assert.Empty(registration.lyt());
+        Assert.Equal(0, registration.lys().TotalErrorCount);
+    }
+
+    [Fact]
+    public void StoredLastScanAndResultsComeBackButDoNotRegister()
+    {
+        AppContext.fdb.aqo(new cLastScanSettings { TotalErrorCount = 7, RegCount = 5, SecCount = 2 });
+        List<ScanResult> results = new List<ScanResult> { new ScanResult { Id = 1, sGuid = "a" }, new ScanResult { Id = 2, sGuid = "b" } };
+        Assert.True(AppContext.fdd.dny(results, AppContext.fil(), true));
+        cTrialCleanStats trialClean = new cTrialCleanStats();
+        trialClean.SetRegistryCleaned(true);
+        AppContext.fdb.SaveTrialCleanStats(trialClean);
+
+        AppContext.fdc.kuh();
+        cRegModel registration = AppContext.om_cRegDetails.GetRegistration();
+
+        Assert.Equal(7, registration.lys().TotalErrorCount);
+        Assert.Equal(5, registration.lys().RegCount);
+        Assert.Equal(new[] { "a", "b" }, registration.lyt().ConvertAll(r => r.sGuid));
+        Assert.True(registration.IsTrailClean);
+        Assert.Equal(eRegStats.Trial, registration.kjf());
+        Assert.False(AppContext.IsFullVersion);
+    }
+
+    private sealed class TestApplication : vq
+    {
+        public bool __nf834f8da871f195ea673aeca(IList<string> external_cmd) { return true; }
+    }
+
+    [Fact]
+    public void OnlyOneCopyRunsUntilItEnds()
+    {
+        string id = Guid.NewGuid().ToString();
+
+        Assert.True(ef<TestApplication>.box(id));
+        try
+        {
+            // A second launch hands its command line to the first copy and is told to end.
+            Assert.False(ef<TestApplication>.box(id));
+        }
+        finally
+        {
+            ef<TestApplication>.kve();
+        }
+        Assert.True(ef<TestApplication>.box(id));
+        ef<TestApplication>.kve();
+    }
+}
