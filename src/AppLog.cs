@@ -32,6 +32,8 @@ public sealed class AppLog
 
     public void Write(string fmt, params object[] args) { Write("", Format(fmt, args), null); }
 
+    public void Write(string tag, Exception ex) { emu(tag, ex); }
+
     public void emu(string tag, Exception ex) { Write(tag, ex == null ? "" : ex.Message, ex); }
 
     public void emu(string fmt, params object[] args) { Write("", Format(fmt, args), null); }

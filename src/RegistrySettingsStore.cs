@@ -8,6 +8,24 @@ using Microsoft.Win32;
 /// </summary>
 public sealed class RegistrySettingsStore
 {
+    private System.Collections.Generic.Dictionary<string, string> defaults;
+
+    /// <summary>The shipped defaults (Defaults.txt beside the program) of the string settings such as the URLs.</summary>
+    public string Default(string name)
+    {
+        if (defaults == null)
+        {
+            defaults = Localizer.ReadTable(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Defaults.txt"));
+        }
+        string value;
+        return defaults.TryGetValue(name, out value) ? value : "";
+    }
+
+    /// <summary>A string setting, or its shipped default.</summary>
+    public string GetString(string name) { return Get(name, Default(name)); }
+
+    public void SetNextReminder(DateTime when) { Set("reminder", when.ToString("o"), RegistryValueKind.String); }
+
     /// <summary>The stored value converted to T, or def when the value is missing or does not convert.</summary>
     public T Get<T>(string name, T def)
     {

@@ -451,6 +451,8 @@ namespace ElraRo.Base
 
             None = 0,
 
+            Unknown = None,
+
 
 
             [Value("tnstup")]

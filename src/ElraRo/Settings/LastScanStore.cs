@@ -43,6 +43,20 @@ namespace ElraRo.Settings
         public cTrialCleanStats GetTrialCleanConfigStats() { return ktv(); }
         public cTrialCleanStats ReadTrialCleanStats() { return ktv(); }
 
+        /// <summary>The last scan's count of found items in one category.</summary>
+        public int GetCategoryErrorCount(ElraRo.Base.cEnumsAll.ScanCategories category)
+        {
+            cLastScanSettings last = ktt();
+            switch (category)
+            {
+                case ElraRo.Base.cEnumsAll.ScanCategories.Security: return last.SecCount;
+                case ElraRo.Base.cEnumsAll.ScanCategories.DiskSpeedup: return last.JunkPrivCount;
+                case ElraRo.Base.cEnumsAll.ScanCategories.SystemSpeedup: return last.RegCount;
+                case ElraRo.Base.cEnumsAll.ScanCategories.WebProtection: return last.WebSecCount;
+                default: return last.TotalErrorCount;
+            }
+        }
+
         /// <summary>Saves last-scan settings or trial-clean stats, whichever is given.</summary>
         public bool SaveSettings(object settings)
         {

@@ -43,6 +43,7 @@ namespace ElraRo.Settings
         public int CleanJunkPrivCount { get; set; }
         public cEnumsAll.eCleanStatus CleanStatus { get; set; }
         public DateTime LastScanDate { get; set; }
+        public DateTime LastCleanDate { get; set; }
         public string Path { get; set; }
 
         public int JunkPrivCount { get { return JunkCount + PrivCount; } }

@@ -1,0 +1,92 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using ElraRo.Base;
+using ElraRo.Settings;
+using Microsoft.Win32;
+
+/// <summary>
+/// The program's settings object (AppContext.Settings = AppContext.LanguageConfig = AppLogger.Settings):
+/// the languages read from Languages/Languages.txt and the chosen one, kept in the settings store;
+/// its last-scan members hand on to the last-scan store.
+/// </summary>
+public sealed class ProgramSettings
+{
+    private List<ScanEntry> languages;
+    private ScanEntry currentLanguage;
+
+    public List<ScanEntry> Languages
+    {
+        get
+        {
+            if (languages == null)
+            {
+                languages = new List<ScanEntry>();
+                foreach (string line in ReadLines(Path.Combine(Localizer.LanguageFolder, "Languages.txt")))
+                {
+                    string[] parts = line.Split('|');
+                    cEnumsAll.Language language;
+                    if (parts.Length == 3 && !line.StartsWith("#") && Enum.TryParse(parts[2], out language))
+                    {
+                        languages.Add(new ScanEntry { Signature = parts[0], FullName = parts[1], Language = language });
+                    }
+                }
+            }
+            return languages;
+        }
+    }
+
+    /// <summary>The chosen language's code (setting "lang"), English by default.</summary>
+    public string LanguageCode
+    {
+        get { return AppContext.GetSetting("lang", "en"); }
+        set { AppContext.SetRegistryValue("lang", value, RegistryValueKind.String); }
+    }
+
+    public ScanEntry CurrentLanguage
+    {
+        get
+        {
+            return currentLanguage ?? Languages.FirstOrDefault(l => l.Signature == LanguageCode)
+                ?? new ScanEntry { Signature = "en", FullName = "English", Language = cEnumsAll.Language.English };
+        }
+        set { currentLanguage = value; }
+    }
+
+    public LanguageItem Language
+    {
+        get
+        {
+            ScanEntry entry = CurrentLanguage;
+            return new LanguageItem { enum_Languages = (int)entry.Language, Lang = entry.Signature, strLang = entry.FullName };
+        }
+    }
+
+    /// <summary>Stores the current language and reloads the text table.</summary>
+    public void Save()
+    {
+        if (currentLanguage != null)
+        {
+            LanguageCode = currentLanguage.Signature;
+        }
+        new Localizer().Load();
+    }
+
+    public cLastScanSettings GetLastScanSettings() { return AppContext.fdb.ktt(); }
+
+    public cTrialCleanStats GetTrialCleanConfigStats() { return AppContext.fdb.ktv(); }
+
+    private static string[] ReadLines(string path)
+    {
+        try
+        {
+            return File.ReadAllLines(path);
+        }
+        catch (Exception ex)
+        {
+            AppContext.fda.emu("ProgramSettings|ReadLines|" + path, ex);
+            return new string[0];
+        }
+    }
+}

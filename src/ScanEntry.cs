@@ -1,0 +1,13 @@
+using ElraRo.Base;
+
+/// <summary>One language the program offers, as listed in Languages/Languages.txt.</summary>
+public sealed class ScanEntry
+{
+    public string Signature { get; set; }
+
+    public string FullName { get; set; }
+
+    public cEnumsAll.Language Language { get; set; }
+
+    public cEnumsAll.Language ActionType() { return Language; }
+}

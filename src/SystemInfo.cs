@@ -1,0 +1,34 @@
+using System;
+using Microsoft.Win32;
+
+/// <summary>What the program shows of the system (AppContext.fdg = AppContext.WinInfo).</summary>
+public sealed class SystemInfo
+{
+    private string os;
+
+    /// <summary>The Windows product name; null when it cannot be read (the text table's IDS_OSNAME stands in).</summary>
+    public string OS
+    {
+        get
+        {
+            if (os == null)
+            {
+                try
+                {
+                    using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion"))
+                    {
+                        os = key == null ? null : key.GetValue("ProductName") as string;
+                    }
+                }
+                catch (Exception ex)
+                {
+                    AppContext.fda.emu("SystemInfo|OS|", ex);
+                }
+            }
+            return os;
+        }
+    }
+
+    /// <summary>The product name shown in "... for Windows".</summary>
+    public string kpu() { return AppContext.fho(); }
+}
