@@ -1,3 +1,4 @@
+using System.Linq;
 using ElraRo.Base;
 using ElraRo.Settings;
 
@@ -16,4 +17,17 @@ public static partial class AppContext
     public static cEnumsAll.LicenseType fer { get { return CurrentLicense; } }
 
     public static bool IsFullVersion { get { return fdc.kug().kjf() == eRegStats.Registered; } }
+
+    /// <summary>
+    /// The launch arguments (fez()): those this copy was started with, or those a later launch
+    /// handed over to it (MainWindowViewModel.ift).
+    /// </summary>
+    public static string LaunchArguments = string.Join(" ", System.Environment.GetCommandLineArgs().Skip(1));
+}
+
+public static partial class AppLogger
+{
+    public static cRegDetails Registration { get { return AppContext.fdc; } }
+
+    public static bool IsActivated() { return AppContext.IsFullVersion; }
 }

@@ -6,7 +6,7 @@ using Microsoft.Win32;
 /// The shared context under another name: every member hands on to the same instance or value as
 /// the AppContext member of that concept.
 /// </summary>
-public static class AppLogger
+public static partial class AppLogger
 {
     public static AppLog Log { get { return AppContext.Log; } }
 

@@ -13,13 +13,13 @@ namespace App.Dashboard
     {
         /// <summary>
         /// A later launch of the program handed its command line to this copy (MainApplication's vq
-        /// member): it becomes the launch arguments and the main window is shown.
+        /// member): they become the launch arguments (AppContext.fez()) and the main window is shown.
         /// </summary>
         public void ift(List<string> cmds)
         {
             try
             {
-                MainApplication.commandLineArgs = cmds;
+                AppContext.LaunchArguments = string.Join(" ", cmds);
                 this.HideApplication(false);
             }
             catch (Exception ex)
