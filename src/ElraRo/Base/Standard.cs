@@ -466,6 +466,11 @@ namespace ElraRo.Base
         [ValueAttribute("IDS_WEB_HEAD4")]
         [DescriptionAttribute("H")]
         Web_Firewall = 36,
+
+        /// <summary>
+        /// Classes root (registry exclusions)
+        /// </summary>
+        ClassesRoot = 37,
     }
 
     /// <summary>

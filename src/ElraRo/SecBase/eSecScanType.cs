@@ -58,7 +58,7 @@ namespace ElraRo.SecBase
         /// <summary>
         /// Chrome Files
         /// </summary>
-        [ValueAttribute("")]
+        [ValueAttribute("chrmfiles")]
         ChromeFiles,
 
         /// <summary>

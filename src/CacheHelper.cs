@@ -1,0 +1,16 @@
+using System;
+
+/// <summary>Gives back the memory of lists loaded for a scan.</summary>
+public static class CacheHelper
+{
+    public static void cbx()
+    {
+        GC.Collect();
+        GC.WaitForPendingFinalizers();
+    }
+
+    public static void ReleaseMemory()
+    {
+        cbx();
+    }
+}

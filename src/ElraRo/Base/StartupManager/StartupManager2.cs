@@ -1,0 +1,252 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Microsoft.Win32;
+
+namespace ElraRo.Base.StartupManager
+{
+    /// <summary>
+    /// The programs Windows starts: the Run keys, the startup folders and the scheduled tasks.
+    /// Registry items keep the root-qualified key in Location and the value name in Name.
+    /// </summary>
+    public class StartupManager2
+    {
+        private static readonly string[] RunKeys = new string[]
+        {
+            @"Software\Microsoft\Windows\CurrentVersion\Run",
+            @"Software\Microsoft\Windows\CurrentVersion\RunOnce"
+        };
+
+        public List<cStartupItem> cdy = new List<cStartupItem>();
+
+        public StartupManager2(bool load)
+        {
+            if (load)
+            {
+                this.ceb(true, false);
+            }
+        }
+
+        /// <summary>Fills cdy (cleared first when reload is set); withIcons also loads each program's icon.</summary>
+        public bool ceb(bool reload, bool withIcons)
+        {
+            if (reload)
+            {
+                this.cdy.Clear();
+            }
+            bool is64 = (int)SizeFormatter.kzs() == 0;
+            foreach (string runKey in RunKeys)
+            {
+                this.ReadRunKey(cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, runKey, RegistryHelper.RegistryViewKind.Default, eStartupType.RegistryDefault_64_32_view);
+                this.ReadRunKey(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, runKey, RegistryHelper.RegistryViewKind.Default, eStartupType.RegistryDefault_64_32_view);
+                if (is64)
+                {
+                    this.ReadRunKey(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, runKey, RegistryHelper.RegistryViewKind.Registry32, eStartupType.Registry32View);
+                }
+            }
+            this.ReadStartupFolder(Environment.GetFolderPath(Environment.SpecialFolder.Startup));
+            this.ReadStartupFolder(Environment.GetFolderPath(Environment.SpecialFolder.CommonStartup));
+            this.ReadScheduledTasks();
+            if (withIcons)
+            {
+                this.cdy.ForEach(new Action<cStartupItem>(LoadIcon));
+            }
+            return true;
+        }
+
+        /// <summary>Removes one startup entry; deleteTarget also deletes the program it starts.</summary>
+        public bool ceb(cStartupItem item, bool deleteTarget, bool remove)
+        {
+            if (item == null || !remove)
+            {
+                return false;
+            }
+            try
+            {
+                switch (item.StartupType)
+                {
+                case eStartupType.RegistryDefault_64_32_view:
+                case eStartupType.Registry32View:
+                {
+                    int split = item.Location.IndexOf('\\');
+                    cRegMainLight.ROOT_KEY root = cRegMainLight.lzo(item.Location.Substring(0, split));
+                    RegistryHelper.RegistryViewKind view = (item.StartupType == eStartupType.Registry32View) ? RegistryHelper.RegistryViewKind.Registry32 : RegistryHelper.RegistryViewKind.Default;
+                    using (RegistryKey key = RegistryHelper.cci(AppContext.fde.lkt(root), view).OpenSubKey(item.Location.Substring(split + 1), true))
+                    {
+                        if (key != null && key.GetValue(item.ValueName) != null)
+                        {
+                            key.DeleteValue(item.ValueName);
+                        }
+                    }
+                    break;
+                }
+                case eStartupType.StartupFolder:
+                    if (File.Exists(item.Path))
+                    {
+                        File.Delete(item.Path);
+                    }
+                    break;
+                case eStartupType.TaskSchedule:
+                    if (RunSchtasks("/delete /tn \"" + item.Path + "\" /f") == null)
+                    {
+                        return false;
+                    }
+                    break;
+                default:
+                    return false;
+                }
+                if (deleteTarget && File.Exists(ProgramPath(item.Path)))
+                {
+                    File.Delete(ProgramPath(item.Path));
+                }
+                this.cdy.RemoveAll((cStartupItem x) => x.sGuid == item.sGuid);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                AppContext.fda.emu("StartupManager|RemoveItem", ex);
+                return false;
+            }
+        }
+
+        private void ReadRunKey(cRegMainLight.ROOT_KEY root, string keyPath, RegistryHelper.RegistryViewKind view, eStartupType type)
+        {
+            try
+            {
+                using (RegistryKey key = RegistryHelper.cci(AppContext.fde.lkt(root), view).OpenSubKey(keyPath, false))
+                {
+                    if (key == null)
+                    {
+                        return;
+                    }
+                    foreach (string valueName in key.GetValueNames().Where((string n) => n.Length > 0))
+                    {
+                        string command = Convert.ToString(key.GetValue(valueName));
+                        this.cdy.Add(new cStartupItem
+                        {
+                            Name = valueName,
+                            DisplayName = valueName,
+                            ValueName = valueName,
+                            Location = root + "\\" + keyPath,
+                            Path = command,
+                            FileName = System.IO.Path.GetFileName(ProgramPath(command)),
+                            StartupType = type,
+                            ItemEnabled = true
+                        });
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                AppContext.fda.emu("StartupManager|ReadRunKey", ex);
+            }
+        }
+
+        private void ReadStartupFolder(string folder)
+        {
+            if (string.IsNullOrEmpty(folder) || !Directory.Exists(folder))
+            {
+                return;
+            }
+            foreach (string file in Directory.GetFiles(folder).Where((string f) => !f.EndsWith("desktop.ini", StringComparison.OrdinalIgnoreCase)))
+            {
+                this.cdy.Add(new cStartupItem
+                {
+                    Name = System.IO.Path.GetFileNameWithoutExtension(file),
+                    DisplayName = System.IO.Path.GetFileNameWithoutExtension(file),
+                    Location = folder,
+                    Path = file,
+                    FileName = System.IO.Path.GetFileName(file),
+                    StartupType = eStartupType.StartupFolder,
+                    ItemEnabled = true
+                });
+            }
+        }
+
+        /// <summary>The scheduled tasks, read from the Task Scheduler's "schtasks /query" list.</summary>
+        private void ReadScheduledTasks()
+        {
+            string output = RunSchtasks("/query /fo csv /nh");
+            if (output == null)
+            {
+                return;
+            }
+            foreach (string line in output.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string taskPath = line.Split(new string[] { "\",\"" }, StringSplitOptions.None)[0].Trim('"');
+                if (!taskPath.StartsWith("\\") || this.cdy.Any((cStartupItem x) => x.StartupType == eStartupType.TaskSchedule && x.Path == taskPath))
+                {
+                    continue;
+                }
+                string name = taskPath.Substring(taskPath.LastIndexOf('\\') + 1);
+                this.cdy.Add(new cStartupItem
+                {
+                    Name = name,
+                    DisplayName = name,
+                    Location = eStartupType.TaskSchedule.ToString(),
+                    Path = taskPath,
+                    FileName = name,
+                    StartupType = eStartupType.TaskSchedule,
+                    ItemEnabled = true
+                });
+            }
+        }
+
+        /// <summary>Runs schtasks.exe; its output, or null when it cannot run or fails.</summary>
+        private static string RunSchtasks(string arguments)
+        {
+            try
+            {
+                ProcessStartInfo startInfo = new ProcessStartInfo("schtasks.exe", arguments)
+                {
+                    UseShellExecute = false,
+                    CreateNoWindow = true,
+                    RedirectStandardOutput = true
+                };
+                using (Process process = Process.Start(startInfo))
+                {
+                    string output = process.StandardOutput.ReadToEnd();
+                    process.WaitForExit();
+                    return (process.ExitCode == 0) ? output : null;
+                }
+            }
+            catch (Exception ex)
+            {
+                AppContext.fda.emu("StartupManager|schtasks", ex);
+                return null;
+            }
+        }
+
+        /// <summary>The program of a command line: the quoted part, else the text before the first space.</summary>
+        private static string ProgramPath(string command)
+        {
+            string text = (command ?? string.Empty).Trim();
+            if (text.StartsWith("\""))
+            {
+                int end = text.IndexOf('"', 1);
+                return (end > 0) ? text.Substring(1, end - 1) : text.Trim('"');
+            }
+            int space = text.IndexOf(' ');
+            return (space > 0 && !File.Exists(text)) ? text.Substring(0, space) : text;
+        }
+
+        private static void LoadIcon(cStartupItem item)
+        {
+            try
+            {
+                string program = ProgramPath(item.Path);
+                if (File.Exists(program))
+                {
+                    item.DisplayIconPath = program;
+                    item.DisplayIcon = System.Drawing.Icon.ExtractAssociatedIcon(program);
+                }
+            }
+            catch (Exception ex)
+            {
+                AppContext.fda.emu("StartupManager|LoadIcon", ex);
+            }
+        }
+    }
+}

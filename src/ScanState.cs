@@ -1,0 +1,81 @@
+using System;
+using System.Data;
+using System.Data.SQLite;
+
+/// <summary>
+/// The SQLite connection to a signature database file and the queries run on it.
+/// </summary>
+public sealed class ScanState
+{
+    private SQLiteConnection connection;
+
+    /// <summary>
+    /// Opens the database at path. create allows a missing file to be made; readOnly opens it for
+    /// reading only; password and options (raw connection-string text) are used when not empty.
+    /// </summary>
+    public SQLiteConnection chf(string path, bool create, bool readOnly, bool open, string password, string options)
+    {
+        this.Close();
+        string connectionString = "Data Source=" + path + ";FailIfMissing=" + (!create) + (readOnly ? ";Read Only=True" : "");
+        if (!string.IsNullOrEmpty(password))
+        {
+            connectionString += ";Password=" + password;
+        }
+        if (!string.IsNullOrEmpty(options))
+        {
+            connectionString += ";" + options;
+        }
+        this.connection = new SQLiteConnection(connectionString);
+        if (open)
+        {
+            this.connection.Open();
+        }
+        return this.connection;
+    }
+
+    /// <summary>The current connection (null before one is opened).</summary>
+    public SQLiteConnection chg()
+    {
+        return this.connection;
+    }
+
+    /// <summary>Opens the existing database at path for reading.</summary>
+    public SQLiteConnection chg(string path)
+    {
+        return this.chf(path, false, true, true, "", "");
+    }
+
+    /// <summary>The first column of the first row as a number; 0 when there is no row.</summary>
+    public int kza(string sql)
+    {
+        using (SQLiteCommand command = new SQLiteCommand(sql, this.Open()))
+        {
+            object value = command.ExecuteScalar();
+            return (value == null || value is DBNull) ? 0 : Convert.ToInt32(value);
+        }
+    }
+
+    public SQLiteDataReader kyz(string sql)
+    {
+        // The command stays undisposed: the reader returned uses it until the reader is disposed.
+        return new SQLiteCommand(sql, this.Open()).ExecuteReader();
+    }
+
+    private SQLiteConnection Open()
+    {
+        if (this.connection.State != ConnectionState.Open)
+        {
+            this.connection.Open();
+        }
+        return this.connection;
+    }
+
+    private void Close()
+    {
+        if (this.connection != null)
+        {
+            this.connection.Close();
+            this.connection = null;
+        }
+    }
+}

@@ -1,0 +1,198 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using ElraRo.Base;
+using ElraRo.Base.StartupManager;
+using ElraRo.SecBase;
+
+/// <summary>
+/// The per-entry helpers that SecurityScanner's scan contexts hand to ForEach, Select, Where and All.
+/// </summary>
+public sealed partial class SecurityScanner
+{
+    private sealed partial class ServiceScanContext
+    {
+        /// <summary>Reports the listed service when it is installed.</summary>
+        public void eef(string serviceName)
+        {
+            SecurityScanner.ServiceScanContext.ServiceScanNode node = new SecurityScanner.ServiceScanContext.ServiceScanNode();
+            node.Context = this;
+            node.ServiceName = serviceName;
+            if (this.Scanner.worker.CancellationPending)
+            {
+                this.Scanner.worker.CancelAsync();
+                return;
+            }
+            if (this.Scanner.itemScanning != null)
+            {
+                this.Scanner.itemScanning(serviceName, eSecScanType.Services);
+            }
+            ServiceInfo service = this.Services.FirstOrDefault((ServiceInfo s) => string.Equals(s.ServiceName, node.ServiceName, StringComparison.OrdinalIgnoreCase));
+            if (service != null)
+            {
+                this.Scanner.AddFileResult(service.ServiceName, eSubTypes.Sec_Services, eSecScanType.Services, service.DisplayName);
+            }
+        }
+    }
+
+    private sealed partial class FileScanContext
+    {
+        internal sealed partial class FileMatchClosure
+        {
+            public string eeo(string fileName)
+            {
+                return Path.Combine(this.BasePath, fileName);
+            }
+        }
+    }
+
+    private sealed partial class StartupDbContext
+    {
+        public bool eeq(KeyValuePair<int, List<string>> entry)
+        {
+            this.Items.AddRange(entry.Value);
+            return true;
+        }
+    }
+
+    private sealed partial class StartupFolderDbContext
+    {
+        public bool eey(KeyValuePair<int, List<string>> entry)
+        {
+            this.Items.AddRange(entry.Value);
+            return true;
+        }
+    }
+
+    private sealed partial class StartupScanContext
+    {
+        /// <summary>Reports a startup item whose name or program file is listed.</summary>
+        public void efz(cStartupItem item)
+        {
+            SecurityScanner.StartupScanContext.StartupItemClosureTwo closure = new SecurityScanner.StartupScanContext.StartupItemClosureTwo();
+            closure.Context = this;
+            closure.Item = item;
+            List<string> names = this.Scanner.StartupItemNames ?? new List<string>();
+            if (names.Contains((closure.Item.Name ?? string.Empty).ToLower()) || names.Contains((closure.Item.FileName ?? string.Empty).ToLower()))
+            {
+                this.Scanner.AddResult(this.Scanner.ToScanResult(closure.Item), eSecScanType.Startuptasks);
+            }
+        }
+    }
+
+    private sealed partial class StartupFolderScanContext
+    {
+        /// <summary>Adds the listed folders under one base folder.</summary>
+        public void efi(string basePath)
+        {
+            SecurityScanner.StartupFolderScanContext.StartupFolderPathClosure closure = new SecurityScanner.StartupFolderScanContext.StartupFolderPathClosure();
+            closure.Context = this;
+            closure.Path = basePath;
+            this.Paths.AddRange((this.Scanner.FolderNames ?? new List<string>()).Select((string name) => System.IO.Path.Combine(closure.Path, name).ToLower()));
+        }
+
+        /// <summary>True when the startup item's program lies in one of the listed folders.</summary>
+        public bool efi(cStartupItem item)
+        {
+            SecurityScanner.StartupFolderScanContext.StartupItemClosure closure = new SecurityScanner.StartupFolderScanContext.StartupItemClosure();
+            closure.Context = this;
+            closure.Item = item;
+            string path = (closure.Item.Path ?? string.Empty).Trim('"').ToLower();
+            return this.Paths.Any((string folder) => path.StartsWith(folder + System.IO.Path.DirectorySeparatorChar) || path.StartsWith(folder + "\\"));
+        }
+
+        public bool efj(cStartupItem item)
+        {
+            this.Scanner.AddResult(this.Scanner.ToScanResult(item), eSecScanType.Startuptasks);
+            return true;
+        }
+    }
+
+    private sealed partial class FireFoxScanContext
+    {
+        public void egv(string profilePath)
+        {
+            SecurityScanner.FireFoxScanContext.FireFoxFileClosure closure = new SecurityScanner.FireFoxScanContext.FireFoxFileClosure();
+            closure.Context = this;
+            closure.ProfilePath = profilePath;
+            this.Candidates.AddRange(this.Scanner.FireFoxExtensionNames.Select((string name) => Path.Combine(closure.ProfilePath, "extensions", name)));
+        }
+    }
+
+    private sealed partial class FireFoxFilesContext
+    {
+        public void ehf(string profilePath)
+        {
+            SecurityScanner.FireFoxFilesContext.FireFoxFileEntryClosure closure = new SecurityScanner.FireFoxFilesContext.FireFoxFileEntryClosure();
+            closure.Context = this;
+            closure.ProfilePath = profilePath;
+            this.Candidates.AddRange(this.Scanner.FireFoxFileNames.Select((string name) => Path.Combine(closure.ProfilePath, name)));
+        }
+    }
+
+    private sealed partial class ChromeExtensionScanContext
+    {
+        internal sealed partial class ChromeExtensionMatchClosure
+        {
+            public string eew(string extensionId)
+            {
+                return Path.Combine(this.ProfilePath, "Extensions", extensionId);
+            }
+        }
+    }
+
+    private sealed partial class ChromeFileScanContext
+    {
+        internal sealed partial class ChromeFileMatchClosure
+        {
+            public bool efe(string fileName)
+            {
+                this.Context.Candidates.Add(Path.Combine(this.ProfilePath, fileName));
+                return true;
+            }
+        }
+    }
+
+    private sealed partial class InternetExplorerScanContext
+    {
+        internal sealed partial class IeKeyClosure
+        {
+            /// <summary>True for the value names that can hold a start or search page.</summary>
+            public bool egs(string valueName)
+            {
+                return this.Context.ValueNameRegex.IsMatch(valueName);
+            }
+
+            /// <summary>Reports a value whose text matches a listed url.</summary>
+            public void lfl(string valueName)
+            {
+                string data = this.Key.GetValue(valueName) as string;
+                if (!string.IsNullOrEmpty(data) && this.Context.UrlRegex.IsMatch(data))
+                {
+                    this.Context.Scanner.AddResult(new ScanResult
+                    {
+                        Root = this.Root,
+                        Key = this.SubKey,
+                        Value = valueName,
+                        Data = data,
+                        secScanType = eSecScanType.IEUrls,
+                        SubCategory = eSubTypes.Sec_IE,
+                        Registry32BitView = this.Flags == RegistryFlagsHolder.RegistryFlags.KEY_WOW64_32KEY
+                    }, eSecScanType.IEUrls);
+                }
+            }
+        }
+    }
+
+    private sealed partial class FolderScanContext
+    {
+        internal sealed partial class FolderMatchClosure
+        {
+            public string eho(string folderName)
+            {
+                return Path.Combine(this.BasePath, folderName);
+            }
+        }
+    }
+}
