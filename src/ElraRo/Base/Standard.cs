@@ -234,6 +234,9 @@ namespace ElraRo.Base
         [DescriptionAttribute("0")]
         CurrentUser = 7,
 
+        // Registry classes root (the classes-root exclusion list)
+        ClassesRoot = 37,
+
         /// <summary>
         /// File Type Mappings, Software Locations
         /// </summary>

@@ -1,0 +1,112 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using ElraRo.Base;
+using ElraRo.Settings;
+
+/// <summary>
+/// The one exclusion store: the user's exclusions (registry rules from fdk.bwa and excluded
+/// scan results from fdm.dgf) saved through AppContext.fdd at AppContext.fis(), and the
+/// is-excluded check fdm.dgg that the scans call.
+/// </summary>
+public sealed partial class ExclusionCatalog
+{
+    // The first commit holds no built-in entries for lists 1 and 2; list 1 carries the user's
+    // saved exclusions so the registry scan that reads the lists honours them.
+    private List<ExclusionItem> BuildExclusionList1()
+    {
+        return LoadSavedExclusions();
+    }
+
+    private List<ExclusionItem> BuildExclusionList2()
+    {
+        return new List<ExclusionItem>();
+    }
+
+    private List<ExclusionItem> BuildExclusionList3()
+    {
+        return new List<ExclusionItem>();
+    }
+
+    public List<ExclusionItem> LoadSavedExclusions()
+    {
+        string path = AppContext.fis();
+        if (!File.Exists(path))
+            return new List<ExclusionItem>();
+        return (AppContext.fdd.dnz<ExclusionItem>(path) ?? Enumerable.Empty<ExclusionItem>()).ToList();
+    }
+
+    /// <summary>
+    /// The program's own HKEY_LOCAL_MACHINE keys, which the registry scan must never report.
+    /// </summary>
+    private List<string> kvw()
+    {
+        string exe = Path.GetFileName(Process.GetCurrentProcess().MainModule.FileName);
+        return new List<string> { @"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\" + exe };
+    }
+
+    /// <summary>RegistryExclusions.Add: saves a registry rule (hive, key, match type).</summary>
+    public ExclusionResult bwa(ExclusionItem item)
+    {
+        if (item.extension == null)
+            item.extension = string.Join("|", item.RegHive, item.RegKey, item.ValueName, item.ValueData, item.ExclusionType);
+        return TryAddExclusion(item);
+    }
+
+    public ExclusionResult Add(ExclusionItem item)
+    {
+        return bwa(item);
+    }
+
+    /// <summary>PrivacyLogUpdater.AddExclusion: saves a found item so later scans skip it.</summary>
+    public ExclusionResult dgf(ScanResult result)
+    {
+        return TryAddExclusion(new ExclusionItem
+        {
+            RegHive = result.Root,
+            RegKey = result.Key == null ? null : result.Key.ToLower(),
+            ValueName = result.Value == null ? null : result.Value.ToLower(),
+            ValueData = result.Data,
+            Category = result.SubCategory,
+            ExclusionType = eExclusionType.KeyExact,
+            Exclude = true,
+            isManual = true,
+            extension = ResultKey(result)
+        });
+    }
+
+    public ExclusionResult AddExclusion(ScanResult result)
+    {
+        return dgf(result);
+    }
+
+    /// <summary>True when a saved exclusion covers the result: the same excluded item, or a
+    /// registry rule whose key equals (KeyExact, with its value name when it names one) or is
+    /// contained in (KeyContains) the result's key.</summary>
+    public bool dgg(ScanResult result)
+    {
+        try
+        {
+            string id = ResultKey(result);
+            string key = result.Key == null ? null : result.Key.ToLower();
+            string value = (result.Value ?? "").ToLower();
+            return LoadSavedExclusions().Any(x => x.extension == id ||
+                (key != null && !string.IsNullOrEmpty(x.RegKey) && x.RegHive == result.Root &&
+                 (x.ExclusionType == eExclusionType.KeyContains ? key.Contains(x.RegKey) :
+                  x.ExclusionType == eExclusionType.KeyExact && key == x.RegKey &&
+                  (string.IsNullOrEmpty(x.ValueName) || x.ValueName == value))));
+        }
+        catch (Exception ex)
+        {
+            AppContext.fda.emu("cRegExclusion|IsExcluded|", ex);
+            return false;
+        }
+    }
+
+    private static string ResultKey(ScanResult r)
+    {
+        return string.Join("|", r.secScanType, r.SubCategory, r.Root, r.Key, r.Value, r.Directory, r.FileName, r.StartupName);
+    }
+}
