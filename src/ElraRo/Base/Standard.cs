@@ -469,11 +469,6 @@ namespace ElraRo.Base
         [ValueAttribute("IDS_WEB_HEAD4")]
         [DescriptionAttribute("H")]
         Web_Firewall = 36,
-
-        /// <summary>
-        /// Classes root (registry exclusions)
-        /// </summary>
-        ClassesRoot = 37,
     }
 
     /// <summary>
