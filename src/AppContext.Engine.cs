@@ -6,4 +6,7 @@ public static partial class AppContext
     {
         get { return fde; }
     }
+
+    /// <summary>Whether the last clean was cancelled, as the clean-completed event reports it.</summary>
+    public static bool fef;
 }
