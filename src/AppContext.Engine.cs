@@ -6,7 +6,4 @@ public static partial class AppContext
     {
         get { return fde; }
     }
-
-    /// <summary>Whether the last clean was cancelled, as the clean-completed event reports it.</summary>
-    public static bool fef;
 }

@@ -84,5 +84,15 @@ namespace ElraRo.SecBase
         /// </summary>
         [ValueAttribute("Productids")]
         Products,
+
+        /// <summary>
+        /// Registry problems (the registry scan's results; no signature table)
+        /// </summary>
+        Registry,
+
+        /// <summary>
+        /// The registry scan's results under their other name
+        /// </summary>
+        Quick = Registry,
     }
 }
