@@ -74,19 +74,6 @@ internal DateTime GetLastRebootTime()
 
 public sealed partial class LogicalChildrenConverter : IValueConverter
 {
-    /// <summary>
-    /// Every logical descendant of the bound element; null for anything else.
-    /// </summary>
-    public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
-    {
-        DependencyObject parent = value as DependencyObject;
-        return parent == null ? null : GetLogicalDescendants(parent).ToList();
-    }
-
-    public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
-    {
-        return null;
-    }
      
     private static IEnumerable<DependencyObject> GetLogicalDescendants(DependencyObject parent)
     {
