@@ -52,11 +52,13 @@ namespace App.Dashboard
                 mutex.ReleaseMutex();
                 mutex.Close();
             }
-            if (listener != null)
+            Thread thread = listener;
+            listener = null;
+            if (thread != null)
             {
-                listener = null;
-                // Wakes the listener that waits for a connection, so it sees the channel closed.
+                // An empty command line tells the listener that the channel is closed.
                 SignalFirstInstance(new string[0]);
+                thread.Join(3000);
             }
         }
 
@@ -83,45 +85,43 @@ namespace App.Dashboard
 
         private static void Listen()
         {
-            while (listener == Thread.CurrentThread)
+            try
             {
-                try
+                using (NamedPipeServerStream server = new NamedPipeServerStream(channelName, PipeDirection.In))
                 {
-                    List<string> args = new List<string>();
-                    using (NamedPipeServerStream server = new NamedPipeServerStream(channelName, PipeDirection.In))
+                    while (true)
                     {
                         server.WaitForConnection();
+                        List<string> args = new List<string>();
                         StreamReader reader = new StreamReader(server);
                         string line;
                         while ((line = reader.ReadLine()) != null)
                         {
                             args.Add(line);
                         }
-                    }
-                    if (listener == Thread.CurrentThread)
-                    {
-                        dispatcher.BeginInvoke(new Action<IList<string>>(ActivateFirstInstance), args);
-                    }
-                }
-                catch (Exception ex)
-                {
-                    AppContext.fda.emu("SingleInstance|Listen|", ex);
-                    // A client that broke off is skipped; any other failure ends the channel.
-                    if (!(ex is IOException))
-                    {
-                        return;
+                        server.Disconnect();
+                        if (args.Count == 0)
+                        {
+                            return;
+                        }
+                        dispatcher.BeginInvoke(DispatcherPriority.Normal, new DispatcherOperationCallback(ActivateFirstInstance), args);
                     }
                 }
             }
+            catch (Exception ex)
+            {
+                AppContext.fda.emu("SingleInstance|Listen|", ex);
+            }
         }
 
-        private static void ActivateFirstInstance(IList<string> args)
+        private static object ActivateFirstInstance(object args)
         {
             T application = System.Windows.Application.Current as T;
             if (application != null)
             {
-                application.__nf834f8da871f195ea673aeca(args);
+                application.__nf834f8da871f195ea673aeca((IList<string>)args);
             }
+            return null;
         }
     }
 }
