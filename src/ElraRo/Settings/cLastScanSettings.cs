@@ -40,7 +40,9 @@ namespace ElraRo.Settings
         public int CleanRegCount { get; set; }
         public int CleanSecCount { get; set; }
         public int CleanWebCount { get; set; }
-        public int CleanJunkPrivCount { get; set; }
+        public int CleanJunkCount { get; set; }
+        public int CleanPrivCount { get; set; }
+        public int CleanJunkPrivCount { get { return CleanJunkCount + CleanPrivCount; } }
         public cEnumsAll.eCleanStatus CleanStatus { get; set; }
         public DateTime LastScanDate { get; set; }
         public DateTime LastCleanDate { get; set; }
@@ -66,6 +68,30 @@ namespace ElraRo.Settings
         public void SetSecServiceCount(int value) { SecServiceCount = value; }
         public void SetScanCleanOverallPercent(int value) { ScanCleanOverallPercent = value; }
         public void SetLastScanDate(DateTime value) { LastScanDate = value; }
+
+        // The same members under the short names some callers use.
+        public int knj() { return JunkCount; }
+        public void knj(int value) { JunkCount = value; }
+        public int knk() { return PrivCount; }
+        public void knk(int value) { PrivCount = value; }
+        public long lzw() { return JunkSize; }
+        public void kne(long value) { JunkSize = value; }
+        public long lzz() { return PrivSize; }
+        public void knd(long value) { PrivSize = value; }
+        public DateTime? lzx() { return LastScanDate; }
+        public void knd(DateTime? value) { LastScanDate = value ?? DateTime.MinValue; }
+        public void kne(DateTime? value) { LastCleanDate = value ?? DateTime.MinValue; }
+        public void kng(int value) { RegSystemCount = value; }
+        public void knh(int value) { RegSoftwareCount = value; }
+        public void kni(int value) { RegHistoryCount = value; }
+        public void knd(int value) { SecProcessCount = value; }
+        public void kne(int value) { SecStartupCount = value; }
+        public void knf(int value) { SecServiceCount = value; }
+        public int knn() { return CleanJunkCount; }
+        public void knn(int value) { CleanJunkCount = value; }
+        public int kno() { return CleanPrivCount; }
+        public void kno(int value) { CleanPrivCount = value; }
+        public void knp(int value) { ScanCleanOverallPercent = value; }
 
         /// <summary>The worst (highest) level of the four sections.</summary>
         public int GetFinalLevel()
