@@ -2,6 +2,7 @@ namespace App.Dashboard
 {
   using WG.BC;
   using System;
+  using AppContext = global::AppContext;
   using System.Windows;
   using System.Windows.Input;
   using System.Windows.Threading;

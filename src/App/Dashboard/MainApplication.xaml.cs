@@ -3,6 +3,7 @@ namespace App.Dashboard
     #region
 
     using System;
+    using AppContext = global::AppContext;
     using System.Collections.Generic;
     using System.Diagnostics;
     using System.Diagnostics.CodeAnalysis;

@@ -1,5 +1,6 @@
 namespace App.Dashboard {
     using System;
+    using AppContext = global::AppContext;
     using System.ComponentModel;
     using System.Windows;
     using System.Windows.Controls;

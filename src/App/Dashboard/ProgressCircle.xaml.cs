@@ -1,6 +1,7 @@
 namespace App.Dashboard
 {
     using System;
+    using AppContext = global::AppContext;
     using System.Diagnostics.CodeAnalysis;
     using System.Windows;
     using System.Windows.Controls;

@@ -1,6 +1,7 @@
 namespace App.Dashboard
 {
     using System;
+    using AppContext = global::AppContext;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
     using System.ComponentModel;
