@@ -1,0 +1,161 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using ElraRo.Base;
+using ElraRo.Settings;
+using Microsoft.Win32;
+using Xunit;
+
+/// <summary>
+/// The shared context (AppContext / AppLogger): settings store, last-scan store, UI text table,
+/// languages, logger and serializer, each reached under the names the program's files use, with a
+/// temp data folder and a registry key of the test's own.
+/// </summary>
+[Collection("AppContext")]
+public sealed class ContextTests : IDisposable
+{
+    private readonly string folder = Path.Combine(Path.GetTempPath(), "PriraDorTests" + Guid.NewGuid().ToString("N"));
+    private readonly string keyPath = @"Software\PriraDorTests\" + Guid.NewGuid().ToString("N");
+
+    public ContextTests()
+    {
+        Directory.CreateDirectory(this.folder);
+        AppContext.DataFolder = this.folder;
+        AppContext.SettingsKey = this.keyPath;
+    }
+
+    public void Dispose()
+    {
+        Registry.CurrentUser.DeleteSubKeyTree(this.keyPath, false);
+        Directory.Delete(this.folder, true);
+    }
+
+    [Fact]
+    public void SettingWrittenUnderOneNameIsReadBackUnderTheOthers()
+    {
+        AppContext.SetConfigValue<int>("closeonexit", 1, RegistryValueKind.DWord);
+        AppContext.SetRegistryValue<string>("ftc", "1", RegistryValueKind.String);
+
+        Assert.Equal(1, AppLogger.GetSetting<int>("closeonexit", 0));
+        Assert.Equal(1, AppLogger.ReadSetting<int>("closeonexit", 0));
+        Assert.Equal("1", AppContext.GetKeyValue<string>("ftc"));
+        Assert.True(AppContext.GetRegistryValue<bool>("ftc", false));
+        using (RegistryKey key = Registry.CurrentUser.OpenSubKey(this.keyPath))
+        {
+            Assert.Equal(RegistryValueKind.DWord, key.GetValueKind("closeonexit"));
+        }
+    }
+
+    [Fact]
+    public void MissingOrUnreadableSettingGivesTheDefault()
+    {
+        Assert.Equal(7, AppContext.GetSetting<int>("tcfl", 7));
+        AppContext.SetRegistryValue<string>("ppid", "not a number", RegistryValueKind.String);
+        Assert.Equal(113, AppContext.GetRegistryValue<int>("ppid", 113));
+        // A URL setting falls back to the shipped default, which points at this machine.
+        Assert.StartsWith("http://127.0.0.1", AppContext.GetWebsiteUrl());
+        AppContext.SetRegistryValue<string>("websiteurl", "http://127.0.0.1:9/x", RegistryValueKind.String);
+        Assert.Equal("http://127.0.0.1:9/x", AppContext.GetWebsiteUrl());
+    }
+
+    [Fact]
+    public void LastScanSettingsAreSavedAndLoadedBack()
+    {
+        Assert.False(AppContext.fdb.arc());
+        cLastScanSettings saved = AppContext.fdb.ktt();
+        Assert.Equal(cEnumsAll.eCleanStatus.NotScanned, saved.CleanStatus);
+
+        saved.RegCount = 3;
+        saved.SecCount = 2;
+        saved.SetJunkCount(4);
+        saved.SetPrivCount(1);
+        saved.SetJunkSize(2048L);
+        saved.CleanStatus = cEnumsAll.eCleanStatus.CompletePending;
+        saved.SetLastScanDate(new DateTime(2026, 1, 2, 3, 4, 5));
+        Assert.True(AppContext.fdb.aqo(saved));
+
+        Assert.True(AppContext.fdb.arc());
+        cLastScanSettings loaded = AppLogger.Settings.GetLastScanSettings();
+        Assert.Equal(3, loaded.RegCount);
+        Assert.Equal(5, loaded.JunkPrivCount);
+        Assert.Equal(2048L, loaded.JunkPrivSize);
+        Assert.Equal(cEnumsAll.eCleanStatus.CompletePending, loaded.CleanStatus);
+        Assert.Equal(new DateTime(2026, 1, 2, 3, 4, 5), loaded.lzx());
+        Assert.Equal(5, AppContext.GetCategoryErrorCount(cEnumsAll.ScanCategories.DiskSpeedup));
+        Assert.False(AppContext.Optimizer.IsCompleted());
+    }
+
+    [Fact]
+    public void TrialCleanStatsAreKeptBesideTheLastScan()
+    {
+        cTrialCleanStats stats = AppLogger.SettingsStore.GetTrialCleanStats();
+        stats.SetRegistryCleaned(true);
+        stats.TotalRegistry = 9;
+        Assert.True(AppLogger.SettingsStore.SaveSettings(stats));
+
+        Assert.True(AppContext.om_cReadWriteDb.ReadTrialCleanStats().IsRegistryCleaned());
+        Assert.Equal("9", AppContext.fdb.ktv().kog());
+        // Saving the stats leaves the last-scan settings unsaved.
+        Assert.False(AppContext.fdb.arc());
+    }
+
+    [Fact]
+    public void UnreadableLastScanFileGivesNewSettings()
+    {
+        File.WriteAllText(Path.Combine(this.folder, "LastScan.xml"), "<not-closed");
+        Assert.Equal(cEnumsAll.eCleanStatus.NotScanned, AppContext.fdb.ktt().CleanStatus);
+        Assert.Equal(0, AppContext.fdb.ktt().TotalErrorCount);
+    }
+
+    [Fact]
+    public void UiStringsComeFromTheShippedTable()
+    {
+        Assert.Equal("{0} issues found on your PC", LocalizedStrings.GetLocalizedString("IDS_SCAN_TRAY_MESSAGE"));
+        Assert.Equal("N-A", LocalizedStrings.GetLocalizedString("IDS_NO_SUCH_KEY"));
+        Assert.Equal(AppContext.fho(), LocalizedStrings.GetLocalizedString("IDS_APPNAME"));
+        Assert.Equal(AppContext.GetProductName(), AppContext.fdg.kpu());
+        // A token inside a text is replaced by its value.
+        string text = LocalizedStrings.GetLocalizedString("IDS_REG_FAILED_MAIL");
+        Assert.DoesNotContain("IDS_SUPPORT_MAIL", text);
+        Assert.Contains(AppContext.ffh(), text);
+    }
+
+    [Fact]
+    public void LanguagesComeFromTheShippedList()
+    {
+        SettingsModel model = new SettingsModel();
+
+        LanguageItem english = model.LangCollection.Single(l => l.Lang == "en");
+        Assert.Equal((int)cEnumsAll.Language.English, english.enum_Languages);
+        Assert.Equal("en", AppLogger.Settings.Language.GetCode());
+        Assert.Equal(cEnumsAll.Language.English, AppLogger.Settings.CurrentLanguage.ActionType());
+    }
+
+    [Fact]
+    public void ExceptionIsWrittenToTheLog()
+    {
+        AppContext.fda.emu("ContextTests|Log|", new InvalidOperationException("disk gone"));
+        AppLogger.Log.Write("count {0} of {1", 3);
+
+        string log = File.ReadAllText(AppContext.LogFilePath(), Encoding.Unicode);
+        Assert.Contains("| ContextTests|Log| | disk gone | System.InvalidOperationException: disk gone", log);
+        // A bad format string still gets its line.
+        Assert.Contains("count {0} of {1 3", log);
+    }
+
+    [Fact]
+    public void SerializerReadsListsFromTextOrFile()
+    {
+        string path = Path.Combine(this.folder, "list.xml");
+        Assert.True(AppContext.fdd.dnj(new List<string> { "a", "b" }, path));
+
+        Assert.Equal(new[] { "a", "b" }, AppContext.fdd.dnz<string>(path));
+        Assert.Equal(new[] { "a", "b" }, AppContext.XmlHelper.Deserialize<string>(File.ReadAllText(path)));
+        Assert.Empty(AppContext.fdd.dnz<string>(Path.Combine(this.folder, "missing.xml")));
+        // An existing file is kept when overwriting is not asked for.
+        Assert.False(AppContext.fdd.dny(new List<string> { "c" }, path, false));
+        Assert.Equal(2, AppContext.fdd.dnz<string>(path).Count());
+    }
+}
