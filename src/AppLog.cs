@@ -15,17 +15,7 @@ public sealed class AppLog
     {
         string line = string.Format("{0:yyyy-MM-dd HH:mm:ss} | {1} | {2} | {3}", DateTime.Now, tag, message,
             ex == null ? "" : ex.ToString().Replace(Environment.NewLine, " / "));
-        lock (sync)
-        {
-            try
-            {
-                Directory.CreateDirectory(Path.GetDirectoryName(AppContext.LogFilePath()));
-            }
-            catch (Exception)
-            {
-            }
-            writer.WriteLogLine(line, "", true);
-        }
+        WriteLogLine(line, "", true);
     }
 
     public void Write(string message) { Write("", message, null); }
@@ -69,7 +59,20 @@ public sealed class AppLog
     public void WriteLogLine(string fmt, params object[] args) { Write(fmt, args); }
 
     /// <summary>Writes one line to a file of the caller's choice ("" = the log file).</summary>
-    public void WriteLogLine(string text, string path, bool append) { writer.WriteLogLine(text, path, append); }
+    public void WriteLogLine(string text, string path, bool append)
+    {
+        lock (sync)
+        {
+            try
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(path == "" ? AppContext.LogFilePath() : path));
+            }
+            catch (Exception)
+            {
+            }
+            writer.WriteLogLine(text, path, append);
+        }
+    }
 
     private static string Format(string fmt, object[] args)
     {
