@@ -159,3 +159,62 @@ public sealed class ContextTests : IDisposable
         Assert.Equal(2, AppContext.fdd.dnz<string>(path).Count());
     }
 }
+
+/// <summary>
+/// Runtime parameters (job 17): RuntimeParamsLoader reads this machine's address and its parameter
+/// file through the URL settings, which the test points at files in its own folder.
+/// </summary>
+[Collection("AppContext")]
+public sealed class RuntimeParamsTests : IDisposable
+{
+    private readonly string folder = Path.Combine(Path.GetTempPath(), "PriraDorTests" + Guid.NewGuid().ToString("N"));
+    private readonly string keyPath = @"Software\PriraDorTests\" + Guid.NewGuid().ToString("N");
+
+    public RuntimeParamsTests()
+    {
+        Directory.CreateDirectory(Path.Combine(this.folder, "ip"));
+        AppContext.DataFolder = this.folder;
+        AppContext.SettingsKey = this.keyPath;
+        File.WriteAllText(Path.Combine(this.folder, "country.txt"), "\"GB\"");
+        File.WriteAllText(Path.Combine(this.folder, "addr.txt"), "10.0.0.7");
+        AppContext.SetRegistryValue("countrycodeurl", new Uri(Path.Combine(this.folder, "country.txt")).AbsoluteUri, RegistryValueKind.String);
+        AppContext.SetRegistryValue("iplookupurl", new Uri(Path.Combine(this.folder, "addr.txt")).AbsoluteUri, RegistryValueKind.String);
+        AppContext.SetRegistryValue("webipbaseurl", new Uri(Path.Combine(this.folder, "ip")).AbsoluteUri + "/", RegistryValueKind.String);
+        AppContext.SetRegistryValue("PhNo_uk", "0123", RegistryValueKind.String);
+    }
+
+    public void Dispose()
+    {
+        Registry.CurrentUser.DeleteSubKeyTree(this.keyPath, false);
+        Directory.Delete(this.folder, true);
+    }
+
+    [Fact]
+    public void ParameterFileIsWrittenIntoTheSettings()
+    {
+        File.WriteAllText(Path.Combine(this.folder, "ip", "10_0_0_7.txt"),
+            "[page]\nutm_medium=mail\nppid=5\nshwtutrl=2\n[more]\nUTM_CAMPAIGN=spring\n");
+        AppContext.SetRegistryValue("runcam", 1, RegistryValueKind.DWord);
+
+        new RuntimeParamsLoader().DownloadAllRuntimeParams2();
+
+        Assert.Equal("uk", AppContext.GetSetting("cd", ""));
+        Assert.Equal("0123", AppContext.ljn());
+        Assert.Equal("mail", AppContext.GetSetting("utm_medium", ""));
+        Assert.Equal("spring", AppContext.GetSetting("utm_campaign", ""));
+        Assert.Equal(5, AppContext.GetSetting("ppid", 0));
+        Assert.Equal(2, AppContext.GetSetting("shwtutrl", 0));
+        Assert.Equal("10_0_0_7", AppContext.GetSetting("xip", ""));
+        Assert.Equal("1", AppContext.GetSetting("ftc", ""));
+    }
+
+    [Fact]
+    public void MissingParameterFileLeavesTheDefaults()
+    {
+        new RuntimeParamsLoader().DownloadAllRuntimeParams2();
+
+        Assert.Equal("0", AppContext.GetSetting("ftc", ""));
+        Assert.Equal(AppContext.GetDefaultUtmSource(), AppContext.GetSetting("utm_source", "none"));
+        Assert.Equal(0, AppContext.GetSetting("hdinstpg", -1));
+    }
+}
