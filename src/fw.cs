@@ -1,0 +1,20 @@
+using System;
+using System.Drawing;
+using System.Reflection;
+
+/// <summary>The program's own icon, as drawn on the menu header.</summary>
+public static class fw
+{
+    public static Icon bym()
+    {
+        try
+        {
+            return Icon.ExtractAssociatedIcon(Assembly.GetEntryAssembly().Location) ?? SystemIcons.Application;
+        }
+        catch (Exception ex)
+        {
+            AppContext.fda.emu("fw|bym|", ex);
+            return SystemIcons.Application;
+        }
+    }
+}
