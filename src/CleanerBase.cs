@@ -22,7 +22,7 @@ public partial class CleanerBase
 
     public bool StopApp()
     {
-        return this.stopRequested;
+        return this.stopRequested || AppContext.StopRequested;
     }
 
     /// <summary>Resets the run state before a scan or clean.</summary>

@@ -8,7 +8,7 @@ using ElraRo.Base;
 
 [System.Security.Permissions.PermissionSet(System.Security.Permissions.SecurityAction.Demand, Name = "FullTrust")]
 
-public sealed class RegistryCleaner : CleanerBase
+public sealed partial class RegistryCleaner : CleanerBase
 {
 
 

@@ -1,0 +1,60 @@
+using System;
+using System.IO;
+using System.Linq;
+using ElraRo.Base;
+using ElraRo.SecBase;
+using ElraRo.Settings;
+using Xunit;
+
+/// <summary>
+/// The one exclusion store (AppContext.fdk / fdm), saved in the test's own data folder.
+/// </summary>
+public class ExclusionTests : IDisposable
+{
+    public ExclusionTests()
+    {
+        AppContext.DataFolder = Path.Combine(Path.GetTempPath(), "prd-excl-" + Guid.NewGuid().ToString("N"));
+    }
+
+    public void Dispose()
+    {
+        if (Directory.Exists(AppContext.DataFolder)) Directory.Delete(AppContext.DataFolder, true);
+    }
+
+    private static ExclusionItem Rule(string key)
+    {
+        return new ExclusionItem { RegHive = cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, RegKey = key, isManual = true, ExclusionType = eExclusionType.KeyContains };
+    }
+
+    [Fact]
+    public void RegistryExclusionIsAddedOnceAndKeptAcrossReload()
+    {
+        Assert.Equal(ExclusionResult.Added, AppContext.fdk.bwa(Rule(@"software\foo")));
+        Assert.Equal(ExclusionResult.AlreadyExists, AppContext.RegistryExclusions.Add(Rule(@"software\foo")));
+        // Another key is a new exclusion, not a duplicate.
+        Assert.Equal(ExclusionResult.Added, AppContext.fdk.bwa(Rule(@"software\bar")));
+
+        ExclusionCatalog reloaded = new ExclusionCatalog();
+        Assert.Equal(new[] { @"software\foo", @"software\bar" }, reloaded.LoadSavedExclusions().Select(x => x.RegKey).ToArray());
+        Assert.Equal(2, reloaded.GetExclusionList1().Count);
+    }
+
+    [Fact]
+    public void ExcludedItemsAreSkippedByTheCheck()
+    {
+        ScanResult file = new ScanResult { secScanType = eSecScanType.Files, SubCategory = eSubTypes.Sec_File_Folders, Directory = @"C:\Temp", FileName = "bad.exe" };
+        ScanResult otherFile = new ScanResult { secScanType = eSecScanType.Files, SubCategory = eSubTypes.Sec_File_Folders, Directory = @"C:\Temp", FileName = "other.exe" };
+        ScanResult underRule = new ScanResult { secScanType = eSecScanType.RegKeyVal, Root = cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, Key = @"Software\Foo\Sub", Value = "v" };
+        ScanResult otherHive = new ScanResult { secScanType = eSecScanType.RegKeyVal, Root = cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, Key = @"Software\Foo\Sub", Value = "v" };
+        Assert.False(AppContext.fdm.dgg(file));
+
+        Assert.Equal(ExclusionResult.Added, AppContext.fdm.dgf(file));
+        Assert.Equal(ExclusionResult.AlreadyExists, AppContext.PrivacyLogUpdater.AddExclusion(file));
+        AppContext.fdk.bwa(Rule(@"software\foo"));
+
+        Assert.True(AppContext.fdm.dgg(file));
+        Assert.False(AppContext.fdm.dgg(otherFile));
+        Assert.True(AppContext.fdm.dgg(underRule));
+        Assert.False(AppContext.fdm.dgg(otherHive));
+    }
+}
