@@ -6,10 +6,6 @@ using ElraRo.Base;
 using ElraRo.Settings;
 using Xunit;
 
-// Every test class points the program's static AppContext.DataFolder/SettingsKey at its own place,
-// so the classes must not run side by side.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 /// <summary>
 /// The start: the registration state that InitializeEngine loads (AppContext.fdc) and the single
 /// instance (ef&lt;T&gt;). Each test uses a data folder and settings key of its own.

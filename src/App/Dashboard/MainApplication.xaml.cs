@@ -11,7 +11,6 @@ namespace App.Dashboard
     using System.Threading;
     using System.Windows;
     using System.Windows.Threading;
-    using AppContext = global::AppContext;
 
     #endregion
     /// <summary>
