@@ -13,8 +13,6 @@ public partial class CleanerBase
 {
     private volatile bool pauseRequested;
 
-    private volatile bool stopRequested;
-
     public bool PauseApp()
     {
         return this.pauseRequested;
@@ -22,14 +20,13 @@ public partial class CleanerBase
 
     public bool StopApp()
     {
-        return this.stopRequested || AppContext.StopRequested;
+        return AppContext.StopRequested;
     }
 
-    /// <summary>Resets the run state before a scan or clean.</summary>
+    /// <summary>Resets the pause state before a scan or clean (the stop flag is AppContext.StopRequested).</summary>
     public void cce()
     {
         this.pauseRequested = false;
-        this.stopRequested = false;
     }
 
     /// <summary>True when the run is stopped; waits out a pause first when asked.</summary>
