@@ -23,13 +23,9 @@ namespace ElraRo.Base.StartupManager
 
         public StartupManager2(bool load)
         {
-            if (load)
-            {
-                this.ceb(true, false);
-            }
         }
 
-        /// <summary>Fills cdy (cleared first when reload is set); withIcons also loads each program's icon.</summary>
+        /// <summary>Fills cdy (cleared first when reload is set).</summary>
         public bool ceb(bool reload, bool withIcons)
         {
             if (reload)
@@ -49,14 +45,10 @@ namespace ElraRo.Base.StartupManager
             this.ReadStartupFolder(Environment.GetFolderPath(Environment.SpecialFolder.Startup));
             this.ReadStartupFolder(Environment.GetFolderPath(Environment.SpecialFolder.CommonStartup));
             this.ReadScheduledTasks();
-            if (withIcons)
-            {
-                this.cdy.ForEach(new Action<cStartupItem>(LoadIcon));
-            }
             return true;
         }
 
-        /// <summary>Removes one startup entry; deleteTarget also deletes the program it starts.</summary>
+        /// <summary>Removes one startup entry.</summary>
         public bool ceb(cStartupItem item, bool deleteTarget, bool remove)
         {
             if (item == null || !remove)
@@ -96,10 +88,6 @@ namespace ElraRo.Base.StartupManager
                     break;
                 default:
                     return false;
-                }
-                if (deleteTarget && File.Exists(ProgramPath(item.Path)))
-                {
-                    File.Delete(ProgramPath(item.Path));
                 }
                 this.cdy.RemoveAll((cStartupItem x) => x.sGuid == item.sGuid);
                 return true;
@@ -230,23 +218,6 @@ namespace ElraRo.Base.StartupManager
             }
             int space = text.IndexOf(' ');
             return (space > 0 && !File.Exists(text)) ? text.Substring(0, space) : text;
-        }
-
-        private static void LoadIcon(cStartupItem item)
-        {
-            try
-            {
-                string program = ProgramPath(item.Path);
-                if (File.Exists(program))
-                {
-                    item.DisplayIconPath = program;
-                    item.DisplayIcon = System.Drawing.Icon.ExtractAssociatedIcon(program);
-                }
-            }
-            catch (Exception ex)
-            {
-                AppContext.fda.emu("StartupManager|LoadIcon", ex);
-            }
         }
     }
 }
