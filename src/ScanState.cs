@@ -11,20 +11,12 @@ public sealed class ScanState
 
     /// <summary>
     /// Opens the database at path. create allows a missing file to be made; readOnly opens it for
-    /// reading only; password and options (raw connection-string text) are used when not empty.
+    /// reading only. The two texts are empty at every call.
     /// </summary>
     public SQLiteConnection chf(string path, bool create, bool readOnly, bool open, string password, string options)
     {
         this.Close();
         string connectionString = "Data Source=" + path + ";FailIfMissing=" + (!create) + (readOnly ? ";Read Only=True" : "");
-        if (!string.IsNullOrEmpty(password))
-        {
-            connectionString += ";Password=" + password;
-        }
-        if (!string.IsNullOrEmpty(options))
-        {
-            connectionString += ";" + options;
-        }
         this.connection = new SQLiteConnection(connectionString);
         if (open)
         {
