@@ -42,25 +42,11 @@ public partial class CleanerBase
     /// <summary>Deletes a found file; with orFolder a found folder of that name is deleted too.</summary>
     public bool cce(ScanResult item, bool orFolder)
     {
-        try
+        if (orFolder && Directory.Exists(item.FullPath))
         {
-            string path = item.FullPath;
-            if (orFolder && Directory.Exists(path))
-            {
-                return this.ccf(item);
-            }
-            if (File.Exists(path))
-            {
-                File.SetAttributes(path, FileAttributes.Normal);
-                File.Delete(path);
-            }
-            return !File.Exists(path);
+            return this.ccf(item);
         }
-        catch (Exception ex)
-        {
-            AppContext.fda.emu("CleanerBase|DeleteFile", ex);
-            return false;
-        }
+        return ShortcutHelper.TryRemoveLink(item.Directory ?? string.Empty, item.FileName);
     }
 
     /// <summary>Stops a found service and deletes it (FileName holds the service name).</summary>

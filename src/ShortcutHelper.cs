@@ -3,7 +3,8 @@ using System.IO;
 
 /// <summary>
 /// Removes a broken shortcut file found by the registry scan (REG_RESULT_TYPE.FileSystemShortcuts).
-/// RegistrySectionCleaner calls the same operation as fileManager.cce.
+/// RegistrySectionCleaner calls the same operation as fileManager.cce; the security clean's file
+/// removal (CleanerBase.cce) hands on to it too.
 /// </summary>
 public sealed class ShortcutHelper
 {
