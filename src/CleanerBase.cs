@@ -13,8 +13,6 @@ public partial class CleanerBase
 {
     private volatile bool pauseRequested;
 
-    private volatile bool stopRequested;
-
     public bool PauseApp()
     {
         return this.pauseRequested;
@@ -22,14 +20,13 @@ public partial class CleanerBase
 
     public bool StopApp()
     {
-        return this.stopRequested || AppContext.StopRequested;
+        return AppContext.StopRequested;
     }
 
-    /// <summary>Resets the run state before a scan or clean.</summary>
+    /// <summary>Resets the pause state before a scan or clean (the stop flag is AppContext.StopRequested).</summary>
     public void cce()
     {
         this.pauseRequested = false;
-        this.stopRequested = false;
     }
 
     /// <summary>True when the run is stopped; waits out a pause first when asked.</summary>
@@ -45,25 +42,11 @@ public partial class CleanerBase
     /// <summary>Deletes a found file; with orFolder a found folder of that name is deleted too.</summary>
     public bool cce(ScanResult item, bool orFolder)
     {
-        try
+        if (orFolder && Directory.Exists(item.FullPath))
         {
-            string path = item.FullPath;
-            if (orFolder && Directory.Exists(path))
-            {
-                return this.ccf(item);
-            }
-            if (File.Exists(path))
-            {
-                File.SetAttributes(path, FileAttributes.Normal);
-                File.Delete(path);
-            }
-            return !File.Exists(path);
+            return this.ccf(item);
         }
-        catch (Exception ex)
-        {
-            AppContext.fda.emu("CleanerBase|DeleteFile", ex);
-            return false;
-        }
+        return ShortcutHelper.TryRemoveLink(item.Directory ?? string.Empty, item.FileName);
     }
 
     /// <summary>Stops a found service and deletes it (FileName holds the service name).</summary>
