@@ -1,28 +1,15 @@
-using System;
-using System.IO;
+using ElraRo.Base;
 
 /// <summary>
-/// Removes a broken shortcut file found by the registry scan (REG_RESULT_TYPE.FileSystemShortcuts).
-/// RegistrySectionCleaner calls the same operation as fileManager.cce.
+/// Removes a broken shortcut file found by the registry scan (REG_RESULT_TYPE.FileSystemShortcuts)
+/// through the engine's file delete (CleanerBase). RegistrySectionCleaner calls the same operation
+/// as fileManager.cce.
 /// </summary>
 public sealed class ShortcutHelper
 {
     public static bool TryRemoveLink(string folder, string fileName)
     {
-        try
-        {
-            string path = Path.Combine(folder, fileName);
-            if (!File.Exists(path))
-                return false;
-            File.SetAttributes(path, FileAttributes.Normal);
-            File.Delete(path);
-            return !File.Exists(path);
-        }
-        catch (Exception ex)
-        {
-            AppContext.fda.emu("ShortcutHelper|TryRemoveLink|", ex);
-            return false;
-        }
+        return new CleanerBase().cce(new ScanResult { Directory = folder, FileName = fileName }, false);
     }
 
     public bool cce(string folder, string fileName)
