@@ -12,10 +12,6 @@ public sealed partial class RegistrySectionCleaner
     /// <summary>Called after each item with the running count (= RegistryCleaner.OnFix_RegList_Result).</summary>
     public Action<int, ScanResult> OnFix_RegList_Result;
 
-    // The categories whose clean is running; their anti-keylogger status is switched off until
-    // the clean ends. No anti-keylogger runs beside this program, so the status is kept here only.
-    private cEnumsAll.ScanCategories antiKeyLoggerOff;
-
     private static string DefaultValueName
     {
         get { return RegistryCleaner.winDefault; }
@@ -26,13 +22,12 @@ public sealed partial class RegistrySectionCleaner
         if (OnFix_RegList_Result != null) OnFix_RegList_Result(done, result);
     }
 
+    // The program has no anti-keylogger to switch off while a category is cleaned.
     private void ToggleAntiKeyLoggerStatus(cEnumsAll.ScanCategories category)
     {
-        antiKeyLoggerOff |= category;
     }
 
     private void RestoreAntiKeyLoggerStatus(cEnumsAll.ScanCategories category)
     {
-        antiKeyLoggerOff &= ~category;
     }
 }
