@@ -9,7 +9,7 @@ namespace ElraRo.Settings
     {
         private cRegModel registration;
 
-        /// <summary>Loads the registration state from what the program stores.</summary>
+        /// <summary>Creates the registration state at the start (see cRegModel).</summary>
         public void kuh() { registration = new cRegModel(); }
 
         public cRegModel kug() { return registration; }

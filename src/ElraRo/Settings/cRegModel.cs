@@ -6,7 +6,7 @@ namespace ElraRo.Settings
 {
     /// <summary>
     /// The registration state of this copy, as AppContext.fdc.kug() returns it, with the last scan
-    /// it goes with. The licence part comes from what the activation stores; with nothing stored the
+    /// it goes with. The program stores no licence, so the
     /// copy is a trial (eRegStats.Trial, LicenseType.Union_NotRegistered). The last scan and the trial
     /// clean are read from their stores each time they are asked for.
     /// </summary>
