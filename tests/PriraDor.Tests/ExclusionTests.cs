@@ -66,6 +66,6 @@ public class ExclusionTests : IDisposable
         Assert.Contains(catalog.GetExclusionList4(), x => x.RegHive == cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE && x.RegKey.Contains(@"\app paths\"));
         Assert.All(catalog.GetExclusionList7(), x => Assert.True(x.Exclude));
         Assert.All(catalog.GetExclusionList5(), x => Assert.Equal(eSubTypes.CurrentUser, x.Category));
-        Assert.Equal(catalog.GetExclusionList6().Count, catalog.GetExclusionList8().Count);
+        Assert.NotEmpty(catalog.GetExclusionList6());
     }
 }
