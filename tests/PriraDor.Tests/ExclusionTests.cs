@@ -42,18 +42,11 @@ public class ExclusionTests : IDisposable
     [Fact]
     public void ExcludedItemsAreSkippedByTheCheck()
     {
-        ScanResult file = new ScanResult { secScanType = eSecScanType.Files, SubCategory = eSubTypes.Sec_File_Folders, Directory = @"C:\Temp", FileName = "bad.exe" };
-        ScanResult otherFile = new ScanResult { secScanType = eSecScanType.Files, SubCategory = eSubTypes.Sec_File_Folders, Directory = @"C:\Temp", FileName = "other.exe" };
         ScanResult underRule = new ScanResult { secScanType = eSecScanType.RegKeyVal, Root = cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, Key = @"Software\Foo\Sub", Value = "v" };
         ScanResult otherHive = new ScanResult { secScanType = eSecScanType.RegKeyVal, Root = cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, Key = @"Software\Foo\Sub", Value = "v" };
-        Assert.False(AppContext.fdm.dgg(file));
-
-        Assert.Equal(ExclusionResult.Added, AppContext.fdm.dgf(file));
-        Assert.Equal(ExclusionResult.AlreadyExists, AppContext.PrivacyLogUpdater.AddExclusion(file));
+        // An excluded scan result (fdm.dgf) is skipped by the scan: SecurityScannerTests.ExcludedItemIsNotReported.
         AppContext.fdk.bwa(Rule(@"software\foo"));
 
-        Assert.True(AppContext.fdm.dgg(file));
-        Assert.False(AppContext.fdm.dgg(otherFile));
         Assert.True(AppContext.fdm.dgg(underRule));
         Assert.False(AppContext.fdm.dgg(otherHive));
     }
