@@ -75,9 +75,9 @@ namespace ElraRo.Settings
         public int knk() { return PrivCount; }
         public void knk(int value) { PrivCount = value; }
         public long lzw() { return JunkSize; }
-        public void kne(long value) { JunkSize = value; }
+        public void kne(long value) { PrivSize = value; }
         public long lzz() { return PrivSize; }
-        public void knd(long value) { PrivSize = value; }
+        public void knd(long value) { JunkSize = value; }
         public DateTime? lzx() { return LastScanDate; }
         public void knd(DateTime? value) { LastScanDate = value ?? DateTime.MinValue; }
         public void kne(DateTime? value) { LastCleanDate = value ?? DateTime.MinValue; }
