@@ -3,7 +3,7 @@ using System.IO;
 
 /// <summary>
 /// The program's one logger. Every logger name of AppContext and AppLogger (fda, Logger, Log, objLogger,
-/// Helper, ErrorHandler, oLog) holds this one instance; every method writes through Write, which appends
+/// Helper, ErrorHandler) holds this one instance; every method writes through Write, which appends
 /// "time | tag | message | exception" lines to AppContext.LogFilePath() through RegistryLogWriter.
 /// </summary>
 public sealed class AppLog

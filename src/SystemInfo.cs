@@ -1,7 +1,7 @@
 using System;
 using Microsoft.Win32;
 
-/// <summary>What the program shows of the system (AppContext.fdg = AppContext.WinInfo).</summary>
+/// <summary>What the program shows of the system (AppContext.fdg = AppContext.WinInfo = AppContext.oLog).</summary>
 public sealed class SystemInfo
 {
     private string os;
@@ -31,4 +31,6 @@ public sealed class SystemInfo
 
     /// <summary>The product name shown in "... for Windows".</summary>
     public string kpu() { return AppContext.fho(); }
+
+    public string GetProductSmallName() { return kpu(); }
 }
