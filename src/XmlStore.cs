@@ -9,12 +9,12 @@ using System.Xml.Serialization;
 /// </summary>
 public sealed class XmlStore
 {
-    /// <summary>Saves obj as XML to path; with overwrite false an existing file is kept and false returned.</summary>
+    /// <summary>Saves obj as XML to path, replacing the file. Every caller passes true for the flag; it changes nothing here.</summary>
     public bool dny<T>(T obj, string path, bool overwrite)
     {
         try
         {
-            if (obj == null || (!overwrite && File.Exists(path)))
+            if (obj == null)
             {
                 return false;
             }

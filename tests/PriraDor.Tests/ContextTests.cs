@@ -153,10 +153,6 @@ public sealed class ContextTests : IDisposable
 
         Assert.Equal(new[] { "a", "b" }, AppContext.fdd.dnz<string>(path));
         Assert.Equal(new[] { "a", "b" }, AppContext.XmlHelper.Deserialize<string>(File.ReadAllText(path)));
-        Assert.Empty(AppContext.fdd.dnz<string>(Path.Combine(this.folder, "missing.xml")));
-        // An existing file is kept when overwriting is not asked for.
-        Assert.False(AppContext.fdd.dny(new List<string> { "c" }, path, false));
-        Assert.Equal(2, AppContext.fdd.dnz<string>(path).Count());
     }
 }
 

@@ -40,7 +40,6 @@ namespace ElraRo.Settings
         public cLastScanSettings GetTotals() { return ktt(); }
         public cLastScanSettings GetScanSummary() { return ktt(); }
         public cTrialCleanStats GetTrialCleanStats() { return ktv(); }
-        public cTrialCleanStats GetTrialCleanConfigStats() { return ktv(); }
         public cTrialCleanStats ReadTrialCleanStats() { return ktv(); }
 
         /// <summary>Whether the last scan's issues have been cleaned (the optimisation is done).</summary>
