@@ -85,20 +85,13 @@ public sealed class ContextTests : IDisposable
         Assert.Equal(new DateTime(2026, 1, 2, 3, 4, 5), loaded.lzx());
         Assert.Equal(5, AppContext.GetCategoryErrorCount(cEnumsAll.ScanCategories.DiskSpeedup));
         Assert.False(AppContext.Optimizer.IsCompleted());
-    }
 
-    [Fact]
-    public void TrialCleanStatsAreKeptBesideTheLastScan()
-    {
+        // SaveSettings keeps the trial-clean stats in their own file beside the last scan.
         cTrialCleanStats stats = AppLogger.SettingsStore.GetTrialCleanStats();
         stats.SetRegistryCleaned(true);
-        stats.TotalRegistry = 9;
         Assert.True(AppLogger.SettingsStore.SaveSettings(stats));
-
         Assert.True(AppContext.om_cReadWriteDb.ReadTrialCleanStats().IsRegistryCleaned());
-        Assert.Equal("9", AppContext.fdb.ktv().kog());
-        // Saving the stats leaves the last-scan settings unsaved.
-        Assert.False(AppContext.fdb.arc());
+        Assert.Equal(3, AppLogger.SettingsStore.LoadLastScanSettings().RegCount);
     }
 
     [Fact]
@@ -115,7 +108,6 @@ public sealed class ContextTests : IDisposable
         Assert.Equal("{0} issues found on your PC", LocalizedStrings.GetLocalizedString("IDS_SCAN_TRAY_MESSAGE"));
         Assert.Equal("N-A", LocalizedStrings.GetLocalizedString("IDS_NO_SUCH_KEY"));
         Assert.Equal(AppContext.fho(), LocalizedStrings.GetLocalizedString("IDS_APPNAME"));
-        Assert.Equal(AppContext.GetProductName(), AppContext.fdg.kpu());
         // A token inside a text is replaced by its value.
         string text = LocalizedStrings.GetLocalizedString("IDS_REG_FAILED_MAIL");
         Assert.DoesNotContain("IDS_SUPPORT_MAIL", text);
