@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 
 /// <summary>
 /// Gives the text keys, table names and file names that enum members carry in their attributes.
@@ -12,8 +11,7 @@ public static class EnumKeyResolver
     /// </summary>
     public static string epo(Enum value)
     {
-        return (string)typeof(EnumExtensions).GetMethod("GetCustomValue")
-            .MakeGenericMethod(value.GetType()).Invoke(null, new object[] { value });
+        return CallEnumExtensions("GetCustomValue", value);
     }
 
     public static string GetKey(Enum value)
@@ -32,12 +30,11 @@ public static class EnumKeyResolver
     }
 
     /// <summary>
-    /// The member's [Description]; null when it has none.
+    /// The member's [Description], through EnumExtensions.GetDescription; null when it has none.
     /// </summary>
     public static string GetDetailKey(Enum value)
     {
-        DescriptionAttribute attribute = GetAttribute<DescriptionAttribute>(value);
-        return attribute != null ? attribute.Description : null;
+        return CallEnumExtensions("GetDescription", value);
     }
 
     public static string GetDescriptionKey(Enum value)
@@ -52,6 +49,15 @@ public static class EnumKeyResolver
     {
         ActionTextAttribute attribute = GetAttribute<ActionTextAttribute>(value);
         return attribute != null ? attribute.TextKey : null;
+    }
+
+    /// <summary>
+    /// Calls one of EnumExtensions' generic lookups for the value's own enum type.
+    /// </summary>
+    private static string CallEnumExtensions(string lookup, Enum value)
+    {
+        return (string)typeof(EnumExtensions).GetMethod(lookup)
+            .MakeGenericMethod(value.GetType()).Invoke(null, new object[] { value });
     }
 
     private static T GetAttribute<T>(Enum value) where T : Attribute
