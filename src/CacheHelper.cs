@@ -9,6 +9,11 @@ public static class CacheHelper
         GC.WaitForPendingFinalizers();
     }
 
+    public static void Cleanup()
+    {
+        cbx();
+    }
+
     public static void ReleaseMemory()
     {
         cbx();

@@ -73,6 +73,26 @@ public sealed class ProgramSettings
         new Localizer().Load();
     }
 
+    private List<Scan_Type_Results> scanTypes;
+
+    /// <summary>The scan types the settings dialog chose (ScanTypes.xml); null until chosen.</summary>
+    public List<Scan_Type_Results> GetScanTypes()
+    {
+        if (scanTypes == null && File.Exists(ScanTypesPath))
+        {
+            scanTypes = AppContext.fdd.dnz<Scan_Type_Results>(ScanTypesPath).ToList();
+        }
+        return scanTypes;
+    }
+
+    public void SetScanTypes(List<Scan_Type_Results> types)
+    {
+        scanTypes = types;
+        AppContext.fdd.dny(types, ScanTypesPath, true);
+    }
+
+    private static string ScanTypesPath { get { return Path.Combine(AppContext.DataFolder, "ScanTypes.xml"); } }
+
     public cLastScanSettings GetLastScanSettings() { return AppContext.fdb.ktt(); }
 
     public cTrialCleanStats GetTrialCleanConfigStats() { return AppContext.fdb.ktv(); }

@@ -490,6 +490,14 @@ public sealed class SettingsModel : NotifyBase
     /// the UI thread has handled each notification. If one lookup throws, the remaining captions
     /// stay unset and the earlier ones are kept.
     /// </summary>
+    /// <summary>The settings dialog's "close on exit" choice (setting closeonexit).</summary>
+    public bool CloseOnExit { get; set; }
+
+    internal void ReloadLanguages()
+    {
+        LoadLanguageStrings();
+    }
+
     internal void LoadLanguageStrings()
     {
         try

@@ -14,4 +14,10 @@ public static partial class SizeFormatter
     {
         return kzs();
     }
+
+    /// <summary>Whether a network connection is up (the recommendation needs the internet).</summary>
+    public static bool IsInternetAvailable()
+    {
+        return System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable();
+    }
 }

@@ -9,6 +9,7 @@ namespace App.Dashboard
     using ElraRo.Settings;
     using ElraRo.Upgrader;
     using Language = ElraRo.Base.cEnumsAll.Language;
+    using MainWindowModel = global::SettingsModel;
     using NagSource = ElraRo.Base.cEnumsAll.NagSource;
     using WindowPage = ElraRo.Base.cEnumsAll.WindowPage;
 

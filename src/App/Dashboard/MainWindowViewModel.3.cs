@@ -19,19 +19,13 @@ using ElraRo.Base;
 using ElraRo.Base.SecScanner;
 using ElraRo.SecBase;
 using ElraRo.Settings;
-using ElraRo.Scheduler;
 using ElraRo.Cleaner;
-using ElraRo.PUP;
-using ElraRo.AppReg;
 using System.ServiceProcess;
 using System.Windows.Automation.Peers;
-using ElraRo.Utils;
 using System.Management;
 using System.Windows.Forms;
-using ElraRo.Boot;
 using System.Windows.Automation;
 using System.Speech.Synthesis;
-using ElraRo.PUP.Engine;
 
 namespace App.Dashboard
 {

@@ -1,4 +1,3 @@
-using Antivirus.HttpServices;
 using System;
 using System.Diagnostics;
 using System.Linq;
@@ -6,14 +5,8 @@ using System.Resources;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
-using TAFactory.IconPack;
 using ElraRo.Base;
-using ElraRo.Scanner;
 using ElraRo.Settings;
-using PriraDor.Common;
-using PriraDor.UI;
-using PriraDor.UIModels;
-using PriraDor.UIModels.UI;
 using Control = System.Windows.Controls.Control;
 using Process = System.Diagnostics.Process;
 

@@ -4,7 +4,6 @@ using static ElraRo.Base.cEnumsAll;
 using System.Windows;
 using ElraRo.Settings;
 using ElraRo.Base;
-using ElraRo.Utility;
 
 namespace App.Dashboard
 {
@@ -315,6 +314,12 @@ namespace App.Dashboard
             {
                 AppContext.Logger.LogRunTime("OverviewViewModel|SetStatusScreen", ex);
             }
+        }
+
+        /// <summary>Shows the saved last scan's status (the settings are read again from the store).</summary>
+        internal void ShowLastScan(cLastScanSettings lastScanSettings)
+        {
+            SetStatusScreen(false);
         }
 
         private bool IsTrialCleanCompleted()

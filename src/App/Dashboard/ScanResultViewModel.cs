@@ -229,26 +229,7 @@ namespace App.Dashboard
         /// <param name="oLogList"></param>
         private void LogExportManage(List<ScanResult> oLogList)
         {
-            try
-            {
-                System.Windows.Forms.SaveFileDialog dialog = new System.Windows.Forms.SaveFileDialog();
-                dialog.Reset();
-                dialog.Title = LocalizedStrings.GetLocalizedString("IDS_EXPORT_LOG");
-                dialog.Filter = "XML file (.xml)|*.xml";
-                dialog.FileName = string.Format("{0}_Log.xml", AppContext.GetProductName());
-                dialog.DefaultExt = ".xml";
-                dialog.OverwritePrompt = true;
-                dialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
-
-                if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
-                {
-                    AppContext.XmlFunctions.SaveLogDetails(oLogList, dialog.FileName, true);
-                }
-            }
-            catch (Exception ex)
-            {
-                AppContext.Logger.LogException("ViewIssuesViewModel|ExportLog|", ex);
-            }
+            ViewIssuesViewModel.SaveLog(oLogList);
         }
 
         private bool CanLogExport(object parameter)
@@ -317,6 +298,7 @@ namespace App.Dashboard
                 sliderModel.FinishCleanRefreshScanResultEvent += new EventHandler(scanTrialViewModel_RefreshScanResult);
                 sliderModel.FinishEvent += new SliderViewModel.FinishedHandler(scanTrialViewModel_FinishEvent);
                 sliderModel.FinishCleanEvent += new SliderViewModel.FinishedHandler(scanTrialViewModel_FinishEvent);
+                sliderModel.ResultPanel.AddViewHandler(ViewAndClean);
 
                 // Param check
                 if (obj is ViewStates.ScanCategory)
@@ -379,6 +361,7 @@ namespace App.Dashboard
                 registeredSliderModel.CloseEvent += new EventHandler(scanTrialViewModel_CloseEvent);
                 registeredSliderModel.FinishRefreshScanResultEvent += new EventHandler(scanTrialViewModel_RefreshScanResult);
                 registeredSliderModel.FinishCleanRefreshScanResultEvent += new EventHandler(scanTrialViewModel_RefreshScanResult);
+                registeredSliderModel.ResultPanel.AddViewHandler(ViewAndClean);
 
                 // Param check
                 if (obj is ViewStates.ScanCategory)
@@ -550,6 +533,7 @@ namespace App.Dashboard
                 DispatcherHelper.BeginInvoke(Application.Current.Dispatcher, new Action(context.RefreshScanStatus));
 
                 SetStatusScreen(true);
+                if (slideHandType != ViewStates.ScanCategory.Overview) { LoadSliderResult(slideHandType); }
             }
             catch (Exception ex)
             {
@@ -559,41 +543,7 @@ namespace App.Dashboard
 
         private ScanResult SetBrowserStatus(eBrowserType eType, Boolean bStatus)
         {
-            ScanResult browserItem = null;
-            try
-            {
-                browserItem = new ScanResult();
-
-                switch (eType)
-                {
-                    case eBrowserType.Unknown:
-                        browserItem.SubCategory = eSubTypes.None;
-                        break;
-                    case eBrowserType.InternetExplorer:
-                        browserItem.SubCategory = eSubTypes.Web_AddonIE;
-                        break;
-                    case eBrowserType.Firefox:
-                        browserItem.SubCategory = eSubTypes.Web_AddonFF;
-                        break;
-                    case eBrowserType.GoogleChrome:
-                        browserItem.SubCategory = eSubTypes.Web_AddonGC;
-                        break;
-                    default:
-                        break;
-                }
-                browserItem.WebResults = new cWebItem();
-                browserItem.WebResults.ExtensionType = eType;
-                browserItem.WebResults.BrowserStatus = bStatus;
-                browserItem.WebResults.Status = bStatus == true ?
-                                                  eExtensionStatus.EnabledInBrowser :
-                                                  eExtensionStatus.InstalledButNotEnabledInBrowser;
-                browserItem.WebResults.BtnStatus = null;
-            }
-            catch (Exception ex)
-            {
-                AppContext.Logger.LogException("ScanResultViewModel|SetBrowserStatus|", ex);
-            }
-            return browserItem;
+            return ViewResultViewModel2.SetBrowserStatus(eType, bStatus);
         }
 
         /// <summary>

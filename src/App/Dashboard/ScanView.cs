@@ -604,6 +604,12 @@ namespace App.Dashboard
 			_contentLoaded = true;
 			System.Uri resourceLocator = new System.Uri("/prirador;component/views/uc/ucscan.xaml", System.UriKind.Relative);
 			System.Windows.Application.LoadComponent(this, resourceLocator);
+			// The XAML has no x:Class (this is its one InitializeComponent), so its named elements are connected here.
+			string[] names = { "StageGrid", "SectionGrid", "ActionButton", "DetailGrid", "LeftBorder", "RightBorder", "IconGrid", "IconBorder", "SecurityPanelGrid", "DiskSpeedupPanelGrid", "SystemSpeedupPanelGrid", "WebProtectionPanelGrid", "SecurityBorder", "LabelGrid", "ProgressBorder", "FrameBorder" };
+			for (int i = 0; i < names.Length; i++)
+			{
+				((System.Windows.Markup.IComponentConnector)this).Connect(i + 1, base.FindName(names[i]));
+			}
 		}
 
 		[System.Diagnostics.DebuggerNonUserCode, System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
@@ -685,11 +691,35 @@ namespace App.Dashboard
 			public System.Windows.Controls.Label label;
 
 			public Storyboard storyboard;
+
+			/// <summary>No new label once the scan is stopped.</summary>
+			public void hon()
+			{
+				isCancelled = AppContext.StopRequested;
+			}
+
+			/// <summary>The label is on the stage: its slot's path animation starts.</summary>
+			public void hon(object sender, RoutedEventArgs e)
+			{
+				storyboard.Begin(label);
+			}
 		}
 
 		private sealed partial class ItemContext
 		{
 			public object sender;
+
+			/// <summary>The step whose storyboard has just completed.</summary>
+			public bool hop(AnimationStep step)
+			{
+				return step.lot() && step.StoryboardName == ((Clock)sender).Timeline.Name;
+			}
+
+			public bool hoq(AnimationStep step) { return hop(step); }
+
+			public bool hor(AnimationStep step) { return hop(step); }
+
+			public bool hos(AnimationStep step) { return hop(step); }
 		}
 
 		private sealed partial class NameFilterContext
@@ -697,6 +727,12 @@ namespace App.Dashboard
 			public ScanView owner;
 
 			public string elementName;
+
+			/// <summary>A section label on the stage (all of them when no name is given).</summary>
+			public bool hov(System.Windows.FrameworkElement element)
+			{
+				return element is System.Windows.Controls.Label && (elementName == null || element.Name == elementName);
+			}
 		}
 
 		private sealed partial class AnimationStep
@@ -714,6 +750,22 @@ namespace App.Dashboard
 				hpa(slot);
 				hpa(inUse);
 			}
+
+			public string StoryboardName { get { return storyboardName; } }
+
+			public int hpa() { return slotNumber; }
+
+			public void hpa(int slot) { slotNumber = slot; }
+
+			public void hpa(bool inUse) { isInUse = inUse; }
+
+			public void hpa(string name) { storyboardName = name; }
+
+			public void hpa(UIElement mamu) { element = mamu; }
+
+			public bool lot() { return isInUse; }
+
+			public UIElement lov() { return element; }
 		}
 	}
 }

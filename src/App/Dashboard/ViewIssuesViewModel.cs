@@ -13,6 +13,7 @@ using System.Windows.Threading;
 using ElraRo.Base;
 using ElraRo.JunkBase;
 using ElraRo.Settings;
+using StartupManager = ElraRo.Base.StartupManager;
 
 namespace App.Dashboard {
     public sealed partial class ViewIssuesViewModel : ViewModelBase {
@@ -382,7 +383,7 @@ namespace App.Dashboard {
                         this.mainViewModel.ScanDataContext.Data.Remove(scanResultF);
                         // System findings are excluded by registry key; the others go through the
                         // privacy log updater.
-                        if (scanResultDi.secScanType != eSecScan.eSystem) {
+                        if (scanResultDi.secScanType != ElraRo.SecBase.eSecScanType.Registry) {
                             AppContext.PrivacyLogUpdater.AddExclusion(scanResultF);
                         } else {
                             var objEx = new ExclusionItem();
@@ -409,7 +410,7 @@ namespace App.Dashboard {
         /// <summary>
         /// Writes the given findings as XML to a path the user picks; Cancel writes nothing.
         /// </summary>
-        private void SaveLog(List<ElraRo.Base.ScanResult> scanResults) {
+        internal static void SaveLog(List<ElraRo.Base.ScanResult> scanResults) {
             try {
                 System.Windows.Forms.SaveFileDialog objFileDialog = new System.Windows.Forms.SaveFileDialog();
                 objFileDialog.Reset();

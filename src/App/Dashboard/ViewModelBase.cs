@@ -1,11 +1,16 @@
 namespace App.Dashboard
 {
     /// <summary>
-    /// Base of the view models. The property-change raiser of NotifyBase under the names the
-    /// view models call it by.
+    /// Base of the view models: the notifier model's commands (BuyNowCommand...), and the
+    /// property-change and state-change raisers of NotifyBase under the names the view models call them by.
     /// </summary>
-    public partial class ViewModelBase : NotifyBase
+    public partial class ViewModelBase : NotifierViewModel
     {
+        public void __n88680c4df66cc5f322cd849c(object sender, System.EventArgs e)
+        {
+            this.OnStateChanged(sender, e);
+        }
+
         public void brw(string propertyName)
         {
             this.RaisePropertyChanged(propertyName);

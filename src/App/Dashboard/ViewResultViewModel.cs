@@ -14,6 +14,8 @@ using ElraRo.Base;
 using ElraRo.JunkBase;
 using ElraRo.Settings;
 using ElraRo.WebBase;
+using ElraRo.SecBase;
+using StartupManager = ElraRo.Base.StartupManager;
 
 namespace App.Dashboard
 {
@@ -1220,42 +1222,7 @@ namespace App.Dashboard
 
         private ScanResult SetBrowserStatus(eBrowserType browserType, bool isEnabled)
         {
-            ScanResult browserResult = null;
-            try {
-                browserResult = new ScanResult();
-                eBrowserType type = browserType;
-                switch (type) {
-                    case eBrowserType.Unknown:
-                        browserResult.SubCategory = eSubTypes.None;
-                        break;
-                    case eBrowserType.InternetExplorer:
-                        browserResult.SubCategory = eSubTypes.Web_AddonIE;
-                        break;
-                    case eBrowserType.Firefox:
-                        browserResult.SubCategory = eSubTypes.Web_AddonFF;
-                        break;
-                    case eBrowserType.GoogleChrome:
-                        browserResult.SubCategory = eSubTypes.Web_AddonGC;
-                        break;
-                }
-                // The built entry carries the same Web_Addon subcategory as a real result, so
-                // IsChromeResult and its siblings match it too. An isEnabled of true gives
-                // Enabled, and false gives InstalledNotEnabled.
-                browserResult.WebResults = new cWebItem();
-                browserResult.WebResults.ExtensionType = browserType;
-                browserResult.WebResults.BrowserStatus = isEnabled;
-                browserResult.WebResults.Status = (isEnabled) ? eExtensionStatus.Enabled : eExtensionStatus.InstalledNotEnabled;
-                browserResult.WebResults.BtnStatus = null;
-                return browserResult;
-            }
-            catch (Exception ex) {
-                AppContext.fda.emu("ScanResultViewModel|SetBrowserStatus|", ex);
-                return browserResult;
-            }
-            finally {
-                // Clearing the local here does not change the reference already returned.
-                browserResult = null;
-            }
+            return ViewResultViewModel2.SetBrowserStatus(browserType, isEnabled);
         }
 
         internal void ResetLoadedDetails()

@@ -16,6 +16,8 @@ namespace App.Dashboard
     using ElraRo.JunkBase;
     using ElraRo.Settings;
     using ElraRo.WebBase;
+    using ElraRo.SecBase;
+    using StartupManager = ElraRo.Base.StartupManager;
 
     public sealed partial class ViewResultViewModel2 : ViewModelBase
     {
@@ -1320,27 +1322,27 @@ namespace App.Dashboard
                     WebGCResultDetail = scanResult.Where(i => i.SubCategory == eSubTypes.Web_AddonGC).FirstOrDefault();
                     if (WebGCResultDetail == null)
                     {
-                        WebGCResultDetail = this.SetBrowserStatus(eBrowserType.GoogleChrome, lstSpyBrowser.Where(p => p.lhi() == eBrowserType.GoogleChrome).FirstOrDefault() == null ? false : true);
+                        WebGCResultDetail = SetBrowserStatus(eBrowserType.GoogleChrome, lstSpyBrowser.Where(p => p.lhi() == eBrowserType.GoogleChrome).FirstOrDefault() == null ? false : true);
                     }
 
                     WebFFResultDetail = scanResult.Where(i => i.SubCategory == eSubTypes.Web_AddonFF).FirstOrDefault();
                     if (WebFFResultDetail == null)
                     {
-                        WebFFResultDetail = this.SetBrowserStatus(eBrowserType.Firefox, lstSpyBrowser.Where(p => p.lhi() == eBrowserType.Firefox).FirstOrDefault() == null ? false : true);
+                        WebFFResultDetail = SetBrowserStatus(eBrowserType.Firefox, lstSpyBrowser.Where(p => p.lhi() == eBrowserType.Firefox).FirstOrDefault() == null ? false : true);
                     }
 
                     WebIEResultDetail = scanResult.Where(i => i.SubCategory == eSubTypes.Web_AddonIE).FirstOrDefault();
                     if (WebIEResultDetail == null)
                     {
-                        WebIEResultDetail = this.SetBrowserStatus(eBrowserType.InternetExplorer, lstSpyBrowser.Where(p => p.lhi() == eBrowserType.InternetExplorer).FirstOrDefault() == null ? false : true);
+                        WebIEResultDetail = SetBrowserStatus(eBrowserType.InternetExplorer, lstSpyBrowser.Where(p => p.lhi() == eBrowserType.InternetExplorer).FirstOrDefault() == null ? false : true);
                     }
                 }
                 else
                 {
                     // Without scan data, all three details come from the llp() list alone.
-                    WebGCResultDetail = this.SetBrowserStatus(eBrowserType.GoogleChrome, lstSpyBrowser.Where(p => p.lhi() == eBrowserType.GoogleChrome).FirstOrDefault() == null ? false : true);
-                    WebFFResultDetail = this.SetBrowserStatus(eBrowserType.Firefox, lstSpyBrowser.Where(p => p.lhi() == eBrowserType.Firefox).FirstOrDefault() == null ? false : true);
-                    WebIEResultDetail = this.SetBrowserStatus(eBrowserType.InternetExplorer, lstSpyBrowser.Where(p => p.lhi() == eBrowserType.InternetExplorer).FirstOrDefault() == null ? false : true);
+                    WebGCResultDetail = SetBrowserStatus(eBrowserType.GoogleChrome, lstSpyBrowser.Where(p => p.lhi() == eBrowserType.GoogleChrome).FirstOrDefault() == null ? false : true);
+                    WebFFResultDetail = SetBrowserStatus(eBrowserType.Firefox, lstSpyBrowser.Where(p => p.lhi() == eBrowserType.Firefox).FirstOrDefault() == null ? false : true);
+                    WebIEResultDetail = SetBrowserStatus(eBrowserType.InternetExplorer, lstSpyBrowser.Where(p => p.lhi() == eBrowserType.InternetExplorer).FirstOrDefault() == null ? false : true);
                 }
             }
             catch (Exception ex)
@@ -1354,7 +1356,7 @@ namespace App.Dashboard
             }
         }
 
-        private ScanResult SetBrowserStatus(eBrowserType type, bool isEnabled)
+        internal static ScanResult SetBrowserStatus(eBrowserType type, bool isEnabled)
         {
             ScanResult result = null;
             try
@@ -1471,7 +1473,7 @@ namespace App.Dashboard
             public ViewResultViewModel2 owner;
         }
 
-        private sealed partial class InstallExtensionContext
+        internal sealed partial class InstallExtensionContext
         {
             public eBrowserType browserType;
             public MainWindowViewModel viewModel;

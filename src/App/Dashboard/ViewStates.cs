@@ -39,7 +39,12 @@ namespace App.Dashboard
             Malware,
             DiskSpeedup,
             SystemSpeedup,
-            WebProtection
+            WebProtection,
+            Registry,
+            Scanners,
+            Cleaners,
+            Privacy,
+            Addn
         }
         public enum CleanPhase
         {

@@ -717,7 +717,13 @@ namespace ElraRo.Base
 
             RecycleBinItem = 5,
 
-            SystemMonitorEvent = 6
+            SystemMonitorEvent = 6,
+
+            StartupEntry = 7,
+
+            StartupToaster = 8,
+
+            ScheduledToaster = 9
 
         }
 

@@ -469,6 +469,9 @@ namespace ElraRo.Base
         [ValueAttribute("IDS_WEB_HEAD4")]
         [DescriptionAttribute("H")]
         Web_Firewall = 36,
+
+        // A browser add-on found by the web scan
+        Web_Addons = 38,
     }
 
     /// <summary>

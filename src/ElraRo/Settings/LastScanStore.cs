@@ -42,6 +42,9 @@ namespace ElraRo.Settings
         public cTrialCleanStats GetTrialCleanStats() { return ktv(); }
         public cTrialCleanStats ReadTrialCleanStats() { return ktv(); }
 
+        /// <summary>The registration state, whose trial-clean flag (IsTrailClean) comes from this store's stats.</summary>
+        public cRegModel GetSettings() { return AppContext.fdc.kug(); }
+
         /// <summary>Whether the last scan's issues have been cleaned (the optimisation is done).</summary>
         public bool IsCompleted() { return ktt().CleanStatus == ElraRo.Base.cEnumsAll.eCleanStatus.CleanComplete; }
 

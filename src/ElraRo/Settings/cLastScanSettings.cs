@@ -98,5 +98,10 @@ namespace ElraRo.Settings
         {
             return Math.Max(Math.Max(RegPercent, JunkPercent), Math.Max(SecurityPercent, WebPercent));
         }
+
+        public int GetProblemLevel() { return GetFinalLevel(); }
+
+        /// <summary>The scan-and-clean stage of the whole scan (ScanStates.ScanCleanStage).</summary>
+        public int GetScanCleanFinalLevel() { return ScanCleanOverallPercent; }
     }
 }

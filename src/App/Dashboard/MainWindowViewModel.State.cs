@@ -1,0 +1,454 @@
+namespace App.Dashboard
+{
+    using System;
+    using System.Collections.Generic;
+    using System.ComponentModel;
+    using System.Linq;
+    using System.Windows;
+    using System.Windows.Controls;
+    using System.Windows.Forms;
+    using System.Windows.Input;
+    using System.Windows.Media.Effects;
+    using ElraRo.Base;
+    using ElraRo.Settings;
+    using FENRIREL.PlanService;
+    using AppContext = global::AppContext;
+    using UserControl = System.Windows.Controls.UserControl;
+    using WindowPage = ElraRo.Base.cEnumsAll.WindowPage;
+
+    /// <summary>
+    /// The main window's state: its pages (views and models, made once), the scan engine, the
+    /// workers, the tray icon and the commands the window binds; and the members the other parts
+    /// call under other names.
+    /// </summary>
+    public sealed partial class MainWindowViewModel : ViewModelBase
+    {
+        public RegistryCleaner ScanDataContext = new RegistryCleaner();
+        public ScanSummary ScanSummary = new ScanSummary();
+        public ScanProgressTracker ScanProgressTracker = new ScanProgressTracker();
+        public Scanner Scanner;
+        public ScanResultViewModel SectionNavigator = new ScanResultViewModel();
+        public SettingsModel oMainWindowModel = new SettingsModel();
+        public cLastScanSettings LastScanSettings;
+
+        /// <summary>The plan shown by the purchase pages. Issue 10's plan-price fetch fills it.</summary>
+        public PlanInfo CurrentPlan { get; set; }
+
+        private OverviewPanel overviewPanel = new OverviewPanel();
+        private OverviewViewModel overviewScreen = new OverviewViewModel();
+        private ScanView scanController = new ScanView();
+        private CleanPanel cleanPanel = new CleanPanel();
+        private ActivationPanel activateNowView = new ActivationPanel();
+        private AboutUsView aboutUsView = new AboutUsView();
+        private AboutUsViewModel aboutUsModel = new AboutUsViewModel();
+        private FinishView finishView = new FinishView();
+        private FinishViewModel finishModel = new FinishViewModel();
+        private ToolBoxView toolBoxView = new ToolBoxView();
+        private ToolBoxViewModel toolBoxModel = new ToolBoxViewModel();
+        private StartupManagerView startupManagerView = new StartupManagerView();
+        private StartupManagerViewModel startupManagerModel = new StartupManagerViewModel();
+        private ScanResultView scanResultView = new ScanResultView();
+        private PurchaseNagView purchaseNagView = new PurchaseNagView();
+        private InAppPurchaseViewModel purchaseNagModel = new InAppPurchaseViewModel();
+        private WebProtectionView webProtectionView = new WebProtectionView();
+        private WebProtectionViewModel webProtectionModel = new WebProtectionViewModel();
+        private InstantActivationNagView instantActivationNagView = new InstantActivationNagView();
+        private InAppPurchaseViewModel inAppPurchaseModel = new InAppPurchaseViewModel();
+        private TrialFinishView trialFinishView = new TrialFinishView();
+        private TrialFinishViewModel trialFinishModel = new TrialFinishViewModel();
+
+        private readonly BackgroundWorker cleanWorker = new BackgroundWorker();
+        private readonly BackgroundWorker recommendWorker = new BackgroundWorker();
+        private readonly BackgroundWorker updateWorker = new BackgroundWorker();
+        private System.Windows.Forms.Timer progressTimer = new System.Windows.Forms.Timer();
+        private readonly NotifyIcon trayIcon = new NotifyIcon();
+
+        private UserControl currentControl;
+        private WindowPage currentScreen;
+        private WindowPage oLeftMenuMainScreen;
+        private cEnumsAll.MainMenuTab menuTabState;
+        private cEnumsAll.PopupContent oOfferType;
+        private WindowState mainWindowState = WindowState.Normal;
+
+        private WindowState windowState
+        {
+            get { return this.mainWindowState; }
+            set { this.mainWindowState = value; this.OnPropertyChanged("WindowState"); }
+        }
+
+        public WindowState WindowState
+        {
+            get { return this.mainWindowState; }
+            set { this.mainWindowState = value; }
+        }
+        private LanguageItem currentLanguage;
+        private Action deferredAction;
+        private bool refreshPending, updateRequested, systemScanStarted;
+        private int progressTicks, junkItemCount;
+        private List<object> showUserControl;
+        private int mainMenuTabIndex;
+        private bool isSettingsVisible, isBusy;
+        private string busyText;
+        private Effect settingsBlurEffect;
+
+        public MainWindowViewModel()
+        {
+            this.overviewPanel.DataContext = this.overviewScreen;
+            this.scanController.DataContext = this.ScanSummary;
+            this.cleanPanel.DataContext = this.ScanProgressTracker;
+            this.aboutUsView.DataContext = this.aboutUsModel;
+            this.finishView.DataContext = this.finishModel;
+            this.toolBoxView.DataContext = this.toolBoxModel;
+            this.startupManagerView.DataContext = this.startupManagerModel;
+            this.scanResultView.DataContext = this.SectionNavigator;
+            this.purchaseNagView.DataContext = this.purchaseNagModel;
+            this.webProtectionView.DataContext = this.webProtectionModel;
+            this.instantActivationNagView.DataContext = this.inAppPurchaseModel;
+            this.trialFinishView.DataContext = this.trialFinishModel;
+            this.cleanWorker.DoWork += this.RunCleanWork;
+            this.cleanWorker.RunWorkerCompleted += this.OnCleanWorkCompleted;
+            this.recommendWorker.DoWork += this.RunRecommendWork;
+            this.recommendWorker.RunWorkerCompleted += (s, e) => this.SetBottomStatus(cEnumsAll.PopupContent.ShowRecommended);
+            this.updateWorker.DoWork += this.RunUpdateWork;
+            this.progressTimer.Tick += (s, e) => this.ScanSummary.LoadSettings(null);
+            this.SetTimerInterval(ref this.progressTimer, "progresstime");
+            this.SubscribeEngine();
+            this.trayIcon.Icon = fw.bym();
+            this.trayIcon.Text = AppContext.fho();
+            this.trayIcon.Click += (s, e) => this.HideApplication(false);
+            this.trayIcon.Visible = true;
+            Window window = MainApplication.StartupWindow;
+            if (window != null)
+            {
+                // The first page: the last scan's page, then the licence routing over it.
+                window.Loaded += (s, e) => { this.LoadInitialScreen(); this.ApplyStartupState(null); };
+            }
+        }
+
+        /// <summary>One handler of each pair takes the engine's events; the other stays unused.</summary>
+        private void SubscribeEngine()
+        {
+            SecurityScanner security = this.ScanDataContext.SecurityScan;
+            security.AddScanStarted(this.HandleScanInitiated);
+            security.AddScanTypeStarted(this.OnSectionScanChanged);
+            security.AddItemScanning(this.OnScanProgress);
+            security.AddScanTypeCompleted(this.HandleSectionScanChanged);
+            security.AddResultFound(this.OnItemFound);
+            security.AddScanCompleted(this.HandleMalwareScanCompleted);
+            security.AddItemCleaned(this.HandleCleanProgress);
+            this.ScanDataContext.OnFix_RegList_Start += this.HandleRegCleanStart;
+            this.ScanDataContext.OnFix_RegList_Result += this.HandleCleanProgress;
+            this.ScanDataContext.OnFix_RegList_Finish += this.HandleCleanComplete;
+            this.ScanDataContext.ScanCountKnown += this.HandleScanCountKnown;
+            this.ScanDataContext.ScanProgress += this.HandleScanProgress;
+            this.ScanDataContext.ScanCompleted += this.HandleScanComplete;
+            this.ScanDataContext.RegScanInitiated += this.StartRegistryScan;
+            this.ScanDataContext.RegCurrentPath += this.HandleRegistryPathScanned;
+            this.ScanDataContext.RegMatchItem += this.HandleRegistryMatchFound;
+            this.ScanDataContext.RegLabelChange += this.HandleRegistryLabelChanged;
+            this.ScanDataContext.RegScanCompleted += this.HandleRegistryScanCompleted;
+            this.ScanDataContext.JunkScan.ScanInitiated += this.StartJunkScan;
+            this.ScanDataContext.JunkScan.ScanProgress += this.HandleJunkScanProgress;
+            this.ScanDataContext.JunkScan.ItemFound += this.HandleJunkItemFound;
+            this.ScanDataContext.JunkScan.ScanCompleted += this.HandleJunkScanCompleted;
+            this.ScanDataContext.WebScan.AddSectionCountChanged(this.HandleWebScanInitiated);
+            this.ScanDataContext.WebScan.AddResultAdded(this.HandleWebItemFound);
+            this.ScanDataContext.WebScan.AddScanCompleted(this.HandleWebScanCompleted);
+        }
+
+        public ICommand ShowScreenCommand { get { return new RelayCommand(this.ShowScreen); } }
+        public ICommand MinimizeCommand { get { return new RelayCommand(this.Minimize); } }
+        public ICommand MaximizeCommand { get { return new RelayCommand(this.ToggleMaximize); } }
+        public ICommand CloseCommand { get { return new RelayCommand(this.Close); } }
+        public ICommand SettingsCommand { get { return new RelayCommand(this.ShowSettingsDispatched); } }
+        public ICommand SaveSettingsCommand { get { return new RelayCommand(this.SaveSettings); } }
+        public ICommand RecommendedCommand { get { return new RelayCommand(this.RecommendedClick); } }
+        public ICommand StopScanCommand { get { return new RelayCommand(this.StopScan); } }
+        public ICommand RemoveCommand { get { return new RelayCommand(this.RemoveItems); } }
+        public ICommand UpdateDatabaseCommand { get { return new RelayCommand(this.UpdateDatabase); } }
+
+        public List<object> ShowUserControl
+        {
+            get { return this.showUserControl; }
+            set { this.showUserControl = value; this.OnPropertyChanged("ShowUserControl"); }
+        }
+
+        public int MainMenuTabIndex
+        {
+            get { return this.mainMenuTabIndex; }
+            set { this.mainMenuTabIndex = value; this.OnPropertyChanged("MainMenuTabIndex"); }
+        }
+
+        public bool IsSettingsVisible
+        {
+            get { return this.isSettingsVisible; }
+            set { this.isSettingsVisible = value; this.OnPropertyChanged("IsSettingsVisible"); }
+        }
+
+        public Effect SettingsBlurEffect
+        {
+            get { return this.settingsBlurEffect; }
+            set { this.settingsBlurEffect = value; this.OnPropertyChanged("SettingsBlurEffect"); }
+        }
+
+        public bool IsBusy { get { return this.isBusy; } }
+
+        public string BusyText { get { return this.busyText; } }
+
+        /// <summary>The wait state (busy flag and text) the window shows over the pages.</summary>
+        public void SetWaitStatus(bool busy, string text)
+        {
+            this.isBusy = busy;
+            this.busyText = text;
+            this.OnPropertyChanged("IsBusy");
+            this.OnPropertyChanged("BusyText");
+        }
+
+        public void ift(bool busy, string text) { this.SetWaitStatus(busy, text); }
+
+        private void SetBusy(bool busy) { this.SetWaitStatus(busy, string.Empty); }
+
+        private void igf(bool busy) { this.SetBusy(busy); }
+
+        /// <summary>After a scan or a clean: the overview's status follows the stored last scan.</summary>
+        private void UpdateSectionStates(bool isScan, bool refresh)
+        {
+            this.LastScanSettings = AppLogger.Settings.GetLastScanSettings();
+            this.overviewScreen.SetStatusScreen(isScan);
+        }
+
+        public void ift(bool isScan, bool refresh) { this.UpdateSectionStates(isScan, refresh); }
+
+        private void UpdateOverview() { this.overviewScreen.LoadSettings(null); }
+
+        private void ifw() { this.UpdateOverview(); }
+
+        private void UpdateStatus() { this.SetBottomStatus(this.oOfferType); }
+
+        private void SetCleanStage(CleanStage stage) { this.ScanProgressTracker.Stage = stage; }
+
+        public void ift(CleanStage stage) { this.SetCleanStage(stage); }
+
+        private void UpdateCleanButtons(bool enabled) { this.ScanProgressTracker.CanStop = enabled; }
+
+        private void ShowCleanProgress() { this.ShowUserControl = new List<object> { this.cleanPanel }; }
+
+        /// <summary>The tray shows the found count after a scan.</summary>
+        public void ift(int errorCount, int webCount) { this.SetNotifyTitle(string.Format("{0} - {1}", AppContext.fho(), errorCount)); }
+
+        private void SetNotifyTitle(string text) { this.trayIcon.Text = text.Length > 63 ? text.Substring(0, 63) : text; }
+
+        /// <summary>A balloon from the tray icon.</summary>
+        public void ift(int seconds, string title, string text, ToolTipIcon icon, string tip)
+        {
+            this.SetNotifyTitle(tip);
+            this.trayIcon.ShowBalloonTip(seconds * 1000, title, text, icon);
+        }
+
+        private void HideToTray(bool hide) { this.HideApplication(hide); }
+
+        private void MinimizeMainWindow() { MainApplication.StartupWindow.WindowState = WindowState.Minimized; }
+
+        private void CloseMainWindow()
+        {
+            this.trayIcon.Visible = false;
+            this.ShutDownApplication(0);
+        }
+
+        private void CloseMainWindowRegistered() { this.CloseMainWindow(); }
+
+        private void CloseMainWindowUnregistered() { this.CloseMainWindow(); }
+
+        private void CloseMainWindowWithSlider()
+        {
+            this.CloseOpenSlider(false);
+            this.CloseMainWindow();
+        }
+
+        private void ApplyActivationScreen()
+        {
+            if (this.oOfferType == cEnumsAll.PopupContent.ShowRegisteredStatus && this.currentControl == this.activateNowView)
+            {
+                this.CloseOpenSlider(true);
+            }
+            this.OnPropertyChanged("oOfferType");
+        }
+
+        private void BuyNowClicked(object b)
+        {
+            NotificationService.OpenPurchase(string.Empty, DiscountKind.Unknown, ActionSource.Unknown, ActionOptions.None);
+        }
+
+        private void ShowCleaningNag() { this.ShowPlanPriceScreen(); }
+
+        private void HideSettingsOverlay() { this.IsSettingsVisible = false; }
+
+        private void RefreshPendingState(object b)
+        {
+            this.refreshPending = false;
+            this.LoadLastScanResults();
+        }
+
+        private void ResetScanResults() { this.ResetVars(); }
+
+        private void ResetScreens(bool scan)
+        {
+            this.CloseOpenSlider(false);
+            this.ScanSummary.ResetSummary();
+        }
+
+        public void ResetData() { this.ChangeScreen(WindowPage.Overview, ViewStates.ScanCategory.Overview, false, null, false); }
+
+        public void ihv() { this.ChangeScreen(WindowPage.ScanResult, ViewStates.ScanCategory.Overview, false, null, false); }
+
+        private void SectionClicked(ViewStates.ScanCategory category, object b)
+        {
+            this.ChangeScreen(WindowPage.ScanResult, category, false, b, false);
+        }
+
+        private void OnCleanupCommand(ViewStates.CleanupCommand command, object b)
+        {
+            switch (command)
+            {
+                case ViewStates.CleanupCommand.RemoveAll:
+                    this.ChangeScreen(WindowPage.Cleaning, ViewStates.ScanCategory.Overview, false, b, false);
+                    break;
+                case ViewStates.CleanupCommand.Stop:
+                    AppLogger.StopRequested = true;
+                    break;
+                case ViewStates.CleanupCommand.Activate:
+                    this.ChangeScreen(WindowPage.ActivateNow, ViewStates.ScanCategory.Overview, false, b, false);
+                    break;
+                default:
+                    this.ChangeScreen(WindowPage.Overview, ViewStates.ScanCategory.Overview, false, b, false);
+                    break;
+            }
+        }
+
+        private bool ShouldSkipScan() { return AppLogger.IsBusy(); }
+
+        private bool ShouldSkipScanResult() { return AppContext.IsScanning(); }
+
+        private void StopRunningTasks()
+        {
+            if (this.recommendWorker.IsBusy || this.updateWorker.IsBusy)
+            {
+                AppLogger.StopRequested = true;
+            }
+            this.progressTimer.Stop();
+        }
+
+        private void StartProgressTimer() { this.progressTimer.Start(); }
+
+        /// <summary>The end of a scan: the progress timer stops and the scan is no longer running.</summary>
+        private void iho()
+        {
+            this.progressTimer.Stop();
+            AppLogger.ScanInProgress = false;
+            ControlExtensions.EnableMenu(true);
+        }
+
+        /// <summary>After a scan that needs no prompt: the tray shows the program's name again.</summary>
+        private void ihl() { this.UpdateTrayStatus(); }
+
+        private bool IsSectionSelected(Scan_Type_Results result) { return result.SelectedState; }
+
+        private bool IsCurrentLanguage(LanguageItem item) { return item.Lang == AppLogger.Settings.CurrentLanguage.Signature; }
+
+        /// <summary>The scan page shows the section that found something.</summary>
+        private void ShowFoundItems() { this.scanController.AddStatusLabel(this.ScanSummary.ScanSectionText, this.ScanSummary.SuperSection); }
+
+        private void ShowFirstSuspectItem() { this.scanController.SetSectionAnimations(this.ScanSummary.SuperSection); }
+
+        private void iig() { this.ShowFoundItems(); }
+
+        private void iih() { this.ShowFirstSuspectItem(); }
+
+        private void iii() { this.ShowFirstSuspectItem(); }
+
+        private void iij() { this.ShowFoundItems(); }
+
+        private void iik() { this.ShowFirstSuspectItem(); }
+
+        private void iil() { this.ShowFoundItems(); }
+
+        private void iim() { this.ShowFirstSuspectItem(); }
+
+        private void iio() { this.ShowFoundItems(); }
+
+        private void iin() { this.scanController.RemoveElementsNamed(null); }
+
+        /// <summary>The junk scan starts on an empty temp folder of the program.</summary>
+        private void lqe(string path)
+        {
+            try { System.IO.File.Delete(path); } catch (Exception ex) { AppContext.fda.emu("MainWindowViewModel|lqe|", ex); }
+        }
+
+        /// <summary>The settings dialog opens on the stored choices.</summary>
+        private void PrepareSettingsScreen()
+        {
+            this.oMainWindowModel.ReloadLanguages();
+            this.currentLanguage = AppLogger.Settings.Language;
+            this.oMainWindowModel.LangIndex = this.oMainWindowModel.LangCollection.FindIndex(this.IsCurrentLanguage);
+            this.oMainWindowModel.CloseOnExit = Convert.ToBoolean(AppLogger.ReadSetting<int>("closeonexit", 0));
+        }
+
+        /// <summary>The settings dialog's Save: scan types, close on exit, language and the timers.</summary>
+        private void SaveSettings(object b)
+        {
+            try
+            {
+                AppLogger.Settings.SetScanTypes(new List<Scan_Type_Results>(this.ScanDataContext.ScanTypes));
+                AppLogger.WriteSetting<int>("closeonexit", this.oMainWindowModel.CloseOnExit ? 1 : 0, Microsoft.Win32.RegistryValueKind.DWord);
+                LanguageItem chosen = this.oMainWindowModel.LangCollection.ElementAtOrDefault(this.oMainWindowModel.LangIndex);
+                if (chosen != null && !this.IsCurrentLanguage(chosen))
+                {
+                    this.ChangeApplicationLanguage(chosen, true);
+                }
+                if (!AppLogger.IsActivated())
+                {
+                    AppLogger.Reminder.SetNextReminder(DateTime.Now.AddDays(7.0));
+                }
+                this.SetTimerInterval(ref this.progressTimer, "progresstime");
+                this.CloseSettingsIfVisible();
+            }
+            catch (Exception ex)
+            {
+                AppContext.fda.emu("MainWindowViewModel|SaveSettings|", ex);
+            }
+        }
+
+        /// <summary>
+        /// The recommendation: the last scan is read again and, when it left errors, the scan's
+        /// results are loaded for the result page. Cancelled by the stop flag.
+        /// </summary>
+        private void RunRecommendWork(object sender, DoWorkEventArgs e)
+        {
+            try
+            {
+                if (!AppLogger.StopRequested && !AppContext.Optimizer.IsCompleted() && AppContext.Optimizer.GetTotals().TotalErrorCount > 0)
+                {
+                    this.LoadLastScanResults();
+                }
+            }
+            catch (Exception ex)
+            {
+                AppContext.fda.emu("MainWindowViewModel|RunRecommendWork|", ex);
+            }
+        }
+
+        /// <summary>The database update of the services issue (issue 10 names its member).</summary>
+        private void RunUpdateWork(object sender, DoWorkEventArgs e)
+        {
+            try
+            {
+                NotificationService.UpdateDatabase(this.updateRequested);
+                this.updateRequested = false;
+            }
+            catch (Exception ex)
+            {
+                AppContext.fda.emu("MainWindowViewModel|RunUpdateWork|", ex);
+            }
+        }
+    }
+}
