@@ -6,4 +6,9 @@ public static partial class AppContext
     {
         get { return fde; }
     }
+
+    public static AppUtilities ProcessHelper
+    {
+        get { return fde; }
+    }
 }

@@ -28,4 +28,27 @@ public partial class AppUtilities
     {
         return this.fsv(root);
     }
+
+    /// <summary>The process launcher (ProcessHelper.StartProcessExecution): starts file with arguments, waiting when asked.</summary>
+    public bool fsv(string file, string arguments = "", bool waitForExit = false, bool useShellExecute = true, bool logErrors = true)
+    {
+        try
+        {
+            using (System.Diagnostics.Process process = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(file, arguments) { UseShellExecute = useShellExecute }))
+            {
+                if (waitForExit && process != null) process.WaitForExit();
+            }
+            return true;
+        }
+        catch (System.Exception ex)
+        {
+            if (logErrors) AppContext.fda.emu("AppUtilities|StartProcess|" + file, ex);
+            return false;
+        }
+    }
+
+    public bool StartProcessExecution(string file, string arguments, bool waitForExit, bool useShellExecute, bool logErrors)
+    {
+        return this.fsv(file, arguments, waitForExit, useShellExecute, logErrors);
+    }
 }

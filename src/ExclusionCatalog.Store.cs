@@ -87,12 +87,24 @@ public sealed partial class ExclusionCatalog
     /// contained in (KeyContains) the result's key.</summary>
     public bool dgg(ScanResult result)
     {
+        return this.dgg(result, LoadSavedExclusions());
+    }
+
+    /// <summary>The exclusion lists 1-8 (list 1 is the user's saved exclusions), as the registry scan checks them.</summary>
+    public List<ExclusionItem> AllExclusionLists()
+    {
+        return GetExclusionList1().Concat(GetExclusionList2()).Concat(GetExclusionList3()).Concat(GetExclusionList4())
+            .Concat(GetExclusionList5()).Concat(GetExclusionList6()).Concat(GetExclusionList7()).Concat(GetExclusionList8()).ToList();
+    }
+
+    public bool dgg(ScanResult result, IEnumerable<ExclusionItem> rules)
+    {
         try
         {
             string id = ResultKey(result);
             string key = result.Key == null ? null : result.Key.ToLower();
             string value = (result.Value ?? "").ToLower();
-            return LoadSavedExclusions().Any(x => x.extension == id ||
+            return rules.Any(x => x.extension == id ||
                 (key != null && !string.IsNullOrEmpty(x.RegKey) && x.RegHive == result.Root &&
                  (x.ExclusionType == eExclusionType.KeyContains ? key.Contains(x.RegKey) :
                   x.ExclusionType == eExclusionType.KeyExact && key == x.RegKey &&

@@ -6,8 +6,8 @@ using ElraRo.SecBase;
 
 /// <summary>
 /// The engine's clean entry (MainWindowViewModel.RunCleanWork): the chosen categories of Data are
-/// cleaned, the registry results through FixAllRegistryIssues and the security results through
-/// SecurityScanner.CleanFoundMalwares.
+/// cleaned, the registry results through FixAllRegistryIssues, the security results through
+/// SecurityScanner.CleanFoundMalwares, the junk and privacy files through JunkScanner and the web ones through WebScanner.
 /// </summary>
 public sealed partial class RegistryCleaner
 {
@@ -52,6 +52,16 @@ public sealed partial class RegistryCleaner
                 int done = 0;
                 bool finished = false;
                 this.FixAllRegistryIssues(ref registry, ref done, ref finished);
+            }
+            if ((categories & cEnumsAll.ScanCategories.DiskSpeedup) != 0 && !this.StopApp())
+            {
+                this.DiskScan.CleanFoundItems(this.ResultsOf(r => r.JunkFoundItem != null || r.PrivacyFoundItem != null));
+            }
+            if ((categories & cEnumsAll.ScanCategories.WebProtection) != 0 && !this.StopApp())
+            {
+                List<ScanResult> web = this.ResultsOf(r => r.WebResults != null);
+                int fixedCount = 0;
+                this.WebScan.FixAllExtensionIssues(ref web, ref fixedCount);
             }
         }
         catch (Exception ex)

@@ -434,8 +434,8 @@ public sealed partial class WebScanner : CleanerBase
 	/// </summary>
 	public eExtensionStatus ToggledExtensionStatus(eExtensionStatus _extStatus, bool bSilentOnUninstall = true)
 	{
-		eExtensionStatus result = eExtensionStatus.InstalledEnable;
 		eExtensionStatus eExtensionStatus = _extStatus;
+		eExtensionStatus result = eExtensionStatus.InstalledEnable;
 		switch (eExtensionStatus)
 		{
 		case eExtensionStatus.None:

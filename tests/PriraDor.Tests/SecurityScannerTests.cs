@@ -36,7 +36,7 @@ public sealed class SecurityScannerTests : IDisposable
         Directory.Delete(this.folder, true);
     }
 
-    private void CreateDatabase(string table, params string[] rows)
+    internal static void CreateDatabase(string table, params string[] rows)
     {
         string schema = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database", "Signatures.sql"));
         using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + AppContext.fiv()))
@@ -69,7 +69,7 @@ public sealed class SecurityScannerTests : IDisposable
     {
         string found = Path.Combine(this.folder, "found.exe");
         File.WriteAllText(found, "x");
-        this.CreateDatabase("files", Listed("found.exe"), Listed("missing.exe"));
+        CreateDatabase("files", Listed("found.exe"), Listed("missing.exe"));
         this.scanner.SetFilesEnabled(true);
 
         this.Scan();
@@ -90,7 +90,7 @@ public sealed class SecurityScannerTests : IDisposable
         Directory.CreateDirectory(Path.Combine(this.folder, "full"));
         File.WriteAllText(Path.Combine(this.folder, "full", "a.dll"), "x");
         Directory.CreateDirectory(Path.Combine(this.folder, "empty"));
-        this.CreateDatabase("folders", Listed("full"), Listed("empty"));
+        CreateDatabase("folders", Listed("full"), Listed("empty"));
         this.scanner.SetFoldersEnabled(true);
 
         this.Scan();
@@ -112,7 +112,7 @@ public sealed class SecurityScannerTests : IDisposable
             key.SetValue("bad", "1");
             key.SetValue("good", "1");
         }
-        this.CreateDatabase("regkeyvalues",
+        CreateDatabase("regkeyvalues",
             @"HKEY_CURRENT_USER\" + this.keyPath + @"\Bad",
             @"HKEY_CURRENT_USER\" + this.keyPath + @"\Host|bad",
             @"HKEY_CURRENT_USER\" + this.keyPath + @"\Host|absent",
@@ -139,7 +139,7 @@ public sealed class SecurityScannerTests : IDisposable
     public void ExcludedItemIsNotReported()
     {
         File.WriteAllText(Path.Combine(this.folder, "found.exe"), "x");
-        this.CreateDatabase("files", Listed("found.exe"));
+        CreateDatabase("files", Listed("found.exe"));
         this.scanner.SetFilesEnabled(true);
         this.Scan();
         AppContext.fdm.dgf(Assert.Single(this.scanner.Results));
@@ -155,7 +155,7 @@ public sealed class SecurityScannerTests : IDisposable
         ScanDatabaseLoader loader = new ScanDatabaseLoader();
         Assert.Equal(0, loader.GetDatabaseVersion());
 
-        this.CreateDatabase("files");
+        CreateDatabase("files");
         Assert.Equal(7, loader.GetDatabaseVersion());
     }
 }

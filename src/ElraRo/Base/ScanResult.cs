@@ -51,6 +51,10 @@ namespace ElraRo.Base
 
         public cWebItem WebResults { get; set; }
 
+        public DiskFoundItem JunkFoundItem { get; set; }
+
+        public DiskFoundItem PrivacyFoundItem { get; set; }
+
         /// <summary>
         /// The file or folder path for a file result, else the registry path root\key[\value].
         /// </summary>

@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using ElraRo.Base;
+using ElraRo.JunkBase;
+
+/// <summary>
+/// The junk and privacy scan (the engine's DiskScan / JunkScan): the chosen parts look for files in
+/// folders taken from the environment (%TEMP%, %LOCALAPPDATA%, %APPDATA%, %windir%); each file found is a
+/// ScanResult with JunkFoundItem or PrivacyFoundItem. The clean deletes them through CleanerBase's file delete.
+/// </summary>
+public sealed class JunkScanner : CleanerBase
+{
+    // Sub-type, folder, file pattern; the privacy parts are the browser and system traces.
+    private static readonly Tuple<eSubTypes, string, string>[] Locations =
+    {
+        Tuple.Create(eSubTypes.Disk_TempFiles, @"%TEMP%", "*"),
+        Tuple.Create(eSubTypes.Disk_LogFilesActivityTrace, @"%windir%\Logs", "*.log"),
+        Tuple.Create(eSubTypes.Disk_WPFFont, @"%windir%\ServiceProfiles\LocalService\AppData\Local\FontCache", "*.dat"),
+        Tuple.Create(eSubTypes.Disk_ThumbCache, @"%LOCALAPPDATA%\Microsoft\Windows\Explorer", "thumbcache_*.db"),
+        Tuple.Create(eSubTypes.Disk_IETrace, @"%LOCALAPPDATA%\Microsoft\Windows\INetCache", "*"),
+        Tuple.Create(eSubTypes.Disk_FFTrace, @"%LOCALAPPDATA%\Mozilla\Firefox\Profiles", "*"),
+        Tuple.Create(eSubTypes.Disk_CGTrace, @"%LOCALAPPDATA%\Google\Chrome\User Data\Default\Cache", "*"),
+        Tuple.Create(eSubTypes.Disk_System, @"%APPDATA%\Microsoft\Windows\Recent", "*.lnk")
+    };
+
+    private readonly HashSet<eSubTypes> chosen = new HashSet<eSubTypes>();
+
+    public List<ScanResult> Results = new List<ScanResult>();
+
+    public event Action JunkPrivScanInitiated;
+
+    public event Action<string, object> JunkPrivScanProgress;
+
+    public event Action<ScanResult> JunkPrivItemFound;
+
+    public event Action JunkPrivScanCompleted;
+
+    public void SetTempFiles(bool on) { this.Choose(eSubTypes.Disk_TempFiles, on); }
+    public void SetLogFiles(bool on) { this.Choose(eSubTypes.Disk_LogFilesActivityTrace, on); }
+    public void SetFontCache(bool on) { this.Choose(eSubTypes.Disk_WPFFont, on); }
+    public void SetThumbCache(bool on) { this.Choose(eSubTypes.Disk_ThumbCache, on); }
+    public void SetIETrace(bool on) { this.Choose(eSubTypes.Disk_IETrace, on); }
+    public void SetFirefoxTrace(bool on) { this.Choose(eSubTypes.Disk_FFTrace, on); }
+    public void SetChromeTrace(bool on) { this.Choose(eSubTypes.Disk_CGTrace, on); }
+    public void SetSystemFiles(bool on) { this.Choose(eSubTypes.Disk_System, on); }
+
+    private void Choose(eSubTypes part, bool on)
+    {
+        if (on) this.chosen.Add(part); else this.chosen.Remove(part);
+    }
+
+    public int CountEnabledScans() { return this.chosen.Count; }
+
+    public bool AllChosen() { return this.chosen.Count == Locations.Length; }
+
+    public int GetFoundCount() { return this.Results.Count(r => r.Cleaned == 0); }
+
+    public static bool IsPrivacy(eSubTypes part)
+    {
+        return part == eSubTypes.Disk_IETrace || part == eSubTypes.Disk_FFTrace || part == eSubTypes.Disk_CGTrace || part == eSubTypes.Disk_System;
+    }
+
+    /// <summary>Scans the chosen parts; partDone is called after each part.</summary>
+    public void StartJunkScan(Action<string> partDone)
+    {
+        this.Results = new List<ScanResult>();
+        if (this.JunkPrivScanInitiated != null) this.JunkPrivScanInitiated();
+        foreach (Tuple<eSubTypes, string, string> location in Locations.Where(l => this.chosen.Contains(l.Item1)))
+        {
+            if (this.cce(true)) break;
+            string folder = Environment.ExpandEnvironmentVariables(location.Item2).Replace('\\', Path.DirectorySeparatorChar);
+            if (this.JunkPrivScanProgress != null) this.JunkPrivScanProgress(folder, location.Item1);
+            try
+            {
+                if (Directory.Exists(folder))
+                {
+                    foreach (string file in Directory.EnumerateFiles(folder, location.Item3, SearchOption.AllDirectories))
+                    {
+                        if (this.cce(true)) break;
+                        this.Found(location.Item1, new FileInfo(file));
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                AppContext.fda.emu("JunkScanner|" + folder, ex);
+            }
+            partDone(folder);
+        }
+        if (this.JunkPrivScanCompleted != null) this.JunkPrivScanCompleted();
+    }
+
+    private void Found(eSubTypes part, FileInfo file)
+    {
+        DiskFoundItem item = new DiskFoundItem { PathType = ePathType.File, FileDetails = file.FullName, FileSize = file.Length, TotalItem = 1 };
+        ScanResult result = new ScanResult { SubCategory = part, Directory = file.DirectoryName, FileName = file.Name, DisplayName = file.Name };
+        if (IsPrivacy(part)) result.PrivacyFoundItem = item; else result.JunkFoundItem = item;
+        if (AppContext.fdm.dgg(result)) return;
+        this.Results.Add(result);
+        if (this.JunkPrivItemFound != null) this.JunkPrivItemFound(result);
+    }
+
+    /// <summary>Deletes the found files; returns the bytes freed.</summary>
+    public long CleanFoundItems(IEnumerable<ScanResult> items)
+    {
+        long freed = 0;
+        foreach (ScanResult item in items)
+        {
+            if (this.cce(true)) break;
+            DiskFoundItem found = item.JunkFoundItem ?? item.PrivacyFoundItem;
+            item.Cleaned = this.cce(item, false) ? 1 : 0;
+            freed += item.Cleaned * found.FileSize;
+        }
+        return freed;
+    }
+}

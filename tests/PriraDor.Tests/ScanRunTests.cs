@@ -1,0 +1,146 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using ElraRo.Base;
+using ElraRo.SecBase;
+using ElraRo.Settings;
+using Microsoft.Win32;
+using Xunit;
+
+/// <summary>
+/// The whole scan run through the engine as the dashboard makes it (new RegistryCleaner(), its switches,
+/// StartScan, CleanCategories), with the data folder, settings key, %TEMP% and %LOCALAPPDATA% of the test's own.
+/// The CurrentUser section sweeps HKCU\Software\*\* (the test's own key among them); the Startup section reads
+/// the Run key, where the planted values carry names of the test's own.
+/// </summary>
+public sealed class ScanRunTests : IDisposable
+{
+    private const string RunKey = @"Software\Microsoft\Windows\CurrentVersion\Run";
+    private readonly string folder = Path.Combine(Path.GetTempPath(), "prd-scan-" + Guid.NewGuid().ToString("N"));
+    private readonly string name = "prd-" + Guid.NewGuid().ToString("N");
+    private readonly string temp, local;
+    private readonly string[] environment = { Environment.GetEnvironmentVariable("TEMP"), Environment.GetEnvironmentVariable("LOCALAPPDATA") };
+    private readonly RegistryCleaner engine = new RegistryCleaner();
+    private readonly ManualResetEvent completed = new ManualResetEvent(false);
+
+    public ScanRunTests()
+    {
+        AppContext.DataFolder = this.folder;
+        AppContext.SettingsKey = @"Software\PriraDorTests\" + Guid.NewGuid().ToString("N");
+        this.temp = Directory.CreateDirectory(Path.Combine(this.folder, "temp")).FullName;
+        this.local = Directory.CreateDirectory(Path.Combine(this.folder, "local")).FullName;
+        Environment.SetEnvironmentVariable("TEMP", this.temp);
+        Environment.SetEnvironmentVariable("LOCALAPPDATA", this.local);
+        File.WriteAllText(Path.Combine(this.temp, "junk.tmp"), "12345");
+        string cache = Directory.CreateDirectory(Path.Combine(this.local, "Google", "Chrome", "User Data", "Default", "Cache")).FullName;
+        File.WriteAllText(Path.Combine(cache, "data_0"), "123");
+        this.engine.ScanComplete += () => this.completed.Set();
+        // The dashboard's choice: files, two registry sections, temp files and Chrome traces.
+        this.engine.SecurityScan.SetFileScan(true);
+        this.engine.SecurityScan.SetSoftwareFileScan(false);
+        this.engine.SecurityScan.SetRegistryValueScan(false);
+        this.engine.SecurityScan.RegistryScan(false);
+        this.engine.SecurityScan.StartupScan(false);
+        this.engine.SetScanEnabled(true);
+        this.engine.SetStartupScan(true);
+        this.engine.SetCurrentUserScan(true);
+        this.engine.DiskScan.SetTempFiles(true);
+        this.engine.DiskScan.SetChromeTrace(true);
+    }
+
+    public void Dispose()
+    {
+        AppContext.StopRequested = false;
+        Environment.SetEnvironmentVariable("TEMP", this.environment[0]);
+        Environment.SetEnvironmentVariable("LOCALAPPDATA", this.environment[1]);
+        foreach (string key in new[] { RunKey })
+        {
+            using (RegistryKey k = Registry.CurrentUser.CreateSubKey(key))
+            {
+                k.GetValueNames().Where(v => v.Contains(this.name)).ToList().ForEach(v => k.DeleteValue(v));
+            }
+        }
+        Registry.CurrentUser.DeleteSubKeyTree(AppContext.SettingsKey, false);
+        Directory.Delete(this.folder, true);
+    }
+
+    private void Scan()
+    {
+        this.engine.StartScan();
+        Assert.True(this.completed.WaitOne(60000));
+    }
+
+    [Fact]
+    public void FullScanFindsEachPlantedItemSkipsTheExcludedOneAndCleanRemovesThem()
+    {
+        File.WriteAllText(Path.Combine(this.folder, "sig.exe"), "x");
+        SecurityScannerTests.CreateDatabase("files", Path.Combine(Path.GetFileName(this.folder), "sig.exe"));
+        string gone = Path.Combine(this.folder, "gone.exe");
+        using (RegistryKey run = Registry.CurrentUser.CreateSubKey(RunKey))
+        {
+            run.SetValue(this.name, "\"" + gone + "\" /start");
+            run.SetValue(this.name + "-kept", "\"" + gone + "\"");
+            run.SetValue(this.name + "-present", "\"" + Path.Combine(this.folder, "sig.exe") + "\"");
+        }
+        using (RegistryKey own = Registry.CurrentUser.CreateSubKey(AppContext.SettingsKey))
+        {
+            own.SetValue("tool", Path.Combine(this.folder, "tool.exe"));
+        }
+        AppContext.fdk.bwa(new ExclusionItem { RegHive = cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, RegKey = RunKey.ToLower(), ValueName = (this.name + "-kept").ToLower(), ExclusionType = eExclusionType.KeyExact });
+        int total = 0, security = 0, junk = 0, registry = 0;
+        this.engine.ScanCount += count => total = count;
+        this.engine.SecurityScan.AddResultFound(type => security++);
+        this.engine.DiskScan.JunkPrivItemFound += result => junk++;
+        this.engine.MatchItem += (root, key, value, data, type) => registry++;
+
+        this.Scan();
+
+        Assert.Equal(6, total);
+        Assert.Equal(1, this.engine.ScanMode);
+        Assert.Equal(new[] { 1, 2, 2 }, new[] { security, junk, registry });
+        Assert.Equal(1, this.engine.SecurityScan.GetFoundCount());
+        Assert.Equal(2, this.engine.JunkScan.GetFoundCount());
+        Assert.Equal(2, this.engine.GetRegistryFoundCount());
+        ScanResult startup = this.engine.Data.Single(r => r.Value == this.name);
+        Assert.Equal(new object[] { eSubTypes.Startup, (int)REG_RESULT_TYPE.Startup }, new object[] { startup.SubCategory, startup.Id });
+        ScanResult user = this.engine.Data.Single(r => r.SubCategory == eSubTypes.CurrentUser);
+        Assert.Equal((int)REG_RESULT_TYPE.User, user.Id);
+        Assert.Single(this.engine.Data, r => r.PrivacyFoundItem != null && r.PrivacyFoundItem.FileSize == 3);
+
+        this.engine.PrepareForClean();
+        this.engine.CleanCategories(cEnumsAll.ScanCategories.All);
+
+        Assert.False(File.Exists(Path.Combine(this.temp, "junk.tmp")));
+        using (RegistryKey run = Registry.CurrentUser.OpenSubKey(RunKey))
+        {
+            Assert.Null(run.GetValue(this.name));
+            Assert.NotNull(run.GetValue(this.name + "-kept"));
+        }
+        Assert.Equal(new[] { 0, 0, 0 }, new[] { this.engine.SecurityScan.GetFoundCount(), this.engine.JunkScan.GetFoundCount(), this.engine.GetRegistryFoundCount() });
+    }
+
+    [Fact]
+    public void StopRequestEndsTheRunBeforeTheScanners()
+    {
+        this.engine.ScanCount += count => AppContext.StopRequested = true;
+
+        this.Scan();
+
+        Assert.Empty(this.engine.Data);
+        Assert.True(File.Exists(Path.Combine(this.temp, "junk.tmp")));
+    }
+
+    [Fact]
+    public void SectionRulesAndSuperSections()
+    {
+        Assert.Equal(new[] { eSuperSections.Security, eSuperSections.DiskSpeedup, eSuperSections.SystemSpeedup, eSuperSections.WebProtection, eSuperSections.None },
+            new[] { eSubTypes.Sec_Registry, eSubTypes.Disk_CGTrace, eSubTypes.SoundStart, eSubTypes.Web_Firewall, eSubTypes.MRU }.Select(this.engine.GetSuperSection).ToArray());
+        Assert.Equal(eBaseSections.Disk_Privacy_Cleaner, this.engine.GetCategory(eSubTypes.Disk_System));
+        string missing = Path.Combine(this.folder, "gone.exe");
+        Assert.True(RegistryCleaner.IsMissing("\"" + missing + "\" -a"));
+        Assert.True(RegistryCleaner.IsMissing(missing + ",0"));
+        Assert.False(RegistryCleaner.IsMissing(this.temp));
+        Assert.False(RegistryCleaner.IsMissing("rundll32.exe shell32.dll"));
+    }
+}
