@@ -17,18 +17,19 @@ public sealed class ScanDatabaseLoader
 	}
 
 	/// <summary>
-	/// Returns 0 when the database file is missing or reading fails.
+	/// Returns 0 when the database file is missing or reading fails. path defaults to AppContext.fiv().
 	/// </summary>
-	public int GetDatabaseVersion()
+	public int GetDatabaseVersion(string path = null)
 	{
+		path = path ?? AppContext.fiv();
 		ScanState currentCmd = null;
 		int dbVer = 0;
 		try
 		{
-			if (PathHelper.kye(AppContext.fiv()))
+			if (PathHelper.kye(path))
 			{
 				currentCmd = new ScanState();
-				currentCmd.chf(AppContext.fiv(), false, true, true, "", "");
+				currentCmd.chf(path, false, true, true, "", "");
 				dbVer = currentCmd.kza("select Version from DatabaseDetail");
 				if (currentCmd.chg().State == ConnectionState.Open)
 				{
@@ -43,6 +44,38 @@ public sealed class ScanDatabaseLoader
 			dbVer = 0;
 		}
 		return dbVer;
+	}
+
+	/// <summary>
+	/// The database update (MainWindowViewModel's updateWorker): downloads the signature database
+	/// from the setting "dbupdateurl" and replaces AppContext.fiv() when the downloaded one has a
+	/// newer DatabaseDetail.Version. True when the database was replaced.
+	/// </summary>
+	public bool UpdateDatabase()
+	{
+		string download = Path.Combine(AppContext.fhh(), "Signatures.download.db");
+		try
+		{
+			using (System.Net.WebClient client = new System.Net.WebClient())
+			{
+				client.DownloadFile(AppContext.Store.GetString("dbupdateurl"), download);
+			}
+			if (GetDatabaseVersion(download) <= GetDatabaseVersion())
+			{
+				return false;
+			}
+			File.Copy(download, AppContext.fiv(), true);
+			return true;
+		}
+		catch (Exception ex)
+		{
+			AppContext.fda.emu("cDataLoader|UpdateDatabase|", ex);
+			return false;
+		}
+		finally
+		{
+			File.Delete(download);
+		}
 	}
 
 	/// <summary>

@@ -68,6 +68,7 @@ namespace App.Dashboard
                 AppContext.fdc.kuh();
                 NotificationService.dik.ela(AppContext.fdc.kug());
                 AppContext.fde.lkx(false);
+                new System.Threading.Thread(new RuntimeParamsLoader().DownloadAllRuntimeParams2) { IsBackground = true }.Start();
                 if (!AppContext.fdb.arc())
                 {
                     AppContext.fdb.aqo(AppContext.fdc.kug().lys());

@@ -22,6 +22,9 @@ namespace ElraRo.Settings
 
         public cEnumsAll.LicenseType License { get { return license; } }
 
+        /// <summary>The date the licence is valid until; with no licence stored, today.</summary>
+        public System.DateTime lyy() { return System.DateTime.Today; }
+
         /// <summary>True once the trial clean has cleaned a section.</summary>
         public bool IsTrailClean { get { return AppContext.fdb.ktv().IsCleanDone(); } }
 

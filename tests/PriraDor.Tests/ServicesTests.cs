@@ -1,0 +1,131 @@
+using System;
+using System.Data.SQLite;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using App.Dashboard;
+using ElraRo.Base;
+using ElraRo.Settings;
+using Microsoft.Win32;
+using Xunit;
+
+/// <summary>
+/// The web services (jobs 10, 13, 14, 17, 18) against the service stand-in, started on a free port
+/// with the URL settings of the test's own settings key pointed at it.
+/// </summary>
+[Collection("AppContext")]
+public sealed class ServicesTests : IDisposable
+{
+    private readonly string folder = Path.Combine(Path.GetTempPath(), "PriraDorTests" + Guid.NewGuid().ToString("N"));
+    private readonly string keyPath = @"Software\PriraDorTests\" + Guid.NewGuid().ToString("N");
+    private readonly System.Diagnostics.Process server;
+
+    public ServicesTests()
+    {
+        Directory.CreateDirectory(this.folder);
+        AppContext.DataFolder = this.folder;
+        AppContext.SettingsKey = this.keyPath;
+        int port = FreePort();
+        this.server = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono",
+            string.Format("ServiceStandIn.exe {0} \"{1}\"", port, Path.Combine(this.folder, "notify.log")))
+            { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true });
+        this.server.StandardOutput.ReadLine();
+        foreach (string[] setting in new[] { new[] { "licenseurl", "licence" }, new[] { "planserviceurl", "plan" },
+            new[] { "userserive", "notify" }, new[] { "dbupdateurl", "Signatures.db" }, new[] { "countrycodeurl", "country.txt" } })
+        {
+            AppContext.SetRegistryValue(setting[0], string.Format("http://127.0.0.1:{0}/{1}", port, setting[1]), RegistryValueKind.String);
+        }
+    }
+
+    public void Dispose()
+    {
+        this.server.StandardInput.WriteLine();
+        this.server.WaitForExit();
+        Registry.CurrentUser.DeleteSubKeyTree(this.keyPath, false);
+        Directory.Delete(this.folder, true);
+    }
+
+    private static int FreePort()
+    {
+        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
+    }
+
+    [Fact]
+    public void ActivationIsRefusedAndWithoutServerHasNoConnection()
+    {
+        AppContext.fdc.kuh();
+        Assert.Equal(ix.iy.InvalidSerial, NotificationService.dik.ela("WWGD-AAAA-BBBB-CCCC-DDDD-EEEE-FFFF", acb.WinGuardian));
+        Assert.True(AppContext.ljs());
+        Assert.Equal(eRegStats.Trial, AppContext.fdc.kug().kjf());
+
+        AppContext.SetRegistryValue("licenseurl", string.Format("http://127.0.0.1:{0}/licence", FreePort()), RegistryValueKind.String);
+        Assert.Equal(ix.iy.NoConnection, NotificationService.dik.ela("WWGD-AAAA-BBBB-CCCC-DDDD-EEEE-FFFF", acb.WinGuardian));
+        Assert.False(AppContext.ljs());
+    }
+
+    [Fact]
+    public void PlanPriceComesForTheCountryOfTheRuntimeParameters()
+    {
+        new RuntimeParamsLoader().SetCountryCodeAndPhoneFromWeb();
+        Assert.Equal("uk", AppContext.GetSetting("cd", ""));
+
+        var plan = NotificationService.FetchPlanInfo();
+        Assert.Equal("uk", plan.ccode);
+        Assert.Equal(69.99m, plan.plan.Single(p => p.planid == 4).tprice);
+    }
+
+    [Fact]
+    public void ScanStatisticsReachTheNotificationService()
+    {
+        Assert.True(CCleanerManager.SaveLastScanResult(new cLastScanSettings { RegCount = 3, SecCount = 2, WebSecCount = 1, TotalErrorCount = 6 }));
+
+        string log = File.ReadAllText(Path.Combine(this.folder, "notify.log"));
+        Assert.Contains("ProductScanInfo", log);
+        Assert.Contains("<MalwareCount>2</MalwareCount>", log);
+        Assert.Contains("<SysBoostCount>3</SysBoostCount>", log);
+        Assert.Contains("<TotalCount>6</TotalCount>", log);
+    }
+
+    [Fact]
+    public void DatabaseUpdateReplacesAnOlderDatabaseAndKeepsANewerOne()
+    {
+        ScanDatabaseLoader loader = new ScanDatabaseLoader();
+        CreateDatabase(1);
+        Assert.True(loader.UpdateDatabase());
+        Assert.Equal(2, loader.GetDatabaseVersion());
+
+        CreateDatabase(5);
+        Assert.False(loader.UpdateDatabase());
+        Assert.Equal(5, loader.GetDatabaseVersion());
+    }
+
+    private static void CreateDatabase(int version)
+    {
+        File.Delete(AppContext.fiv());
+        ScanState database = new ScanState();
+        database.chf(AppContext.fiv(), true, false, true, "", "");
+        database.kza("CREATE TABLE DatabaseDetail (Version INTEGER NOT NULL)");
+        using (SQLiteCommand insert = new SQLiteCommand("INSERT INTO DatabaseDetail VALUES (@v)", database.chg()))
+        {
+            insert.Parameters.AddWithValue("@v", version);
+            insert.ExecuteNonQuery();
+        }
+        database.chg().Close();
+    }
+
+    [Fact]
+    public void PurchaseUrlCarriesDiscountSourceAndPlan()
+    {
+        string url = PurchaseLauncher.BuildUrl("", DiscountKind.Dis_60, ActionSource.Unknown, OfferTier.Premium);
+
+        Assert.StartsWith(AppContext.GetBuyUrl() + "?", url);
+        Assert.Contains("&dis=" + (int)DiscountKind.Dis_60, url);
+        Assert.Contains("&src=Unknown", url);
+        Assert.Contains("&id=1&", url);
+    }
+}
