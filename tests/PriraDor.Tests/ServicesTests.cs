@@ -11,7 +11,7 @@ using Microsoft.Win32;
 using Xunit;
 
 /// <summary>
-/// The web services (jobs 10, 13, 14, 17, 18) against the service stand-in, started on a free port
+/// The web services (jobs 10, 13, 14, 17, 18) against the service stand-in, run as its own process on a free port
 /// with the URL settings of the test's own settings key pointed at it.
 /// </summary>
 [Collection("AppContext")]
@@ -28,7 +28,7 @@ public sealed class ServicesTests : IDisposable
         AppContext.SettingsKey = this.keyPath;
         int port = FreePort();
         this.server = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono",
-            string.Format("ServiceStandIn.exe {0} \"{1}\"", port, Path.Combine(this.folder, "notify.log")))
+            string.Format("\"{0}\" {1} \"{2}\"", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ServiceStandIn.exe"), port, Path.Combine(this.folder, "notify.log")))
             { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true });
         this.server.StandardOutput.ReadLine();
         foreach (string[] setting in new[] { new[] { "licenseurl", "licence" }, new[] { "planserviceurl", "plan" },
