@@ -1,4 +1,6 @@
 using System.Linq;
+using ElraRo.Base;
+using ElraRo.SecBase;
 
 /// <summary>
 /// The security scan's switches under the names the dashboard uses (MainWindowViewModel.SetScanParams);
@@ -7,6 +9,23 @@ using System.Linq;
 public sealed partial class SecurityScanner
 {
 	public int GetFoundCount() { return this.Results.Count(r => r.Cleaned == 0); }
+
+	/// <summary>The dashboard's sub-type of a security scan type: the SubCategory its results are filed under.</summary>
+	public static eSubTypes SubTypeOf(eSecScanType type)
+	{
+		switch (type)
+		{
+			case eSecScanType.Files: case eSecScanType.Folders: return eSubTypes.Sec_File_Folders;
+			case eSecScanType.Services: return eSubTypes.Sec_Services;
+			case eSecScanType.Softwares: case eSecScanType.Products: return eSubTypes.Sec_Softwares;
+			case eSecScanType.RegKeyVal: case eSecScanType.RegCLSID: return eSubTypes.Sec_Registry;
+			case eSecScanType.Startuptasks: return eSubTypes.Sec_Startup;
+			case eSecScanType.ChromeExtensions: case eSecScanType.ChromeFiles: return eSubTypes.Sec_GC;
+			case eSecScanType.FireFoxExtensions: case eSecScanType.FireFoxFiles: return eSubTypes.Sec_FF;
+			case eSecScanType.IEUrls: return eSubTypes.Sec_IE;
+			default: return eSubTypes.None;
+		}
+	}
 
 	public void SetFileScan(bool on) { this.SetFilesEnabled(on); }
 	public void FolderScan(bool on) { this.SetFoldersEnabled(on); }

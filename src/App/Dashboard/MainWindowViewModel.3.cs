@@ -116,7 +116,7 @@ namespace App.Dashboard
 			{
 				// FirstOrDefault returns null when no entry matches the sub-category. The next
 				// line then throws, and the catch below only logs it.
-				Scan_Type_Results scan_Type_Results = this.ScanDataContext.cwt.FirstOrDefault((Scan_Type_Results a) => a.SubCatagory == scanType);
+				Scan_Type_Results scan_Type_Results = this.ScanDataContext.cwt.FirstOrDefault((Scan_Type_Results a) => a.SubCatagory == SecurityScanner.SubTypeOf(scanType));
 				this.ScanSummary.MainScanSection = scan_Type_Results.MainCatagory;
 				this.ScanSummary.ScanSectionText = LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo(scan_Type_Results.SubCatagory));
 				this.ScanSummary.ScanSubSection = scan_Type_Results.SubCatagory;

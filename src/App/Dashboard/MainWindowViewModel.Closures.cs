@@ -34,7 +34,7 @@ namespace App.Dashboard
         {
             public eSecScanType ScanType;
 
-            internal bool Matches(Scan_Type_Results result) { return result.SubCatagory == this.ScanType; }
+            internal bool Matches(Scan_Type_Results result) { return result.SubCatagory == SecurityScanner.SubTypeOf(this.ScanType); }
         }
 
         private sealed class LanguageChange

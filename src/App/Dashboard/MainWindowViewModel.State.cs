@@ -438,12 +438,12 @@ namespace App.Dashboard
             }
         }
 
-        /// <summary>The database update of the services issue (issue 10 names its member).</summary>
+        /// <summary>The database update: the served signature database replaces an older local one.</summary>
         private void RunUpdateWork(object sender, DoWorkEventArgs e)
         {
             try
             {
-                NotificationService.UpdateDatabase(this.updateRequested);
+                AppContext.fda.emu("MainWindowViewModel|RunUpdateWork|database replaced: {0}", new ScanDatabaseLoader().UpdateDatabase());
                 this.updateRequested = false;
             }
             catch (Exception ex)

@@ -11,7 +11,7 @@ namespace ElraRo.Base
     /// (Root + Key [+ Value, Data]), a startup item or a browser state (WebResults).
     /// </summary>
     [Serializable]
-    public class ScanResult
+    public partial class ScanResult
     {
         public string sGuid { get; set; }
 

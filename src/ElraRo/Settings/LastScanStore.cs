@@ -13,6 +13,9 @@ namespace ElraRo.Settings
 
         public string TrialCleanPath { get { return System.IO.Path.Combine(AppContext.DataFolder, "TrialClean.xml"); } }
 
+        /// <summary>The scan types the settings dialog chose (ProgramSettings.GetScanTypes).</summary>
+        public System.Collections.Generic.List<ElraRo.Base.Scan_Type_Results> GetScanTypeResults() { return AppContext.Settings.GetScanTypes(); }
+
         /// <summary>True when last-scan settings have been saved.</summary>
         public bool arc() { return File.Exists(LastScanPath); }
 

@@ -93,6 +93,9 @@ namespace ElraRo.Settings
         public void kno(int value) { CleanPrivCount = value; }
         public void knp(int value) { ScanCleanOverallPercent = value; }
 
+        /// <summary>The summary as it stands, to report once a clean is complete (AppContext.fez).</summary>
+        public cLastScanSettings maa() { return this; }
+
         /// <summary>The worst (highest) level of the four sections.</summary>
         public int GetFinalLevel()
         {
