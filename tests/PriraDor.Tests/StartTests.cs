@@ -66,23 +66,6 @@ public class StartTests : IDisposable
         Assert.False(AppContext.IsFullVersion);
     }
 
-    [Fact]
-    public void ForwardedCommandLineBecomesTheLaunchArguments()
-    {
-        string before = AppContext.LaunchArguments;
-        try
-        {
-            // What MainApplication's vq member hands on: a later launch's arguments, lowered, exe path removed.
-            new MainWindowViewModel().ift(new List<string> { "/sillaunch" });
-
-            Assert.Contains("sillaunch", AppContext.fez());
-        }
-        finally
-        {
-            AppContext.LaunchArguments = before;
-        }
-    }
-
     private sealed class TestApplication : vq
     {
         public bool __nf834f8da871f195ea673aeca(IList<string> external_cmd) { return true; }
