@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using App.Dashboard;
 using ElraRo.Base;
 using ElraRo.SecBase;
 using ElraRo.Settings;
@@ -67,12 +68,14 @@ public sealed class ScanRunTests : IDisposable
 
     private void Scan()
     {
+        this.completed.Reset();
         this.engine.StartScan();
         Assert.True(this.completed.WaitOne(60000));
     }
 
-    [Fact]
-    public void FullScanFindsEachPlantedItemSkipsTheExcludedOneAndCleanRemovesThem()
+    // A listed file (security), two startup entries to missing files and one to a present file, and a
+    // value under the test's own key naming a missing file (registry); junk.tmp and Chrome's data_0 are planted above.
+    private void Plant()
     {
         File.WriteAllText(Path.Combine(this.folder, "sig.exe"), "x");
         SecurityScannerTests.CreateDatabase("files", Path.Combine(Path.GetFileName(this.folder), "sig.exe"));
@@ -87,6 +90,12 @@ public sealed class ScanRunTests : IDisposable
         {
             own.SetValue("tool", Path.Combine(this.folder, "tool.exe"));
         }
+    }
+
+    [Fact]
+    public void FullScanFindsEachPlantedItemSkipsTheExcludedOneAndCleanRemovesThem()
+    {
+        this.Plant();
         AppContext.fdk.bwa(new ExclusionItem { RegHive = cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, RegKey = RunKey.ToLower(), ValueName = (this.name + "-kept").ToLower(), ExclusionType = eExclusionType.KeyExact });
         int total = 0, security = 0, junk = 0, registry = 0;
         this.engine.ScanCount += count => total = count;
@@ -142,5 +151,47 @@ public sealed class ScanRunTests : IDisposable
         Assert.True(RegistryCleaner.IsMissing(missing + ",0"));
         Assert.False(RegistryCleaner.IsMissing(this.temp));
         Assert.False(RegistryCleaner.IsMissing("rundll32.exe shell32.dll"));
+    }
+
+    [Fact]
+    public void ResultsLandInTheirDashboardCategoriesAndTheLogExportKeepsThem()
+    {
+        this.Plant();
+
+        this.Scan();
+
+        ScanResult[] found = { this.Found(r => r.FileName == "junk.tmp"), this.Found(r => r.FileName == "data_0"), this.Found(r => r.Value == this.name),
+            this.Found(r => r.SubCategory == eSubTypes.CurrentUser), this.Found(r => r.secScanType == eSecScanType.Files) };
+        Assert.Equal(new[] { ViewStates.ScanCategory.Cleaners, ViewStates.ScanCategory.Privacy, ViewStates.ScanCategory.Registry, ViewStates.ScanCategory.Registry, ViewStates.ScanCategory.Scanners },
+            found.Select(r => r.MainCategory).ToArray());
+        // The clean counts' predicates: junk, privacy trace, startup entry, other registry entry, malware.
+        Func<ScanResult, bool>[] rules = { r => r.IsDupeEx(), r => r.IsUnusedEx(), r => r.IsStartupEx(), r => r.IsRegLKUEx(), r => r.IsMalwareEx() };
+        Assert.Equal(new[] { "10000", "01000", "00110", "00010", "00001" }, found.Select(r => string.Concat(rules.Select(rule => rule(r) ? 1 : 0))).ToArray());
+        Assert.Equal(new[] { 5.0, 3.0 }, new[] { found[0].SizeFValueEx, found[1].SizeFValueEx });
+
+        string log = Path.Combine(this.folder, "log.xml");
+        Assert.True(AppContext.XmlHelper.SerializeToFile(this.engine.Data, log, true));
+        Assert.Equal(this.engine.Data.Select(r => r.uniqueKey + r.MainCategory + r.SizeFValueEx), AppContext.fdd.dnz<ScanResult>(log).Select(r => r.uniqueKey + r.MainCategory + r.SizeFValueEx));
+    }
+
+    [Fact]
+    public void ResultsExcludedFromTheResultPageAreSkippedByTheNextScan()
+    {
+        this.Plant();
+        this.Scan();
+        // ViewResultViewModel2.AddToExclusion: each result that is not a quick-scan one goes to fdm.dgf.
+        foreach (ScanResult result in new[] { this.Found(r => r.FileName == "junk.tmp"), this.Found(r => r.Value == this.name), this.Found(r => r.secScanType == eSecScanType.Files) })
+        {
+            AppContext.fdm.dgf(result);
+        }
+
+        this.Scan();
+
+        Assert.Equal(new[] { "data_0", this.name + "-kept", "tool" }, this.engine.Data.Select(r => r.FileName ?? r.Value).OrderBy(n => n, StringComparer.Ordinal).ToArray());
+    }
+
+    private ScanResult Found(Func<ScanResult, bool> match)
+    {
+        return this.engine.Data.Single(match);
     }
 }
