@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using Microsoft.Win32;
 
 /// <summary>
@@ -174,16 +173,7 @@ public class cRegMainLight
     /// <summary>Opens a program, folder or document through the shell.</summary>
     public bool OpenWithShell(string path, OpenMode mode)
     {
-        try
-        {
-            Process.Start(new ProcessStartInfo(path) { UseShellExecute = true, WindowStyle = ProcessWindowStyle.Normal });
-            return true;
-        }
-        catch (Exception ex)
-        {
-            AppContext.fda.emu("cRegMainLight|OpenWithShell", ex);
-            return false;
-        }
+        return AppContext.fde.fsv(path);
     }
 
     public bool lzn(string keyPath)

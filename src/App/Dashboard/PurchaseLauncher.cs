@@ -1,7 +1,5 @@
 namespace App.Dashboard
 {
-    using System;
-    using System.Diagnostics;
     using AppContext = global::AppContext;
 
     /// <summary>
@@ -40,17 +38,10 @@ namespace App.Dashboard
 
         public static T ReadValue<T>(string name) { return AppContext.GetKeyValue<T>(name); }
 
-        /// <summary>Opens the address in the default browser.</summary>
+        /// <summary>Opens the address in the default browser through the program's process launcher.</summary>
         private static void OpenPage(string url)
         {
-            try
-            {
-                Process.Start(url);
-            }
-            catch (Exception ex)
-            {
-                AppContext.fda.emu("PurchaseLauncher|OpenPage|" + url, ex);
-            }
+            AppContext.fde.fsv(url);
         }
     }
 
