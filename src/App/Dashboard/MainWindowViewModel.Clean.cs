@@ -525,12 +525,14 @@ namespace App.Dashboard
 
         /// <summary>
         /// This runs even if the work threw, so the cleaning flag and the UI are always restored.
-        /// The busy state is not cleared here.
+        /// The clean's end then reaches the completion handler once, on the UI thread, whatever
+        /// categories were cleaned; it saves the results and clears the busy state.
         /// </summary>
         private void OnCleanWorkCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             AppLogger.IsCleaning = false;
             ControlExtensions.SetUiEnabled(true);
+            HandleCleanComplete(e.Error == null);
         }
 
         private void HandleCleanStart(int totalCount)

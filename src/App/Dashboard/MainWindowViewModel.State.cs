@@ -31,7 +31,7 @@ namespace App.Dashboard
         public SettingsModel oMainWindowModel = new SettingsModel();
         public cLastScanSettings LastScanSettings;
 
-        /// <summary>The plan shown by the purchase pages. Issue 10's plan-price fetch fills it.</summary>
+        /// <summary>The plan shown by the purchase pages, fetched from the plan service at the start.</summary>
         public PlanInfo CurrentPlan { get; set; }
 
         private OverviewPanel overviewPanel = new OverviewPanel();
@@ -105,6 +105,10 @@ namespace App.Dashboard
             this.webProtectionView.DataContext = this.webProtectionModel;
             this.instantActivationNagView.DataContext = this.inAppPurchaseModel;
             this.trialFinishView.DataContext = this.trialFinishModel;
+            foreach (NotifyBase page in new NotifyBase[] { this.overviewScreen, this.SectionNavigator, this.purchaseNagModel, this.inAppPurchaseModel, (NotifyBase)this.activateNowView.DataContext })
+            {
+                page.AddStateChanged(this.OnPageStateChanged);
+            }
             this.cleanWorker.DoWork += this.RunCleanWork;
             this.cleanWorker.RunWorkerCompleted += this.OnCleanWorkCompleted;
             this.recommendWorker.DoWork += this.RunRecommendWork;
@@ -120,8 +124,39 @@ namespace App.Dashboard
             Window window = MainApplication.StartupWindow;
             if (window != null)
             {
-                // The first page: the last scan's page, then the licence routing over it.
-                window.Loaded += (s, e) => { this.LoadInitialScreen(); this.ApplyStartupState(null); };
+                // The first page: the last scan's page, then the licence routing over it, once the
+                // plan prices that its purchase pages show are fetched off the UI thread.
+                window.Loaded += (s, e) =>
+                {
+                    this.LoadInitialScreen();
+                    System.Threading.Tasks.Task.Run(() => this.CurrentPlan = NotificationService.FetchPlanInfo())
+                        .ContinueWith(t => this.ApplyStartupState(null), System.Threading.Tasks.TaskScheduler.FromCurrentSynchronizationContext());
+                };
+            }
+        }
+
+        /// <summary>
+        /// The page models' state changes (OnStateChanged, Navigate, OnSetCurrentView): a page, a page
+        /// with its argument, a result category or the activation state moves the window.
+        /// </summary>
+        internal void OnPageStateChanged(object sender, EventArgs e)
+        {
+            List<object> pageAndArgument = sender as List<object>;
+            if (sender is WindowPage)
+            {
+                this.ChangeScreen((WindowPage)sender, ViewStates.ScanCategory.Overview, false, null, false);
+            }
+            else if (pageAndArgument != null)
+            {
+                this.ChangeScreen((WindowPage)pageAndArgument[0], ViewStates.ScanCategory.Overview, false, pageAndArgument[1], false);
+            }
+            else if (sender is ViewStates.ScanCategory)
+            {
+                this.SectionClicked((ViewStates.ScanCategory)sender, null);
+            }
+            else if (sender is ViewStates.ViewCommand)
+            {
+                this.SetBottomStatus(cEnumsAll.PopupContent.None);
             }
         }
 
@@ -136,9 +171,11 @@ namespace App.Dashboard
             security.AddResultFound(this.OnItemFound);
             security.AddScanCompleted(this.HandleMalwareScanCompleted);
             security.AddItemCleaned(this.HandleCleanProgress);
+            security.AddCleanStarted(this.HandleCleanInitiated);
+            security.AddCleanCompleted(this.HandleCleanCompleted);
             this.ScanDataContext.OnFix_RegList_Start += this.HandleRegCleanStart;
             this.ScanDataContext.OnFix_RegList_Result += this.HandleCleanProgress;
-            this.ScanDataContext.OnFix_RegList_Finish += this.HandleCleanComplete;
+            this.ScanDataContext.OnFix_RegList_Finish += this.HandleRegCleanComplete;
             this.ScanDataContext.ScanCount += this.HandleScanCountKnown;
             this.ScanDataContext.ScanProgress += this.HandleScanProgress;
             this.ScanDataContext.ScanComplete += this.HandleScanComplete;
@@ -161,7 +198,7 @@ namespace App.Dashboard
         public ICommand MinimizeCommand { get { return new RelayCommand(this.Minimize); } }
         public ICommand MaximizeCommand { get { return new RelayCommand(this.ToggleMaximize); } }
         public ICommand CloseCommand { get { return new RelayCommand(this.Close); } }
-        public ICommand SettingsCommand { get { return new RelayCommand(this.ShowSettingsDispatched); } }
+        public ICommand SettingsCommand { get { return new RelayCommand(b => this.ShowGeneralSettings()); } }
         public ICommand SaveSettingsCommand { get { return new RelayCommand(this.SaveSettings); } }
         public ICommand RecommendedCommand { get { return new RelayCommand(this.RecommendedClick); } }
         public ICommand StopScanCommand { get { return new RelayCommand(this.StopScan); } }

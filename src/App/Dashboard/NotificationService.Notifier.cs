@@ -131,10 +131,7 @@ namespace App.Dashboard
                     PpiNagViewModel ppi = new PpiNagViewModel();
                     ppi.LoadLastScanStatus();
                     // Its StartClean moves the main window to the page it names.
-                    ppi.AddStateChanged(delegate(object page, EventArgs e)
-                    {
-                        ((MainWindowViewModel)MainApplication.StartupWindow.DataContext).ChangeScreen((cEnumsAll.WindowPage)page, ViewStates.ScanCategory.Overview, false, null, false);
-                    });
+                    ppi.AddStateChanged(((MainWindowViewModel)MainApplication.StartupWindow.DataContext).OnPageStateChanged);
                     if (imageShield.HasValue)
                     {
                         ppi.bIsImgShield = imageShield.Value;
