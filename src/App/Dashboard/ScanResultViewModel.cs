@@ -229,7 +229,26 @@ namespace App.Dashboard
         /// <param name="oLogList"></param>
         private void LogExportManage(List<ScanResult> oLogList)
         {
-            ViewIssuesViewModel.SaveLog(oLogList);
+            try
+            {
+                System.Windows.Forms.SaveFileDialog dialog = new System.Windows.Forms.SaveFileDialog();
+                dialog.Reset();
+                dialog.Title = LocalizedStrings.GetLocalizedString("IDS_EXPORT_LOG");
+                dialog.Filter = "XML file (.xml)|*.xml";
+                dialog.FileName = string.Format("{0}_Log.xml", AppContext.GetProductName());
+                dialog.DefaultExt = ".xml";
+                dialog.OverwritePrompt = true;
+                dialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
+
+                if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                {
+                    AppContext.XmlFunctions.SaveLogDetails(oLogList, dialog.FileName, true);
+                }
+            }
+            catch (Exception ex)
+            {
+                AppContext.Logger.LogException("ViewIssuesViewModel|ExportLog|", ex);
+            }
         }
 
         private bool CanLogExport(object parameter)
