@@ -59,8 +59,13 @@ public sealed partial class RegistryCleaner
 
     private bool registryScanEnabled;
 
+    /// <summary>The one scan worker: a second StartScan while it runs is refused (RunWorkerAsync throws).</summary>
+    private readonly BackgroundWorker scanWorker = new BackgroundWorker { WorkerSupportsCancellation = true };
+
     public RegistryCleaner()
     {
+        this.scanWorker.DoWork += (sender, e) => this.RunScan(this.scanWorker);
+        this.scanWorker.RunWorkerCompleted += (sender, e) => { if (this.ScanComplete != null) this.ScanComplete(); };
         this.ScanTypes = Parts.Select((p, i) => new Scan_Type_Results { Index = i, SubCatagory = p.Item1, MainCatagory = p.Item2, SuperCatagory = SuperOf(p.Item2), SelectedState = true }).ToList();
         this.WebScan = new WebScanner();
         this.DiskScan = new JunkScanner();
@@ -146,9 +151,7 @@ public sealed partial class RegistryCleaner
     public void StartScan()
     {
         this.cce();
-        BackgroundWorker worker = new BackgroundWorker { WorkerSupportsCancellation = true };
-        worker.DoWork += (sender, e) => this.RunScan(worker);
-        worker.RunWorkerAsync();
+        this.scanWorker.RunWorkerAsync();
     }
 
     private void RunScan(BackgroundWorker worker)
@@ -182,10 +185,6 @@ public sealed partial class RegistryCleaner
         catch (Exception ex)
         {
             AppContext.fda.emu("RegScanner|StartScan", ex);
-        }
-        finally
-        {
-            if (this.ScanComplete != null) this.ScanComplete();
         }
     }
 

@@ -105,7 +105,7 @@ namespace App.Dashboard
             this.webProtectionView.DataContext = this.webProtectionModel;
             this.instantActivationNagView.DataContext = this.inAppPurchaseModel;
             this.trialFinishView.DataContext = this.trialFinishModel;
-            foreach (NotifyBase page in new NotifyBase[] { this.overviewScreen, this.SectionNavigator, this.purchaseNagModel, this.inAppPurchaseModel, (NotifyBase)this.activateNowView.DataContext })
+            foreach (NotifyBase page in new NotifyBase[] { this, this.overviewScreen, this.SectionNavigator, this.purchaseNagModel, this.inAppPurchaseModel, (NotifyBase)this.activateNowView.DataContext })
             {
                 page.AddStateChanged(this.OnPageStateChanged);
             }
@@ -158,13 +158,18 @@ namespace App.Dashboard
             {
                 this.SetBottomStatus(cEnumsAll.PopupContent.None);
             }
+            else if (sender is ViewStates.ScanCommand)
+            {
+                // The Scan page's stop (StopScan) is the one sender of a scan command.
+                AppLogger.StopRequested = true;
+            }
         }
 
         /// <summary>One handler of each pair takes the engine's events; the other stays unused.</summary>
         private void SubscribeEngine()
         {
             SecurityScanner security = this.ScanDataContext.SecurityScan;
-            security.AddScanStarted(this.HandleScanInitiated);
+            security.AddScanStarted(this.OnScanInitiated);
             security.AddScanTypeStarted(this.OnSectionScanChanged);
             security.AddItemScanning(this.OnScanProgress);
             security.AddScanTypeCompleted(this.HandleSectionScanChanged);
@@ -429,6 +434,7 @@ namespace App.Dashboard
             this.currentLanguage = AppLogger.Settings.Language;
             this.oMainWindowModel.LangIndex = this.oMainWindowModel.LangCollection.FindIndex(this.IsCurrentLanguage);
             this.oMainWindowModel.CloseOnExit = Convert.ToBoolean(AppLogger.ReadSetting<int>("closeonexit", 0));
+            this.ScanDataContext.ScanTypes.ForEach(t => t.SelectedState = this.GetSubCategorySelectedState(t.SubCatagory));
         }
 
         /// <summary>The settings dialog's Save: scan types, close on exit, language and the timers.</summary>
@@ -449,6 +455,8 @@ namespace App.Dashboard
                 }
                 this.SetTimerInterval(ref this.progressTimer, "progresstime");
                 this.CloseSettingsIfVisible();
+                Window dialog = ControlExtensions.GetView(this.oMainWindowModel);
+                if (dialog != null) dialog.Close();
             }
             catch (Exception ex)
             {

@@ -128,6 +128,7 @@ namespace App.Dashboard
         {
             try
             {
+                this.mainViewModel = (MainWindowViewModel)MainApplication.StartupWindow.DataContext;
                 DispatcherHelper.Invoke(System.Windows.Application.Current.Dispatcher, new System.Action(ShowWaitStatus));
                 System.Threading.Tasks.TaskFactory taskFactory = System.Threading.Tasks.Task.Factory;
                 System.Threading.Tasks.Task refreshTask = taskFactory.StartNew(new System.Action(this.RefreshBackgroundOperation));

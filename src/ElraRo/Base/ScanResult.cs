@@ -13,7 +13,7 @@ namespace ElraRo.Base
     [Serializable]
     public partial class ScanResult
     {
-        public string sGuid { get; set; }
+        public string sGuid { get; set; } = Guid.NewGuid().ToString().Replace("-", "");
 
         public int Id { get; set; }
 
