@@ -58,7 +58,8 @@ public sealed class RegistrySettingsStore
         }
     }
 
-    public T Get<T>(string name) { return Get(name, default(T)); }
+    /// <summary>The stored value; for a string setting with nothing stored, its shipped default.</summary>
+    public T Get<T>(string name) { return typeof(T) == typeof(string) ? (T)(object)GetString(name) : Get(name, default(T)); }
 
     public bool Set<T>(string name, T value, RegistryValueKind kind)
     {

@@ -56,6 +56,7 @@ public sealed class ContextTests : IDisposable
         Assert.Equal(113, AppContext.GetRegistryValue<int>("ppid", 113));
         // A URL setting falls back to the shipped default, which points at this machine.
         Assert.StartsWith("http://127.0.0.1", AppContext.GetWebsiteUrl());
+        Assert.StartsWith("http://127.0.0.1", AppContext.GetKeyValue<string>("userserive"));
         AppContext.SetRegistryValue<string>("websiteurl", "http://127.0.0.1:9/x", RegistryValueKind.String);
         Assert.Equal("http://127.0.0.1:9/x", AppContext.GetWebsiteUrl());
     }

@@ -168,6 +168,8 @@ public sealed class ScanRunTests : IDisposable
         Func<ScanResult, bool>[] rules = { r => r.IsDupeEx(), r => r.IsUnusedEx(), r => r.IsStartupEx(), r => r.IsRegLKUEx(), r => r.IsMalwareEx() };
         Assert.Equal(new[] { "10000", "01000", "00110", "00010", "00001" }, found.Select(r => string.Concat(rules.Select(rule => rule(r) ? 1 : 0))).ToArray());
         Assert.Equal(new[] { 5.0, 3.0 }, new[] { found[0].SizeFValueEx, found[1].SizeFValueEx });
+        // The result pages find the row the user chose by its sGuid (IssueItem.Matches).
+        Assert.Equal(this.engine.Data.Count, this.engine.Data.Select(r => r.sGuid).Distinct().Count());
 
         string log = Path.Combine(this.folder, "log.xml");
         Assert.True(AppContext.XmlHelper.SerializeToFile(this.engine.Data, log, true));
