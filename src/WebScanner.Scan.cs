@@ -135,17 +135,24 @@ public sealed class ExtensionManager
 	public BrowserExtension GetBrowserExtension(eBrowserType browser) { return new BrowserExtension(browser); }
 }
 
-public sealed class BrowserExtension
+/// <summary>The program's extension in one browser: its status read here, or as a web card holds it.</summary>
+public class BrowserExtension
 {
-	private readonly eBrowserType browser;
+	public BrowserExtension() { }
 
-	public BrowserExtension(eBrowserType browser) { this.browser = browser; }
+	public BrowserExtension(eBrowserType browser) { this.BrowserType = browser; }
+
+	public eBrowserType BrowserType { get; set; }
+
+	public eExtensionStatus Status { get; set; }
+
+	public eBrowserType lhi() { return this.BrowserType; }
 
 	public int GetStatus()
 	{
 		string id = AppContext.Store.GetString("extensionid");
 		bool found = false;
-		switch (this.browser)
+		switch (this.BrowserType)
 		{
 			case eBrowserType.InternetExplorer:
 				const string bho = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Explorer\Browser Helper Objects\";

@@ -4,8 +4,10 @@ using System.Linq;
 using System.Threading;
 using App.Dashboard;
 using ElraRo.Base;
+using ElraRo.Base.StartupManager;
 using ElraRo.SecBase;
 using ElraRo.Settings;
+using ElraRo.WebBase;
 using Microsoft.Win32;
 using Xunit;
 
@@ -190,6 +192,47 @@ public sealed class ScanRunTests : IDisposable
         this.Scan();
 
         Assert.Equal(new[] { "data_0", this.name + "-kept", "tool" }, this.engine.Data.Select(r => r.FileName ?? r.Value).OrderBy(n => n, StringComparer.Ordinal).ToArray());
+    }
+
+    [Fact]
+    public void StartupManagerListsARunEntryAndRemovesIt()
+    {
+        using (RegistryKey run = Registry.CurrentUser.CreateSubKey(RunKey))
+        {
+            run.SetValue(this.name, Path.Combine(this.folder, "tool.exe"));
+        }
+        StartupManager2 manager = new StartupManager2(true);
+        manager.ceb(true, false);
+        cStartupItem item = manager.cdy.Single(i => i.DisplayName == this.name);
+
+        Assert.True(manager.ceb(item, false, true));
+
+        Assert.DoesNotContain(manager.cdy, i => i.DisplayName == this.name);
+        using (RegistryKey run = Registry.CurrentUser.OpenSubKey(RunKey))
+        {
+            Assert.Null(run.GetValue(this.name));
+        }
+    }
+
+    [Fact]
+    public void ExtensionStatusPerBrowserComesFromItsProfile()
+    {
+        // Mono takes LocalApplicationData (where PathHelper.cfa finds Chrome's profiles) from XDG_DATA_HOME.
+        string data = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", this.local);
+        try
+        {
+            AppContext.SetRegistryValue("extensionid", "prdext", RegistryValueKind.String);
+            Assert.Equal(eExtensionStatus.NotInstalled, this.engine.WebScan.GetSingleExtensionStatus(eBrowserType.GoogleChrome));
+            Directory.CreateDirectory(Path.Combine(this.local, "Google", "Chrome", "User Data", "Default", "Extensions", "prdext"));
+            Assert.Equal(eExtensionStatus.InstalledEnable, this.engine.WebScan.GetSingleExtensionStatus(eBrowserType.GoogleChrome));
+            Directory.Delete(Path.Combine(this.local, "Google"), true);
+            Assert.Equal(eExtensionStatus.BrowserNotInstalled, this.engine.WebScan.GetSingleExtensionStatus(eBrowserType.GoogleChrome));
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", data);
+        }
     }
 
     private ScanResult Found(Func<ScanResult, bool> match)

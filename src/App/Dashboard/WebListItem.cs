@@ -4,18 +4,6 @@ namespace App.Dashboard
     using System.Linq;
     using ElraRo.WebBase;
 
-    /// <summary>A browser and the state of the program's extension in it.</summary>
-    public class BrowserExtension
-    {
-        public eBrowserType BrowserType { get; set; }
-        public eExtensionStatus Status { get; set; }
-
-        public eBrowserType lhi()
-        {
-            return BrowserType;
-        }
-    }
-
     /// <summary>A browser card of the web protection page.</summary>
     public sealed class WebListItem : BrowserExtension
     {
