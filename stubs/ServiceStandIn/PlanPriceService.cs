@@ -1,15 +1,59 @@
-// Stand-in for the plan-price web service (the program's IProductPrice contract): PlanPrice and
-// PaddlePlanPrice answer the plan of the asked country from plans.xml (the first plan for other
-// countries); the other operations have no data here and answer nothing.
+// Stand-in for the plan-price web service (the program's IProductPrice contract): PlanPrice, the one
+// operation the program calls, answers the plan of the asked country from plans.xml (the first plan
+// for other countries). The contract and data types below match the program's client on the wire.
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.ServiceModel;
 using System.Xml;
-using FENRIREL.PlanService;
 
 namespace ServiceStandIn
 {
+    [ServiceContract(Name = "IProductPrice", Namespace = "http://tempuri.org/")]
+    public interface IProductPrice
+    {
+        [OperationContract(Action = "http://tempuri.org/IProductPrice/PlanPrice", ReplyAction = "http://tempuri.org/IProductPrice/PlanPriceResponse")]
+        PlanInfo PlanPrice(string ccode, string pid);
+    }
+
+    [DataContract(Name = "PlanInfo", Namespace = "http://schemas.datacontract.org/2004/07/wcfProductPrice")]
+    public sealed class PlanInfo
+    {
+        [DataMember]
+        public string PriceSeprator { get; set; }
+        [DataMember]
+        public string Symbol { get; set; }
+        [DataMember]
+        public string ccode { get; set; }
+        [DataMember]
+        public string currency { get; set; }
+        [DataMember]
+        public decimal fpdprice { get; set; }
+        [DataMember]
+        public bool issplit { get; set; }
+        [DataMember]
+        public List<Plans> plan { get; set; }
+    }
+
+    [DataContract(Name = "Plans", Namespace = "http://schemas.datacontract.org/2004/07/wcfProductPrice")]
+    public sealed class Plans
+    {
+        [DataMember]
+        public int month { get; set; }
+        [DataMember]
+        public decimal mprice { get; set; }
+        [DataMember]
+        public int pdplanid { get; set; }
+        [DataMember]
+        public int planid { get; set; }
+        [DataMember]
+        public string planname { get; set; }
+        [DataMember]
+        public string planskey { get; set; }
+        [DataMember]
+        public decimal tprice { get; set; }
+    }
+
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]
     public sealed class PlanPriceService : IProductPrice
     {
@@ -27,21 +71,5 @@ namespace ServiceStandIn
         {
             return this.plans.FirstOrDefault(p => p.ccode == ccode) ?? this.plans.First();
         }
-
-        public PlanInfo PaddlePlanPrice(string ccode, string pid) { return this.PlanPrice(ccode, pid); }
-        public PriceParam FetchProdPrice(string ip, string pid) { return null; }
-        public PriceParam FetchIPProdPrice(string pid) { return null; }
-        public Params GetWPCRPrice(string ip) { return null; }
-        public Params GetPcpPrice(string ip) { return null; }
-        public Params GetUSSCPrice(string ip) { return null; }
-        public Params GetAPMPrice(string ip) { return null; }
-        public Params GetASCPrice(string ip) { return null; }
-        public Params GetDUPrice(string ip) { return null; }
-        public Params GetPCFPrice(string ip) { return null; }
-        public Params GetUMMPrice(string ip) { return null; }
-        public Params GetMacMechanicPrice(string ip) { return null; }
-        public Params HistoryFixerPrice(string ip) { return null; }
-        public string GetCountryCode() { return this.plans.First().ccode; }
-        public string GetCCode(string ipaddress) { return this.GetCountryCode(); }
     }
 }

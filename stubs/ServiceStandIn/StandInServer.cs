@@ -1,7 +1,8 @@
 // Stand-in for the program's web servers, on 127.0.0.1: one HttpListener answers the licence server
-// (it always refuses), the runtime lookups (country, this caller's address, parameter files), the
+// (it always refuses), the runtime lookups (this caller's country and address, parameter files), the
 // link pages and the signature database update; the plan-price and notification services are WCF
-// hosts of the program's own contracts at /plan and /notify. Its answers come from StandInData/.
+// hosts at /plan and /notify of the stand-in's own contracts, which match the program's client.
+// Its answers come from StandInData/.
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
@@ -10,8 +11,6 @@ using System.Linq;
 using System.Net;
 using System.ServiceModel;
 using System.Text;
-using FENRIREL.PlanService;
-using FENRIREL.UserPlanInfoService;
 
 namespace ServiceStandIn
 {
@@ -107,7 +106,9 @@ namespace ServiceStandIn
                 case "/Signatures.db":
                     return this.BuildDatabase();
             }
-            string text = this.entries.Where(e => e.Key == path).Select(e => e.Value).FirstOrDefault();
+            // The country of the caller's address ("country.<address>" lines); none for an unknown address.
+            string key = path == "/country.txt" ? "country." + request.RemoteEndPoint.Address : path;
+            string text = this.entries.Where(e => e.Key == key).Select(e => e.Value).FirstOrDefault();
             return text == null ? null : Encoding.UTF8.GetBytes(text.Replace("\\n", "\n"));
         }
 
