@@ -49,9 +49,10 @@ public sealed class ScanDatabaseLoader
 	/// <summary>
 	/// The database update (MainWindowViewModel's updateWorker): downloads the signature database
 	/// from the setting "dbupdateurl" and replaces AppContext.fiv() when the downloaded one has a
-	/// newer DatabaseDetail.Version. True when the database was replaced.
+	/// newer DatabaseDetail.Version. True when the database was replaced, false when the local one is
+	/// already the newest, null when it could not be fetched or copied.
 	/// </summary>
-	public bool UpdateDatabase()
+	public bool? UpdateDatabase()
 	{
 		string download = Path.Combine(AppContext.fhh(), "Signatures.download.db");
 		try
@@ -70,7 +71,7 @@ public sealed class ScanDatabaseLoader
 		catch (Exception ex)
 		{
 			AppContext.fda.emu("cDataLoader|UpdateDatabase|", ex);
-			return false;
+			return null;
 		}
 		finally
 		{

@@ -69,6 +69,28 @@ public sealed class ServicesTests : IDisposable
     }
 
     [Fact]
+    public void ActivationReplyThatIsNotJsonIsAFailedRegistration()
+    {
+        AppContext.fdc.kuh();
+        string url = string.Format("http://127.0.0.1:{0}/", FreePort());
+        using (HttpListener listener = new HttpListener())
+        {
+            listener.Prefixes.Add(url);
+            listener.Start();
+            listener.BeginGetContext(result =>
+            {
+                HttpListenerResponse response = listener.EndGetContext(result).Response;
+                byte[] page = System.Text.Encoding.UTF8.GetBytes("<html><body>Service unavailable</body></html>");
+                response.OutputStream.Write(page, 0, page.Length);
+                response.Close();
+            }, null);
+            AppContext.SetRegistryValue("licenseurl", url, RegistryValueKind.String);
+            Assert.Equal(ix.iy.Unknown, NotificationService.dik.ela("WWGD-AAAA-BBBB-CCCC-DDDD-EEEE-FFFF", acb.WinGuardian));
+        }
+        Assert.Equal(eRegStats.Trial, AppContext.fdc.kug().kjf());
+    }
+
+    [Fact]
     public void PlanPriceComesForTheCountryOfTheRuntimeParameters()
     {
         new RuntimeParamsLoader().SetCountryCodeAndPhoneFromWeb();

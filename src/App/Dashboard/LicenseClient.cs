@@ -39,7 +39,7 @@ namespace App.Dashboard
 
         /// <summary>
         /// Posts the key as cRegKeyInput JSON and maps the reply's ret code to ix.iy; NoConnection
-        /// when the server cannot be reached. Nothing here stores a licence.
+        /// when the server cannot be reached, Unknown for a reply that is not JSON. Nothing here stores a licence.
         /// </summary>
         public ix.iy ela(string key, acb product)
         {
@@ -66,7 +66,15 @@ namespace App.Dashboard
                 return ix.iy.NoConnection;
             }
             this.Reached = true;
-            cRetModel model = JsonConvert.DeserializeObject<cRetModel>(reply);
+            cRetModel model = null;
+            try
+            {
+                model = JsonConvert.DeserializeObject<cRetModel>(reply);
+            }
+            catch (JsonException ex)
+            {
+                AppContext.fda.emu("LicenseClient|ela|", ex);
+            }
             ix.iy result = (ix.iy)(model == null ? (int)ix.iy.Unknown : model.RetCode.GetValueOrDefault((int)ix.iy.Unknown));
             return Enum.IsDefined(typeof(ix.iy), result) ? result : ix.iy.Unknown;
         }

@@ -630,6 +630,12 @@ namespace App.Dashboard
 
 		private void HandleWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
+			if (this.updateRequested)
+			{
+				this.updateRequested = false;
+				bool? replaced = (bool?)e.Result;
+				MessageBoxService.Show(AppContext.GetAppTitle(), LocalizedStrings.GetLocalizedString(replaced == null ? "IDS_INTERNET_ERROR" : replaced.Value ? "IDS_DB_UPDATED" : "IDS_DB_UPTODATE"), MessageButtons.OK, null);
+			}
 		}
 
 		private void ResetDisplay()

@@ -114,6 +114,7 @@ namespace App.Dashboard
             this.recommendWorker.DoWork += this.RunRecommendWork;
             this.recommendWorker.RunWorkerCompleted += (s, e) => this.SetBottomStatus(cEnumsAll.PopupContent.ShowRecommended);
             this.updateWorker.DoWork += this.RunUpdateWork;
+            this.updateWorker.RunWorkerCompleted += this.HandleWorkerCompleted;
             this.progressTimer.Tick += (s, e) => this.ScanSummary.LoadSettings(null);
             this.SetTimerInterval(ref this.progressTimer, "progresstime");
             this.SubscribeEngine();
@@ -488,8 +489,8 @@ namespace App.Dashboard
         {
             try
             {
-                AppContext.fda.emu("MainWindowViewModel|RunUpdateWork|database replaced: {0}", new ScanDatabaseLoader().UpdateDatabase());
-                this.updateRequested = false;
+                e.Result = new ScanDatabaseLoader().UpdateDatabase();
+                AppContext.fda.emu("MainWindowViewModel|RunUpdateWork|database replaced: {0}", e.Result);
             }
             catch (Exception ex)
             {

@@ -53,7 +53,10 @@ namespace App.Dashboard
                 IsSliderClosing = true;
                 Slide(control, 0, action == DialogAction.AnimationUp ? -host.ActualHeight : host.ActualHeight, delegate
                 {
-                    host.Children.Remove(control);
+                    if (openSlider != control)
+                    {
+                        host.Children.Remove(control);
+                    }
                     IsSliderClosing = false;
                 });
                 return;
