@@ -26,13 +26,20 @@ namespace App.Dashboard
         public RegistryCleaner ScanDataContext = new RegistryCleaner();
         public ScanSummary ScanSummary = new ScanSummary();
         public ScanProgressTracker ScanProgressTracker = new ScanProgressTracker();
-        public Scanner Scanner;
+        private Scanner scanner;
         public ScanResultViewModel SectionNavigator = new ScanResultViewModel();
         public SettingsModel oMainWindowModel = new SettingsModel();
         public cLastScanSettings LastScanSettings;
 
         /// <summary>The plan shown by the purchase pages, fetched from the plan service at the start.</summary>
         public PlanInfo CurrentPlan { get; set; }
+
+        /// <summary>The running clean's figures, which the clean page shows.</summary>
+        public Scanner Scanner
+        {
+            get { return this.scanner; }
+            set { this.scanner = value; this.OnPropertyChanged("Scanner"); }
+        }
 
         private OverviewPanel overviewPanel = new OverviewPanel();
         private OverviewViewModel overviewScreen = new OverviewViewModel();
