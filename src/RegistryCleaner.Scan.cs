@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using Microsoft.Win32;
 using ElraRo.Base;
+using ElraRo.Base.SecScanner;
 using ElraRo.SecBase;
 using ROOT = cRegMainLight.ROOT_KEY;
 
@@ -57,6 +58,9 @@ public sealed partial class RegistryCleaner
 
     private readonly HashSet<eSubTypes> registrySections = new HashSet<eSubTypes>();
 
+    /// <summary>The security signatures found so far, in order (an nMalwareId is a place in it, from 1).</summary>
+    private readonly List<string> signatures = new List<string>();
+
     private bool registryScanEnabled;
 
     /// <summary>The one scan worker: a second StartScan while it runs is refused (RunWorkerAsync throws).</summary>
@@ -66,6 +70,14 @@ public sealed partial class RegistryCleaner
     {
         this.scanWorker.DoWork += (sender, e) => this.RunScan(this.scanWorker);
         this.scanWorker.RunWorkerCompleted += (sender, e) => { if (this.ScanComplete != null) this.ScanComplete(); };
+        // The security scan checks only its worker's cancellation: a stop cancels it after the part that is running.
+        this.SecurityScan.AddScanTypeCompleted(part =>
+        {
+            if (this.StopApp())
+            {
+                this.scanWorker.CancelAsync();
+            }
+        });
         this.ScanTypes = Parts.Select((p, i) => new Scan_Type_Results { Index = i, SubCatagory = p.Item1, MainCatagory = p.Item2, SuperCatagory = SuperOf(p.Item2), SelectedState = true }).ToList();
         this.WebScan = new WebScanner();
         this.DiskScan = new JunkScanner();
@@ -165,7 +177,7 @@ public sealed partial class RegistryCleaner
             if (!this.StopApp())
             {
                 this.SecurityScan.StartSecurityScan(ref worker);
-                this.Data.AddRange(this.SecurityScan.Results);
+                this.Data.AddRange(this.SecurityScan.Results.Select(this.WithSecurityResult));
             }
             if (!this.StopApp())
             {
@@ -186,6 +198,31 @@ public sealed partial class RegistryCleaner
         {
             AppContext.fda.emu("RegScanner|StartScan", ex);
         }
+    }
+
+    /// <summary>
+    /// Gives a security result its cSecurityScanResult from what the scan knows; the results of one signature
+    /// (scan type and listed name) share an nMalwareId, which the malware list groups by.
+    /// </summary>
+    private ScanResult WithSecurityResult(ScanResult result)
+    {
+        string signature = result.secScanType + "|" + (result.FileName ?? result.StartupName ?? result.Key + "\\" + result.Value);
+        if (!this.signatures.Contains(signature))
+        {
+            this.signatures.Add(signature);
+        }
+        result.oSecurityScanResult = new cSecurityScanResult
+        {
+            oSecScanType = result.secScanType,
+            oSubTypes = result.SubCategory,
+            oBaseSections = this.GetCategory(result.SubCategory),
+            StartupType = result.StartupType,
+            sMalwareName = result.DisplayName ?? result.StartupName ?? result.FileName ?? result.Value,
+            sDisplayLocation = result.FullPath,
+            sItemLocation = result.FullPath,
+            nMalwareId = this.signatures.IndexOf(signature) + 1
+        };
+        return result;
     }
 
     private void ReportProgress(string path)

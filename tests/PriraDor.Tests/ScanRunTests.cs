@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using App.Dashboard;
 using ElraRo.Base;
+using ElraRo.Base.SecScanner;
 using ElraRo.Base.StartupManager;
 using ElraRo.SecBase;
 using ElraRo.Settings;
@@ -23,7 +25,9 @@ public sealed class ScanRunTests : IDisposable
     private readonly string folder = Path.Combine(Path.GetTempPath(), "prd-scan-" + Guid.NewGuid().ToString("N"));
     private readonly string name = "prd-" + Guid.NewGuid().ToString("N");
     private readonly string temp, local;
-    private readonly string[] environment = { Environment.GetEnvironmentVariable("TEMP"), Environment.GetEnvironmentVariable("LOCALAPPDATA") };
+    // Mono takes LocalApplicationData (where PathHelper.cfa finds Chrome's profiles) from XDG_DATA_HOME.
+    private static readonly string[] Variables = { "TEMP", "LOCALAPPDATA", "XDG_DATA_HOME" };
+    private readonly string[] environment = Variables.Select(Environment.GetEnvironmentVariable).ToArray();
     private readonly RegistryCleaner engine = new RegistryCleaner();
     private readonly ManualResetEvent completed = new ManualResetEvent(false);
 
@@ -35,6 +39,7 @@ public sealed class ScanRunTests : IDisposable
         this.local = Directory.CreateDirectory(Path.Combine(this.folder, "local")).FullName;
         Environment.SetEnvironmentVariable("TEMP", this.temp);
         Environment.SetEnvironmentVariable("LOCALAPPDATA", this.local);
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", this.local);
         File.WriteAllText(Path.Combine(this.temp, "junk.tmp"), "12345");
         string cache = Directory.CreateDirectory(Path.Combine(this.local, "Google", "Chrome", "User Data", "Default", "Cache")).FullName;
         File.WriteAllText(Path.Combine(cache, "data_0"), "123");
@@ -55,8 +60,10 @@ public sealed class ScanRunTests : IDisposable
     public void Dispose()
     {
         AppContext.StopRequested = false;
-        Environment.SetEnvironmentVariable("TEMP", this.environment[0]);
-        Environment.SetEnvironmentVariable("LOCALAPPDATA", this.environment[1]);
+        for (int i = 0; i < Variables.Length; i++)
+        {
+            Environment.SetEnvironmentVariable(Variables[i], this.environment[i]);
+        }
         foreach (string key in new[] { RunKey })
         {
             using (RegistryKey k = Registry.CurrentUser.CreateSubKey(key))
@@ -104,6 +111,9 @@ public sealed class ScanRunTests : IDisposable
         this.engine.SecurityScan.AddResultFound(type => security++);
         this.engine.DiskScan.JunkPrivItemFound += result => junk++;
         this.engine.MatchItem += (root, key, value, data, type) => registry++;
+        // A web status: Chrome's profile without the program's extension.
+        AppContext.SetRegistryValue("extensionid", "prdext", RegistryValueKind.String);
+        this.engine.WebScan.SetChromeAddons(true);
 
         this.Scan();
 
@@ -118,9 +128,21 @@ public sealed class ScanRunTests : IDisposable
         ScanResult user = this.engine.Data.Single(r => r.SubCategory == eSubTypes.CurrentUser);
         Assert.Equal((int)REG_RESULT_TYPE.User, user.Id);
         Assert.Single(this.engine.Data, r => r.PrivacyFoundItem != null && r.PrivacyFoundItem.FileSize == 3);
+        // SaveLastScanResults' figures after a scan, with its own conditions: RegCount (its filter is the junk
+        // filter's, so junk.tmp counts beside the two registry entries), SecCount, knj, knk and WebSecCount.
+        List<ScanResult> data = this.engine.Data;
+        int[] found =
+        {
+            data.Count(x => x.TypeEx == eScanResultType.Temporary && x.SubTypeEx != eScanResultSubType.Unused),
+            data.Count(x => ScanResultExtensions.IsAntivirusEx(x) && x.CleanCount == 0),
+            (int)data.Where(x => x.TypeEx == eScanResultType.Temporary && x.SubTypeEx != eScanResultSubType.Unused && x.CleanCount > 0).Sum(x => x.SizeFValueEx),
+            (int)data.Where(x => x.TypeEx == eScanResultType.Registry && x.SubTypeEx == eScanResultSubType.Unused && x.CleanCount > 0).Sum(x => x.SizeFValueEx),
+            data.Count(x => x.TypeEx == eScanResultType.WebPrivacy && x.SubTypeEx == eScanResultSubType.WebDefaultHomepage)
+        };
+        Assert.Equal(new[] { 3, 1, 1, 1, 1 }, found);
 
         this.engine.PrepareForClean();
-        this.engine.CleanCategories(cEnumsAll.ScanCategories.All);
+        this.engine.CleanCategories(cEnumsAll.ScanCategories.All & ~cEnumsAll.ScanCategories.WebProtection);
 
         Assert.False(File.Exists(Path.Combine(this.temp, "junk.tmp")));
         using (RegistryKey run = Registry.CurrentUser.OpenSubKey(RunKey))
@@ -129,16 +151,31 @@ public sealed class ScanRunTests : IDisposable
             Assert.NotNull(run.GetValue(this.name + "-kept"));
         }
         Assert.Equal(new[] { 0, 0, 0 }, new[] { this.engine.SecurityScan.GetFoundCount(), this.engine.JunkScan.GetFoundCount(), this.engine.GetRegistryFoundCount() });
+        // The clean's figures: CleanRegCount, CleanSecCount, knn, kno and CleanWebCount (the browser was not fixed).
+        int[] cleaned =
+        {
+            data.Count(x => ScanResultExtensions.IsRegLKUEx(x) && x.CleanCount == 1),
+            data.Count(x => ScanResultExtensions.IsAntivirusEx(x) && x.CleanCount > 0),
+            data.Where(x => ScanResultExtensions.IsDupeEx(x) && x.CleanCount > 0).Sum(x => x.SizeSavingsEx),
+            data.Where(x => ScanResultExtensions.IsUnusedEx(x) && x.CleanCount > 0).Sum(x => x.SizeSavingsEx),
+            data.Count(x => ScanResultExtensions.IsWebEx(x) && x.CleanCount > 0)
+        };
+        Assert.Equal(new[] { 2, 1, 1, 1, 0 }, cleaned);
     }
 
     [Fact]
-    public void StopRequestEndsTheRunBeforeTheScanners()
+    public void StopAtTheFirstSecurityItemEndsTheRunBeforeTheOtherParts()
     {
-        this.engine.ScanCount += count => AppContext.StopRequested = true;
+        this.Plant();
+        List<eSecScanType> parts = new List<eSecScanType>();
+        this.engine.SecurityScan.FolderScan(true);
+        this.engine.SecurityScan.AddScanTypeStarted(parts.Add);
+        this.engine.SecurityScan.AddResultFound(type => AppContext.StopRequested = true);
 
         this.Scan();
 
-        Assert.Empty(this.engine.Data);
+        Assert.Equal(new[] { eSecScanType.Files }, parts.ToArray());
+        Assert.Single(this.engine.Data);
         Assert.True(File.Exists(Path.Combine(this.temp, "junk.tmp")));
     }
 
@@ -169,7 +206,10 @@ public sealed class ScanRunTests : IDisposable
         // The clean counts' predicates: junk, privacy trace, startup entry, other registry entry, malware.
         Func<ScanResult, bool>[] rules = { r => r.IsDupeEx(), r => r.IsUnusedEx(), r => r.IsStartupEx(), r => r.IsRegLKUEx(), r => r.IsMalwareEx() };
         Assert.Equal(new[] { "10000", "01000", "00110", "00010", "00001" }, found.Select(r => string.Concat(rules.Select(rule => rule(r) ? 1 : 0))).ToArray());
-        Assert.Equal(new[] { 5.0, 3.0 }, new[] { found[0].SizeFValueEx, found[1].SizeFValueEx });
+        // The malware list's entry of the listed file; OpenFolder's path (Value when it holds one, else Directory).
+        cSecurityScanResult malware = found[4].oSecurityScanResult;
+        Assert.Equal(new object[] { eSecScanType.Files, eSubTypes.Sec_File_Folders, found[4].FullPath, 1 }, new object[] { malware.oSecScanType, malware.oSubTypes, malware.sItemLocation, malware.nMalwareId });
+        Assert.Equal(new[] { this.temp, this.folder }, new[] { found[0], found[4] }.Select(r => r.Value.Length == 0 ? r.Directory : r.Value));
         // The result pages find the row the user chose by its sGuid (IssueItem.Matches).
         Assert.Equal(this.engine.Data.Count, this.engine.Data.Select(r => r.sGuid).Distinct().Count());
 
@@ -217,22 +257,12 @@ public sealed class ScanRunTests : IDisposable
     [Fact]
     public void ExtensionStatusPerBrowserComesFromItsProfile()
     {
-        // Mono takes LocalApplicationData (where PathHelper.cfa finds Chrome's profiles) from XDG_DATA_HOME.
-        string data = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
-        Environment.SetEnvironmentVariable("XDG_DATA_HOME", this.local);
-        try
-        {
-            AppContext.SetRegistryValue("extensionid", "prdext", RegistryValueKind.String);
-            Assert.Equal(eExtensionStatus.NotInstalled, this.engine.WebScan.GetSingleExtensionStatus(eBrowserType.GoogleChrome));
-            Directory.CreateDirectory(Path.Combine(this.local, "Google", "Chrome", "User Data", "Default", "Extensions", "prdext"));
-            Assert.Equal(eExtensionStatus.InstalledEnable, this.engine.WebScan.GetSingleExtensionStatus(eBrowserType.GoogleChrome));
-            Directory.Delete(Path.Combine(this.local, "Google"), true);
-            Assert.Equal(eExtensionStatus.BrowserNotInstalled, this.engine.WebScan.GetSingleExtensionStatus(eBrowserType.GoogleChrome));
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", data);
-        }
+        AppContext.SetRegistryValue("extensionid", "prdext", RegistryValueKind.String);
+        Assert.Equal(eExtensionStatus.NotInstalled, this.engine.WebScan.GetSingleExtensionStatus(eBrowserType.GoogleChrome));
+        Directory.CreateDirectory(Path.Combine(this.local, "Google", "Chrome", "User Data", "Default", "Extensions", "prdext"));
+        Assert.Equal(eExtensionStatus.InstalledEnable, this.engine.WebScan.GetSingleExtensionStatus(eBrowserType.GoogleChrome));
+        Directory.Delete(Path.Combine(this.local, "Google"), true);
+        Assert.Equal(eExtensionStatus.BrowserNotInstalled, this.engine.WebScan.GetSingleExtensionStatus(eBrowserType.GoogleChrome));
     }
 
     private ScanResult Found(Func<ScanResult, bool> match)

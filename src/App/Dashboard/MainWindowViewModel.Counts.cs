@@ -67,9 +67,9 @@ namespace App.Dashboard
 
         private static long GetPrivCountValue(ScanResult result) { return result.JunkCount; }
 
-        private static long GetJunkSizeValue(ScanResult result) { return (long)result.SizeFValueEx; }
+        private static long GetJunkSizeValue(ScanResult result) { return result.JunkFoundItem.FileSize; }
 
-        private static long GetPrivSizeValue(ScanResult result) { return (long)result.SizeFValueEx; }
+        private static long GetPrivSizeValue(ScanResult result) { return result.PrivacyFoundItem.FileSize; }
 
         private static bool IsWebSecCandidate(ScanResult result) { return result.IsWebEx(); }
 

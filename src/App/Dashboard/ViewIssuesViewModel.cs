@@ -462,7 +462,7 @@ namespace App.Dashboard {
         /// opens nothing.
         /// </summary>
         private void OpenFolder(ScanResult scanResult) {
-            // A null Value throws here, and nothing in this method catches it.
+            // Value is never null (a ScanResult starts with "").
             var path = scanResult.Value;
 
             if (path.Length == 0 || !path.Contains(":\\" )) {

@@ -609,8 +609,7 @@ namespace App.Dashboard
         private void OpenFolder(ScanResult scanResult)
         {
             // Value is used only if it contains ":\", as in "C:\Temp\a.exe". Otherwise Directory
-            // is used, with null taken as empty. A null Value throws, and with no catch here,
-            // GoToFolder's catch logs it.
+            // is used, with null taken as empty. Value is never null (a ScanResult starts with "").
             string regDirPath = scanResult.Value;
 
             if ((regDirPath.Length == 0) || (!regDirPath.Contains(@":\")))

@@ -3,13 +3,17 @@ using ElraRo.SecBase;
 
 namespace ElraRo.Base
 {
-    /// <summary>The engine that found a result: registry scan, security scan, junk/privacy files, web protection.</summary>
+    /// <summary>
+    /// A result's kind, as SaveLastScanResults' formulas read it: Temporary = a registry problem or a junk file (the
+    /// registry total and the junk filter share it; CleanCount tells them apart), Registry = a privacy trace,
+    /// AntiVirus = a security finding, WebPrivacy = a browser whose protection is an issue.
+    /// </summary>
     public enum eScanResultType { None, Registry, AntiVirus, Temporary, WebPrivacy }
 
     /// <summary>
     /// The part of its scan a result belongs to (from SubCategory): RegistryRootkit = the registry's system
-    /// section, Unused = registry software/history leftovers and privacy traces (the disk files that are not
-    /// junk), the security browser/registry/startup parts, RegistryWeb = IE hijacks, WebDefaultHomepage = a
+    /// section, Unused = privacy traces (the disk files that are not junk), the security
+    /// browser/registry/startup parts, RegistryWeb = IE hijacks, WebDefaultHomepage = a
     /// browser whose protection needs action. RootKey is named by the dashboard but no scan part maps to it.
     /// </summary>
     public enum eScanResultSubType { None, RegistryRootkit, Unused, RootKey, RegistryWeb, WebBrowser, WebRoutine, WebRegistry, WebDefaultHomepage }
@@ -37,10 +41,10 @@ namespace ElraRo.Base
             {
                 switch (this.MainCategory)
                 {
-                    case ViewStates.ScanCategory.Addn: return eScanResultType.WebPrivacy;
-                    case ViewStates.ScanCategory.Privacy:
-                    case ViewStates.ScanCategory.Cleaners: return eScanResultType.Temporary;
-                    case ViewStates.ScanCategory.Registry: return eScanResultType.Registry;
+                    case ViewStates.ScanCategory.Addn: return this.WebResults.IsIssue ? eScanResultType.WebPrivacy : eScanResultType.None;
+                    case ViewStates.ScanCategory.Privacy: return eScanResultType.Registry;
+                    case ViewStates.ScanCategory.Cleaners:
+                    case ViewStates.ScanCategory.Registry: return eScanResultType.Temporary;
                     case ViewStates.ScanCategory.Scanners: return eScanResultType.AntiVirus;
                     default: return eScanResultType.None;
                 }
@@ -56,7 +60,6 @@ namespace ElraRo.Base
             {
                 case eSubTypes.Control: case eSubTypes.Font: case eSubTypes.Help: case eSubTypes.Shared: case eSubTypes.VirtualDev: case eSubTypes.DeepScan:
                     return eScanResultSubType.RegistryRootkit;
-                case eSubTypes.CurrentUser: case eSubTypes.FileType_SoftwarePath: case eSubTypes.StartMenu_Shortcuts: case eSubTypes.MRU:
                 case eSubTypes.Disk_IETrace: case eSubTypes.Disk_FFTrace: case eSubTypes.Disk_CGTrace: case eSubTypes.Disk_System:
                     return eScanResultSubType.Unused;
                 case eSubTypes.Sec_IE: return eScanResultSubType.RegistryWeb;
@@ -70,14 +73,14 @@ namespace ElraRo.Base
         /// <summary>The files a junk or privacy result stands for (DiskFoundItem.TotalItem); 0 for other results.</summary>
         public long JunkCount { get { return this.FoundItem == null ? 0 : this.FoundItem.TotalItem; } }
 
-        /// <summary>The bytes of a junk or privacy result; 0 for other results.</summary>
-        public double SizeFValueEx { get { return this.FoundItem == null ? 0 : this.FoundItem.FileSize; } }
+        /// <summary>The files a junk or privacy result still stands for (0 once cleaned): the junk and privacy values.</summary>
+        public double SizeFValueEx { get { return this.Cleaned == 0 ? this.JunkCount : 0; } }
 
-        /// <summary>What cleaning a junk or privacy result saves, in files.</summary>
-        public int SizeSavingsEx { get { return (int)this.JunkCount; } }
+        /// <summary>The files cleaning a junk or privacy result removed (0 until cleaned).</summary>
+        public int SizeSavingsEx { get { return this.Cleaned == 0 ? 0 : (int)this.JunkCount; } }
 
-        /// <summary>1 once the clean removed or fixed the result (Cleaned), else 0.</summary>
-        public int CleanCount { get { return this.Cleaned; } }
+        /// <summary>A junk or privacy result: its files (found or cleaned); any other result: 1 once the clean removed or fixed it (Cleaned), else 0.</summary>
+        public int CleanCount { get { return this.FoundItem == null ? this.Cleaned : (int)this.JunkCount; } }
 
         /// <summary>Tells one finding from another within its scan type (ViewIssuesViewModel's exclusion).</summary>
         public string uniqueKey { get { return this.SubCategory + "|" + this.FullPath + "|" + this.DisplayName; } }
@@ -90,17 +93,18 @@ namespace ElraRo.Base
         public static bool IsAntivirusEx(this ScanResult result) { return result.IsMalwareEx(); }
 
         /// <summary>A Run-key entry found by the registry scan (the dashboard's startup items).</summary>
-        public static bool IsStartupEx(this ScanResult result) { return result.TypeEx == eScanResultType.Registry && result.SubCategory == eSubTypes.Startup; }
+        public static bool IsStartupEx(this ScanResult result) { return result.IsRegLKUEx() && result.SubCategory == eSubTypes.Startup; }
 
         public static bool IsTempEx(this ScanResult result) { return result.TypeEx == eScanResultType.Temporary; }
 
         /// <summary>A junk file (a disk result that is not a privacy trace).</summary>
-        public static bool IsDupeEx(this ScanResult result) { return result.IsTempEx() && result.SubTypeEx != eScanResultSubType.Unused; }
+        public static bool IsDupeEx(this ScanResult result) { return result.JunkFoundItem != null; }
 
         /// <summary>A privacy trace file.</summary>
-        public static bool IsUnusedEx(this ScanResult result) { return result.IsTempEx() && result.SubTypeEx == eScanResultSubType.Unused; }
+        public static bool IsUnusedEx(this ScanResult result) { return result.PrivacyFoundItem != null; }
 
-        public static bool IsRegLKUEx(this ScanResult result) { return result.TypeEx == eScanResultType.Registry; }
+        /// <summary>A registry problem found by the registry scan.</summary>
+        public static bool IsRegLKUEx(this ScanResult result) { return result.MainCategory == ViewStates.ScanCategory.Registry; }
 
         public static bool IsWebEx(this ScanResult result) { return result.TypeEx == eScanResultType.WebPrivacy; }
     }
