@@ -79,6 +79,14 @@ public sealed class ScanDatabaseLoader
 	}
 
 	/// <summary>
+	/// The security scanner's name for FillDataFromDb.
+	/// </summary>
+	public bool bpa<T>(ref List<T> datalist1, eSecScanType listName, bool convertToLower, string conditionClause)
+	{
+		return this.FillDataFromDb<T>(ref datalist1, listName, convertToLower, conditionClause);
+	}
+
+	/// <summary>
 	/// The list is always created or cleared first, so on false it is empty. Only string elements
 	/// are added; other types of T read rows but add nothing.
 	/// </summary>

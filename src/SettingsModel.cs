@@ -485,11 +485,6 @@ public sealed class SettingsModel : NotifyBase
         get { return _strPassword; }
         set { _strPassword = value; RaisePropertyChanged("Password"); }
     }
-    /// <summary>
-    /// Every assignment goes through a setter that calls Dispatcher.Invoke, so this blocks until
-    /// the UI thread has handled each notification. If one lookup throws, the remaining captions
-    /// stay unset and the earlier ones are kept.
-    /// </summary>
     /// <summary>The settings dialog's "close on exit" choice (setting closeonexit).</summary>
     public bool CloseOnExit { get; set; }
 
@@ -498,6 +493,11 @@ public sealed class SettingsModel : NotifyBase
         LoadLanguageStrings();
     }
 
+    /// <summary>
+    /// Every assignment goes through a setter that calls Dispatcher.Invoke, so this blocks until
+    /// the UI thread has handled each notification. If one lookup throws, the remaining captions
+    /// stay unset and the earlier ones are kept.
+    /// </summary>
     internal void LoadLanguageStrings()
     {
         try

@@ -8,6 +8,7 @@ using ElraRo.Settings;
 using ElraRo.Base;
 using System.Collections.Generic;
 using System.Windows.Threading;
+using DialogAction = App.Dashboard.DialogHelper.DialogAction;
 
 namespace App.Dashboard
 {

@@ -8,6 +8,7 @@ namespace App.Dashboard
     using ElraRo.SecBase;
     using ElraRo.Settings;
     using ElraRo.Upgrader;
+    using DialogAction = App.Dashboard.DialogHelper.DialogAction;
     using Language = ElraRo.Base.cEnumsAll.Language;
     using MainWindowModel = global::SettingsModel;
     using NagSource = ElraRo.Base.cEnumsAll.NagSource;

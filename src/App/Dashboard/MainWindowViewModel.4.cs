@@ -5,6 +5,7 @@ using System.Resources;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
+using TAFactory.IconPack;
 using ElraRo.Base;
 using ElraRo.Settings;
 using Control = System.Windows.Controls.Control;

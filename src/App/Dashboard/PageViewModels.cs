@@ -60,7 +60,7 @@ namespace App.Dashboard
         public void OnReset() { this.LoadSettings(null); }
     }
 
-    /// <summary>The startup manager page (job 12): StartupManager2's items, and the removal of the chosen one.</summary>
+    /// <summary>The startup manager page: StartupManager2's items, and the removal of the chosen one.</summary>
     public sealed class StartupManagerViewModel : ViewModelBase
     {
         private readonly StartupManager2 manager = new StartupManager2(false);

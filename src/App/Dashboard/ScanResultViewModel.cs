@@ -562,7 +562,41 @@ namespace App.Dashboard
 
         private ScanResult SetBrowserStatus(eBrowserType eType, Boolean bStatus)
         {
-            return ViewResultViewModel2.SetBrowserStatus(eType, bStatus);
+            ScanResult browserItem = null;
+            try
+            {
+                browserItem = new ScanResult();
+
+                switch (eType)
+                {
+                    case eBrowserType.Unknown:
+                        browserItem.SubCategory = eSubTypes.None;
+                        break;
+                    case eBrowserType.InternetExplorer:
+                        browserItem.SubCategory = eSubTypes.Web_AddonIE;
+                        break;
+                    case eBrowserType.Firefox:
+                        browserItem.SubCategory = eSubTypes.Web_AddonFF;
+                        break;
+                    case eBrowserType.GoogleChrome:
+                        browserItem.SubCategory = eSubTypes.Web_AddonGC;
+                        break;
+                    default:
+                        break;
+                }
+                browserItem.WebResults = new cWebItem();
+                browserItem.WebResults.ExtensionType = eType;
+                browserItem.WebResults.BrowserStatus = bStatus;
+                browserItem.WebResults.Status = bStatus == true ?
+                                                  eExtensionStatus.InstalledEnable :
+                                                  eExtensionStatus.InstalledDisable;
+                browserItem.WebResults.BtnStatus = null;
+            }
+            catch (Exception ex)
+            {
+                AppContext.Logger.LogException("ScanResultViewModel|SetBrowserStatus|", ex);
+            }
+            return browserItem;
         }
 
         /// <summary>

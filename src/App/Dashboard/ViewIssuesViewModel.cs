@@ -410,7 +410,7 @@ namespace App.Dashboard {
         /// <summary>
         /// Writes the given findings as XML to a path the user picks; Cancel writes nothing.
         /// </summary>
-        internal static void SaveLog(List<ElraRo.Base.ScanResult> scanResults) {
+        private void SaveLog(List<ElraRo.Base.ScanResult> scanResults) {
             try {
                 System.Windows.Forms.SaveFileDialog objFileDialog = new System.Windows.Forms.SaveFileDialog();
                 objFileDialog.Reset();

@@ -1156,7 +1156,7 @@ namespace App.Dashboard
                             chromeExtensionFilter = new Func<BrowserExtension, bool>(ViewResultViewModel.IsChromeExtension);
                         }
                         bool isChromeInstalled = chromeExtensions.FirstOrDefault(chromeExtensionFilter) != null;
-                        WebGCResultDetail = this.SetBrowserStatus(eBrowserType.GoogleChrome, isChromeInstalled);
+                        WebGCResultDetail = ViewResultViewModel2.SetBrowserStatus(eBrowserType.GoogleChrome, isChromeInstalled);
                     }
                     List<ScanResult> firefoxResults = listContext.scanResults;
                     if (firefoxResultFilter == null) {
@@ -1169,7 +1169,7 @@ namespace App.Dashboard
                             firefoxExtensionFilter = new Func<BrowserExtension, bool>(ViewResultViewModel.IsFirefoxExtension);
                         }
                         bool isFirefoxInstalled = firefoxExtensions.FirstOrDefault(firefoxExtensionFilter) != null;
-                        WebFFResultDetail = this.SetBrowserStatus(eBrowserType.Firefox, isFirefoxInstalled);
+                        WebFFResultDetail = ViewResultViewModel2.SetBrowserStatus(eBrowserType.Firefox, isFirefoxInstalled);
                     }
                     List<ScanResult> internetExplorerResults = listContext.scanResults;
                     if (internetExplorerResultFilter == null) {
@@ -1182,7 +1182,7 @@ namespace App.Dashboard
                             internetExplorerExtensionFilter = new Func<BrowserExtension, bool>(ViewResultViewModel.IsInternetExplorerExtension);
                         }
                         bool isInternetExplorerInstalled = internetExplorerExtensions.FirstOrDefault(internetExplorerExtensionFilter) != null;
-                        WebIEResultDetail = this.SetBrowserStatus(eBrowserType.InternetExplorer, isInternetExplorerInstalled);
+                        WebIEResultDetail = ViewResultViewModel2.SetBrowserStatus(eBrowserType.InternetExplorer, isInternetExplorerInstalled);
                     }
                 }
                 else {
@@ -1196,19 +1196,19 @@ namespace App.Dashboard
                         chromeBrowserFilter = new Func<BrowserExtension, bool>(ViewResultViewModel.IsChromeBrowser);
                     }
                     bool isInstalled = chromeExtensions.FirstOrDefault(chromeBrowserFilter) != null;
-                    WebGCResultDetail = this.SetBrowserStatus(eBrowserType.GoogleChrome, isInstalled);
+                    WebGCResultDetail = ViewResultViewModel2.SetBrowserStatus(eBrowserType.GoogleChrome, isInstalled);
                     List<BrowserExtension> firefoxExtensions = extensions;
                     if (firefoxBrowserFilter == null) {
                         firefoxBrowserFilter = new Func<BrowserExtension, bool>(ViewResultViewModel.IsFirefoxBrowser);
                     }
                     isInstalled = firefoxExtensions.FirstOrDefault(firefoxBrowserFilter) != null;
-                    WebFFResultDetail = this.SetBrowserStatus(eBrowserType.Firefox, isInstalled);
+                    WebFFResultDetail = ViewResultViewModel2.SetBrowserStatus(eBrowserType.Firefox, isInstalled);
                     List<BrowserExtension> internetExplorerExtensions = extensions;
                     if (internetExplorerBrowserFilter == null) {
                         internetExplorerBrowserFilter = new Func<BrowserExtension, bool>(ViewResultViewModel.IsInternetExplorerBrowser);
                     }
                     isInstalled = internetExplorerExtensions.FirstOrDefault(internetExplorerBrowserFilter) != null;
-                    WebIEResultDetail = this.SetBrowserStatus(eBrowserType.InternetExplorer, isInstalled);
+                    WebIEResultDetail = ViewResultViewModel2.SetBrowserStatus(eBrowserType.InternetExplorer, isInstalled);
                 }
             }
             catch (Exception ex) {
@@ -1222,7 +1222,42 @@ namespace App.Dashboard
 
         private ScanResult SetBrowserStatus(eBrowserType browserType, bool isEnabled)
         {
-            return ViewResultViewModel2.SetBrowserStatus(browserType, isEnabled);
+            ScanResult browserResult = null;
+            try {
+                browserResult = new ScanResult();
+                eBrowserType type = browserType;
+                switch (type) {
+                    case eBrowserType.Unknown:
+                        browserResult.SubCategory = eSubTypes.None;
+                        break;
+                    case eBrowserType.InternetExplorer:
+                        browserResult.SubCategory = eSubTypes.Web_AddonIE;
+                        break;
+                    case eBrowserType.Firefox:
+                        browserResult.SubCategory = eSubTypes.Web_AddonFF;
+                        break;
+                    case eBrowserType.GoogleChrome:
+                        browserResult.SubCategory = eSubTypes.Web_AddonGC;
+                        break;
+                }
+                // The built entry carries the same Web_Addon subcategory as a real result, so
+                // IsChromeResult and its siblings match it too. An isEnabled of true gives
+                // InstalledEnable, and false gives InstalledDisable.
+                browserResult.WebResults = new cWebItem();
+                browserResult.WebResults.ExtensionType = browserType;
+                browserResult.WebResults.BrowserStatus = isEnabled;
+                browserResult.WebResults.Status = (isEnabled) ? eExtensionStatus.InstalledEnable : eExtensionStatus.InstalledDisable;
+                browserResult.WebResults.BtnStatus = null;
+                return browserResult;
+            }
+            catch (Exception ex) {
+                AppContext.fda.emu("ScanResultViewModel|SetBrowserStatus|", ex);
+                return browserResult;
+            }
+            finally {
+                // Clearing the local here does not change the reference already returned.
+                browserResult = null;
+            }
         }
 
         internal void ResetLoadedDetails()

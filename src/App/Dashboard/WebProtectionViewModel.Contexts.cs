@@ -39,7 +39,7 @@ namespace App.Dashboard
                 foreach (WebListItem item in items)
                 {
                     ScanResult detail = results.FirstOrDefault(r => r.WebResults != null && r.WebResults.ExtensionType == item.BrowserType)
-                        ?? owner.SetBrowserStatus(item.BrowserType, item.Status == eExtensionStatus.InstalledEnable || item.Status == eExtensionStatus.InstalledEnableGPO);
+                        ?? ViewResultViewModel2.SetBrowserStatus(item.BrowserType, item.Status == eExtensionStatus.InstalledEnable || item.Status == eExtensionStatus.InstalledEnableGPO);
                     if (item.BrowserType == eBrowserType.GoogleChrome) owner.WebGCResultDetail = detail;
                     else if (item.BrowserType == eBrowserType.Firefox) owner.WebFFResultDetail = detail;
                     else owner.WebIEResultDetail = detail;

@@ -310,7 +310,39 @@ namespace App.Dashboard
         }
         private ElraRo.Base.ScanResult SetBrowserStatus(ElraRo.WebBase.eBrowserType type, bool status)
         {
-            return ViewResultViewModel2.SetBrowserStatus(type, status);
+            ElraRo.Base.ScanResult scanResult = null;
+            try
+            {
+                scanResult = new ElraRo.Base.ScanResult();
+                switch (type)
+                {
+                    case ElraRo.WebBase.eBrowserType.Unknown:
+                        scanResult.SubCategory = ElraRo.Base.eSubTypes.None;
+                        break;
+                    case ElraRo.WebBase.eBrowserType.InternetExplorer:
+                        scanResult.SubCategory = ElraRo.Base.eSubTypes.Web_AddonIE;
+                        break;
+                    case ElraRo.WebBase.eBrowserType.Firefox:
+                        scanResult.SubCategory = ElraRo.Base.eSubTypes.Web_AddonFF;
+                        break;
+                    case ElraRo.WebBase.eBrowserType.GoogleChrome:
+                        scanResult.SubCategory = ElraRo.Base.eSubTypes.Web_AddonGC;
+                        break;
+                }
+
+                scanResult.WebResults = new ElraRo.WebBase.cWebItem();
+                scanResult.WebResults.ExtensionType = type;
+                scanResult.WebResults.BrowserStatus = status;
+                scanResult.WebResults.Status = (status ? ElraRo.WebBase.eExtensionStatus.NotInstalled : ElraRo.WebBase.eExtensionStatus.NotInstalled);
+                scanResult.WebResults.BtnStatus = null;
+                return scanResult;
+            }
+            catch (System.Exception exc)
+            {
+                AppContext.Log.WriteError("WebProtectionViewModel|SetBrowserStatus|", exc);
+            }
+
+            return scanResult;
         }
         private static bool IsWebProtectionSelected(ElraRo.Base.Scan_Type_Results item)
         {

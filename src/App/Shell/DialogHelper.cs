@@ -1,5 +1,3 @@
-global using DialogAction = App.Dashboard.DialogHelper.DialogAction;
-
 namespace App.Dashboard
 {
     using System;
