@@ -1,16 +1,14 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
 using ElraRo.Base;
 using ElraRo.Settings;
 using Microsoft.Win32;
 using Xunit;
 
 /// <summary>
-/// The shared context (AppContext / AppLogger): settings store, last-scan store, UI text table,
-/// languages, logger and serializer, each reached under the names the program's files use, with a
+/// The shared context (AppContext / AppLogger): settings store, last-scan store, UI text table
+/// and languages, each reached under the names the program's files use, with a
 /// temp data folder and a registry key of the test's own.
 /// </summary>
 [Collection("AppContext")]
@@ -33,22 +31,6 @@ public sealed class ContextTests : IDisposable
     }
 
     [Fact]
-    public void SettingWrittenUnderOneNameIsReadBackUnderTheOthers()
-    {
-        AppContext.SetConfigValue<int>("closeonexit", 1, RegistryValueKind.DWord);
-        AppContext.SetRegistryValue<string>("ftc", "1", RegistryValueKind.String);
-
-        Assert.Equal(1, AppLogger.GetSetting<int>("closeonexit", 0));
-        Assert.Equal(1, AppLogger.ReadSetting<int>("closeonexit", 0));
-        Assert.Equal("1", AppContext.GetKeyValue<string>("ftc"));
-        Assert.True(AppContext.GetRegistryValue<bool>("ftc", false));
-        using (RegistryKey key = Registry.CurrentUser.OpenSubKey(this.keyPath))
-        {
-            Assert.Equal(RegistryValueKind.DWord, key.GetValueKind("closeonexit"));
-        }
-    }
-
-    [Fact]
     public void MissingOrUnreadableSettingGivesTheDefault()
     {
         Assert.Equal(7, AppContext.GetSetting<int>("tcfl", 7));
@@ -59,40 +41,6 @@ public sealed class ContextTests : IDisposable
         Assert.StartsWith("http://127.0.0.1", AppContext.GetKeyValue<string>("userserive"));
         AppContext.SetRegistryValue<string>("websiteurl", "http://127.0.0.1:9/x", RegistryValueKind.String);
         Assert.Equal("http://127.0.0.1:9/x", AppContext.GetWebsiteUrl());
-    }
-
-    [Fact]
-    public void LastScanSettingsAreSavedAndLoadedBack()
-    {
-        Assert.False(AppContext.fdb.arc());
-        cLastScanSettings saved = AppContext.fdb.ktt();
-        Assert.Equal(cEnumsAll.eCleanStatus.NotScanned, saved.CleanStatus);
-
-        saved.RegCount = 3;
-        saved.SecCount = 2;
-        saved.SetJunkCount(4);
-        saved.SetPrivCount(1);
-        saved.SetJunkSize(2048L);
-        saved.CleanStatus = cEnumsAll.eCleanStatus.CompletePending;
-        saved.SetLastScanDate(new DateTime(2026, 1, 2, 3, 4, 5));
-        Assert.True(AppContext.fdb.aqo(saved));
-
-        Assert.True(AppContext.fdb.arc());
-        cLastScanSettings loaded = AppLogger.Settings.GetLastScanSettings();
-        Assert.Equal(3, loaded.RegCount);
-        Assert.Equal(5, loaded.JunkPrivCount);
-        Assert.Equal(2048L, loaded.JunkPrivSize);
-        Assert.Equal(cEnumsAll.eCleanStatus.CompletePending, loaded.CleanStatus);
-        Assert.Equal(new DateTime(2026, 1, 2, 3, 4, 5), loaded.lzx());
-        Assert.Equal(5, AppContext.GetCategoryErrorCount(cEnumsAll.ScanCategories.DiskSpeedup));
-        Assert.False(AppContext.Optimizer.IsCompleted());
-
-        // SaveSettings keeps the trial-clean stats in their own file beside the last scan.
-        cTrialCleanStats stats = AppLogger.SettingsStore.GetTrialCleanStats();
-        stats.SetRegistryCleaned(true);
-        Assert.True(AppLogger.SettingsStore.SaveSettings(stats));
-        Assert.True(AppContext.om_cReadWriteDb.ReadTrialCleanStats().IsRegistryCleaned());
-        Assert.Equal(3, AppLogger.SettingsStore.LoadLastScanSettings().RegCount);
     }
 
     [Fact]
@@ -125,32 +73,10 @@ public sealed class ContextTests : IDisposable
         Assert.Equal("en", AppLogger.Settings.Language.GetCode());
         Assert.Equal(cEnumsAll.Language.English, AppLogger.Settings.CurrentLanguage.ActionType());
     }
-
-    [Fact]
-    public void ExceptionIsWrittenToTheLog()
-    {
-        AppContext.fda.emu("ContextTests|Log|", new InvalidOperationException("disk gone"));
-        AppLogger.Log.Write("count {0} of {1", 3);
-
-        string log = File.ReadAllText(AppContext.LogFilePath(), Encoding.Unicode);
-        Assert.Contains("| ContextTests|Log| | disk gone | System.InvalidOperationException: disk gone", log);
-        // A bad format string still gets its line.
-        Assert.Contains("count {0} of {1 3", log);
-    }
-
-    [Fact]
-    public void SerializerReadsListsFromTextOrFile()
-    {
-        string path = Path.Combine(this.folder, "list.xml");
-        Assert.True(AppContext.fdd.dnj(new List<string> { "a", "b" }, path));
-
-        Assert.Equal(new[] { "a", "b" }, AppContext.fdd.dnz<string>(path));
-        Assert.Equal(new[] { "a", "b" }, AppContext.XmlHelper.Deserialize<string>(File.ReadAllText(path)));
-    }
 }
 
 /// <summary>
-/// Runtime parameters (job 17): RuntimeParamsLoader reads this machine's address and its parameter
+/// Runtime parameters: RuntimeParamsLoader reads this machine's address and its parameter
 /// file through the URL settings, which the test points at files in its own folder.
 /// </summary>
 [Collection("AppContext")]

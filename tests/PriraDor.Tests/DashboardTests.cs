@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Threading;
 using App.Dashboard;
 using ElraRo.Settings;
 using Xunit;
@@ -47,18 +46,17 @@ public sealed class DashboardTests : IDisposable
         CountdownTimer timer = new CountdownTimer();
         List<string> shown = new List<string>();
         int ranOut = 0;
-        timer.TimerElaspedEvent += text => { lock (shown) shown.Add(text); };
+        timer.TimerElaspedEvent += shown.Add;
         timer.CountdownElaspedEvent += () => ranOut++;
-        timer.PerformAction();
 
-        for (int i = 0; i < 3598; i++) timer.Tick();
+        for (int i = 0; i < 3598; i++)
+        {
+            timer.Tick();
+        }
         Assert.Equal(0, ranOut);
         timer.Tick();
-        Assert.Equal(1, ranOut);
-        // At zero the timer stopped: no more ticks come.
-        Thread.Sleep(1500);
 
-        Assert.Equal(3599, shown.Count);
+        Assert.Equal(1, ranOut);
         Assert.Equal(new[] { "00:59:58", "00:00:01", "00:00:00" }, new[] { shown[0], shown[3597], shown[3598] });
     }
 

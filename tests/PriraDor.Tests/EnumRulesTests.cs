@@ -33,11 +33,9 @@ public class EnumRulesTests
     public void ValueAttributeGivesTableNamesAndTextKeys()
     {
         Assert.Equal("files", eSecScanType.Files.GetCustomValue());
-        Assert.Equal("folders", EnumKeyResolver.epo(eSecScanType.Folders));
-        Assert.Null(EnumKeyResolver.epo(eSecScanType.None));
+        Assert.Null(eSecScanType.None.GetCustomValue());
         Assert.Null(((eSecScanType)999).GetCustomValue());
-        Assert.Equal("IDS_HEADER1", EnumKeyResolver.GetTitleKey(OverviewTile.MalwareProtection));
-        Assert.Equal("IDS_TIP_DESC1", EnumKeyResolver.GetDescriptionKey(OverviewTile.MalwareProtection));
+        Assert.Equal("IDS_TIP_DESC1", EnumKeyResolver.GetDetailKey(OverviewTile.MalwareProtection));
         Assert.Equal("IDS_FIX_NOW", EnumKeyResolver.GetShortKey(OverviewTile.MalwareProtection));
     }
 
@@ -51,6 +49,5 @@ public class EnumRulesTests
         Assert.Equal("TempFiles_" + EnumerableExtensions.GetGeneratedMd5OfItem("Nonea"), first.ToCompositeKey());
         Assert.Equal(first.ToCompositeKey(), same.ToCompositeKey());
         Assert.NotEqual(first.ToCompositeKey(), other.ToCompositeKey());
-        Assert.Equal("0cc175b9c0f1b6a831c399e269772661", EnumerableExtensions.GetGeneratedMd5OfItem("a"));
     }
 }

@@ -44,7 +44,7 @@ public class ExclusionTests : IDisposable
     {
         ScanResult underRule = new ScanResult { secScanType = eSecScanType.RegKeyVal, Root = cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, Key = @"Software\Foo\Sub", Value = "v" };
         ScanResult otherHive = new ScanResult { secScanType = eSecScanType.RegKeyVal, Root = cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, Key = @"Software\Foo\Sub", Value = "v" };
-        // An excluded scan result (fdm.dgf) is skipped by the scan: SecurityScannerTests.ExcludedItemIsNotReported.
+        // An excluded scan result (fdm.dgf) is skipped by the scan: ScanRunTests.ResultsExcludedFromTheResultPageAreSkippedByTheNextScan.
         AppContext.fdk.bwa(Rule(@"software\foo"));
 
         Assert.True(AppContext.fdm.dgg(underRule));

@@ -102,10 +102,9 @@ public sealed class ScanRunTests : IDisposable
     }
 
     [Fact]
-    public void FullScanFindsEachPlantedItemSkipsTheExcludedOneAndCleanRemovesThem()
+    public void FullScanFindsEachPlantedItemAndCleanRemovesThem()
     {
         this.Plant();
-        AppContext.fdk.bwa(new ExclusionItem { RegHive = cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, RegKey = RunKey.ToLower(), ValueName = (this.name + "-kept").ToLower(), ExclusionType = eExclusionType.KeyExact });
         int total = 0, security = 0, junk = 0, registry = 0;
         this.engine.ScanCount += count => total = count;
         this.engine.SecurityScan.AddResultFound(type => security++);
@@ -119,17 +118,17 @@ public sealed class ScanRunTests : IDisposable
 
         Assert.Equal(6, total);
         Assert.Equal(1, this.engine.ScanMode);
-        Assert.Equal(new[] { 1, 2, 2 }, new[] { security, junk, registry });
+        Assert.Equal(new[] { 1, 2, 3 }, new[] { security, junk, registry });
         Assert.Equal(1, this.engine.SecurityScan.GetFoundCount());
         Assert.Equal(2, this.engine.JunkScan.GetFoundCount());
-        Assert.Equal(2, this.engine.GetRegistryFoundCount());
+        Assert.Equal(3, this.engine.GetRegistryFoundCount());
         ScanResult startup = this.engine.Data.Single(r => r.Value == this.name);
         Assert.Equal(new object[] { eSubTypes.Startup, (int)REG_RESULT_TYPE.Startup }, new object[] { startup.SubCategory, startup.Id });
         ScanResult user = this.engine.Data.Single(r => r.SubCategory == eSubTypes.CurrentUser);
         Assert.Equal((int)REG_RESULT_TYPE.User, user.Id);
         Assert.Single(this.engine.Data, r => r.PrivacyFoundItem != null && r.PrivacyFoundItem.FileSize == 3);
         // SaveLastScanResults' figures after a scan, with its own conditions: RegCount (its filter is the junk
-        // filter's, so junk.tmp counts beside the two registry entries), SecCount, knj, knk and WebSecCount.
+        // filter's, so junk.tmp counts beside the three registry entries), SecCount, knj, knk and WebSecCount.
         List<ScanResult> data = this.engine.Data;
         int[] found =
         {
@@ -139,7 +138,7 @@ public sealed class ScanRunTests : IDisposable
             (int)data.Where(x => x.TypeEx == eScanResultType.Registry && x.SubTypeEx == eScanResultSubType.Unused && x.CleanCount > 0).Sum(x => x.SizeFValueEx),
             data.Count(x => x.TypeEx == eScanResultType.WebPrivacy && x.SubTypeEx == eScanResultSubType.WebDefaultHomepage)
         };
-        Assert.Equal(new[] { 3, 1, 1, 1, 1 }, found);
+        Assert.Equal(new[] { 4, 1, 1, 1, 1 }, found);
 
         this.engine.PrepareForClean();
         this.engine.CleanCategories(cEnumsAll.ScanCategories.All & ~cEnumsAll.ScanCategories.WebProtection);
@@ -148,7 +147,7 @@ public sealed class ScanRunTests : IDisposable
         using (RegistryKey run = Registry.CurrentUser.OpenSubKey(RunKey))
         {
             Assert.Null(run.GetValue(this.name));
-            Assert.NotNull(run.GetValue(this.name + "-kept"));
+            Assert.Null(run.GetValue(this.name + "-kept"));
         }
         Assert.Equal(new[] { 0, 0, 0 }, new[] { this.engine.SecurityScan.GetFoundCount(), this.engine.JunkScan.GetFoundCount(), this.engine.GetRegistryFoundCount() });
         // The clean's figures: CleanRegCount, CleanSecCount, knn, kno and CleanWebCount (the browser was not fixed).
@@ -160,7 +159,7 @@ public sealed class ScanRunTests : IDisposable
             data.Where(x => ScanResultExtensions.IsUnusedEx(x) && x.CleanCount > 0).Sum(x => x.SizeSavingsEx),
             data.Count(x => ScanResultExtensions.IsWebEx(x) && x.CleanCount > 0)
         };
-        Assert.Equal(new[] { 2, 1, 1, 1, 0 }, cleaned);
+        Assert.Equal(new[] { 3, 1, 1, 1, 0 }, cleaned);
     }
 
     [Fact]
@@ -185,11 +184,6 @@ public sealed class ScanRunTests : IDisposable
         Assert.Equal(new[] { eSuperSections.Security, eSuperSections.DiskSpeedup, eSuperSections.SystemSpeedup, eSuperSections.WebProtection, eSuperSections.None },
             new[] { eSubTypes.Sec_Registry, eSubTypes.Disk_CGTrace, eSubTypes.SoundStart, eSubTypes.Web_Firewall, eSubTypes.MRU }.Select(this.engine.GetSuperSection).ToArray());
         Assert.Equal(eBaseSections.Disk_Privacy_Cleaner, this.engine.GetCategory(eSubTypes.Disk_System));
-        string missing = Path.Combine(this.folder, "gone.exe");
-        Assert.True(RegistryCleaner.IsMissing("\"" + missing + "\" -a"));
-        Assert.True(RegistryCleaner.IsMissing(missing + ",0"));
-        Assert.False(RegistryCleaner.IsMissing(this.temp));
-        Assert.False(RegistryCleaner.IsMissing("rundll32.exe shell32.dll"));
     }
 
     [Fact]

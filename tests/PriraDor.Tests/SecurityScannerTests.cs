@@ -136,20 +136,6 @@ public sealed class SecurityScannerTests : IDisposable
     }
 
     [Fact]
-    public void ExcludedItemIsNotReported()
-    {
-        File.WriteAllText(Path.Combine(this.folder, "found.exe"), "x");
-        CreateDatabase("files", Listed("found.exe"));
-        this.scanner.SetFilesEnabled(true);
-        this.Scan();
-        AppContext.fdm.dgf(Assert.Single(this.scanner.Results));
-
-        this.Scan();
-
-        Assert.Empty(this.scanner.Results);
-    }
-
-    [Fact]
     public void DatabaseVersionIsReadAndIsZeroWithoutTheFile()
     {
         ScanDatabaseLoader loader = new ScanDatabaseLoader();

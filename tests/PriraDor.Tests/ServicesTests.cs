@@ -11,21 +11,26 @@ using Microsoft.Win32;
 using Xunit;
 
 /// <summary>
-/// The web services (jobs 10, 13, 14, 17, 18) against the service stand-in, run as its own process on a free port
-/// with the URL settings of the test's own settings key pointed at it.
+/// The web services (activation, plan prices, scan statistics, database update, the shop's URL); a test that
+/// calls one starts the service stand-in as its own process on a free port, with the URL settings of the
+/// test's own settings key pointed at it.
 /// </summary>
 [Collection("AppContext")]
 public sealed class ServicesTests : IDisposable
 {
     private readonly string folder = Path.Combine(Path.GetTempPath(), "PriraDorTests" + Guid.NewGuid().ToString("N"));
     private readonly string keyPath = @"Software\PriraDorTests\" + Guid.NewGuid().ToString("N");
-    private readonly System.Diagnostics.Process server;
+    private System.Diagnostics.Process server;
 
     public ServicesTests()
     {
         Directory.CreateDirectory(this.folder);
         AppContext.DataFolder = this.folder;
         AppContext.SettingsKey = this.keyPath;
+    }
+
+    private void Serve()
+    {
         int port = FreePort();
         this.server = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono",
             string.Format("\"{0}\" {1} \"{2}\"", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ServiceStandIn.exe"), port, Path.Combine(this.folder, "notify.log")))
@@ -40,8 +45,11 @@ public sealed class ServicesTests : IDisposable
 
     public void Dispose()
     {
-        this.server.StandardInput.WriteLine();
-        this.server.WaitForExit();
+        if (this.server != null)
+        {
+            this.server.StandardInput.WriteLine();
+            this.server.WaitForExit();
+        }
         Registry.CurrentUser.DeleteSubKeyTree(this.keyPath, false);
         Directory.Delete(this.folder, true);
     }
@@ -58,6 +66,7 @@ public sealed class ServicesTests : IDisposable
     [Fact]
     public void ActivationIsRefusedAndWithoutServerHasNoConnection()
     {
+        this.Serve();
         AppContext.fdc.kuh();
         Assert.Equal(ix.iy.InvalidSerial, NotificationService.dik.ela("WWGD-AAAA-BBBB-CCCC-DDDD-EEEE-FFFF", acb.WinGuardian));
         Assert.True(AppContext.ljs());
@@ -93,6 +102,7 @@ public sealed class ServicesTests : IDisposable
     [Fact]
     public void PlanPriceComesForTheCountryOfTheRuntimeParameters()
     {
+        this.Serve();
         new RuntimeParamsLoader().SetCountryCodeAndPhoneFromWeb();
         Assert.Equal("uk", AppContext.GetSetting("cd", ""));
 
@@ -104,6 +114,7 @@ public sealed class ServicesTests : IDisposable
     [Fact]
     public void ScanStatisticsReachTheNotificationService()
     {
+        this.Serve();
         Assert.True(CCleanerManager.SaveLastScanResult(new cLastScanSettings { RegCount = 3, SecCount = 2, WebSecCount = 1, TotalErrorCount = 6 }));
 
         string log = File.ReadAllText(Path.Combine(this.folder, "notify.log"));
@@ -116,6 +127,7 @@ public sealed class ServicesTests : IDisposable
     [Fact]
     public void DatabaseUpdateReplacesAnOlderDatabaseAndKeepsANewerOne()
     {
+        this.Serve();
         ScanDatabaseLoader loader = new ScanDatabaseLoader();
         CreateDatabase(1);
         Assert.True(loader.UpdateDatabase());

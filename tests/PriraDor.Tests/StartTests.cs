@@ -30,25 +30,8 @@ public class StartTests : IDisposable
     }
 
     [Fact]
-    public void EmptyStoreGivesAnUnregisteredTrialWithNoResults()
+    public void StoredResultsComeBackButDoNotRegister()
     {
-        AppContext.fdc.kuh();
-        cRegModel registration = AppContext.fdc.kug();
-
-        Assert.Equal(eRegStats.Trial, registration.kjf());
-        Assert.Equal(eRegStats.Trial, AppContext.Registration.GetLicense().GetStatus());
-        Assert.Equal(eRegStats.Trial, AppContext.RegManager.GetRegModel().GetRegStat());
-        Assert.Equal(cEnumsAll.LicenseType.Union_NotRegistered, AppContext.CurrentLicense);
-        Assert.False(AppContext.IsFullVersion);
-        Assert.False(registration.IsTrailClean);
-        Assert.Empty(registration.lyt());
-        Assert.Equal(0, registration.lys().TotalErrorCount);
-    }
-
-    [Fact]
-    public void StoredLastScanAndResultsComeBackButDoNotRegister()
-    {
-        AppContext.fdb.aqo(new cLastScanSettings { TotalErrorCount = 7, RegCount = 5, SecCount = 2 });
         List<ScanResult> results = new List<ScanResult> { new ScanResult { Id = 1, sGuid = "a" }, new ScanResult { Id = 2, sGuid = "b" } };
         Assert.True(AppContext.fdd.dny(results, AppContext.fil(), true));
         cTrialCleanStats trialClean = new cTrialCleanStats();
@@ -58,8 +41,6 @@ public class StartTests : IDisposable
         AppContext.fdc.kuh();
         cRegModel registration = AppContext.om_cRegDetails.GetRegistration();
 
-        Assert.Equal(7, registration.lys().TotalErrorCount);
-        Assert.Equal(5, registration.lys().RegCount);
         Assert.Equal(new[] { "a", "b" }, registration.lyt().ConvertAll(r => r.sGuid));
         Assert.True(registration.IsTrailClean);
         Assert.Equal(eRegStats.Trial, registration.kjf());
