@@ -21,5 +21,8 @@ public sealed class ScanPathList
 {
     public readonly System.Collections.Generic.List<string> Paths = new System.Collections.Generic.List<string>();
 
-    public System.Collections.Generic.List<string> fca() { return Paths; }
+    public System.Collections.Generic.List<string> fca()
+    {
+        return Paths;
+    }
 }

@@ -17,7 +17,10 @@ public static partial class AppContext
     public static cEnumsAll.LicenseType fer { get { return CurrentLicense; } }
 
     /// <summary>Days left until the stored licence's date (lyy); none with nothing stored.</summary>
-    public static int GetRemainingTrialDays() { return (fdc.kug().lyy() - System.DateTime.Today).Days; }
+    public static int GetRemainingTrialDays()
+    {
+        return (fdc.kug().lyy() - System.DateTime.Today).Days;
+    }
 
     public static bool IsFullVersion { get { return fdc.kug().kjf() == eRegStats.Registered; } }
 
@@ -32,5 +35,8 @@ public static partial class AppLogger
 {
     public static cRegDetails Registration { get { return AppContext.fdc; } }
 
-    public static bool IsActivated() { return AppContext.IsFullVersion; }
+    public static bool IsActivated()
+    {
+        return AppContext.IsFullVersion;
+    }
 }

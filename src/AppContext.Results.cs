@@ -6,8 +6,14 @@ using ElraRo.Settings;
 public static partial class AppContext
 {
     /// <summary>Saves the scan results where the next start reads them (fil(), cRegModel.lyt()).</summary>
-    public static bool fez(List<ScanResult> results) { return fdd.dny(results, fil(), true); }
+    public static bool fez(List<ScanResult> results)
+    {
+        return fdd.dny(results, fil(), true);
+    }
 
     /// <summary>Saves the last-scan summary and sends its statistics to the notification service.</summary>
-    public static bool fez(cLastScanSettings settings) { return CCleanerManager.SaveLastScanResult(settings); }
+    public static bool fez(cLastScanSettings settings)
+    {
+        return CCleanerManager.SaveLastScanResult(settings);
+    }
 }

@@ -11,13 +11,19 @@ public static partial class AppContext
     public static string ProductSource { get { return Store.GetString("utm_source"); } }
 
     /// <summary>True: the activation failed at the licence server (IDS_REG_FAILED); false: it was not reached (IDS_REG_FAILED_MAIL).</summary>
-    public static bool ljs() { return App.Dashboard.NotificationService.dik.Reached; }
+    public static bool ljs()
+    {
+        return App.Dashboard.NotificationService.dik.Reached;
+    }
 
     /// <summary>The installation: the time the program's files were put in place.</summary>
     public sealed class InstallSettings
     {
         public DateTime lastInstallDateTime = File.GetCreationTime(typeof(AppContext).Assembly.Location);
 
-        public static InstallSettings GetInstance() { return new InstallSettings(); }
+        public static InstallSettings GetInstance()
+        {
+            return new InstallSettings();
+        }
     }
 }

@@ -6,7 +6,10 @@ public static partial class AppContext
     public static cEnumsAll.ShowMode CurrentShowMode { get { return (cEnumsAll.ShowMode)GetSetting("showmode", 0); } }
 
     /// <summary>The prompt after a silent launch's scan (setting ppinag).</summary>
-    public static cEnumsAll.NagPopup ljk() { return (cEnumsAll.NagPopup)GetSetting("ppinag", 0); }
+    public static cEnumsAll.NagPopup ljk()
+    {
+        return (cEnumsAll.NagPopup)GetSetting("ppinag", 0);
+    }
 }
 
 public static partial class AppLogger

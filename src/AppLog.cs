@@ -18,45 +18,105 @@ public sealed class AppLog
         WriteLogLine(line, "", true);
     }
 
-    public void Write(string message) { Write("", message, null); }
+    public void Write(string message)
+    {
+        Write("", message, null);
+    }
 
-    public void Write(string fmt, params object[] args) { Write("", Format(fmt, args), null); }
+    public void Write(string fmt, params object[] args)
+    {
+        Write("", Format(fmt, args), null);
+    }
 
-    public void Write(string tag, Exception ex) { emu(tag, ex); }
+    public void Write(string tag, Exception ex)
+    {
+        emu(tag, ex);
+    }
 
-    public void emu(string tag, Exception ex) { Write(tag, ex == null ? "" : ex.Message, ex); }
+    public void emu(string tag, Exception ex)
+    {
+        Write(tag, ex == null ? "" : ex.Message, ex);
+    }
 
-    public void emu(string fmt, params object[] args) { Write("", Format(fmt, args), null); }
+    public void emu(string fmt, params object[] args)
+    {
+        Write("", Format(fmt, args), null);
+    }
 
-    public void Log(string message) { Write(message); }
+    public void Log(string message)
+    {
+        Write(message);
+    }
 
-    public void Log(string tag, Exception ex) { emu(tag, ex); }
+    public void Log(string tag, Exception ex)
+    {
+        emu(tag, ex);
+    }
 
-    public void LogError(string tag, Exception ex) { emu(tag, ex); }
+    public void LogError(string tag, Exception ex)
+    {
+        emu(tag, ex);
+    }
 
-    public void LogException(string tag, Exception ex) { emu(tag, ex); }
+    public void LogException(string tag, Exception ex)
+    {
+        emu(tag, ex);
+    }
 
-    public void LogTheError(string tag, Exception ex) { emu(tag, ex); }
+    public void LogTheError(string tag, Exception ex)
+    {
+        emu(tag, ex);
+    }
 
-    public void LogRunTime(string tag, Exception ex) { emu(tag, ex); }
+    public void LogRunTime(string tag, Exception ex)
+    {
+        emu(tag, ex);
+    }
 
-    public void Error(string tag, Exception ex) { emu(tag, ex); }
+    public void Error(string tag, Exception ex)
+    {
+        emu(tag, ex);
+    }
 
-    public void WriteError(string tag, Exception ex) { emu(tag, ex); }
+    public void WriteError(string tag, Exception ex)
+    {
+        emu(tag, ex);
+    }
 
-    public void WriteLog(string tag, Exception ex) { emu(tag, ex); }
+    public void WriteLog(string tag, Exception ex)
+    {
+        emu(tag, ex);
+    }
 
-    public void WindowsErrorReporting(string tag, Exception ex) { emu(tag, ex); }
+    public void WindowsErrorReporting(string tag, Exception ex)
+    {
+        emu(tag, ex);
+    }
 
-    public void WriteEvent(string message) { Write(message); }
+    public void WriteEvent(string message)
+    {
+        Write(message);
+    }
 
-    public void WriteEvent(string fmt, params object[] args) { Write(fmt, args); }
+    public void WriteEvent(string fmt, params object[] args)
+    {
+        Write(fmt, args);
+    }
 
-    public void WriteEvent(string tag, Exception ex) { emu(tag, ex); }
+    public void WriteEvent(string tag, Exception ex)
+    {
+        emu(tag, ex);
+    }
 
-    public void WriteLogLine(string tag, Exception ex) { emu(tag, ex); }
+    public void WriteLogLine(string tag, Exception ex)
+    {
+        emu(tag, ex);
+    }
 
-    public void WriteLogLine(string fmt, params object[] args) { Write(fmt, args); }
+    public void WriteLogLine(string fmt, params object[] args)
+    {
+        Write(fmt, args);
+    }
 
     /// <summary>Writes one line to a file of the caller's choice ("" = the log file).</summary>
     public void WriteLogLine(string text, string path, bool append)

@@ -20,17 +20,35 @@ public static partial class AppLogger
 
     public static RegistrySettingsStore Reminder { get { return AppContext.Reminder; } }
 
-    public static T GetSetting<T>(string name, T def) { return AppContext.GetSetting(name, def); }
+    public static T GetSetting<T>(string name, T def)
+    {
+        return AppContext.GetSetting(name, def);
+    }
 
-    public static T ReadSetting<T>(string name, T def) { return AppContext.GetSetting(name, def); }
+    public static T ReadSetting<T>(string name, T def)
+    {
+        return AppContext.GetSetting(name, def);
+    }
 
-    public static bool WriteSetting<T>(string name, T value, RegistryValueKind kind) { return AppContext.SetRegistryValue(name, value, kind); }
+    public static bool WriteSetting<T>(string name, T value, RegistryValueKind kind)
+    {
+        return AppContext.SetRegistryValue(name, value, kind);
+    }
 
-    public static bool SetRegistryValue<T>(string name, T value, RegistryValueKind kind) { return AppContext.SetRegistryValue(name, value, kind); }
+    public static bool SetRegistryValue<T>(string name, T value, RegistryValueKind kind)
+    {
+        return AppContext.SetRegistryValue(name, value, kind);
+    }
 
-    public static string GetScanResultsFilePath() { return AppContext.GetScanResultsFilePath(); }
+    public static string GetScanResultsFilePath()
+    {
+        return AppContext.GetScanResultsFilePath();
+    }
 
-    public static string GetBuyUrl() { return AppContext.GetBuyUrl(); }
+    public static string GetBuyUrl()
+    {
+        return AppContext.GetBuyUrl();
+    }
 
     public static ElraRo.Base.cEnumsAll.NagSource CurrentNagSource
     {
@@ -44,14 +62,26 @@ public static partial class AppLogger
 
     public static bool StopRequested { get { return AppContext.StopRequested; } set { AppContext.StopRequested = value; } }
 
-    public static bool IsBusy() { return AppContext.IsBusy(); }
+    public static bool IsBusy()
+    {
+        return AppContext.IsBusy();
+    }
 
-    public static DateTime GetLastCleanDate() { return AppContext.GetLastCleanDate(); }
+    public static DateTime GetLastCleanDate()
+    {
+        return AppContext.GetLastCleanDate();
+    }
 
     public static List<string> MarqueeItems { get { return AppContext.MarqueeItems; } }
 
-    public static void ReleaseObject(object obj) { AppContext.ReleaseObject(obj); }
+    public static void ReleaseObject(object obj)
+    {
+        AppContext.ReleaseObject(obj);
+    }
 
     /// <summary>The main window, owner of the program's message boxes.</summary>
-    public static System.Windows.Window GetOwnerWindow() { return System.Windows.Application.Current.MainWindow; }
+    public static System.Windows.Window GetOwnerWindow()
+    {
+        return System.Windows.Application.Current.MainWindow;
+    }
 }

@@ -4,11 +4,20 @@
 /// </summary>
 public partial class AppUtilities
 {
-    public bool Start(string fileName, string arguments, bool wait, bool useShellExecute, bool asUser) { return fsv(fileName, arguments, wait, useShellExecute, asUser); }
+    public bool Start(string fileName, string arguments, bool wait, bool useShellExecute, bool asUser)
+    {
+        return fsv(fileName, arguments, wait, useShellExecute, asUser);
+    }
 
-    public bool Execute(string fileName) { return fsv(fileName); }
+    public bool Execute(string fileName)
+    {
+        return fsv(fileName);
+    }
 
-    public bool Execute(string fileName, string arguments, bool wait, bool useShellExecute, bool asUser) { return fsv(fileName, arguments, wait, useShellExecute, asUser); }
+    public bool Execute(string fileName, string arguments, bool wait, bool useShellExecute, bool asUser)
+    {
+        return fsv(fileName, arguments, wait, useShellExecute, asUser);
+    }
 }
 
 public static partial class AppContext

@@ -36,13 +36,19 @@ public partial class AppUtilities
         {
             using (System.Diagnostics.Process process = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(file, arguments) { UseShellExecute = useShellExecute }))
             {
-                if (waitForExit && process != null) process.WaitForExit();
+                if (waitForExit && process != null)
+                {
+                    process.WaitForExit();
+                }
             }
             return true;
         }
         catch (System.Exception ex)
         {
-            if (logErrors) AppContext.fda.emu("AppUtilities|StartProcess|" + file, ex);
+            if (logErrors)
+            {
+                AppContext.fda.emu("AppUtilities|StartProcess|" + file, ex);
+            }
             return false;
         }
     }

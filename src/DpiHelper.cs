@@ -33,15 +33,33 @@ public static class DpiHelper
         }
     }
 
-    public static double Scale(double value) { return value * Factor; }
+    public static double Scale(double value)
+    {
+        return value * Factor;
+    }
 
-    public static double ScaleValue(double value) { return Scale(value); }
+    public static double ScaleValue(double value)
+    {
+        return Scale(value);
+    }
 
-    public static double fxv(double value) { return Scale(value); }
+    public static double fxv(double value)
+    {
+        return Scale(value);
+    }
 
-    public static double DrawLogicalSmall(double value) { return Scale(value); }
+    public static double DrawLogicalSmall(double value)
+    {
+        return Scale(value);
+    }
 
-    public static int lmd(double value) { return (int)Math.Round(Scale(value)); }
+    public static int lmd(double value)
+    {
+        return (int)Math.Round(Scale(value));
+    }
 
-    public static float lmc(double value) { return (float)Scale(value); }
+    public static float lmc(double value)
+    {
+        return (float)Scale(value);
+    }
 }

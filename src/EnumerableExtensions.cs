@@ -14,7 +14,10 @@ public static class EnumerableExtensions
     /// Reads a date and time written by ToDateTimeString; DateTime.MinValue when the text is not one.
     /// </summary>
     /// <summary>The first count items.</summary>
-    public static IEnumerable<T> ie<T>(this IEnumerable<T> items, int count) { return items.Take(count); }
+    public static IEnumerable<T> ie<T>(this IEnumerable<T> items, int count)
+    {
+        return items.Take(count);
+    }
 
     public static DateTime ParseDateTime(string text)
     {

@@ -34,7 +34,9 @@ public sealed partial class ExclusionCatalog
     {
         string path = AppContext.fis();
         if (!File.Exists(path))
+        {
             return new List<ExclusionItem>();
+        }
         return (AppContext.fdd.dnz<ExclusionItem>(path) ?? Enumerable.Empty<ExclusionItem>()).ToList();
     }
 
@@ -51,7 +53,9 @@ public sealed partial class ExclusionCatalog
     public ExclusionResult bwa(ExclusionItem item)
     {
         if (item.extension == null)
+        {
             item.extension = string.Join("|", item.RegHive, item.RegKey, item.ValueName, item.ValueData, item.ExclusionType);
+        }
         return TryAddExclusion(item);
     }
 

@@ -37,25 +37,72 @@ public sealed class JunkScanner : CleanerBase
 
     public event Action JunkPrivScanCompleted;
 
-    public void SetTempFiles(bool on) { this.Choose(eSubTypes.Disk_TempFiles, on); }
-    public void SetLogFiles(bool on) { this.Choose(eSubTypes.Disk_LogFilesActivityTrace, on); }
-    public void SetFontCache(bool on) { this.Choose(eSubTypes.Disk_WPFFont, on); }
-    public void SetThumbCache(bool on) { this.Choose(eSubTypes.Disk_ThumbCache, on); }
-    public void SetIETrace(bool on) { this.Choose(eSubTypes.Disk_IETrace, on); }
-    public void SetFirefoxTrace(bool on) { this.Choose(eSubTypes.Disk_FFTrace, on); }
-    public void SetChromeTrace(bool on) { this.Choose(eSubTypes.Disk_CGTrace, on); }
-    public void SetSystemFiles(bool on) { this.Choose(eSubTypes.Disk_System, on); }
+    public void SetTempFiles(bool on)
+    {
+        this.Choose(eSubTypes.Disk_TempFiles, on);
+    }
+
+    public void SetLogFiles(bool on)
+    {
+        this.Choose(eSubTypes.Disk_LogFilesActivityTrace, on);
+    }
+
+    public void SetFontCache(bool on)
+    {
+        this.Choose(eSubTypes.Disk_WPFFont, on);
+    }
+
+    public void SetThumbCache(bool on)
+    {
+        this.Choose(eSubTypes.Disk_ThumbCache, on);
+    }
+
+    public void SetIETrace(bool on)
+    {
+        this.Choose(eSubTypes.Disk_IETrace, on);
+    }
+
+    public void SetFirefoxTrace(bool on)
+    {
+        this.Choose(eSubTypes.Disk_FFTrace, on);
+    }
+
+    public void SetChromeTrace(bool on)
+    {
+        this.Choose(eSubTypes.Disk_CGTrace, on);
+    }
+
+    public void SetSystemFiles(bool on)
+    {
+        this.Choose(eSubTypes.Disk_System, on);
+    }
 
     private void Choose(eSubTypes part, bool on)
     {
-        if (on) this.chosen.Add(part); else this.chosen.Remove(part);
+        if (on)
+        {
+            this.chosen.Add(part);
+        }
+        else
+        {
+            this.chosen.Remove(part);
+        }
     }
 
-    public int CountEnabledScans() { return this.chosen.Count; }
+    public int CountEnabledScans()
+    {
+        return this.chosen.Count;
+    }
 
-    public bool AllChosen() { return this.chosen.Count == Locations.Length; }
+    public bool AllChosen()
+    {
+        return this.chosen.Count == Locations.Length;
+    }
 
-    public int GetFoundCount() { return this.Results.Count(r => r.Cleaned == 0); }
+    public int GetFoundCount()
+    {
+        return this.Results.Count(r => r.Cleaned == 0);
+    }
 
     public static bool IsPrivacy(eSubTypes part)
     {
@@ -66,19 +113,31 @@ public sealed class JunkScanner : CleanerBase
     public void StartJunkScan(Action<string> partDone)
     {
         this.Results = new List<ScanResult>();
-        if (this.JunkPrivScanInitiated != null) this.JunkPrivScanInitiated();
+        if (this.JunkPrivScanInitiated != null)
+        {
+            this.JunkPrivScanInitiated();
+        }
         foreach (Tuple<eSubTypes, string, string> location in Locations.Where(l => this.chosen.Contains(l.Item1)))
         {
-            if (this.cce(true)) break;
+            if (this.cce(true))
+            {
+                break;
+            }
             string folder = Environment.ExpandEnvironmentVariables(location.Item2).Replace('\\', Path.DirectorySeparatorChar);
-            if (this.JunkPrivScanProgress != null) this.JunkPrivScanProgress(folder, location.Item1);
+            if (this.JunkPrivScanProgress != null)
+            {
+                this.JunkPrivScanProgress(folder, location.Item1);
+            }
             try
             {
                 if (Directory.Exists(folder))
                 {
                     foreach (string file in Directory.EnumerateFiles(folder, location.Item3, SearchOption.AllDirectories))
                     {
-                        if (this.cce(true)) break;
+                        if (this.cce(true))
+                        {
+                            break;
+                        }
                         this.Found(location.Item1, new FileInfo(file));
                     }
                 }
@@ -89,17 +148,33 @@ public sealed class JunkScanner : CleanerBase
             }
             partDone(folder);
         }
-        if (this.JunkPrivScanCompleted != null) this.JunkPrivScanCompleted();
+        if (this.JunkPrivScanCompleted != null)
+        {
+            this.JunkPrivScanCompleted();
+        }
     }
 
     private void Found(eSubTypes part, FileInfo file)
     {
         DiskFoundItem item = new DiskFoundItem { PathType = ePathType.File, FileDetails = file.FullName, FileSize = file.Length, TotalItem = 1 };
         ScanResult result = new ScanResult { SubCategory = part, Directory = file.DirectoryName, FileName = file.Name, DisplayName = file.Name };
-        if (IsPrivacy(part)) result.PrivacyFoundItem = item; else result.JunkFoundItem = item;
-        if (AppContext.fdm.dgg(result)) return;
+        if (IsPrivacy(part))
+        {
+            result.PrivacyFoundItem = item;
+        }
+        else
+        {
+            result.JunkFoundItem = item;
+        }
+        if (AppContext.fdm.dgg(result))
+        {
+            return;
+        }
         this.Results.Add(result);
-        if (this.JunkPrivItemFound != null) this.JunkPrivItemFound(result);
+        if (this.JunkPrivItemFound != null)
+        {
+            this.JunkPrivItemFound(result);
+        }
     }
 
     /// <summary>Deletes the found files; returns the bytes freed.</summary>
@@ -108,7 +183,10 @@ public sealed class JunkScanner : CleanerBase
         long freed = 0;
         foreach (ScanResult item in items)
         {
-            if (this.cce(true)) break;
+            if (this.cce(true))
+            {
+                break;
+            }
             DiskFoundItem found = item.JunkFoundItem ?? item.PrivacyFoundItem;
             item.Cleaned = this.cce(item, false) ? 1 : 0;
             freed += item.Cleaned * found.FileSize;

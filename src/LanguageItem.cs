@@ -7,5 +7,8 @@ public sealed class LanguageItem
 
     public string strLang { get; set; }
 
-    public string GetCode() { return Lang; }
+    public string GetCode()
+    {
+        return Lang;
+    }
 }

@@ -93,9 +93,15 @@ public sealed class ProgramSettings
 
     private static string ScanTypesPath { get { return Path.Combine(AppContext.DataFolder, "ScanTypes.xml"); } }
 
-    public cLastScanSettings GetLastScanSettings() { return AppContext.fdb.ktt(); }
+    public cLastScanSettings GetLastScanSettings()
+    {
+        return AppContext.fdb.ktt();
+    }
 
-    public cTrialCleanStats GetTrialCleanConfigStats() { return AppContext.fdb.ktv(); }
+    public cTrialCleanStats GetTrialCleanConfigStats()
+    {
+        return AppContext.fdb.ktv();
+    }
 
     private static string[] ReadLines(string path)
     {

@@ -69,7 +69,13 @@ public sealed partial class RegistryCleaner
     public RegistryCleaner()
     {
         this.scanWorker.DoWork += (sender, e) => this.RunScan(this.scanWorker);
-        this.scanWorker.RunWorkerCompleted += (sender, e) => { if (this.ScanComplete != null) this.ScanComplete(); };
+        this.scanWorker.RunWorkerCompleted += (sender, e) =>
+        {
+            if (this.ScanComplete != null)
+            {
+                this.ScanComplete();
+            }
+        };
         // The security scan checks only its worker's cancellation: a stop cancels it after the part that is running.
         this.SecurityScan.AddScanTypeCompleted(part =>
         {
@@ -105,7 +111,10 @@ public sealed partial class RegistryCleaner
 
     public int cxf { get { return this.ScanMode; } }
 
-    public bool cyy() { return this.ScanMode == 1; }
+    public bool cyy()
+    {
+        return this.ScanMode == 1;
+    }
 
     public event Action<int> ScanCount;
     public event Action<string> ScanProgress;
@@ -117,23 +126,81 @@ public sealed partial class RegistryCleaner
     public event Action RegScanComplete;
     public event Action ScanComplete;
 
-    public void SetScanEnabled(bool on) { this.registryScanEnabled = on; }
-    public void SetControlScan(bool on) { this.Choose(eSubTypes.Control, on); }
-    public void SetCurrentUserScan(bool on) { this.Choose(eSubTypes.CurrentUser, on); }
-    public void SetFileTypeScan(bool on) { this.Choose(eSubTypes.FileType_SoftwarePath, on); }
-    public void SetFontScan(bool on) { this.Choose(eSubTypes.Font, on); }
-    public void SetHelpScan(bool on) { this.Choose(eSubTypes.Help, on); }
-    public void SetSharedScan(bool on) { this.Choose(eSubTypes.Shared, on); }
-    public void SetStartupScan(bool on) { this.Choose(eSubTypes.Startup, on); }
-    public void SetUninstallScan(bool on) { this.Choose(eSubTypes.Uninstall, on); }
-    public void SetVirtualDeviceScan(bool on) { this.Choose(eSubTypes.VirtualDev, on); }
-    public void SetShortcutScan(bool on) { this.Choose(eSubTypes.StartMenu_Shortcuts, on); }
-    public void SetDeepScan(bool on) { this.Choose(eSubTypes.DeepScan, on); }
-    public void SetSoundScan(bool on) { this.Choose(eSubTypes.SoundStart, on); }
+    public void SetScanEnabled(bool on)
+    {
+        this.registryScanEnabled = on;
+    }
+
+    public void SetControlScan(bool on)
+    {
+        this.Choose(eSubTypes.Control, on);
+    }
+
+    public void SetCurrentUserScan(bool on)
+    {
+        this.Choose(eSubTypes.CurrentUser, on);
+    }
+
+    public void SetFileTypeScan(bool on)
+    {
+        this.Choose(eSubTypes.FileType_SoftwarePath, on);
+    }
+
+    public void SetFontScan(bool on)
+    {
+        this.Choose(eSubTypes.Font, on);
+    }
+
+    public void SetHelpScan(bool on)
+    {
+        this.Choose(eSubTypes.Help, on);
+    }
+
+    public void SetSharedScan(bool on)
+    {
+        this.Choose(eSubTypes.Shared, on);
+    }
+
+    public void SetStartupScan(bool on)
+    {
+        this.Choose(eSubTypes.Startup, on);
+    }
+
+    public void SetUninstallScan(bool on)
+    {
+        this.Choose(eSubTypes.Uninstall, on);
+    }
+
+    public void SetVirtualDeviceScan(bool on)
+    {
+        this.Choose(eSubTypes.VirtualDev, on);
+    }
+
+    public void SetShortcutScan(bool on)
+    {
+        this.Choose(eSubTypes.StartMenu_Shortcuts, on);
+    }
+
+    public void SetDeepScan(bool on)
+    {
+        this.Choose(eSubTypes.DeepScan, on);
+    }
+
+    public void SetSoundScan(bool on)
+    {
+        this.Choose(eSubTypes.SoundStart, on);
+    }
 
     private void Choose(eSubTypes section, bool on)
     {
-        if (on) this.registrySections.Add(section); else this.registrySections.Remove(section);
+        if (on)
+        {
+            this.registrySections.Add(section);
+        }
+        else
+        {
+            this.registrySections.Remove(section);
+        }
     }
 
     public static eSuperSections SuperOf(eBaseSections section)
@@ -148,17 +215,35 @@ public sealed partial class RegistryCleaner
         return part == null ? eBaseSections.None : part.MainCatagory;
     }
 
-    public eBaseSections cyh(eSubTypes subType) { return this.GetCategory(subType); }
+    public eBaseSections cyh(eSubTypes subType)
+    {
+        return this.GetCategory(subType);
+    }
 
-    public eSuperSections GetSuperSection(eSubTypes subType) { return SuperOf(this.GetCategory(subType)); }
+    public eSuperSections GetSuperSection(eSubTypes subType)
+    {
+        return SuperOf(this.GetCategory(subType));
+    }
 
-    public eSuperSections GetSuperSections(eSubTypes subType) { return this.GetSuperSection(subType); }
+    public eSuperSections GetSuperSections(eSubTypes subType)
+    {
+        return this.GetSuperSection(subType);
+    }
 
-    public string GetSubCategoryName(eSubTypes subType) { return LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo(subType)); }
+    public string GetSubCategoryName(eSubTypes subType)
+    {
+        return LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo(subType));
+    }
 
-    public string lbg(eSubTypes subType) { return this.GetSubCategoryName(subType); }
+    public string lbg(eSubTypes subType)
+    {
+        return this.GetSubCategoryName(subType);
+    }
 
-    public int GetRegistryFoundCount() { return this.Data.Count(r => r.secScanType == eSecScanType.Registry && r.Cleaned == 0); }
+    public int GetRegistryFoundCount()
+    {
+        return this.Data.Count(r => r.secScanType == eSecScanType.Registry && r.Cleaned == 0);
+    }
 
     public void StartScan()
     {
@@ -173,7 +258,10 @@ public sealed partial class RegistryCleaner
             List<Tuple<eSubTypes, REG_RESULT_TYPE, ROOT, string, string>> sections = Sections.Where(s => this.registryScanEnabled && this.registrySections.Contains(s.Item1)).ToList();
             this.ScanMode = this.registrySections.Count < Sections.Select(s => s.Item1).Distinct().Count() || !this.DiskScan.AllChosen() ? 1 : 0;
             this.Data = new List<ScanResult>();
-            if (this.ScanCount != null) this.ScanCount(this.SecurityScan.CountEnabledScans() + this.DiskScan.CountEnabledScans() + sections.Count);
+            if (this.ScanCount != null)
+            {
+                this.ScanCount(this.SecurityScan.CountEnabledScans() + this.DiskScan.CountEnabledScans() + sections.Count);
+            }
             if (!this.StopApp())
             {
                 this.SecurityScan.StartSecurityScan(ref worker);
@@ -227,27 +315,48 @@ public sealed partial class RegistryCleaner
 
     private void ReportProgress(string path)
     {
-        if (this.ScanProgress != null) this.ScanProgress(path);
+        if (this.ScanProgress != null)
+        {
+            this.ScanProgress(path);
+        }
     }
 
     private void ScanRegistry(List<Tuple<eSubTypes, REG_RESULT_TYPE, ROOT, string, string>> sections)
     {
-        if (this.RegScanInitiated != null) this.RegScanInitiated();
+        if (this.RegScanInitiated != null)
+        {
+            this.RegScanInitiated();
+        }
         List<ElraRo.Settings.ExclusionItem> rules = AppContext.fdm.AllExclusionLists();
         foreach (Tuple<eSubTypes, REG_RESULT_TYPE, ROOT, string, string> section in sections)
         {
-            if (this.cce(true)) break;
-            if (this.SubTypeChanged != null) this.SubTypeChanged(section.Item1);
-            if (this.LabelChange != null) this.LabelChange(section.Item4, "start", section.Item1, section.Item2);
+            if (this.cce(true))
+            {
+                break;
+            }
+            if (this.SubTypeChanged != null)
+            {
+                this.SubTypeChanged(section.Item1);
+            }
+            if (this.LabelChange != null)
+            {
+                this.LabelChange(section.Item4, "start", section.Item1, section.Item2);
+            }
             RegistryKey hive = AppContext.fde.fsv(section.Item3);
             foreach (string key in KeysOf(hive, section.Item4))
             {
-                if (this.cce(true)) break;
+                if (this.cce(true))
+                {
+                    break;
+                }
                 this.ScanKey(section, hive, key, rules);
             }
             this.ReportProgress(section.Item4);
         }
-        if (this.RegScanComplete != null) this.RegScanComplete();
+        if (this.RegScanComplete != null)
+        {
+            this.RegScanComplete();
+        }
     }
 
     private void ScanKey(Tuple<eSubTypes, REG_RESULT_TYPE, ROOT, string, string> section, RegistryKey hive, string key, List<ElraRo.Settings.ExclusionItem> rules)
@@ -261,7 +370,10 @@ public sealed partial class RegistryCleaner
                 {
                     object raw = k.GetValue(name);
                     string data = raw is string[] ? ((string[])raw).FirstOrDefault() : raw as string;
-                    if (this.CurrentPath != null) this.CurrentPath(section.Item3 + "\\" + key, name);
+                    if (this.CurrentPath != null)
+                    {
+                        this.CurrentPath(section.Item3 + "\\" + key, name);
+                    }
                     if (raw == null || !IsMissing(spec == null ? name : data))
                     {
                         continue;
@@ -270,7 +382,10 @@ public sealed partial class RegistryCleaner
                     if (!AppContext.fdm.dgg(result, rules))
                     {
                         this.Data.Add(result);
-                        if (this.MatchItem != null) this.MatchItem(result.Root, key, result.Value, result.Data, section.Item2);
+                        if (this.MatchItem != null)
+                        {
+                            this.MatchItem(result.Root, key, result.Value, result.Data, section.Item2);
+                        }
                     }
                 }
             }

@@ -19,7 +19,10 @@ public sealed partial class RegistrySectionCleaner
 
     private void Report(int done, ScanResult result)
     {
-        if (OnFix_RegList_Result != null) OnFix_RegList_Result(done, result);
+        if (OnFix_RegList_Result != null)
+        {
+            OnFix_RegList_Result(done, result);
+        }
     }
 
     // The program has no anti-keylogger to switch off while a category is cleaned.

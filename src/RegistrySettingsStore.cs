@@ -22,9 +22,15 @@ public sealed class RegistrySettingsStore
     }
 
     /// <summary>A string setting, or its shipped default.</summary>
-    public string GetString(string name) { return Get(name, Default(name)); }
+    public string GetString(string name)
+    {
+        return Get(name, Default(name));
+    }
 
-    public void SetNextReminder(DateTime when) { Set("reminder", when.ToString("o"), RegistryValueKind.String); }
+    public void SetNextReminder(DateTime when)
+    {
+        Set("reminder", when.ToString("o"), RegistryValueKind.String);
+    }
 
     /// <summary>The stored value converted to T, or def when the value is missing or does not convert.</summary>
     public T Get<T>(string name, T def)
@@ -59,7 +65,10 @@ public sealed class RegistrySettingsStore
     }
 
     /// <summary>The stored value; for a string setting with nothing stored, its shipped default.</summary>
-    public T Get<T>(string name) { return typeof(T) == typeof(string) ? (T)(object)GetString(name) : Get(name, default(T)); }
+    public T Get<T>(string name)
+    {
+        return typeof(T) == typeof(string) ? (T)(object)GetString(name) : Get(name, default(T));
+    }
 
     public bool Set<T>(string name, T value, RegistryValueKind kind)
     {

@@ -9,5 +9,8 @@ public sealed class ScanEntry
 
     public cEnumsAll.Language Language { get; set; }
 
-    public cEnumsAll.Language ActionType() { return Language; }
+    public cEnumsAll.Language ActionType()
+    {
+        return Language;
+    }
 }

@@ -9,7 +9,10 @@ public static partial class SizeFormatter
         return Environment.GetFolderPath(Environment.SpecialFolder.SystemX86);
     }
 
-    public static string GetSpecialFolder(cEnumsAll.FolderType folder) { return ctu((cEnumsAll.akp)folder); }
+    public static string GetSpecialFolder(cEnumsAll.FolderType folder)
+    {
+        return ctu((cEnumsAll.akp)folder);
+    }
 }
 
 namespace ElraRo.Base

@@ -30,7 +30,13 @@ public sealed class SystemInfo
     }
 
     /// <summary>The product name shown in "... for Windows".</summary>
-    public string kpu() { return AppContext.fho(); }
+    public string kpu()
+    {
+        return AppContext.fho();
+    }
 
-    public string GetProductSmallName() { return kpu(); }
+    public string GetProductSmallName()
+    {
+        return kpu();
+    }
 }

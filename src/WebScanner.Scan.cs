@@ -17,17 +17,50 @@ public sealed partial class WebScanner
 
 	public List<ScanResult> WebScanResults { get { return this.ScanResults; } }
 
-	public int GetFoundCount() { return this.ScanResults.Count(r => r.WebResults != null && r.WebResults.IsIssue && r.Cleaned == 0); }
+	public int GetFoundCount()
+	{
+		return this.ScanResults.Count(r => r.WebResults != null && r.WebResults.IsIssue && r.Cleaned == 0);
+	}
 
-	public int lnd() { return this.GetFoundCount(); }
+	public int lnd()
+	{
+		return this.GetFoundCount();
+	}
 
-	public void SetIEAddons(bool on) { this.ScanConfig.Set(eSubTypes.Web_AddonIE, on); }
-	public void SetFirefoxAddons(bool on) { this.ScanConfig.Set(eSubTypes.Web_AddonFF, on); }
-	public void SetChromeAddons(bool on) { this.ScanConfig.Set(eSubTypes.Web_AddonGC, on); }
-	public void SetFirewall(bool on) { this.WebSectionEnabled = on; }
-	public void SetScanInternetExplorer(bool on) { this.SetIEAddons(on); }
-	public void SetScanFirefox(bool on) { this.SetFirefoxAddons(on); }
-	public void SetScanChrome(bool on) { this.SetChromeAddons(on); }
+	public void SetIEAddons(bool on)
+	{
+		this.ScanConfig.Set(eSubTypes.Web_AddonIE, on);
+	}
+
+	public void SetFirefoxAddons(bool on)
+	{
+		this.ScanConfig.Set(eSubTypes.Web_AddonFF, on);
+	}
+
+	public void SetChromeAddons(bool on)
+	{
+		this.ScanConfig.Set(eSubTypes.Web_AddonGC, on);
+	}
+
+	public void SetFirewall(bool on)
+	{
+		this.WebSectionEnabled = on;
+	}
+
+	public void SetScanInternetExplorer(bool on)
+	{
+		this.SetIEAddons(on);
+	}
+
+	public void SetScanFirefox(bool on)
+	{
+		this.SetFirefoxAddons(on);
+	}
+
+	public void SetScanChrome(bool on)
+	{
+		this.SetChromeAddons(on);
+	}
 
 	public void ScanWebBrowsers(ref BackgroundWorker worker, bool IsNotify, bool IsUninit)
 	{
@@ -91,9 +124,15 @@ public sealed class ScanProgressSettings
 		new ScanProgressItem { SubType = eSubTypes.Web_AddonGC }
 	};
 
-	public List<ScanProgressItem> GetItems() { return this.items; }
+	public List<ScanProgressItem> GetItems()
+	{
+		return this.items;
+	}
 
-	public void Set(eSubTypes subType, bool on) { this.items.First(i => i.SubType == subType).Enabled = on; }
+	public void Set(eSubTypes subType, bool on)
+	{
+		this.items.First(i => i.SubType == subType).Enabled = on;
+	}
 }
 
 public sealed class ScanProgressItem
@@ -132,21 +171,32 @@ public sealed class ExtensionManager
 		};
 	}
 
-	public BrowserExtension GetBrowserExtension(eBrowserType browser) { return new BrowserExtension(browser); }
+	public BrowserExtension GetBrowserExtension(eBrowserType browser)
+	{
+		return new BrowserExtension(browser);
+	}
 }
 
 /// <summary>The program's extension in one browser: its status read here, or as a web card holds it.</summary>
 public class BrowserExtension
 {
-	public BrowserExtension() { }
+	public BrowserExtension()
+	{
+	}
 
-	public BrowserExtension(eBrowserType browser) { this.BrowserType = browser; }
+	public BrowserExtension(eBrowserType browser)
+	{
+		this.BrowserType = browser;
+	}
 
 	public eBrowserType BrowserType { get; set; }
 
 	public eExtensionStatus Status { get; set; }
 
-	public eBrowserType lhi() { return this.BrowserType; }
+	public eBrowserType lhi()
+	{
+		return this.BrowserType;
+	}
 
 	public int GetStatus()
 	{
@@ -158,16 +208,25 @@ public class BrowserExtension
 				const string bho = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Explorer\Browser Helper Objects\";
 				using (RegistryKey ie = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Internet Explorer"))
 				{
-					if (ie == null) return (int)eExtensionStatus.BrowserNotInstalled;
+					if (ie == null)
+					{
+						return (int)eExtensionStatus.BrowserNotInstalled;
+					}
 				}
 				using (RegistryKey key = id == "" ? null : Registry.LocalMachine.OpenSubKey(bho + id)) found = key != null;
 				break;
 			case eBrowserType.Firefox:
-				if (PathHelper.cez().Count == 0) return (int)eExtensionStatus.BrowserNotInstalled;
+				if (PathHelper.cez().Count == 0)
+				{
+					return (int)eExtensionStatus.BrowserNotInstalled;
+				}
 				found = id != "" && PathHelper.cez().Any(p => File.Exists(Path.Combine(p, "extensions", id + ".xpi")));
 				break;
 			case eBrowserType.GoogleChrome:
-				if (PathHelper.cfa().Count == 0) return (int)eExtensionStatus.BrowserNotInstalled;
+				if (PathHelper.cfa().Count == 0)
+				{
+					return (int)eExtensionStatus.BrowserNotInstalled;
+				}
 				found = id != "" && PathHelper.cfa().Any(p => Directory.Exists(Path.Combine(p, "Extensions", id)));
 				break;
 			default:

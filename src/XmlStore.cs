@@ -36,7 +36,10 @@ public sealed class XmlStore
         }
     }
 
-    public bool dnj<T>(List<T> list, string path) { return dny(list, path, true); }
+    public bool dnj<T>(List<T> list, string path)
+    {
+        return dny(list, path, true);
+    }
 
     /// <summary>Loads a T from an XML file; false (obj untouched) when the file is missing or unreadable.</summary>
     public bool LoadFromFile<T>(ref T obj, string path)
@@ -85,11 +88,23 @@ public sealed class XmlStore
         return list ?? new List<T>();
     }
 
-    public bool SaveToFile<T>(T obj, string path, bool overwrite) { return dny(obj, path, overwrite); }
+    public bool SaveToFile<T>(T obj, string path, bool overwrite)
+    {
+        return dny(obj, path, overwrite);
+    }
 
-    public bool SerializeToFile<T>(T obj, string path, bool overwrite) { return dny(obj, path, overwrite); }
+    public bool SerializeToFile<T>(T obj, string path, bool overwrite)
+    {
+        return dny(obj, path, overwrite);
+    }
 
-    public bool SaveLogDetails<T>(T obj, string path, bool overwrite) { return dny(obj, path, overwrite); }
+    public bool SaveLogDetails<T>(T obj, string path, bool overwrite)
+    {
+        return dny(obj, path, overwrite);
+    }
 
-    public IEnumerable<T> Deserialize<T>(string xmlOrPath) { return dnz<T>(xmlOrPath); }
+    public IEnumerable<T> Deserialize<T>(string xmlOrPath)
+    {
+        return dnz<T>(xmlOrPath);
+    }
 }

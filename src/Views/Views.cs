@@ -6,87 +6,138 @@ namespace App.Dashboard
 
     public partial class OverviewPanel : UserControl
     {
-        public OverviewPanel() { this.InitializeComponent(); }
+        public OverviewPanel()
+        {
+            this.InitializeComponent();
+        }
     }
 
     public partial class CleanPanel : UserControl
     {
-        public CleanPanel() { this.InitializeComponent(); }
+        public CleanPanel()
+        {
+            this.InitializeComponent();
+        }
     }
 
     public partial class AboutUsView : UserControl
     {
-        public AboutUsView() { this.InitializeComponent(); }
+        public AboutUsView()
+        {
+            this.InitializeComponent();
+        }
     }
 
     public partial class FinishView : UserControl
     {
-        public FinishView() { this.InitializeComponent(); }
+        public FinishView()
+        {
+            this.InitializeComponent();
+        }
     }
 
     public partial class ToolBoxView : UserControl
     {
-        public ToolBoxView() { this.InitializeComponent(); }
+        public ToolBoxView()
+        {
+            this.InitializeComponent();
+        }
     }
 
     public partial class TrialFinishView : UserControl
     {
-        public TrialFinishView() { this.InitializeComponent(); }
+        public TrialFinishView()
+        {
+            this.InitializeComponent();
+        }
     }
 
     public partial class StartupManagerView : UserControl
     {
-        public StartupManagerView() { this.InitializeComponent(); }
+        public StartupManagerView()
+        {
+            this.InitializeComponent();
+        }
     }
 
     public partial class ScanResultView : UserControl
     {
-        public ScanResultView() { this.InitializeComponent(); }
+        public ScanResultView()
+        {
+            this.InitializeComponent();
+        }
     }
 
     public partial class WebProtectionView : UserControl
     {
-        public WebProtectionView() { this.InitializeComponent(); }
+        public WebProtectionView()
+        {
+            this.InitializeComponent();
+        }
     }
 
     public partial class PurchaseNagView : UserControl
     {
-        public PurchaseNagView() { this.InitializeComponent(); }
+        public PurchaseNagView()
+        {
+            this.InitializeComponent();
+        }
     }
 
     public partial class InstantActivationNagView : UserControl
     {
-        public InstantActivationNagView() { this.InitializeComponent(); }
+        public InstantActivationNagView()
+        {
+            this.InitializeComponent();
+        }
     }
 
     public partial class ActivationPanel : UserControl
     {
-        public ActivationPanel() { this.InitializeComponent(); }
+        public ActivationPanel()
+        {
+            this.InitializeComponent();
+        }
     }
 
     public partial class RegisteredSliderView : UserControl
     {
-        public RegisteredSliderView() { this.InitializeComponent(); }
+        public RegisteredSliderView()
+        {
+            this.InitializeComponent();
+        }
     }
 
     public partial class ViewResultPanel : UserControl
     {
-        public ViewResultPanel() { this.InitializeComponent(); }
+        public ViewResultPanel()
+        {
+            this.InitializeComponent();
+        }
     }
 
     public partial class ViewAndCleanWindow : Window
     {
-        public ViewAndCleanWindow() { this.InitializeComponent(); }
+        public ViewAndCleanWindow()
+        {
+            this.InitializeComponent();
+        }
     }
 
     public partial class ViewIssuesWindow : Window
     {
-        public ViewIssuesWindow() { this.InitializeComponent(); }
+        public ViewIssuesWindow()
+        {
+            this.InitializeComponent();
+        }
     }
 
     public partial class TutorialWindow : Window
     {
-        public TutorialWindow() { this.InitializeComponent(); }
+        public TutorialWindow()
+        {
+            this.InitializeComponent();
+        }
     }
 
     /// <summary>The settings dialog: the choices of the main window's SettingsModel, saved by its SaveSettingsCommand.</summary>

@@ -20,7 +20,10 @@ public sealed class DashboardTests : IDisposable
 
     public void Dispose()
     {
-        if (Directory.Exists(AppContext.DataFolder)) Directory.Delete(AppContext.DataFolder, true);
+        if (Directory.Exists(AppContext.DataFolder))
+        {
+            Directory.Delete(AppContext.DataFolder, true);
+        }
     }
 
     [Fact]

@@ -18,7 +18,10 @@ public class ExclusionTests : IDisposable
 
     public void Dispose()
     {
-        if (Directory.Exists(AppContext.DataFolder)) Directory.Delete(AppContext.DataFolder, true);
+        if (Directory.Exists(AppContext.DataFolder))
+        {
+            Directory.Delete(AppContext.DataFolder, true);
+        }
     }
 
     private static ExclusionItem Rule(string key)

@@ -49,7 +49,10 @@ public class StartTests : IDisposable
 
     private sealed class TestApplication : vq
     {
-        public bool __nf834f8da871f195ea673aeca(IList<string> external_cmd) { return true; }
+        public bool __nf834f8da871f195ea673aeca(IList<string> external_cmd)
+        {
+            return true;
+        }
     }
 
     [Fact]

@@ -27,21 +27,30 @@ namespace App.Dashboard
         {
             public eSubTypes SubCategory;
 
-            internal bool Matches(Scan_Type_Results result) { return result.SubCatagory == this.SubCategory; }
+            internal bool Matches(Scan_Type_Results result)
+            {
+                return result.SubCatagory == this.SubCategory;
+            }
         }
 
         private sealed class SectionFilter
         {
             public eSecScanType ScanType;
 
-            internal bool Matches(Scan_Type_Results result) { return result.SubCatagory == SecurityScanner.SubTypeOf(this.ScanType); }
+            internal bool Matches(Scan_Type_Results result)
+            {
+                return result.SubCatagory == SecurityScanner.SubTypeOf(this.ScanType);
+            }
         }
 
         private sealed class LanguageChange
         {
             public LanguageItem Language;
 
-            internal bool Matches(ScanEntry entry) { return entry.Signature == this.Language.Lang; }
+            internal bool Matches(ScanEntry entry)
+            {
+                return entry.Signature == this.Language.Lang;
+            }
         }
     }
 
@@ -77,8 +86,15 @@ namespace App.Dashboard
         public string Name { get; private set; }
         public string Path { get; private set; }
 
-        public void SetName(string name) { this.Name = name; }
-        public void SetPath(string path) { this.Path = path; }
+        public void SetName(string name)
+        {
+            this.Name = name;
+        }
+
+        public void SetPath(string path)
+        {
+            this.Path = path;
+        }
     }
 
     /// <summary>A scheduled toaster's delay and time.</summary>
@@ -87,7 +103,14 @@ namespace App.Dashboard
         public long Delay { get; private set; }
         public long Time { get; private set; }
 
-        public void SetDelay(long delay) { this.Delay = delay; }
-        public void SetTime(long time) { this.Time = time; }
+        public void SetDelay(long delay)
+        {
+            this.Delay = delay;
+        }
+
+        public void SetTime(long time)
+        {
+            this.Time = time;
+        }
     }
 }

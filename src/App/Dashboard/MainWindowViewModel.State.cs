@@ -255,11 +255,20 @@ namespace App.Dashboard
             this.OnPropertyChanged("BusyText");
         }
 
-        public void ift(bool busy, string text) { this.SetWaitStatus(busy, text); }
+        public void ift(bool busy, string text)
+        {
+            this.SetWaitStatus(busy, text);
+        }
 
-        private void SetBusy(bool busy) { this.SetWaitStatus(busy, string.Empty); }
+        private void SetBusy(bool busy)
+        {
+            this.SetWaitStatus(busy, string.Empty);
+        }
 
-        private void igf(bool busy) { this.SetBusy(busy); }
+        private void igf(bool busy)
+        {
+            this.SetBusy(busy);
+        }
 
         /// <summary>After a scan or a clean: the overview's status follows the stored last scan.</summary>
         private void UpdateSectionStates(bool isScan, bool refresh)
@@ -268,26 +277,56 @@ namespace App.Dashboard
             this.overviewScreen.SetStatusScreen(isScan);
         }
 
-        public void ift(bool isScan, bool refresh) { this.UpdateSectionStates(isScan, refresh); }
+        public void ift(bool isScan, bool refresh)
+        {
+            this.UpdateSectionStates(isScan, refresh);
+        }
 
-        private void UpdateOverview() { this.overviewScreen.LoadSettings(null); }
+        private void UpdateOverview()
+        {
+            this.overviewScreen.LoadSettings(null);
+        }
 
-        private void ifw() { this.UpdateOverview(); }
+        private void ifw()
+        {
+            this.UpdateOverview();
+        }
 
-        private void UpdateStatus() { this.SetBottomStatus(this.oOfferType); }
+        private void UpdateStatus()
+        {
+            this.SetBottomStatus(this.oOfferType);
+        }
 
-        private void SetCleanStage(CleanStage stage) { this.ScanProgressTracker.Stage = stage; }
+        private void SetCleanStage(CleanStage stage)
+        {
+            this.ScanProgressTracker.Stage = stage;
+        }
 
-        public void ift(CleanStage stage) { this.SetCleanStage(stage); }
+        public void ift(CleanStage stage)
+        {
+            this.SetCleanStage(stage);
+        }
 
-        private void UpdateCleanButtons(bool enabled) { this.ScanProgressTracker.CanStop = enabled; }
+        private void UpdateCleanButtons(bool enabled)
+        {
+            this.ScanProgressTracker.CanStop = enabled;
+        }
 
-        private void ShowCleanProgress() { this.ShowUserControl = new List<object> { this.cleanPanel }; }
+        private void ShowCleanProgress()
+        {
+            this.ShowUserControl = new List<object> { this.cleanPanel };
+        }
 
         /// <summary>The tray shows the found count after a scan.</summary>
-        public void ift(int errorCount, int webCount) { this.SetNotifyTitle(string.Format("{0} - {1}", AppContext.fho(), errorCount)); }
+        public void ift(int errorCount, int webCount)
+        {
+            this.SetNotifyTitle(string.Format("{0} - {1}", AppContext.fho(), errorCount));
+        }
 
-        private void SetNotifyTitle(string text) { this.trayIcon.Text = text.Length > 63 ? text.Substring(0, 63) : text; }
+        private void SetNotifyTitle(string text)
+        {
+            this.trayIcon.Text = text.Length > 63 ? text.Substring(0, 63) : text;
+        }
 
         /// <summary>A balloon from the tray icon.</summary>
         public void ift(int seconds, string title, string text, ToolTipIcon icon, string tip)
@@ -296,9 +335,15 @@ namespace App.Dashboard
             this.trayIcon.ShowBalloonTip(seconds * 1000, title, text, icon);
         }
 
-        private void HideToTray(bool hide) { this.HideApplication(hide); }
+        private void HideToTray(bool hide)
+        {
+            this.HideApplication(hide);
+        }
 
-        private void MinimizeMainWindow() { MainApplication.StartupWindow.WindowState = WindowState.Minimized; }
+        private void MinimizeMainWindow()
+        {
+            MainApplication.StartupWindow.WindowState = WindowState.Minimized;
+        }
 
         private void CloseMainWindow()
         {
@@ -306,9 +351,15 @@ namespace App.Dashboard
             this.ShutDownApplication(0);
         }
 
-        private void CloseMainWindowRegistered() { this.CloseMainWindow(); }
+        private void CloseMainWindowRegistered()
+        {
+            this.CloseMainWindow();
+        }
 
-        private void CloseMainWindowUnregistered() { this.CloseMainWindow(); }
+        private void CloseMainWindowUnregistered()
+        {
+            this.CloseMainWindow();
+        }
 
         private void CloseMainWindowWithSlider()
         {
@@ -330,9 +381,15 @@ namespace App.Dashboard
             NotificationService.OpenPurchase(string.Empty, DiscountKind.Unknown, ActionSource.Unknown, ActionOptions.None);
         }
 
-        private void ShowCleaningNag() { this.ShowPlanPriceScreen(); }
+        private void ShowCleaningNag()
+        {
+            this.ShowPlanPriceScreen();
+        }
 
-        private void HideSettingsOverlay() { this.IsSettingsVisible = false; }
+        private void HideSettingsOverlay()
+        {
+            this.IsSettingsVisible = false;
+        }
 
         private void RefreshPendingState(object b)
         {
@@ -340,7 +397,10 @@ namespace App.Dashboard
             this.LoadLastScanResults();
         }
 
-        private void ResetScanResults() { this.ResetVars(); }
+        private void ResetScanResults()
+        {
+            this.ResetVars();
+        }
 
         private void ResetScreens(bool scan)
         {
@@ -348,9 +408,15 @@ namespace App.Dashboard
             this.ScanSummary.ResetSummary();
         }
 
-        public void ResetData() { this.ChangeScreen(WindowPage.Overview, ViewStates.ScanCategory.Overview, false, null, false); }
+        public void ResetData()
+        {
+            this.ChangeScreen(WindowPage.Overview, ViewStates.ScanCategory.Overview, false, null, false);
+        }
 
-        public void ihv() { this.ChangeScreen(WindowPage.ScanResult, ViewStates.ScanCategory.Overview, false, null, false); }
+        public void ihv()
+        {
+            this.ChangeScreen(WindowPage.ScanResult, ViewStates.ScanCategory.Overview, false, null, false);
+        }
 
         private void SectionClicked(ViewStates.ScanCategory category, object b)
         {
@@ -376,9 +442,15 @@ namespace App.Dashboard
             }
         }
 
-        private bool ShouldSkipScan() { return AppLogger.IsBusy(); }
+        private bool ShouldSkipScan()
+        {
+            return AppLogger.IsBusy();
+        }
 
-        private bool ShouldSkipScanResult() { return AppContext.IsScanning(); }
+        private bool ShouldSkipScanResult()
+        {
+            return AppContext.IsScanning();
+        }
 
         private void StopRunningTasks()
         {
@@ -389,7 +461,10 @@ namespace App.Dashboard
             this.progressTimer.Stop();
         }
 
-        private void StartProgressTimer() { this.progressTimer.Start(); }
+        private void StartProgressTimer()
+        {
+            this.progressTimer.Start();
+        }
 
         /// <summary>The end of a scan: the progress timer stops and the scan is no longer running.</summary>
         private void iho()
@@ -400,34 +475,76 @@ namespace App.Dashboard
         }
 
         /// <summary>After a scan that needs no prompt: the tray shows the program's name again.</summary>
-        private void ihl() { this.UpdateTrayStatus(); }
+        private void ihl()
+        {
+            this.UpdateTrayStatus();
+        }
 
-        private bool IsSectionSelected(Scan_Type_Results result) { return result.SelectedState; }
+        private bool IsSectionSelected(Scan_Type_Results result)
+        {
+            return result.SelectedState;
+        }
 
-        private bool IsCurrentLanguage(LanguageItem item) { return item.Lang == AppLogger.Settings.CurrentLanguage.Signature; }
+        private bool IsCurrentLanguage(LanguageItem item)
+        {
+            return item.Lang == AppLogger.Settings.CurrentLanguage.Signature;
+        }
 
         /// <summary>The scan page shows the section that found something.</summary>
-        private void ShowFoundItems() { this.scanController.AddStatusLabel(this.ScanSummary.ScanSectionText, this.ScanSummary.SuperSection); }
+        private void ShowFoundItems()
+        {
+            this.scanController.AddStatusLabel(this.ScanSummary.ScanSectionText, this.ScanSummary.SuperSection);
+        }
 
-        private void ShowFirstSuspectItem() { this.scanController.SetSectionAnimations(this.ScanSummary.SuperSection); }
+        private void ShowFirstSuspectItem()
+        {
+            this.scanController.SetSectionAnimations(this.ScanSummary.SuperSection);
+        }
 
-        private void iig() { this.ShowFoundItems(); }
+        private void iig()
+        {
+            this.ShowFoundItems();
+        }
 
-        private void iih() { this.ShowFirstSuspectItem(); }
+        private void iih()
+        {
+            this.ShowFirstSuspectItem();
+        }
 
-        private void iii() { this.ShowFirstSuspectItem(); }
+        private void iii()
+        {
+            this.ShowFirstSuspectItem();
+        }
 
-        private void iij() { this.ShowFoundItems(); }
+        private void iij()
+        {
+            this.ShowFoundItems();
+        }
 
-        private void iik() { this.ShowFirstSuspectItem(); }
+        private void iik()
+        {
+            this.ShowFirstSuspectItem();
+        }
 
-        private void iil() { this.ShowFoundItems(); }
+        private void iil()
+        {
+            this.ShowFoundItems();
+        }
 
-        private void iim() { this.ShowFirstSuspectItem(); }
+        private void iim()
+        {
+            this.ShowFirstSuspectItem();
+        }
 
-        private void iio() { this.ShowFoundItems(); }
+        private void iio()
+        {
+            this.ShowFoundItems();
+        }
 
-        private void iin() { this.scanController.RemoveElementsNamed(null); }
+        private void iin()
+        {
+            this.scanController.RemoveElementsNamed(null);
+        }
 
         /// <summary>The junk scan starts on an empty temp folder of the program.</summary>
         private void lqe(string path)
@@ -464,7 +581,10 @@ namespace App.Dashboard
                 this.SetTimerInterval(ref this.progressTimer, "progresstime");
                 this.CloseSettingsIfVisible();
                 Window dialog = ControlExtensions.GetView(this.oMainWindowModel);
-                if (dialog != null) dialog.Close();
+                if (dialog != null)
+                {
+                    dialog.Close();
+                }
             }
             catch (Exception ex)
             {

@@ -12,18 +12,65 @@ namespace App.Dashboard
 
         // The tray windows' other names for the placement helpers of PurchaseLauncher. The junk/privacy
         // window's Width animation takes widths: it grows from nothing to its own width.
-        public static double dim(double width) { return PurchaseLauncher.dim(width); }
-        public static double din(double width) { return PurchaseLauncher.din(width); }
-        public static double dio(double width) { return PurchaseLauncher.dio(width); }
-        public static double dip(double height) { return PurchaseLauncher.dip(height); }
-        public static double SecuritySizeInAnimation(double width) { return 0; }
-        public static double SecuritySizeOutAnimation(double width) { return width; }
-        public static double WindowXLocationCenter(double width) { return PurchaseLauncher.dio(width); }
-        public static double WindowYLocationAbove(double height) { return PurchaseLauncher.dip(height); }
-        public static double GetResolutionWidth(double width) { return PurchaseLauncher.dim(width); }
-        public static double GetResolutionWidthToleft(double width) { return PurchaseLauncher.din(width); }
-        public static double GetResolutionWidthLeft(double width) { return PurchaseLauncher.dio(width); }
-        public static double GetResolutionHeightTop(double height) { return PurchaseLauncher.dip(height); }
+        public static double dim(double width)
+        {
+            return PurchaseLauncher.dim(width);
+        }
+
+        public static double din(double width)
+        {
+            return PurchaseLauncher.din(width);
+        }
+
+        public static double dio(double width)
+        {
+            return PurchaseLauncher.dio(width);
+        }
+
+        public static double dip(double height)
+        {
+            return PurchaseLauncher.dip(height);
+        }
+
+        public static double SecuritySizeInAnimation(double width)
+        {
+            return 0;
+        }
+
+        public static double SecuritySizeOutAnimation(double width)
+        {
+            return width;
+        }
+
+        public static double WindowXLocationCenter(double width)
+        {
+            return PurchaseLauncher.dio(width);
+        }
+
+        public static double WindowYLocationAbove(double height)
+        {
+            return PurchaseLauncher.dip(height);
+        }
+
+        public static double GetResolutionWidth(double width)
+        {
+            return PurchaseLauncher.dim(width);
+        }
+
+        public static double GetResolutionWidthToleft(double width)
+        {
+            return PurchaseLauncher.din(width);
+        }
+
+        public static double GetResolutionWidthLeft(double width)
+        {
+            return PurchaseLauncher.dio(width);
+        }
+
+        public static double GetResolutionHeightTop(double height)
+        {
+            return PurchaseLauncher.dip(height);
+        }
     }
 
     /// <summary>

@@ -8,13 +8,25 @@ namespace App.Dashboard
     /// <summary>The purchase openers under the notification service's names, and the plan prices.</summary>
     public static partial class NotificationService
     {
-        public static void OpenPurchase(string url, DiscountKind discount, ActionSource source, ActionOptions options) { PurchaseLauncher.LaunchPurchase(url, discount, source, options); }
+        public static void OpenPurchase(string url, DiscountKind discount, ActionSource source, ActionOptions options)
+        {
+            PurchaseLauncher.LaunchPurchase(url, discount, source, options);
+        }
 
-        public static void OpenPlans(string url, DiscountKind discount, ActionSource source, ActionOptions options) { PurchaseLauncher.LaunchPurchase(url, discount, source, options); }
+        public static void OpenPlans(string url, DiscountKind discount, ActionSource source, ActionOptions options)
+        {
+            PurchaseLauncher.LaunchPurchase(url, discount, source, options);
+        }
 
-        public static void din(string url, DiscountKind discount, ActionSource source, ActionOptions options) { PurchaseLauncher.LaunchPurchase(url, discount, source, options); }
+        public static void din(string url, DiscountKind discount, ActionSource source, ActionOptions options)
+        {
+            PurchaseLauncher.LaunchPurchase(url, discount, source, options);
+        }
 
-        public static void din(string url, DiscountKind discount, ActionSource source) { PurchaseLauncher.LaunchPurchase(url, discount, source, ActionOptions.None); }
+        public static void din(string url, DiscountKind discount, ActionSource source)
+        {
+            PurchaseLauncher.LaunchPurchase(url, discount, source, ActionOptions.None);
+        }
 
         /// <summary>
         /// The plan prices for this copy's country (setting "cd", from the runtime parameters) from

@@ -20,8 +20,14 @@ namespace App.Dashboard
     {
         private cRegModel registration;
 
-        public void ela(cRegModel registration) { this.registration = registration; }
+        public void ela(cRegModel registration)
+        {
+            this.registration = registration;
+        }
 
-        public cRegModel ela() { return registration; }
+        public cRegModel ela()
+        {
+            return registration;
+        }
     }
 }

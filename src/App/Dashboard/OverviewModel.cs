@@ -29,7 +29,10 @@ namespace App.Dashboard
         protected void Set<T>(ref T field, T value, [CallerMemberName] string name = null)
         {
             field = value;
-            if (PropertyChanged != null) PropertyChanged(this, new PropertyChangedEventArgs(name));
+            if (PropertyChanged != null)
+            {
+                PropertyChanged(this, new PropertyChangedEventArgs(name));
+            }
         }
     }
 

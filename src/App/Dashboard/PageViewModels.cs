@@ -57,7 +57,10 @@ namespace App.Dashboard
     /// <summary>The toolbox page: the tools' pages open from it.</summary>
     public sealed class ToolBoxViewModel : ViewModelBase
     {
-        public void OnReset() { this.LoadSettings(null); }
+        public void OnReset()
+        {
+            this.LoadSettings(null);
+        }
     }
 
     /// <summary>The startup manager page: StartupManager2's items, and the removal of the chosen one.</summary>

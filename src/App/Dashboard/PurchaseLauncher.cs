@@ -20,23 +20,50 @@ namespace App.Dashboard
             OpenPage(BuildUrl(url, discount, source, tier));
         }
 
-        public static void ShowFinishPlan(string url, DiscountKind discount, ActionSource source, OfferTier tier) { Open(url, discount, source, tier); }
+        public static void ShowFinishPlan(string url, DiscountKind discount, ActionSource source, OfferTier tier)
+        {
+            Open(url, discount, source, tier);
+        }
 
-        public static void OpenPurchasePage(string url, DiscountKind discount, ActionSource source, OfferTier tier) { Open(url, discount, source, tier); }
+        public static void OpenPurchasePage(string url, DiscountKind discount, ActionSource source, OfferTier tier)
+        {
+            Open(url, discount, source, tier);
+        }
 
-        public static void OpenCart(string url, DiscountKind discount, ActionSource source, OfferTier tier) { Open(url, discount, source, tier); }
+        public static void OpenCart(string url, DiscountKind discount, ActionSource source, OfferTier tier)
+        {
+            Open(url, discount, source, tier);
+        }
 
-        public static void LaunchPurchase(string url, DiscountKind discount, ActionSource source, ActionOptions options) { Open(url, discount, source, OfferTier.None); }
+        public static void LaunchPurchase(string url, DiscountKind discount, ActionSource source, ActionOptions options)
+        {
+            Open(url, discount, source, OfferTier.None);
+        }
 
-        public static void OpenUrl(string url, DiscountKind discount, ActionSource source) { Open(url, discount, source, OfferTier.None); }
+        public static void OpenUrl(string url, DiscountKind discount, ActionSource source)
+        {
+            Open(url, discount, source, OfferTier.None);
+        }
 
-        public static void OpenEula() { OpenPage(AppContext.ffk()); }
+        public static void OpenEula()
+        {
+            OpenPage(AppContext.ffk());
+        }
 
-        public static void OpenPrivacyPolicy() { OpenPage(AppContext.ffp()); }
+        public static void OpenPrivacyPolicy()
+        {
+            OpenPage(AppContext.ffp());
+        }
 
-        public static void OpenCheckMarkSeal() { OpenPage(AppContext.Store.GetString("sealurl")); }
+        public static void OpenCheckMarkSeal()
+        {
+            OpenPage(AppContext.Store.GetString("sealurl"));
+        }
 
-        public static T ReadValue<T>(string name) { return AppContext.GetKeyValue<T>(name); }
+        public static T ReadValue<T>(string name)
+        {
+            return AppContext.GetKeyValue<T>(name);
+        }
 
         /// <summary>Opens the address in the default browser through the program's process launcher.</summary>
         private static void OpenPage(string url)
@@ -48,6 +75,9 @@ namespace App.Dashboard
     /// <summary>The checkout of a discount, opened in the browser.</summary>
     public sealed class PaddleDialog
     {
-        public void Open(DiscountKind discount) { PurchaseLauncher.Open(string.Empty, discount, ActionSource.Unknown, OfferTier.None); }
+        public void Open(DiscountKind discount)
+        {
+            PurchaseLauncher.Open(string.Empty, discount, ActionSource.Unknown, OfferTier.None);
+        }
     }
 }

@@ -7,13 +7,19 @@ namespace App.Dashboard
     {
         public static readonly List<string> Items = new List<string>();
 
-        public static void Clear() { Items.Clear(); }
+        public static void Clear()
+        {
+            Items.Clear();
+        }
     }
 
     /// <summary>Before a clean: the memory of the scan's lists is given back.</summary>
     public static class SystemCleanHelper
     {
-        public static void PrepareClean() { CacheHelper.ReleaseMemory(); }
+        public static void PrepareClean()
+        {
+            CacheHelper.ReleaseMemory();
+        }
     }
 }
 
@@ -22,6 +28,9 @@ namespace ElraRo.Cleaner
     /// <summary>The cleaner's name for the last-scan store's save.</summary>
     public static class CCleanerManager
     {
-        public static bool SaveLastScanResult(ElraRo.Settings.cLastScanSettings settings) { return AppContext.fdb.aqo(settings); }
+        public static bool SaveLastScanResult(ElraRo.Settings.cLastScanSettings settings)
+        {
+            return AppContext.fdb.aqo(settings);
+        }
     }
 }

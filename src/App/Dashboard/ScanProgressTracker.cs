@@ -35,16 +35,60 @@ namespace App.Dashboard
         public eBaseSections Category { get; private set; }
         public string CategoryText { get; private set; }
 
-        public void SetTotalCount(int count) { this.TotalCount = count; }
-        public void SetCleanedCount(int count) { this.CleanedCount = count; this.LoadSettings(null); }
-        public void SetProcessedSize(long size) { this.ProcessedSize = size; }
-        public void SetSubCategory(eSubTypes sub) { this.SubCategory = sub; }
-        public void SetCategory(eBaseSections category) { this.Category = category; }
-        public void SetCategoryText(string text) { this.CategoryText = text; }
-        public void cbm(int count) { this.SetCleanedCount(count); }
-        public void cbl(long size) { this.SetProcessedSize(size); }
-        public void cbk(eSubTypes sub) { this.SetSubCategory(sub); }
-        public void cbk(eBaseSections category) { this.SetCategory(category); }
-        public void cbk(string text) { this.SetCategoryText(text); }
+        public void SetTotalCount(int count)
+        {
+            this.TotalCount = count;
+        }
+
+        public void SetCleanedCount(int count)
+        {
+            this.CleanedCount = count;
+            this.LoadSettings(null);
+        }
+
+        public void SetProcessedSize(long size)
+        {
+            this.ProcessedSize = size;
+        }
+
+        public void SetSubCategory(eSubTypes sub)
+        {
+            this.SubCategory = sub;
+        }
+
+        public void SetCategory(eBaseSections category)
+        {
+            this.Category = category;
+        }
+
+        public void SetCategoryText(string text)
+        {
+            this.CategoryText = text;
+        }
+
+        public void cbm(int count)
+        {
+            this.SetCleanedCount(count);
+        }
+
+        public void cbl(long size)
+        {
+            this.SetProcessedSize(size);
+        }
+
+        public void cbk(eSubTypes sub)
+        {
+            this.SetSubCategory(sub);
+        }
+
+        public void cbk(eBaseSections category)
+        {
+            this.SetCategory(category);
+        }
+
+        public void cbk(string text)
+        {
+            this.SetCategoryText(text);
+        }
     }
 }

@@ -552,7 +552,10 @@ namespace App.Dashboard
                 DispatcherHelper.BeginInvoke(Application.Current.Dispatcher, new Action(context.RefreshScanStatus));
 
                 SetStatusScreen(true);
-                if (slideHandType != ViewStates.ScanCategory.Overview) { LoadSliderResult(slideHandType); }
+                if (slideHandType != ViewStates.ScanCategory.Overview)
+                {
+                    LoadSliderResult(slideHandType);
+                }
             }
             catch (Exception ex)
             {

@@ -56,7 +56,10 @@ namespace App.Dashboard
         private int FoundTotal { get { return this.RegTotalValue + this.SecurityTotalValue + this.JunkTotalValue + this.WebSecTotalValue; } }
 
         // A section's share of everything found; with nothing found each of the four has 25.
-        private double Percent(int value) { return this.FoundTotal == 0 ? 25.0 : value * 100.0 / this.FoundTotal; }
+        private double Percent(int value)
+        {
+            return this.FoundTotal == 0 ? 25.0 : value * 100.0 / this.FoundTotal;
+        }
 
         public double RegFoundPercent { get { return this.Percent(this.RegTotalValue); } }
         public double SecurityFoundPercent { get { return this.Percent(this.SecurityTotalValue); } }

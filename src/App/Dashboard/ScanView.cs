@@ -715,11 +715,20 @@ namespace App.Dashboard
 				return step.lot() && step.StoryboardName == ((Clock)sender).Timeline.Name;
 			}
 
-			public bool hoq(AnimationStep step) { return hop(step); }
+			public bool hoq(AnimationStep step)
+			{
+				return hop(step);
+			}
 
-			public bool hor(AnimationStep step) { return hop(step); }
+			public bool hor(AnimationStep step)
+			{
+				return hop(step);
+			}
 
-			public bool hos(AnimationStep step) { return hop(step); }
+			public bool hos(AnimationStep step)
+			{
+				return hop(step);
+			}
 		}
 
 		private sealed partial class NameFilterContext
@@ -753,19 +762,40 @@ namespace App.Dashboard
 
 			public string StoryboardName { get { return storyboardName; } }
 
-			public int hpa() { return slotNumber; }
+			public int hpa()
+			{
+				return slotNumber;
+			}
 
-			public void hpa(int slot) { slotNumber = slot; }
+			public void hpa(int slot)
+			{
+				slotNumber = slot;
+			}
 
-			public void hpa(bool inUse) { isInUse = inUse; }
+			public void hpa(bool inUse)
+			{
+				isInUse = inUse;
+			}
 
-			public void hpa(string name) { storyboardName = name; }
+			public void hpa(string name)
+			{
+				storyboardName = name;
+			}
 
-			public void hpa(UIElement mamu) { element = mamu; }
+			public void hpa(UIElement mamu)
+			{
+				element = mamu;
+			}
 
-			public bool lot() { return isInUse; }
+			public bool lot()
+			{
+				return isInUse;
+			}
 
-			public UIElement lov() { return element; }
+			public UIElement lov()
+			{
+				return element;
+			}
 		}
 	}
 }

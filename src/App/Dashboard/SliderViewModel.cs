@@ -35,7 +35,7 @@ namespace App.Dashboard
 
         public ICommand CloseCommand { get { return new RelayCommand(delegate { Raise(CloseEvent); }); } }
 
-        public ICommand FinishCommand { get { return new RelayCommand(delegate { if (FinishEvent != null) FinishEvent(); }); } }
+        public ICommand FinishCommand { get { return new RelayCommand(delegate { if (FinishEvent != null) { FinishEvent(); } }); } }
 
         /// <summary>Loads the category's results into the panel.</summary>
         public void ScanTrialInit(ViewStates.ScanCategory category, List<ScanResult> results)
@@ -51,7 +51,10 @@ namespace App.Dashboard
 
         private void Raise(EventHandler handler)
         {
-            if (handler != null) handler(this, EventArgs.Empty);
+            if (handler != null)
+            {
+                handler(this, EventArgs.Empty);
+            }
         }
     }
 

@@ -40,13 +40,22 @@ namespace App.Dashboard
 
         private void Close(object window)
         {
-            if (window is Window) ((Window)window).Close();
-            if (CloseTabEvent != null) CloseTabEvent(category);
+            if (window is Window)
+            {
+                ((Window)window).Close();
+            }
+            if (CloseTabEvent != null)
+            {
+                CloseTabEvent(category);
+            }
         }
 
         private void Clean(object window)
         {
-            if (window is Window) ((Window)window).Close();
+            if (window is Window)
+            {
+                ((Window)window).Close();
+            }
             ((MainWindowViewModel)MainApplication.StartupWindow.DataContext).SectionNavigator.StartCleanCommand.Execute((eSuperSections)(int)category);
         }
     }

@@ -14,13 +14,25 @@ namespace App.Dashboard
         {
             private ScanResultNode node;
 
-            public void ShowPrivacyItem() { Add(Result.PrivacyFoundItem.FileDetails, false); }
+            public void ShowPrivacyItem()
+            {
+                Add(Result.PrivacyFoundItem.FileDetails, false);
+            }
 
-            public void ShowPrivacyItem(string path) { Add(path, true); }
+            public void ShowPrivacyItem(string path)
+            {
+                Add(path, true);
+            }
 
-            public void ShowJunkItem() { Add(Result.JunkFoundItem.FileDetails, false); }
+            public void ShowJunkItem()
+            {
+                Add(Result.JunkFoundItem.FileDetails, false);
+            }
 
-            public void ShowJunkItem(string path) { Add(path, true); }
+            public void ShowJunkItem(string path)
+            {
+                Add(path, true);
+            }
 
             private void Add(string name, bool isFile)
             {
@@ -32,7 +44,10 @@ namespace App.Dashboard
                         Owner.LsJunkPrivScandata.Add(Result);
                         Owner.LsJunkPrivScandataTree.Add(node);
                     }
-                    if (isFile) node.Children.Add(new ScanResultNode { Result = Result, Name = name });
+                    if (isFile)
+                    {
+                        node.Children.Add(new ScanResultNode { Result = Result, Name = name });
+                    }
                 }));
             }
         }

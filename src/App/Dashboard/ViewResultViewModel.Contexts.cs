@@ -15,29 +15,50 @@ namespace App.Dashboard
 
         private sealed partial class KeyResultContext
         {
-            public bool hfh(ScanResult result) { return resultItem.Matches(result); }
+            public bool hfh(ScanResult result)
+            {
+                return resultItem.Matches(result);
+            }
         }
 
         private sealed partial class FolderResultContext
         {
-            public bool hfn(ScanResult result) { return resultItem.Matches(result); }
+            public bool hfn(ScanResult result)
+            {
+                return resultItem.Matches(result);
+            }
         }
 
         private sealed partial class ExclusionContext
         {
-            public bool hfr(ScanResult result) { return resultItem.Matches(result); }
+            public bool hfr(ScanResult result)
+            {
+                return resultItem.Matches(result);
+            }
         }
 
         /// <summary>The rows of ViewResultViewModel2.SecurityLoadContext, one per result.</summary>
         private sealed partial class SecurityLoadContext
         {
-            public void hgf() { AddRow(owner, itemContext.scanResult, "N", phaseName, itemContext.scanResult.FullPath); }
+            public void hgf()
+            {
+                AddRow(owner, itemContext.scanResult, "N", phaseName, itemContext.scanResult.FullPath);
+            }
 
-            public void hgg() { AddRow(owner, itemContext.scanResult, ";", phaseName, IssueItem.KeyText(itemContext.scanResult)); }
+            public void hgg()
+            {
+                AddRow(owner, itemContext.scanResult, ";", phaseName, IssueItem.KeyText(itemContext.scanResult));
+            }
 
-            public void hgh() { AddRow(owner, itemContext.scanResult, ";", phaseName, itemContext.scanResult.FullPath); }
+            public void hgh()
+            {
+                AddRow(owner, itemContext.scanResult, ";", phaseName, itemContext.scanResult.FullPath);
+            }
 
-            public void hgi() { AddRow(owner, itemContext.scanResult, "w", phaseName, IssueItem.KeyText(itemContext.scanResult)); }
+            public void hgi()
+            {
+                AddRow(owner, itemContext.scanResult, "w", phaseName, IssueItem.KeyText(itemContext.scanResult));
+            }
         }
 
         /// <summary>
@@ -46,22 +67,40 @@ namespace App.Dashboard
         /// </summary>
         private sealed partial class DiskLoadContext
         {
-            public void hgo() { AddRow(owner, itemContext.scanResult, "\uE003", phaseName, string.Format(LocalizedStrings.GetLocalizedString("IDS_SYSTEM_JUNK_DATA_FOUND"), SizeFormatter.ctu(itemContext.scanResult.PrivacyFoundItem.FileSize))); }
+            public void hgo()
+            {
+                AddRow(owner, itemContext.scanResult, "\uE003", phaseName, string.Format(LocalizedStrings.GetLocalizedString("IDS_SYSTEM_JUNK_DATA_FOUND"), SizeFormatter.ctu(itemContext.scanResult.PrivacyFoundItem.FileSize)));
+            }
 
-            public void hgo(string path) { Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, new Action(() => AddRow(owner, itemContext.scanResult, "a", phaseName, path))); }
+            public void hgo(string path)
+            {
+                Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, new Action(() => AddRow(owner, itemContext.scanResult, "a", phaseName, path)));
+            }
 
-            public void hgp() { AddRow(owner, itemContext.scanResult, "P", phaseName, itemContext.scanResult.JunkFoundItem.FileDetails); }
+            public void hgp()
+            {
+                AddRow(owner, itemContext.scanResult, "P", phaseName, itemContext.scanResult.JunkFoundItem.FileDetails);
+            }
 
-            public void hgp(string path) { Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, new Action(() => AddRow(owner, itemContext.scanResult, "P", phaseName, path))); }
+            public void hgp(string path)
+            {
+                Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, new Action(() => AddRow(owner, itemContext.scanResult, "P", phaseName, path)));
+            }
         }
 
         private sealed partial class BrowserExtensionContext
         {
             internal sealed partial class InstallExtensionState
             {
-                public void hgb() { ViewResultViewModel2.InstallBrowserExtension(owner.scanViewModel, owner.browserType, webItem); }
+                public void hgb()
+                {
+                    ViewResultViewModel2.InstallBrowserExtension(owner.scanViewModel, owner.browserType, webItem);
+                }
 
-                public void hgb(Task task) { ViewResultViewModel2.RefreshBrowserExtension(owner.scanViewModel, owner.browserType, webItem); }
+                public void hgb(Task task)
+                {
+                    ViewResultViewModel2.RefreshBrowserExtension(owner.scanViewModel, owner.browserType, webItem);
+                }
             }
         }
     }

@@ -26,32 +26,53 @@ namespace App.Dashboard
 
         private sealed partial class GoToKeyContext
         {
-            public bool iqq(ScanResult result) { return item.Matches(result); }
+            public bool iqq(ScanResult result)
+            {
+                return item.Matches(result);
+            }
         }
 
         private sealed partial class GoToFolderContext
         {
-            public bool iqv(ScanResult result) { return item.Matches(result); }
+            public bool iqv(ScanResult result)
+            {
+                return item.Matches(result);
+            }
         }
 
         private sealed partial class RemoveResultContext
         {
-            public bool iri(ScanResult result) { return item.Matches(result); }
+            public bool iri(ScanResult result)
+            {
+                return item.Matches(result);
+            }
         }
 
         private sealed partial class SecurityLoadContext
         {
             /// <summary>Files, folders, services and browser extensions: the path.</summary>
-            public void isl() { Add("N", item.result.FullPath); }
+            public void isl()
+            {
+                Add("N", item.result.FullPath);
+            }
 
             /// <summary>Startup entries in the registry: the key.</summary>
-            public void ism() { Add(";", IssueItem.KeyText(item.result)); }
+            public void ism()
+            {
+                Add(";", IssueItem.KeyText(item.result));
+            }
 
             /// <summary>Scheduled tasks and startup folder entries: the path.</summary>
-            public void isn() { Add(";", item.result.FullPath); }
+            public void isn()
+            {
+                Add(";", item.result.FullPath);
+            }
 
             /// <summary>Other malware traces (registry keys and values): the key.</summary>
-            public void iso() { Add("w", IssueItem.KeyText(item.result)); }
+            public void iso()
+            {
+                Add("w", IssueItem.KeyText(item.result));
+            }
 
             private void Add(string icon, string detected)
             {
@@ -65,9 +86,15 @@ namespace App.Dashboard
         {
             internal sealed partial class InstallExtensionTask
             {
-                public void irg() { InstallBrowserExtension(owner.viewModel, owner.browserType, webItem); }
+                public void irg()
+                {
+                    InstallBrowserExtension(owner.viewModel, owner.browserType, webItem);
+                }
 
-                public void irg(Task task) { RefreshBrowserExtension(owner.viewModel, owner.browserType, webItem); }
+                public void irg(Task task)
+                {
+                    RefreshBrowserExtension(owner.viewModel, owner.browserType, webItem);
+                }
             }
         }
     }

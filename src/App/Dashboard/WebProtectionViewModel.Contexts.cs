@@ -35,14 +35,26 @@ namespace App.Dashboard
             /// </summary>
             public void ApplyResults()
             {
-                if (results == null) results = ((MainWindowViewModel)MainApplication.StartupWindow.DataContext).ScanDataContext.Data;
+                if (results == null)
+                {
+                    results = ((MainWindowViewModel)MainApplication.StartupWindow.DataContext).ScanDataContext.Data;
+                }
                 foreach (WebListItem item in items)
                 {
                     ScanResult detail = results.FirstOrDefault(r => r.WebResults != null && r.WebResults.ExtensionType == item.BrowserType)
                         ?? ViewResultViewModel2.SetBrowserStatus(item.BrowserType, item.Status == eExtensionStatus.InstalledEnable || item.Status == eExtensionStatus.InstalledEnableGPO);
-                    if (item.BrowserType == eBrowserType.GoogleChrome) owner.WebGCResultDetail = detail;
-                    else if (item.BrowserType == eBrowserType.Firefox) owner.WebFFResultDetail = detail;
-                    else owner.WebIEResultDetail = detail;
+                    if (item.BrowserType == eBrowserType.GoogleChrome)
+                    {
+                        owner.WebGCResultDetail = detail;
+                    }
+                    else if (item.BrowserType == eBrowserType.Firefox)
+                    {
+                        owner.WebFFResultDetail = detail;
+                    }
+                    else
+                    {
+                        owner.WebIEResultDetail = detail;
+                    }
                 }
                 owner.EFinalColorLevel = owner.GetFinalStatus(results);
                 owner.LastScanSettings = AppContext.Database.GetScanSummary();

@@ -39,9 +39,15 @@ namespace App.Dashboard
         }
 
         /// <summary>Brings the main window to the front (before a message, after a nag closes).</summary>
-        public static void dtp() { ActivateWindow(Main.Name, true); }
+        public static void dtp()
+        {
+            ActivateWindow(Main.Name, true);
+        }
 
-        public static void ShowStatus() { dtp(); }
+        public static void ShowStatus()
+        {
+            dtp();
+        }
 
         /// <summary>True while a dialog window is open over the main window.</summary>
         public static bool IsOverlayOpen()
@@ -49,13 +55,25 @@ namespace App.Dashboard
             return Application.Current.Windows.Cast<Window>().Any(w => w.Owner == Main && w.IsVisible);
         }
 
-        public static void SetMenuEnabled(bool enabled) { OnUi(() => Main.MenuPanel.IsEnabled = enabled); }
+        public static void SetMenuEnabled(bool enabled)
+        {
+            OnUi(() => Main.MenuPanel.IsEnabled = enabled);
+        }
 
-        public static void EnableMenu(bool enabled) { SetMenuEnabled(enabled); }
+        public static void EnableMenu(bool enabled)
+        {
+            SetMenuEnabled(enabled);
+        }
 
-        public static void dto(bool enabled) { SetMenuEnabled(enabled); }
+        public static void dto(bool enabled)
+        {
+            SetMenuEnabled(enabled);
+        }
 
-        public static void SetTitleEnabled(bool enabled) { OnUi(() => Main.TitleBar.IsEnabled = enabled); }
+        public static void SetTitleEnabled(bool enabled)
+        {
+            OnUi(() => Main.TitleBar.IsEnabled = enabled);
+        }
 
         /// <summary>Menu and title bar off while a clean runs, on again after.</summary>
         public static void SetUiEnabled(bool enabled)

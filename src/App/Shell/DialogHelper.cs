@@ -20,7 +20,10 @@ namespace App.Dashboard
 
         public static bool IsSliderClosing { get; private set; }
 
-        public static UserControl GetOpenSlider() { return openSlider; }
+        public static UserControl GetOpenSlider()
+        {
+            return openSlider;
+        }
 
         public static void SetOpenSlider(UserControl control)
         {

@@ -26,12 +26,24 @@ namespace App.Dashboard
             dispatcher.BeginInvoke(action);
         }
 
-        public static void est(Dispatcher dispatcher, Action action) { Invoke(dispatcher, action); }
+        public static void est(Dispatcher dispatcher, Action action)
+        {
+            Invoke(dispatcher, action);
+        }
 
-        public static void DispatchInvoker(Dispatcher dispatcher, Action action) { Invoke(dispatcher, action); }
+        public static void DispatchInvoker(Dispatcher dispatcher, Action action)
+        {
+            Invoke(dispatcher, action);
+        }
 
-        public static void DoInvokeAction(this Dispatcher dispatcher, Action action) { Invoke(dispatcher, action); }
+        public static void DoInvokeAction(this Dispatcher dispatcher, Action action)
+        {
+            Invoke(dispatcher, action);
+        }
 
-        public static void esu(Dispatcher dispatcher, Action action) { BeginInvoke(dispatcher, action); }
+        public static void esu(Dispatcher dispatcher, Action action)
+        {
+            BeginInvoke(dispatcher, action);
+        }
     }
 }

@@ -82,7 +82,10 @@ namespace App.Dashboard
     {
         public NagState State;
 
-        public static implicit operator NagState(NagAnswer answer) { return answer.State; }
+        public static implicit operator NagState(NagAnswer answer)
+        {
+            return answer.State;
+        }
 
         public static implicit operator CleanAction(NagAnswer answer)
         {

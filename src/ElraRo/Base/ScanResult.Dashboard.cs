@@ -27,10 +27,22 @@ namespace ElraRo.Base
         {
             get
             {
-                if (this.WebResults != null) return ViewStates.ScanCategory.Addn;
-                if (this.PrivacyFoundItem != null) return ViewStates.ScanCategory.Privacy;
-                if (this.JunkFoundItem != null) return ViewStates.ScanCategory.Cleaners;
-                if (this.secScanType == eSecScanType.Registry) return ViewStates.ScanCategory.Registry;
+                if (this.WebResults != null)
+                {
+                    return ViewStates.ScanCategory.Addn;
+                }
+                if (this.PrivacyFoundItem != null)
+                {
+                    return ViewStates.ScanCategory.Privacy;
+                }
+                if (this.JunkFoundItem != null)
+                {
+                    return ViewStates.ScanCategory.Cleaners;
+                }
+                if (this.secScanType == eSecScanType.Registry)
+                {
+                    return ViewStates.ScanCategory.Registry;
+                }
                 return this.secScanType != eSecScanType.None ? ViewStates.ScanCategory.Scanners : ViewStates.ScanCategory.Overview;
             }
         }
@@ -55,7 +67,10 @@ namespace ElraRo.Base
 
         public eScanResultSubType SubTypeComputed()
         {
-            if (this.WebResults != null) return this.WebResults.IsIssue ? eScanResultSubType.WebDefaultHomepage : eScanResultSubType.None;
+            if (this.WebResults != null)
+            {
+                return this.WebResults.IsIssue ? eScanResultSubType.WebDefaultHomepage : eScanResultSubType.None;
+            }
             switch (this.SubCategory)
             {
                 case eSubTypes.Control: case eSubTypes.Font: case eSubTypes.Help: case eSubTypes.Shared: case eSubTypes.VirtualDev: case eSubTypes.DeepScan:
@@ -88,24 +103,48 @@ namespace ElraRo.Base
 
     public static class ScanResultExtensions
     {
-        public static bool IsMalwareEx(this ScanResult result) { return result.TypeEx == eScanResultType.AntiVirus; }
+        public static bool IsMalwareEx(this ScanResult result)
+        {
+            return result.TypeEx == eScanResultType.AntiVirus;
+        }
 
-        public static bool IsAntivirusEx(this ScanResult result) { return result.IsMalwareEx(); }
+        public static bool IsAntivirusEx(this ScanResult result)
+        {
+            return result.IsMalwareEx();
+        }
 
         /// <summary>A Run-key entry found by the registry scan (the dashboard's startup items).</summary>
-        public static bool IsStartupEx(this ScanResult result) { return result.IsRegLKUEx() && result.SubCategory == eSubTypes.Startup; }
+        public static bool IsStartupEx(this ScanResult result)
+        {
+            return result.IsRegLKUEx() && result.SubCategory == eSubTypes.Startup;
+        }
 
-        public static bool IsTempEx(this ScanResult result) { return result.TypeEx == eScanResultType.Temporary; }
+        public static bool IsTempEx(this ScanResult result)
+        {
+            return result.TypeEx == eScanResultType.Temporary;
+        }
 
         /// <summary>A junk file (a disk result that is not a privacy trace).</summary>
-        public static bool IsDupeEx(this ScanResult result) { return result.JunkFoundItem != null; }
+        public static bool IsDupeEx(this ScanResult result)
+        {
+            return result.JunkFoundItem != null;
+        }
 
         /// <summary>A privacy trace file.</summary>
-        public static bool IsUnusedEx(this ScanResult result) { return result.PrivacyFoundItem != null; }
+        public static bool IsUnusedEx(this ScanResult result)
+        {
+            return result.PrivacyFoundItem != null;
+        }
 
         /// <summary>A registry problem found by the registry scan.</summary>
-        public static bool IsRegLKUEx(this ScanResult result) { return result.MainCategory == ViewStates.ScanCategory.Registry; }
+        public static bool IsRegLKUEx(this ScanResult result)
+        {
+            return result.MainCategory == ViewStates.ScanCategory.Registry;
+        }
 
-        public static bool IsWebEx(this ScanResult result) { return result.TypeEx == eScanResultType.WebPrivacy; }
+        public static bool IsWebEx(this ScanResult result)
+        {
+            return result.TypeEx == eScanResultType.WebPrivacy;
+        }
     }
 }

@@ -14,10 +14,16 @@ namespace ElraRo.Settings
         public string TrialCleanPath { get { return System.IO.Path.Combine(AppContext.DataFolder, "TrialClean.xml"); } }
 
         /// <summary>The scan types the settings dialog chose (ProgramSettings.GetScanTypes).</summary>
-        public System.Collections.Generic.List<ElraRo.Base.Scan_Type_Results> GetScanTypeResults() { return AppContext.Settings.GetScanTypes(); }
+        public System.Collections.Generic.List<ElraRo.Base.Scan_Type_Results> GetScanTypeResults()
+        {
+            return AppContext.Settings.GetScanTypes();
+        }
 
         /// <summary>True when last-scan settings have been saved.</summary>
-        public bool arc() { return File.Exists(LastScanPath); }
+        public bool arc()
+        {
+            return File.Exists(LastScanPath);
+        }
 
         /// <summary>The saved last-scan settings; new (not scanned) ones when none are saved or the file is unreadable.</summary>
         public cLastScanSettings ktt()
@@ -26,7 +32,10 @@ namespace ElraRo.Settings
             return AppContext.fdd.LoadFromFile(ref settings, LastScanPath) && settings != null ? settings : new cLastScanSettings();
         }
 
-        public bool aqo(cLastScanSettings settings) { return AppContext.fdd.dny(settings, LastScanPath, true); }
+        public bool aqo(cLastScanSettings settings)
+        {
+            return AppContext.fdd.dny(settings, LastScanPath, true);
+        }
 
         /// <summary>The saved trial-clean stats; new ones when none are saved.</summary>
         public cTrialCleanStats ktv()
@@ -35,21 +44,57 @@ namespace ElraRo.Settings
             return AppContext.fdd.LoadFromFile(ref stats, TrialCleanPath) && stats != null ? stats : new cTrialCleanStats();
         }
 
-        public bool SaveTrialCleanStats(cTrialCleanStats stats) { return AppContext.fdd.dny(stats, TrialCleanPath, true); }
+        public bool SaveTrialCleanStats(cTrialCleanStats stats)
+        {
+            return AppContext.fdd.dny(stats, TrialCleanPath, true);
+        }
 
-        public cLastScanSettings GetLastScanSettings() { return ktt(); }
-        public cLastScanSettings LoadLastScanSettings() { return ktt(); }
-        public cLastScanSettings ReadIssuesCounts() { return ktt(); }
-        public cLastScanSettings GetTotals() { return ktt(); }
-        public cLastScanSettings GetScanSummary() { return ktt(); }
-        public cTrialCleanStats GetTrialCleanStats() { return ktv(); }
-        public cTrialCleanStats ReadTrialCleanStats() { return ktv(); }
+        public cLastScanSettings GetLastScanSettings()
+        {
+            return ktt();
+        }
+
+        public cLastScanSettings LoadLastScanSettings()
+        {
+            return ktt();
+        }
+
+        public cLastScanSettings ReadIssuesCounts()
+        {
+            return ktt();
+        }
+
+        public cLastScanSettings GetTotals()
+        {
+            return ktt();
+        }
+
+        public cLastScanSettings GetScanSummary()
+        {
+            return ktt();
+        }
+
+        public cTrialCleanStats GetTrialCleanStats()
+        {
+            return ktv();
+        }
+
+        public cTrialCleanStats ReadTrialCleanStats()
+        {
+            return ktv();
+        }
 
         /// <summary>The registration state, whose trial-clean flag (IsTrailClean) comes from this store's stats.</summary>
-        public cRegModel GetSettings() { return AppContext.fdc.kug(); }
+        public cRegModel GetSettings()
+        {
+            return AppContext.fdc.kug();
+        }
 
         /// <summary>Whether the last scan's issues have been cleaned (the optimisation is done).</summary>
-        public bool IsCompleted() { return ktt().CleanStatus == ElraRo.Base.cEnumsAll.eCleanStatus.CleanComplete; }
+        public bool IsCompleted()
+        {
+            return ktt().CleanStatus == ElraRo.Base.cEnumsAll.eCleanStatus.CleanComplete;
+        }
 
         /// <summary>The last scan's count of found items in one category.</summary>
         public int GetCategoryErrorCount(ElraRo.Base.cEnumsAll.ScanCategories category)

@@ -52,49 +52,202 @@ namespace ElraRo.Settings
         public long JunkPrivSize { get { return JunkSize + PrivSize; } }
         public int TotalTotalCount { get { return TotalErrorCount + CleanTotalCount; } }
 
-        public int GetJunkCount() { return JunkCount; }
-        public void SetJunkCount(int value) { JunkCount = value; }
-        public int GetPrivCount() { return PrivCount; }
-        public void SetPrivCount(int value) { PrivCount = value; }
-        public long GetJunkSize() { return JunkSize; }
-        public void SetJunkSize(long value) { JunkSize = value; }
-        public long GetPrivSize() { return PrivSize; }
-        public void SetPrivSize(long value) { PrivSize = value; }
-        public void SetRegSystemCount(int value) { RegSystemCount = value; }
-        public void SetRegSoftwareCount(int value) { RegSoftwareCount = value; }
-        public void SetRegHistoryCount(int value) { RegHistoryCount = value; }
-        public void SetSecProcessCount(int value) { SecProcessCount = value; }
-        public void SetSecStartupCount(int value) { SecStartupCount = value; }
-        public void SetSecServiceCount(int value) { SecServiceCount = value; }
-        public void SetScanCleanOverallPercent(int value) { ScanCleanOverallPercent = value; }
-        public void SetLastScanDate(DateTime value) { LastScanDate = value; }
+        public int GetJunkCount()
+        {
+            return JunkCount;
+        }
+
+        public void SetJunkCount(int value)
+        {
+            JunkCount = value;
+        }
+
+        public int GetPrivCount()
+        {
+            return PrivCount;
+        }
+
+        public void SetPrivCount(int value)
+        {
+            PrivCount = value;
+        }
+
+        public long GetJunkSize()
+        {
+            return JunkSize;
+        }
+
+        public void SetJunkSize(long value)
+        {
+            JunkSize = value;
+        }
+
+        public long GetPrivSize()
+        {
+            return PrivSize;
+        }
+
+        public void SetPrivSize(long value)
+        {
+            PrivSize = value;
+        }
+
+        public void SetRegSystemCount(int value)
+        {
+            RegSystemCount = value;
+        }
+
+        public void SetRegSoftwareCount(int value)
+        {
+            RegSoftwareCount = value;
+        }
+
+        public void SetRegHistoryCount(int value)
+        {
+            RegHistoryCount = value;
+        }
+
+        public void SetSecProcessCount(int value)
+        {
+            SecProcessCount = value;
+        }
+
+        public void SetSecStartupCount(int value)
+        {
+            SecStartupCount = value;
+        }
+
+        public void SetSecServiceCount(int value)
+        {
+            SecServiceCount = value;
+        }
+
+        public void SetScanCleanOverallPercent(int value)
+        {
+            ScanCleanOverallPercent = value;
+        }
+
+        public void SetLastScanDate(DateTime value)
+        {
+            LastScanDate = value;
+        }
 
         // The same members under the short names some callers use.
-        public int knj() { return JunkCount; }
-        public void knj(int value) { JunkCount = value; }
-        public int knk() { return PrivCount; }
-        public void knk(int value) { PrivCount = value; }
-        public long lzw() { return JunkSize; }
-        public void kne(long value) { PrivSize = value; }
-        public long lzz() { return PrivSize; }
-        public void knd(long value) { JunkSize = value; }
-        public DateTime? lzx() { return LastScanDate; }
-        public void knd(DateTime? value) { LastScanDate = value ?? DateTime.MinValue; }
-        public void kne(DateTime? value) { LastCleanDate = value ?? DateTime.MinValue; }
-        public void kng(int value) { RegSystemCount = value; }
-        public void knh(int value) { RegSoftwareCount = value; }
-        public void kni(int value) { RegHistoryCount = value; }
-        public void knd(int value) { SecProcessCount = value; }
-        public void kne(int value) { SecStartupCount = value; }
-        public void knf(int value) { SecServiceCount = value; }
-        public int knn() { return CleanJunkCount; }
-        public void knn(int value) { CleanJunkCount = value; }
-        public int kno() { return CleanPrivCount; }
-        public void kno(int value) { CleanPrivCount = value; }
-        public void knp(int value) { ScanCleanOverallPercent = value; }
+        public int knj()
+        {
+            return JunkCount;
+        }
+
+        public void knj(int value)
+        {
+            JunkCount = value;
+        }
+
+        public int knk()
+        {
+            return PrivCount;
+        }
+
+        public void knk(int value)
+        {
+            PrivCount = value;
+        }
+
+        public long lzw()
+        {
+            return JunkSize;
+        }
+
+        public void kne(long value)
+        {
+            PrivSize = value;
+        }
+
+        public long lzz()
+        {
+            return PrivSize;
+        }
+
+        public void knd(long value)
+        {
+            JunkSize = value;
+        }
+
+        public DateTime? lzx()
+        {
+            return LastScanDate;
+        }
+
+        public void knd(DateTime? value)
+        {
+            LastScanDate = value ?? DateTime.MinValue;
+        }
+
+        public void kne(DateTime? value)
+        {
+            LastCleanDate = value ?? DateTime.MinValue;
+        }
+
+        public void kng(int value)
+        {
+            RegSystemCount = value;
+        }
+
+        public void knh(int value)
+        {
+            RegSoftwareCount = value;
+        }
+
+        public void kni(int value)
+        {
+            RegHistoryCount = value;
+        }
+
+        public void knd(int value)
+        {
+            SecProcessCount = value;
+        }
+
+        public void kne(int value)
+        {
+            SecStartupCount = value;
+        }
+
+        public void knf(int value)
+        {
+            SecServiceCount = value;
+        }
+
+        public int knn()
+        {
+            return CleanJunkCount;
+        }
+
+        public void knn(int value)
+        {
+            CleanJunkCount = value;
+        }
+
+        public int kno()
+        {
+            return CleanPrivCount;
+        }
+
+        public void kno(int value)
+        {
+            CleanPrivCount = value;
+        }
+
+        public void knp(int value)
+        {
+            ScanCleanOverallPercent = value;
+        }
 
         /// <summary>The summary as it stands, to report once a clean is complete (AppContext.fez).</summary>
-        public cLastScanSettings maa() { return this; }
+        public cLastScanSettings maa()
+        {
+            return this;
+        }
 
         /// <summary>The worst (highest) level of the four sections.</summary>
         public int GetFinalLevel()
@@ -102,9 +255,15 @@ namespace ElraRo.Settings
             return Math.Max(Math.Max(RegPercent, JunkPercent), Math.Max(SecurityPercent, WebPercent));
         }
 
-        public int GetProblemLevel() { return GetFinalLevel(); }
+        public int GetProblemLevel()
+        {
+            return GetFinalLevel();
+        }
 
         /// <summary>The scan-and-clean stage of the whole scan (ScanStates.ScanCleanStage).</summary>
-        public int GetScanCleanFinalLevel() { return ScanCleanOverallPercent; }
+        public int GetScanCleanFinalLevel()
+        {
+            return ScanCleanOverallPercent;
+        }
     }
 }

@@ -10,13 +10,39 @@ namespace ElraRo.Settings
         private cRegModel registration;
 
         /// <summary>Creates the registration state at the start (see cRegModel).</summary>
-        public void kuh() { registration = new cRegModel(); }
+        public void kuh()
+        {
+            registration = new cRegModel();
+        }
 
-        public cRegModel kug() { return registration; }
-        public cRegModel GetLicense() { return kug(); }
-        public cRegModel GetLicenseInfo() { return kug(); }
-        public cRegModel GetRegistrationStatus() { return kug(); }
-        public cRegModel GetRegModel() { return kug(); }
-        public cRegModel GetRegistration() { return kug(); }
+        public cRegModel kug()
+        {
+            return registration;
+        }
+
+        public cRegModel GetLicense()
+        {
+            return kug();
+        }
+
+        public cRegModel GetLicenseInfo()
+        {
+            return kug();
+        }
+
+        public cRegModel GetRegistrationStatus()
+        {
+            return kug();
+        }
+
+        public cRegModel GetRegModel()
+        {
+            return kug();
+        }
+
+        public cRegModel GetRegistration()
+        {
+            return kug();
+        }
     }
 }

@@ -15,23 +15,47 @@ namespace ElraRo.Settings
         private readonly eRegStats status = eRegStats.Trial;
         private readonly cEnumsAll.LicenseType license = cEnumsAll.LicenseType.Union_NotRegistered;
 
-        public eRegStats kjf() { return status; }
-        public eRegStats GetStatus() { return kjf(); }
-        public eRegStats GetRegStatus() { return kjf(); }
-        public eRegStats GetRegStat() { return kjf(); }
+        public eRegStats kjf()
+        {
+            return status;
+        }
+
+        public eRegStats GetStatus()
+        {
+            return kjf();
+        }
+
+        public eRegStats GetRegStatus()
+        {
+            return kjf();
+        }
+
+        public eRegStats GetRegStat()
+        {
+            return kjf();
+        }
 
         public cEnumsAll.LicenseType License { get { return license; } }
 
         /// <summary>The date the licence is valid until; with no licence stored, today.</summary>
-        public System.DateTime lyy() { return System.DateTime.Today; }
+        public System.DateTime lyy()
+        {
+            return System.DateTime.Today;
+        }
 
         /// <summary>True once the trial clean has cleaned a section.</summary>
         public bool IsTrailClean { get { return AppContext.fdb.ktv().IsCleanDone(); } }
 
         /// <summary>The last-scan settings.</summary>
-        public cLastScanSettings lys() { return AppContext.fdb.ktt(); }
+        public cLastScanSettings lys()
+        {
+            return AppContext.fdb.ktt();
+        }
 
         /// <summary>The results of the last scan, saved at AppContext.fil().</summary>
-        public List<ScanResult> lyt() { return AppContext.fdd.dnz<ScanResult>(AppContext.fil()).ToList(); }
+        public List<ScanResult> lyt()
+        {
+            return AppContext.fdd.dnz<ScanResult>(AppContext.fil()).ToList();
+        }
     }
 }
