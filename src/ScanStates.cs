@@ -8,6 +8,9 @@ public static class ScanStates
 {
     public enum ScanLevel
     {
+        [Value("IDS_OVERVIEWHEAD2")]
+        NotFound = -1,
+
         [Value("IDS_NONE")]
         None = 0,
 

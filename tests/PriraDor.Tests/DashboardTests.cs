@@ -1,12 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using App.Dashboard;
 using ElraRo.Settings;
 using Xunit;
 
 /// <summary>
-/// The dashboard's rules that need no WPF type: the overview's counts from the saved last scan, the tray
+/// The dashboard's rules that need no WPF type: the result levels, the overview's counts from the saved last scan, the tray
 /// notifier's countdown and the purchase page's price arithmetic. The view models themselves cannot run
 /// under Mono (their property setters raise changes through WPF).
 /// </summary>
@@ -41,6 +42,31 @@ public sealed class DashboardTests : IDisposable
         AppContext.fdb.aqo(new cLastScanSettings { TotalErrorCount = 5, WebSecCount = 2, RegCount = 3 });
         Assert.Equal(3, OverviewModelLoader.GetOverviewModel(out onlyWeb).LastScanDetails.RegCount);
         Assert.False(onlyWeb);
+    }
+
+    [Fact]
+    public void ResultLevelsAreNamedWithTextsAndTheFinalLevelIsTheWorstCategorys()
+    {
+        // A scan that found malware, junk and registry problems but no web issue, copied into the saved
+        // last scan as MainWindowViewModel.SaveLastScanResults copies it.
+        ScanSummary summary = new ScanSummary { SecurityTotalValue = 1, JunkTotalValue = 6, RegTotalValue = 3 };
+        cLastScanSettings last = new cLastScanSettings
+        {
+            RegPercent = (int)summary.RegFoundPercent,
+            JunkPercent = (int)summary.JunkFoundPercent,
+            SecurityPercent = (int)summary.SecurityFoundPercent,
+            WebPercent = (int)summary.WebFoundPercent
+        };
+
+        // The levels the result pages cast: each category's, -1 for a category with nothing found, the final one.
+        foreach (int level in new[] { last.RegPercent, last.JunkPercent, last.SecurityPercent, last.WebPercent, -1, last.GetFinalLevel() })
+        {
+            Assert.True(Enum.IsDefined(typeof(ScanStates.ScanLevel), level));
+            Assert.NotEqual("N-A", LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo((ScanStates.ScanLevel)level)));
+        }
+        Assert.Equal(new[] { ScanStates.ScanLevel.Low, ScanStates.ScanLevel.Moderate, ScanStates.ScanLevel.Severe, ScanStates.ScanLevel.None },
+            new[] { last.SecurityPercent, last.RegPercent, last.JunkPercent, last.WebPercent }.Select(l => (ScanStates.ScanLevel)l).ToArray());
+        Assert.Equal(last.JunkPercent, last.GetFinalLevel());
     }
 
     [Fact]

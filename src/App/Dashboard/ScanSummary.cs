@@ -55,16 +55,19 @@ namespace App.Dashboard
 
         private int FoundTotal { get { return this.RegTotalValue + this.SecurityTotalValue + this.JunkTotalValue + this.WebSecTotalValue; } }
 
-        // A section's share of everything found; with nothing found each of the four has 25.
-        private double Percent(int value)
+        /// <summary>
+        /// A section's level from what it found: None for nothing, else by its share of everything found Low (up to
+        /// 25 %), Moderate (50 %), Severe (75 %) or High, so the highest level is the section that found the most.
+        /// </summary>
+        private ScanStates.ScanLevel Level(int value)
         {
-            return this.FoundTotal == 0 ? 25.0 : value * 100.0 / this.FoundTotal;
+            return value == 0 ? ScanStates.ScanLevel.None : ScanStates.ScanLevel.Low + (value * 4 - 1) / this.FoundTotal;
         }
 
-        public double RegFoundPercent { get { return this.Percent(this.RegTotalValue); } }
-        public double SecurityFoundPercent { get { return this.Percent(this.SecurityTotalValue); } }
-        public double JunkFoundPercent { get { return this.Percent(this.JunkTotalValue); } }
-        public double WebFoundPercent { get { return this.Percent(this.WebSecTotalValue); } }
+        public ScanStates.ScanLevel RegFoundPercent { get { return this.Level(this.RegTotalValue); } }
+        public ScanStates.ScanLevel SecurityFoundPercent { get { return this.Level(this.SecurityTotalValue); } }
+        public ScanStates.ScanLevel JunkFoundPercent { get { return this.Level(this.JunkTotalValue); } }
+        public ScanStates.ScanLevel WebFoundPercent { get { return this.Level(this.WebSecTotalValue); } }
 
         /// <summary>A new scan: every figure back to its start.</summary>
         public void ResetSummary()
