@@ -11,6 +11,22 @@ using ElraRo.SecBase;
 /// </summary>
 public sealed partial class SecurityScanner
 {
+    /// <summary>
+    /// The result of a startup item; a Run-key item's Location names its root, which goes into Root, so that
+    /// Key is the key under it.
+    /// </summary>
+    private ScanResult StartupResult(cStartupItem item)
+    {
+        ScanResult result = this.ToScanResult(item);
+        if (!string.IsNullOrEmpty(result.Key))
+        {
+            cRegMainLight.ROOT_KEY root;
+            result.Key = cRegMainLight.SplitRoot(result.Key, out root);
+            result.Root = root;
+        }
+        return result;
+    }
+
     private sealed partial class ServiceScanContext
     {
         /// <summary>Reports the listed service when it is installed.</summary>
@@ -76,7 +92,7 @@ public sealed partial class SecurityScanner
             List<string> names = this.Scanner.StartupItemNames ?? new List<string>();
             if (names.Contains((closure.Item.Name ?? string.Empty).ToLower()) || names.Contains((closure.Item.FileName ?? string.Empty).ToLower()))
             {
-                this.Scanner.AddResult(this.Scanner.ToScanResult(closure.Item), eSecScanType.Startuptasks);
+                this.Scanner.AddResult(this.Scanner.StartupResult(closure.Item), eSecScanType.Startuptasks);
             }
         }
     }
@@ -104,7 +120,7 @@ public sealed partial class SecurityScanner
 
         public bool efj(cStartupItem item)
         {
-            this.Scanner.AddResult(this.Scanner.ToScanResult(item), eSecScanType.Startuptasks);
+            this.Scanner.AddResult(this.Scanner.StartupResult(item), eSecScanType.Startuptasks);
             return true;
         }
     }

@@ -43,6 +43,16 @@ public class cRegMainLight
         throw new ArgumentException("Unknown registry root: " + root);
     }
 
+    /// <summary>
+    /// The key under the root of a root-qualified key ("HKEY_CURRENT_USER\Software\..."), and its root.
+    /// </summary>
+    public static string SplitRoot(string path, out ROOT_KEY root)
+    {
+        int split = path.IndexOf('\\');
+        root = lzo(path.Substring(0, split));
+        return path.Substring(split + 1);
+    }
+
     private static RegistryKey Open(ROOT_KEY root, string key, bool writable)
     {
         return AppContext.fde.fsv(root).OpenSubKey(key, writable);

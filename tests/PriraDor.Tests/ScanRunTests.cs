@@ -163,6 +163,31 @@ public sealed class ScanRunTests : IDisposable
     }
 
     [Fact]
+    public void RunKeyMalwareNamesItsOwnKeyAndCleanRemovesIt()
+    {
+        using (RegistryKey run = Registry.CurrentUser.CreateSubKey(RunKey))
+        {
+            run.SetValue(this.name, Path.Combine(this.folder, "local"));
+        }
+        SecurityScannerTests.CreateDatabase("tasks", this.name);
+        this.engine.SecurityScan.StartupScan(true);
+
+        this.Scan();
+
+        ScanResult malware = this.Found(r => r.secScanType == eSecScanType.Startuptasks);
+        // The malware list's location, and the key that Open in regedit gives regedit (Root + "\" + Key).
+        Assert.Equal(@"HKEY_CURRENT_USER\" + RunKey + @"\" + this.name, malware.oSecurityScanResult.sDisplayLocation);
+        Assert.Equal(@"HKEY_CURRENT_USER\" + RunKey, malware.Root + @"\" + malware.Key);
+
+        this.engine.CleanCategories(cEnumsAll.ScanCategories.Security);
+
+        using (RegistryKey run = Registry.CurrentUser.OpenSubKey(RunKey))
+        {
+            Assert.Null(run.GetValue(this.name));
+        }
+    }
+
+    [Fact]
     public void StopAtTheFirstSecurityItemEndsTheRunBeforeTheOtherParts()
     {
         this.Plant();
