@@ -10,7 +10,7 @@ namespace App.Dashboard
     /// <summary>The about page: the product's name and version and the licence state.</summary>
     public sealed class AboutUsViewModel : ViewModelBase
     {
-        public AboutUsModel oAboutUsModel = new AboutUsModel();
+        public AboutUsModel oAboutUsModel { get; } = new AboutUsModel();
     }
 
     public sealed class AboutUsModel : ViewModelBase

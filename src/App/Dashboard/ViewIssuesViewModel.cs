@@ -107,6 +107,11 @@ namespace App.Dashboard {
                 return new RelayCommand(new Action<object>(ExportLog), new Predicate<object>(CanExport));
             }
         }
+        public ICommand LoadResultsCommand {
+            get {
+                return new RelayCommand(new Action<object>(LoadResults));
+            }
+        }
         /// <summary>
         /// Hides the loader whether the load finished, failed or was cancelled.
         /// </summary>

@@ -69,6 +69,7 @@ namespace App.Dashboard
             if (!host.Children.Contains(control))
             {
                 host.Children.Add(control);
+                control.Background = SystemColors.WindowBrush;
             }
             SetOpenSlider(control);
             if (animate && action != DialogAction.None)
