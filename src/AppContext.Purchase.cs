@@ -2,11 +2,13 @@ using System;
 using Microsoft.Win32;
 
 /// <summary>
-/// Plan-price arithmetic for the purchase pages, the activation busy flag, and the offer dialog's
-/// do-not-show-again record.
+/// Plan-price arithmetic for the purchase pages, the activation busy flag, the offer dialog's
+/// do-not-show-again record and the recommended optimisation.
 /// </summary>
 public static partial class AppContext
 {
+    public static readonly RecommendedOptimizer Optimizer = new RecommendedOptimizer();
+
     /// <summary>True while an activation request runs (ActivateNowViewModel's worker).</summary>
     public static bool fdy;
 
@@ -36,5 +38,22 @@ public static partial class AppContext
     public static void fez(string productId)
     {
         SetRegistryValue("offerexcl_" + productId, 1, RegistryValueKind.DWord);
+    }
+}
+
+/// <summary>
+/// The recommended optimisation (AppContext.Optimizer): done once its offered install has been
+/// accepted (setting "recommended").
+/// </summary>
+public sealed class RecommendedOptimizer
+{
+    public bool IsCompleted()
+    {
+        return AppContext.GetSetting("recommended", 0) == 1;
+    }
+
+    public void SetCompleted()
+    {
+        AppContext.SetRegistryValue("recommended", 1, RegistryValueKind.DWord);
     }
 }

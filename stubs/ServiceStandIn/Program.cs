@@ -1,5 +1,5 @@
 // Stand-in for the program's web servers (licence, plan prices, notifications, runtime lookups,
-// link pages, signature database update), on this machine.
+// offer service, link pages, signature database update), on this machine.
 // Start: mono ServiceStandIn.exe [port [notification log file]]
 using System;
 

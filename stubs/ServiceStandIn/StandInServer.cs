@@ -1,7 +1,8 @@
 // Stand-in for the program's web servers, on 127.0.0.1: one HttpListener answers the licence server
 // (it always refuses), the runtime lookups (this caller's country and address, parameter files), the
-// link pages and the signature database update; the plan-price and notification services are WCF
-// hosts at /plan and /notify of the stand-in's own contracts, which match the program's client.
+// offer service (one recommended product, /offer), the link pages and the signature database update;
+// the plan-price and notification services are WCF hosts at /plan and /notify of the stand-in's own
+// contracts, which match the program's client.
 // Its answers come from StandInData/.
 using System;
 using System.Collections.Generic;

@@ -11,9 +11,9 @@ using Microsoft.Win32;
 using Xunit;
 
 /// <summary>
-/// The web services (activation, plan prices, scan statistics, database update, the shop's URL); a test that
-/// calls one starts the service stand-in as its own process on a free port, with the URL settings of the
-/// test's own settings key pointed at it.
+/// The web services (activation, plan prices, scan statistics, recommended offer, database update, the
+/// shop's URL); a test that calls one starts the service stand-in as its own process on a free port, with
+/// the URL settings of the test's own settings key pointed at it.
 /// </summary>
 [Collection("AppContext")]
 public sealed class ServicesTests : IDisposable
@@ -37,7 +37,8 @@ public sealed class ServicesTests : IDisposable
             { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true });
         this.server.StandardOutput.ReadLine();
         foreach (string[] setting in new[] { new[] { "licenseurl", "licence" }, new[] { "planserviceurl", "plan" },
-            new[] { "userserive", "notify" }, new[] { "dbupdateurl", "Signatures.db" }, new[] { "countrycodeurl", "country.txt" } })
+            new[] { "userserive", "notify" }, new[] { "dbupdateurl", "Signatures.db" }, new[] { "countrycodeurl", "country.txt" },
+            new[] { "offerurl", "offer" } })
         {
             AppContext.SetRegistryValue(setting[0], string.Format("http://127.0.0.1:{0}/{1}", port, setting[1]), RegistryValueKind.String);
         }
@@ -122,6 +123,17 @@ public sealed class ServicesTests : IDisposable
         Assert.Contains("<MalwareCount>2</MalwareCount>", log);
         Assert.Contains("<SysBoostCount>3</SysBoostCount>", log);
         Assert.Contains("<TotalCount>6</TotalCount>", log);
+    }
+
+    [Fact]
+    public void RecommendedOfferIsReadAndNotOfferedOnceExcluded()
+    {
+        this.Serve();
+        ProductInfo offer = NotificationService.FetchOffer();
+        Assert.Equal("Stand-in Sample App", offer.ProductName);
+
+        AppContext.fez(offer.ProductId);
+        Assert.Null(NotificationService.FetchOffer());
     }
 
     [Fact]

@@ -119,7 +119,7 @@ namespace App.Dashboard
             this.cleanWorker.DoWork += this.RunCleanWork;
             this.cleanWorker.RunWorkerCompleted += this.OnCleanWorkCompleted;
             this.recommendWorker.DoWork += this.RunRecommendWork;
-            this.recommendWorker.RunWorkerCompleted += (s, e) => this.SetBottomStatus(cEnumsAll.PopupContent.ShowRecommended);
+            this.recommendWorker.RunWorkerCompleted += this.OnRecommendWorkCompleted;
             this.updateWorker.DoWork += this.RunUpdateWork;
             this.updateWorker.RunWorkerCompleted += this.HandleWorkerCompleted;
             this.progressTimer.Tick += (s, e) => this.ScanSummary.LoadSettings(null);
@@ -592,22 +592,39 @@ namespace App.Dashboard
             }
         }
 
-        /// <summary>
-        /// The recommendation: the last scan is read again and, when it left errors, the scan's
-        /// results are loaded for the result page. Cancelled by the stop flag.
-        /// </summary>
+        /// <summary>The recommendation: the recommended install that the offer service serves, if any.</summary>
         private void RunRecommendWork(object sender, DoWorkEventArgs e)
         {
             try
             {
-                if (!AppLogger.StopRequested && !AppContext.Optimizer.IsCompleted() && AppContext.Optimizer.GetTotals().TotalErrorCount > 0)
-                {
-                    this.LoadLastScanResults();
-                }
+                e.Result = NotificationService.FetchOffer();
             }
             catch (Exception ex)
             {
                 AppContext.fda.emu("MainWindowViewModel|RunRecommendWork|", ex);
+            }
+        }
+
+        /// <summary>
+        /// On the UI thread (the worker was started from it): the offer in its dialog. An accepted
+        /// offer opens the product's website and the recommendation is done; a declined one changes
+        /// nothing.
+        /// </summary>
+        private void OnRecommendWorkCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            ProductInfo offer = e.Result as ProductInfo;
+            if (offer == null)
+            {
+                return;
+            }
+            OfferAppDialogViewModel dialog = new OfferAppDialogViewModel();
+            dialog.SetContent(offer);
+            new OfferAppDialogWindow { DataContext = dialog, Owner = MainApplication.StartupWindow }.ShowDialog();
+            if (dialog.IsAccepted)
+            {
+                AppContext.fde.fsv(string.IsNullOrEmpty(offer.SWebsite) ? AppContext.ffi() : offer.SWebsite);
+                AppContext.Optimizer.SetCompleted();
+                this.SetBottomStatus(cEnumsAll.PopupContent.ShowRecommended);
             }
         }
 

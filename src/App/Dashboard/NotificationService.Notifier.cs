@@ -110,10 +110,13 @@ namespace App.Dashboard
             Show(kind, discount, imageShield, dispatch);
         }
 
-        /// <summary>The startup monitor: a new startup entry, a startup toaster or a scheduled one, shown with the item.</summary>
+        /// <summary>
+        /// The startup monitor: a new startup entry, a startup toaster or a scheduled one opens the
+        /// tray notifier as TrayNotifierNew does, its window with its model; the window shows no item.
+        /// </summary>
         public void Show(cEnumsAll.RepairItemType type, object item, bool dispatch)
         {
-            Run(dispatch, delegate { Open(new TrayNotifierWindow(), item); });
+            Show(NotifierKind.TrayNotifierNew, DiscountKind.Unknown, null, dispatch);
         }
 
         /// <summary>Nothing left to clean: the junk/privacy nag as a clean nag, whose accept opens the offer.</summary>

@@ -90,12 +90,6 @@ namespace ElraRo.Settings
             return AppContext.fdc.kug();
         }
 
-        /// <summary>Whether the last scan's issues have been cleaned (the optimisation is done).</summary>
-        public bool IsCompleted()
-        {
-            return ktt().CleanStatus == ElraRo.Base.cEnumsAll.eCleanStatus.CleanComplete;
-        }
-
         /// <summary>The last scan's count of found items in one category.</summary>
         public int GetCategoryErrorCount(ElraRo.Base.cEnumsAll.ScanCategories category)
         {
