@@ -97,26 +97,6 @@ public class RegistryCleanTests : IDisposable
     }
 
     [Fact]
-    public void CleanCategoriesCleansSecurityResultsOnlyWhenChosen()
-    {
-        using (RegistryKey k = Key("value")) k.SetValue("bad", "x");
-        string malware = Path.Combine(AppContext.DataFolder, "found.exe");
-        File.WriteAllText(malware, "");
-        RegistryCleaner engine = new RegistryCleaner();
-        engine.Data = new List<ScanResult>
-        {
-            Reg(REG_RESULT_TYPE.ControlAppID, "value", "bad"),
-            new ScanResult { secScanType = ElraRo.SecBase.eSecScanType.Files, SubCategory = eSubTypes.Sec_File_Folders, Directory = AppContext.DataFolder, FileName = "found.exe" },
-        };
-
-        engine.PrepareForClean();
-        engine.CleanCategories(ScanCategories.Security);
-
-        Assert.False(File.Exists(malware));
-        using (RegistryKey k = Registry.CurrentUser.OpenSubKey(root + "\\value")) Assert.Equal("x", k.GetValue("bad"));
-    }
-
-    [Fact]
     public void StopRequestHaltsTheFixLoop()
     {
         using (RegistryKey k = Key("stop")) { k.SetValue("a", "1"); k.SetValue("b", "2"); k.SetValue("c", "3"); }

@@ -82,12 +82,12 @@ public sealed class ScanRunTests : IDisposable
         Assert.True(this.completed.WaitOne(60000));
     }
 
-    // A listed file (security), two startup entries to missing files and one to a present file, and a
+    // A listed file (security) beside a listed one that is missing, two startup entries to missing files and one to a present file, and a
     // value under the test's own key naming a missing file (registry); junk.tmp and Chrome's data_0 are planted above.
     private void Plant()
     {
         File.WriteAllText(Path.Combine(this.folder, "sig.exe"), "x");
-        SecurityScannerTests.CreateDatabase("files", Path.Combine(Path.GetFileName(this.folder), "sig.exe"));
+        SecurityScannerTests.CreateDatabase(7, "files", Path.Combine(Path.GetFileName(this.folder), "sig.exe"), Path.Combine(Path.GetFileName(this.folder), "missing.exe"));
         string gone = Path.Combine(this.folder, "gone.exe");
         using (RegistryKey run = Registry.CurrentUser.CreateSubKey(RunKey))
         {
@@ -144,6 +144,7 @@ public sealed class ScanRunTests : IDisposable
         this.engine.CleanCategories(cEnumsAll.ScanCategories.All & ~cEnumsAll.ScanCategories.WebProtection);
 
         Assert.False(File.Exists(Path.Combine(this.temp, "junk.tmp")));
+        Assert.False(File.Exists(Path.Combine(this.folder, "sig.exe")));
         using (RegistryKey run = Registry.CurrentUser.OpenSubKey(RunKey))
         {
             Assert.Null(run.GetValue(this.name));

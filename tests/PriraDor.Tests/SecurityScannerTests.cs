@@ -36,13 +36,17 @@ public sealed class SecurityScannerTests : IDisposable
         Directory.Delete(this.folder, true);
     }
 
-    internal static void CreateDatabase(string table, params string[] rows)
+    internal static void CreateDatabase(int version, string table, params string[] rows)
     {
+        File.Delete(AppContext.fiv());
         string schema = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database", "Signatures.sql"));
         using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + AppContext.fiv()))
         {
             connection.Open();
-            new SQLiteCommand(schema + "INSERT INTO DatabaseDetail VALUES (7);", connection).ExecuteNonQuery();
+            new SQLiteCommand(schema, connection).ExecuteNonQuery();
+            SQLiteCommand detail = new SQLiteCommand("INSERT INTO DatabaseDetail VALUES (@v)", connection);
+            detail.Parameters.AddWithValue("@v", version);
+            detail.ExecuteNonQuery();
             foreach (string row in rows)
             {
                 SQLiteCommand insert = new SQLiteCommand("INSERT INTO " + table + " (d) VALUES (@d)", connection);
@@ -65,32 +69,12 @@ public sealed class SecurityScannerTests : IDisposable
     }
 
     [Fact]
-    public void FileScanFindsListedFileThatExistsAndCleanRemovesIt()
-    {
-        string found = Path.Combine(this.folder, "found.exe");
-        File.WriteAllText(found, "x");
-        CreateDatabase("files", Listed("found.exe"), Listed("missing.exe"));
-        this.scanner.SetFilesEnabled(true);
-
-        this.Scan();
-
-        ScanResult result = Assert.Single(this.scanner.Results);
-        Assert.Equal(eSecScanType.Files, result.secScanType);
-        Assert.Equal(found, result.FullPath);
-
-        int count = 0;
-        this.scanner.CleanFoundMalwares(this.scanner.Results, ref count);
-        Assert.False(File.Exists(found));
-        Assert.Equal(1, result.Cleaned);
-    }
-
-    [Fact]
     public void FolderScanFindsListedFolderHoldingFilesOnly()
     {
         Directory.CreateDirectory(Path.Combine(this.folder, "full"));
         File.WriteAllText(Path.Combine(this.folder, "full", "a.dll"), "x");
         Directory.CreateDirectory(Path.Combine(this.folder, "empty"));
-        CreateDatabase("folders", Listed("full"), Listed("empty"));
+        CreateDatabase(7, "folders", Listed("full"), Listed("empty"));
         this.scanner.SetFoldersEnabled(true);
 
         this.Scan();
@@ -112,7 +96,7 @@ public sealed class SecurityScannerTests : IDisposable
             key.SetValue("bad", "1");
             key.SetValue("good", "1");
         }
-        CreateDatabase("regkeyvalues",
+        CreateDatabase(7, "regkeyvalues",
             @"HKEY_CURRENT_USER\" + this.keyPath + @"\Bad",
             @"HKEY_CURRENT_USER\" + this.keyPath + @"\Host|bad",
             @"HKEY_CURRENT_USER\" + this.keyPath + @"\Host|absent",
@@ -135,13 +119,4 @@ public sealed class SecurityScannerTests : IDisposable
         }
     }
 
-    [Fact]
-    public void DatabaseVersionIsReadAndIsZeroWithoutTheFile()
-    {
-        ScanDatabaseLoader loader = new ScanDatabaseLoader();
-        Assert.Equal(0, loader.GetDatabaseVersion());
-
-        CreateDatabase("files");
-        Assert.Equal(7, loader.GetDatabaseVersion());
-    }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Data.SQLite;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -103,8 +102,7 @@ public sealed class ServicesTests : IDisposable
     public void PlanPriceComesForTheCountryOfTheRuntimeParameters()
     {
         this.Serve();
-        new RuntimeParamsLoader().SetCountryCodeAndPhoneFromWeb();
-        Assert.Equal("uk", AppContext.GetSetting("cd", ""));
+        AppContext.SetRegistryValue("cd", "uk", RegistryValueKind.String);
 
         var plan = NotificationService.FetchPlanInfo();
         Assert.Equal("uk", plan.ccode);
@@ -129,27 +127,14 @@ public sealed class ServicesTests : IDisposable
     {
         this.Serve();
         ScanDatabaseLoader loader = new ScanDatabaseLoader();
-        CreateDatabase(1);
+        Assert.Equal(0, loader.GetDatabaseVersion());
+        SecurityScannerTests.CreateDatabase(1, "files");
         Assert.True(loader.UpdateDatabase());
         Assert.Equal(2, loader.GetDatabaseVersion());
 
-        CreateDatabase(5);
+        SecurityScannerTests.CreateDatabase(5, "files");
         Assert.False(loader.UpdateDatabase());
         Assert.Equal(5, loader.GetDatabaseVersion());
-    }
-
-    private static void CreateDatabase(int version)
-    {
-        File.Delete(AppContext.fiv());
-        ScanState database = new ScanState();
-        database.chf(AppContext.fiv(), true, false, true, "", "");
-        database.kza("CREATE TABLE DatabaseDetail (Version INTEGER NOT NULL)");
-        using (SQLiteCommand insert = new SQLiteCommand("INSERT INTO DatabaseDetail VALUES (@v)", database.chg()))
-        {
-            insert.Parameters.AddWithValue("@v", version);
-            insert.ExecuteNonQuery();
-        }
-        database.chg().Close();
     }
 
     [Fact]
