@@ -39,53 +39,53 @@ public sealed class JunkScanner : CleanerBase
 
     public void SetTempFiles(bool on)
     {
-        this.Choose(eSubTypes.Disk_TempFiles, on);
+        Choose(this.chosen, eSubTypes.Disk_TempFiles, on);
     }
 
     public void SetLogFiles(bool on)
     {
-        this.Choose(eSubTypes.Disk_LogFilesActivityTrace, on);
+        Choose(this.chosen, eSubTypes.Disk_LogFilesActivityTrace, on);
     }
 
     public void SetFontCache(bool on)
     {
-        this.Choose(eSubTypes.Disk_WPFFont, on);
+        Choose(this.chosen, eSubTypes.Disk_WPFFont, on);
     }
 
     public void SetThumbCache(bool on)
     {
-        this.Choose(eSubTypes.Disk_ThumbCache, on);
+        Choose(this.chosen, eSubTypes.Disk_ThumbCache, on);
     }
 
     public void SetIETrace(bool on)
     {
-        this.Choose(eSubTypes.Disk_IETrace, on);
+        Choose(this.chosen, eSubTypes.Disk_IETrace, on);
     }
 
     public void SetFirefoxTrace(bool on)
     {
-        this.Choose(eSubTypes.Disk_FFTrace, on);
+        Choose(this.chosen, eSubTypes.Disk_FFTrace, on);
     }
 
     public void SetChromeTrace(bool on)
     {
-        this.Choose(eSubTypes.Disk_CGTrace, on);
+        Choose(this.chosen, eSubTypes.Disk_CGTrace, on);
     }
 
     public void SetSystemFiles(bool on)
     {
-        this.Choose(eSubTypes.Disk_System, on);
+        Choose(this.chosen, eSubTypes.Disk_System, on);
     }
 
-    private void Choose(eSubTypes part, bool on)
+    internal static void Choose(HashSet<eSubTypes> chosen, eSubTypes part, bool on)
     {
         if (on)
         {
-            this.chosen.Add(part);
+            chosen.Add(part);
         }
         else
         {
-            this.chosen.Remove(part);
+            chosen.Remove(part);
         }
     }
 

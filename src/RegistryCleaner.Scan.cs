@@ -133,74 +133,62 @@ public sealed partial class RegistryCleaner
 
     public void SetControlScan(bool on)
     {
-        this.Choose(eSubTypes.Control, on);
+        JunkScanner.Choose(this.registrySections, eSubTypes.Control, on);
     }
 
     public void SetCurrentUserScan(bool on)
     {
-        this.Choose(eSubTypes.CurrentUser, on);
+        JunkScanner.Choose(this.registrySections, eSubTypes.CurrentUser, on);
     }
 
     public void SetFileTypeScan(bool on)
     {
-        this.Choose(eSubTypes.FileType_SoftwarePath, on);
+        JunkScanner.Choose(this.registrySections, eSubTypes.FileType_SoftwarePath, on);
     }
 
     public void SetFontScan(bool on)
     {
-        this.Choose(eSubTypes.Font, on);
+        JunkScanner.Choose(this.registrySections, eSubTypes.Font, on);
     }
 
     public void SetHelpScan(bool on)
     {
-        this.Choose(eSubTypes.Help, on);
+        JunkScanner.Choose(this.registrySections, eSubTypes.Help, on);
     }
 
     public void SetSharedScan(bool on)
     {
-        this.Choose(eSubTypes.Shared, on);
+        JunkScanner.Choose(this.registrySections, eSubTypes.Shared, on);
     }
 
     public void SetStartupScan(bool on)
     {
-        this.Choose(eSubTypes.Startup, on);
+        JunkScanner.Choose(this.registrySections, eSubTypes.Startup, on);
     }
 
     public void SetUninstallScan(bool on)
     {
-        this.Choose(eSubTypes.Uninstall, on);
+        JunkScanner.Choose(this.registrySections, eSubTypes.Uninstall, on);
     }
 
     public void SetVirtualDeviceScan(bool on)
     {
-        this.Choose(eSubTypes.VirtualDev, on);
+        JunkScanner.Choose(this.registrySections, eSubTypes.VirtualDev, on);
     }
 
     public void SetShortcutScan(bool on)
     {
-        this.Choose(eSubTypes.StartMenu_Shortcuts, on);
+        JunkScanner.Choose(this.registrySections, eSubTypes.StartMenu_Shortcuts, on);
     }
 
     public void SetDeepScan(bool on)
     {
-        this.Choose(eSubTypes.DeepScan, on);
+        JunkScanner.Choose(this.registrySections, eSubTypes.DeepScan, on);
     }
 
     public void SetSoundScan(bool on)
     {
-        this.Choose(eSubTypes.SoundStart, on);
-    }
-
-    private void Choose(eSubTypes section, bool on)
-    {
-        if (on)
-        {
-            this.registrySections.Add(section);
-        }
-        else
-        {
-            this.registrySections.Remove(section);
-        }
+        JunkScanner.Choose(this.registrySections, eSubTypes.SoundStart, on);
     }
 
     public static eSuperSections SuperOf(eBaseSections section)
