@@ -170,7 +170,7 @@ public sealed class ScanRunTests : IDisposable
         {
             run.SetValue(this.name, Path.Combine(this.folder, "local"));
         }
-        SecurityScannerTests.CreateDatabase("tasks", this.name);
+        SecurityScannerTests.CreateDatabase(7, "tasks", this.name);
         this.engine.SecurityScan.StartupScan(true);
 
         this.Scan();
