@@ -37,6 +37,16 @@ public sealed class JunkScanner : CleanerBase
 
     public event Action JunkPrivScanCompleted;
 
+    /// <summary>
+    /// Raised as the clean starts, with the number of items to delete.
+    /// </summary>
+    public event Action<int> JunkPrivCleanInitiated;
+
+    /// <summary>
+    /// Raised after each deleted item, with the number deleted so far and the item.
+    /// </summary>
+    public event Action<int, ScanResult> JunkPrivItemCleaned;
+
     public void SetTempFiles(bool on)
     {
         this.Choose(eSubTypes.Disk_TempFiles, on);
@@ -177,10 +187,15 @@ public sealed class JunkScanner : CleanerBase
         }
     }
 
-    /// <summary>Deletes the found files; returns the bytes freed.</summary>
+    /// <summary>Deletes the found files, telling the start and each deleted file; returns the bytes freed.</summary>
     public long CleanFoundItems(IEnumerable<ScanResult> items)
     {
         long freed = 0;
+        int removed = 0;
+        if (this.JunkPrivCleanInitiated != null)
+        {
+            this.JunkPrivCleanInitiated(items.Count());
+        }
         foreach (ScanResult item in items)
         {
             if (this.cce(true))
@@ -190,6 +205,11 @@ public sealed class JunkScanner : CleanerBase
             DiskFoundItem found = item.JunkFoundItem ?? item.PrivacyFoundItem;
             item.Cleaned = this.cce(item, false) ? 1 : 0;
             freed += item.Cleaned * found.FileSize;
+            removed += item.Cleaned;
+            if (item.Cleaned == 1 && this.JunkPrivItemCleaned != null)
+            {
+                this.JunkPrivItemCleaned(removed, item);
+            }
         }
         return freed;
     }

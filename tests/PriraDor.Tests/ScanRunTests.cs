@@ -163,6 +163,22 @@ public sealed class ScanRunTests : IDisposable
     }
 
     [Fact]
+    public void JunkCleanReportsEachRemovedItemWithTheCountSoFar()
+    {
+        int total = -1;
+        List<string> removed = new List<string>();
+        this.engine.JunkScan.JunkPrivCleanInitiated += count => total = count;
+        this.engine.JunkScan.JunkPrivItemCleaned += (count, result) => removed.Add(count + " " + result.FileName);
+        this.Scan();
+
+        this.engine.PrepareForClean();
+        this.engine.CleanCategories(cEnumsAll.ScanCategories.DiskSpeedup);
+
+        Assert.Equal(2, total);
+        Assert.Equal(new[] { "1 junk.tmp", "2 data_0" }, removed);
+    }
+
+    [Fact]
     public void StopAtTheFirstSecurityItemEndsTheRunBeforeTheOtherParts()
     {
         this.Plant();

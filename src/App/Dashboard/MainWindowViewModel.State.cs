@@ -173,7 +173,11 @@ namespace App.Dashboard
             }
         }
 
-        /// <summary>One handler of each pair takes the engine's events; the other stays unused.</summary>
+        /// <summary>
+        /// One handler of each scan pair takes the engine's events. Each part of the clean reaches the
+        /// handlers whose bodies fit it: malware its own, registry the registry ones (the root\key path),
+        /// junk/privacy and web HandleCleanStart and HandleCleanProgress, the web fixes' end HandleCleanCompleted.
+        /// </summary>
         private void SubscribeEngine()
         {
             SecurityScanner security = this.ScanDataContext.SecurityScan;
@@ -187,7 +191,7 @@ namespace App.Dashboard
             security.AddCleanStarted(this.HandleCleanInitiated);
             security.AddCleanCompleted(this.HandleCleanCompleted);
             this.ScanDataContext.OnFix_RegList_Start += this.HandleRegCleanStart;
-            this.ScanDataContext.OnFix_RegList_Result += this.HandleCleanProgress;
+            this.ScanDataContext.OnFix_RegList_Result += this.HandleCleanProgress2;
             this.ScanDataContext.OnFix_RegList_Finish += this.HandleRegCleanComplete;
             this.ScanDataContext.ScanCount += this.HandleScanCountKnown;
             this.ScanDataContext.ScanProgress += this.HandleScanProgress;
@@ -202,9 +206,14 @@ namespace App.Dashboard
             this.ScanDataContext.JunkScan.JunkPrivScanProgress += this.HandleJunkScanProgress;
             this.ScanDataContext.JunkScan.JunkPrivItemFound += this.HandleJunkItemFound;
             this.ScanDataContext.JunkScan.JunkPrivScanCompleted += this.HandleJunkScanCompleted;
+            this.ScanDataContext.JunkScan.JunkPrivCleanInitiated += this.HandleCleanStart;
+            this.ScanDataContext.JunkScan.JunkPrivItemCleaned += this.HandleCleanProgress;
             this.ScanDataContext.WebScan.AddSectionCountChanged(this.HandleWebScanInitiated);
             this.ScanDataContext.WebScan.AddResultAdded(this.HandleWebItemFound);
             this.ScanDataContext.WebScan.AddScanCompleted(this.HandleWebScanCompleted);
+            this.ScanDataContext.WebScan.AddIssueCounted(this.HandleCleanStart);
+            this.ScanDataContext.WebScan.AddResultIndexed(this.HandleCleanProgress);
+            this.ScanDataContext.WebScan.AddStatusChanged(this.HandleCleanCompleted);
         }
 
         public ICommand ShowScreenCommand { get { return new RelayCommand(this.ShowScreen); } }

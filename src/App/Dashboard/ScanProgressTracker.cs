@@ -26,8 +26,23 @@ namespace App.Dashboard
     /// <summary>The figures of a running clean (MainWindowViewModel.Scanner), made anew for each clean.</summary>
     public sealed class Scanner : ViewModelBase
     {
-        public string CurrentScanPath { get; set; }
-        public int SecurityTotalValue { get; set; }
+        private string currentScanPath;
+
+        public string CurrentScanPath
+        {
+            get { return this.currentScanPath; }
+            set { this.currentScanPath = value; this.OnPropertyChanged("CurrentScanPath"); }
+        }
+
+        /// <summary>
+        /// The malware clean's total (HandleCleanInitiated): the page's TotalCount.
+        /// </summary>
+        public int SecurityTotalValue
+        {
+            get { return this.TotalCount; }
+            set { this.SetTotalCount(value); }
+        }
+
         public int TotalCount { get; private set; }
         public int CleanedCount { get; private set; }
         public long ProcessedSize { get; private set; }
@@ -38,12 +53,13 @@ namespace App.Dashboard
         public void SetTotalCount(int count)
         {
             this.TotalCount = count;
+            this.OnPropertyChanged("TotalCount");
         }
 
         public void SetCleanedCount(int count)
         {
             this.CleanedCount = count;
-            this.LoadSettings(null);
+            this.OnPropertyChanged("CleanedCount");
         }
 
         public void SetProcessedSize(long size)
@@ -64,6 +80,7 @@ namespace App.Dashboard
         public void SetCategoryText(string text)
         {
             this.CategoryText = text;
+            this.OnPropertyChanged("CategoryText");
         }
 
         public void cbm(int count)

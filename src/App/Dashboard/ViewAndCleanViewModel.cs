@@ -24,10 +24,10 @@ namespace App.Dashboard
         public string Title { get; private set; }
         public List<ScanResult> Items { get; private set; }
 
-        /// <summary>The dialog's close button (its parameter is the window): the summary reloads the category.</summary>
+        /// <summary>The dialog's close button (its parameter is the window): the summary reloads the category, then finishes.</summary>
         public ICommand CloseCommand { get { return new RelayCommand(this.Close); } }
 
-        /// <summary>Closes the dialog and asks the result summary to clean the category.</summary>
+        /// <summary>Closes the dialog and asks the result summary to clean the category, to reload it, then to finish.</summary>
         public ICommand CleanCommand { get { return new RelayCommand(this.Clean); } }
 
         public void ScanTrialInit(ViewStates.ScanCategory eSteps, CleanOptions options, List<ScanResult> data)
@@ -48,6 +48,10 @@ namespace App.Dashboard
             {
                 CloseTabEvent(category);
             }
+            if (CloseEvent != null)
+            {
+                CloseEvent();
+            }
         }
 
         private void Clean(object window)
@@ -57,6 +61,14 @@ namespace App.Dashboard
                 ((Window)window).Close();
             }
             ((MainWindowViewModel)MainApplication.StartupWindow.DataContext).SectionNavigator.StartCleanCommand.Execute((eSuperSections)(int)category);
+            if (FinishCleanEvent != null)
+            {
+                FinishCleanEvent(category);
+            }
+            if (FinishCleaning != null)
+            {
+                FinishCleaning();
+            }
         }
     }
 }
