@@ -188,8 +188,8 @@ namespace App.Dashboard
 				this.Scanner.cbm(i);
 				this.Scanner.cbl((long)i);
 				this.Scanner.cbk(j.SubCategory);
-				// The current path is set again further down only for the listed sub-categories.
-				// For the others it keeps its previous value.
+				// The current path is set again further down: registry-style security items show
+				// root\key and the value name, every other item its full path.
 				this.Scanner.cbk(this.ScanDataContext.cyh(j.SubCategory));
 				this.Scanner.cbk(this.ScanDataContext.lbg(j.SubCategory));
 				switch (j.SubCategory)
@@ -206,6 +206,9 @@ namespace App.Dashboard
 				case eSubTypes.Sec_Registry:
 					// Registry-style items are shown as root\key followed by the value name.
 					this.Scanner.CurrentScanPath = string.Format("{0}\\{1} {2}", j.Root.ToString(), j.Key, j.Value);
+					break;
+				default:
+					this.Scanner.CurrentScanPath = j.FullPath;
 					break;
 				}
 				this.ift(CleanStage.InProgress);

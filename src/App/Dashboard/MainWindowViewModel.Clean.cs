@@ -544,6 +544,7 @@ namespace App.Dashboard
                     return;
                 }
                 ScanProgressTracker.ResetProgress();
+                Scanner.SetTotalCount(totalCount);
                 Scanner.SetProcessedSize(0L);
                 Scanner.CurrentScanPath = string.Empty;
             }
