@@ -7,7 +7,9 @@ public static partial class AppContext
         get { return fde; }
     }
 
-    /// <summary>The scan's folder list, null while no scan is limited to folders.</summary>
+    /// <summary>
+    /// The scan's folder list, null while no scan is limited to folders.
+    /// </summary>
     public static ScanPathList fek;
 
     public static AppUtilities ProcessHelper
@@ -16,7 +18,9 @@ public static partial class AppContext
     }
 }
 
-/// <summary>The folders a scan is limited to (AppContext.fek); no start sets one, so scans take their usual places.</summary>
+/// <summary>
+/// The folders a scan is limited to (AppContext.fek); no start sets one, so scans take their usual places.
+/// </summary>
 public sealed class ScanPathList
 {
     public readonly System.Collections.Generic.List<string> Paths = new System.Collections.Generic.List<string>();

@@ -9,12 +9,16 @@ public static partial class AppContext
 {
     public static readonly RecommendedOptimizer Optimizer = new RecommendedOptimizer();
 
-    /// <summary>True while an activation request runs (ActivateNowViewModel's worker).</summary>
+    /// <summary>
+    /// True while an activation request runs (ActivateNowViewModel's worker).
+    /// </summary>
     public static bool fdy;
 
     public static ElraRo.Settings.LastScanStore SettingsStore { get { return fdb; } }
 
-    /// <summary>Splits a price rounded to cents into its whole part and its cents: 59.40 gives 59 and 40.</summary>
+    /// <summary>
+    /// Splits a price rounded to cents into its whole part and its cents: 59.40 gives 59 and 40.
+    /// </summary>
     public static void SplitPrice(decimal price, ref int intpart, ref int decpart)
     {
         price = Math.Round(price, 2);
@@ -34,7 +38,9 @@ public static partial class AppContext
         return Math.Round(price * (100 - percent) / 100, 2);
     }
 
-    /// <summary>Records that the offer of this product is not to be shown again (setting "offerexcl_" + id).</summary>
+    /// <summary>
+    /// Records that the offer of this product is not to be shown again (setting "offerexcl_" + id).
+    /// </summary>
     public static void fez(string productId)
     {
         SetRegistryValue("offerexcl_" + productId, 1, RegistryValueKind.DWord);

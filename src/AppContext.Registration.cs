@@ -16,7 +16,9 @@ public static partial class AppContext
 
     public static cEnumsAll.LicenseType fer { get { return CurrentLicense; } }
 
-    /// <summary>Days left until the stored licence's date (lyy); none with nothing stored.</summary>
+    /// <summary>
+    /// Days left until the stored licence's date (lyy); none with nothing stored.
+    /// </summary>
     public static int GetRemainingTrialDays()
     {
         return (fdc.kug().lyy() - System.DateTime.Today).Days;

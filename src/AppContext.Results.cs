@@ -2,16 +2,22 @@ using System.Collections.Generic;
 using ElraRo.Base;
 using ElraRo.Settings;
 
-/// <summary>What SaveLastScanResults hands on after a scan or a clean.</summary>
+/// <summary>
+/// What SaveLastScanResults hands on after a scan or a clean.
+/// </summary>
 public static partial class AppContext
 {
-    /// <summary>Saves the scan results where the next start reads them (fil(), cRegModel.lyt()).</summary>
+    /// <summary>
+    /// Saves the scan results where the next start reads them (fil(), cRegModel.lyt()).
+    /// </summary>
     public static bool fez(List<ScanResult> results)
     {
         return fdd.dny(results, fil(), true);
     }
 
-    /// <summary>Saves the last-scan summary and sends its statistics to the notification service.</summary>
+    /// <summary>
+    /// Saves the last-scan summary and sends its statistics to the notification service.
+    /// </summary>
     public static bool fez(cLastScanSettings settings)
     {
         return CCleanerManager.SaveLastScanResult(settings);

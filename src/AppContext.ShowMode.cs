@@ -2,10 +2,14 @@ using ElraRo.Base;
 
 public static partial class AppContext
 {
-    /// <summary>How a copy without a licence is led to purchase when it cleans (setting showmode).</summary>
+    /// <summary>
+    /// How a copy without a licence is led to purchase when it cleans (setting showmode).
+    /// </summary>
     public static cEnumsAll.ShowMode CurrentShowMode { get { return (cEnumsAll.ShowMode)GetSetting("showmode", 0); } }
 
-    /// <summary>The prompt after a silent launch's scan (setting ppinag).</summary>
+    /// <summary>
+    /// The prompt after a silent launch's scan (setting ppinag).
+    /// </summary>
     public static cEnumsAll.NagPopup ljk()
     {
         return (cEnumsAll.NagPopup)GetSetting("ppinag", 0);

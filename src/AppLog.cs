@@ -118,7 +118,9 @@ public sealed class AppLog
         Write(fmt, args);
     }
 
-    /// <summary>Writes one line to a file of the caller's choice ("" = the log file).</summary>
+    /// <summary>
+    /// Writes one line to a file of the caller's choice ("" = the log file).
+    /// </summary>
     public void WriteLogLine(string text, string path, bool append)
     {
         lock (sync)

@@ -79,7 +79,9 @@ public static partial class AppLogger
         AppContext.ReleaseObject(obj);
     }
 
-    /// <summary>The main window, owner of the program's message boxes.</summary>
+    /// <summary>
+    /// The main window, owner of the program's message boxes.
+    /// </summary>
     public static System.Windows.Window GetOwnerWindow()
     {
         return System.Windows.Application.Current.MainWindow;

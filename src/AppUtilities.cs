@@ -29,7 +29,9 @@ public partial class AppUtilities
         return this.fsv(root);
     }
 
-    /// <summary>The process launcher (ProcessHelper.StartProcessExecution): starts file with arguments, waiting when asked.</summary>
+    /// <summary>
+    /// The process launcher (ProcessHelper.StartProcessExecution): starts file with arguments, waiting when asked.
+    /// </summary>
     public bool fsv(string file, string arguments = "", bool waitForExit = false, bool useShellExecute = true, bool logErrors = true)
     {
         try

@@ -1,6 +1,8 @@
 using ElraRo.Settings;
 
-/// <summary>The scan summary saved after a scan: in the last-scan store and at the notification service.</summary>
+/// <summary>
+/// The scan summary saved after a scan: in the last-scan store and at the notification service.
+/// </summary>
 public static class CCleanerManager
 {
     public static bool SaveLastScanResult(cLastScanSettings settings)

@@ -1,6 +1,8 @@
 using System;
 
-/// <summary>Gives back the memory of lists loaded for a scan.</summary>
+/// <summary>
+/// Gives back the memory of lists loaded for a scan.
+/// </summary>
 public static class CacheHelper
 {
     public static void cbx()

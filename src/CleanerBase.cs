@@ -23,13 +23,17 @@ public partial class CleanerBase
         return AppContext.StopRequested;
     }
 
-    /// <summary>Resets the pause state before a scan or clean (the stop flag is AppContext.StopRequested).</summary>
+    /// <summary>
+    /// Resets the pause state before a scan or clean (the stop flag is AppContext.StopRequested).
+    /// </summary>
     public void cce()
     {
         this.pauseRequested = false;
     }
 
-    /// <summary>True when the run is stopped; waits out a pause first when asked.</summary>
+    /// <summary>
+    /// True when the run is stopped; waits out a pause first when asked.
+    /// </summary>
     public bool cce(bool waitWhilePaused)
     {
         while (waitWhilePaused && this.PauseApp() && !this.StopApp())
@@ -39,7 +43,9 @@ public partial class CleanerBase
         return this.StopApp();
     }
 
-    /// <summary>Deletes a found file; with orFolder a found folder of that name is deleted too.</summary>
+    /// <summary>
+    /// Deletes a found file; with orFolder a found folder of that name is deleted too.
+    /// </summary>
     public bool cce(ScanResult item, bool orFolder)
     {
         try
@@ -63,7 +69,9 @@ public partial class CleanerBase
         }
     }
 
-    /// <summary>Stops a found service and deletes it (FileName holds the service name).</summary>
+    /// <summary>
+    /// Stops a found service and deletes it (FileName holds the service name).
+    /// </summary>
     public bool cce(ScanResult item)
     {
         try
@@ -101,7 +109,9 @@ public partial class CleanerBase
         }
     }
 
-    /// <summary>Deletes a found folder with everything in it.</summary>
+    /// <summary>
+    /// Deletes a found folder with everything in it.
+    /// </summary>
     public bool ccf(ScanResult item)
     {
         try

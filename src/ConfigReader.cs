@@ -1,10 +1,14 @@
 using System;
 using System.Net;
 
-/// <summary>Reads the text behind a URL (http, https or file); the program's one page fetcher.</summary>
+/// <summary>
+/// Reads the text behind a URL (http, https or file); the program's one page fetcher.
+/// </summary>
 public sealed class ConfigReader
 {
-    /// <summary>True with the text when the URL could be read; false (and "") otherwise.</summary>
+    /// <summary>
+    /// True with the text when the URL could be read; false (and "") otherwise.
+    /// </summary>
     public bool GetFileContent(string url, out string content)
     {
         content = "";

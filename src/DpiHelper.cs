@@ -9,7 +9,9 @@ public static class DpiHelper
 {
     private static double factor;
 
-    /// <summary>The screen's DPI over 96; 1 when it cannot be read.</summary>
+    /// <summary>
+    /// The screen's DPI over 96; 1 when it cannot be read.
+    /// </summary>
     public static double Factor
     {
         get

@@ -13,7 +13,9 @@ public static class EnumerableExtensions
     /// <summary>
     /// Reads a date and time written by ToDateTimeString; DateTime.MinValue when the text is not one.
     /// </summary>
-    /// <summary>The first count items.</summary>
+    /// <summary>
+    /// The first count items.
+    /// </summary>
     public static IEnumerable<T> ie<T>(this IEnumerable<T> items, int count)
     {
         return items.Take(count);

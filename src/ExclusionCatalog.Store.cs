@@ -49,7 +49,9 @@ public sealed partial class ExclusionCatalog
         return new List<string> { @"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\" + exe };
     }
 
-    /// <summary>RegistryExclusions.Add: saves a registry rule (hive, key, match type).</summary>
+    /// <summary>
+    /// RegistryExclusions.Add: saves a registry rule (hive, key, match type).
+    /// </summary>
     public ExclusionResult bwa(ExclusionItem item)
     {
         if (item.extension == null)
@@ -64,7 +66,9 @@ public sealed partial class ExclusionCatalog
         return bwa(item);
     }
 
-    /// <summary>PrivacyLogUpdater.AddExclusion: saves a found item so later scans skip it.</summary>
+    /// <summary>
+    /// PrivacyLogUpdater.AddExclusion: saves a found item so later scans skip it.
+    /// </summary>
     public ExclusionResult dgf(ScanResult result)
     {
         return TryAddExclusion(new ExclusionItem
@@ -86,15 +90,19 @@ public sealed partial class ExclusionCatalog
         return dgf(result);
     }
 
-    /// <summary>True when a saved exclusion covers the result: the same excluded item, or a
+    /// <summary>
+    /// True when a saved exclusion covers the result: the same excluded item, or a
     /// registry rule whose key equals (KeyExact, with its value name when it names one) or is
-    /// contained in (KeyContains) the result's key.</summary>
+    /// contained in (KeyContains) the result's key.
+    /// </summary>
     public bool dgg(ScanResult result)
     {
         return this.dgg(result, LoadSavedExclusions());
     }
 
-    /// <summary>The exclusion lists 1-8 (list 1 is the user's saved exclusions), as the registry scan checks them.</summary>
+    /// <summary>
+    /// The exclusion lists 1-8 (list 1 is the user's saved exclusions), as the registry scan checks them.
+    /// </summary>
     public List<ExclusionItem> AllExclusionLists()
     {
         return GetExclusionList1().Concat(GetExclusionList2()).Concat(GetExclusionList3()).Concat(GetExclusionList4())

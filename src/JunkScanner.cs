@@ -119,7 +119,9 @@ public sealed class JunkScanner : CleanerBase
         return part == eSubTypes.Disk_IETrace || part == eSubTypes.Disk_FFTrace || part == eSubTypes.Disk_CGTrace || part == eSubTypes.Disk_System;
     }
 
-    /// <summary>Scans the chosen parts; partDone is called after each part.</summary>
+    /// <summary>
+    /// Scans the chosen parts; partDone is called after each part.
+    /// </summary>
     public void StartJunkScan(Action<string> partDone)
     {
         this.Results = new List<ScanResult>();
@@ -187,7 +189,9 @@ public sealed class JunkScanner : CleanerBase
         }
     }
 
-    /// <summary>Deletes the found files, telling the start and each deleted file; returns the bytes freed.</summary>
+    /// <summary>
+    /// Deletes the found files, telling the start and each deleted file; returns the bytes freed.
+    /// </summary>
     public long CleanFoundItems(IEnumerable<ScanResult> items)
     {
         long freed = 0;

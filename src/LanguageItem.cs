@@ -1,4 +1,6 @@
-/// <summary>An entry of a language list on screen.</summary>
+/// <summary>
+/// An entry of a language list on screen.
+/// </summary>
 public sealed class LanguageItem
 {
     public int enum_Languages { get; set; }

@@ -10,7 +10,9 @@ public sealed class Localizer
 {
     private static Dictionary<string, string> table;
 
-    /// <summary>The folder of the shipped language files.</summary>
+    /// <summary>
+    /// The folder of the shipped language files.
+    /// </summary>
     public static string LanguageFolder
     {
         get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Languages"); }
@@ -33,14 +35,18 @@ public sealed class Localizer
         return LocalizedStrings.GetLocalizedString(key);
     }
 
-    /// <summary>Loads the table of the current language, English when that language has no file.</summary>
+    /// <summary>
+    /// Loads the table of the current language, English when that language has no file.
+    /// </summary>
     public void Load()
     {
         string file = Path.Combine(LanguageFolder, AppContext.Settings.LanguageCode + ".txt");
         table = ReadTable(File.Exists(file) ? file : Path.Combine(LanguageFolder, "en.txt"));
     }
 
-    /// <summary>Reads a "KEY=Text" file ('#' lines are comments); empty when the file is missing or unreadable.</summary>
+    /// <summary>
+    /// Reads a "KEY=Text" file ('#' lines are comments); empty when the file is missing or unreadable.
+    /// </summary>
     public static Dictionary<string, string> ReadTable(string path)
     {
         Dictionary<string, string> result = new Dictionary<string, string>();

@@ -6,7 +6,9 @@ using System.Windows.Data;
 
 public sealed partial class LogicalChildrenConverter
 {
-    /// <summary>The logical descendants of the bound element.</summary>
+    /// <summary>
+    /// The logical descendants of the bound element.
+    /// </summary>
     public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
     {
         DependencyObject parent = value as DependencyObject;

@@ -1,4 +1,6 @@
-/// <summary>The offer places whose clicks AppTrackingUtils reports.</summary>
+/// <summary>
+/// The offer places whose clicks AppTrackingUtils reports.
+/// </summary>
 public enum OfferSlot
 {
     SliderFreeClean,

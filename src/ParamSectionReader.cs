@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 
-/// <summary>Reads a parameter file of "[section]" headers followed by "key=value" lines.</summary>
+/// <summary>
+/// Reads a parameter file of "[section]" headers followed by "key=value" lines.
+/// </summary>
 public sealed class ParamSectionReader
 {
     private readonly string[] lines;
@@ -26,7 +28,9 @@ public sealed class ParamSectionReader
         return sections;
     }
 
-    /// <summary>The key/value pairs of one section, in file order; a key may come more than once.</summary>
+    /// <summary>
+    /// The key/value pairs of one section, in file order; a key may come more than once.
+    /// </summary>
     public List<KeyValuePair<string, string>> GetSectionPairs(string section)
     {
         List<KeyValuePair<string, string>> pairs = new List<KeyValuePair<string, string>>();

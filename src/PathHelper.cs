@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 
-/// <summary>The folders the security scan looks in, and file/folder existence.</summary>
+/// <summary>
+/// The folders the security scan looks in, and file/folder existence.
+/// </summary>
 public static class PathHelper
 {
     /// <summary>
@@ -35,26 +37,34 @@ public static class PathHelper
         return paths.Distinct(StringComparer.OrdinalIgnoreCase).ToList<string>();
     }
 
-    /// <summary>The Firefox profile folders of the current user.</summary>
+    /// <summary>
+    /// The Firefox profile folders of the current user.
+    /// </summary>
     public static List<string> cez()
     {
         return SubFolders(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Mozilla", "Firefox", "Profiles"), "*");
     }
 
-    /// <summary>The Chrome profile folders (Default, Profile N) of the current user.</summary>
+    /// <summary>
+    /// The Chrome profile folders (Default, Profile N) of the current user.
+    /// </summary>
     public static List<string> cfa()
     {
         string userData = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Google", "Chrome", "User Data");
         return SubFolders(userData, "Default").Concat(SubFolders(userData, "Profile *")).ToList<string>();
     }
 
-    /// <summary>True when the file exists.</summary>
+    /// <summary>
+    /// True when the file exists.
+    /// </summary>
     public static bool cfa(string path)
     {
         return File.Exists(path);
     }
 
-    /// <summary>True when the folder exists.</summary>
+    /// <summary>
+    /// True when the folder exists.
+    /// </summary>
     public static bool cfb(string path)
     {
         return Directory.Exists(path);

@@ -37,7 +37,9 @@ public sealed class ProgramSettings
         }
     }
 
-    /// <summary>The chosen language's code (setting "lang"), English by default.</summary>
+    /// <summary>
+    /// The chosen language's code (setting "lang"), English by default.
+    /// </summary>
     public string LanguageCode
     {
         get { return AppContext.GetSetting("lang", "en"); }
@@ -63,7 +65,9 @@ public sealed class ProgramSettings
         }
     }
 
-    /// <summary>Stores the current language and reloads the text table.</summary>
+    /// <summary>
+    /// Stores the current language and reloads the text table.
+    /// </summary>
     public void Save()
     {
         if (currentLanguage != null)
@@ -75,7 +79,9 @@ public sealed class ProgramSettings
 
     private List<Scan_Type_Results> scanTypes;
 
-    /// <summary>The scan types the settings dialog chose (ScanTypes.xml); null until chosen.</summary>
+    /// <summary>
+    /// The scan types the settings dialog chose (ScanTypes.xml); null until chosen.
+    /// </summary>
     public List<Scan_Type_Results> GetScanTypes()
     {
         if (scanTypes == null && File.Exists(ScanTypesPath))

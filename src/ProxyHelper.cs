@@ -2,10 +2,14 @@ using System;
 using System.ServiceModel;
 using FENRIREL.UserPlanInfoService;
 
-/// <summary>Calls one operation of the notification service (NotifyClient) at the address it is given.</summary>
+/// <summary>
+/// Calls one operation of the notification service (NotifyClient) at the address it is given.
+/// </summary>
 public sealed class ProxyHelper<TIn, TOut> where TOut : class
 {
-    /// <summary>Sends item to the named INotify operation at the address key; result tells whether a reply came.</summary>
+    /// <summary>
+    /// Sends item to the named INotify operation at the address key; result tells whether a reply came.
+    /// </summary>
     public TOut ProductLastScanDetails(string key, string operation, TIn item, string extra, ref bool result)
     {
         NotifyClient client = new NotifyClient(new BasicHttpBinding(), new EndpointAddress(key));

@@ -11,25 +11,39 @@ using ElraRo.SecBase;
 /// </summary>
 public sealed partial class RegistryCleaner
 {
-    /// <summary>The name the registry scan lists a key's default (unnamed) value under.</summary>
+    /// <summary>
+    /// The name the registry scan lists a key's default (unnamed) value under.
+    /// </summary>
     public const string winDefault = "(Default)";
 
-    /// <summary>Called with the number of registry items before the registry fix starts.</summary>
+    /// <summary>
+    /// Called with the number of registry items before the registry fix starts.
+    /// </summary>
     public Action<int> OnFix_RegList_Start;
 
-    /// <summary>Called after each registry item with the running count and the item.</summary>
+    /// <summary>
+    /// Called after each registry item with the running count and the item.
+    /// </summary>
     public Action<int, ScanResult> OnFix_RegList_Result;
 
-    /// <summary>Called when the registry fix loop ends.</summary>
+    /// <summary>
+    /// Called when the registry fix loop ends.
+    /// </summary>
     public Action<bool> OnFix_RegList_Finish;
 
-    /// <summary>The results of the last scan (the engine's data that the screens show and clean).</summary>
+    /// <summary>
+    /// The results of the last scan (the engine's data that the screens show and clean).
+    /// </summary>
     public List<ScanResult> Data { get; set; } = new List<ScanResult>();
 
-    /// <summary>The security (malware) scanner and cleaner of the engine.</summary>
+    /// <summary>
+    /// The security (malware) scanner and cleaner of the engine.
+    /// </summary>
     public SecurityScanner SecurityScan { get; } = new SecurityScanner();
 
-    /// <summary>Clears the pause and stop state left from an earlier scan or clean.</summary>
+    /// <summary>
+    /// Clears the pause and stop state left from an earlier scan or clean.
+    /// </summary>
     public void PrepareForClean()
     {
         this.cce();

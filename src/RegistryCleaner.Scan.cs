@@ -58,12 +58,16 @@ public sealed partial class RegistryCleaner
 
     private readonly HashSet<eSubTypes> registrySections = new HashSet<eSubTypes>();
 
-    /// <summary>The security signatures found so far, in order (an nMalwareId is a place in it, from 1).</summary>
+    /// <summary>
+    /// The security signatures found so far, in order (an nMalwareId is a place in it, from 1).
+    /// </summary>
     private readonly List<string> signatures = new List<string>();
 
     private bool registryScanEnabled;
 
-    /// <summary>The one scan worker: a second StartScan while it runs is refused (RunWorkerAsync throws).</summary>
+    /// <summary>
+    /// The one scan worker: a second StartScan while it runs is refused (RunWorkerAsync throws).
+    /// </summary>
     private readonly BackgroundWorker scanWorker = new BackgroundWorker { WorkerSupportsCancellation = true };
 
     public RegistryCleaner()
@@ -89,7 +93,9 @@ public sealed partial class RegistryCleaner
         this.DiskScan = new JunkScanner();
     }
 
-    /// <summary>Every part of the scan (all chosen by default: the dashboard's saved choice starts from it).</summary>
+    /// <summary>
+    /// Every part of the scan (all chosen by default: the dashboard's saved choice starts from it).
+    /// </summary>
     public List<Scan_Type_Results> ScanTypes { get; private set; }
 
     public List<Scan_Type_Results> cwt { get { return this.ScanTypes; } }
@@ -106,7 +112,9 @@ public sealed partial class RegistryCleaner
 
     public WebScanner ScanEngine { get { return this.WebScan; } }
 
-    /// <summary>1 when the last scan left a part of the registry or junk scan out (a quick scan), else 0.</summary>
+    /// <summary>
+    /// 1 when the last scan left a part of the registry or junk scan out (a quick scan), else 0.
+    /// </summary>
     public int ScanMode { get; private set; }
 
     public int cxf { get { return this.ScanMode; } }
@@ -384,7 +392,9 @@ public sealed partial class RegistryCleaner
         }
     }
 
-    /// <summary>The keys a location names, each '*' standing for every subkey at that level.</summary>
+    /// <summary>
+    /// The keys a location names, each '*' standing for every subkey at that level.
+    /// </summary>
     private static IEnumerable<string> KeysOf(RegistryKey hive, string pattern)
     {
         int star = pattern.IndexOf('*');
@@ -400,7 +410,9 @@ public sealed partial class RegistryCleaner
         }
     }
 
-    /// <summary>True when the text names a full path (quoted, with arguments or an icon index) that no longer exists.</summary>
+    /// <summary>
+    /// True when the text names a full path (quoted, with arguments or an icon index) that no longer exists.
+    /// </summary>
     public static bool IsMissing(string text)
     {
         string path = Environment.ExpandEnvironmentVariables(text ?? "").Trim();

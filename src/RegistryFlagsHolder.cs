@@ -1,4 +1,6 @@
-/// <summary>The registry view a scan location is read in.</summary>
+/// <summary>
+/// The registry view a scan location is read in.
+/// </summary>
 public static class RegistryFlagsHolder
 {
     public enum RegistryFlags

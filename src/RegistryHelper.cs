@@ -1,6 +1,8 @@
 using Microsoft.Win32;
 
-/// <summary>Opens a registry hive in a chosen view (32-bit, 64-bit or the process default).</summary>
+/// <summary>
+/// Opens a registry hive in a chosen view (32-bit, 64-bit or the process default).
+/// </summary>
 public static class RegistryHelper
 {
     public enum RegistryViewKind

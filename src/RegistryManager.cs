@@ -1,6 +1,8 @@
 using Microsoft.Win32;
 
-/// <summary>The settings store under another name: hands on to AppContext's store.</summary>
+/// <summary>
+/// The settings store under another name: hands on to AppContext's store.
+/// </summary>
 public static class RegistryManager
 {
     public static bool SetValue<T>(string name, T value, RegistryValueKind kind)
@@ -9,7 +11,9 @@ public static class RegistryManager
     }
 }
 
-/// <summary>Names of settings written through RegistryManager.</summary>
+/// <summary>
+/// Names of settings written through RegistryManager.
+/// </summary>
 public static class ApplicationRegistry
 {
     public const string ScanResult_TotalErrorCount = "ScanResult_TotalErrorCount";

@@ -9,7 +9,9 @@ public sealed partial class RegistrySectionCleaner
 {
     private readonly ShortcutHelper fileManager = new ShortcutHelper();
 
-    /// <summary>Called after each item with the running count (= RegistryCleaner.OnFix_RegList_Result).</summary>
+    /// <summary>
+    /// Called after each item with the running count (= RegistryCleaner.OnFix_RegList_Result).
+    /// </summary>
     public Action<int, ScanResult> OnFix_RegList_Result;
 
     private static string DefaultValueName

@@ -10,7 +10,9 @@ public sealed class RegistrySettingsStore
 {
     private System.Collections.Generic.Dictionary<string, string> defaults;
 
-    /// <summary>The shipped defaults (Defaults.txt beside the program) of the string settings such as the URLs.</summary>
+    /// <summary>
+    /// The shipped defaults (Defaults.txt beside the program) of the string settings such as the URLs.
+    /// </summary>
     public string Default(string name)
     {
         if (defaults == null)
@@ -21,7 +23,9 @@ public sealed class RegistrySettingsStore
         return defaults.TryGetValue(name, out value) ? value : "";
     }
 
-    /// <summary>A string setting, or its shipped default.</summary>
+    /// <summary>
+    /// A string setting, or its shipped default.
+    /// </summary>
     public string GetString(string name)
     {
         return Get(name, Default(name));
@@ -32,7 +36,9 @@ public sealed class RegistrySettingsStore
         Set("reminder", when.ToString("o"), RegistryValueKind.String);
     }
 
-    /// <summary>The stored value converted to T, or def when the value is missing or does not convert.</summary>
+    /// <summary>
+    /// The stored value converted to T, or def when the value is missing or does not convert.
+    /// </summary>
     public T Get<T>(string name, T def)
     {
         try
@@ -64,7 +70,9 @@ public sealed class RegistrySettingsStore
         }
     }
 
-    /// <summary>The stored value; for a string setting with nothing stored, its shipped default.</summary>
+    /// <summary>
+    /// The stored value; for a string setting with nothing stored, its shipped default.
+    /// </summary>
     public T Get<T>(string name)
     {
         return typeof(T) == typeof(string) ? (T)(object)GetString(name) : Get(name, default(T));
@@ -77,10 +85,16 @@ public sealed class RegistrySettingsStore
             object data = value;
             switch (kind)
             {
-                case RegistryValueKind.DWord: data = Convert.ToInt32(value); break;
-                case RegistryValueKind.QWord: data = Convert.ToInt64(value); break;
+                case RegistryValueKind.DWord:
+                    data = Convert.ToInt32(value);
+                    break;
+                case RegistryValueKind.QWord:
+                    data = Convert.ToInt64(value);
+                    break;
                 case RegistryValueKind.String:
-                case RegistryValueKind.ExpandString: data = value == null ? "" : value.ToString(); break;
+                case RegistryValueKind.ExpandString:
+                    data = value == null ? "" : value.ToString();
+                    break;
             }
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(AppContext.SettingsKey))
             {

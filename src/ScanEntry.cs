@@ -1,6 +1,8 @@
 using ElraRo.Base;
 
-/// <summary>One language the program offers, as listed in Languages/Languages.txt.</summary>
+/// <summary>
+/// One language the program offers, as listed in Languages/Languages.txt.
+/// </summary>
 public sealed class ScanEntry
 {
     public string Signature { get; set; }

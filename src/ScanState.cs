@@ -25,19 +25,25 @@ public sealed class ScanState
         return this.connection;
     }
 
-    /// <summary>The current connection (null before one is opened).</summary>
+    /// <summary>
+    /// The current connection (null before one is opened).
+    /// </summary>
     public SQLiteConnection chg()
     {
         return this.connection;
     }
 
-    /// <summary>Opens the existing database at path for reading.</summary>
+    /// <summary>
+    /// Opens the existing database at path for reading.
+    /// </summary>
     public SQLiteConnection chg(string path)
     {
         return this.chf(path, false, true, true, "", "");
     }
 
-    /// <summary>The first column of the first row as a number; 0 when there is no row.</summary>
+    /// <summary>
+    /// The first column of the first row as a number; 0 when there is no row.
+    /// </summary>
     public int kza(string sql)
     {
         using (SQLiteCommand command = new SQLiteCommand(sql, this.Open()))

@@ -1,4 +1,6 @@
-/// <summary>The time each part of a scan took, as ScanStatusService sends it.</summary>
+/// <summary>
+/// The time each part of a scan took, as ScanStatusService sends it.
+/// </summary>
 public sealed class ScanTimeLog
 {
     public long SecurityTime { get; set; }

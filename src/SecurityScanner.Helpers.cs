@@ -29,7 +29,9 @@ public sealed partial class SecurityScanner
 
     private sealed partial class ServiceScanContext
     {
-        /// <summary>Reports the listed service when it is installed.</summary>
+        /// <summary>
+        /// Reports the listed service when it is installed.
+        /// </summary>
         public void eef(string serviceName)
         {
             SecurityScanner.ServiceScanContext.ServiceScanNode node = new SecurityScanner.ServiceScanContext.ServiceScanNode();
@@ -83,7 +85,9 @@ public sealed partial class SecurityScanner
 
     private sealed partial class StartupScanContext
     {
-        /// <summary>Reports a startup item whose name or program file is listed.</summary>
+        /// <summary>
+        /// Reports a startup item whose name or program file is listed.
+        /// </summary>
         public void efz(cStartupItem item)
         {
             SecurityScanner.StartupScanContext.StartupItemClosureTwo closure = new SecurityScanner.StartupScanContext.StartupItemClosureTwo();
@@ -99,7 +103,9 @@ public sealed partial class SecurityScanner
 
     private sealed partial class StartupFolderScanContext
     {
-        /// <summary>Adds the listed folders under one base folder.</summary>
+        /// <summary>
+        /// Adds the listed folders under one base folder.
+        /// </summary>
         public void efi(string basePath)
         {
             SecurityScanner.StartupFolderScanContext.StartupFolderPathClosure closure = new SecurityScanner.StartupFolderScanContext.StartupFolderPathClosure();
@@ -108,7 +114,9 @@ public sealed partial class SecurityScanner
             this.Paths.AddRange((this.Scanner.FolderNames ?? new List<string>()).Select((string name) => System.IO.Path.Combine(closure.Path, name).ToLower()));
         }
 
-        /// <summary>True when the startup item's program lies in one of the listed folders.</summary>
+        /// <summary>
+        /// True when the startup item's program lies in one of the listed folders.
+        /// </summary>
         public bool efi(cStartupItem item)
         {
             SecurityScanner.StartupFolderScanContext.StartupItemClosure closure = new SecurityScanner.StartupFolderScanContext.StartupItemClosure();
@@ -174,13 +182,17 @@ public sealed partial class SecurityScanner
     {
         internal sealed partial class IeKeyClosure
         {
-            /// <summary>True for the value names that can hold a start or search page.</summary>
+            /// <summary>
+            /// True for the value names that can hold a start or search page.
+            /// </summary>
             public bool egs(string valueName)
             {
                 return this.Context.ValueNameRegex.IsMatch(valueName);
             }
 
-            /// <summary>Reports a value whose text matches a listed url.</summary>
+            /// <summary>
+            /// Reports a value whose text matches a listed url.
+            /// </summary>
             public void lfl(string valueName)
             {
                 string data = this.Key.GetValue(valueName) as string;

@@ -13,20 +13,36 @@ public sealed partial class SecurityScanner
 		return this.Results.Count(r => r.Cleaned == 0);
 	}
 
-	/// <summary>The dashboard's sub-type of a security scan type: the SubCategory its results are filed under.</summary>
+	/// <summary>
+	/// The dashboard's sub-type of a security scan type: the SubCategory its results are filed under.
+	/// </summary>
 	public static eSubTypes SubTypeOf(eSecScanType type)
 	{
 		switch (type)
 		{
-			case eSecScanType.Files: case eSecScanType.Folders: return eSubTypes.Sec_File_Folders;
-			case eSecScanType.Services: return eSubTypes.Sec_Services;
-			case eSecScanType.Softwares: case eSecScanType.Products: return eSubTypes.Sec_Softwares;
-			case eSecScanType.RegKeyVal: case eSecScanType.RegCLSID: return eSubTypes.Sec_Registry;
-			case eSecScanType.Startuptasks: return eSubTypes.Sec_Startup;
-			case eSecScanType.ChromeExtensions: case eSecScanType.ChromeFiles: return eSubTypes.Sec_GC;
-			case eSecScanType.FireFoxExtensions: case eSecScanType.FireFoxFiles: return eSubTypes.Sec_FF;
-			case eSecScanType.IEUrls: return eSubTypes.Sec_IE;
-			default: return eSubTypes.None;
+			case eSecScanType.Files:
+			case eSecScanType.Folders:
+			    return eSubTypes.Sec_File_Folders;
+			case eSecScanType.Services:
+			    return eSubTypes.Sec_Services;
+			case eSecScanType.Softwares:
+			case eSecScanType.Products:
+			    return eSubTypes.Sec_Softwares;
+			case eSecScanType.RegKeyVal:
+			case eSecScanType.RegCLSID:
+			    return eSubTypes.Sec_Registry;
+			case eSecScanType.Startuptasks:
+			    return eSubTypes.Sec_Startup;
+			case eSecScanType.ChromeExtensions:
+			case eSecScanType.ChromeFiles:
+			    return eSubTypes.Sec_GC;
+			case eSecScanType.FireFoxExtensions:
+			case eSecScanType.FireFoxFiles:
+			    return eSubTypes.Sec_FF;
+			case eSecScanType.IEUrls:
+			    return eSubTypes.Sec_IE;
+			default:
+			    return eSubTypes.None;
 		}
 	}
 
@@ -136,8 +152,18 @@ public sealed partial class SecurityScanner
 	}
 }
 
-/// <summary>The security parts chosen for the scan, as the dashboard reads them back from the scanner.</summary>
+/// <summary>
+/// The security parts chosen for the scan, as the dashboard reads them back from the scanner.
+/// </summary>
 public sealed class SecurityOptions
 {
-	public bool FileFolders, Registry, Softwares, Services, Startup, InternetExplorer, Chrome, Firefox, Browsers;
+	public bool FileFolders;
+	public bool Registry;
+	public bool Softwares;
+	public bool Services;
+	public bool Startup;
+	public bool InternetExplorer;
+	public bool Chrome;
+	public bool Firefox;
+	public bool Browsers;
 }

@@ -485,7 +485,9 @@ public sealed class SettingsModel : NotifyBase
         get { return _strPassword; }
         set { _strPassword = value; RaisePropertyChanged("Password"); }
     }
-    /// <summary>The settings dialog's "close on exit" choice (setting closeonexit).</summary>
+    /// <summary>
+    /// The settings dialog's "close on exit" choice (setting closeonexit).
+    /// </summary>
     public bool CloseOnExit { get; set; }
 
     internal void ReloadLanguages()

@@ -1,7 +1,9 @@
 using System;
 using ElraRo.Base;
 
-/// <summary>The special folders the result pages open programs from (the 32-bit system folder's regedit).</summary>
+/// <summary>
+/// The special folders the result pages open programs from (the 32-bit system folder's regedit).
+/// </summary>
 public static partial class SizeFormatter
 {
     public static string ctu(cEnumsAll.akp folder)
@@ -19,9 +21,18 @@ namespace ElraRo.Base
 {
     public sealed partial class cEnumsAll
     {
-        /// <summary>The 32-bit system folder (SysWOW64 on a 64-bit Windows), under both callers' names.</summary>
-        public enum akp { SysWOW64, Reg32 = SysWOW64 }
+        /// <summary>
+        /// The 32-bit system folder (SysWOW64 on a 64-bit Windows), under both callers' names.
+        /// </summary>
+        public enum akp
+        {
+            SysWOW64,
+            Reg32 = SysWOW64
+        }
 
-        public enum FolderType { SystemX86 }
+        public enum FolderType
+        {
+            SystemX86
+        }
     }
 }

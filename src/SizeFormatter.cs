@@ -1,10 +1,14 @@
 using System;
 using ElraRo.Base;
 
-/// <summary>System facts used by the scans.</summary>
+/// <summary>
+/// System facts used by the scans.
+/// </summary>
 public static partial class SizeFormatter
 {
-    /// <summary>The Windows architecture (X64 on a 64-bit system).</summary>
+    /// <summary>
+    /// The Windows architecture (X64 on a 64-bit system).
+    /// </summary>
     public static cEnumsAll.ProcessorArchitecture kzs()
     {
         return Environment.Is64BitOperatingSystem ? cEnumsAll.ProcessorArchitecture.X64 : cEnumsAll.ProcessorArchitecture.X86;
@@ -15,7 +19,9 @@ public static partial class SizeFormatter
         return kzs();
     }
 
-    /// <summary>Whether a network connection is up (the recommendation needs the internet).</summary>
+    /// <summary>
+    /// Whether a network connection is up (the recommendation needs the internet).
+    /// </summary>
     public static bool IsInternetAvailable()
     {
         return System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable();

@@ -8,7 +8,9 @@ using ElraRo.SecBase;
 /// </summary>
 public sealed class StartupDatabase
 {
-    /// <summary>Fills data (a Dictionary&lt;int, List&lt;string&gt;&gt; keyed by table) with the names; false when they cannot be read.</summary>
+    /// <summary>
+    /// Fills data (a Dictionary&lt;int, List&lt;string&gt;&gt; keyed by table) with the names; false when they cannot be read.
+    /// </summary>
     public bool exy<T>(ref T data, cEnumsAll.eDatabaseUpdateTables table)
     {
         eSecScanType scanType;

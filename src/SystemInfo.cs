@@ -1,12 +1,16 @@
 using System;
 using Microsoft.Win32;
 
-/// <summary>What the program shows of the system (AppContext.fdg = AppContext.WinInfo = AppContext.oLog).</summary>
+/// <summary>
+/// What the program shows of the system (AppContext.fdg = AppContext.WinInfo = AppContext.oLog).
+/// </summary>
 public sealed class SystemInfo
 {
     private string os;
 
-    /// <summary>The Windows product name; null when it cannot be read (the text table's IDS_OSNAME stands in).</summary>
+    /// <summary>
+    /// The Windows product name; null when it cannot be read (the text table's IDS_OSNAME stands in).
+    /// </summary>
     public string OS
     {
         get
@@ -29,7 +33,9 @@ public sealed class SystemInfo
         }
     }
 
-    /// <summary>The product name shown in "... for Windows".</summary>
+    /// <summary>
+    /// The product name shown in "... for Windows".
+    /// </summary>
     public string kpu()
     {
         return AppContext.fho();

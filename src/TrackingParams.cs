@@ -1,4 +1,6 @@
-/// <summary>The tracking and page parameters of the runtime parameter file.</summary>
+/// <summary>
+/// The tracking and page parameters of the runtime parameter file.
+/// </summary>
 public sealed class TrackingParams
 {
     private string _utmSource;

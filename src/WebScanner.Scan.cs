@@ -93,7 +93,9 @@ public sealed partial class WebScanner
 		}
 	}
 
-	/// <summary>Opens the browser at the extension's page (install or enable); the item counts as fixed once launched.</summary>
+	/// <summary>
+	/// Opens the browser at the extension's page (install or enable); the item counts as fixed once launched.
+	/// </summary>
 	private bool FixScanResult(ScanResult result, ref int fixedCount)
 	{
 		if (this.StopApp())
@@ -114,7 +116,9 @@ public sealed partial class WebScanner
 	}
 }
 
-/// <summary>The browsers the web scan looks at, and whether each is chosen.</summary>
+/// <summary>
+/// The browsers the web scan looks at, and whether each is chosen.
+/// </summary>
 public sealed class ScanProgressSettings
 {
 	private readonly List<ScanProgressItem> items = new List<ScanProgressItem>
@@ -142,12 +146,16 @@ public sealed class ScanProgressItem
 	public bool Enabled;
 }
 
-/// <summary>The web scan's state holder; nothing in the scanner reads it yet.</summary>
+/// <summary>
+/// The web scan's state holder; nothing in the scanner reads it yet.
+/// </summary>
 public sealed class WebScanState
 {
 }
 
-/// <summary>A browser the web scan knows.</summary>
+/// <summary>
+/// A browser the web scan knows.
+/// </summary>
 public sealed class AppEntry
 {
 	public eBrowserType Browser;
@@ -177,7 +185,9 @@ public sealed class ExtensionManager
 	}
 }
 
-/// <summary>The program's extension in one browser: its status read here, or as a web card holds it.</summary>
+/// <summary>
+/// The program's extension in one browser: its status read here, or as a web card holds it.
+/// </summary>
 public class BrowserExtension
 {
 	public BrowserExtension()
@@ -213,7 +223,10 @@ public class BrowserExtension
 						return (int)eExtensionStatus.BrowserNotInstalled;
 					}
 				}
-				using (RegistryKey key = id == "" ? null : Registry.LocalMachine.OpenSubKey(bho + id)) found = key != null;
+				using (RegistryKey key = id == "" ? null : Registry.LocalMachine.OpenSubKey(bho + id))
+				{
+					found = key != null;
+				}
 				break;
 			case eBrowserType.Firefox:
 				if (PathHelper.cez().Count == 0)

@@ -9,7 +9,9 @@ using System.Xml.Serialization;
 /// </summary>
 public sealed class XmlStore
 {
-    /// <summary>Saves obj as XML to path, replacing the file. Every caller passes true for the flag; it changes nothing here.</summary>
+    /// <summary>
+    /// Saves obj as XML to path, replacing the file. Every caller passes true for the flag; it changes nothing here.
+    /// </summary>
     public bool dny<T>(T obj, string path, bool overwrite)
     {
         try
@@ -41,7 +43,9 @@ public sealed class XmlStore
         return dny(list, path, true);
     }
 
-    /// <summary>Loads a T from an XML file; false (obj untouched) when the file is missing or unreadable.</summary>
+    /// <summary>
+    /// Loads a T from an XML file; false (obj untouched) when the file is missing or unreadable.
+    /// </summary>
     public bool LoadFromFile<T>(ref T obj, string path)
     {
         try
@@ -63,7 +67,9 @@ public sealed class XmlStore
         }
     }
 
-    /// <summary>A serialized List&lt;T&gt;, given as XML text or as the path of an XML file; empty on failure.</summary>
+    /// <summary>
+    /// A serialized List&lt;T&gt;, given as XML text or as the path of an XML file; empty on failure.
+    /// </summary>
     public IEnumerable<T> dnz<T>(string xmlOrPath)
     {
         List<T> list = null;

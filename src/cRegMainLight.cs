@@ -25,7 +25,9 @@ public class cRegMainLight
         e_Reg_Default_OpenKeyDisp
     }
 
-    /// <summary>Root from its name, long ("HKEY_CURRENT_USER") or short ("HKCU").</summary>
+    /// <summary>
+    /// Root from its name, long ("HKEY_CURRENT_USER") or short ("HKCU").
+    /// </summary>
     public static ROOT_KEY lzo(string root)
     {
         switch (root.Trim().ToUpperInvariant())
@@ -58,7 +60,9 @@ public class cRegMainLight
         return AppContext.fde.fsv(root).OpenSubKey(key, writable);
     }
 
-    /// <summary>True when the key exists.</summary>
+    /// <summary>
+    /// True when the key exists.
+    /// </summary>
     public bool lzj(ROOT_KEY root, string key)
     {
         using (RegistryKey registryKey = Open(root, key, false))
@@ -67,7 +71,9 @@ public class cRegMainLight
         }
     }
 
-    /// <summary>True when the key holds the named value.</summary>
+    /// <summary>
+    /// True when the key holds the named value.
+    /// </summary>
     public bool lzr(ROOT_KEY root, string key, string value)
     {
         using (RegistryKey registryKey = Open(root, key, false))
@@ -81,7 +87,9 @@ public class cRegMainLight
         return this.kkx(root, key);
     }
 
-    /// <summary>True when the key exists and has subkeys.</summary>
+    /// <summary>
+    /// True when the key exists and has subkeys.
+    /// </summary>
     public bool kkx(ROOT_KEY root, string key)
     {
         using (RegistryKey registryKey = Open(root, key, false))
@@ -95,7 +103,9 @@ public class cRegMainLight
         return this.klc(root, key, value);
     }
 
-    /// <summary>The value as text; empty when the key or the value is missing.</summary>
+    /// <summary>
+    /// The value as text; empty when the key or the value is missing.
+    /// </summary>
     public string klc(ROOT_KEY root, string key, string value)
     {
         using (RegistryKey registryKey = Open(root, key, false))
@@ -110,7 +120,9 @@ public class cRegMainLight
         return this.klb(root, key);
     }
 
-    /// <summary>Deletes the key with all its subkeys; false when it is missing or cannot be deleted.</summary>
+    /// <summary>
+    /// Deletes the key with all its subkeys; false when it is missing or cannot be deleted.
+    /// </summary>
     public bool klb(ROOT_KEY root, string key)
     {
         try
@@ -130,7 +142,9 @@ public class cRegMainLight
         return this.lzt(root, key, value);
     }
 
-    /// <summary>Deletes one value; false when the key or the value is missing.</summary>
+    /// <summary>
+    /// Deletes one value; false when the key or the value is missing.
+    /// </summary>
     public bool lzt(ROOT_KEY root, string key, string value)
     {
         try
@@ -157,7 +171,9 @@ public class cRegMainLight
         return this.kkw(root, key, name, data);
     }
 
-    /// <summary>Writes a string value, creating the key when needed.</summary>
+    /// <summary>
+    /// Writes a string value, creating the key when needed.
+    /// </summary>
     public bool kkw(ROOT_KEY root, string key, string name, string data)
     {
         try
@@ -180,7 +196,9 @@ public class cRegMainLight
         return this.OpenWithShell(path, OpenMode.e_Reg_Default_OpenKeyDisp);
     }
 
-    /// <summary>Opens a program, folder or document through the shell.</summary>
+    /// <summary>
+    /// Opens a program, folder or document through the shell.
+    /// </summary>
     public bool OpenWithShell(string path, OpenMode mode)
     {
         return AppContext.fde.fsv(path);
@@ -191,7 +209,9 @@ public class cRegMainLight
         return this.SetLastKey(keyPath);
     }
 
-    /// <summary>Sets the key that regedit shows when it opens next.</summary>
+    /// <summary>
+    /// Sets the key that regedit shows when it opens next.
+    /// </summary>
     public bool SetLastKey(string keyPath)
     {
         try

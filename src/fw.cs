@@ -2,7 +2,9 @@ using System;
 using System.Drawing;
 using System.Reflection;
 
-/// <summary>The program's own icon, as drawn on the menu header.</summary>
+/// <summary>
+/// The program's own icon, as drawn on the menu header.
+/// </summary>
 public static class fw
 {
     public static Icon bym()

@@ -9,7 +9,9 @@ namespace TAFactory.IconPack
 {
     public static class IconHelper
     {
-        /// <summary>Each image of an .ico file as an Icon; for other files the one icon the shell gives.</summary>
+        /// <summary>
+        /// Each image of an .ico file as an Icon; for other files the one icon the shell gives.
+        /// </summary>
         public static List<Icon> ExtractAllIcons(string path)
         {
             List<Icon> icons = new List<Icon>();

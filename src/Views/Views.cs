@@ -140,7 +140,9 @@ namespace App.Dashboard
         }
     }
 
-    /// <summary>The settings dialog: the choices of the main window's SettingsModel, saved by its SaveSettingsCommand.</summary>
+    /// <summary>
+    /// The settings dialog: the choices of the main window's SettingsModel, saved by its SaveSettingsCommand.
+    /// </summary>
     public partial class SettingsWindow : Window
     {
         public SettingsWindow(MainWindowViewModel main)

@@ -18,7 +18,9 @@ namespace ServiceStandIn
         cRetCode ProductScanInfo(ProdInfoScanInsert oProdInfoScanInsert);
     }
 
-    /// <summary>The scan record, kept whole as received (its members are only written to the log).</summary>
+    /// <summary>
+    /// The scan record, kept whole as received (its members are only written to the log).
+    /// </summary>
     [DataContract(Name = "ProdInfoScanInsert", Namespace = "http://schemas.datacontract.org/2004/07/wcfNotificationSrv")]
     public sealed class ProdInfoScanInsert : IExtensibleDataObject
     {

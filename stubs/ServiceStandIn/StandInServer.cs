@@ -24,13 +24,17 @@ namespace ServiceStandIn
         private readonly string logPath;
         private readonly List<KeyValuePair<string, string>> entries;
 
-        /// <summary>StandInData in the folder the program (or test) runs from.</summary>
+        /// <summary>
+        /// StandInData in the folder the program (or test) runs from.
+        /// </summary>
         public static string DefaultDataFolder
         {
             get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StandInData"); }
         }
 
-        /// <summary>A server on the port, answering from the data folder; the notification calls go to logPath (default: notify.log there).</summary>
+        /// <summary>
+        /// A server on the port, answering from the data folder; the notification calls go to logPath (default: notify.log there).
+        /// </summary>
         public StandInServer(int port, string dataFolder, string logPath = null)
         {
             this.port = port;
@@ -113,7 +117,9 @@ namespace ServiceStandIn
             return text == null ? null : Encoding.UTF8.GetBytes(text.Replace("\\n", "\n"));
         }
 
-        /// <summary>The signature database: the program's schema with the data file's version ("db.version") and rows ("db.&lt;table&gt;").</summary>
+        /// <summary>
+        /// The signature database: the program's schema with the data file's version ("db.version") and rows ("db.&lt;table&gt;").
+        /// </summary>
         private byte[] BuildDatabase()
         {
             string file = Path.Combine(Path.GetTempPath(), "StandInSignatures" + Guid.NewGuid().ToString("N") + ".db");

@@ -24,7 +24,8 @@ public sealed class ScanRunTests : IDisposable
     private const string RunKey = @"Software\Microsoft\Windows\CurrentVersion\Run";
     private readonly string folder = Path.Combine(Path.GetTempPath(), "prd-scan-" + Guid.NewGuid().ToString("N"));
     private readonly string name = "prd-" + Guid.NewGuid().ToString("N");
-    private readonly string temp, local;
+    private readonly string temp;
+    private readonly string local;
     // Mono takes LocalApplicationData (where PathHelper.cfa finds Chrome's profiles) from XDG_DATA_HOME.
     private static readonly string[] Variables = { "TEMP", "LOCALAPPDATA", "XDG_DATA_HOME" };
     private readonly string[] environment = Variables.Select(Environment.GetEnvironmentVariable).ToArray();

@@ -15,13 +15,17 @@ namespace App.Dashboard
         public string ScanPhase { get; set; }
         public string DetectedItem { get; set; }
 
-        /// <summary>Whether the row stands for this scan result.</summary>
+        /// <summary>
+        /// Whether the row stands for this scan result.
+        /// </summary>
         public bool Matches(ScanResult result)
         {
             return result.sGuid == this.sGuid;
         }
 
-        /// <summary>A registry result as the lists show it: root\key, then the value in quotes.</summary>
+        /// <summary>
+        /// A registry result as the lists show it: root\key, then the value in quotes.
+        /// </summary>
         public static string KeyText(ScanResult result)
         {
             return (string.IsNullOrEmpty(result.Value) ? string.Format(@"{0}\{1}", result.Root, result.Key) : string.Format(@"{0}\{1} ""{2}""", result.Root, result.Key, result.Value)).ToLower();

@@ -3,7 +3,9 @@ using ElraRo.Base;
 
 namespace App.Dashboard
 {
-    /// <summary>The junk/privacy nag's closures: closing its window, the junk/privacy filter, one row per folder entry.</summary>
+    /// <summary>
+    /// The junk/privacy nag's closures: closing its window, the junk/privacy filter, one row per folder entry.
+    /// </summary>
     public sealed partial class JunkPrivacyNagViewModel
     {
         private sealed partial class DispatchState
@@ -16,7 +18,9 @@ namespace App.Dashboard
 
         private sealed partial class DisplayState
         {
-            /// <summary>A result of the junk or privacy scan.</summary>
+            /// <summary>
+            /// A result of the junk or privacy scan.
+            /// </summary>
             public bool ily(ScanResult result)
             {
                 return result.JunkFoundItem != null || result.PrivacyFoundItem != null;
@@ -30,13 +34,17 @@ namespace App.Dashboard
 
         private sealed partial class ResultItemState
         {
-            /// <summary>A privacy folder entry; false stops the walk once the limit is passed.</summary>
+            /// <summary>
+            /// A privacy folder entry; false stops the walk once the limit is passed.
+            /// </summary>
             public bool ilr(string path)
             {
                 return Add(path, "a");
             }
 
-            /// <summary>A junk folder entry.</summary>
+            /// <summary>
+            /// A junk folder entry.
+            /// </summary>
             public bool ils(string path)
             {
                 return Add(path, "P");

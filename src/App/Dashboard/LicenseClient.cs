@@ -6,16 +6,22 @@ namespace App.Dashboard
     using Newtonsoft.Json;
     using AppContext = global::AppContext;
 
-    /// <summary>The products a licence key is sent for; the value is the product id on the wire.</summary>
+    /// <summary>
+    /// The products a licence key is sent for; the value is the product id on the wire.
+    /// </summary>
     public enum acb
     {
         WinGuardian = 1,
     }
 
-    /// <summary>The licence server's answers.</summary>
+    /// <summary>
+    /// The licence server's answers.
+    /// </summary>
     public static class ix
     {
-        /// <summary>The licence server's ret codes; a reply without one reads as 1, a refusal.</summary>
+        /// <summary>
+        /// The licence server's ret codes; a reply without one reads as 1, a refusal.
+        /// </summary>
         public enum iy
         {
             None = 0,
@@ -31,10 +37,14 @@ namespace App.Dashboard
         }
     }
 
-    /// <summary>Activation: the key is sent to the licence server (setting "licenseurl") and its reply read.</summary>
+    /// <summary>
+    /// Activation: the key is sent to the licence server (setting "licenseurl") and its reply read.
+    /// </summary>
     public sealed partial class LicenseClient
     {
-        /// <summary>Whether the last activation request reached the licence server.</summary>
+        /// <summary>
+        /// Whether the last activation request reached the licence server.
+        /// </summary>
         public bool Reached { get; private set; }
 
         /// <summary>

@@ -7,7 +7,9 @@ namespace App.Dashboard
 
     public sealed partial class MainWindowViewModel
     {
-        /// <summary>The queued settings toggle (ShowSettingsDispatched): the dialog opens prepared, or closes.</summary>
+        /// <summary>
+        /// The queued settings toggle (ShowSettingsDispatched): the dialog opens prepared, or closes.
+        /// </summary>
         private sealed class SettingsCloseContext
         {
             public object State;
@@ -54,7 +56,9 @@ namespace App.Dashboard
         }
     }
 
-    /// <summary>An install location of a notifier; Check adds a result for each one that is missing.</summary>
+    /// <summary>
+    /// An install location of a notifier; Check adds a result for each one that is missing.
+    /// </summary>
     public sealed class cPathItem
     {
         public string Path { get; set; }
@@ -73,14 +77,18 @@ namespace App.Dashboard
         }
     }
 
-    /// <summary>A notifier program and where it installs (IsNotificationInstalled).</summary>
+    /// <summary>
+    /// A notifier program and where it installs (IsNotificationInstalled).
+    /// </summary>
     public sealed class Notifier
     {
         public List<cPathItem> NotifierInstallLocation { get; set; } = new List<cPathItem>();
         public bool CheckAllPath { get; set; }
     }
 
-    /// <summary>A startup toaster's item: a name and a path.</summary>
+    /// <summary>
+    /// A startup toaster's item: a name and a path.
+    /// </summary>
     public sealed class NotificationPayload
     {
         public string Name { get; private set; }
@@ -97,7 +105,9 @@ namespace App.Dashboard
         }
     }
 
-    /// <summary>A scheduled toaster's delay and time.</summary>
+    /// <summary>
+    /// A scheduled toaster's delay and time.
+    /// </summary>
     public sealed class ScheduledNotification
     {
         public long Delay { get; private set; }

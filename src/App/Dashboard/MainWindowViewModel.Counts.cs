@@ -85,7 +85,9 @@ namespace App.Dashboard
             return IsSecurityCountResult(result);
         }
 
-        /// <summary>Malware programs (the softwares and products tables).</summary>
+        /// <summary>
+        /// Malware programs (the softwares and products tables).
+        /// </summary>
         private static bool IsSecProcessMatch(ScanResult result)
         {
             return result.SubCategory == eSubTypes.Sec_Softwares;

@@ -28,7 +28,9 @@ namespace App.Dashboard
             }
         }
 
-        /// <summary>Hides the main window (to the tray), or shows it again in front.</summary>
+        /// <summary>
+        /// Hides the main window (to the tray), or shows it again in front.
+        /// </summary>
         public void HideApplication(bool hide)
         {
             Window window = MainApplication.StartupWindow;

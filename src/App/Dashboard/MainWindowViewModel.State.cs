@@ -31,10 +31,14 @@ namespace App.Dashboard
         public SettingsModel oMainWindowModel = new SettingsModel();
         public cLastScanSettings LastScanSettings;
 
-        /// <summary>The plan shown by the purchase pages, fetched from the plan service at the start.</summary>
+        /// <summary>
+        /// The plan shown by the purchase pages, fetched from the plan service at the start.
+        /// </summary>
         public PlanInfo CurrentPlan { get; set; }
 
-        /// <summary>The running clean's figures, which the clean page shows.</summary>
+        /// <summary>
+        /// The running clean's figures, which the clean page shows.
+        /// </summary>
         public Scanner Scanner
         {
             get { return this.scanner; }
@@ -90,11 +94,15 @@ namespace App.Dashboard
         }
         private LanguageItem currentLanguage;
         private Action deferredAction;
-        private bool refreshPending, updateRequested, systemScanStarted;
-        private int progressTicks, junkItemCount;
+        private bool refreshPending;
+        private bool updateRequested;
+        private bool systemScanStarted;
+        private int progressTicks;
+        private int junkItemCount;
         private List<object> showUserControl;
         private int mainMenuTabIndex;
-        private bool isSettingsVisible, isBusy;
+        private bool isSettingsVisible;
+        private bool isBusy;
         private string busyText;
         private Effect settingsBlurEffect;
 
@@ -225,7 +233,6 @@ namespace App.Dashboard
         public ICommand RecommendedCommand { get { return new RelayCommand(this.RecommendedClick); } }
         public ICommand StopScanCommand { get { return new RelayCommand(this.StopScan); } }
         public ICommand RemoveCommand { get { return new RelayCommand(this.RemoveItems); } }
-        public ICommand UpdateDatabaseCommand { get { return new RelayCommand(this.UpdateDatabase); } }
 
         public List<object> ShowUserControl
         {
@@ -255,7 +262,9 @@ namespace App.Dashboard
 
         public string BusyText { get { return this.busyText; } }
 
-        /// <summary>The wait state (busy flag and text) the window shows over the pages.</summary>
+        /// <summary>
+        /// The wait state (busy flag and text) the window shows over the pages.
+        /// </summary>
         public void SetWaitStatus(bool busy, string text)
         {
             this.isBusy = busy;
@@ -279,7 +288,9 @@ namespace App.Dashboard
             this.SetBusy(busy);
         }
 
-        /// <summary>After a scan or a clean: the overview's status follows the stored last scan.</summary>
+        /// <summary>
+        /// After a scan or a clean: the overview's status follows the stored last scan.
+        /// </summary>
         private void UpdateSectionStates(bool isScan, bool refresh)
         {
             this.LastScanSettings = AppLogger.Settings.GetLastScanSettings();
@@ -326,7 +337,9 @@ namespace App.Dashboard
             this.ShowUserControl = new List<object> { this.cleanPanel };
         }
 
-        /// <summary>The tray shows the found count after a scan.</summary>
+        /// <summary>
+        /// The tray shows the found count after a scan.
+        /// </summary>
         public void ift(int errorCount, int webCount)
         {
             this.SetNotifyTitle(string.Format("{0} - {1}", AppContext.fho(), errorCount));
@@ -337,7 +350,9 @@ namespace App.Dashboard
             this.trayIcon.Text = text.Length > 63 ? text.Substring(0, 63) : text;
         }
 
-        /// <summary>A balloon from the tray icon.</summary>
+        /// <summary>
+        /// A balloon from the tray icon.
+        /// </summary>
         public void ift(int seconds, string title, string text, ToolTipIcon icon, string tip)
         {
             this.SetNotifyTitle(tip);
@@ -475,7 +490,9 @@ namespace App.Dashboard
             this.progressTimer.Start();
         }
 
-        /// <summary>The end of a scan: the progress timer stops and the scan is no longer running.</summary>
+        /// <summary>
+        /// The end of a scan: the progress timer stops and the scan is no longer running.
+        /// </summary>
         private void iho()
         {
             this.progressTimer.Stop();
@@ -483,7 +500,9 @@ namespace App.Dashboard
             ControlExtensions.EnableMenu(true);
         }
 
-        /// <summary>After a scan that needs no prompt: the tray shows the program's name again.</summary>
+        /// <summary>
+        /// After a scan that needs no prompt: the tray shows the program's name again.
+        /// </summary>
         private void ihl()
         {
             this.UpdateTrayStatus();
@@ -499,7 +518,9 @@ namespace App.Dashboard
             return item.Lang == AppLogger.Settings.CurrentLanguage.Signature;
         }
 
-        /// <summary>The scan page shows the section that found something.</summary>
+        /// <summary>
+        /// The scan page shows the section that found something.
+        /// </summary>
         private void ShowFoundItems()
         {
             this.scanController.AddStatusLabel(this.ScanSummary.ScanSectionText, this.ScanSummary.SuperSection);
@@ -555,13 +576,24 @@ namespace App.Dashboard
             this.scanController.RemoveElementsNamed(null);
         }
 
-        /// <summary>The junk scan starts on an empty temp folder of the program.</summary>
+        /// <summary>
+        /// The junk scan starts on an empty temp folder of the program.
+        /// </summary>
         private void lqe(string path)
         {
-            try { System.IO.File.Delete(path); } catch (Exception ex) { AppContext.fda.emu("MainWindowViewModel|lqe|", ex); }
+            try
+            {
+                System.IO.File.Delete(path);
+            }
+            catch (Exception ex)
+            {
+                AppContext.fda.emu("MainWindowViewModel|lqe|", ex);
+            }
         }
 
-        /// <summary>The settings dialog opens on the stored choices.</summary>
+        /// <summary>
+        /// The settings dialog opens on the stored choices.
+        /// </summary>
         private void PrepareSettingsScreen()
         {
             this.oMainWindowModel.ReloadLanguages();
@@ -571,7 +603,9 @@ namespace App.Dashboard
             this.ScanDataContext.ScanTypes.ForEach(t => t.SelectedState = this.GetSubCategorySelectedState(t.SubCatagory));
         }
 
-        /// <summary>The settings dialog's Save: scan types, close on exit, language and the timers.</summary>
+        /// <summary>
+        /// The settings dialog's Save: scan types, close on exit, language and the timers.
+        /// </summary>
         private void SaveSettings(object b)
         {
             try
@@ -601,7 +635,9 @@ namespace App.Dashboard
             }
         }
 
-        /// <summary>The recommendation: the recommended install that the offer service serves, if any.</summary>
+        /// <summary>
+        /// The recommendation: the recommended install that the offer service serves, if any.
+        /// </summary>
         private void RunRecommendWork(object sender, DoWorkEventArgs e)
         {
             try
@@ -637,7 +673,9 @@ namespace App.Dashboard
             }
         }
 
-        /// <summary>The database update: the served signature database replaces an older local one.</summary>
+        /// <summary>
+        /// The database update: the served signature database replaces an older local one.
+        /// </summary>
         private void RunUpdateWork(object sender, DoWorkEventArgs e)
         {
             try

@@ -1,6 +1,8 @@
 namespace App.Dashboard
 {
-    /// <summary>What the user chose on a nag or notifier; the view model keeps it for whoever showed the window.</summary>
+    /// <summary>
+    /// What the user chose on a nag or notifier; the view model keeps it for whoever showed the window.
+    /// </summary>
     public enum NagState
     {
         None,

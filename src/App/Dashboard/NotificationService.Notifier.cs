@@ -6,7 +6,9 @@ namespace App.Dashboard
 {
     public static partial class NotificationService
     {
-        /// <summary>The notifier service; dij is the same one.</summary>
+        /// <summary>
+        /// The notifier service; dij is the same one.
+        /// </summary>
         public static readonly TrayNotifier Notifier = new TrayNotifier();
         public static readonly TrayNotifier dij = Notifier;
 
@@ -99,7 +101,9 @@ namespace App.Dashboard
             NoDiskProblemAvailble
         }
 
-        /// <summary>imageShield, when given, is the PPI models' bIsImgShield.</summary>
+        /// <summary>
+        /// imageShield, when given, is the PPI models' bIsImgShield.
+        /// </summary>
         public void Show(NotifierKind kind, DiscountKind discount, bool? imageShield, bool dispatch)
         {
             Run(dispatch, delegate { Open(kind, discount, imageShield); });
@@ -119,7 +123,9 @@ namespace App.Dashboard
             Show(NotifierKind.TrayNotifierNew, DiscountKind.Unknown, null, dispatch);
         }
 
-        /// <summary>Nothing left to clean: the junk/privacy nag as a clean nag, whose accept opens the offer.</summary>
+        /// <summary>
+        /// Nothing left to clean: the junk/privacy nag as a clean nag, whose accept opens the offer.
+        /// </summary>
         public void Show(NotifierMode mode)
         {
             Run(false, delegate

@@ -5,7 +5,9 @@ namespace App.Dashboard
     using FENRIREL.PlanService;
     using AppContext = global::AppContext;
 
-    /// <summary>The purchase openers under the notification service's names, and the plan prices.</summary>
+    /// <summary>
+    /// The purchase openers under the notification service's names, and the plan prices.
+    /// </summary>
     public static partial class NotificationService
     {
         public static void OpenPurchase(string url, DiscountKind discount, ActionSource source, ActionOptions options)

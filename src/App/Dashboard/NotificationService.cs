@@ -8,7 +8,9 @@ namespace App.Dashboard
     /// </summary>
     public static partial class NotificationService
     {
-        /// <summary>The licence client.</summary>
+        /// <summary>
+        /// The licence client.
+        /// </summary>
         public static readonly LicenseClient dik = new LicenseClient();
     }
 

@@ -13,7 +13,11 @@ namespace App.Dashboard
         private cLastScanSettings lastScanDetails;
         private ScanStates.ScanLevel finalLevel;
         private ScanStates.ScanCleanStage scanCleanFinalLevel;
-        private string pcHelth, lastScanText, lastScanStatusText, lastScanStatusTitle, statusTitle;
+        private string pcHelth;
+        private string lastScanText;
+        private string lastScanStatusText;
+        private string lastScanStatusTitle;
+        private string statusTitle;
 
         public event PropertyChangedEventHandler PropertyChanged;
 
@@ -41,8 +45,19 @@ namespace App.Dashboard
     /// </summary>
     public sealed class ScanResultModel : OverviewModel
     {
-        private string lastScanStatusDescription, malwareTitle, discSpeedupTitle, systemSpeedupTitle, webProtectionTitle;
-        private ScanStates.ScanLevel malware, malware1, malware2, disc, system, system1, system2, web;
+        private string lastScanStatusDescription;
+        private string malwareTitle;
+        private string discSpeedupTitle;
+        private string systemSpeedupTitle;
+        private string webProtectionTitle;
+        private ScanStates.ScanLevel malware;
+        private ScanStates.ScanLevel malware1;
+        private ScanStates.ScanLevel malware2;
+        private ScanStates.ScanLevel disc;
+        private ScanStates.ScanLevel system;
+        private ScanStates.ScanLevel system1;
+        private ScanStates.ScanLevel system2;
+        private ScanStates.ScanLevel web;
 
         public string LastScanStatusDescription { get { return lastScanStatusDescription; } set { Set(ref lastScanStatusDescription, value); } }
         public string MalwareTitle { get { return malwareTitle; } set { Set(ref malwareTitle, value); } }
@@ -77,7 +92,9 @@ namespace App.Dashboard
         }
     }
 
-    /// <summary>The machine details the overview panel may show; the code reads none yet.</summary>
+    /// <summary>
+    /// The machine details the overview panel may show; the code reads none yet.
+    /// </summary>
     public sealed class cHardwareDetails
     {
     }

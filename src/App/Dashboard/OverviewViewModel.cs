@@ -316,7 +316,9 @@ namespace App.Dashboard
             }
         }
 
-        /// <summary>Shows the saved last scan's status (the settings are read again from the store).</summary>
+        /// <summary>
+        /// Shows the saved last scan's status (the settings are read again from the store).
+        /// </summary>
         internal void ShowLastScan(cLastScanSettings lastScanSettings)
         {
             SetStatusScreen(false);

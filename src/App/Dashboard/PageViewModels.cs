@@ -7,7 +7,9 @@ namespace App.Dashboard
     using ElraRo.Settings;
     using AppContext = global::AppContext;
 
-    /// <summary>The about page: the product's name and version and the licence state.</summary>
+    /// <summary>
+    /// The about page: the product's name and version and the licence state.
+    /// </summary>
     public sealed class AboutUsViewModel : ViewModelBase
     {
         public AboutUsModel oAboutUsModel { get; } = new AboutUsModel();
@@ -28,7 +30,9 @@ namespace App.Dashboard
         }
     }
 
-    /// <summary>The finish page after a clean: what the last clean removed.</summary>
+    /// <summary>
+    /// The finish page after a clean: what the last clean removed.
+    /// </summary>
     public sealed class FinishViewModel : ViewModelBase
     {
         public cLastScanSettings LastScan { get; private set; }
@@ -40,7 +44,9 @@ namespace App.Dashboard
         }
     }
 
-    /// <summary>The trial finish page: the same figures for a copy without a licence.</summary>
+    /// <summary>
+    /// The trial finish page: the same figures for a copy without a licence.
+    /// </summary>
     public sealed class TrialFinishViewModel : ViewModelBase
     {
         public cLastScanSettings LastScan { get; private set; }
@@ -54,7 +60,9 @@ namespace App.Dashboard
         }
     }
 
-    /// <summary>The toolbox page: the tools' pages open from it.</summary>
+    /// <summary>
+    /// The toolbox page: the tools' pages open from it.
+    /// </summary>
     public sealed class ToolBoxViewModel : ViewModelBase
     {
         public void OnReset()
@@ -63,7 +71,9 @@ namespace App.Dashboard
         }
     }
 
-    /// <summary>The startup manager page: StartupManager2's items, and the removal of the chosen one.</summary>
+    /// <summary>
+    /// The startup manager page: StartupManager2's items, and the removal of the chosen one.
+    /// </summary>
     public sealed class StartupManagerViewModel : ViewModelBase
     {
         private readonly StartupManager2 manager = new StartupManager2(false);

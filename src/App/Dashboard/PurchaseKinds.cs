@@ -1,18 +1,24 @@
 namespace App.Dashboard
 {
-    /// <summary>Where a purchase or page was opened from; sent as the URL's source.</summary>
+    /// <summary>
+    /// Where a purchase or page was opened from; sent as the URL's source.
+    /// </summary>
     public enum ActionSource
     {
         Unknown,
     }
 
-    /// <summary>How a purchase is opened.</summary>
+    /// <summary>
+    /// How a purchase is opened.
+    /// </summary>
     public enum ActionOptions
     {
         None,
     }
 
-    /// <summary>The plan offered; the values are the plan service's plan ids (4, 1, 2, 3).</summary>
+    /// <summary>
+    /// The plan offered; the values are the plan service's plan ids (4, 1, 2, 3).
+    /// </summary>
     public enum OfferTier
     {
         None = 0,

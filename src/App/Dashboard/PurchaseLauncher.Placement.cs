@@ -8,13 +8,17 @@ namespace App.Dashboard
     /// </summary>
     public static partial class PurchaseLauncher
     {
-        /// <summary>Left at the start of the slide: the window just off the screen.</summary>
+        /// <summary>
+        /// Left at the start of the slide: the window just off the screen.
+        /// </summary>
         public static double dim(double width)
         {
             return SystemParameters.WorkArea.Right;
         }
 
-        /// <summary>Left at the end of the slide: the window against the right edge.</summary>
+        /// <summary>
+        /// Left at the end of the slide: the window against the right edge.
+        /// </summary>
         public static double din(double width)
         {
             return SystemParameters.WorkArea.Right - width;
@@ -25,7 +29,9 @@ namespace App.Dashboard
             return din(width);
         }
 
-        /// <summary>Top: the window's bottom on the work area's bottom.</summary>
+        /// <summary>
+        /// Top: the window's bottom on the work area's bottom.
+        /// </summary>
         public static double dip(double height)
         {
             return SystemParameters.WorkArea.Bottom - height;

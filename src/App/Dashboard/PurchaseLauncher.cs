@@ -8,7 +8,9 @@ namespace App.Dashboard
     /// </summary>
     public static partial class PurchaseLauncher
     {
-        /// <summary>The shop address: url, or the buy URL when url is empty, with the purchase's query.</summary>
+        /// <summary>
+        /// The shop address: url, or the buy URL when url is empty, with the purchase's query.
+        /// </summary>
         public static string BuildUrl(string url, DiscountKind discount, ActionSource source, OfferTier tier)
         {
             return AppContext.GetUrlParamsPublisher(string.IsNullOrEmpty(url) ? AppContext.GetBuyUrl() : url, false,
@@ -65,14 +67,18 @@ namespace App.Dashboard
             return AppContext.GetKeyValue<T>(name);
         }
 
-        /// <summary>Opens the address in the default browser through the program's process launcher.</summary>
+        /// <summary>
+        /// Opens the address in the default browser through the program's process launcher.
+        /// </summary>
         private static void OpenPage(string url)
         {
             AppContext.fde.fsv(url);
         }
     }
 
-    /// <summary>The checkout of a discount, opened in the browser.</summary>
+    /// <summary>
+    /// The checkout of a discount, opened in the browser.
+    /// </summary>
     public sealed class PaddleDialog
     {
         public void Open(DiscountKind discount)

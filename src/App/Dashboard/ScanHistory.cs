@@ -2,7 +2,9 @@ namespace App.Dashboard
 {
     using System.Collections.Generic;
 
-    /// <summary>The sections a scan has shown so far; a new scan starts it empty.</summary>
+    /// <summary>
+    /// The sections a scan has shown so far; a new scan starts it empty.
+    /// </summary>
     public static class ScanHistory
     {
         public static readonly List<string> Items = new List<string>();
@@ -13,7 +15,9 @@ namespace App.Dashboard
         }
     }
 
-    /// <summary>Before a clean: the memory of the scan's lists is given back.</summary>
+    /// <summary>
+    /// Before a clean: the memory of the scan's lists is given back.
+    /// </summary>
     public static class SystemCleanHelper
     {
         public static void PrepareClean()
@@ -25,7 +29,9 @@ namespace App.Dashboard
 
 namespace ElraRo.Cleaner
 {
-    /// <summary>The cleaner's name for the last-scan store's save.</summary>
+    /// <summary>
+    /// The cleaner's name for the last-scan store's save.
+    /// </summary>
     public static class CCleanerManager
     {
         public static bool SaveLastScanResult(ElraRo.Settings.cLastScanSettings settings)

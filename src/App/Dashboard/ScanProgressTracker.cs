@@ -2,7 +2,9 @@ namespace App.Dashboard
 {
     using ElraRo.Base;
 
-    /// <summary>The clean page's state (MainWindowViewModel.ScanProgressTracker): the clean's stage.</summary>
+    /// <summary>
+    /// The clean page's state (MainWindowViewModel.ScanProgressTracker): the clean's stage.
+    /// </summary>
     public sealed class ScanProgressTracker : ViewModelBase
     {
         private CleanStage stage;
@@ -13,7 +15,9 @@ namespace App.Dashboard
             set { this.stage = value; this.OnPropertyChanged("Stage"); }
         }
 
-        /// <summary>Whether the page's stop button works (not while the clean prepares).</summary>
+        /// <summary>
+        /// Whether the page's stop button works (not while the clean prepares).
+        /// </summary>
         public bool CanStop { get; set; }
 
         public void ResetProgress()
@@ -23,7 +27,9 @@ namespace App.Dashboard
         }
     }
 
-    /// <summary>The figures of a running clean (MainWindowViewModel.Scanner), made anew for each clean.</summary>
+    /// <summary>
+    /// The figures of a running clean (MainWindowViewModel.Scanner), made anew for each clean.
+    /// </summary>
     public sealed class Scanner : ViewModelBase
     {
         private string currentScanPath;

@@ -6,7 +6,9 @@ namespace App.Dashboard
 
     public static class ScanResultHelper
     {
-        /// <summary>The result a grouped row shows: the group's first.</summary>
+        /// <summary>
+        /// The result a grouped row shows: the group's first.
+        /// </summary>
         public static ScanResult alu(List<ScanResult> results)
         {
             return results.First();

@@ -1,6 +1,8 @@
 namespace App.Dashboard
 {
-    /// <summary>One sample row of the junk/privacy nag: icon glyph, area, location and level.</summary>
+    /// <summary>
+    /// One sample row of the junk/privacy nag: icon glyph, area, location and level.
+    /// </summary>
     public sealed class ScanResultItem
     {
         public string IconFont { get; set; }

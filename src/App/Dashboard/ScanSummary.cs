@@ -39,16 +39,21 @@ namespace App.Dashboard
         public long PrivSize { get; set; }
         public long JunkTotalSize { get; set; }
 
-        /// <summary>The super section of the section being scanned (the scan page's animation).</summary>
+        /// <summary>
+        /// The super section of the section being scanned (the scan page's animation).
+        /// </summary>
         public eSuperSections SuperSection
         {
             get
             {
                 switch (this.MainScanSection)
                 {
-                    case eBaseSections.Disk_Junk_Cleaner: return eSuperSections.DiskSpeedup;
-                    case eBaseSections.Web_Protection_Addn: return eSuperSections.WebProtection;
-                    default: return this.eRegScanStatus == ScanStates.ScannerState.ScanStarted ? eSuperSections.SystemSpeedup : eSuperSections.Security;
+                    case eBaseSections.Disk_Junk_Cleaner:
+                        return eSuperSections.DiskSpeedup;
+                    case eBaseSections.Web_Protection_Addn:
+                        return eSuperSections.WebProtection;
+                    default:
+                        return this.eRegScanStatus == ScanStates.ScannerState.ScanStarted ? eSuperSections.SystemSpeedup : eSuperSections.Security;
                 }
             }
         }
@@ -69,7 +74,9 @@ namespace App.Dashboard
         public ScanStates.ScanLevel JunkFoundPercent { get { return this.Level(this.JunkTotalValue); } }
         public ScanStates.ScanLevel WebFoundPercent { get { return this.Level(this.WebSecTotalValue); } }
 
-        /// <summary>A new scan: every figure back to its start.</summary>
+        /// <summary>
+        /// A new scan: every figure back to its start.
+        /// </summary>
         public void ResetSummary()
         {
             this.CurrentProgressValue = this.TotalProgressValue = this.TotalItemsScanned = 0L;
@@ -80,7 +87,9 @@ namespace App.Dashboard
             this.LoadSettings(null);
         }
 
-        /// <summary>The scan ended: the progress is full.</summary>
+        /// <summary>
+        /// The scan ended: the progress is full.
+        /// </summary>
         public void hdh()
         {
             this.CurrentProgressValue = this.TotalProgressValue;

@@ -692,13 +692,17 @@ namespace App.Dashboard
 
 			public Storyboard storyboard;
 
-			/// <summary>No new label once the scan is stopped.</summary>
+			/// <summary>
+			/// No new label once the scan is stopped.
+			/// </summary>
 			public void hon()
 			{
 				isCancelled = AppContext.StopRequested;
 			}
 
-			/// <summary>The label is on the stage: its slot's path animation starts.</summary>
+			/// <summary>
+			/// The label is on the stage: its slot's path animation starts.
+			/// </summary>
 			public void hon(object sender, RoutedEventArgs e)
 			{
 				storyboard.Begin(label);
@@ -709,7 +713,9 @@ namespace App.Dashboard
 		{
 			public object sender;
 
-			/// <summary>The step whose storyboard has just completed.</summary>
+			/// <summary>
+			/// The step whose storyboard has just completed.
+			/// </summary>
 			public bool hop(AnimationStep step)
 			{
 				return step.lot() && step.StoryboardName == ((Clock)sender).Timeline.Name;
@@ -737,7 +743,9 @@ namespace App.Dashboard
 
 			public string elementName;
 
-			/// <summary>A section label on the stage (all of them when no name is given).</summary>
+			/// <summary>
+			/// A section label on the stage (all of them when no name is given).
+			/// </summary>
 			public bool hov(System.Windows.FrameworkElement element)
 			{
 				return element is System.Windows.Controls.Label && (elementName == null || element.Name == elementName);

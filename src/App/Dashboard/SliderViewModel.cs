@@ -37,13 +37,17 @@ namespace App.Dashboard
 
         public ICommand FinishCommand { get { return new RelayCommand(delegate { if (FinishEvent != null) { FinishEvent(); } }); } }
 
-        /// <summary>Loads the category's results into the panel.</summary>
+        /// <summary>
+        /// Loads the category's results into the panel.
+        /// </summary>
         public void ScanTrialInit(ViewStates.ScanCategory category, List<ScanResult> results)
         {
             ResultPanel.LoadScanLog(category, results);
         }
 
-        /// <summary>Stops the panel's loading when the main window changes page.</summary>
+        /// <summary>
+        /// Stops the panel's loading when the main window changes page.
+        /// </summary>
         public void CloseSlider()
         {
             ResultPanel.CancelResultLoading();

@@ -1,6 +1,8 @@
 namespace App.Dashboard
 {
-    /// <summary>The tray notifier's colours (TrayNotifierViewModel.SetThemeColor fills them).</summary>
+    /// <summary>
+    /// The tray notifier's colours (TrayNotifierViewModel.SetThemeColor fills them).
+    /// </summary>
     public sealed class ThemeSettings
     {
         public bool IsDarkTheme { get; set; }

@@ -24,10 +24,14 @@ namespace App.Dashboard
         public string Title { get; private set; }
         public List<ScanResult> Items { get; private set; }
 
-        /// <summary>The dialog's close button (its parameter is the window): the summary reloads the category, then finishes.</summary>
+        /// <summary>
+        /// The dialog's close button (its parameter is the window): the summary reloads the category, then finishes.
+        /// </summary>
         public ICommand CloseCommand { get { return new RelayCommand(this.Close); } }
 
-        /// <summary>Closes the dialog and asks the result summary to clean the category, to reload it, then to finish.</summary>
+        /// <summary>
+        /// Closes the dialog and asks the result summary to clean the category, to reload it, then to finish.
+        /// </summary>
         public ICommand CleanCommand { get { return new RelayCommand(this.Clean); } }
 
         public void ScanTrialInit(ViewStates.ScanCategory eSteps, CleanOptions options, List<ScanResult> data)

@@ -19,7 +19,9 @@ namespace App.Dashboard
             this.OnStateChanged(page, e);
         }
 
-        /// <summary>Redraws the dashboard's risk graph: every binding of the page reads the last scan again.</summary>
+        /// <summary>
+        /// Redraws the dashboard's risk graph: every binding of the page reads the last scan again.
+        /// </summary>
         public void Execute_DashRiskGraph(cLastScanSettings settings)
         {
             this.RaisePropertyChanged("");

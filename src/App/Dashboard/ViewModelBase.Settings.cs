@@ -2,7 +2,9 @@ namespace App.Dashboard
 {
     public partial class ViewModelBase
     {
-        /// <summary>Shows the model's values anew: every binding reads them again.</summary>
+        /// <summary>
+        /// Shows the model's values anew: every binding reads them again.
+        /// </summary>
         public void LoadSettings(object b)
         {
             this.RaisePropertyChanged(string.Empty);

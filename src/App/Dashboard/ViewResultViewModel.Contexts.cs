@@ -37,7 +37,9 @@ namespace App.Dashboard
             }
         }
 
-        /// <summary>The rows of ViewResultViewModel2.SecurityLoadContext, one per result.</summary>
+        /// <summary>
+        /// The rows of ViewResultViewModel2.SecurityLoadContext, one per result.
+        /// </summary>
         private sealed partial class SecurityLoadContext
         {
             public void hgf()

@@ -17,7 +17,9 @@ namespace App.Dashboard
             viewModel.ScanDataContext.WebScan.SetSingleExtensionStatus(browserType, webItem.Status, false);
         }
 
-        /// <summary>After the install: reads the extension's state again and hides the wait message.</summary>
+        /// <summary>
+        /// After the install: reads the extension's state again and hides the wait message.
+        /// </summary>
         internal static void RefreshBrowserExtension(MainWindowViewModel viewModel, eBrowserType browserType, cWebItem webItem)
         {
             webItem.Status = viewModel.ScanDataContext.WebScan.ApplyExtensionStatus(browserType, webItem.Status, false);
@@ -50,25 +52,33 @@ namespace App.Dashboard
 
         private sealed partial class SecurityLoadContext
         {
-            /// <summary>Files, folders, services and browser extensions: the path.</summary>
+            /// <summary>
+            /// Files, folders, services and browser extensions: the path.
+            /// </summary>
             public void isl()
             {
                 Add("N", item.result.FullPath);
             }
 
-            /// <summary>Startup entries in the registry: the key.</summary>
+            /// <summary>
+            /// Startup entries in the registry: the key.
+            /// </summary>
             public void ism()
             {
                 Add(";", IssueItem.KeyText(item.result));
             }
 
-            /// <summary>Scheduled tasks and startup folder entries: the path.</summary>
+            /// <summary>
+            /// Scheduled tasks and startup folder entries: the path.
+            /// </summary>
             public void isn()
             {
                 Add(";", item.result.FullPath);
             }
 
-            /// <summary>Other malware traces (registry keys and values): the key.</summary>
+            /// <summary>
+            /// Other malware traces (registry keys and values): the key.
+            /// </summary>
             public void iso()
             {
                 Add("w", IssueItem.KeyText(item.result));

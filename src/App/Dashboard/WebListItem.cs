@@ -4,7 +4,9 @@ namespace App.Dashboard
     using System.Linq;
     using ElraRo.WebBase;
 
-    /// <summary>A browser card of the web protection page.</summary>
+    /// <summary>
+    /// A browser card of the web protection page.
+    /// </summary>
     public sealed class WebListItem : BrowserExtension
     {
     }

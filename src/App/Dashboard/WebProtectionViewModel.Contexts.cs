@@ -20,7 +20,9 @@ namespace App.Dashboard
 
         private sealed partial class BrowserActionContext
         {
-            /// <summary>The install the result panels run (ViewResultViewModel2).</summary>
+            /// <summary>
+            /// The install the result panels run (ViewResultViewModel2).
+            /// </summary>
             public void InstallForItem(cWebItem webItem)
             {
                 new ViewResultViewModel2.InstallExtensionContext { browserType = BrowserType, viewModel = viewModel, extensionStatus = targetStatus }.StartInstall(webItem);

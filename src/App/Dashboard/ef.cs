@@ -20,7 +20,9 @@ namespace App.Dashboard
         private static Dispatcher dispatcher;
         private static Thread listener;
 
-        /// <summary>True for the first copy; a later copy forwards its arguments and gets false.</summary>
+        /// <summary>
+        /// True for the first copy; a later copy forwards its arguments and gets false.
+        /// </summary>
         public static bool box(string uniqueName)
         {
             bool firstInstance;
@@ -42,7 +44,9 @@ namespace App.Dashboard
             return firstInstance;
         }
 
-        /// <summary>Releases the mutex and closes the channel on exit.</summary>
+        /// <summary>
+        /// Releases the mutex and closes the channel on exit.
+        /// </summary>
         public static void kve()
         {
             Mutex mutex = singleInstanceMutex;

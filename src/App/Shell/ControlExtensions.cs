@@ -16,7 +16,9 @@ namespace App.Dashboard
 
         private static VaultMainWindow Main { get { return (VaultMainWindow)MainApplication.StartupWindow; } }
 
-        /// <summary>Shows and brings to the front the open window of that name.</summary>
+        /// <summary>
+        /// Shows and brings to the front the open window of that name.
+        /// </summary>
         public static void ActivateWindow(string name, bool show)
         {
             OnUi(delegate
@@ -38,7 +40,9 @@ namespace App.Dashboard
             });
         }
 
-        /// <summary>Brings the main window to the front (before a message, after a nag closes).</summary>
+        /// <summary>
+        /// Brings the main window to the front (before a message, after a nag closes).
+        /// </summary>
         public static void dtp()
         {
             ActivateWindow(Main.Name, true);
@@ -49,7 +53,9 @@ namespace App.Dashboard
             dtp();
         }
 
-        /// <summary>True while a dialog window is open over the main window.</summary>
+        /// <summary>
+        /// True while a dialog window is open over the main window.
+        /// </summary>
         public static bool IsOverlayOpen()
         {
             return Application.Current.Windows.Cast<Window>().Any(w => w.Owner == Main && w.IsVisible);
@@ -75,7 +81,9 @@ namespace App.Dashboard
             OnUi(() => Main.TitleBar.IsEnabled = enabled);
         }
 
-        /// <summary>Menu and title bar off while a clean runs, on again after.</summary>
+        /// <summary>
+        /// Menu and title bar off while a clean runs, on again after.
+        /// </summary>
         public static void SetUiEnabled(bool enabled)
         {
             SetMenuEnabled(enabled);
@@ -90,7 +98,9 @@ namespace App.Dashboard
             }
         }
 
-        /// <summary>The open window whose DataContext is this view model.</summary>
+        /// <summary>
+        /// The open window whose DataContext is this view model.
+        /// </summary>
         public static Window GetView(object viewModel)
         {
             Window view = null;

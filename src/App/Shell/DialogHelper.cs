@@ -12,7 +12,14 @@ namespace App.Dashboard
     /// </summary>
     public static class DialogHelper
     {
-        public enum DialogAction { None, AnimationUp, AnimationDown, InstallationView, CloseApplication }
+        public enum DialogAction
+        {
+            None,
+            AnimationUp,
+            AnimationDown,
+            InstallationView,
+            CloseApplication
+        }
 
         private static UserControl openSlider;
 
@@ -31,7 +38,9 @@ namespace App.Dashboard
             IsSliderOpen = control != null;
         }
 
-        /// <summary>Shows the control as the open slider, or with close set takes it away.</summary>
+        /// <summary>
+        /// Shows the control as the open slider, or with close set takes it away.
+        /// </summary>
         public static void ShowSlider(UserControl control, bool close = false, DialogAction action = DialogAction.None, object param = null, bool animate = false)
         {
             Panel host = ((VaultMainWindow)MainApplication.StartupWindow).SliderHost;
@@ -82,7 +91,9 @@ namespace App.Dashboard
             }
         }
 
-        /// <summary>The notifier pages' name for ShowSlider.</summary>
+        /// <summary>
+        /// The notifier pages' name for ShowSlider.
+        /// </summary>
         public static void Navigate(UserControl control, bool close, DialogAction action, object param, bool animate)
         {
             ShowSlider(control, close, action, param, animate);

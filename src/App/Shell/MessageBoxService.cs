@@ -31,7 +31,9 @@ namespace App.Dashboard
             return (DialogChoice)Enum.Parse(typeof(DialogChoice), result.ToString());
         }
 
-        /// <summary>Shows the dialog of the step (modal or not) and returns the user's choice.</summary>
+        /// <summary>
+        /// Shows the dialog of the step (modal or not) and returns the user's choice.
+        /// </summary>
         public static NagAnswer Show(CleanSteps step, bool modal, object param)
         {
             NagAnswer answer = new NagAnswer();
@@ -77,7 +79,9 @@ namespace App.Dashboard
         }
     }
 
-    /// <summary>A nag dialog's answer, read by its callers as a NagState or a CleanAction.</summary>
+    /// <summary>
+    /// A nag dialog's answer, read by its callers as a NagState or a CleanAction.
+    /// </summary>
     public struct NagAnswer
     {
         public NagState State;

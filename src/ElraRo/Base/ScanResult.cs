@@ -39,7 +39,9 @@ namespace ElraRo.Base
 
         public string Key { get; set; }
 
-        /// <summary>The registry value name; "" for other results, so OpenFolder falls back to Directory.</summary>
+        /// <summary>
+        /// The registry value name; "" for other results, so OpenFolder falls back to Directory.
+        /// </summary>
         public string Value { get; set; } = "";
 
         public string Data { get; set; }

@@ -1,6 +1,8 @@
 namespace ElraRo.Base
 {
-    /// <summary>One part of the scan (a sub-type), its section and super-section, and whether it is chosen.</summary>
+    /// <summary>
+    /// One part of the scan (a sub-type), its section and super-section, and whether it is chosen.
+    /// </summary>
     public class Scan_Type_Results
     {
         public int Index { get; set; }
@@ -14,7 +16,9 @@ namespace ElraRo.Base
         public bool SelectedState { get; set; }
     }
 
-    /// <summary>A junk or privacy find: the file (FileDetails), its size and the number of items.</summary>
+    /// <summary>
+    /// A junk or privacy find: the file (FileDetails), its size and the number of items.
+    /// </summary>
     public class DiskFoundItem
     {
         public ElraRo.JunkBase.ePathType PathType { get; set; }

@@ -13,19 +13,25 @@ namespace ElraRo.Settings
 
         public string TrialCleanPath { get { return System.IO.Path.Combine(AppContext.DataFolder, "TrialClean.xml"); } }
 
-        /// <summary>The scan types the settings dialog chose (ProgramSettings.GetScanTypes).</summary>
+        /// <summary>
+        /// The scan types the settings dialog chose (ProgramSettings.GetScanTypes).
+        /// </summary>
         public System.Collections.Generic.List<ElraRo.Base.Scan_Type_Results> GetScanTypeResults()
         {
             return AppContext.Settings.GetScanTypes();
         }
 
-        /// <summary>True when last-scan settings have been saved.</summary>
+        /// <summary>
+        /// True when last-scan settings have been saved.
+        /// </summary>
         public bool arc()
         {
             return File.Exists(LastScanPath);
         }
 
-        /// <summary>The saved last-scan settings; new (not scanned) ones when none are saved or the file is unreadable.</summary>
+        /// <summary>
+        /// The saved last-scan settings; new (not scanned) ones when none are saved or the file is unreadable.
+        /// </summary>
         public cLastScanSettings ktt()
         {
             cLastScanSettings settings = null;
@@ -37,7 +43,9 @@ namespace ElraRo.Settings
             return AppContext.fdd.dny(settings, LastScanPath, true);
         }
 
-        /// <summary>The saved trial-clean stats; new ones when none are saved.</summary>
+        /// <summary>
+        /// The saved trial-clean stats; new ones when none are saved.
+        /// </summary>
         public cTrialCleanStats ktv()
         {
             cTrialCleanStats stats = null;
@@ -84,27 +92,38 @@ namespace ElraRo.Settings
             return ktv();
         }
 
-        /// <summary>The registration state, whose trial-clean flag (IsTrailClean) comes from this store's stats.</summary>
+        /// <summary>
+        /// The registration state, whose trial-clean flag (IsTrailClean) comes from this store's stats.
+        /// </summary>
         public cRegModel GetSettings()
         {
             return AppContext.fdc.kug();
         }
 
-        /// <summary>The last scan's count of found items in one category.</summary>
+        /// <summary>
+        /// The last scan's count of found items in one category.
+        /// </summary>
         public int GetCategoryErrorCount(ElraRo.Base.cEnumsAll.ScanCategories category)
         {
             cLastScanSettings last = ktt();
             switch (category)
             {
-                case ElraRo.Base.cEnumsAll.ScanCategories.Security: return last.SecCount;
-                case ElraRo.Base.cEnumsAll.ScanCategories.DiskSpeedup: return last.JunkPrivCount;
-                case ElraRo.Base.cEnumsAll.ScanCategories.SystemSpeedup: return last.RegCount;
-                case ElraRo.Base.cEnumsAll.ScanCategories.WebProtection: return last.WebSecCount;
-                default: return last.TotalErrorCount;
+                case ElraRo.Base.cEnumsAll.ScanCategories.Security:
+                    return last.SecCount;
+                case ElraRo.Base.cEnumsAll.ScanCategories.DiskSpeedup:
+                    return last.JunkPrivCount;
+                case ElraRo.Base.cEnumsAll.ScanCategories.SystemSpeedup:
+                    return last.RegCount;
+                case ElraRo.Base.cEnumsAll.ScanCategories.WebProtection:
+                    return last.WebSecCount;
+                default:
+                    return last.TotalErrorCount;
             }
         }
 
-        /// <summary>Saves last-scan settings or trial-clean stats, whichever is given.</summary>
+        /// <summary>
+        /// Saves last-scan settings or trial-clean stats, whichever is given.
+        /// </summary>
         public bool SaveSettings(object settings)
         {
             cTrialCleanStats stats = settings as cTrialCleanStats;

@@ -243,13 +243,17 @@ namespace ElraRo.Settings
             ScanCleanOverallPercent = value;
         }
 
-        /// <summary>The summary as it stands, to report once a clean is complete (AppContext.fez).</summary>
+        /// <summary>
+        /// The summary as it stands, to report once a clean is complete (AppContext.fez).
+        /// </summary>
         public cLastScanSettings maa()
         {
             return this;
         }
 
-        /// <summary>The worst (highest) level of the four sections.</summary>
+        /// <summary>
+        /// The worst (highest) level of the four sections.
+        /// </summary>
         public int GetFinalLevel()
         {
             return Math.Max(Math.Max(RegPercent, JunkPercent), Math.Max(SecurityPercent, WebPercent));
@@ -260,7 +264,9 @@ namespace ElraRo.Settings
             return GetFinalLevel();
         }
 
-        /// <summary>The scan-and-clean stage of the whole scan (ScanStates.ScanCleanStage).</summary>
+        /// <summary>
+        /// The scan-and-clean stage of the whole scan (ScanStates.ScanCleanStage).
+        /// </summary>
         public int GetScanCleanFinalLevel()
         {
             return ScanCleanOverallPercent;

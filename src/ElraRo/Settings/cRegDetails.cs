@@ -9,7 +9,9 @@ namespace ElraRo.Settings
     {
         private cRegModel registration;
 
-        /// <summary>Creates the registration state at the start (see cRegModel).</summary>
+        /// <summary>
+        /// Creates the registration state at the start (see cRegModel).
+        /// </summary>
         public void kuh()
         {
             registration = new cRegModel();

@@ -37,22 +37,30 @@ namespace ElraRo.Settings
 
         public cEnumsAll.LicenseType License { get { return license; } }
 
-        /// <summary>The date the licence is valid until; with no licence stored, today.</summary>
+        /// <summary>
+        /// The date the licence is valid until; with no licence stored, today.
+        /// </summary>
         public System.DateTime lyy()
         {
             return System.DateTime.Today;
         }
 
-        /// <summary>True once the trial clean has cleaned a section.</summary>
+        /// <summary>
+        /// True once the trial clean has cleaned a section.
+        /// </summary>
         public bool IsTrailClean { get { return AppContext.fdb.ktv().IsCleanDone(); } }
 
-        /// <summary>The last-scan settings.</summary>
+        /// <summary>
+        /// The last-scan settings.
+        /// </summary>
         public cLastScanSettings lys()
         {
             return AppContext.fdb.ktt();
         }
 
-        /// <summary>The results of the last scan, saved at AppContext.fil().</summary>
+        /// <summary>
+        /// The results of the last scan, saved at AppContext.fil().
+        /// </summary>
         public List<ScanResult> lyt()
         {
             return AppContext.fdd.dnz<ScanResult>(AppContext.fil()).ToList();

@@ -17,7 +17,9 @@ namespace App.Dashboard
             this.DataContext = new MainWindowViewModel();
         }
 
-        /// <summary>Back from a page that has nothing to show: the open slider closes.</summary>
+        /// <summary>
+        /// Back from a page that has nothing to show: the open slider closes.
+        /// </summary>
         public static void BackPress()
         {
             ((MainWindowViewModel)MainApplication.StartupWindow.DataContext).CloseOpenSlider(true);

@@ -25,7 +25,9 @@ namespace ElraRo.Base.StartupManager
         {
         }
 
-        /// <summary>Fills cdy (cleared first when reload is set).</summary>
+        /// <summary>
+        /// Fills cdy (cleared first when reload is set).
+        /// </summary>
         public bool ceb(bool reload, bool withIcons)
         {
             if (reload)
@@ -48,7 +50,9 @@ namespace ElraRo.Base.StartupManager
             return true;
         }
 
-        /// <summary>Removes one startup entry.</summary>
+        /// <summary>
+        /// Removes one startup entry.
+        /// </summary>
         public bool ceb(cStartupItem item, bool deleteTarget, bool remove)
         {
             if (item == null || !remove)
@@ -156,7 +160,9 @@ namespace ElraRo.Base.StartupManager
             }
         }
 
-        /// <summary>The scheduled tasks, read from the Task Scheduler's "schtasks /query" list.</summary>
+        /// <summary>
+        /// The scheduled tasks, read from the Task Scheduler's "schtasks /query" list.
+        /// </summary>
         private void ReadScheduledTasks()
         {
             string output = RunSchtasks("/query /fo csv /nh");
@@ -185,7 +191,9 @@ namespace ElraRo.Base.StartupManager
             }
         }
 
-        /// <summary>Runs schtasks.exe; its output, or null when it cannot run or fails.</summary>
+        /// <summary>
+        /// Runs schtasks.exe; its output, or null when it cannot run or fails.
+        /// </summary>
         private static string RunSchtasks(string arguments)
         {
             try
@@ -210,7 +218,9 @@ namespace ElraRo.Base.StartupManager
             }
         }
 
-        /// <summary>The program of a command line: the quoted part, else the text before the first space.</summary>
+        /// <summary>
+        /// The program of a command line: the quoted part, else the text before the first space.
+        /// </summary>
         private static string ProgramPath(string command)
         {
             string text = (command ?? string.Empty).Trim();
