@@ -36,8 +36,7 @@ public sealed class ServicesTests : IDisposable
             { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true });
         this.server.StandardOutput.ReadLine();
         foreach (string[] setting in new[] { new[] { "licenseurl", "licence" }, new[] { "planserviceurl", "plan" },
-            new[] { "userserive", "notify" }, new[] { "dbupdateurl", "Signatures.db" }, new[] { "countrycodeurl", "country.txt" },
-            new[] { "offerurl", "offer" } })
+            new[] { "userserive", "notify" }, new[] { "dbupdateurl", "Signatures.db" }, new[] { "offerurl", "offer" } })
         {
             AppContext.SetRegistryValue(setting[0], string.Format("http://127.0.0.1:{0}/{1}", port, setting[1]), RegistryValueKind.String);
         }

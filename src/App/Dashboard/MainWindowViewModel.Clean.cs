@@ -101,8 +101,7 @@ namespace App.Dashboard
                         ScanSummary.SecurityTotalValue = settings.SecCount;
                         ScanSummary.WebSecTotalValue = settings.WebSecCount;
 
-                        // The cast truncates and does not round, so a 33.9 percent share is stored
-                        // as 33.
+                        // Each section's level (ScanStates.ScanLevel) is stored as its number.
                         settings.RegPercent = (int)ScanSummary.RegFoundPercent;
                         settings.JunkPercent = (int)ScanSummary.JunkFoundPercent;
                         settings.SecurityPercent = (int)ScanSummary.SecurityFoundPercent;
