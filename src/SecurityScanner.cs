@@ -1435,7 +1435,7 @@ public sealed partial class SecurityScanner : CleanerBase
 					StartupType = result.StartupType,
 					Name = result.StartupName,
 					ValueName = result.StartupName,
-					Location = string.Format("{0}", result.Key),
+					Location = string.Format("{0}\\{1}", result.Root, result.Key),
 					Path = result.FullPath
 				};
 				break;

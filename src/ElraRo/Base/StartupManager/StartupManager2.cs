@@ -66,11 +66,8 @@ namespace ElraRo.Base.StartupManager
                 case eStartupType.RegistryDefault_64_32_view:
                 case eStartupType.Registry32View:
                 {
-                    // An item that a malware result hands over (SecurityScanner.DeleteStartup) has the key under the
-                    // root in Location, and the root at the start of Path (the result's full path).
-                    string location = item.Location.StartsWith("HKEY_") ? item.Location : item.Path.Substring(0, item.Path.IndexOf('\\') + 1) + item.Location;
                     cRegMainLight.ROOT_KEY root;
-                    string keyPath = cRegMainLight.SplitRoot(location, out root);
+                    string keyPath = cRegMainLight.SplitRoot(item.Location, out root);
                     RegistryHelper.RegistryViewKind view = (item.StartupType == eStartupType.Registry32View) ? RegistryHelper.RegistryViewKind.Registry32 : RegistryHelper.RegistryViewKind.Default;
                     using (RegistryKey key = RegistryHelper.cci(AppContext.fde.lkt(root), view).OpenSubKey(keyPath, true))
                     {
