@@ -73,7 +73,7 @@ public sealed partial class RegistryCleaner
             }
             if ((categories & cEnumsAll.ScanCategories.WebProtection) != 0 && !this.StopApp())
             {
-                List<ScanResult> web = this.ResultsOf(r => r.WebResults != null);
+                List<ScanResult> web = this.ResultsOf(r => r.WebResults != null && r.WebResults.IsActionRequired);
                 int fixedCount = 0;
                 this.WebScan.FixAllExtensionIssues(ref web, ref fixedCount);
             }

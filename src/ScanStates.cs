@@ -15,16 +15,16 @@ public static class ScanStates
         None = 0,
 
         [Value("IDS_SAFE")]
-        Low = 1,
+        Low = 25,
 
         [Value("IDS_OVERVIEWHEAD1_FAIR")]
-        Moderate = 2,
+        Moderate = 50,
 
         [Value("IDS_UNSAFE")]
-        Severe = 3,
+        Severe = 75,
 
         [Value("IDS_OVERVIEWHEAD1_POOR")]
-        High = 4,
+        High = 100,
 
         [Value("IDS_STATUS_UNK")]
         Unknown = 5

@@ -20,29 +20,29 @@ public sealed partial class SecurityScanner
 	{
 		switch (type)
 		{
-			case eSecScanType.Files:
-			case eSecScanType.Folders:
-			    return eSubTypes.Sec_File_Folders;
-			case eSecScanType.Services:
-			    return eSubTypes.Sec_Services;
-			case eSecScanType.Softwares:
-			case eSecScanType.Products:
-			    return eSubTypes.Sec_Softwares;
-			case eSecScanType.RegKeyVal:
-			case eSecScanType.RegCLSID:
-			    return eSubTypes.Sec_Registry;
-			case eSecScanType.Startuptasks:
-			    return eSubTypes.Sec_Startup;
-			case eSecScanType.ChromeExtensions:
-			case eSecScanType.ChromeFiles:
-			    return eSubTypes.Sec_GC;
-			case eSecScanType.FireFoxExtensions:
-			case eSecScanType.FireFoxFiles:
-			    return eSubTypes.Sec_FF;
-			case eSecScanType.IEUrls:
-			    return eSubTypes.Sec_IE;
-			default:
-			    return eSubTypes.None;
+		case eSecScanType.Files:
+		case eSecScanType.Folders:
+			return eSubTypes.Sec_File_Folders;
+		case eSecScanType.Services:
+			return eSubTypes.Sec_Services;
+		case eSecScanType.Softwares:
+		case eSecScanType.Products:
+			return eSubTypes.Sec_Softwares;
+		case eSecScanType.RegKeyVal:
+		case eSecScanType.RegCLSID:
+			return eSubTypes.Sec_Registry;
+		case eSecScanType.Startuptasks:
+			return eSubTypes.Sec_Startup;
+		case eSecScanType.ChromeExtensions:
+		case eSecScanType.ChromeFiles:
+			return eSubTypes.Sec_GC;
+		case eSecScanType.FireFoxExtensions:
+		case eSecScanType.FireFoxFiles:
+			return eSubTypes.Sec_FF;
+		case eSecScanType.IEUrls:
+			return eSubTypes.Sec_IE;
+		default:
+			return eSubTypes.None;
 		}
 	}
 

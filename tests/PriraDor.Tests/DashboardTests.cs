@@ -58,13 +58,15 @@ public sealed class DashboardTests : IDisposable
             WebPercent = (int)summary.WebFoundPercent
         };
 
-        // The levels the result pages cast: each category's, -1 for a category with nothing found, the final one.
-        foreach (int level in new[] { last.RegPercent, last.JunkPercent, last.SecurityPercent, last.WebPercent, -1, last.GetFinalLevel() })
+        // The levels the result pages cast: each category's, -1 for a category with nothing found, the 25 the clean
+        // stores when nothing is left, the final one.
+        foreach (int level in new[] { last.RegPercent, last.JunkPercent, last.SecurityPercent, last.WebPercent, -1, 25, last.GetFinalLevel() })
         {
             Assert.True(Enum.IsDefined(typeof(ScanStates.ScanLevel), level));
             Assert.NotEqual("N-A", LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo((ScanStates.ScanLevel)level)));
         }
-        Assert.Equal(new[] { ScanStates.ScanLevel.Low, ScanStates.ScanLevel.Moderate, ScanStates.ScanLevel.Severe, ScanStates.ScanLevel.None },
+        // A category with a small share of the findings is still above Low; one with none reads Low.
+        Assert.Equal(new[] { ScanStates.ScanLevel.Moderate, ScanStates.ScanLevel.Moderate, ScanStates.ScanLevel.Severe, ScanStates.ScanLevel.Low },
             new[] { last.SecurityPercent, last.RegPercent, last.JunkPercent, last.WebPercent }.Select(l => (ScanStates.ScanLevel)l).ToArray());
         Assert.Equal(last.JunkPercent, last.GetFinalLevel());
     }

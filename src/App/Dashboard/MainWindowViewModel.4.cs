@@ -207,11 +207,8 @@ namespace App.Dashboard
                                 x.CleanCount > 0).Count());
                             // kne and knd are each set twice in a row. Only the later size-sum
                             // values are kept.
-                            LastScan.kne(Convert.ToInt64(ScanDataContext.Data.Where(x =>
-                                x.TypeEx == eScanResultType.Temporary && x.SubTypeEx != eScanResultSubType.Unused &&
-                                x.CleanCount > 0).Sum(x => x.SizeFValueEx)));
-                            LastScan.knd(Convert.ToInt64(ScanDataContext.Data.Where(x =>
-                                x.IsStartupEx() && x.CleanCount > 0).Sum(x => x.SizeFValueEx)));
+                            LastScan.kne(ScanDataContext.Data.Where(IsPrivSizeCandidate).Sum(result => GetPrivSizeValue(result)));
+                            LastScan.knd(ScanDataContext.Data.Where(IsJunkSizeCandidate).Sum(result => GetJunkSizeValue(result)));
                             
                             // The (int) casts truncate the summed sizes. Totals that do not fit in
                             // an int wrap around.

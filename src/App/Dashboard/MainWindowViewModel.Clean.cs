@@ -544,6 +544,7 @@ namespace App.Dashboard
                 }
                 ScanProgressTracker.ResetProgress();
                 Scanner.SetTotalCount(totalCount);
+                Scanner.SetCleanedCount(0);
                 Scanner.SetProcessedSize(0L);
                 Scanner.CurrentScanPath = string.Empty;
             }

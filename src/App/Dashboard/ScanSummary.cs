@@ -61,12 +61,13 @@ namespace App.Dashboard
         private int FoundTotal { get { return this.RegTotalValue + this.SecurityTotalValue + this.JunkTotalValue + this.WebSecTotalValue; } }
 
         /// <summary>
-        /// A section's level from what it found: None for nothing, else by its share of everything found Low (up to
-        /// 25 %), Moderate (50 %), Severe (75 %) or High, so the highest level is the section that found the most.
+        /// A section's level from what it found: Low (25, what the clean stores when nothing is found) for nothing, else
+        /// by its share of everything found Moderate (up to 50 %), Severe (75 %) or High, so the highest level is the
+        /// section that found the most.
         /// </summary>
         private ScanStates.ScanLevel Level(int value)
         {
-            return value == 0 ? ScanStates.ScanLevel.None : ScanStates.ScanLevel.Low + (value * 4 - 1) / this.FoundTotal;
+            return value == 0 ? ScanStates.ScanLevel.Low : (ScanStates.ScanLevel)(25 * Math.Max(2, 1 + (value * 4 - 1) / this.FoundTotal));
         }
 
         public ScanStates.ScanLevel RegFoundPercent { get { return this.Level(this.RegTotalValue); } }

@@ -130,7 +130,7 @@ namespace ElraRo.Base
         public long JunkCount { get { return this.FoundItem == null ? 0 : this.FoundItem.TotalItem; } }
 
         /// <summary>
-        /// The files a junk or privacy result still stands for (0 once cleaned): the junk and privacy values.
+        /// The files a junk or privacy result still stands for (0 once cleaned): the junk and privacy counts.
         /// </summary>
         public double SizeFValueEx { get { return this.Cleaned == 0 ? this.JunkCount : 0; } }
 
