@@ -67,7 +67,7 @@ namespace App.Dashboard
         /// </summary>
         private ScanStates.ScanLevel Level(int value)
         {
-            return value == 0 ? ScanStates.ScanLevel.Low : (ScanStates.ScanLevel)(25 * Math.Max(2, 1 + (value * 4 - 1) / this.FoundTotal));
+            return value == 0 ? ScanStates.ScanLevel.Low : (ScanStates.ScanLevel)((int)ScanStates.ScanLevel.Low * Math.Max(2, 1 + (value * 4 - 1) / this.FoundTotal));
         }
 
         public ScanStates.ScanLevel RegFoundPercent { get { return this.Level(this.RegTotalValue); } }
