@@ -66,11 +66,8 @@ public sealed class AppLocationUtils
 				{
 					path += "\\";
 				}
-				// The test asks whether a stored prefix contains the path, not whether the path
-				// starts with a prefix, so only the root itself or a leading part of it matches.
-				// The input is not lower-cased, so mixed-case input can fail to match the
-				// lower-cased list.
-				result = (this.mAppPaths.Count((string p) => p.Contains(path)) > 0);
+				// The path, lower-cased like the list, matches when it starts with a stored prefix.
+				result = (this.mAppPaths.Count((string p) => path.ToLower().StartsWith(p)) > 0);
 			}
 		}
 		catch (Exception ex)
@@ -91,9 +88,9 @@ public sealed class AppLocationUtils
 				{
 					path += "\\";
 				}
-				// Same containment test as for paths; these entries keep their original case, so
+				// Same prefix test as for paths; these entries keep their original case, so
 				// the comparison is case-sensitive.
-				result = (this.mAppRegistry.Count((string p) => p.Contains(path)) > 0);
+				result = (this.mAppRegistry.Count((string p) => path.StartsWith(p)) > 0);
 			}
 		}
 		catch (Exception ex)

@@ -146,14 +146,13 @@ public sealed partial class RegistryCleaner : CleanerBase
                                 if (!fix)
                                 {
                                     RegistryKey key_x;
-                                    key_x = AppContext.RegistryUtil.GetRealRegKeyFromMainRoot(item.Root).OpenSubKey(item.Key, true);
+                                    using (key_x = AppContext.RegistryUtil.GetRealRegKeyFromMainRoot(item.Root).OpenSubKey(item.Key, true))
                                     if (key_x != null)
                                     {
-                                        // This fallback does not set fix, so the item is reported
-                                        // with Cleaned 0 even if DeleteValue succeeds; DeleteValue
-                                        // throws when the value is missing, which the per-item
-                                        // catch absorbs.
+                                        // DeleteValue throws when the value is missing, which the
+                                        // per-item catch absorbs.
                                         key_x.DeleteValue(item.Value);
+                                        fix = true;
                                     }
                                 }
 
@@ -180,7 +179,7 @@ public sealed partial class RegistryCleaner : CleanerBase
                             if (!fix)
                             {
                                 RegistryKey key_x;
-                                key_x = AppContext.RegistryUtil.GetRealRegKeyFromMainRoot(item.Root).OpenSubKey(item.Key, true);
+                                using (key_x = AppContext.RegistryUtil.GetRealRegKeyFromMainRoot(item.Root).OpenSubKey(item.Key, true))
                                 if (key_x != null)
                                 {
                                     // DeleteSubKeyTree with an empty name targets the opened key
@@ -248,12 +247,6 @@ public sealed partial class RegistryCleaner : CleanerBase
                     AppContext.Log.WriteLogLine("Scan_Cntrl | RemoveItems() inner loop skipped cleaning due to error | ", e);
                 }
 
-                finally
-                {
-                    // Runs after every item, including ones that threw or hit the default case, so
-                    // Cleaned ends as 1 and overwrites the 0 set for a failed fix.
-                    item.Cleaned = 1;
-                }
 
             }
 

@@ -99,11 +99,12 @@ public sealed partial class RegistrySectionCleaner
                                         result.Value);
                                     if (!allIsGood)
                                     {
-                                        var key = AppContext.fde.fsv(result.Root)
-                                            .OpenSubKey(result.Key, true);
-                                        // The DeleteValue fallback does not update allIsGood, so
-                                        // this item is still reported as not cleaned.
-                                        key?.DeleteValue(result.Value);
+                                        using (var key = AppContext.fde.fsv(result.Root)
+                                            .OpenSubKey(result.Key, true))
+                                        {
+                                            key?.DeleteValue(result.Value);
+                                            allIsGood = key != null;
+                                        }
                                     }
                                 }
                             }
@@ -128,8 +129,8 @@ public sealed partial class RegistrySectionCleaner
                             allIsGood = regAccess.klb(result.Root, result.Key);
                             if (!allIsGood)
                             {
-                                RegistryKey subKey = AppContext.fde.fsv(result.Root)
-                                    .OpenSubKey(result.Key, true);
+                                using (RegistryKey subKey = AppContext.fde.fsv(result.Root)
+                                    .OpenSubKey(result.Key, true))
                                 if (subKey != null)
                                 {
                                     // An empty subkey name here makes DeleteSubKeyTree act on the
@@ -179,12 +180,6 @@ public sealed partial class RegistrySectionCleaner
                 {
                     AppContext.fda.emu("cSectionCleaner | FixAllRegistryIssues() inner loop skipped cleaning due to error | ",
                         ex);
-                }
-                finally
-                {
-                    // Runs after every result, including failures and skipped types, so every
-                    // entry ends marked as cleaned after Report has already seen its real status.
-                    result.Cleaned = 1;
                 }
             } //loop for every result
 

@@ -39,6 +39,7 @@ public sealed class ScanDatabaseLoader
 		}
 		catch (Exception ex)
 		{
+			currentCmd?.chg()?.Close();
 			currentCmd = null;
 			AppContext.fda.emu("cDataLoader|GetDatabaseVersion|", ex);
 			dbVer = 0;

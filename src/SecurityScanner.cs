@@ -1200,7 +1200,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		finally
 		{
 			context.Candidates = null;
-			this.FireFoxExtensionNames = null;
+			this.ChromeExtensionNames = null;
 		}
 	}
 
@@ -1225,7 +1225,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		finally
 		{
 			context.Candidates = null;
-			this.FireFoxFileNames = null;
+			this.ChromeFileNames = null;
 		}
 	}
 
@@ -1343,6 +1343,7 @@ public sealed partial class SecurityScanner : CleanerBase
 						};
 						this.AddResult(valueResult, scanType);
 					}
+					registryKey?.Close();
 					registryKey = null;
 				}
 				else if (string.IsNullOrEmpty(text2))
@@ -1434,7 +1435,7 @@ public sealed partial class SecurityScanner : CleanerBase
 				{
 					StartupType = result.StartupType,
 					Name = result.StartupName,
-					ValueName = result.StartupName,
+					ValueName = result.Value,
 					Location = string.Format("{0}\\{1}", result.Root, result.Key),
 					Path = result.FullPath
 				};
@@ -1510,6 +1511,10 @@ public sealed partial class SecurityScanner : CleanerBase
 		catch (Exception ex)
 		{
 			AppContext.fda.emu("cMScanner|DeleteRegistry failed", ex);
+		}
+		finally
+		{
+			registryKey?.Close();
 		}
 		return deleted;
 	}
@@ -2107,6 +2112,7 @@ public sealed partial class SecurityScanner : CleanerBase
 				// to match lower-case text.
 				List<string> list = closure.Key.GetValueNames().Select((string x) => x.ToLower()).Where(new Func<string, bool>(closure.egs)).ToList<string>();
 				list.ForEach(new Action<string>(closure.lfl));
+				closure.Key.Close();
 			}
 		}
 
@@ -2240,9 +2246,6 @@ public sealed partial class SecurityScanner : CleanerBase
 				item.Cleaned = (this.Scanner.cce(item, true) ? 1 : 0);
 				break;
 			}
-			// Whatever the branch above stored, Cleaned ends as 1 for every item that reaches this
-			// line.
-			item.Cleaned = 1;
 			return true;
 		}
 

@@ -411,9 +411,10 @@ public sealed partial class WebScanner : CleanerBase
 					this.issueCounted(_scanner_results.Count);
 				}
 				int fixedCount = sfix;
-				// Each result is handed to FixScanResult with a local copy of the counter, so the
-				// caller's sfix is not updated. All stops at the first false result.
-				_scanner_results.All(e => this.FixScanResult(e, ref fixedCount));
+				// Each result is handed to FixScanResult with a local copy of the counter, which is
+				// handed back to the caller's sfix. All stops at the first false result.
+				result = _scanner_results.All(e => this.FixScanResult(e, ref fixedCount));
+				sfix = fixedCount;
 				if (this.statusChanged != null)
 				{
 					this.statusChanged(false);
@@ -424,7 +425,7 @@ public sealed partial class WebScanner : CleanerBase
 		{
 			AppContext.Helper.WriteLog("cWebScanner|FixAllExtensionIssues", ex);
 		}
-		// Always returns false.
+		// True when every result was handled without a stop.
 		return result;
 	}
 

@@ -73,6 +73,17 @@ public sealed class ContextTests : IDisposable
         Assert.Equal("en", AppLogger.Settings.Language.GetCode());
         Assert.Equal(cEnumsAll.Language.English, AppLogger.Settings.CurrentLanguage.ActionType());
     }
+
+    [Fact]
+    public void PathsAndKeysUnderTheProgramLocationsBelongToInstalledSoftware()
+    {
+        AppLocationUtils locations = new AppLocationUtils();
+
+        Assert.True(locations.IsApplicationPath(AppContext.GetProgramFilesPath().ToUpper() + @"Vendor\App"));
+        Assert.False(locations.IsApplicationPath(@"C:\Users\me"));
+        Assert.True(locations.IsApplicationRegistry(AppContext.S_SOFTWARE_MICROSOFT_ACTIVESETUP + @"\Installed Components"));
+        Assert.False(locations.IsApplicationRegistry(@"SOFTWARE\Vendor"));
+    }
 }
 
 /// <summary>

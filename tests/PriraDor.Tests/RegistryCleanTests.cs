@@ -64,6 +64,8 @@ public class RegistryCleanTests : IDisposable
             Reg(REG_RESULT_TYPE.AppPaths, "tree", ""),
             Reg(REG_RESULT_TYPE.Vdf, "vdf", "dev"),
             new ScanResult { Id = (int)REG_RESULT_TYPE.FileSystemShortcuts, secScanType = ElraRo.SecBase.eSecScanType.Registry, SubCategory = eSubTypes.StartMenu_Shortcuts, Key = link },
+            // A value whose key is gone cannot be removed, and stays found.
+            Reg(REG_RESULT_TYPE.Mru, "absent", "bad"),
             // A security result is left alone when only the registry category is cleaned.
             new ScanResult { secScanType = ElraRo.SecBase.eSecScanType.Files, SubCategory = eSubTypes.Sec_File_Folders, Directory = AppContext.DataFolder, FileName = "found.exe" },
         };
@@ -91,9 +93,10 @@ public class RegistryCleanTests : IDisposable
         }
         Assert.False(File.Exists(link));
         Assert.True(File.Exists(malware));
-        Assert.Equal(5, started);
-        Assert.Equal(new[] { 1, 2, 3, 4, 5 }, reported);
+        Assert.Equal(6, started);
+        Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, reported);
         Assert.True(finished);
+        Assert.Equal(1, engine.GetRegistryFoundCount());
     }
 
     [Fact]

@@ -95,23 +95,31 @@ public sealed class SecurityScannerTests : IDisposable
         {
             key.SetValue("bad", "1");
             key.SetValue("good", "1");
+            key.SetValue("gone", "1");
         }
         CreateDatabase(7, "regkeyvalues",
             @"HKEY_CURRENT_USER\" + this.keyPath + @"\Bad",
             @"HKEY_CURRENT_USER\" + this.keyPath + @"\Host|bad",
+            @"HKEY_CURRENT_USER\" + this.keyPath + @"\Host|gone",
             @"HKEY_CURRENT_USER\" + this.keyPath + @"\Host|absent",
             @"HKEY_CURRENT_USER\" + this.keyPath + @"\Absent");
         this.scanner.SetRegKeyValuesEnabled(true);
 
         this.Scan();
 
-        Assert.Equal(2, this.scanner.Results.Count);
+        Assert.Equal(3, this.scanner.Results.Count);
         Assert.All(this.scanner.Results, r => Assert.Equal(cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, r.Root));
         Assert.Contains(this.scanner.Results, r => r.Key == this.keyPath + @"\Bad" && string.IsNullOrEmpty(r.Value));
         Assert.Contains(this.scanner.Results, r => r.Key == this.keyPath + @"\Host" && r.Value == "bad");
 
+        // A found value that is gone before the clean cannot be removed, and stays found.
+        using (RegistryKey host = Registry.CurrentUser.OpenSubKey(this.keyPath + @"\Host", true))
+        {
+            host.DeleteValue("gone");
+        }
         int count = 0;
         this.scanner.CleanFoundMalwares(this.scanner.Results, ref count);
+        Assert.Equal(1, this.scanner.GetFoundCount());
         Assert.Null(Registry.CurrentUser.OpenSubKey(this.keyPath + @"\Bad"));
         using (RegistryKey host = Registry.CurrentUser.OpenSubKey(this.keyPath + @"\Host"))
         {
