@@ -30,7 +30,7 @@ internal DateTime GetLastRebootTime()
 
         try
         {
-                EventLogSession session = new EventLogSession();
+                using EventLogSession session = new EventLogSession();
                 IEnumerable<string> logNames = session.GetLogNames();
                 foreach (string logname in logNames.Where(x => x.Contains("Master") ))
                 {
@@ -38,7 +38,7 @@ internal DateTime GetLastRebootTime()
                 }
                 
                 EventLogQuery eventLog = new EventLogQuery(@"Microsoft-Windows-Diagnostics-Performance/Operational", PathType.LogName, "*");
-                EventLogReader logReader = new EventLogReader(eventLog);
+                using EventLogReader logReader = new EventLogReader(eventLog);
  
                 EventRecord currentEvent = logReader.ReadEvent();
                 while (currentEvent != null)
@@ -47,16 +47,10 @@ internal DateTime GetLastRebootTime()
                     
                 } 
             
-                EventLog el = new EventLog("System", ".");
-                Console.WriteLine("1:Error");
-                Console.WriteLine("2:Information");
-                Console.WriteLine("3:Warning");
-                Console.WriteLine("Select the Event Type");
-                
-                int EventType = Convert.ToInt32(Console.ReadLine());
+                using EventLog el = new EventLog("System", ".");
                 EventLogEntryCollection eventEntries = el.Entries;
                 int count = eventEntries.Count;
-                for (int index = count - 1; index > 0; index--)
+                for (int index = count - 1; index >= 0; index--)
                 {
                     EventLogEntry ele = eventEntries[index];
                     Trace.WriteLine(ele.Source);

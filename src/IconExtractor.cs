@@ -31,6 +31,7 @@ public sealed class IconExtractor
 					{
 						result = list.FirstOrDefault((Icon i) => i.Width == 16);
 					}
+					list.Where((Icon i) => i != result).ToList().ForEach((Icon i) => i.Dispose());
 				}
 				if (result == null)
 				{
@@ -117,7 +118,8 @@ public sealed class IconExtractor
 		// removed here, so the folder grows with each call.
 		string fileName = Path.Combine(AppContext.AppFavIconPath, Path.GetFileNameWithoutExtension(Path.GetRandomFileName()) + ".png");
 		// The icon is resized to 32x32 before conversion, so every PNG written here has that size.
-		Bitmap bitmap = Bitmap.FromHicon(new Icon(favIcon, new System.Drawing.Size(32, 32)).Handle);
+		using Icon resized = new Icon(favIcon, new System.Drawing.Size(32, 32));
+		using Bitmap bitmap = Bitmap.FromHicon(resized.Handle);
 		bitmap.Save(fileName, ImageFormat.Png);
 		return "file://" + fileName.Replace('\\', '/');
 	}
@@ -125,12 +127,11 @@ public sealed class IconExtractor
 	public string ImageToDataUrl(System.Drawing.Image fav, ImageFormat iFormat)
 	{
 		MemoryStream memoryStream = new MemoryStream();
-		// The image is written in its own raw format, while the prefix always says BMP, and the
-		// format argument is not used.
-		fav.Save(memoryStream, fav.RawFormat);
+		// The image is written in the given format, which the prefix names.
+		fav.Save(memoryStream, iFormat);
 		string str = Convert.ToBase64String(memoryStream.ToArray());
 		memoryStream.Close();
-		return string.Format("url(data:image/bmp;base64,{0})", str);
+		return string.Format("url(data:image/{0};base64,{1})", iFormat.ToString().ToLower(), str);
 	}
 
 	public static string SaveBitmapAsPng(Bitmap img)
@@ -141,7 +142,8 @@ public sealed class IconExtractor
 		{
 			string text = Path.Combine(AppContext.AppFavIconPath, Path.GetFileNameWithoutExtension(Path.GetRandomFileName()) + ".png");
 			// Bitmap images are scaled to 24x24, unlike icons, which become 32x32.
-			new Bitmap(img, new System.Drawing.Size(24, 24)).Save(text, ImageFormat.Png);
+			using Bitmap scaled = new Bitmap(img, new System.Drawing.Size(24, 24));
+			scaled.Save(text, ImageFormat.Png);
 			result = "file://" + text.Replace('\\', '/');
 		}
 		catch (Exception ex)

@@ -131,15 +131,14 @@ public sealed class RuntimeParamsLoader
                         try
                         {
                             // Within a section, only the first value of a repeated key is kept.
-                            // Keys are lower-cased after the Union, so the same key appearing in
-                            // two sections with different case or value makes ToDictionary throw.
-                            // That section is then skipped and the dictionary keeps its earlier
-                            // contents.
+                            // Keys are lower-cased after the Union, and a key that an earlier
+                            // section already gave, in any case, keeps its first value.
                             pgParams = pgParams
                                 .Union(sectionReader.GetSectionPairs(section)
                                     .GroupBy(kvp => kvp.Key)
                                     .Select(grp => grp.First()))
-                                .ToDictionary(kvp => kvp.Key.ToLower(), kvp => kvp.Value);
+                                .GroupBy(kvp => kvp.Key.ToLower())
+                                .ToDictionary(grp => grp.Key, grp => grp.First().Value);
                         }
                         catch (Exception exIns)
                         {

@@ -144,7 +144,7 @@ public sealed class SettingsModel : NotifyBase
     public string Startup
     {
         get { return _stratupList; }
-        set { _stratupList = value; RaisePropertyChanged("_Startup"); }
+        set { _stratupList = value; RaisePropertyChanged("Startup"); }
     }
     public string CheckBoxStart_Window
     {
@@ -154,12 +154,12 @@ public sealed class SettingsModel : NotifyBase
     public string CheckBoxCloseOnExist
     {
         get { return _strCheckBoxCloseOnExist; }
-        set { _strCheckBoxCloseOnExist = value; RaisePropertyChanged("IsCheckBoxCloseOnExist"); }
+        set { _strCheckBoxCloseOnExist = value; RaisePropertyChanged("CheckBoxCloseOnExist"); }
     }
     public string CheckBoxAutoLaunch
     {
         get { return _strCheckboxAutoLaunch; }
-        set { _strCheckboxAutoLaunch = value; RaisePropertyChanged("IsCheckBoxAutoLaunch"); }
+        set { _strCheckboxAutoLaunch = value; RaisePropertyChanged("CheckBoxAutoLaunch"); }
     }
     public string Customize_Your
     {
@@ -169,12 +169,12 @@ public sealed class SettingsModel : NotifyBase
     public string CheckBoxScanCompressFile
     {
         get { return _strCheckboxCompressFile; }
-        set { _strCheckboxCompressFile = value; RaisePropertyChanged("IsCheckBoxScanCompressFile"); }
+        set { _strCheckboxCompressFile = value; RaisePropertyChanged("CheckBoxScanCompressFile"); }
     }
     public string CheckBoxFileTypeHelper
     {
         get { return _strCheckBoxFileTypeHelper; }
-        set { _strCheckBoxFileTypeHelper = value; RaisePropertyChanged("IsCheckBoxFileTypeHelper"); }
+        set { _strCheckBoxFileTypeHelper = value; RaisePropertyChanged("CheckBoxFileTypeHelper"); }
     }
     public string Language
     {
@@ -294,12 +294,12 @@ public sealed class SettingsModel : NotifyBase
     public string ReadioButtonRunOnce
     {
         get { return _strReadioButtonRunOnce; }
-        set { _strReadioButtonRunOnce = value; RaisePropertyChanged("IsReadioButtonRunOnce"); }
+        set { _strReadioButtonRunOnce = value; RaisePropertyChanged("ReadioButtonRunOnce"); }
     }
     public string ReadioButtonDaily
     {
         get { return _strReadioButtonDaily; }
-        set { _strReadioButtonDaily = value; RaisePropertyChanged("IsReadioButtonDaily"); }
+        set { _strReadioButtonDaily = value; RaisePropertyChanged("ReadioButtonDaily"); }
     }
     public string ReadioButtonWeekly
     {
@@ -314,37 +314,37 @@ public sealed class SettingsModel : NotifyBase
     public string CheckBoxMonday
     {
         get { return _strCheckBoxMonday; }
-        set { _strCheckBoxMonday = value; RaisePropertyChanged("IsCheckBoxMonday"); }
+        set { _strCheckBoxMonday = value; RaisePropertyChanged("CheckBoxMonday"); }
     }
     public string CheckBoxTuesday
     {
         get { return _strCheckBoxTuesday; }
-        set { _strCheckBoxTuesday = value; RaisePropertyChanged("IsCheckBoxTuesday"); }
+        set { _strCheckBoxTuesday = value; RaisePropertyChanged("CheckBoxTuesday"); }
     }
     public string CheckBoxWednesday
     {
         get { return _strCheckBoxWednesday; }
-        set { _strCheckBoxWednesday = value; RaisePropertyChanged("IsCheckBoxWednesday"); }
+        set { _strCheckBoxWednesday = value; RaisePropertyChanged("CheckBoxWednesday"); }
     }
     public string CheckBoxThursday
     {
         get { return _strCheckBoxThursday; }
-        set { _strCheckBoxThursday = value; RaisePropertyChanged("IsCheckBoxThursday"); }
+        set { _strCheckBoxThursday = value; RaisePropertyChanged("CheckBoxThursday"); }
     }
     public string CheckBoxFriday
     {
         get { return _strCheckBoxFriday; }
-        set { _strCheckBoxFriday = value; RaisePropertyChanged("IsCheckBoxFriday"); }
+        set { _strCheckBoxFriday = value; RaisePropertyChanged("CheckBoxFriday"); }
     }
     public string CheckBoxSaturday
     {
         get { return _strCheckBoxSaturday; }
-        set { _strCheckBoxSaturday = value; RaisePropertyChanged("IsCheckBoxSaturday"); }
+        set { _strCheckBoxSaturday = value; RaisePropertyChanged("CheckBoxSaturday"); }
     }
     public string CheckBoxSunday
     {
         get { return _strCheckBoxSunday; }
-        set { _strCheckBoxSunday = value; RaisePropertyChanged("IsCheckBoxSunday"); }
+        set { _strCheckBoxSunday = value; RaisePropertyChanged("CheckBoxSunday"); }
     }
     public string SelectTheDate
     {
@@ -354,7 +354,7 @@ public sealed class SettingsModel : NotifyBase
     public string DateEnable
     {
         get { return _strDateEnable; }
-        set { _strDateEnable = value; RaisePropertyChanged("IsDateEnable"); }
+        set { _strDateEnable = value; RaisePropertyChanged("DateEnable"); }
     }
     public string DateValue
     {
@@ -364,7 +364,7 @@ public sealed class SettingsModel : NotifyBase
     public string TimeEnable
     {
         get { return _strTimeEnable; }
-        set { _strTimeEnable = value; RaisePropertyChanged("IsTimeEnable"); }
+        set { _strTimeEnable = value; RaisePropertyChanged("TimeEnable"); }
     }
     /// <summary>
     /// Unlike the other members, this holds a time value rather than a caption. Its default is
@@ -433,12 +433,12 @@ public sealed class SettingsModel : NotifyBase
     public string Configure_your
     {
         get { return _strConfigureOn; }
-        set { _strConfigureOn = value; RaisePropertyChanged("Configure_your "); }
+        set { _strConfigureOn = value; RaisePropertyChanged("Configure_your"); }
     }
     public string CheckBoxAutomaticUpdate
     {
         get { return _strCheckBoxAutomaticUpdate; }
-        set { _strCheckBoxAutomaticUpdate = value; RaisePropertyChanged("IsCheckBoxAutomaticUpdate"); }
+        set { _strCheckBoxAutomaticUpdate = value; RaisePropertyChanged("CheckBoxAutomaticUpdate"); }
     }
     public string Update_Now
     {

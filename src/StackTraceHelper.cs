@@ -19,9 +19,8 @@ public static class StackTraceHelper
         string[] STreceList = strStackTraceArray.Split(new[] { "\r\n", "\r", "\n" }, StringSplitOptions.RemoveEmptyEntries);
         foreach (string i in STreceList)
         {
-            // A type in the global namespace has a null Namespace, and Contains(null) throws
-            // ArgumentNullException.
-            if (i.Contains(obj.GetType().Namespace))
+            // A type in the global namespace has a null Namespace, which matches every line.
+            if (i.Contains(obj.GetType().Namespace ?? string.Empty))
             {
                 iStackTrareList++;
             }
@@ -33,7 +32,7 @@ public static class StackTraceHelper
         int iIndex = 0;
         foreach (string i in STreceList)
         {
-            if (i.Contains(obj.GetType().Namespace))
+            if (i.Contains(obj.GetType().Namespace ?? string.Empty))
             {
                 // The pre-increment starts the frames at index 1, which leaves index 0 for the
                 // message.

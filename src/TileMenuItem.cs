@@ -58,7 +58,9 @@ public sealed partial class TileMenuItem : ToolStripMenuItem
         var font = new Font("WinGuardian", DpiHelper.lmc(12d));
         try
         {
-            font = new Font(AppContext.fcy, DpiHelper.lmc(12d));
+            var iconFont = new Font(AppContext.fcy, DpiHelper.lmc(12d));
+            font.Dispose();
+            font = iconFont;
         }
         catch (Exception ex)
         {
@@ -142,8 +144,9 @@ public sealed partial class TileMenuItem : ToolStripMenuItem
                 if (isHovered)
                 {
                     graphics.FillRectangle(new SolidBrush(hoverBackColor), area);
-                    // A new icon font is created on every paint.
-                    graphics.DrawString(SecondaryText, LoadIconFont(), Brushes.Black, new PointF(area.Left + 3, area.Top + 10));
+                    // A new icon font is created on every paint, and disposed after it.
+                    using var iconFont = LoadIconFont();
+                    graphics.DrawString(SecondaryText, iconFont, Brushes.Black, new PointF(area.Left + 3, area.Top + 10));
                     // Text starts at 35 px so it clears the icon glyph and the separator at x=30.
                     graphics.DrawString(Text, Font, Brushes.Black, new PointF(area.Left + 35, area.Top + 8));
                     if (ShowSeparator)
@@ -156,7 +159,8 @@ public sealed partial class TileMenuItem : ToolStripMenuItem
                 else
                 {
                     graphics.FillRectangle(new SolidBrush(normalBackColor), area);
-                    graphics.DrawString(SecondaryText, LoadIconFont(), Brushes.Black, new PointF(area.Left + 3, area.Top + 10));
+                    using var iconFont = LoadIconFont();
+                    graphics.DrawString(SecondaryText, iconFont, Brushes.Black, new PointF(area.Left + 3, area.Top + 10));
                     graphics.DrawString(Text, Font, Brushes.Black, new PointF(area.Left + 35, area.Top + 8));
                     if (ShowSeparator)
                     {

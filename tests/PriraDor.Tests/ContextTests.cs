@@ -84,6 +84,25 @@ public sealed class ContextTests : IDisposable
         Assert.True(locations.IsApplicationRegistry(AppContext.S_SOFTWARE_MICROSOFT_ACTIVESETUP + @"\Installed Components"));
         Assert.False(locations.IsApplicationRegistry(@"SOFTWARE\Vendor"));
     }
+
+    [Fact]
+    public void StackFramesOfAGlobalTypeFollowTheMessage()
+    {
+        Exception thrown = null;
+        try
+        {
+            throw new InvalidOperationException("stopped");
+        }
+        catch (Exception ex)
+        {
+            thrown = ex;
+        }
+
+        // This test class, like the program's classes, is in the global namespace.
+        string[] frames = StackTraceHelper.GetStackFrames(this, thrown);
+        Assert.Equal("stopped", frames[0]);
+        Assert.Contains(frames, f => f.Contains(nameof(StackFramesOfAGlobalTypeFollowTheMessage)));
+    }
 }
 
 /// <summary>
@@ -119,7 +138,7 @@ public sealed class RuntimeParamsTests : IDisposable
     public void ParameterFileIsWrittenIntoTheSettings()
     {
         File.WriteAllText(Path.Combine(this.folder, "ip", "10_0_0_7.txt"),
-            "[page]\nutm_medium=mail\nppid=5\nshwtutrl=2\n[more]\nUTM_CAMPAIGN=spring\n");
+            "[page]\nutm_medium=mail\nppid=5\nshwtutrl=2\n[more]\nUTM_MEDIUM=post\nUTM_CAMPAIGN=spring\n");
         AppContext.SetRegistryValue("runcam", 1, RegistryValueKind.DWord);
 
         new RuntimeParamsLoader().DownloadAllRuntimeParams2();
