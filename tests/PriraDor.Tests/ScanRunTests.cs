@@ -128,18 +128,18 @@ public sealed class ScanRunTests : IDisposable
         ScanResult user = this.engine.Data.Single(r => r.SubCategory == eSubTypes.CurrentUser);
         Assert.Equal((int)REG_RESULT_TYPE.User, user.Id);
         Assert.Single(this.engine.Data, r => r.PrivacyFoundItem != null && r.PrivacyFoundItem.FileSize == 3);
-        // SaveLastScanResults' figures after a scan, with its own conditions: RegCount (its filter is the junk
-        // filter's, so junk.tmp counts beside the three registry entries), SecCount, knj, knk and WebSecCount.
+        // SaveLastScanResults' figures after a scan, with its own conditions: RegCount (the three registry
+        // entries, not junk.tmp), SecCount, knj, knk and WebSecCount.
         List<ScanResult> data = this.engine.Data;
         int[] found =
         {
-            data.Count(x => x.TypeEx == eScanResultType.Temporary && x.SubTypeEx != eScanResultSubType.Unused),
+            data.Count(x => ScanResultExtensions.IsRegLKUEx(x) && x.CleanCount == 0),
             data.Count(x => ScanResultExtensions.IsAntivirusEx(x) && x.CleanCount == 0),
             (int)data.Where(x => x.TypeEx == eScanResultType.Temporary && x.SubTypeEx != eScanResultSubType.Unused && x.CleanCount > 0).Sum(x => x.SizeFValueEx),
             (int)data.Where(x => x.TypeEx == eScanResultType.Registry && x.SubTypeEx == eScanResultSubType.Unused && x.CleanCount > 0).Sum(x => x.SizeFValueEx),
             data.Count(x => x.TypeEx == eScanResultType.WebPrivacy && x.SubTypeEx == eScanResultSubType.WebDefaultHomepage)
         };
-        Assert.Equal(new[] { 4, 1, 1, 1, 1 }, found);
+        Assert.Equal(new[] { 3, 1, 1, 1, 1 }, found);
 
         this.engine.PrepareForClean();
         this.engine.CleanCategories(cEnumsAll.ScanCategories.All & ~cEnumsAll.ScanCategories.WebProtection);
@@ -155,7 +155,7 @@ public sealed class ScanRunTests : IDisposable
         // The clean's figures: CleanRegCount, CleanSecCount, knn, kno and CleanWebCount (the browser was not fixed).
         int[] cleaned =
         {
-            data.Count(x => ScanResultExtensions.IsRegLKUEx(x) && x.CleanCount == 1),
+            data.Count(x => ScanResultExtensions.IsRegLKUEx(x) && x.CleanCount > 0),
             data.Count(x => ScanResultExtensions.IsAntivirusEx(x) && x.CleanCount > 0),
             data.Where(x => ScanResultExtensions.IsDupeEx(x) && x.CleanCount > 0).Sum(x => x.SizeSavingsEx),
             data.Where(x => ScanResultExtensions.IsUnusedEx(x) && x.CleanCount > 0).Sum(x => x.SizeSavingsEx),

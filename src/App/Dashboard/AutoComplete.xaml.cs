@@ -287,10 +287,9 @@ namespace App.Dashboard
 		private void TextBox_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
 		{
 			this.suppressLostFocus = true;
-			// Clicking clears the text unless it equals the watermark in lower case. The
-			// comparison does not lower-case the watermark, so a watermark with capitals never
-			// matches and is cleared too.
-			if (this.EditableTextBox().Text.Trim().Length <= 0 || !(this.EditableTextBox().Text.ToLower() == this.watermarkText))
+			// Clicking clears the text when it is blank or is the watermark, matched without regard
+			// to case; typed text stays.
+			if (this.EditableTextBox().Text.Trim().Length <= 0 || string.Equals(this.EditableTextBox().Text, this.watermarkText, StringComparison.CurrentCultureIgnoreCase))
 			{
 				this.EditableTextBox().Text = "";
 			}
@@ -298,8 +297,8 @@ namespace App.Dashboard
 
 		private void TextBox_PreviewKeyDown(object sender, KeyEventArgs e)
 		{
-			// Only key presses mark the change as typing. Text set in code leaves isTyping false,
-			// so no search starts from it.
+			// Only key presses mark the change as typing, and TextChanged clears the mark again.
+			// Text set in code leaves isTyping false, so no search starts from it.
 			this.isTyping = true;
 		}
 
@@ -333,6 +332,7 @@ namespace App.Dashboard
 						base.Dispatcher.BeginInvoke(new Action(this.ShowMatchingSuggestions), DispatcherPriority.ApplicationIdle, new object[0]);
 					}
 				}
+				this.isTyping = false;
 			}
 			catch (Exception ex)
 			{

@@ -17,8 +17,10 @@ namespace App.Dashboard
                 {
                     if (parameter != null)
                     {
-                        mode = 1;
-                        int.TryParse(parameter.ToString(), out mode);
+                        if (!int.TryParse(parameter.ToString(), out mode))
+                        {
+                            mode = 1;
+                        }
                         switch (mode)
                         {
                             case 1:

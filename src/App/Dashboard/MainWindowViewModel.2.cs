@@ -124,7 +124,8 @@ namespace App.Dashboard
             {
                 // On start-up, the results screen is shown when the last scan left errors.
                 // Otherwise the Overview is shown.
-                if (AppLogger.Settings.GetLastScanSettings().TotalErrorCount > 0)
+                lastScanSettings = AppLogger.Settings.GetLastScanSettings();
+                if (lastScanSettings.TotalErrorCount > 0)
                 {
                     this.ChangeScreen(WindowPage.ScanResult, ViewStates.ScanCategory.Overview, false, null, false);
                 }

@@ -70,22 +70,19 @@ namespace App.Dashboard
                     isCleanPending = ScanDataContext.cyy();
                     LastScan = AppContext.fdb.ktt();
 
-                    // knn is assigned twice in this block, first the startup savings and then the
-                    // duplicate savings. Only the second value remains when CleanTotalCount is
-                    // summed below.
+                    // knn holds the startup savings plus the duplicate savings added further
+                    // down, and both count when CleanTotalCount is summed below.
                     LastScan.knn((int)(ScanDataContext.Data.Where(x =>
                         ScanResultExtensions.IsStartupEx(x) && x.CleanCount > 0).Sum(x => x.SizeSavingsEx)));
                     LastScan.knf(ScanDataContext.Data.Where(x =>
                         ScanResultExtensions.IsTempEx(x) && x.CleanCount > 0).Sum(x => x.SizeSavingsEx));
-                    // Registry items count only when CleanCount is exactly 1. The other categories
-                    // accept any positive CleanCount.
                     LastScan.CleanRegCount = ScanDataContext.Data.Count(x =>
-                        ScanResultExtensions.IsRegLKUEx(x) && x.CleanCount == 1);
+                        ScanResultExtensions.IsRegLKUEx(x) && x.CleanCount > 0);
                     LastScan.CleanSecCount = ScanDataContext.Data.Where(x =>
                         ScanResultExtensions.IsAntivirusEx(x) && x.CleanCount > 0).Count();
                     LastScan.kno((int)(ScanDataContext.Data.Where(x =>
                         ScanResultExtensions.IsUnusedEx(x) && x.CleanCount > 0).Sum(x => x.SizeSavingsEx)));
-                    LastScan.knn((int)(ScanDataContext.Data.Where(x =>
+                    LastScan.knn(LastScan.knn() + (int)(ScanDataContext.Data.Where(x =>
                         ScanResultExtensions.IsDupeEx(x) && x.CleanCount > 0).Sum(x => x.SizeSavingsEx)));
                     LastScan.CleanWebCount = ScanDataContext.Data.Where(x =>
                         ScanResultExtensions.IsWebEx(x) && x.CleanCount > 0).Count();
@@ -173,11 +170,10 @@ namespace App.Dashboard
                         else
                         {
                             
-                            // Registry totals here are taken from Temporary items that are not
-                            // Unused, matching the junk filter further down. Changing one filter
-                            // without the other makes the section totals disagree.
+                            // Registry totals count the registry problems not yet cleaned; the
+                            // junk files are counted by the junk filter further down.
                             LastScan.RegCount = ScanDataContext.Data.Count(x =>
-                                x.TypeEx == eScanResultType.Temporary && x.SubTypeEx != eScanResultSubType.Unused);
+                                ScanResultExtensions.IsRegLKUEx(x) && x.CleanCount == 0);
                             LastScan.kng(ScanDataContext.Data.Where(x =>
                                 (x.SubTypeComputed() == eScanResultSubType.RegistryRootkit) &&
                                 x.TypeEx == eScanResultType.Registry && x.CleanCount > 0).Count());
@@ -283,12 +279,10 @@ namespace App.Dashboard
                                                     ? 9
                                                     : LastScan.ScanCleanRegPercent)
                                             : LastScan.ScanCleanRegPercent;
-                                        // The web section checks CleanSecCount, not a web clean
-                                        // count, when choosing the cleaned stage.
                                         LastScan.ScanCleanWebPercent = IsScanStateDone(LastScan.ScanCleanWebPercent)
                                             ? (LastScan.WebSecCount > 0
                                                 ? 6
-                                                : LastScan.CleanSecCount > 0
+                                                : LastScan.CleanWebCount > 0
                                                     ? 9
                                                     : LastScan.ScanCleanWebPercent)
                                             : LastScan.ScanCleanWebPercent;

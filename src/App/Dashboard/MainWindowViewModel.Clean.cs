@@ -151,6 +151,7 @@ namespace App.Dashboard
                         settings.SetJunkSize(0L);
                         settings.SetPrivCount(0);
                         settings.SetPrivSize(0L);
+                        settings.WebSecCount = 0;
 
                         ScanSummary.JunkSize = settings.GetJunkSize();
                         ScanSummary.JunkValue = settings.GetJunkCount();

@@ -356,7 +356,8 @@ namespace App.Dashboard {
                             // its count, and cleaning cannot remove those. The user is then
                             // offered the manual removal screen instead. Example: 5 total with 5
                             // web protection goes to the manual prompt; 7 total with 5 web
-                            // protection shows the clean nag.
+                            // protection shows the clean nag; 0 total with 0 web protection shows
+                            // neither.
                             if (AppContext.ScanData.GetTotals().TotalErrorCount > AppContext.GetCategoryErrorCount(ElraRo.Base.cEnumsAll.ScanCategories.WebProtection)) {
                                 CleanAction jdgDia = MessageBoxService.Show(CleanSteps.CleanNag, true, null);
                                 if (jdgDia == CleanAction.CleanNow) {
@@ -371,7 +372,7 @@ namespace App.Dashboard {
                                     // cleans only the selected categories.
                                     this.cleanWorker.RunWorkerAsync(ElraRo.Base.cEnumsAll.ScanCategories.All);
                                 }
-                            } else {
+                            } else if (AppContext.GetCategoryErrorCount(ElraRo.Base.cEnumsAll.ScanCategories.WebProtection) > 0) {
                                 DialogChoice jdg = MessageBoxService.Show(AppContext.GetAppTitle(), LocalizedStrings.GetLocalizedString("IDS_MANUAL_REMOVE_MGS"), MessageButtons.YesNo, null);
                                 if (jdg == DialogChoice.Yes) {
                                     this.SectionClicked(ViewStates.ScanCategory.WebProtection, null);

@@ -21,8 +21,7 @@ namespace App.Dashboard
 		/// </summary>
 		private double animationDuration;
 		/// <summary>
-		/// Read from Tag in OnLoaded after ApplyMode has run, so the first animation on load still
-		/// sees the previous value (zero on first load).
+		/// Read from Tag in OnLoaded before ApplyMode runs, so the animation sees the current value.
 		/// </summary>
 		private int visibleLineCount;
 		/// <summary>
@@ -234,17 +233,15 @@ namespace App.Dashboard
 			try
 			{
 				control = (MarqueeTextControl)dependencyObject;
-				// Writes the new value back to the same property; WPF raises no second change for
-				// an equal value, so this does not recurse.
-				control.AntimatedItemList = (List<string>)eventArgs.NewValue;
 				// A null or empty list leaves the current text and animation as they are.
 				if(control.AntimatedItemList != null && control.AntimatedItemList.Count > 0)
 				{
 					MarqueeTextControl.cachedItems = new List<string>(control.AntimatedItemList);
 					control.MarqueeText.Inlines.Clear();
 					control.MarqueeText.Inlines.Add(string.Join("\n", control.AntimatedItemList.ToArray()));
-					// Restarts the animation for the new text by reusing the Loaded handler with
-					// null arguments.
+					// Lays the new text out so its size is measured, then restarts the animation
+					// for it by reusing the Loaded handler with null arguments.
+					control.UpdateLayout();
 					control.OnLoaded(null, null);
 				}
 			}
@@ -261,7 +258,6 @@ namespace App.Dashboard
 		{
 			try
 			{
-				this.ApplyMode(this.animationMode);
 				// Tag is taken as the number of visible lines; a Tag that cannot be converted
 				// throws and is logged, and the count stays as it was.
 				this.visibleLineCount = Convert.ToInt32(this.Tag);
@@ -270,6 +266,7 @@ namespace App.Dashboard
 			{
 				Trace.WriteLine(ex);
 			}
+			this.ApplyMode(this.animationMode);
 		}
 	}
 }

@@ -87,7 +87,7 @@ namespace App.Dashboard
         public OverviewModel oOverviewModel
         {
             get { return _oOverviewModel; }
-            set { _oOverviewModel = value; }
+            set { _oOverviewModel = value; Notify("oOverviewModel"); }
         }
         public cHardwareDetails ocHardwareDetails
         {

@@ -424,8 +424,8 @@ namespace App.Dashboard
                 oLastScanSettings = AppContext.Settings.GetLastScanSettings();
                 FixUpgradeNow = LocalizedStrings.GetLocalizedString("IDS_FIX_ALL_ISSU");
                 LastScanStatusDecription = LocalizedStrings.GetLocalizedString("IDS_FIX_THE_PROBLEMS");
-                // A total of zero uses the _ONE string; any positive total uses the other.
-                TitleDescription = (oLastScanSettings.TotalErrorCount > 0) ? String.Format(LocalizedStrings.GetLocalizedString("IDS_CLOSE_TITLE_DESCRIPTION"), oLastScanSettings.TotalErrorCount) : String.Format(LocalizedStrings.GetLocalizedString("IDS_CLOSE_TITLE_DESCRIPTION_ONE"), oLastScanSettings.TotalErrorCount);
+                // A total of one uses the _ONE string; any other total uses the other.
+                TitleDescription = (oLastScanSettings.TotalErrorCount != 1) ? String.Format(LocalizedStrings.GetLocalizedString("IDS_CLOSE_TITLE_DESCRIPTION"), oLastScanSettings.TotalErrorCount) : String.Format(LocalizedStrings.GetLocalizedString("IDS_CLOSE_TITLE_DESCRIPTION_ONE"), oLastScanSettings.TotalErrorCount);
                 MalwareTitle = String.Format(LocalizedStrings.GetLocalizedString("IDS_INFECTION_FOUND"), oLastScanSettings.SecCount);
                 EFinalLevel = oLastScanSettings.TotalErrorCount > 0 ? (ScanStates.ScanLevel)oLastScanSettings.GetFinalLevel() : ScanStates.ScanLevel.Unknown;
                 EMalwareLevel = oLastScanSettings.SecCount > 0 ? (ScanStates.ScanLevel)oLastScanSettings.SecurityPercent : ScanStates.ScanLevel.Unknown;

@@ -117,9 +117,9 @@ namespace App.Dashboard
                 this.center = new Point(this.ActualWidth / 2, this.ActualHeight / 2);
 
 
-                // Progress maps onto 352 degrees, for example 50 percent gives 176 degrees, while
-                // the track below spans only 310 degrees.
-                this.progressAngle = this.Progress * 352 / 100;
+                // Progress maps onto the track's 310 degrees, for example 50 percent gives 155
+                // degrees.
+                this.progressAngle = this.Progress * 310 / 100;
                 this.startPoint = PointOnArc(this.center, this.radiusX, this.radiusY, this.StartAngle);
                 this.barEndPoint = PointOnArc(this.center, this.radiusX, this.radiusY, this.StartAngle + this.progressAngle);
                 // The grey track always spans 310 degrees from the start angle, whatever the
@@ -134,7 +134,7 @@ namespace App.Dashboard
                 this.barArc.Point = this.barEndPoint;
                 this.barArc.Size = new Size(this.radiusX, this.radiusY);
                 // WPF needs the large-arc flag whenever the sweep is over 180 degrees, otherwise
-                // it draws the short way round; at 75 percent the sweep is 264 degrees.
+                // it draws the short way round; at 75 percent the sweep is 232.5 degrees.
                 this.barArc.IsLargeArc = this.progressAngle > 180;
 
             }

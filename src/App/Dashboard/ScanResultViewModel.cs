@@ -341,6 +341,7 @@ namespace App.Dashboard
                         scanResult = mainWindowViewModel.ScanDataContext.Data.Where(IsWebProtection).ToList();
                         break;
                     case ViewStates.ScanCategory.Overview:
+                        scanResult = mainWindowViewModel.ScanDataContext.Data.ToList();
                         break;
                 }
 
@@ -403,6 +404,7 @@ namespace App.Dashboard
                         scanResult = mainWindowViewModel.ScanDataContext.Data.Where(IsWebProtectionRegister).ToList();
                         break;
                     case ViewStates.ScanCategory.Overview:
+                        scanResult = mainWindowViewModel.ScanDataContext.Data.ToList();
                         break;
                 }
 

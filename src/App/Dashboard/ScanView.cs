@@ -460,7 +460,7 @@ namespace App.Dashboard
 			bool result = false;
 			try
 			{
-				AnimationStep step = securitySteps.FirstOrDefault(x => !x.lot());
+				AnimationStep step = null;
 				ElraRo.Base.eSuperSections eSuperSections = superSec;
 				switch ( eSuperSections)
 				{

@@ -13,16 +13,15 @@ namespace App.Dashboard
 	{
 		
 		/// <summary>
-		/// Shared by every instance because it is static, so two pickers on one screen overwrite
-		/// each other's time; the same holds for the flags and texts below.
+		/// Each picker's own time, so two pickers on one screen keep their values apart.
 		/// </summary>
-		private static System.DateTime selectedTime;
+		private System.DateTime selectedTime;
 		
 		/// <summary>
-		/// Static copy of IsAmPm, set from whichever instance changed it last; the key, step and
-		/// display code read this rather than the instance property.
+		/// This picker's copy of IsAmPm; the key, step and display code read this rather than the
+		/// property.
 		/// </summary>
-		private static bool showAmPm;
+		private bool showAmPm = true;
 		
 		private static System.String amText;
 		
@@ -68,13 +67,11 @@ namespace App.Dashboard
 		
 		static TimePickerControl()
 		{
-			showAmPm = true;
-
 			amText = "AM";
 
 			pmText = "PM";
 
-			// Defaults to the 12-hour display, matching showAmPm in this constructor.
+			// Defaults to the 12-hour display, matching showAmPm's starting value.
 			IsAmPmProperty = System.Windows.DependencyProperty.Register("IsAmPm", typeof(bool), typeof(TimePickerControl), new System.Windows.UIPropertyMetadata(true, new System.Windows.PropertyChangedCallback(OnIsAmPmChanged)));
 
 			WaterMarkTextStringProperty = System.Windows.DependencyProperty.Register("WaterMarkTextString", typeof(string), typeof(TimePickerControl), new System.Windows.UIPropertyMetadata(null, new System.Windows.PropertyChangedCallback(OnWaterMarkTextStringChanged)));
@@ -112,13 +109,9 @@ namespace App.Dashboard
 			{
 				control = (TimePickerControl)a;
 
-				// Setting the property again inside its own callback with the same value raises no
-				// further change, so this does not recurse.
-				control.IsAmPm = (bool)b.NewValue;
-
 				// The new setting takes effect on screen at the next CustomDateTime change, since
 				// this callback does not redraw the parts.
-				showAmPm = control.IsAmPm;
+				control.showAmPm = control.IsAmPm;
 			}
 			catch (System.Exception ex)
 			{
@@ -161,18 +154,16 @@ namespace App.Dashboard
 
 				control = (TimePickerControl)a;
 
-				control.WaterMarkTextString = (string)b.NewValue;
-
 				control.watermarkText.Text = control.WaterMarkTextString;
 
 
 				if (!string.IsNullOrEmpty(control.WaterMarkTextString))
 				{
-					// A non-empty watermark resets the shared time to MinValue, so the check below
-					// always chooses the watermark view.
-					selectedTime = DateTime.MinValue;
+					// The time is taken from CustomDateTime, so a time already bound or chosen is
+					// kept and shown; only with none (MinValue) does the watermark show.
+					control.selectedTime = EnumerableExtensions.ParseDateTime(control.CustomDateTime);
 
-					if (selectedTime == System.DateTime.MinValue)
+					if (control.selectedTime == System.DateTime.MinValue)
 					{
 						control.timeGrid.Visibility = System.Windows.Visibility.Hidden;
 
@@ -226,25 +217,23 @@ namespace App.Dashboard
 			{
 				control = (TimePickerControl)a;
 
-				control.CustomDateTime = (string)b.NewValue;
-
 				// The parse is delegated to EnumerableExtensions; with a 12-hour display the
 				// digits come from the "hh" format, so 00:xx shows as 12 and 13:xx as 01.
-				selectedTime = EnumerableExtensions.ParseDateTime(control.CustomDateTime);
+				control.selectedTime = EnumerableExtensions.ParseDateTime(control.CustomDateTime);
 
-				if (showAmPm)
+				if (control.showAmPm)
 				{
 					control.amPmGrid.Visibility = System.Windows.Visibility.Visible;
 
-					control.hoursText.Text = Convert.ToInt32(selectedTime.ToString("hh")).ToString("00");
+					control.hoursText.Text = Convert.ToInt32(control.selectedTime.ToString("hh")).ToString("00");
 
-					control.minutesText.Text = Convert.ToInt32(selectedTime.ToString("mm")).ToString("00");
+					control.minutesText.Text = Convert.ToInt32(control.selectedTime.ToString("mm")).ToString("00");
 
-					control.secondsText.Text = Convert.ToInt32(selectedTime.ToString("ss")).ToString("00");
+					control.secondsText.Text = Convert.ToInt32(control.selectedTime.ToString("ss")).ToString("00");
 
 					// 12.0 total hours and later count as PM, so exactly noon shows PM and
 					// midnight shows AM.
-					if (selectedTime.TimeOfDay.TotalHours >= 12.0)
+					if (control.selectedTime.TimeOfDay.TotalHours >= 12.0)
 					{
 						control.amPmText.Text = pmText;
 					}
@@ -259,18 +248,18 @@ namespace App.Dashboard
 				{
 					control.amPmGrid.Visibility = System.Windows.Visibility.Hidden;
 
-					control.hoursText.Text = selectedTime.Hour.ToString("00");
+					control.hoursText.Text = control.selectedTime.Hour.ToString("00");
 
-					control.minutesText.Text = selectedTime.Minute.ToString("00");
+					control.minutesText.Text = control.selectedTime.Minute.ToString("00");
 
-					control.secondsText.Text = selectedTime.Second.ToString("00");
+					control.secondsText.Text = control.selectedTime.Second.ToString("00");
 				}
 
 				// With no watermark text the two grids keep whatever visibility they had, which is
 				// time visible from InitializeColors.
 				if (!string.IsNullOrEmpty(control.WaterMarkTextString))
 				{
-					if (selectedTime == System.DateTime.MinValue)
+					if (control.selectedTime == System.DateTime.MinValue)
 					{
 						control.timeGrid.Visibility = System.Windows.Visibility.Hidden;
 
@@ -324,8 +313,6 @@ namespace App.Dashboard
 			{
 				control = (TimePickerControl)a;
 
-				control.ForgroundColorCode = (string)b.NewValue;
-
 				// ColorConverter accepts strings such as "#bcbcbc"; a string it cannot read
 				// throws, and the catch below leaves the previous colours.
 				var brush = new SolidColorBrush((Color)ColorConverter.ConvertFromString(control.ForgroundColorCode));
@@ -347,6 +334,8 @@ namespace App.Dashboard
 				control.upArrowText.Foreground = brush;
 
 				control.downArrowText.Foreground = brush;
+
+				control.normalBrush = brush;
 			}
 			catch (System.Exception ex)
 			{
@@ -390,8 +379,8 @@ namespace App.Dashboard
 
 				this.selectedBrush = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#ffffff"));
 
-				// Unchecking a part resets its text to this colour, not to ForgroundColorCode, so
-				// a custom colour is lost on parts that were once selected.
+				// Unchecking a part resets its text to this colour; a ForgroundColorCode change
+				// replaces it with the custom colour.
 				this.normalBrush = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#303030"));
 			}
 
@@ -1030,9 +1019,8 @@ namespace App.Dashboard
 
 				var now = System.DateTime.Now;
 
-				// Month and day are read from a second call to DateTime.Now rather than from now,
-				// so across midnight the parts can come from different days.
-				return new System.DateTime(now.Year, System.DateTime.Now.Month, System.DateTime.Now.Day, value.Hour, value.Minute, value.Second);
+				// Year, month and day all come from the one reading, so they name the same day.
+				return new System.DateTime(now.Year, now.Month, now.Day, value.Hour, value.Minute, value.Second);
 			}
 
 			return value;

@@ -55,8 +55,8 @@ namespace App.Dashboard
         private CountdownTimer oCountdownTimer;
 
         /// <summary>
-        /// ResetData sets this only on the clean, non-discount path and never sets it back to
-        /// false. Once true, it stays true for later accepts on this instance.
+        /// ResetData sets this on the clean, non-discount path and back to false on every other
+        /// call.
         /// </summary>
         public bool IsCleanNag { get; set; }
         private bool _isDiscountNag;
@@ -318,13 +318,17 @@ namespace App.Dashboard
         }
 
         /// <summary>
-        /// Closes the pop-up by the Name of its view, on the UI dispatcher, so it can be called
-        /// from timer or command threads.
+        /// Stops the countdown, then closes the pop-up by the Name of its view, on the UI
+        /// dispatcher, so it can be called from timer or command threads.
         /// </summary>
         private void CloseThis(object parameter)
         {
             try
             {
+                if (oCountdownTimer != null)
+                {
+                    oCountdownTimer.CloseThis();
+                }
                 Application.Current.Dispatcher.DoInvokeAction(delegate
                 {
                     ControlExtensions.CloseWindow(((FrameworkElement)ControlExtensions.GetView(this)).Name);
@@ -351,6 +355,7 @@ namespace App.Dashboard
             try
             {
                 IsDiscountNag = isDiscount;
+                IsCleanNag = false;
                 compleTrayType = EnumTrayType;
                 LoadLastScanSettings();
                 // Cast from the stored level into the shared ScanLevel used by the base view model
@@ -497,8 +502,7 @@ namespace App.Dashboard
         }
 
         /// <summary>
-        /// Fills TrayNotifierTheme for the given kind. The fields written after the switch run for
-        /// every kind.
+        /// Fills TrayNotifierTheme for the given kind.
         /// </summary>
         private void SetThemeColor(ThemeKind themeType)
         {
@@ -545,14 +549,6 @@ namespace App.Dashboard
                         }
                         break;
                 }
-                TrayNotifierTheme.IsDarkTheme = false;
-                TrayNotifierTheme.BackColor = "#FFFFFF";
-                TrayNotifierTheme.TopBackColor = "#0177D7";
-                TrayNotifierTheme.ItemBackColor = "#015DA8";
-                TrayNotifierTheme.TimerCountColor = "#ED6300";
-                TrayNotifierTheme.TextColor = "#FFFFFF";
-                TrayNotifierTheme.TimeLeftTextColor = "#000000";
-                TrayNotifierTheme.CountBackColor = "#ED6300";
 
             }
             catch (Exception ex)

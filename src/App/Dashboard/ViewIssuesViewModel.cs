@@ -113,10 +113,15 @@ namespace App.Dashboard {
             }
         }
         /// <summary>
-        /// Hides the loader whether the load finished, failed or was cancelled.
+        /// Loads again when the section was switched during the load; otherwise hides the loader
+        /// whether the load finished, failed or was cancelled.
         /// </summary>
         private void LoadWorker_RunWorkerCompleted(object sender , RunWorkerCompletedEventArgs e) {
             try {
+                if (e.Error == null && !e.Cancelled && (ElraRo.Base.eSuperSections) e.Result != this.CurrentSelection) {
+                    this.loadWorker.RunWorkerAsync();
+                    return;
+                }
                 this.IsVisibleLoader = false;
             } catch (Exception xcp) {
                 AppContext.Logger.Log("ViewIssuesViewModel|bgLoaddata_RunWorkerCompleted" , xcp);
@@ -128,6 +133,7 @@ namespace App.Dashboard {
         /// </summary>
         private void LoadWorker_DoWork(object sender , DoWorkEventArgs e) {
             try {
+                e.Result = this.CurrentSelection;
                 // mainViewModel is set in LoadResults before the worker starts, so this relies on
                 // LoadResults being the only entry point.
                 var data = this.mainViewModel.ScanDataContext.Data;
@@ -218,9 +224,10 @@ namespace App.Dashboard {
                 // Taken from the startup window each time, so the view always works on the current
                 // scan data.
                 this.mainViewModel = (MainWindowViewModel) MainApplication.StartupWindow.DataContext;
-                // RunWorkerAsync throws if a load is still running; that exception is logged and
-                // the loader stays visible until the running load finishes.
-                this.loadWorker.RunWorkerAsync();
+                // While a load is running, the new selection is loaded when that load finishes.
+                if (!this.loadWorker.IsBusy) {
+                    this.loadWorker.RunWorkerAsync();
+                }
             } catch (Exception xcp) {
                 AppContext.Logger.Log("ViewIssuesViewModel|LoadResults|" , xcp);
             }
@@ -401,7 +408,11 @@ namespace App.Dashboard {
                             AppContext.RegistryExclusions.Add(objEx);
                         }
 
-                        this.LsScandata.Remove(scanResultDi);
+                        if (this.CurrentSelection == eSuperSections.DiskSpeedup) {
+                            this.LsJunkPrivScandata.Remove(scanResultDi);
+                        } else {
+                            this.LsScandata.Remove(scanResultDi);
+                        }
                         // Persists the reduced result set so the excluded item stays gone after a
                         // restart.
                         this.mainViewModel.SaveLastScanResults(true , false , false);
@@ -430,6 +441,7 @@ namespace App.Dashboard {
                 if (objFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK) {
                     AppContext.XmlHelper.SerializeToFile(scanResults , objFileDialog.FileName , true);
                 }
+                objFileDialog.Dispose();
             } catch (Exception exc) {
                 AppContext.Logger.Log("ViewIssuesViewModel|ExportLog|" , exc);
             }
@@ -446,7 +458,6 @@ namespace App.Dashboard {
                     keyValue = scanResult.Root + "\\" + scanResult.Key;
 
                     var ps32 = new cRegMainLight();
-                    AppContext.ProcessManager.Execute("regedit");
                     // A startup entry from the 32-bit registry view is opened with the regedit
                     // under the SystemX86 folder, so the key shown is in that view.
                     if (scanResult.SubCategory == eSubTypes.Sec_Startup && scanResult.StartupType == StartupManager.eStartupType.Registry32View) {

@@ -1066,12 +1066,13 @@ namespace App.Dashboard
                     }
                 }
 
-                // The collection is replaced rather than sorted in place, so the view gets a new
-                // instance through the property setter. Anyone holding the old instance keeps the
-                // unsorted rows. This also runs after a cancelled loop, over the rows added so
-                // far. For example, counts 2, 7, 4 become 7, 4, 2, and ties keep their arrival
-                // order because OrderByDescending is stable.
-                lstResult = new ObservableCollection<CleanOptions>(lstResult.OrderByDescending(i => i.DetectedItemCount));
+                // The collection is replaced rather than sorted in place, on the UI thread like
+                // every other change while loading, so the view gets a new instance through the
+                // property setter. Anyone holding the old instance keeps the unsorted rows. This
+                // also runs after a cancelled loop, over the rows added so far. For example,
+                // counts 2, 7, 4 become 7, 4, 2, and ties keep their arrival order because
+                // OrderByDescending is stable.
+                DispatcherHelper.est(Application.Current.Dispatcher, new Action(() => { lstResult = new ObservableCollection<CleanOptions>(lstResult.OrderByDescending(i => i.DetectedItemCount)); }));
             }
             catch (Exception ex)
             {
@@ -1286,9 +1287,9 @@ namespace App.Dashboard
                     }
                 }
 
-                // Same ordering as the system speedup list: the collection is replaced, highest
-                // DetectedItemCount first.
-                lstResult = new ObservableCollection<CleanOptions>(lstResult.OrderByDescending(i => i.DetectedItemCount));
+                // Same ordering as the system speedup list: the collection is replaced on the UI
+                // thread, highest DetectedItemCount first.
+                DispatcherHelper.est(Application.Current.Dispatcher, new Action(() => { lstResult = new ObservableCollection<CleanOptions>(lstResult.OrderByDescending(i => i.DetectedItemCount)); }));
             }
             catch (Exception ex)
             {

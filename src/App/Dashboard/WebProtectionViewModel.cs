@@ -152,11 +152,6 @@ namespace App.Dashboard
                     return;
                 }
 
-                if (this.WebIEResultDetail == null)
-                {
-                    return;
-                }
-
                 context.BrowserType = (ElraRo.WebBase.eBrowserType)System.Enum.Parse(typeof(ElraRo.WebBase.eBrowserType), obj.ToString());
                 context.viewModel = (MainWindowViewModel)MainApplication.StartupWindow.DataContext;
                 context.targetStatus = ElraRo.WebBase.eExtensionStatus.InstalledEnable;
@@ -164,19 +159,19 @@ namespace App.Dashboard
                 switch (context.BrowserType)
                 {
                     case ElraRo.WebBase.eBrowserType.InternetExplorer:
-                        if (this.WebIEResultDetail.WebResults != null)
+                        if (this.WebIEResultDetail != null && this.WebIEResultDetail.WebResults != null)
                         {
                             install(this.WebIEResultDetail.WebResults);
                         }
                         break;
                     case ElraRo.WebBase.eBrowserType.Firefox:
-                        if (this.WebFFResultDetail.WebResults != null)
+                        if (this.WebFFResultDetail != null && this.WebFFResultDetail.WebResults != null)
                         {
                             install(this.WebFFResultDetail.WebResults);
                         }
                         break;
                     case ElraRo.WebBase.eBrowserType.GoogleChrome:
-                        if (this.WebGCResultDetail.WebResults != null)
+                        if (this.WebGCResultDetail != null && this.WebGCResultDetail.WebResults != null)
                         {
                             install(this.WebGCResultDetail.WebResults);
                         }
@@ -364,12 +359,15 @@ namespace App.Dashboard
                     this.mainViewModel.ScanDataContext.Data.AddRange(this.mainViewModel.ScanDataContext.ScanEngine.WebScanResults);
                     this.mainViewModel.SaveLastScanResults(true, false, true);
                     this.SetWebResultScreen(null);
-                    DispatcherHelper.Invoke(System.Windows.Application.Current.Dispatcher, new System.Action(HideWaitStatus));
                 }
             }
             catch (System.Exception exc)
             {
                 AppContext.Log.WriteError("WebProtectionViewModel|ContinueWith|RefreshWebResults|", exc);
+            }
+            finally
+            {
+                DispatcherHelper.Invoke(System.Windows.Application.Current.Dispatcher, new System.Action(HideWaitStatus));
             }
 
         }

@@ -83,12 +83,12 @@ namespace App.Dashboard
         }
         public void SetLoadingText(string text)
         {
-            DispatcherHelper.Invoke(System.Windows.Application.Current.Dispatcher, new System.Action(this.UpdateLoadingText));
+            DispatcherHelper.Invoke(System.Windows.Application.Current.Dispatcher, new System.Action(() => this.UpdateLoadingText(text)));
             return;
         }
         public void SetStatusText(string text, StatusKind kind)
         {
-            DispatcherHelper.Invoke(System.Windows.Application.Current.Dispatcher, new System.Action(this.UpdateStatusText));
+            DispatcherHelper.Invoke(System.Windows.Application.Current.Dispatcher, new System.Action(() => this.UpdateStatusText(text)));
             return;
         }
         private void SplashWindow_SourceInitialized(object sender, System.EventArgs e)
@@ -117,6 +117,7 @@ namespace App.Dashboard
         }
         private void CloseWindow()
         {
+            this.canClose = true;
             this.Close();
             return;
         }
@@ -132,14 +133,14 @@ namespace App.Dashboard
             this.Close();
             return;
         }
-        private void UpdateLoadingText()
+        private void UpdateLoadingText(string text)
         {
-            this.loadingText.Text = LocalizedStrings.GetLocalizedString("IDS_LOADING");
+            this.loadingText.Text = text;
             return;
         }
-        private void UpdateStatusText()
+        private void UpdateStatusText(string text)
         {
-            this.loadingText.Text = LocalizedStrings.GetLocalizedString("IDS_LOADING");
+            this.loadingText.Text = text;
             return;
         }
         private delegate void ActionHandler();

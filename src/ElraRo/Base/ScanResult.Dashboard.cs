@@ -5,7 +5,7 @@ namespace ElraRo.Base
 {
     /// <summary>
     /// A result's kind, as SaveLastScanResults' formulas read it: Temporary = a registry problem or a junk file (the
-    /// registry total and the junk filter share it; CleanCount tells them apart), Registry = a privacy trace,
+    /// junk filter reads it; CleanCount tells them apart), Registry = a privacy trace,
     /// AntiVirus = a security finding, WebPrivacy = a browser whose protection is an issue.
     /// </summary>
     public enum eScanResultType
