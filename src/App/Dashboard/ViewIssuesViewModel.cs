@@ -138,7 +138,7 @@ namespace App.Dashboard {
                 // LoadResults being the only entry point.
                 var data = this.mainViewModel.ScanDataContext.Data;
                 System.Threading.Thread.Sleep(100);
-                switch (this.CurrentSelection) {
+                switch ((ElraRo.Base.eSuperSections) e.Result) {
                     case ElraRo.Base.eSuperSections.Security:
                         this.LsScandata = new System.Collections.ObjectModel.ObservableCollection<ElraRo.Base.ScanResult>();
                         // Copied into a list so the filter runs once and later changes to Data do
