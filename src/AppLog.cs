@@ -2,7 +2,7 @@ using System;
 using System.IO;
 
 /// <summary>
-/// The program's one logger. Every logger name of AppContext and AppLogger (fda, Logger, Log, objLogger,
+/// The program's one logger. Every logger name of AppContext and AppLogger (Log, Logger, objLogger,
 /// Helper, ErrorHandler) holds this one instance; every method writes through Write, which appends
 /// "time | tag | message | exception" lines to AppContext.LogFilePath() through RegistryLogWriter.
 /// </summary>
@@ -30,17 +30,7 @@ public sealed class AppLog
 
     public void Write(string tag, Exception ex)
     {
-        emu(tag, ex);
-    }
-
-    public void emu(string tag, Exception ex)
-    {
         Write(tag, ex == null ? "" : ex.Message, ex);
-    }
-
-    public void emu(string fmt, params object[] args)
-    {
-        Write("", Format(fmt, args), null);
     }
 
     public void Log(string message)
@@ -50,47 +40,47 @@ public sealed class AppLog
 
     public void Log(string tag, Exception ex)
     {
-        emu(tag, ex);
+        Write(tag, ex);
     }
 
     public void LogError(string tag, Exception ex)
     {
-        emu(tag, ex);
+        Write(tag, ex);
     }
 
     public void LogException(string tag, Exception ex)
     {
-        emu(tag, ex);
+        Write(tag, ex);
     }
 
     public void LogTheError(string tag, Exception ex)
     {
-        emu(tag, ex);
+        Write(tag, ex);
     }
 
     public void LogRunTime(string tag, Exception ex)
     {
-        emu(tag, ex);
+        Write(tag, ex);
     }
 
     public void Error(string tag, Exception ex)
     {
-        emu(tag, ex);
+        Write(tag, ex);
     }
 
     public void WriteError(string tag, Exception ex)
     {
-        emu(tag, ex);
+        Write(tag, ex);
     }
 
     public void WriteLog(string tag, Exception ex)
     {
-        emu(tag, ex);
+        Write(tag, ex);
     }
 
     public void WindowsErrorReporting(string tag, Exception ex)
     {
-        emu(tag, ex);
+        Write(tag, ex);
     }
 
     public void WriteEvent(string message)
@@ -105,12 +95,12 @@ public sealed class AppLog
 
     public void WriteEvent(string tag, Exception ex)
     {
-        emu(tag, ex);
+        Write(tag, ex);
     }
 
     public void WriteLogLine(string tag, Exception ex)
     {
-        emu(tag, ex);
+        Write(tag, ex);
     }
 
     public void WriteLogLine(string fmt, params object[] args)

@@ -10,8 +10,6 @@ public static partial class AppLogger
 {
     public static AppLog Log { get { return AppContext.Log; } }
 
-    public static AppLog fda { get { return AppContext.fda; } }
-
     public static XmlStore Serializer { get { return AppContext.fdd; } }
 
     public static ElraRo.Settings.LastScanStore SettingsStore { get { return AppContext.fdb; } }

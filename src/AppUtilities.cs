@@ -49,7 +49,7 @@ public partial class AppUtilities
         {
             if (logErrors)
             {
-                AppContext.fda.emu("AppUtilities|StartProcess|" + file, ex);
+                AppContext.Log.Write("AppUtilities|StartProcess|" + file, ex);
             }
             return false;
         }

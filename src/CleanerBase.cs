@@ -64,7 +64,7 @@ public partial class CleanerBase
         }
         catch (Exception ex)
         {
-            AppContext.fda.emu("CleanerBase|DeleteFile", ex);
+            AppContext.Log.Write("CleanerBase|DeleteFile", ex);
             return false;
         }
     }
@@ -87,7 +87,7 @@ public partial class CleanerBase
         }
         catch (Exception ex)
         {
-            AppContext.fda.emu("CleanerBase|StopService", ex);
+            AppContext.Log.Write("CleanerBase|StopService", ex);
         }
         try
         {
@@ -104,7 +104,7 @@ public partial class CleanerBase
         }
         catch (Exception ex)
         {
-            AppContext.fda.emu("CleanerBase|DeleteService", ex);
+            AppContext.Log.Write("CleanerBase|DeleteService", ex);
             return false;
         }
     }
@@ -125,7 +125,7 @@ public partial class CleanerBase
         }
         catch (Exception ex)
         {
-            AppContext.fda.emu("CleanerBase|DeleteFolder", ex);
+            AppContext.Log.Write("CleanerBase|DeleteFolder", ex);
             return false;
         }
     }

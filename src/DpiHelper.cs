@@ -27,7 +27,7 @@ public static class DpiHelper
                 }
                 catch (Exception ex)
                 {
-                    AppContext.fda.emu("DpiHelper|Factor|", ex);
+                    AppContext.Log.Write("DpiHelper|Factor|", ex);
                     factor = 1d;
                 }
             }

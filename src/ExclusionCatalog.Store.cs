@@ -124,7 +124,7 @@ public sealed partial class ExclusionCatalog
         }
         catch (Exception ex)
         {
-            AppContext.fda.emu("cRegExclusion|IsExcluded|", ex);
+            AppContext.Log.Write("cRegExclusion|IsExcluded|", ex);
             return false;
         }
     }

@@ -162,7 +162,7 @@ public sealed partial class ExclusionCatalog
       {
         // Any exception, including one from loading the saved list, is logged and ends as Failed
         // rather than propagating.
-        AppContext.fda.emu("cRegExclusion|AddItemToExclusion|", ex);
+        AppContext.Log.Write("cRegExclusion|AddItemToExclusion|", ex);
       }
       return result;
     }

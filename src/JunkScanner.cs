@@ -156,7 +156,7 @@ public sealed class JunkScanner : CleanerBase
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("JunkScanner|" + folder, ex);
+                AppContext.Log.Write("JunkScanner|" + folder, ex);
             }
             partDone(folder);
         }

@@ -63,7 +63,7 @@ public sealed class Localizer
         }
         catch (Exception ex)
         {
-            AppContext.fda.emu("Localizer|ReadTable|" + path, ex);
+            AppContext.Log.Write("Localizer|ReadTable|" + path, ex);
         }
         return result;
     }

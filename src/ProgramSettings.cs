@@ -117,7 +117,7 @@ public sealed class ProgramSettings
         }
         catch (Exception ex)
         {
-            AppContext.fda.emu("ProgramSettings|ReadLines|" + path, ex);
+            AppContext.Log.Write("ProgramSettings|ReadLines|" + path, ex);
             return new string[0];
         }
     }

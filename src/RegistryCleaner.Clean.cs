@@ -80,7 +80,7 @@ public sealed partial class RegistryCleaner
         }
         catch (Exception ex)
         {
-            AppContext.fda.emu("RegScanner|CleanCategories", ex);
+            AppContext.Log.Write("RegScanner|CleanCategories", ex);
         }
     }
 

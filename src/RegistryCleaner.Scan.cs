@@ -280,7 +280,7 @@ public sealed partial class RegistryCleaner
         }
         catch (Exception ex)
         {
-            AppContext.fda.emu("RegScanner|StartScan", ex);
+            AppContext.Log.Write("RegScanner|StartScan", ex);
         }
     }
 
@@ -388,7 +388,7 @@ public sealed partial class RegistryCleaner
         }
         catch (Exception ex)
         {
-            AppContext.fda.emu("RegScanner|ScanKey|" + key, ex);
+            AppContext.Log.Write("RegScanner|ScanKey|" + key, ex);
         }
     }
 

@@ -64,7 +64,7 @@ public sealed partial class RegistrySectionCleaner
                             // over.
                             allIsGood = false;
 
-                            AppContext.fda.emu("trying to clean |type:{4} key:{0}\\{1} --  {2}\tdata:{3} ",
+                            AppContext.Log.Write("trying to clean |type:{4} key:{0}\\{1} --  {2}\tdata:{3} ",
                                 result.Root.ToString(), result.Key, result.Value, result.Data, resType);
 
                             // A value named like the default value is mapped to the empty name,
@@ -72,7 +72,7 @@ public sealed partial class RegistrySectionCleaner
                             if (result.Value.ToLower() == DefaultValueName.ToLower())
                             {
                                 result.Value = "";
-                                AppContext.fda.emu("trying to clean |isempty:{4} key:{0}\\{1} --  {2}\tdata:{3} ",
+                                AppContext.Log.Write("trying to clean |isempty:{4} key:{0}\\{1} --  {2}\tdata:{3} ",
                                     result.Root.ToString(), result.Key, result.Value, result.Data,
                                     regAccess.kkx(result.Root, result.Key));
 
@@ -123,7 +123,7 @@ public sealed partial class RegistrySectionCleaner
                         case REG_RESULT_TYPE.FullClsidEmptyRemoveKey:
                             allIsGood = false;
 
-                            AppContext.fda.emu("trying to clean |type:{4} key:{0}\\{1} --  {2}\tdata:{3} ",
+                            AppContext.Log.Write("trying to clean |type:{4} key:{0}\\{1} --  {2}\tdata:{3} ",
                                 result.Root.ToString(), result.Key, result.Value, result.Data, resType);
 
                             allIsGood = regAccess.klb(result.Root, result.Key);
@@ -178,7 +178,7 @@ public sealed partial class RegistrySectionCleaner
                 }
                 catch (Exception ex)
                 {
-                    AppContext.fda.emu("cSectionCleaner | FixAllRegistryIssues() inner loop skipped cleaning due to error | ",
+                    AppContext.Log.Write("cSectionCleaner | FixAllRegistryIssues() inner loop skipped cleaning due to error | ",
                         ex);
                 }
             } //loop for every result
@@ -189,7 +189,7 @@ public sealed partial class RegistrySectionCleaner
         }
         catch (Exception ex)
         {
-            AppContext.fda.emu("cSectionCleaner|FixAllRegistryIssues", ex);
+            AppContext.Log.Write("cSectionCleaner|FixAllRegistryIssues", ex);
         }
         finally
         {

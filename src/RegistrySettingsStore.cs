@@ -65,7 +65,7 @@ public sealed class RegistrySettingsStore
         }
         catch (Exception ex)
         {
-            AppContext.fda.emu("RegistrySettingsStore|Get|" + name, ex);
+            AppContext.Log.Write("RegistrySettingsStore|Get|" + name, ex);
             return def;
         }
     }
@@ -104,7 +104,7 @@ public sealed class RegistrySettingsStore
         }
         catch (Exception ex)
         {
-            AppContext.fda.emu("RegistrySettingsStore|Set|" + name, ex);
+            AppContext.Log.Write("RegistrySettingsStore|Set|" + name, ex);
             return false;
         }
     }

@@ -41,7 +41,7 @@ public sealed class ScanDatabaseLoader
 		{
 			currentCmd?.chg()?.Close();
 			currentCmd = null;
-			AppContext.fda.emu("cDataLoader|GetDatabaseVersion|", ex);
+			AppContext.Log.Write("cDataLoader|GetDatabaseVersion|", ex);
 			dbVer = 0;
 		}
 		return dbVer;
@@ -71,7 +71,7 @@ public sealed class ScanDatabaseLoader
 		}
 		catch (Exception ex)
 		{
-			AppContext.fda.emu("cDataLoader|UpdateDatabase|", ex);
+			AppContext.Log.Write("cDataLoader|UpdateDatabase|", ex);
 			return null;
 		}
 		finally
@@ -129,7 +129,7 @@ public sealed class ScanDatabaseLoader
 		}
 		catch (Exception ex)
 		{
-			AppContext.fda.emu(string.Format("FilldataFromDB|"), ex);
+			AppContext.Log.Write(string.Format("FilldataFromDB|"), ex);
 			return false;
 		}
 		finally

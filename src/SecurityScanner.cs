@@ -741,7 +741,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.fda.emu("cMScanner|StartSecurityScan", ex);
+			AppContext.Log.Write("cMScanner|StartSecurityScan", ex);
 		}
 		finally
 		{
@@ -815,7 +815,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.fda.emu("cMScanner|FileScan", ex);
+			AppContext.Log.Write("cMScanner|FileScan", ex);
 		}
 		return result;
 	}
@@ -841,7 +841,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.fda.emu("FolderScan", ex);
+			AppContext.Log.Write("FolderScan", ex);
 		}
 		finally
 		{
@@ -867,7 +867,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.fda.emu("cMScanner|ServiceScan", ex);
+			AppContext.Log.Write("cMScanner|ServiceScan", ex);
 		}
 		finally
 		{
@@ -887,7 +887,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.fda.emu("RegKeyValScan", ex);
+			AppContext.Log.Write("RegKeyValScan", ex);
 		}
 		return result;
 	}
@@ -903,7 +903,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.fda.emu("cMScanner|RegKeyValScan", ex);
+			AppContext.Log.Write("cMScanner|RegKeyValScan", ex);
 		}
 		return result;
 	}
@@ -919,7 +919,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.fda.emu("cMScanner|ProductScanner|", ex);
+			AppContext.Log.Write("cMScanner|ProductScanner|", ex);
 		}
 		return result;
 	}
@@ -935,7 +935,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.fda.emu("cMScanner|SoftwareEntryScanner|", ex);
+			AppContext.Log.Write("cMScanner|SoftwareEntryScanner|", ex);
 		}
 		return result;
 	}
@@ -951,7 +951,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.fda.emu("cMScanner|StartupScanner|", ex);
+			AppContext.Log.Write("cMScanner|StartupScanner|", ex);
 		}
 		return result;
 	}
@@ -981,7 +981,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.fda.emu("SecurityScanner|LoadStartupItemFromDatabase|", ex);
+			AppContext.Log.Write("SecurityScanner|LoadStartupItemFromDatabase|", ex);
 		}
 		finally
 		{
@@ -1014,7 +1014,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.fda.emu("SecurityScanner|LoadStartupFolderFromDatabase|", ex);
+			AppContext.Log.Write("SecurityScanner|LoadStartupFolderFromDatabase|", ex);
 		}
 		finally
 		{
@@ -1039,7 +1039,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.fda.emu("cMScanner|ScanStartItems|", ex);
+			AppContext.Log.Write("cMScanner|ScanStartItems|", ex);
 		}
 	}
 
@@ -1071,7 +1071,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.fda.emu("cMScanner|StartupFolderScanner|", ex);
+			AppContext.Log.Write("cMScanner|StartupFolderScanner|", ex);
 		}
 		finally
 		{
@@ -1143,7 +1143,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.fda.emu("cMScanner|ScanFireFoxExtensions|", ex);
+			AppContext.Log.Write("cMScanner|ScanFireFoxExtensions|", ex);
 		}
 		finally
 		{
@@ -1170,7 +1170,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.fda.emu("cMScanner|FireFoxFilesScan|", ex);
+			AppContext.Log.Write("cMScanner|FireFoxFilesScan|", ex);
 		}
 		finally
 		{
@@ -1195,7 +1195,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.fda.emu("cMScanner|ScanFireFoxExtensions|", ex);
+			AppContext.Log.Write("cMScanner|ScanFireFoxExtensions|", ex);
 		}
 		finally
 		{
@@ -1220,7 +1220,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.fda.emu("cMScanner|ChromeFilesScan|", ex);
+			AppContext.Log.Write("cMScanner|ChromeFilesScan|", ex);
 		}
 		finally
 		{
@@ -1263,7 +1263,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.fda.emu("cMScanner|InternetExplorerScanner|", ex);
+			AppContext.Log.Write("cMScanner|InternetExplorerScanner|", ex);
 		}
 		return result;
 	}
@@ -1376,7 +1376,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.fda.emu("cMScanner|CheckRegistryExists", ex);
+			AppContext.Log.Write("cMScanner|CheckRegistryExists", ex);
 		}
 	}
 
@@ -1399,7 +1399,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.fda.emu("cMScanner|CleanFoundMalwares", ex);
+			AppContext.Log.Write("cMScanner|CleanFoundMalwares", ex);
 		}
 		finally
 		{
@@ -1457,7 +1457,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.fda.emu("cMScanner|DeleteStartup failed", ex);
+			AppContext.Log.Write("cMScanner|DeleteStartup failed", ex);
 		}
 		return deleted;
 	}
@@ -1496,7 +1496,7 @@ public sealed partial class SecurityScanner : CleanerBase
 				}
 				else
 				{
-					AppContext.fda.emu("cMScanner|DeleteRegistry unknown case {0}\\{1}\\{2}", new object[]
+					AppContext.Log.Write("cMScanner|DeleteRegistry unknown case {0}\\{1}\\{2}", new object[]
 					{
 						result.Root,
 						result.Key,
@@ -1510,7 +1510,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.fda.emu("cMScanner|DeleteRegistry failed", ex);
+			AppContext.Log.Write("cMScanner|DeleteRegistry failed", ex);
 		}
 		finally
 		{
@@ -1544,7 +1544,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.fda.emu("cMScanner|FileScan|baseloop", ex);
+			AppContext.Log.Write("cMScanner|FileScan|baseloop", ex);
 		}
 	}
 
@@ -1577,7 +1577,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.fda.emu("cMScanner|FolderScan|baseloop", ex);
+			AppContext.Log.Write("cMScanner|FolderScan|baseloop", ex);
 		}
 	}
 
@@ -1606,7 +1606,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.fda.emu("cMScanner|RegKeyValScan|base loop", ex);
+			AppContext.Log.Write("cMScanner|RegKeyValScan|base loop", ex);
 		}
 	}
 
@@ -1632,7 +1632,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.fda.emu("cMScanner|RegKeyValScan|base loop", ex);
+			AppContext.Log.Write("cMScanner|RegKeyValScan|base loop", ex);
 		}
 	}
 
@@ -1656,7 +1656,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.fda.emu("cMScanner|ProductScanner|base loop", ex);
+			AppContext.Log.Write("cMScanner|ProductScanner|base loop", ex);
 		}
 	}
 
@@ -1682,7 +1682,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.fda.emu("cMScanner|SoftwareEntryScanner|base loop", ex);
+			AppContext.Log.Write("cMScanner|SoftwareEntryScanner|base loop", ex);
 		}
 	}
 
@@ -1709,7 +1709,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.fda.emu("cMScanner|ScanFireFoxExtensions|base loop", ex);
+			AppContext.Log.Write("cMScanner|ScanFireFoxExtensions|base loop", ex);
 		}
 	}
 
@@ -1736,7 +1736,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.fda.emu("cMScanner|FireFoxFilesScan|base loop", ex);
+			AppContext.Log.Write("cMScanner|FireFoxFilesScan|base loop", ex);
 		}
 	}
 
@@ -1763,7 +1763,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.fda.emu("cMScanner|ChromeExtensionsScan|base loop", ex);
+			AppContext.Log.Write("cMScanner|ChromeExtensionsScan|base loop", ex);
 		}
 	}
 
@@ -1790,7 +1790,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.fda.emu("cMScanner|ChromeFilesScan|base loop", ex);
+			AppContext.Log.Write("cMScanner|ChromeFilesScan|base loop", ex);
 		}
 	}
 

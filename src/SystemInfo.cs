@@ -26,7 +26,7 @@ public sealed class SystemInfo
                 }
                 catch (Exception ex)
                 {
-                    AppContext.fda.emu("SystemInfo|OS|", ex);
+                    AppContext.Log.Write("SystemInfo|OS|", ex);
                 }
             }
             return os;

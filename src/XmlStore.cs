@@ -33,7 +33,7 @@ public sealed class XmlStore
         }
         catch (Exception ex)
         {
-            AppContext.fda.emu("XmlStore|Save|" + path, ex);
+            AppContext.Log.Write("XmlStore|Save|" + path, ex);
             return false;
         }
     }
@@ -62,7 +62,7 @@ public sealed class XmlStore
         }
         catch (Exception ex)
         {
-            AppContext.fda.emu("XmlStore|Load|" + path, ex);
+            AppContext.Log.Write("XmlStore|Load|" + path, ex);
             return false;
         }
     }
@@ -89,7 +89,7 @@ public sealed class XmlStore
         }
         catch (Exception ex)
         {
-            AppContext.fda.emu("XmlStore|Read|", ex);
+            AppContext.Log.Write("XmlStore|Read|", ex);
         }
         return list ?? new List<T>();
     }

@@ -132,7 +132,7 @@ public class cRegMainLight
         }
         catch (Exception ex)
         {
-            AppContext.fda.emu("cRegMainLight|RemoveKeyTree", ex);
+            AppContext.Log.Write("cRegMainLight|RemoveKeyTree", ex);
             return false;
         }
     }
@@ -161,7 +161,7 @@ public class cRegMainLight
         }
         catch (Exception ex)
         {
-            AppContext.fda.emu("cRegMainLight|removeStringValue", ex);
+            AppContext.Log.Write("cRegMainLight|removeStringValue", ex);
             return false;
         }
     }
@@ -186,7 +186,7 @@ public class cRegMainLight
         }
         catch (Exception ex)
         {
-            AppContext.fda.emu("cRegMainLight|setStringValue", ex);
+            AppContext.Log.Write("cRegMainLight|setStringValue", ex);
             return false;
         }
     }
@@ -224,7 +224,7 @@ public class cRegMainLight
         }
         catch (Exception ex)
         {
-            AppContext.fda.emu("cRegMainLight|SetLastKey", ex);
+            AppContext.Log.Write("cRegMainLight|SetLastKey", ex);
             return false;
         }
     }

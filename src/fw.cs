@@ -15,7 +15,7 @@ public static class fw
         }
         catch (Exception ex)
         {
-            AppContext.fda.emu("fw|bym|", ex);
+            AppContext.Log.Write("fw|bym|", ex);
             return SystemIcons.Application;
         }
     }

@@ -37,7 +37,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("ActivateNowViewModel|ActivateNowViewModel|", ex);
+                AppContext.Log.Write("ActivateNowViewModel|ActivateNowViewModel|", ex);
             }
         }
 
@@ -113,7 +113,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("ActivateNowViewModel|OpenMoneyBackURL|", ex);
+                AppContext.Log.Write("ActivateNowViewModel|OpenMoneyBackURL|", ex);
             }
         }
 
@@ -131,7 +131,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("ActivateNowViewModel|AcceptClicked|", ex);
+                AppContext.Log.Write("ActivateNowViewModel|AcceptClicked|", ex);
             }
         }
 
@@ -144,7 +144,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("ActivateNowViewModel|LoadLanguageStrings|", ex);
+                AppContext.Log.Write("ActivateNowViewModel|LoadLanguageStrings|", ex);
             }
         }
 
@@ -164,7 +164,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("ActivateNowViewModel|Close|", ex);
+                AppContext.Log.Write("ActivateNowViewModel|Close|", ex);
             }
         }
 
@@ -209,7 +209,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("ActivateNowViewModel|ActivateNow|", ex);
+                AppContext.Log.Write("ActivateNowViewModel|ActivateNow|", ex);
             }
         }
 
@@ -223,7 +223,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("ActivateNowViewModel|PasteFromClipBoard|", ex);
+                AppContext.Log.Write("ActivateNowViewModel|PasteFromClipBoard|", ex);
             }
         }
 
@@ -257,7 +257,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("ActivateNowViewModel|bgActivation_DoWork|", ex);
+                AppContext.Log.Write("ActivateNowViewModel|bgActivation_DoWork|", ex);
             }
         }
 
@@ -340,7 +340,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("ActivateNowViewModel|bgActivation_RunWorkerCompleted|", ex);
+                AppContext.Log.Write("ActivateNowViewModel|bgActivation_RunWorkerCompleted|", ex);
             }
         }
       

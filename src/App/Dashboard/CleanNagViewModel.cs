@@ -63,7 +63,7 @@ namespace App.Dashboard
             catch ( Exception ex)
             {
                 // Failures are logged and swallowed, so the command never throws to the caller.
-                AppLogger.fda.emu("WindowCleanNagViewModel|Accept|", ex);
+                AppLogger.Log.Write("WindowCleanNagViewModel|Accept|", ex);
             }
         }
 

@@ -26,7 +26,7 @@ namespace App.Dashboard
 			}
 			catch (Exception exception)
 			{
-				AppContext.fda.emu("WindowTrayJunkPrivacyViewModel|WindowTrayJunkPrivacyViewModel|", exception);
+				AppContext.Log.Write("WindowTrayJunkPrivacyViewModel|WindowTrayJunkPrivacyViewModel|", exception);
 			}
 		}
 
@@ -219,7 +219,7 @@ namespace App.Dashboard
 			}
 			catch (Exception exception)
 			{
-				AppContext.fda.emu("WindowTrayJunkPrivacyViewModel|AcceptClicked|", exception);
+				AppContext.Log.Write("WindowTrayJunkPrivacyViewModel|AcceptClicked|", exception);
 			}
 		}
 
@@ -246,7 +246,7 @@ namespace App.Dashboard
 			}
 			catch (Exception exception)
 			{
-				AppContext.fda.emu("WindowTrayJunkPrivacyViewModel|ViewScanResult|", exception);
+				AppContext.Log.Write("WindowTrayJunkPrivacyViewModel|ViewScanResult|", exception);
 			}
 		}
 
@@ -304,14 +304,14 @@ namespace App.Dashboard
 						}
 						catch (Exception exception)
 						{
-							AppContext.fda.emu("WindowTrayJunkPrivacyViewModel|ResetData|in foreach loop|", exception);
+							AppContext.Log.Write("WindowTrayJunkPrivacyViewModel|ResetData|in foreach loop|", exception);
 						}
 					}
 				}
 			}
 			catch (Exception exception2)
 			{
-				AppContext.fda.emu("WindowTrayJunkPrivacyViewModel|ResetData|", exception2);
+				AppContext.Log.Write("WindowTrayJunkPrivacyViewModel|ResetData|", exception2);
 			}
 			finally
 			{
@@ -330,7 +330,7 @@ namespace App.Dashboard
 			}
 			catch (Exception exception)
 			{
-				AppContext.fda.emu("WindowTrayJunkPrivacyViewModel|CloseThis|", exception);
+				AppContext.Log.Write("WindowTrayJunkPrivacyViewModel|CloseThis|", exception);
 			}
 		}
 
@@ -355,11 +355,11 @@ namespace App.Dashboard
 				// scans from being walked in full, even though only three are kept.
 				scanLimitState.ScanLimit = 500;
 				displayState.Items = new BindingList<ScanResultItem>();
-				AppContext.fda.emu("GetDisplayData before MainWindowReference.DataContext", new object[0]);
+				AppContext.Log.Write("GetDisplayData before MainWindowReference.DataContext", new object[0]);
 				// This reads the startup window's DataContext directly, so it must run on the UI
 				// thread and after the main window exists.
 				displayState.MainViewModel = (MainWindowViewModel)MainApplication.StartupWindow.DataContext;
-				AppContext.fda.emu("GetDisplayData after MainWindowReference.DataContext", new object[0]);
+				AppContext.Log.Write("GetDisplayData after MainWindowReference.DataContext", new object[0]);
 				// The settings are read again here instead of being passed in. The branch
 				// therefore follows the count stored at call time.
 				if (AppContext.fdb.ktt().JunkPrivCount > 0)
@@ -444,7 +444,7 @@ namespace App.Dashboard
 									}
 									catch (Exception exception)
 									{
-										AppContext.fda.emu("ViewResultViewModel|LoadDiskSpeedupResult|in ElraRo.JunkBase.ePathType.Folder:|", exception);
+										AppContext.Log.Write("ViewResultViewModel|LoadDiskSpeedupResult|in ElraRo.JunkBase.ePathType.Folder:|", exception);
 									}
 									break;
 								}
@@ -482,7 +482,7 @@ namespace App.Dashboard
 									}
 									catch (Exception exception2)
 									{
-										AppContext.fda.emu("ViewResultViewModel|LoadDiskSpeedupResult|in ElraRo.JunkBase.ePathType.Folder:|", exception2);
+										AppContext.Log.Write("ViewResultViewModel|LoadDiskSpeedupResult|in ElraRo.JunkBase.ePathType.Folder:|", exception2);
 									}
 									break;
 								}
@@ -495,7 +495,7 @@ namespace App.Dashboard
 					}
 					catch (Exception exception3)
 					{
-						AppContext.fda.emu("ViewResultViewModel|LoadDiskSpeedupResult|in foreach Loop|", exception3);
+						AppContext.Log.Write("ViewResultViewModel|LoadDiskSpeedupResult|in foreach Loop|", exception3);
 					}
 				}
 				// The notifier shows only the first three items in gathered order. Lists of three
@@ -514,14 +514,14 @@ namespace App.Dashboard
 							}
 							catch (Exception exception4)
 							{
-								AppContext.fda.emu("WindowTrayJunkPrivacyViewModel|GetDisplayData|in take 3 loop|", exception4);
+								AppContext.Log.Write("WindowTrayJunkPrivacyViewModel|GetDisplayData|in take 3 loop|", exception4);
 							}
 						}
 						displayState.Items = bindingList2;
 					}
 					catch (Exception exception5)
 					{
-						AppContext.fda.emu("WindowTrayJunkPrivacyViewModel|GetDisplayData|in take 3|", exception5);
+						AppContext.Log.Write("WindowTrayJunkPrivacyViewModel|GetDisplayData|in take 3|", exception5);
 					}
 					finally
 					{
@@ -532,7 +532,7 @@ namespace App.Dashboard
 			}
 			catch (Exception exception6)
 			{
-				AppContext.fda.emu("WindowTrayJunkPrivacyViewModel|GetDisplayData|", exception6);
+				AppContext.Log.Write("WindowTrayJunkPrivacyViewModel|GetDisplayData|", exception6);
 				result = displayState.Items;
 			}
 			finally

@@ -71,7 +71,7 @@ namespace App.Dashboard
             }
             catch (WebException ex)
             {
-                AppContext.fda.emu("LicenseClient|ela|", ex);
+                AppContext.Log.Write("LicenseClient|ela|", ex);
                 this.Reached = false;
                 return ix.iy.NoConnection;
             }
@@ -83,7 +83,7 @@ namespace App.Dashboard
             }
             catch (JsonException ex)
             {
-                AppContext.fda.emu("LicenseClient|ela|", ex);
+                AppContext.Log.Write("LicenseClient|ela|", ex);
             }
             ix.iy result = (ix.iy)(model == null ? (int)ix.iy.Unknown : model.RetCode.GetValueOrDefault((int)ix.iy.Unknown));
             return Enum.IsDefined(typeof(ix.iy), result) ? result : ix.iy.Unknown;

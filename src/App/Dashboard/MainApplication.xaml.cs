@@ -100,7 +100,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("App|SignalExternalCommandLineArgs|", ex);
+                AppContext.Log.Write("App|SignalExternalCommandLineArgs|", ex);
             }
             finally
             {

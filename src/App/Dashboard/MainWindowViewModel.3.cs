@@ -50,7 +50,7 @@ namespace App.Dashboard
 			}
 			catch (Exception ex)
 			{
-				AppContext.fda.emu("MainWindowViewModel|oSecurityScanner_ScanCompleted", ex);
+				AppContext.Log.Write("MainWindowViewModel|oSecurityScanner_ScanCompleted", ex);
 			}
 		}
 
@@ -72,7 +72,7 @@ namespace App.Dashboard
 			}
 			catch (Exception ex)
 			{
-				AppContext.fda.emu("MainWindowViewModel|oMalwareScanner_ScanCompleted|", ex);
+				AppContext.Log.Write("MainWindowViewModel|oMalwareScanner_ScanCompleted|", ex);
 			}
 		}
 
@@ -86,7 +86,7 @@ namespace App.Dashboard
 			}
 			catch (Exception ex)
 			{
-				AppContext.fda.emu("MainWindowViewModel|oMalwareScanner_SecurityThreatFound|", ex);
+				AppContext.Log.Write("MainWindowViewModel|oMalwareScanner_SecurityThreatFound|", ex);
 			}
 		}
 
@@ -106,7 +106,7 @@ namespace App.Dashboard
 			}
 			catch (Exception ex)
 			{
-				AppContext.fda.emu("MainWindowViewModel|oMalwareScanner_DisplayScanItem|", ex);
+				AppContext.Log.Write("MainWindowViewModel|oMalwareScanner_DisplayScanItem|", ex);
 			}
 		}
 
@@ -124,7 +124,7 @@ namespace App.Dashboard
 			}
 			catch (Exception ex)
 			{
-				AppContext.fda.emu("MainWindowViewModel|oMalwareScanner_SectionScanCompleted|", ex);
+				AppContext.Log.Write("MainWindowViewModel|oMalwareScanner_SectionScanCompleted|", ex);
 			}
 		}
 
@@ -137,7 +137,7 @@ namespace App.Dashboard
 			}
 			catch (Exception ex)
 			{
-				AppContext.fda.emu("MainWindowViewModel|oMalwareScanner_SectionScanChanged|", ex);
+				AppContext.Log.Write("MainWindowViewModel|oMalwareScanner_SectionScanChanged|", ex);
 			}
 		}
 
@@ -160,7 +160,7 @@ namespace App.Dashboard
 			}
 			catch (Exception ex)
 			{
-				AppContext.fda.emu("MainWindowViewModel|oMalwareScanner_ScanInitiated|", ex);
+				AppContext.Log.Write("MainWindowViewModel|oMalwareScanner_ScanInitiated|", ex);
 			}
 		}
 
@@ -172,7 +172,7 @@ namespace App.Dashboard
 			}
 			catch (Exception ex)
 			{
-				AppContext.fda.emu("MainWindowViewModel|oMalwareCleaner_CleanCompleted|", ex);
+				AppContext.Log.Write("MainWindowViewModel|oMalwareCleaner_CleanCompleted|", ex);
 			}
 		}
 
@@ -215,7 +215,7 @@ namespace App.Dashboard
 			}
 			catch (Exception ex)
 			{
-				AppContext.fda.emu("MainWindowViewModel|oMalwareCleaner_CleanProgress|", ex);
+				AppContext.Log.Write("MainWindowViewModel|oMalwareCleaner_CleanProgress|", ex);
 			}
 		}
 
@@ -234,7 +234,7 @@ namespace App.Dashboard
 			}
 			catch (Exception ex)
 			{
-				AppContext.fda.emu("MainWindowViewModel|oMalwareCleaner_CleanInitiated|", ex);
+				AppContext.Log.Write("MainWindowViewModel|oMalwareCleaner_CleanInitiated|", ex);
 			}
 		}
 
@@ -251,7 +251,7 @@ namespace App.Dashboard
 			}
 			catch (Exception ex)
 			{
-				AppContext.fda.emu("MainWindowViewModel|JunkScanner_JunkPrivScanInitiated|", ex);
+				AppContext.Log.Write("MainWindowViewModel|JunkScanner_JunkPrivScanInitiated|", ex);
 			}
 		}
 
@@ -296,7 +296,7 @@ namespace App.Dashboard
 			}
 			catch (Exception ex)
 			{
-				AppContext.fda.emu("JunkScanner_JunkPrivScanProgress " + number, ex);
+				AppContext.Log.Write("JunkScanner_JunkPrivScanProgress " + number, ex);
 			}
 		}
 
@@ -326,7 +326,7 @@ namespace App.Dashboard
 			}
 			catch (Exception ex)
 			{
-				AppContext.fda.emu("JunkScanner_JunkPrivItemFound ", ex);
+				AppContext.Log.Write("JunkScanner_JunkPrivItemFound ", ex);
 			}
 		}
 
@@ -342,7 +342,7 @@ namespace App.Dashboard
 			}
 			catch (Exception ex)
 			{
-				AppContext.fda.emu("MainWindowViewModel|WebScanner_WebScanInitiated|", ex);
+				AppContext.Log.Write("MainWindowViewModel|WebScanner_WebScanInitiated|", ex);
 			}
 		}
 
@@ -355,7 +355,7 @@ namespace App.Dashboard
 			}
 			catch (Exception ex)
 			{
-				AppContext.fda.emu("MainWindowViewModel|WebScanner_WebItemFound|", ex);
+				AppContext.Log.Write("MainWindowViewModel|WebScanner_WebItemFound|", ex);
 			}
 		}
 
@@ -379,7 +379,7 @@ namespace App.Dashboard
 			}
 			catch (Exception ex)
 			{
-				AppContext.fda.emu("MainWindowViewModel|WebScanner_WebScanCompleted|", ex);
+				AppContext.Log.Write("MainWindowViewModel|WebScanner_WebScanCompleted|", ex);
 			}
 		}
 
@@ -393,7 +393,7 @@ namespace App.Dashboard
 			}
 			catch (Exception ex)
 			{
-				AppContext.fda.emu("MainWindowViewModel|oMainScanner_RegScanInitiated", ex);
+				AppContext.Log.Write("MainWindowViewModel|oMainScanner_RegScanInitiated", ex);
 			}
 		}
 
@@ -416,7 +416,7 @@ namespace App.Dashboard
 			}
 			catch (Exception ex)
 			{
-				AppContext.fda.emu("MainWindowViewModel|oMainScannner_ScanCount", ex);
+				AppContext.Log.Write("MainWindowViewModel|oMainScannner_ScanCount", ex);
 			}
 		}
 
@@ -447,7 +447,7 @@ namespace App.Dashboard
 			}
 			catch (Exception ex)
 			{
-				AppContext.fda.emu("oMainScanner_RegScanComplete ", ex);
+				AppContext.Log.Write("oMainScanner_RegScanComplete ", ex);
 			}
 		}
 
@@ -529,7 +529,7 @@ namespace App.Dashboard
 			}
 			catch (Exception ex)
 			{
-				AppContext.fda.emu(string.Format("|oMainScannner_ScanComplete()|exception:", new object[0]), ex);
+				AppContext.Log.Write(string.Format("|oMainScannner_ScanComplete()|exception:", new object[0]), ex);
 			}
 			finally
 			{
@@ -547,7 +547,7 @@ namespace App.Dashboard
 			}
 			catch (Exception ex)
 			{
-				AppContext.fda.emu("MainWindowViewModel|SetShellTrayStatus|", ex);
+				AppContext.Log.Write("MainWindowViewModel|SetShellTrayStatus|", ex);
 			}
 		}
 
@@ -563,7 +563,7 @@ namespace App.Dashboard
 				// written, later scans skip this whole block.
 				if ((AppContext.fez().Contains("flaunch") || AppContext.fez().Contains("sillaunch")) && (saveLastResult.lzx() == DateTime.MinValue || saveLastResult.lzx() == null))
 				{
-					AppContext.fda.emu("Save Result on First Launch", new object[0]);
+					AppContext.Log.Write("Save Result on First Launch", new object[0]);
 					saveLastResult.CleanStatus = cEnumsAll.eCleanStatus.CompletePending;
 					// The date is stamped before the counts are gathered. With empty scan data the
 					// settings are still marked pending and saved with whatever counts they
@@ -619,7 +619,7 @@ namespace App.Dashboard
 			}
 			catch (Exception ex)
 			{
-				AppContext.fda.emu("MainWindowViewModel|SaveFirstScanOnSercver|", ex);
+				AppContext.Log.Write("MainWindowViewModel|SaveFirstScanOnSercver|", ex);
 			}
 		}
 
@@ -660,7 +660,7 @@ namespace App.Dashboard
 			}
 			catch (Exception ex)
 			{
-				AppContext.fda.emu("MainWindowViewModel|oMainScannner_CurrentPath", ex);
+				AppContext.Log.Write("MainWindowViewModel|oMainScannner_CurrentPath", ex);
 			}
 		}
 
@@ -673,7 +673,7 @@ namespace App.Dashboard
 			}
 			catch (Exception ex)
 			{
-				AppContext.fda.emu("MainWindowViewModel|oMainScannner_MatchItem", ex);
+				AppContext.Log.Write("MainWindowViewModel|oMainScannner_MatchItem", ex);
 			}
 		}
 
@@ -693,7 +693,7 @@ namespace App.Dashboard
 			}
 			catch (Exception ex)
 			{
-				AppContext.fda.emu("MainWindowViewModel|oMainScannner_LabelChange", ex);
+				AppContext.Log.Write("MainWindowViewModel|oMainScannner_LabelChange", ex);
 			}
 		}
 

@@ -498,7 +498,7 @@ namespace App.Dashboard
             }
             catch (Exception exception)
             {
-                AppContext.fda.emu("MainWindowViewModel|SaveLastScanResults|", exception);
+                AppContext.Log.Write("MainWindowViewModel|SaveLastScanResults|", exception);
             }
             return result;
         }

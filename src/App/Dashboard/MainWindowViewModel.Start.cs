@@ -24,7 +24,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("MainWindowViewModel|ift|", ex);
+                AppContext.Log.Write("MainWindowViewModel|ift|", ex);
             }
         }
 

@@ -587,7 +587,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("MainWindowViewModel|lqe|", ex);
+                AppContext.Log.Write("MainWindowViewModel|lqe|", ex);
             }
         }
 
@@ -631,7 +631,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("MainWindowViewModel|SaveSettings|", ex);
+                AppContext.Log.Write("MainWindowViewModel|SaveSettings|", ex);
             }
         }
 
@@ -646,7 +646,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("MainWindowViewModel|RunRecommendWork|", ex);
+                AppContext.Log.Write("MainWindowViewModel|RunRecommendWork|", ex);
             }
         }
 
@@ -681,11 +681,11 @@ namespace App.Dashboard
             try
             {
                 e.Result = new ScanDatabaseLoader().UpdateDatabase();
-                AppContext.fda.emu("MainWindowViewModel|RunUpdateWork|database replaced: {0}", e.Result);
+                AppContext.Log.Write("MainWindowViewModel|RunUpdateWork|database replaced: {0}", e.Result);
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("MainWindowViewModel|RunUpdateWork|", ex);
+                AppContext.Log.Write("MainWindowViewModel|RunUpdateWork|", ex);
             }
         }
     }

@@ -152,7 +152,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("TrayNotifier|Show|", ex);
+                AppContext.Log.Write("TrayNotifier|Show|", ex);
             }
         }
 

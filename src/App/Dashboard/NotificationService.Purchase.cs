@@ -46,7 +46,7 @@ namespace App.Dashboard
             catch (Exception ex)
             {
                 client.Abort();
-                AppContext.fda.emu("NotificationService|FetchPlanInfo|", ex);
+                AppContext.Log.Write("NotificationService|FetchPlanInfo|", ex);
                 return null;
             }
         }

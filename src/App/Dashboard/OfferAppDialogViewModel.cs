@@ -39,7 +39,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("OfferAppDialogViewModel|OfferAppDialogViewModel|", ex);
+                AppContext.Log.Write("OfferAppDialogViewModel|OfferAppDialogViewModel|", ex);
             }
         }
 
@@ -169,7 +169,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("OfferAppDialogViewModel|CloseClicked|", ex);
+                AppContext.Log.Write("OfferAppDialogViewModel|CloseClicked|", ex);
             }
         }
 
@@ -194,7 +194,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("OfferAppDialogViewModel|ClickedInstalled|", ex);
+                AppContext.Log.Write("OfferAppDialogViewModel|ClickedInstalled|", ex);
             }
         }
 
@@ -219,7 +219,7 @@ namespace App.Dashboard
                 }
                 catch(Exception ex)
                 {
-                    AppContext.fda.emu("OfferAppDialogViewModel|ClickedInstalled|in manage exclusion|", ex);
+                    AppContext.Log.Write("OfferAppDialogViewModel|ClickedInstalled|in manage exclusion|", ex);
                 }
 
                 if (param is Window)
@@ -234,7 +234,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("OfferAppDialogViewModel|ClickedInstalled|", ex);
+                AppContext.Log.Write("OfferAppDialogViewModel|ClickedInstalled|", ex);
             }
         }
 
@@ -257,7 +257,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("OfferAppDialogViewModel|WebsiteClicked|", ex);
+                AppContext.Log.Write("OfferAppDialogViewModel|WebsiteClicked|", ex);
             }
         }
 
@@ -278,7 +278,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("OfferAppDialogViewModel|EulaClicked|", ex);
+                AppContext.Log.Write("OfferAppDialogViewModel|EulaClicked|", ex);
             }
         }
 
@@ -299,7 +299,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("OfferAppDialogViewModel|PrivacyPolicyClicked|", ex);
+                AppContext.Log.Write("OfferAppDialogViewModel|PrivacyPolicyClicked|", ex);
             }
         }
 
@@ -323,7 +323,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("OfferAppDialogViewModel|SetContent|", ex);
+                AppContext.Log.Write("OfferAppDialogViewModel|SetContent|", ex);
             }
         }
 

@@ -92,7 +92,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("StartupManagerViewModel|OnReset|", ex);
+                AppContext.Log.Write("StartupManagerViewModel|OnReset|", ex);
             }
             this.LoadSettings(null);
         }

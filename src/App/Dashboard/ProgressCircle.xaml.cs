@@ -140,7 +140,7 @@ namespace App.Dashboard
             }
             catch(Exception ex)
             {
-                AppContext.fda.emu("ucProgressCircle|Render|", ex);
+                AppContext.Log.Write("ucProgressCircle|Render|", ex);
             }
 
         }

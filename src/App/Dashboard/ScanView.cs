@@ -199,7 +199,7 @@ namespace App.Dashboard
 			}
 			catch (System.Exception ex)
 			{
-				AppLogger.fda.emu("ucScaning|ucScaning|", ex);
+				AppLogger.Log.Write("ucScaning|ucScaning|", ex);
 			}
 		}
 
@@ -263,7 +263,7 @@ namespace App.Dashboard
 			}
 			catch (System.Exception ex)
 			{
-				AppLogger.fda.emu("ucScaning|SetAnimationObjects|", ex);
+				AppLogger.Log.Write("ucScaning|SetAnimationObjects|", ex);
 			}
 		}
 
@@ -321,7 +321,7 @@ namespace App.Dashboard
 			}
 			catch (System.Exception ex)
 			{
-				AppLogger.fda.emu("ucScaning|pathAnimationStoryboard_Completed|", ex);
+				AppLogger.Log.Write("ucScaning|pathAnimationStoryboard_Completed|", ex);
 			}
 		}
 
@@ -338,7 +338,7 @@ namespace App.Dashboard
 			}
 			catch (System.Exception ex)
 			{
-				AppLogger.fda.emu("ucScaning|Translate|", ex);
+				AppLogger.Log.Write("ucScaning|Translate|", ex);
 			}
 		}
 
@@ -357,7 +357,7 @@ namespace App.Dashboard
 			}
 			catch (System.Exception ex)
 			{
-				AppLogger.fda.emu("ucScaning|SetAllAnimationSettings|", ex);
+				AppLogger.Log.Write("ucScaning|SetAllAnimationSettings|", ex);
 			}
 		}
 
@@ -415,7 +415,7 @@ namespace App.Dashboard
 			}
 			catch (System.Exception ex)
 			{
-				AppLogger.fda.emu("ucScaning|SetAllAnimationSettings|", ex);
+				AppLogger.Log.Write("ucScaning|SetAllAnimationSettings|", ex);
 			}
 		}
 
@@ -451,7 +451,7 @@ namespace App.Dashboard
 			}
 			catch (System.Exception ex)
 			{
-				AppLogger.fda.emu("ucScaning|SetLabelAnimation|", ex);
+				AppLogger.Log.Write("ucScaning|SetLabelAnimation|", ex);
 			}
 		}
 
@@ -589,7 +589,7 @@ namespace App.Dashboard
 			}
 			catch (System.Exception ex)
 			{
-				AppLogger.fda.emu("ucScaning|GetTransformAndStoryBoard|", ex);
+				AppLogger.Log.Write("ucScaning|GetTransformAndStoryBoard|", ex);
 			}
 			return result;
 		}

@@ -24,7 +24,7 @@ namespace App.Dashboard
 			}
 			catch (Exception ex)
 			{
-				AppLogger.fda.emu("WindowTraySecutiry|WindowTraySecutiry|", ex);
+				AppLogger.Log.Write("WindowTraySecutiry|WindowTraySecutiry|", ex);
 			}
 		}
 		private void OnLoaded(object sender, RoutedEventArgs e)
@@ -36,7 +36,7 @@ namespace App.Dashboard
 			}
 			catch (Exception ex)
 			{
-				AppLogger.fda.emu("WindowTraySecutiry|MainWindow_Loaded|", ex);
+				AppLogger.Log.Write("WindowTraySecutiry|MainWindow_Loaded|", ex);
 			}
 		}
 		/// <summary>

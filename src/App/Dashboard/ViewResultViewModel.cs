@@ -85,7 +85,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("ViewResultViewModel|ViewResultViewModel|", ex);
+                AppContext.Log.Write("ViewResultViewModel|ViewResultViewModel|", ex);
             }
         }
 
@@ -460,7 +460,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("ViewResultViewModel|bgLoadResult_Disposed|", ex);
+                AppContext.Log.Write("ViewResultViewModel|bgLoadResult_Disposed|", ex);
             }
         }
 
@@ -489,7 +489,7 @@ namespace App.Dashboard
                 }
             }
             catch (Exception ex) {
-                AppContext.fda.emu("ViewResultViewModel|bgLoadResult_DoWork|", ex);
+                AppContext.Log.Write("ViewResultViewModel|bgLoadResult_DoWork|", ex);
             }
         }
 
@@ -500,7 +500,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("ViewResultViewModel|bgLoadResult_RunWorkerCompleted|", ex);
+                AppContext.Log.Write("ViewResultViewModel|bgLoadResult_RunWorkerCompleted|", ex);
             }
         }
 
@@ -574,7 +574,7 @@ namespace App.Dashboard
                 CacheHelper.cbx();
             }
             catch (Exception ex) {
-                AppContext.fda.emu("ViewResultViewModel|HideResult|", ex);
+                AppContext.Log.Write("ViewResultViewModel|HideResult|", ex);
             }
         }
 
@@ -620,7 +620,7 @@ namespace App.Dashboard
                 }
             }
             catch (Exception ex) {
-                AppContext.fda.emu("ViewResultViewModel|InstallExtension|", ex);
+                AppContext.Log.Write("ViewResultViewModel|InstallExtension|", ex);
             }
         }
 
@@ -649,7 +649,7 @@ namespace App.Dashboard
                 }
             }
             catch (Exception ex) {
-                AppContext.fda.emu("ViewResultViewModel|EnableExtension|", ex);
+                AppContext.Log.Write("ViewResultViewModel|EnableExtension|", ex);
             }
         }
 
@@ -666,7 +666,7 @@ namespace App.Dashboard
                 }
             }
             catch (Exception ex) {
-                AppContext.fda.emu("ViewIssuesViewModel|GoToKey", ex);
+                AppContext.Log.Write("ViewIssuesViewModel|GoToKey", ex);
             }
         }
 
@@ -681,7 +681,7 @@ namespace App.Dashboard
                 }
             }
             catch (Exception ex) {
-                AppContext.fda.emu("ViewIssuesViewModel|GoToFolder", ex);
+                AppContext.Log.Write("ViewIssuesViewModel|GoToFolder", ex);
             }
         }
 
@@ -737,7 +737,7 @@ namespace App.Dashboard
                 }
             }
             catch (Exception ex) {
-                AppContext.fda.emu("ViewResultViewModel|AddToExclustion|", ex);
+                AppContext.Log.Write("ViewResultViewModel|AddToExclustion|", ex);
             }
         }
 
@@ -768,7 +768,7 @@ namespace App.Dashboard
                 }
             }
             catch (Exception ex) {
-                AppContext.fda.emu("ViewResultViewModel|OpenKey|", ex);
+                AppContext.Log.Write("ViewResultViewModel|OpenKey|", ex);
             }
         }
 
@@ -809,7 +809,7 @@ namespace App.Dashboard
                 bgLoadResult.Disposed += this.BgLoadResult_Disposed;
             }
             catch (Exception ex) {
-                AppContext.fda.emu("ViewResultViewModel|AsyncLoad|", ex);
+                AppContext.Log.Write("ViewResultViewModel|AsyncLoad|", ex);
             }
         }
 
@@ -834,7 +834,7 @@ namespace App.Dashboard
                 }
             }
             catch (Exception ex) {
-                AppContext.fda.emu("ViewResultViewModel|LoadScanLog|", ex);
+                AppContext.Log.Write("ViewResultViewModel|LoadScanLog|", ex);
             }
         }
 
@@ -915,7 +915,7 @@ namespace App.Dashboard
                 }
             }
             catch (Exception ex) {
-                AppContext.fda.emu("ViewResultViewModel|UpdateResultData|", ex);
+                AppContext.Log.Write("ViewResultViewModel|UpdateResultData|", ex);
             }
         }
 
@@ -931,7 +931,7 @@ namespace App.Dashboard
                 }
             }
             catch (Exception ex) {
-                AppContext.fda.emu("ViewResultViewModel|CancelResultLoading|", ex);
+                AppContext.Log.Write("ViewResultViewModel|CancelResultLoading|", ex);
             }
         }
 
@@ -999,12 +999,12 @@ namespace App.Dashboard
                     catch (Exception ex) {
                         // A failing result is logged and skipped, and the loop goes on with the
                         // next one.
-                        AppContext.fda.emu("ViewResultViewModel|LoadSecurityResult|in foreach Loop|", ex);
+                        AppContext.Log.Write("ViewResultViewModel|LoadSecurityResult|in foreach Loop|", ex);
                     }
                 }
             }
             catch (Exception ex) {
-                AppContext.fda.emu("ViewResultViewModel|LoadSecurityResult|", ex);
+                AppContext.Log.Write("ViewResultViewModel|LoadSecurityResult|", ex);
             }
         }
 
@@ -1108,12 +1108,12 @@ namespace App.Dashboard
                         }
                     }
                     catch (Exception ex) {
-                        AppContext.fda.emu("ViewResultViewModel|LoadDiskSpeedupResult|in foreach Loop|", ex);
+                        AppContext.Log.Write("ViewResultViewModel|LoadDiskSpeedupResult|in foreach Loop|", ex);
                     }
                 }
             }
             catch (Exception ex) {
-                AppContext.fda.emu("ViewResultViewModel|LoadDiskSpeedupResult|", ex);
+                AppContext.Log.Write("ViewResultViewModel|LoadDiskSpeedupResult|", ex);
             }
         }
 
@@ -1212,7 +1212,7 @@ namespace App.Dashboard
                 }
             }
             catch (Exception ex) {
-                AppContext.fda.emu("ScanResultViewModel|SetWebResultScreen|", ex);
+                AppContext.Log.Write("ScanResultViewModel|SetWebResultScreen|", ex);
             }
             finally {
                 analyzer = null;
@@ -1251,7 +1251,7 @@ namespace App.Dashboard
                 return browserResult;
             }
             catch (Exception ex) {
-                AppContext.fda.emu("ScanResultViewModel|SetBrowserStatus|", ex);
+                AppContext.Log.Write("ScanResultViewModel|SetBrowserStatus|", ex);
                 return browserResult;
             }
             finally {
@@ -1267,7 +1267,7 @@ namespace App.Dashboard
                 this.HideResult(null);
             }
             catch (Exception ex) {
-                AppContext.fda.emu("ViewResultViewModel|ResetLoadedDetails|", ex);
+                AppContext.Log.Write("ViewResultViewModel|ResetLoadedDetails|", ex);
             }
         }
 
@@ -1287,7 +1287,7 @@ namespace App.Dashboard
             catch (Exception ex) {
                 // If sorting throws, the caller still gets every result, unsorted.
                 sortedResults = new List<ScanResult>(scanResults);
-                AppContext.fda.emu("ViewResultViewModel|SortResultByThreadLevel|", ex);
+                AppContext.Log.Write("ViewResultViewModel|SortResultByThreadLevel|", ex);
                 return sortedResults;
             }
             finally {

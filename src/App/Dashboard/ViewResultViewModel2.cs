@@ -65,7 +65,7 @@ namespace App.Dashboard
             }
             catch (Exception Ex)
             {
-                AppContext.fda.emu("ViewResultViewModelTrail|ViewResultViewModelTrail|", Ex);
+                AppContext.Log.Write("ViewResultViewModelTrail|ViewResultViewModelTrail|", Ex);
             }
         }
 
@@ -283,7 +283,7 @@ namespace App.Dashboard
             }
             catch (Exception Ex)
             {
-                AppContext.fda.emu("ViewResultViewModel|bgLoadResult_Disposed|", Ex);
+                AppContext.Log.Write("ViewResultViewModel|bgLoadResult_Disposed|", Ex);
             }
         }
 
@@ -315,7 +315,7 @@ namespace App.Dashboard
             }
             catch (Exception Ex)
             {
-                AppContext.fda.emu("ViewResultViewModel|bgLoadResult_DoWork|", Ex);
+                AppContext.Log.Write("ViewResultViewModel|bgLoadResult_DoWork|", Ex);
             }
         }
 
@@ -331,7 +331,7 @@ namespace App.Dashboard
             }
             catch (Exception Ex)
             {
-                AppContext.fda.emu("ViewResultViewModel|bgLoadResult_RunWorkerCompleted|", Ex);
+                AppContext.Log.Write("ViewResultViewModel|bgLoadResult_RunWorkerCompleted|", Ex);
             }
         }
 
@@ -406,7 +406,7 @@ namespace App.Dashboard
             }
             catch (Exception Ex)
             {
-                AppContext.fda.emu("ViewResultViewModel|HideResult|", Ex);
+                AppContext.Log.Write("ViewResultViewModel|HideResult|", Ex);
             }
         }
 
@@ -445,7 +445,7 @@ namespace App.Dashboard
             }
             catch (Exception Ex)
             {
-                AppContext.fda.emu("ViewResultViewModel|InstallExtension|", Ex);
+                AppContext.Log.Write("ViewResultViewModel|InstallExtension|", Ex);
             }
         }
 
@@ -471,7 +471,7 @@ namespace App.Dashboard
             }
             catch (Exception Ex)
             {
-                AppContext.fda.emu("ViewResultViewModel|EnableExtension|", Ex);
+                AppContext.Log.Write("ViewResultViewModel|EnableExtension|", Ex);
             }
         }
 
@@ -492,7 +492,7 @@ namespace App.Dashboard
             }
             catch (Exception Ex)
             {
-                AppContext.fda.emu("ViewIssuesViewModel|GoToKey", Ex);
+                AppContext.Log.Write("ViewIssuesViewModel|GoToKey", Ex);
             }
         }
 
@@ -510,7 +510,7 @@ namespace App.Dashboard
             }
             catch (Exception Ex)
             {
-                AppContext.fda.emu("ViewIssuesViewModel|GoToFolder", Ex);
+                AppContext.Log.Write("ViewIssuesViewModel|GoToFolder", Ex);
             }
         }
 
@@ -562,7 +562,7 @@ namespace App.Dashboard
             }
             catch (Exception Ex)
             {
-                AppContext.fda.emu("ViewResultViewModel|AddToExclustion|", Ex);
+                AppContext.Log.Write("ViewResultViewModel|AddToExclustion|", Ex);
             }
         }
 
@@ -602,7 +602,7 @@ namespace App.Dashboard
             }
             catch (Exception Ex)
             {
-                AppContext.fda.emu("ViewResultViewModel|OpenKey|", Ex);
+                AppContext.Log.Write("ViewResultViewModel|OpenKey|", Ex);
             }
         }
 
@@ -638,7 +638,7 @@ namespace App.Dashboard
             }
             catch (Exception Ex)
             {
-                AppContext.fda.emu("ViewResultViewModel|ViewAndClean|", Ex);
+                AppContext.Log.Write("ViewResultViewModel|ViewAndClean|", Ex);
             }
         }
         #endregion
@@ -663,7 +663,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("ViewResultViewModel|AsyncLoad|", ex);
+                AppContext.Log.Write("ViewResultViewModel|AsyncLoad|", ex);
             }
         }
 
@@ -699,7 +699,7 @@ namespace App.Dashboard
             }
             catch (Exception Ex)
             {
-                AppContext.fda.emu("ViewResultViewModel|LoadScanLog|", Ex);
+                AppContext.Log.Write("ViewResultViewModel|LoadScanLog|", Ex);
             }
         }
 
@@ -824,7 +824,7 @@ namespace App.Dashboard
             }
             catch (Exception Ex)
             {
-                AppContext.fda.emu("ViewResultViewModel|UpdateResultData|", Ex);
+                AppContext.Log.Write("ViewResultViewModel|UpdateResultData|", Ex);
             }
         }
 
@@ -842,7 +842,7 @@ namespace App.Dashboard
             }
             catch (Exception Ex)
             {
-                AppContext.fda.emu("ViewResultViewModel|CancelResultLoading|", Ex);
+                AppContext.Log.Write("ViewResultViewModel|CancelResultLoading|", Ex);
             }
         }
         #endregion
@@ -923,19 +923,19 @@ namespace App.Dashboard
                             }
                             catch (Exception ex)
                             {
-                                AppContext.fda.emu("ViewResultViewModel|LoadSecurityResult|in first or default|", ex);
+                                AppContext.Log.Write("ViewResultViewModel|LoadSecurityResult|in first or default|", ex);
                             }
                         }
                     }
                     catch (Exception ex)
                     {
-                        AppContext.fda.emu("ViewResultViewModel|LoadSecurityResult|in grouped foreach Loop|", ex);
+                        AppContext.Log.Write("ViewResultViewModel|LoadSecurityResult|in grouped foreach Loop|", ex);
                     }
                 }
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("ViewResultViewModel|LoadSecurityResult|", ex);
+                AppContext.Log.Write("ViewResultViewModel|LoadSecurityResult|", ex);
             }
         }
 
@@ -1042,7 +1042,7 @@ namespace App.Dashboard
                             }
                             catch (Exception ex)
                             {
-                                AppContext.fda.emu("ViewResultViewModel|LoadSystemSpeedupResult|in foreach Loop|", ex);
+                                AppContext.Log.Write("ViewResultViewModel|LoadSystemSpeedupResult|in foreach Loop|", ex);
                             }
                             finally
                             {
@@ -1056,7 +1056,7 @@ namespace App.Dashboard
                     }
                     catch (Exception ex)
                     {
-                        AppContext.fda.emu("ViewResultViewModel|LoadSystemSpeedupResult|in foreach in grouped Loop|", ex);
+                        AppContext.Log.Write("ViewResultViewModel|LoadSystemSpeedupResult|in foreach in grouped Loop|", ex);
                     }
                     finally
                     {
@@ -1076,7 +1076,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("ViewResultViewModel|LoadSystemSpeedupResult|", ex);
+                AppContext.Log.Write("ViewResultViewModel|LoadSystemSpeedupResult|", ex);
             }
         }
 
@@ -1256,7 +1256,7 @@ namespace App.Dashboard
                                                         }
                                                         catch (Exception Ex)
                                                         {
-                                                            AppContext.fda.emu("ViewResultViewModel|LoadDiskSpeedupResult|in foreach Loop|", Ex);
+                                                            AppContext.Log.Write("ViewResultViewModel|LoadDiskSpeedupResult|in foreach Loop|", Ex);
                                                         }
                                                     }));
                                                     break;
@@ -1267,7 +1267,7 @@ namespace App.Dashboard
                             }
                             catch (Exception ex)
                             {
-                                AppContext.fda.emu("ViewResultViewModel|LoadDiskSpeedupResult|in foreach Loop|", ex);
+                                AppContext.Log.Write("ViewResultViewModel|LoadDiskSpeedupResult|in foreach Loop|", ex);
                             }
                             finally
                             {
@@ -1279,7 +1279,7 @@ namespace App.Dashboard
                     }
                     catch (Exception ex)
                     {
-                        AppContext.fda.emu("ViewResultViewModel|LoadDiskSpeedupResult|in foreach in grouped Loop|", ex);
+                        AppContext.Log.Write("ViewResultViewModel|LoadDiskSpeedupResult|in foreach in grouped Loop|", ex);
                     }
                     finally
                     {
@@ -1293,7 +1293,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("ViewResultViewModel|LoadDiskSpeedupResult|", ex);
+                AppContext.Log.Write("ViewResultViewModel|LoadDiskSpeedupResult|", ex);
             }
         }
         #endregion Private Loading Function
@@ -1347,7 +1347,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("ScanResultViewModel|SetWebResultScreen|", ex);
+                AppContext.Log.Write("ScanResultViewModel|SetWebResultScreen|", ex);
             }
             finally
             {
@@ -1389,7 +1389,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("ScanResultViewModel|SetBrowserStatus|", ex);
+                AppContext.Log.Write("ScanResultViewModel|SetBrowserStatus|", ex);
                 return result;
             }
             finally
@@ -1414,7 +1414,7 @@ namespace App.Dashboard
             }
             catch (Exception Ex)
             {
-                AppContext.fda.emu("ViewResultViewModel|ResetLoadedDetails|", Ex);
+                AppContext.Log.Write("ViewResultViewModel|ResetLoadedDetails|", Ex);
             }
         }
         #endregion Other Function

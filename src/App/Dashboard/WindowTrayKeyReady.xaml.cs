@@ -28,7 +28,7 @@ namespace App.Dashboard
 			}
 			catch (Exception ex)
 			{
-				AppContext.fda.emu("WindowTrayKeyReady|WindowTrayKeyReady|", ex);
+				AppContext.Log.Write("WindowTrayKeyReady|WindowTrayKeyReady|", ex);
 			}
 		}
 
@@ -42,7 +42,7 @@ namespace App.Dashboard
 			}
 			catch (Exception ex)
 			{
-				AppContext.fda.emu("WindowTrayKeyReady|MainWindow_Loaded|", ex);
+				AppContext.Log.Write("WindowTrayKeyReady|MainWindow_Loaded|", ex);
 			}
 		}
 

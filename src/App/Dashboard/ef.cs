@@ -83,7 +83,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("SingleInstance|SignalFirstInstance|", ex);
+                AppContext.Log.Write("SingleInstance|SignalFirstInstance|", ex);
             }
         }
 
@@ -114,7 +114,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("SingleInstance|Listen|", ex);
+                AppContext.Log.Write("SingleInstance|Listen|", ex);
             }
         }
 

@@ -35,7 +35,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("WindowTrayNotifierDays|WindowTrayNotifierDays|", ex);
+                AppContext.Log.Write("WindowTrayNotifierDays|WindowTrayNotifierDays|", ex);
             }
         }
 
@@ -51,7 +51,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("WindowTrayNotifierDays|MainWindow_Loaded|", ex);
+                AppContext.Log.Write("WindowTrayNotifierDays|MainWindow_Loaded|", ex);
             }
 
         }

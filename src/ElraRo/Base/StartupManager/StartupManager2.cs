@@ -98,7 +98,7 @@ namespace ElraRo.Base.StartupManager
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("StartupManager|RemoveItem", ex);
+                AppContext.Log.Write("StartupManager|RemoveItem", ex);
                 return false;
             }
         }
@@ -132,7 +132,7 @@ namespace ElraRo.Base.StartupManager
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("StartupManager|ReadRunKey", ex);
+                AppContext.Log.Write("StartupManager|ReadRunKey", ex);
             }
         }
 
@@ -210,7 +210,7 @@ namespace ElraRo.Base.StartupManager
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("StartupManager|schtasks", ex);
+                AppContext.Log.Write("StartupManager|schtasks", ex);
                 return null;
             }
         }
