@@ -12,7 +12,7 @@ public static partial class AppContext
     /// </summary>
     public static bool fez(List<ScanResult> results)
     {
-        return fdd.dny(results, fil(), true);
+        return Serializer.SaveToFile(results, fil(), true);
     }
 
     /// <summary>

@@ -10,9 +10,9 @@ public static partial class AppLogger
 {
     public static AppLog Log { get { return AppContext.Log; } }
 
-    public static XmlStore Serializer { get { return AppContext.fdd; } }
+    public static XmlStore Serializer { get { return AppContext.Serializer; } }
 
-    public static ElraRo.Settings.LastScanStore SettingsStore { get { return AppContext.fdb; } }
+    public static ElraRo.Settings.LastScanStore SettingsStore { get { return AppContext.LastScanStore; } }
 
     public static ProgramSettings Settings { get { return AppContext.Settings; } }
 

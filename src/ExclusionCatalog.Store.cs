@@ -8,7 +8,7 @@ using ElraRo.Settings;
 
 /// <summary>
 /// The one exclusion store: the user's exclusions (registry rules from fdk.bwa and excluded
-/// scan results from fdm.dgf) saved through AppContext.fdd at AppContext.fis(), and the
+/// scan results from fdm.dgf) saved through AppContext.Serializer at AppContext.fis(), and the
 /// is-excluded check fdm.dgg that the scans call.
 /// </summary>
 public sealed partial class ExclusionCatalog
@@ -37,7 +37,7 @@ public sealed partial class ExclusionCatalog
         {
             return new List<ExclusionItem>();
         }
-        return (AppContext.fdd.dnz<ExclusionItem>(path) ?? Enumerable.Empty<ExclusionItem>()).ToList();
+        return (AppContext.Serializer.Deserialize<ExclusionItem>(path) ?? Enumerable.Empty<ExclusionItem>()).ToList();
     }
 
     /// <summary>

@@ -86,7 +86,7 @@ public sealed class ProgramSettings
     {
         if (scanTypes == null && File.Exists(ScanTypesPath))
         {
-            scanTypes = AppContext.fdd.dnz<Scan_Type_Results>(ScanTypesPath).ToList();
+            scanTypes = AppContext.Serializer.Deserialize<Scan_Type_Results>(ScanTypesPath).ToList();
         }
         return scanTypes;
     }
@@ -94,19 +94,19 @@ public sealed class ProgramSettings
     public void SetScanTypes(List<Scan_Type_Results> types)
     {
         scanTypes = types;
-        AppContext.fdd.dny(types, ScanTypesPath, true);
+        AppContext.Serializer.SaveToFile(types, ScanTypesPath, true);
     }
 
     private static string ScanTypesPath { get { return Path.Combine(AppContext.DataFolder, "ScanTypes.xml"); } }
 
     public cLastScanSettings GetLastScanSettings()
     {
-        return AppContext.fdb.ktt();
+        return AppContext.LastScanStore.ktt();
     }
 
     public cTrialCleanStats GetTrialCleanConfigStats()
     {
-        return AppContext.fdb.ktv();
+        return AppContext.LastScanStore.ktv();
     }
 
     private static string[] ReadLines(string path)

@@ -4,15 +4,15 @@ using System.IO;
 using System.Xml.Serialization;
 
 /// <summary>
-/// The program's one XML serializer, behind AppContext.fdd (dnj/dny/dnz), XmlHelper, XmlFunctions
-/// and AppLogger.Serializer.
+/// The program's one XML serializer, behind AppContext.Serializer, XmlHelper, XmlFunctions and
+/// AppLogger.Serializer.
 /// </summary>
 public sealed class XmlStore
 {
     /// <summary>
     /// Saves obj as XML to path, replacing the file. Every caller passes true for the flag; it changes nothing here.
     /// </summary>
-    public bool dny<T>(T obj, string path, bool overwrite)
+    public bool SaveToFile<T>(T obj, string path, bool overwrite)
     {
         try
         {
@@ -38,9 +38,9 @@ public sealed class XmlStore
         }
     }
 
-    public bool dnj<T>(List<T> list, string path)
+    public bool SaveListToFile<T>(List<T> list, string path)
     {
-        return dny(list, path, true);
+        return SaveToFile(list, path, true);
     }
 
     /// <summary>
@@ -70,7 +70,7 @@ public sealed class XmlStore
     /// <summary>
     /// A serialized List&lt;T&gt;, given as XML text or as the path of an XML file; empty on failure.
     /// </summary>
-    public IEnumerable<T> dnz<T>(string xmlOrPath)
+    public IEnumerable<T> Deserialize<T>(string xmlOrPath)
     {
         List<T> list = null;
         try
@@ -94,23 +94,13 @@ public sealed class XmlStore
         return list ?? new List<T>();
     }
 
-    public bool SaveToFile<T>(T obj, string path, bool overwrite)
-    {
-        return dny(obj, path, overwrite);
-    }
-
     public bool SerializeToFile<T>(T obj, string path, bool overwrite)
     {
-        return dny(obj, path, overwrite);
+        return SaveToFile(obj, path, overwrite);
     }
 
     public bool SaveLogDetails<T>(T obj, string path, bool overwrite)
     {
-        return dny(obj, path, overwrite);
-    }
-
-    public IEnumerable<T> Deserialize<T>(string xmlOrPath)
-    {
-        return dnz<T>(xmlOrPath);
+        return SaveToFile(obj, path, overwrite);
     }
 }

@@ -252,7 +252,7 @@ public sealed class ScanRunTests : IDisposable
 
         string log = Path.Combine(this.folder, "log.xml");
         Assert.True(AppContext.XmlHelper.SerializeToFile(this.engine.Data, log, true));
-        Assert.Equal(this.engine.Data.Select(r => r.uniqueKey + r.MainCategory + r.SizeFValueEx), AppContext.fdd.dnz<ScanResult>(log).Select(r => r.uniqueKey + r.MainCategory + r.SizeFValueEx));
+        Assert.Equal(this.engine.Data.Select(r => r.uniqueKey + r.MainCategory + r.SizeFValueEx), AppContext.Serializer.Deserialize<ScanResult>(log).Select(r => r.uniqueKey + r.MainCategory + r.SizeFValueEx));
     }
 
     [Fact]

@@ -33,10 +33,10 @@ public class StartTests : IDisposable
     public void StoredResultsComeBackButDoNotRegister()
     {
         List<ScanResult> results = new List<ScanResult> { new ScanResult { Id = 1, sGuid = "a" }, new ScanResult { Id = 2, sGuid = "b" } };
-        Assert.True(AppContext.fdd.dny(results, AppContext.fil(), true));
+        Assert.True(AppContext.Serializer.SaveToFile(results, AppContext.fil(), true));
         cTrialCleanStats trialClean = new cTrialCleanStats();
         trialClean.SetRegistryCleaned(true);
-        AppContext.fdb.SaveTrialCleanStats(trialClean);
+        AppContext.LastScanStore.SaveTrialCleanStats(trialClean);
 
         AppContext.fdc.kuh();
         cRegModel registration = AppContext.om_cRegDetails.GetRegistration();

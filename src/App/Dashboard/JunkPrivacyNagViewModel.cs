@@ -260,7 +260,7 @@ namespace App.Dashboard
 			try
 			{
 				this.bIsImgShield = false;
-				cLastScanSettings = AppContext.fdb.ktt();
+				cLastScanSettings = AppContext.LastScanStore.ktt();
 				// The stored junk percentage is cast straight to a ScanLevel, so its numeric value
 				// must match an enum member. The else branch below overrides it.
 				this.EFinalLevel = (ScanStates.ScanLevel)cLastScanSettings.JunkPercent;
@@ -277,7 +277,7 @@ namespace App.Dashboard
 				else
 				{
 					this.EFinalLevel = ScanStates.ScanLevel.Low;
-					this.JunkPrivacyTitle = string.Format(LocalizedStrings.GetLocalizedString("IDS_JUNK_PRIVACY_NAG_CLEAN_TITLE"), AppContext.fdb.ktv().kog());
+					this.JunkPrivacyTitle = string.Format(LocalizedStrings.GetLocalizedString("IDS_JUNK_PRIVACY_NAG_CLEAN_TITLE"), AppContext.LastScanStore.ktv().kog());
 					this.JunkPrivacyDescription = LocalizedStrings.GetLocalizedString("IDS_JUNK_PRIVACY_NAG_CLEAN_DESCRIPTION");
 					this.UpgradeNow = LocalizedStrings.GetLocalizedString("IDS_UPGRADE_NOW");
 				}
@@ -362,7 +362,7 @@ namespace App.Dashboard
 				AppContext.Log.Write("GetDisplayData after MainWindowReference.DataContext", new object[0]);
 				// The settings are read again here instead of being passed in. The branch
 				// therefore follows the count stored at call time.
-				if (AppContext.fdb.ktt().JunkPrivCount > 0)
+				if (AppContext.LastScanStore.ktt().JunkPrivCount > 0)
 				{
 					list = new List<ScanResult>(displayState.MainViewModel.ScanDataContext.Data.Where(displayState.ily));
 				}
@@ -439,7 +439,7 @@ namespace App.Dashboard
 										// Folder details are parsed into a list of strings. Each
 										// string is handed to a callback that may add items. A
 										// parse failure is logged and only this entry is skipped.
-										List<string> list2 = AppContext.fdd.dnz<string>(current.PrivacyFoundItem.FileDetails).ToList<string>();
+										List<string> list2 = AppContext.Serializer.Deserialize<string>(current.PrivacyFoundItem.FileDetails).ToList<string>();
 										list2.All(resultItemState.ilr);
 									}
 									catch (Exception exception)
@@ -477,7 +477,7 @@ namespace App.Dashboard
 								case ePathType.Folder:
 									try
 									{
-										List<string> list3 = AppContext.fdd.dnz<string>(current.JunkFoundItem.FileDetails).ToList<string>();
+										List<string> list3 = AppContext.Serializer.Deserialize<string>(current.JunkFoundItem.FileDetails).ToList<string>();
 										list3.All(resultItemState.ils);
 									}
 									catch (Exception exception2)

@@ -69,10 +69,10 @@ namespace App.Dashboard
                 NotificationService.dik.ela(AppContext.fdc.kug());
                 AppContext.fde.lkx(false);
                 new System.Threading.Thread(new RuntimeParamsLoader().DownloadAllRuntimeParams2) { IsBackground = true }.Start();
-                if (!AppContext.fdb.arc())
+                if (!AppContext.LastScanStore.arc())
                 {
-                    AppContext.fdb.aqo(AppContext.fdc.kug().lys());
-                    AppContext.fdd.dny<List<ElraRo.Base.ScanResult>>(AppContext.fdc.kug().lyt(), AppContext.fil(), true);
+                    AppContext.LastScanStore.aqo(AppContext.fdc.kug().lys());
+                    AppContext.Serializer.SaveToFile<List<ElraRo.Base.ScanResult>>(AppContext.fdc.kug().lyt(), AppContext.fil(), true);
                 }
             }
             catch(Exception ex)

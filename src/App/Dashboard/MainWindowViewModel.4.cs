@@ -39,7 +39,7 @@ namespace App.Dashboard
                 {
                     // Only items for which IsMalwareEx holds are passed on. When Data is null this
                     // is skipped and the method returns false, even if the rest succeeds.
-                    result = AppContext.fdd.dny(ScanDataContext.Data.Where(x => ScanResultExtensions.IsMalwareEx(x)).ToList(), AppContext.fil(), true);
+                    result = AppContext.Serializer.SaveToFile(ScanDataContext.Data.Where(x => ScanResultExtensions.IsMalwareEx(x)).ToList(), AppContext.fil(), true);
                 }
 
                 // In the scan path this is set only by GetLastScanSettings. When keepStored is
@@ -58,7 +58,7 @@ namespace App.Dashboard
                     // keepStored reuses the stored settings as they are. Otherwise
                     // GetLastScanSettings builds them and may set isCleanPending.
                     if (keepStored)
-                        LastScan = AppContext.fdb.ktt();
+                        LastScan = AppContext.LastScanStore.ktt();
                     else
                         LastScan = GetLastScanSettings(ref isCleanPending, isWebScan);
                 }
@@ -68,7 +68,7 @@ namespace App.Dashboard
                     // Data is used below without a null check. This path expects scan results to
                     // be present after a clean.
                     isCleanPending = ScanDataContext.cyy();
-                    LastScan = AppContext.fdb.ktt();
+                    LastScan = AppContext.LastScanStore.ktt();
 
                     // knn holds the startup savings plus the duplicate savings added further
                     // down, and both count when CleanTotalCount is summed below.
@@ -130,7 +130,7 @@ namespace App.Dashboard
                         // scan.
                         if (isWebScan)
                         {
-                            LastScan = AppContext.fdb.ktt();
+                            LastScan = AppContext.LastScanStore.ktt();
                             LastScan.CleanStatus = cEnumsAll.eCleanStatus.CompletePending;
                             LastScan.knd(new DateTime?(DateTime.Now));
                             // This replaces the pending flag worked out above. It is later passed
@@ -160,11 +160,11 @@ namespace App.Dashboard
                                     LastScan.knp(4);
                                     LastScan.ScanCleanWebPercent = ScanDataContext.cwx.lnd() > 0 ? 5 : 1;
                                 }
-                                AppContext.fdb.aqo(LastScan);
+                                AppContext.LastScanStore.aqo(LastScan);
                             }
                             else
                             {
-                                AppContext.fdb.aqo(InitializeScanSettings(isCleanPending, LastScan, isWebScan));
+                                AppContext.LastScanStore.aqo(InitializeScanSettings(isCleanPending, LastScan, isWebScan));
                             }
                         }
                         else
@@ -344,21 +344,21 @@ namespace App.Dashboard
                                             : 1;
                                     }
                                 }
-                                AppContext.fdb.aqo(LastScan);
+                                AppContext.LastScanStore.aqo(LastScan);
                             }
                             else
                             {
-                                AppContext.fdb.aqo(InitializeScanSettings(isCleanPending, LastScan, isWebScan));
+                                AppContext.LastScanStore.aqo(InitializeScanSettings(isCleanPending, LastScan, isWebScan));
                             }
                         }
                     }
                     else if (isScan && isWebScan)
                     {
-                        AppContext.fdb.aqo(InitializeScanSettings(isCleanPending, LastScan, isWebScan));
+                        AppContext.LastScanStore.aqo(InitializeScanSettings(isCleanPending, LastScan, isWebScan));
                     }
                     else
                     {
-                        AppContext.fdb.aqo(InitializeScanSettings(isCleanPending, null, isWebScan));
+                        AppContext.LastScanStore.aqo(InitializeScanSettings(isCleanPending, null, isWebScan));
                     }
                 }
                 else
@@ -471,7 +471,7 @@ namespace App.Dashboard
                             }
                         }
                     }
-                    AppContext.fdb.aqo(LastScan);
+                    AppContext.LastScanStore.aqo(LastScan);
                 }
 
                 // Everything below refreshes the UI and must run after the settings are stored.

@@ -39,7 +39,7 @@ namespace App.Dashboard
 
         public void Reset()
         {
-            this.LastScan = AppContext.fdb.ktt();
+            this.LastScan = AppContext.LastScanStore.ktt();
             this.LoadSettings(null);
         }
     }
@@ -54,7 +54,7 @@ namespace App.Dashboard
 
         public void Reset()
         {
-            this.LastScan = AppContext.fdb.ktt();
+            this.LastScan = AppContext.LastScanStore.ktt();
             this.RemainingTrialDays = AppContext.GetRemainingTrialDays();
             this.LoadSettings(null);
         }

@@ -725,7 +725,7 @@ namespace App.Dashboard
                             refreshAction = new Action(this.RefreshResultData);
                         }
                         // RefreshResultData goes through the dispatcher and rebuilds the header
-                        // counts from AppContext.fdb.ktt(), after SaveLastScanResults has been
+                        // counts from AppContext.LastScanStore.ktt(), after SaveLastScanResults has been
                         // called.
                         DispatcherHelper.est(dispatcher, refreshAction);
                         if (exclusionApplied != null) {
@@ -844,7 +844,7 @@ namespace App.Dashboard
             try {
                 // If ktt() returns null, the first read of lastScan throws and the catch logs it.
                 // By then only Icon and Title have changed.
-                lastScan = AppContext.fdb.ktt();
+                lastScan = AppContext.LastScanStore.ktt();
                 switch (scanCategory) {
                     case ViewStates.ScanCategory.Malware:
                         Icon = "w";
@@ -1071,12 +1071,12 @@ namespace App.Dashboard
                                             Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, new Action(junkContext.ShowDetectedItem));
                                             break;
                                         case ePathType.Folder:
-                                            // dnz turns the folder entry's FileDetails into a list
+                                            // Deserialize turns the folder entry's FileDetails into a list
                                             // of strings, and each string is passed to hgo
                                             // directly on the worker thread. This differs from the
                                             // file and shell folder branches, which go through
                                             // Dispatcher.Invoke.
-                                            List<string> folderItems = AppContext.fdd.dnz<string>(itemContext.scanResult.PrivacyFoundItem.FileDetails).ToList<string>();
+                                            List<string> folderItems = AppContext.Serializer.Deserialize<string>(itemContext.scanResult.PrivacyFoundItem.FileDetails).ToList<string>();
                                             folderItems.ForEach(privacyFolderAction ?? (privacyFolderAction = loadContext.hgo));
                                             break;
                                     }
@@ -1099,7 +1099,7 @@ namespace App.Dashboard
                                             Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, junkFileAction ?? (junkFileAction = loadContext.hgp));
                                             break;
                                         case ePathType.Folder:
-                                            List<string> folderItems = AppContext.fdd.dnz<string>(itemContext.scanResult.JunkFoundItem.FileDetails).ToList<string>();
+                                            List<string> folderItems = AppContext.Serializer.Deserialize<string>(itemContext.scanResult.JunkFoundItem.FileDetails).ToList<string>();
                                             folderItems.ForEach(junkFolderAction ?? (junkFolderAction = loadContext.hgp));
                                             break;
                                     }

@@ -4,7 +4,7 @@ namespace ElraRo.Settings
 {
     /// <summary>
     /// The one store of the last-scan settings and the trial-clean stats (XML files in the data folder,
-    /// through the serializer). AppContext.fdb, OptimizeModel, LastScanStore, Settings, om_cReadWriteDb,
+    /// through the serializer). AppContext.LastScanStore, OptimizeModel, LastScanStore, Settings, om_cReadWriteDb,
     /// ScanData, Database and AppLogger.SettingsStore all hold this one instance.
     /// </summary>
     public sealed class LastScanStore
@@ -35,12 +35,12 @@ namespace ElraRo.Settings
         public cLastScanSettings ktt()
         {
             cLastScanSettings settings = null;
-            return AppContext.fdd.LoadFromFile(ref settings, LastScanPath) && settings != null ? settings : new cLastScanSettings();
+            return AppContext.Serializer.LoadFromFile(ref settings, LastScanPath) && settings != null ? settings : new cLastScanSettings();
         }
 
         public bool aqo(cLastScanSettings settings)
         {
-            return AppContext.fdd.dny(settings, LastScanPath, true);
+            return AppContext.Serializer.SaveToFile(settings, LastScanPath, true);
         }
 
         /// <summary>
@@ -49,12 +49,12 @@ namespace ElraRo.Settings
         public cTrialCleanStats ktv()
         {
             cTrialCleanStats stats = null;
-            return AppContext.fdd.LoadFromFile(ref stats, TrialCleanPath) && stats != null ? stats : new cTrialCleanStats();
+            return AppContext.Serializer.LoadFromFile(ref stats, TrialCleanPath) && stats != null ? stats : new cTrialCleanStats();
         }
 
         public bool SaveTrialCleanStats(cTrialCleanStats stats)
         {
-            return AppContext.fdd.dny(stats, TrialCleanPath, true);
+            return AppContext.Serializer.SaveToFile(stats, TrialCleanPath, true);
         }
 
         public cLastScanSettings GetLastScanSettings()

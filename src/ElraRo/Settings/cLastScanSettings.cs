@@ -4,7 +4,7 @@ using ElraRo.Base;
 namespace ElraRo.Settings
 {
     /// <summary>
-    /// The summary of the last scan and clean, saved as XML by the last-scan store (AppContext.fdb).
+    /// The summary of the last scan and clean, saved as XML by the last-scan store (AppContext.LastScanStore).
     /// </summary>
     public class cLastScanSettings
     {

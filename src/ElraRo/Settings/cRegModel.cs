@@ -48,14 +48,14 @@ namespace ElraRo.Settings
         /// <summary>
         /// True once the trial clean has cleaned a section.
         /// </summary>
-        public bool IsTrailClean { get { return AppContext.fdb.ktv().IsCleanDone(); } }
+        public bool IsTrailClean { get { return AppContext.LastScanStore.ktv().IsCleanDone(); } }
 
         /// <summary>
         /// The last-scan settings.
         /// </summary>
         public cLastScanSettings lys()
         {
-            return AppContext.fdb.ktt();
+            return AppContext.LastScanStore.ktt();
         }
 
         /// <summary>
@@ -63,7 +63,7 @@ namespace ElraRo.Settings
         /// </summary>
         public List<ScanResult> lyt()
         {
-            return AppContext.fdd.dnz<ScanResult>(AppContext.fil()).ToList();
+            return AppContext.Serializer.Deserialize<ScanResult>(AppContext.fil()).ToList();
         }
     }
 }
