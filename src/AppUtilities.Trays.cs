@@ -7,7 +7,7 @@ public partial class AppUtilities
     /// Closes the secondary tray windows: every open window of the application but the main window.
     /// Before the application is created (at the start) there are none.
     /// </summary>
-    public void lkx(bool all)
+    public void CloseTrayWindows(bool all)
     {
         Application application = Application.Current;
         if (application == null)

@@ -1,12 +1,12 @@
 using Microsoft.Win32;
 
 /// <summary>
-/// Program-wide helpers reached through AppContext.fde (AppContext.RegistryUtil): the hive and
-/// base key of a registry root. Other helpers of AppContext.fde sit in other partial files.
+/// Program-wide helpers reached through AppContext.Utilities (AppContext.RegistryUtil): the hive and
+/// base key of a registry root. Other helpers of AppContext.Utilities sit in other partial files.
 /// </summary>
 public partial class AppUtilities
 {
-    public RegistryHive lkt(cRegMainLight.ROOT_KEY root)
+    public RegistryHive GetHive(cRegMainLight.ROOT_KEY root)
     {
         switch (root)
         {
@@ -19,20 +19,20 @@ public partial class AppUtilities
         }
     }
 
-    public RegistryKey fsv(cRegMainLight.ROOT_KEY root)
+    public RegistryKey Open(cRegMainLight.ROOT_KEY root)
     {
-        return RegistryHelper.cci(this.lkt(root), RegistryHelper.RegistryViewKind.Default);
+        return RegistryHelper.cci(this.GetHive(root), RegistryHelper.RegistryViewKind.Default);
     }
 
     public RegistryKey GetRealRegKeyFromMainRoot(cRegMainLight.ROOT_KEY root)
     {
-        return this.fsv(root);
+        return this.Open(root);
     }
 
     /// <summary>
     /// The process launcher (ProcessHelper.StartProcessExecution): starts file with arguments, waiting when asked.
     /// </summary>
-    public bool fsv(string file, string arguments = "", bool waitForExit = false, bool useShellExecute = true, bool logErrors = true)
+    public bool Open(string file, string arguments = "", bool waitForExit = false, bool useShellExecute = true, bool logErrors = true)
     {
         try
         {
@@ -57,6 +57,6 @@ public partial class AppUtilities
 
     public bool StartProcessExecution(string file, string arguments, bool waitForExit, bool useShellExecute, bool logErrors)
     {
-        return this.fsv(file, arguments, waitForExit, useShellExecute, logErrors);
+        return this.Open(file, arguments, waitForExit, useShellExecute, logErrors);
     }
 }

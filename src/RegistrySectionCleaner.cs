@@ -99,7 +99,7 @@ public sealed partial class RegistrySectionCleaner
                                         result.Value);
                                     if (!allIsGood)
                                     {
-                                        using (var key = AppContext.fde.fsv(result.Root)
+                                        using (var key = AppContext.Utilities.Open(result.Root)
                                             .OpenSubKey(result.Key, true))
                                         {
                                             key?.DeleteValue(result.Value);
@@ -129,7 +129,7 @@ public sealed partial class RegistrySectionCleaner
                             allIsGood = regAccess.klb(result.Root, result.Key);
                             if (!allIsGood)
                             {
-                                using (RegistryKey subKey = AppContext.fde.fsv(result.Root)
+                                using (RegistryKey subKey = AppContext.Utilities.Open(result.Root)
                                     .OpenSubKey(result.Key, true))
                                 if (subKey != null)
                                 {

@@ -1314,7 +1314,7 @@ public sealed partial class SecurityScanner : CleanerBase
 				// same view.
 				if (flags == RegistryFlagsHolder.RegistryFlags.KEY_WOW64_32KEY)
 				{
-					RegistryKey registryKey = RegistryHelper.cci(AppContext.fde.lkt(root), RegistryHelper.RegistryViewKind.Registry32).OpenSubKey(text, false);
+					RegistryKey registryKey = RegistryHelper.cci(AppContext.Utilities.GetHive(root), RegistryHelper.RegistryViewKind.Registry32).OpenSubKey(text, false);
 					if (string.IsNullOrEmpty(text2))
 					{
 						if (registryKey != null)
@@ -1469,14 +1469,14 @@ public sealed partial class SecurityScanner : CleanerBase
 		try
 		{
 			// The 32-bit view is used only when kzs() casts to 0 and the result was found in that
-			// view. Every other result is reopened through fsv.
+			// view. Every other result is reopened through Open.
 			if ((int)SizeFormatter.kzs() == 0 && result.Registry32BitView)
 			{
-				registryKey = RegistryHelper.cci(AppContext.fde.lkt(result.Root), result.Registry32BitView ? RegistryHelper.RegistryViewKind.Registry32 : RegistryHelper.RegistryViewKind.Registry64).OpenSubKey(result.Key, true);
+				registryKey = RegistryHelper.cci(AppContext.Utilities.GetHive(result.Root), result.Registry32BitView ? RegistryHelper.RegistryViewKind.Registry32 : RegistryHelper.RegistryViewKind.Registry64).OpenSubKey(result.Key, true);
 			}
 			else
 			{
-				registryKey = AppContext.fde.fsv(result.Root).OpenSubKey(result.Key, true);
+				registryKey = AppContext.Utilities.Open(result.Root).OpenSubKey(result.Key, true);
 			}
 			if (registryKey != null)
 			{
@@ -2105,7 +2105,7 @@ public sealed partial class SecurityScanner : CleanerBase
 			closure.Root = root;
 			closure.SubKey = subKey;
 			closure.Flags = flags;
-			closure.Key = RegistryHelper.cci(AppContext.fde.lkt(closure.Root), (closure.Flags == RegistryFlagsHolder.RegistryFlags.KEY_WOW64_32KEY) ? RegistryHelper.RegistryViewKind.Registry32 : RegistryHelper.RegistryViewKind.Default).OpenSubKey(closure.SubKey, false);
+			closure.Key = RegistryHelper.cci(AppContext.Utilities.GetHive(closure.Root), (closure.Flags == RegistryFlagsHolder.RegistryFlags.KEY_WOW64_32KEY) ? RegistryHelper.RegistryViewKind.Registry32 : RegistryHelper.RegistryViewKind.Default).OpenSubKey(closure.SubKey, false);
 			if (closure.Key != null)
 			{
 				// Value names are lower-cased before the name filter, so the name regex only has

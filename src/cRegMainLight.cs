@@ -57,7 +57,7 @@ public class cRegMainLight
 
     private static RegistryKey Open(ROOT_KEY root, string key, bool writable)
     {
-        return AppContext.fde.fsv(root).OpenSubKey(key, writable);
+        return AppContext.Utilities.Open(root).OpenSubKey(key, writable);
     }
 
     /// <summary>
@@ -127,7 +127,7 @@ public class cRegMainLight
     {
         try
         {
-            AppContext.fde.fsv(root).DeleteSubKeyTree(key);
+            AppContext.Utilities.Open(root).DeleteSubKeyTree(key);
             return true;
         }
         catch (Exception ex)
@@ -178,7 +178,7 @@ public class cRegMainLight
     {
         try
         {
-            using (RegistryKey registryKey = AppContext.fde.fsv(root).CreateSubKey(key))
+            using (RegistryKey registryKey = AppContext.Utilities.Open(root).CreateSubKey(key))
             {
                 registryKey.SetValue(name, data ?? string.Empty, RegistryValueKind.String);
                 return true;
@@ -201,7 +201,7 @@ public class cRegMainLight
     /// </summary>
     public bool OpenWithShell(string path, OpenMode mode)
     {
-        return AppContext.fde.fsv(path);
+        return AppContext.Utilities.Open(path);
     }
 
     public bool lzn(string keyPath)

@@ -296,7 +296,7 @@ namespace App.Dashboard
                             {
                                 ControlExtensions.dtp();
                                 MessageBoxService.fbz(AppContext.fho(), string.Format(LocalizedStrings.GetLocalizedString("IDS_REG_SUCCESS"), NotificationService.dik.ela().lyy().ToLongDateString()), MessageButtons.OK, null);
-                                AppContext.fde.lkx(true);/// close all secondary trays
+                                AppContext.Utilities.CloseTrayWindows(true);/// close all secondary trays
                                 NotificationService.dij.cox(TrayNotifier.NotifierKind.TrayNotifierSTPostReg, DiscountKind.Unknown, null, true);
                                 this.__n88680c4df66cc5f322cd849c(ViewStates.ViewCommand.SetActivateState, null);
                             }

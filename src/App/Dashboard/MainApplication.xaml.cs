@@ -67,7 +67,7 @@ namespace App.Dashboard
             {
                 AppContext.fdc.kuh();
                 NotificationService.dik.ela(AppContext.fdc.kug());
-                AppContext.fde.lkx(false);
+                AppContext.Utilities.CloseTrayWindows(false);
                 new System.Threading.Thread(new RuntimeParamsLoader().DownloadAllRuntimeParams2) { IsBackground = true }.Start();
                 if (!AppContext.LastScanStore.arc())
                 {

@@ -602,11 +602,11 @@ namespace App.Dashboard
 						{
 							saveLastResult.Path = "Quick Scan";
 						}
-						else if (AppContext.fek != null)
+						else if (AppContext.ScanPaths != null)
 						{
 							// When a path source exists, the stored path is the first part of its
 							// list (as selected by ie(10)), joined with CRLF.
-							saveLastResult.Path = string.Join("\r\n", AppContext.fek.fca().ie(10).ToArray<string>());
+							saveLastResult.Path = string.Join("\r\n", AppContext.ScanPaths.GetPaths().ie(10).ToArray<string>());
 						}
 						else
 						{

@@ -667,7 +667,7 @@ namespace App.Dashboard
             new OfferAppDialogWindow { DataContext = dialog, Owner = MainApplication.StartupWindow }.ShowDialog();
             if (dialog.IsAccepted)
             {
-                AppContext.fde.fsv(string.IsNullOrEmpty(offer.SWebsite) ? AppContext.ffi() : offer.SWebsite);
+                AppContext.Utilities.Open(string.IsNullOrEmpty(offer.SWebsite) ? AppContext.ffi() : offer.SWebsite);
                 AppContext.Optimizer.SetCompleted();
                 this.SetBottomStatus(cEnumsAll.PopupContent.ShowRecommended);
             }

@@ -634,15 +634,15 @@ namespace App.Dashboard
                 eBrowserType browserType = parsedType;
                 switch (browserType) {
                     case eBrowserType.InternetExplorer:
-                        AppContext.fde.fsv("iexplore.exe", "", false, true, true);
+                        AppContext.Utilities.Open("iexplore.exe", "", false, true, true);
                         break;
                     case eBrowserType.Firefox:
                         // Only Firefox is given an argument, "about:addons". The other browsers
                         // get an empty string.
-                        AppContext.fde.fsv("firefox.exe", "about:addons", false, true, true);
+                        AppContext.Utilities.Open("firefox.exe", "about:addons", false, true, true);
                         break;
                     case eBrowserType.GoogleChrome:
-                        AppContext.fde.fsv("chrome.exe", "", false, true, true);
+                        AppContext.Utilities.Open("chrome.exe", "", false, true, true);
                         break;
                     case eBrowserType.Unknown:
                         break;
@@ -751,7 +751,7 @@ namespace App.Dashboard
                 if (keyPath.Length > 0) {
                     keyPath = scanResult.Root + "\\" + scanResult.Key;
                     cRegMainLight regHelper = new cRegMainLight();
-                    AppContext.fde.fsv("regedit");
+                    AppContext.Utilities.Open("regedit");
                     // regedit is started above in every case. For startup entries from the 32-bit
                     // registry view, the regedit.exe under the akp.SysWOW64 folder is also started
                     // if lzn accepts the path. For all other entries, kkv is called if lzn accepts
@@ -759,7 +759,7 @@ namespace App.Dashboard
                     if (scanResult.SubCategory == eSubTypes.Sec_Startup && scanResult.StartupType == StartupManager.eStartupType.Registry32View) {
                         if (regHelper.lzn(keyPath)) {
                             string regeditPath = Path.Combine(SizeFormatter.ctu(cEnumsAll.akp.SysWOW64), "regedit.exe");
-                            AppContext.fde.fsv(regeditPath, "", false, true, false);
+                            AppContext.Utilities.Open(regeditPath, "", false, true, false);
                         }
                     }
                     else if (regHelper.lzn(keyPath)) {

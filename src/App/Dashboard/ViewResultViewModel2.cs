@@ -462,10 +462,10 @@ namespace App.Dashboard
 
                 switch (sbrgtype)
                 {
-                    case eBrowserType.InternetExplorer: AppContext.fde.fsv("iexplore.exe", "", false, true, true); break;
+                    case eBrowserType.InternetExplorer: AppContext.Utilities.Open("iexplore.exe", "", false, true, true); break;
                     // Firefox opens on about:addons. IE and Chrome start with no arguments.
-                    case eBrowserType.Firefox: AppContext.fde.fsv("firefox.exe", "about:addons", false, true, true); break;
-                    case eBrowserType.GoogleChrome: AppContext.fde.fsv("chrome.exe", "", false, true, true); break;
+                    case eBrowserType.Firefox: AppContext.Utilities.Open("firefox.exe", "about:addons", false, true, true); break;
+                    case eBrowserType.GoogleChrome: AppContext.Utilities.Open("chrome.exe", "", false, true, true); break;
                     case eBrowserType.Unknown: break;
                 }
             }
@@ -581,7 +581,7 @@ namespace App.Dashboard
                     cRegMainLight regmain = new cRegMainLight();
 
                     // regedit is launched before either branch, even when lzn returns false below.
-                    AppContext.fde.fsv("regedit");
+                    AppContext.Utilities.Open("regedit");
 
                     // Startup entries in the 32-bit registry view open regedit.exe from the folder
                     // given by SizeFormatter.ctu instead of going through kkv.
@@ -590,7 +590,7 @@ namespace App.Dashboard
                         if (regmain.lzn(keyPath))
                         {
                             string regEdit32FilePath = Path.Combine(SizeFormatter.ctu(cEnumsAll.akp.Reg32), "regedit.exe");
-                            AppContext.fde.fsv(regEdit32FilePath, "", false, true, false);
+                            AppContext.Utilities.Open(regEdit32FilePath, "", false, true, false);
                         }
                     }
                     else

@@ -69,7 +69,7 @@ namespace ElraRo.Base.StartupManager
                     cRegMainLight.ROOT_KEY root;
                     string keyPath = cRegMainLight.SplitRoot(item.Location, out root);
                     RegistryHelper.RegistryViewKind view = (item.StartupType == eStartupType.Registry32View) ? RegistryHelper.RegistryViewKind.Registry32 : RegistryHelper.RegistryViewKind.Default;
-                    using (RegistryKey key = RegistryHelper.cci(AppContext.fde.lkt(root), view).OpenSubKey(keyPath, true))
+                    using (RegistryKey key = RegistryHelper.cci(AppContext.Utilities.GetHive(root), view).OpenSubKey(keyPath, true))
                     {
                         if (key != null && key.GetValue(item.ValueName) != null)
                         {
@@ -107,7 +107,7 @@ namespace ElraRo.Base.StartupManager
         {
             try
             {
-                using (RegistryKey key = RegistryHelper.cci(AppContext.fde.lkt(root), view).OpenSubKey(keyPath, false))
+                using (RegistryKey key = RegistryHelper.cci(AppContext.Utilities.GetHive(root), view).OpenSubKey(keyPath, false))
                 {
                     if (key == null)
                     {
