@@ -3,11 +3,9 @@
 /// </summary>
 public static partial class AppContext
 {
-    public static readonly ExclusionCatalog fdm = new ExclusionCatalog();
+    public static readonly ExclusionCatalog Exclusions = new ExclusionCatalog();
 
-    public static ExclusionCatalog fdk { get { return fdm; } }
+    public static ExclusionCatalog RegistryExclusions { get { return Exclusions; } }
 
-    public static ExclusionCatalog RegistryExclusions { get { return fdm; } }
-
-    public static ExclusionCatalog PrivacyLogUpdater { get { return fdm; } }
+    public static ExclusionCatalog PrivacyLogUpdater { get { return Exclusions; } }
 }

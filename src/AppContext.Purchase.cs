@@ -41,7 +41,7 @@ public static partial class AppContext
     /// <summary>
     /// Records that the offer of this product is not to be shown again (setting "offerexcl_" + id).
     /// </summary>
-    public static void fez(string productId)
+    public static void ExcludeOffer(string productId)
     {
         SetRegistryValue("offerexcl_" + productId, 1, RegistryValueKind.DWord);
     }

@@ -27,7 +27,7 @@ public static partial class AppContext
     public static bool IsFullVersion { get { return fdc.kug().kjf() == eRegStats.Registered; } }
 
     /// <summary>
-    /// The launch arguments (fez()): those this copy was started with, or those a later launch
+    /// The launch arguments (GetLaunchArguments()): those this copy was started with, or those a later launch
     /// handed over to it (MainWindowViewModel.ift).
     /// </summary>
     public static string LaunchArguments = string.Join(" ", System.Environment.GetCommandLineArgs().Skip(1));

@@ -8,17 +8,17 @@ using ElraRo.Settings;
 public static partial class AppContext
 {
     /// <summary>
-    /// Saves the scan results where the next start reads them (fil(), cRegModel.lyt()).
+    /// Saves the scan results where the next start reads them (GetScanResultsFilePath(), cRegModel.lyt()).
     /// </summary>
-    public static bool fez(List<ScanResult> results)
+    public static bool SaveScanResults(List<ScanResult> results)
     {
-        return Serializer.SaveToFile(results, fil(), true);
+        return Serializer.SaveToFile(results, GetScanResultsFilePath(), true);
     }
 
     /// <summary>
     /// Saves the last-scan summary and sends its statistics to the notification service.
     /// </summary>
-    public static bool fez(cLastScanSettings settings)
+    public static bool SaveScanResults(cLastScanSettings settings)
     {
         return CCleanerManager.SaveLastScanResult(settings);
     }

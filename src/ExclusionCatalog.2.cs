@@ -292,24 +292,24 @@ public sealed partial class ExclusionCatalog
             ExclusionType = eExclusionType.KeyExact
         });
         // The GUID in this MountPoints2 path is fixed in the text, so the entry matches only a key
-        // under that exact identifier. The value name comes from AppContext.fho() and is
+        // under that exact identifier. The value name comes from AppContext.GetProductName() and is
         // lowercased before it is stored.
         out10.Add(new ExclusionItem()
         {
             Category = eSubTypes.CurrentUser,
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER,
             RegKey = @"Software\Microsoft\Windows\CurrentVersion\Explorer\MountPoints2\{e33b859b-2bd1-11e5-acb2-806d6172696f}\_Autorun\DefaultIcon".ToLower(),
-            ValueName = AppContext.fho().ToLower(),
+            ValueName = AppContext.GetProductName().ToLower(),
             ExclusionType = eExclusionType.KeyExact
         });
-        // This pairs an exact key with a value name taken from AppContext.fho(). The name is read
+        // This pairs an exact key with a value name taken from AppContext.GetProductName(). The name is read
         // each time this method runs, not held over from an earlier call.
         out11.Add(new ExclusionItem()
         {
             Category = eSubTypes.CurrentUser,
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER,
             RegKey = @"Software\Microsoft\Windows\CurrentVersion\UFH\SHC".ToLower(),
-            ValueName = AppContext.fho().ToLower(),
+            ValueName = AppContext.GetProductName().ToLower(),
             ExclusionType = eExclusionType.KeyExact
         });
         return vc;

@@ -7,9 +7,9 @@ using ElraRo.Base;
 using ElraRo.Settings;
 
 /// <summary>
-/// The one exclusion store: the user's exclusions (registry rules from fdk.bwa and excluded
-/// scan results from fdm.dgf) saved through AppContext.Serializer at AppContext.fis(), and the
-/// is-excluded check fdm.dgg that the scans call.
+/// The one exclusion store: the user's exclusions (registry rules from Exclusions.bwa and excluded
+/// scan results from Exclusions.dgf) saved through AppContext.Serializer at AppContext.GetExclusionsFilePath(), and the
+/// is-excluded check Exclusions.dgg that the scans call.
 /// </summary>
 public sealed partial class ExclusionCatalog
 {
@@ -32,7 +32,7 @@ public sealed partial class ExclusionCatalog
 
     public List<ExclusionItem> LoadSavedExclusions()
     {
-        string path = AppContext.fis();
+        string path = AppContext.GetExclusionsFilePath();
         if (!File.Exists(path))
         {
             return new List<ExclusionItem>();

@@ -152,7 +152,7 @@ public sealed partial class ExclusionCatalog
           exclusionItemList.Add(b);
           // Added is returned only when the save call succeeds; if it returns false, the item
           // stays only in the local list and the result is Failed.
-          if (AppContext.Serializer.SaveListToFile<ExclusionItem>(exclusionItemList, AppContext.fis()))
+          if (AppContext.Serializer.SaveListToFile<ExclusionItem>(exclusionItemList, AppContext.GetExclusionsFilePath()))
             return ExclusionResult.Added;
         }
         else

@@ -11,22 +11,22 @@ public sealed class LocalizedStrings
         // name.
         if (s == "IDS_APPNAME")
         {
-            return AppContext.fho();
+            return AppContext.GetProductName();
         }
 
-        if (AppContext.fdj.ContainsKey(s))
+        if (AppContext.TextTable.ContainsKey(s))
         {
-            var v = AppContext.fdj[s];
+            var v = AppContext.TextTable[s];
             // Placeholders are replaced in a fixed order; a substituted value that itself contains
             // a later token gets that token replaced too.
             if (v.Contains("IDS_TELEPHONE_NO"))
             {
-                v = v.Replace("IDS_TELEPHONE_NO", AppContext.ljn());
+                v = v.Replace("IDS_TELEPHONE_NO", AppContext.GetSupportPhone());
             }
 
             if (v.Contains("IDS_APPNAME"))
             {
-                v = v.Replace("IDS_APPNAME", AppContext.fho());
+                v = v.Replace("IDS_APPNAME", AppContext.GetProductName());
             }
 
             if (v.Contains("IDS_COMPANY_NAME"))
@@ -36,14 +36,14 @@ public sealed class LocalizedStrings
 
             if (v.Contains("IDS_SUPPORT_MAIL"))
             {
-                v = v.Replace("IDS_SUPPORT_MAIL", AppContext.ffh());
+                v = v.Replace("IDS_SUPPORT_MAIL", AppContext.GetSupportMail());
             }
 
             if (v.Contains("IDS_OSNAME"))
             {
                 // Falls back to the table's own IDS_OSNAME entry when no OS name is known; that
                 // lookup throws if the key is absent.
-                v = v.Replace("IDS_OSNAME", AppContext.fdg.OS ?? AppContext.fdj["IDS_OSNAME"]);
+                v = v.Replace("IDS_OSNAME", AppContext.WinInfo.OS ?? AppContext.TextTable["IDS_OSNAME"]);
             }
 
             return v.Trim();
@@ -61,9 +61,9 @@ public sealed class LocalizedStrings
         string b = "";
         try
         {
-            if (AppContext.fdj.ContainsKey(s))
+            if (AppContext.TextTable.ContainsKey(s))
             {
-                b = AppContext.fdj[s];
+                b = AppContext.TextTable[s];
             }
         }
         catch (Exception)

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 
 /// <summary>
-/// The UI text table (AppContext.fdj): the IDS_* texts of the current language, read from the plain
+/// The UI text table (AppContext.TextTable): the IDS_* texts of the current language, read from the plain
 /// "KEY=Text" file Languages/&lt;code&gt;.txt shipped beside the program. Lookups go through LocalizedStrings.
 /// </summary>
 public sealed class Localizer

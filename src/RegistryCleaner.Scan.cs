@@ -323,7 +323,7 @@ public sealed partial class RegistryCleaner
         {
             this.RegScanInitiated();
         }
-        List<ElraRo.Settings.ExclusionItem> rules = AppContext.fdm.AllExclusionLists();
+        List<ElraRo.Settings.ExclusionItem> rules = AppContext.Exclusions.AllExclusionLists();
         foreach (Tuple<eSubTypes, REG_RESULT_TYPE, ROOT, string, string> section in sections)
         {
             if (this.cce(true))
@@ -375,7 +375,7 @@ public sealed partial class RegistryCleaner
                         continue;
                     }
                     ScanResult result = new ScanResult { secScanType = eSecScanType.Registry, SubCategory = section.Item1, Root = section.Item3, Key = key, Value = name == "" ? winDefault : name, Data = data ?? "", Id = (int)section.Item2 };
-                    if (!AppContext.fdm.dgg(result, rules))
+                    if (!AppContext.Exclusions.dgg(result, rules))
                     {
                         this.Data.Add(result);
                         if (this.MatchItem != null)

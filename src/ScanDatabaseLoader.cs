@@ -17,11 +17,11 @@ public sealed class ScanDatabaseLoader
 	}
 
 	/// <summary>
-	/// Returns 0 when the database file is missing or reading fails. path defaults to AppContext.fiv().
+	/// Returns 0 when the database file is missing or reading fails. path defaults to AppContext.GetSignaturesDbPath().
 	/// </summary>
 	public int GetDatabaseVersion(string path = null)
 	{
-		path = path ?? AppContext.fiv();
+		path = path ?? AppContext.GetSignaturesDbPath();
 		ScanState currentCmd = null;
 		int dbVer = 0;
 		try
@@ -49,13 +49,13 @@ public sealed class ScanDatabaseLoader
 
 	/// <summary>
 	/// The database update (MainWindowViewModel's updateWorker): downloads the signature database
-	/// from the setting "dbupdateurl" and replaces AppContext.fiv() when the downloaded one has a
+	/// from the setting "dbupdateurl" and replaces AppContext.GetSignaturesDbPath() when the downloaded one has a
 	/// newer DatabaseDetail.Version. True when the database was replaced, false when the local one is
 	/// already the newest, null when it could not be fetched or copied.
 	/// </summary>
 	public bool? UpdateDatabase()
 	{
-		string download = Path.Combine(AppContext.fhh(), "Signatures.download.db");
+		string download = Path.Combine(AppContext.GetTempFolder(), "Signatures.download.db");
 		try
 		{
 			using (System.Net.WebClient client = new System.Net.WebClient())
@@ -66,7 +66,7 @@ public sealed class ScanDatabaseLoader
 			{
 				return false;
 			}
-			File.Copy(download, AppContext.fiv(), true);
+			File.Copy(download, AppContext.GetSignaturesDbPath(), true);
 			return true;
 		}
 		catch (Exception ex)
@@ -105,11 +105,11 @@ public sealed class ScanDatabaseLoader
 		SQLiteDataReader sqlReader = null;
 		try
 		{
-			if (!File.Exists(AppContext.fiv()))
+			if (!File.Exists(AppContext.GetSignaturesDbPath()))
 			{
 				return false;
 			}
-			cmd.chg(AppContext.fiv());
+			cmd.chg(AppContext.GetSignaturesDbPath());
 			// conditionClause is appended after the table name as raw SQL text.
 			sqlReader = cmd.kyz("select d from " + EnumKeyResolver.epo(listName) + " " + conditionClause);
 			int counter = 0;

@@ -770,7 +770,7 @@ public sealed partial class SecurityScanner : CleanerBase
 				SubCategory = subType
 			};
 			// When dgg returns true, the result is dropped and no resultFound event is raised.
-			bool flag = AppContext.fdm.dgg(scanResult);
+			bool flag = AppContext.Exclusions.dgg(scanResult);
 			if (!flag)
 			{
 				this.Results.Add(scanResult);
@@ -786,7 +786,7 @@ public sealed partial class SecurityScanner : CleanerBase
 	{
 		if (!this.cce(true))
 		{
-			bool flag = AppContext.fdm.dgg(result);
+			bool flag = AppContext.Exclusions.dgg(result);
 			if (!flag)
 			{
 				this.Results.Add(result);
@@ -1407,7 +1407,7 @@ public sealed partial class SecurityScanner : CleanerBase
 			// always get a closing event.
 			if (this.cleanCompleted != null)
 			{
-				this.cleanCompleted(AppContext.fef);
+				this.cleanCompleted(AppContext.CleanCanceled);
 			}
 		}
 	}

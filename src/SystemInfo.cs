@@ -2,7 +2,7 @@ using System;
 using Microsoft.Win32;
 
 /// <summary>
-/// What the program shows of the system (AppContext.fdg = AppContext.WinInfo = AppContext.oLog).
+/// What the program shows of the system (AppContext.WinInfo = AppContext.WinInfo = AppContext.oLog).
 /// </summary>
 public sealed class SystemInfo
 {
@@ -38,7 +38,7 @@ public sealed class SystemInfo
     /// </summary>
     public string kpu()
     {
-        return AppContext.fho();
+        return AppContext.GetProductName();
     }
 
     public string GetProductSmallName()

@@ -54,11 +54,11 @@ public sealed partial class TileMenuItem : ToolStripMenuItem
 
     public Font LoadIconFont()
     {
-        // The fallback font is built first and kept when the AppContext.fcy family cannot be used.
+        // The fallback font is built first and kept when the AppContext.MenuIconFont family cannot be used.
         var font = new Font("WinGuardian", DpiHelper.lmc(12d));
         try
         {
-            var iconFont = new Font(AppContext.fcy, DpiHelper.lmc(12d));
+            var iconFont = new Font(AppContext.MenuIconFont, DpiHelper.lmc(12d));
             font.Dispose();
             font = iconFont;
         }

@@ -1,4 +1,4 @@
--- Schema of the signature database (AppContext.fiv(): Signatures.db in the data folder).
+-- Schema of the signature database (AppContext.GetSignaturesDbPath(): Signatures.db in the data folder).
 -- DatabaseDetail holds the version; each list table is named by the [Value] of its eSecScanType
 -- and holds one signature entry per row in column d. The rows come with the database update.
 CREATE TABLE DatabaseDetail (Version INTEGER NOT NULL);

@@ -56,11 +56,11 @@ public sealed class ContextTests : IDisposable
     {
         Assert.Equal("{0} issues found on your PC", LocalizedStrings.GetLocalizedString("IDS_SCAN_TRAY_MESSAGE"));
         Assert.Equal("N-A", LocalizedStrings.GetLocalizedString("IDS_NO_SUCH_KEY"));
-        Assert.Equal(AppContext.fho(), LocalizedStrings.GetLocalizedString("IDS_APPNAME"));
+        Assert.Equal(AppContext.GetProductName(), LocalizedStrings.GetLocalizedString("IDS_APPNAME"));
         // A token inside a text is replaced by its value.
         string text = LocalizedStrings.GetLocalizedString("IDS_REG_FAILED_MAIL");
         Assert.DoesNotContain("IDS_SUPPORT_MAIL", text);
-        Assert.Contains(AppContext.ffh(), text);
+        Assert.Contains(AppContext.GetSupportMail(), text);
     }
 
     [Fact]
@@ -144,7 +144,7 @@ public sealed class RuntimeParamsTests : IDisposable
         new RuntimeParamsLoader().DownloadAllRuntimeParams2();
 
         Assert.Equal("uk", AppContext.GetSetting("cd", ""));
-        Assert.Equal("0123", AppContext.ljn());
+        Assert.Equal("0123", AppContext.GetSupportPhone());
         Assert.Equal("mail", AppContext.GetSetting("utm_medium", ""));
         Assert.Equal("spring", AppContext.GetSetting("utm_campaign", ""));
         Assert.Equal(5, AppContext.GetSetting("ppid", 0));

@@ -38,9 +38,9 @@ public sealed class SecurityScannerTests : IDisposable
 
     internal static void CreateDatabase(int version, string table, params string[] rows)
     {
-        File.Delete(AppContext.fiv());
+        File.Delete(AppContext.GetSignaturesDbPath());
         string schema = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database", "Signatures.sql"));
-        using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + AppContext.fiv()))
+        using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + AppContext.GetSignaturesDbPath()))
         {
             connection.Open();
             new SQLiteCommand(schema, connection).ExecuteNonQuery();

@@ -129,7 +129,7 @@ public sealed class ServicesTests : IDisposable
         ProductInfo offer = NotificationService.FetchOffer();
         Assert.Equal("Stand-in Sample App", offer.ProductName);
 
-        AppContext.fez(offer.ProductId);
+        AppContext.ExcludeOffer(offer.ProductId);
         Assert.Null(NotificationService.FetchOffer());
     }
 

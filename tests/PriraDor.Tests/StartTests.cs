@@ -33,7 +33,7 @@ public class StartTests : IDisposable
     public void StoredResultsComeBackButDoNotRegister()
     {
         List<ScanResult> results = new List<ScanResult> { new ScanResult { Id = 1, sGuid = "a" }, new ScanResult { Id = 2, sGuid = "b" } };
-        Assert.True(AppContext.Serializer.SaveToFile(results, AppContext.fil(), true));
+        Assert.True(AppContext.Serializer.SaveToFile(results, AppContext.GetScanResultsFilePath(), true));
         cTrialCleanStats trialClean = new cTrialCleanStats();
         trialClean.SetRegistryCleaned(true);
         AppContext.LastScanStore.SaveTrialCleanStats(trialClean);

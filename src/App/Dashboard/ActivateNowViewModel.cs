@@ -123,9 +123,9 @@ namespace App.Dashboard
             {
                 // Records the activation window as the purchase source only when no other source
                 // has been set yet.
-                if (AppContext.fdq == default(ElraRo.Base.cEnumsAll.NagSource))
+                if (AppContext.CurrentNagSource == default(ElraRo.Base.cEnumsAll.NagSource))
                 {
-                    AppContext.fdq = ElraRo.Base.cEnumsAll.NagSource.From_ActivateWindow;
+                    AppContext.CurrentNagSource = ElraRo.Base.cEnumsAll.NagSource.From_ActivateWindow;
                 }
                 this.BuyNowSliderCommand.Execute(param);
             }
@@ -189,7 +189,7 @@ namespace App.Dashboard
                     if (string.IsNullOrEmpty(strUserInput))
                     {
                         MessageBoxService.fbz(
-                            AppContext.fho(),
+                            AppContext.GetProductName(),
                             string.Format(LocalizedStrings.GetLocalizedString("IDS_ENTER_REGKEY"), NotificationService.dik.ela().lyy().ToLongDateString()), MessageButtons.OK, null);
                         return;
                     }
@@ -199,7 +199,7 @@ namespace App.Dashboard
                     if (!Regex.IsMatch(strUserInput, @"WWGD-\w{0,4}-\w{4,4}-\w{4,4}-\w{4,4}-\w{4,4}-\w{4,4}", RegexOptions.IgnoreCase))
                     {
                         MessageBoxService.fbz(
-                            AppContext.fho(),
+                            AppContext.GetProductName(),
                             string.Format(LocalizedStrings.GetLocalizedString("IDS_ENTER_VALIDREGKEY"), NotificationService.dik.ela().lyy().ToLongDateString()), MessageButtons.OK, null);
                         return;
                     }
@@ -295,21 +295,21 @@ namespace App.Dashboard
                             if (AppContext.fdc.kug().kjf() == eRegStats.Registered)
                             {
                                 ControlExtensions.dtp();
-                                MessageBoxService.fbz(AppContext.fho(), string.Format(LocalizedStrings.GetLocalizedString("IDS_REG_SUCCESS"), NotificationService.dik.ela().lyy().ToLongDateString()), MessageButtons.OK, null);
+                                MessageBoxService.fbz(AppContext.GetProductName(), string.Format(LocalizedStrings.GetLocalizedString("IDS_REG_SUCCESS"), NotificationService.dik.ela().lyy().ToLongDateString()), MessageButtons.OK, null);
                                 AppContext.Utilities.CloseTrayWindows(true);/// close all secondary trays
                                 NotificationService.dij.cox(TrayNotifier.NotifierKind.TrayNotifierSTPostReg, DiscountKind.Unknown, null, true);
                                 this.__n88680c4df66cc5f322cd849c(ViewStates.ViewCommand.SetActivateState, null);
                             }
                             else if (AppContext.fdc.kug().IsTrailClean)
                             {
-                                MessageBoxService.fbz(AppContext.fho(), string.Format(LocalizedStrings.GetLocalizedString("IDS_FREE_KEY_REG_SUCCESS_CLEAN"), NotificationService.dik.ela().lyy().ToLongDateString()), MessageButtons.OK, null);
+                                MessageBoxService.fbz(AppContext.GetProductName(), string.Format(LocalizedStrings.GetLocalizedString("IDS_FREE_KEY_REG_SUCCESS_CLEAN"), NotificationService.dik.ela().lyy().ToLongDateString()), MessageButtons.OK, null);
                                 // The buy flow opens directly, with no choice to stay on the
                                 // activation screen.
                                 this.BuyNowCommand.Execute(null);
                             }
                             else
                             {
-                                mbReuslt = MessageBoxService.fbz(AppContext.fho(), string.Format(LocalizedStrings.GetLocalizedString("IDS_FREE_KEY_REG_SUCCESS"), NotificationService.dik.ela().lyy().ToLongDateString()), MessageButtons.YesNo, null);
+                                mbReuslt = MessageBoxService.fbz(AppContext.GetProductName(), string.Format(LocalizedStrings.GetLocalizedString("IDS_FREE_KEY_REG_SUCCESS"), NotificationService.dik.ela().lyy().ToLongDateString()), MessageButtons.YesNo, null);
                                 if (mbReuslt == DialogChoice.Yes)
                                 {
                                     this.BuyNowCommand.Execute(null);
@@ -329,7 +329,7 @@ namespace App.Dashboard
                         case ix.iy.NoConnection:
                         case ix.iy.Unknown:
                             ControlExtensions.dtp();
-                            MessageBoxService.fbz(AppContext.fho(), LocalizedStrings.GetLocalizedString(AppContext.ljs() ? "IDS_REG_FAILED" : "IDS_REG_FAILED_MAIL"), MessageButtons.OK, null);
+                            MessageBoxService.fbz(AppContext.GetProductName(), LocalizedStrings.GetLocalizedString(AppContext.ljs() ? "IDS_REG_FAILED" : "IDS_REG_FAILED_MAIL"), MessageButtons.OK, null);
                             break;
                     }
                 }

@@ -201,7 +201,7 @@ namespace App.Dashboard
 		{
 			try
 			{
-				AppContext.fdq = cEnumsAll.NagSource.From_TrayNotifierJunk;
+				AppContext.CurrentNagSource = cEnumsAll.NagSource.From_TrayNotifierJunk;
 				this.CloseThis(parameter);
 				// Opening the main window goes through the UI dispatcher because the window's
 				// DataContext must be read on that thread.
@@ -264,7 +264,7 @@ namespace App.Dashboard
 				// The stored junk percentage is cast straight to a ScanLevel, so its numeric value
 				// must match an enum member. The else branch below overrides it.
 				this.EFinalLevel = (ScanStates.ScanLevel)cLastScanSettings.JunkPercent;
-				this.Title = string.Format(LocalizedStrings.GetLocalizedString("IDS_APP_FOR_WIN"), AppContext.fdg.kpu());
+				this.Title = string.Format(LocalizedStrings.GetLocalizedString("IDS_APP_FOR_WIN"), AppContext.WinInfo.kpu());
 				this.ViewJunkPrivacy = LocalizedStrings.GetLocalizedString("IDS_PERFORM_SCAN_NOW");
 				// A count above zero shows the "found N items" texts. Zero or less shows the clean
 				// texts and forces the level to Low.

@@ -72,7 +72,7 @@ namespace App.Dashboard
                 if (!AppContext.LastScanStore.arc())
                 {
                     AppContext.LastScanStore.aqo(AppContext.fdc.kug().lys());
-                    AppContext.Serializer.SaveToFile<List<ElraRo.Base.ScanResult>>(AppContext.fdc.kug().lyt(), AppContext.fil(), true);
+                    AppContext.Serializer.SaveToFile<List<ElraRo.Base.ScanResult>>(AppContext.fdc.kug().lyt(), AppContext.GetScanResultsFilePath(), true);
                 }
             }
             catch(Exception ex)
@@ -94,7 +94,7 @@ namespace App.Dashboard
                 if (external_cmd != null && external_cmd.Count > 0)
                 {
                     cmds = external_cmd.Select(ToLowerArgument).ToList();
-                    cmds.Remove(AppContext.fhz().ToLower());
+                    cmds.Remove(AppContext.GetProgramPath().ToLower());
                 }
                 ((MainWindowViewModel)this.MainWindow.DataContext).ift(cmds);
             }

@@ -244,7 +244,7 @@ namespace App.Dashboard
 			{
 				this.ScanSummary.MainScanSection = eBaseSections.Disk_Junk_Cleaner;
 				this.ScanSummary.eJunkScanStatus = ScanStates.ScannerState.ScanStarted;
-				Directory.GetFiles(AppContext.fhh()).ToList<string>().ForEach(new Action<string>(lqe));
+				Directory.GetFiles(AppContext.GetTempFolder()).ToList<string>().ForEach(new Action<string>(lqe));
 				Dispatcher dispatcher = System.Windows.Application.Current.Dispatcher;
 				DispatcherHelper.est(dispatcher, new Action(this.iii));
 				this.ScanSummary.DiskSpeedupStatusText = LocalizedStrings.GetLocalizedString("IDS_NOTIFY_TITLE2");
@@ -484,7 +484,7 @@ namespace App.Dashboard
 					{
 						text = string.Format(LocalizedStrings.GetLocalizedString("IDS_ISSUE_FOUND_FIVE"), cLastScanSettings.WebSecCount);
 					}
-					this.ift(3, AppContext.fho(), text, ToolTipIcon.Warning, text);
+					this.ift(3, AppContext.GetProductName(), text, ToolTipIcon.Warning, text);
 				}
 				// The follow-up prompt path is taken only when this flag is set and no system scan
 				// was started from this view model. Every other branch falls back to the same
@@ -494,7 +494,7 @@ namespace App.Dashboard
 					// The prompt choice runs only for a launch argument containing "sillaunch"
 					// with errors found. Contains is a substring test, so any argument holding
 					// that text matches.
-					if (AppContext.fez().Contains("sillaunch") && cLastScanSettings.TotalErrorCount > 0)
+					if (AppContext.GetLaunchArguments().Contains("sillaunch") && cLastScanSettings.TotalErrorCount > 0)
 					{
 						switch (AppContext.ljk())
 						{
@@ -515,7 +515,7 @@ namespace App.Dashboard
 						}
 						// After a prompt choice has been made, this value is written back to the
 						// registry as a DWord 0 on every such path, including the default one.
-						AppContext.ffd<int>("ppinag", 0, RegistryValueKind.DWord);
+						AppContext.SetRegistryValue<int>("ppinag", 0, RegistryValueKind.DWord);
 					}
 					else
 					{
@@ -542,7 +542,7 @@ namespace App.Dashboard
 		{
 			try
 			{
-				this.trayIcon.Text = AppContext.fho();
+				this.trayIcon.Text = AppContext.GetProductName();
 				AppContext.fdp = false;
 			}
 			catch (Exception ex)
@@ -561,7 +561,7 @@ namespace App.Dashboard
 				// Saving happens only on a first or "sillaunch" launch, and only when no date is
 				// stored yet, meaning it is null or DateTime.MinValue. Once a date has been
 				// written, later scans skip this whole block.
-				if ((AppContext.fez().Contains("flaunch") || AppContext.fez().Contains("sillaunch")) && (saveLastResult.lzx() == DateTime.MinValue || saveLastResult.lzx() == null))
+				if ((AppContext.GetLaunchArguments().Contains("flaunch") || AppContext.GetLaunchArguments().Contains("sillaunch")) && (saveLastResult.lzx() == DateTime.MinValue || saveLastResult.lzx() == null))
 				{
 					AppContext.Log.Write("Save Result on First Launch", new object[0]);
 					saveLastResult.CleanStatus = cEnumsAll.eCleanStatus.CompletePending;

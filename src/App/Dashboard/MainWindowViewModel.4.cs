@@ -39,7 +39,7 @@ namespace App.Dashboard
                 {
                     // Only items for which IsMalwareEx holds are passed on. When Data is null this
                     // is skipped and the method returns false, even if the rest succeeds.
-                    result = AppContext.Serializer.SaveToFile(ScanDataContext.Data.Where(x => ScanResultExtensions.IsMalwareEx(x)).ToList(), AppContext.fil(), true);
+                    result = AppContext.Serializer.SaveToFile(ScanDataContext.Data.Where(x => ScanResultExtensions.IsMalwareEx(x)).ToList(), AppContext.GetScanResultsFilePath(), true);
                 }
 
                 // In the scan path this is set only by GetLastScanSettings. When keepStored is
@@ -94,28 +94,28 @@ namespace App.Dashboard
                                                LastScan.kno() + LastScan.CleanWebCount;
                     // Full-category licences and registered copies mark the clean complete when
                     // nothing is pending. The else branch applies to other copies.
-                    if ((EnumExtensions.HasAllFlags(AppContext.ljb(), cEnumsAll.ScanCategories.All) || (AppContext.fdc.kug().kjf() == eRegStats.Registered)))
+                    if ((EnumExtensions.HasAllFlags(AppContext.GetSelectedCategories(), cEnumsAll.ScanCategories.All) || (AppContext.fdc.kug().kjf() == eRegStats.Registered)))
                     {
                         if (!isCleanPending)
                         {
                             LastScan.CleanStatus = cEnumsAll.eCleanStatus.CleanComplete;
-                            AppContext.fez(LastScan.maa());
+                            AppContext.SaveScanResults(LastScan.maa());
                         }
                     }
                     else
                     {
-                        int num41 = AppContext.ljf();
-                        // The clean is complete only when the number from ljf equals the errors
+                        int num41 = AppContext.GetCleanedItemCount();
+                        // The clean is complete only when the number from GetCleanedItemCount equals the errors
                         // found by the scan, for example 12 fixed out of 12 found. Either way, the
                         // results are still pushed whenever that number is positive.
                         if ((num41 == LastScan.TotalErrorCount) && !isCleanPending)
                         {
                             LastScan.CleanStatus = cEnumsAll.eCleanStatus.CleanComplete;
-                            AppContext.fez(LastScan.maa());
+                            AppContext.SaveScanResults(LastScan.maa());
                         }
                         if ((num41 > 0) && !isCleanPending)
                         {
-                            AppContext.fez(LastScan.maa());
+                            AppContext.SaveScanResults(LastScan.maa());
                         }
                     }
                 }
@@ -479,7 +479,7 @@ namespace App.Dashboard
                 RefreshStatus();
                 igf(false);
                 ifw();
-                AppContext.fez(ScanDataContext.Data);
+                AppContext.SaveScanResults(ScanDataContext.Data);
                 // The navigator call is made only after a clean on a trial copy whose licence type
                 // is Startup.
                 if (!isScan && (AppContext.fer == cEnumsAll.LicenseType.Startup))

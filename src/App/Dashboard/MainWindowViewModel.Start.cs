@@ -13,7 +13,7 @@ namespace App.Dashboard
     {
         /// <summary>
         /// A later launch of the program handed its command line to this copy (MainApplication's vq
-        /// member): they become the launch arguments (AppContext.fez()) and the main window is shown.
+        /// member): they become the launch arguments (AppContext.GetLaunchArguments()) and the main window is shown.
         /// </summary>
         public void ift(List<string> cmds)
         {

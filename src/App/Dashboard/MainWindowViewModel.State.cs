@@ -134,7 +134,7 @@ namespace App.Dashboard
             this.SetTimerInterval(ref this.progressTimer, "progresstime");
             this.SubscribeEngine();
             this.trayIcon.Icon = fw.bym();
-            this.trayIcon.Text = AppContext.fho();
+            this.trayIcon.Text = AppContext.GetProductName();
             this.trayIcon.Click += (s, e) => this.HideApplication(false);
             this.trayIcon.Visible = true;
             Window window = MainApplication.StartupWindow;
@@ -342,7 +342,7 @@ namespace App.Dashboard
         /// </summary>
         public void ift(int errorCount, int webCount)
         {
-            this.SetNotifyTitle(string.Format("{0} - {1}", AppContext.fho(), errorCount));
+            this.SetNotifyTitle(string.Format("{0} - {1}", AppContext.GetProductName(), errorCount));
         }
 
         private void SetNotifyTitle(string text)
@@ -667,7 +667,7 @@ namespace App.Dashboard
             new OfferAppDialogWindow { DataContext = dialog, Owner = MainApplication.StartupWindow }.ShowDialog();
             if (dialog.IsAccepted)
             {
-                AppContext.Utilities.Open(string.IsNullOrEmpty(offer.SWebsite) ? AppContext.ffi() : offer.SWebsite);
+                AppContext.Utilities.Open(string.IsNullOrEmpty(offer.SWebsite) ? AppContext.GetWebsiteUrl() : offer.SWebsite);
                 AppContext.Optimizer.SetCompleted();
                 this.SetBottomStatus(cEnumsAll.PopupContent.ShowRecommended);
             }

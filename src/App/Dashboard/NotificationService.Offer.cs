@@ -8,7 +8,7 @@ namespace App.Dashboard
     {
         /// <summary>
         /// The recommended product from the offer service (setting "offerurl"); null when none is
-        /// served or its offer is not to be shown again (AppContext.fez(ProductId)).
+        /// served or its offer is not to be shown again (AppContext.ExcludeOffer(ProductId)).
         /// </summary>
         public static ProductInfo FetchOffer()
         {

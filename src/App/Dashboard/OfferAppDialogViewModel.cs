@@ -213,7 +213,7 @@ namespace App.Dashboard
                         // dialog simply closes.
                         if (this.offer != null)
                         {
-                            AppContext.fez(this.offer.ProductId);
+                            AppContext.ExcludeOffer(this.offer.ProductId);
                         }
                     }
                 }
@@ -252,7 +252,7 @@ namespace App.Dashboard
                 {
                     // Without a product-specific site, the application's default address is opened
                     // instead.
-                    System.Diagnostics.Process.Start(AppContext.ffi());
+                    System.Diagnostics.Process.Start(AppContext.GetWebsiteUrl());
                 }
             }
             catch (Exception ex)
@@ -273,7 +273,7 @@ namespace App.Dashboard
                 {
                     // Without a product-specific licence link, the application's default is
                     // opened.
-                    System.Diagnostics.Process.Start(AppContext.ffk());
+                    System.Diagnostics.Process.Start(AppContext.GetEulaUrl());
                 }
             }
             catch (Exception ex)
@@ -294,7 +294,7 @@ namespace App.Dashboard
                 {
                     // Without a product-specific privacy link, the application's default is
                     // opened.
-                    System.Diagnostics.Process.Start(AppContext.ffp());
+                    System.Diagnostics.Process.Start(AppContext.GetPrivacyUrl());
                 }
             }
             catch (Exception ex)

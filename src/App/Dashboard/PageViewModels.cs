@@ -23,7 +23,7 @@ namespace App.Dashboard
 
         public void Refresh()
         {
-            this.ProductName = AppContext.fho();
+            this.ProductName = AppContext.GetProductName();
             this.Version = typeof(AboutUsModel).Assembly.GetName().Version.ToString();
             this.IsRegistered = AppContext.IsFullVersion;
             this.LoadSettings(null);

@@ -49,12 +49,12 @@ namespace App.Dashboard
 
         public static void OpenEula()
         {
-            OpenPage(AppContext.ffk());
+            OpenPage(AppContext.GetEulaUrl());
         }
 
         public static void OpenPrivacyPolicy()
         {
-            OpenPage(AppContext.ffp());
+            OpenPage(AppContext.GetPrivacyUrl());
         }
 
         public static void OpenCheckMarkSeal()

@@ -79,9 +79,9 @@ namespace App.Dashboard
                 bgLoadResult.RunWorkerCompleted += this.BgLoadResult_RunWorkerCompleted;
                 bgLoadResult.Disposed += this.BgLoadResult_Disposed;
                 bIsImgShield = false;
-                // The same AppContext.ffa() value also picks the web protection description in
+                // The same AppContext.IsChromeExtensionSupported() value also picks the web protection description in
                 // UpdateResultData.
-                IsGoogleChromeExtShow = AppContext.ffa();
+                IsGoogleChromeExtShow = AppContext.IsChromeExtensionSupported();
             }
             catch (Exception ex)
             {
@@ -703,7 +703,7 @@ namespace App.Dashboard
                         // results no longer hold it.
                         mainViewModel.ScanDataContext.Data.Remove(scanResult);
                         if (scanResult.secScanType != eSecScanType.Registry) {
-                            AppContext.fdm.dgf(scanResult);
+                            AppContext.Exclusions.dgf(scanResult);
                         }
                         else {
                             exclusionItem = new ExclusionItem();
@@ -716,7 +716,7 @@ namespace App.Dashboard
                             exclusionItem.isManual = true;
                             exclusionItem.ExclusionType = eExclusionType.KeyContains;
                             ExclusionItem newExclusion = exclusionItem;
-                            AppContext.fdk.bwa(newExclusion);
+                            AppContext.Exclusions.bwa(newExclusion);
                         }
                         lstResult.Remove(context.resultItem);
                         mainViewModel.SaveLastScanResults(true, true, false);
@@ -902,7 +902,7 @@ namespace App.Dashboard
                         EPoint2Color = (ScanStates.ScanLevel)lastScan.WebPercent;
                         Point2 = "";
                         ThreatLevel = LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo(EItemColor));
-                        Description = (AppContext.ffa()) ? LocalizedStrings.GetLocalizedString("IDS_WEB_PROTECTION_DECRIPTION") : LocalizedStrings.GetLocalizedString("IDS_WEB_PROTECTION_DECRIPTION_NEW");
+                        Description = (AppContext.IsChromeExtensionSupported()) ? LocalizedStrings.GetLocalizedString("IDS_WEB_PROTECTION_DECRIPTION") : LocalizedStrings.GetLocalizedString("IDS_WEB_PROTECTION_DECRIPTION_NEW");
                         CommonTitle = string.Format(LocalizedStrings.GetLocalizedString("IDS_ACT_REQUIRED"), lastScan.WebSecCount);
                         IsShowContextMenu = false;
                         // The browser entries are rebuilt from the main window's scan data each

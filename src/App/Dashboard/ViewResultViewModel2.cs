@@ -61,7 +61,7 @@ namespace App.Dashboard
 
                 this.bIsImgShield = false;
                 // The same flag picks the web protection description in UpdateResultData.
-                this.IsGoogleChromeExtShow = AppContext.ffa();
+                this.IsGoogleChromeExtShow = AppContext.IsChromeExtensionSupported();
             }
             catch (Exception Ex)
             {
@@ -531,11 +531,11 @@ namespace App.Dashboard
                         // results and the summary are left as they were.
                         mainViewModel.ScanDataContext.Data.Remove(scanResult);
 
-                        // Non-Quick scans hand the whole result to fdm.dgf. Quick scans record a
+                        // Non-Quick scans hand the whole result to Exclusions.dgf. Quick scans record a
                         // manual KeyContains exclusion from the root and the lower-cased key.
                         if (scanResult.secScanType != eSecScanType.Quick)
                         {
-                            AppContext.fdm.dgf(scanResult);
+                            AppContext.Exclusions.dgf(scanResult);
                         }
                         else
                         {
@@ -545,7 +545,7 @@ namespace App.Dashboard
                             exc.RegKey = scanResult.Key.ToLower();
                             exc.isManual = true;
                             exc.ExclusionType = eExclusionType.KeyContains;
-                            AppContext.fdk.bwa(exc);
+                            AppContext.Exclusions.bwa(exc);
                         }
 
                         lstResult.Remove(context.item);
@@ -807,8 +807,8 @@ namespace App.Dashboard
 
                         ThreatLevel = LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo(EItemColor));
 
-                        // Uses the same AppContext.ffa() value that sets IsGoogleChromeExtShow.
-                        Description = AppContext.ffa() ? LocalizedStrings.GetLocalizedString("IDS_WEB_PROTECTION_DECRIPTION") : LocalizedStrings.GetLocalizedString("IDS_WEB_PROTECTION_DECRIPTION_NEW");
+                        // Uses the same AppContext.IsChromeExtensionSupported() value that sets IsGoogleChromeExtShow.
+                        Description = AppContext.IsChromeExtensionSupported() ? LocalizedStrings.GetLocalizedString("IDS_WEB_PROTECTION_DECRIPTION") : LocalizedStrings.GetLocalizedString("IDS_WEB_PROTECTION_DECRIPTION_NEW");
                         CommonTitle = string.Format(LocalizedStrings.GetLocalizedString("IDS_ACT_REQUIRED"), lastScanSetting.WebSecCount);
 
                         IsShowContextMenu = false;

@@ -244,7 +244,7 @@ namespace ElraRo.Settings
         }
 
         /// <summary>
-        /// The summary as it stands, to report once a clean is complete (AppContext.fez).
+        /// The summary as it stands, to report once a clean is complete (AppContext.SaveScanResults).
         /// </summary>
         public cLastScanSettings maa()
         {

@@ -59,11 +59,11 @@ namespace ElraRo.Settings
         }
 
         /// <summary>
-        /// The results of the last scan, saved at AppContext.fil().
+        /// The results of the last scan, saved at AppContext.GetScanResultsFilePath().
         /// </summary>
         public List<ScanResult> lyt()
         {
-            return AppContext.Serializer.Deserialize<ScanResult>(AppContext.fil()).ToList();
+            return AppContext.Serializer.Deserialize<ScanResult>(AppContext.GetScanResultsFilePath()).ToList();
         }
     }
 }
