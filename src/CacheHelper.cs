@@ -5,7 +5,7 @@ using System;
 /// </summary>
 public static class CacheHelper
 {
-    public static void cbx()
+    public static void ReleaseMemory()
     {
         GC.Collect();
         GC.WaitForPendingFinalizers();
@@ -13,11 +13,6 @@ public static class CacheHelper
 
     public static void Cleanup()
     {
-        cbx();
-    }
-
-    public static void ReleaseMemory()
-    {
-        cbx();
+        ReleaseMemory();
     }
 }

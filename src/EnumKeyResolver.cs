@@ -9,24 +9,19 @@ public static class EnumKeyResolver
     /// The member's [Value], through EnumExtensions.GetCustomValue for the value's own enum type;
     /// null when it has none.
     /// </summary>
-    public static string epo(Enum value)
+    public static string GetKey(Enum value)
     {
         return CallEnumExtensions("GetCustomValue", value);
     }
 
-    public static string GetKey(Enum value)
-    {
-        return epo(value);
-    }
-
     public static string GetTextKey(Enum value)
     {
-        return epo(value);
+        return GetKey(value);
     }
 
     public static string GetTitleKey(Enum value)
     {
-        return epo(value);
+        return GetKey(value);
     }
 
     /// <summary>

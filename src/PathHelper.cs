@@ -12,7 +12,7 @@ public static class PathHelper
     /// The base folders that listed file and folder names are looked up under (program files,
     /// application data, Windows, system, startup, user profile and temp), each once.
     /// </summary>
-    public static List<string> cey(bool toLower)
+    public static List<string> GetBaseFolders(bool toLower)
     {
         Environment.SpecialFolder[] folders = new Environment.SpecialFolder[]
         {
@@ -40,7 +40,7 @@ public static class PathHelper
     /// <summary>
     /// The Firefox profile folders of the current user.
     /// </summary>
-    public static List<string> cez()
+    public static List<string> GetFirefoxProfileFolders()
     {
         return SubFolders(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Mozilla", "Firefox", "Profiles"), "*");
     }
@@ -65,12 +65,12 @@ public static class PathHelper
     /// <summary>
     /// True when the folder exists.
     /// </summary>
-    public static bool cfb(string path)
+    public static bool FolderExists(string path)
     {
         return Directory.Exists(path);
     }
 
-    public static bool kye(string path)
+    public static bool FileExists(string path)
     {
         return cfa(path);
     }

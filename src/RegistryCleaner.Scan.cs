@@ -228,7 +228,7 @@ public sealed partial class RegistryCleaner
 
     public string GetSubCategoryName(eSubTypes subType)
     {
-        return LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo(subType));
+        return LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(subType));
     }
 
     public string lbg(eSubTypes subType)

@@ -26,7 +26,7 @@ public sealed class ScanDatabaseLoader
 		int dbVer = 0;
 		try
 		{
-			if (PathHelper.kye(path))
+			if (PathHelper.FileExists(path))
 			{
 				currentCmd = new ScanState();
 				currentCmd.chf(path, false, true, true, "", "");
@@ -111,7 +111,7 @@ public sealed class ScanDatabaseLoader
 			}
 			cmd.chg(AppContext.GetSignaturesDbPath());
 			// conditionClause is appended after the table name as raw SQL text.
-			sqlReader = cmd.kyz("select d from " + EnumKeyResolver.epo(listName) + " " + conditionClause);
+			sqlReader = cmd.kyz("select d from " + EnumKeyResolver.GetKey(listName) + " " + conditionClause);
 			int counter = 0;
 			while (sqlReader.Read())
 			{

@@ -506,7 +506,7 @@ public sealed partial class SecurityScanner : CleanerBase
 			this.Results = new List<ScanResult>();
 			// basePaths is filled once per scan. ScanFolders and ScanStartupFolders reload it only
 			// if it is null.
-			this.basePaths = PathHelper.cey(false);
+			this.basePaths = PathHelper.GetBaseFolders(false);
 			// Cancellation is checked between scan groups. After a cancel, the remaining groups
 			// are skipped, and scanCompleted still fires from the finally block.
 			if (this.worker.CancellationPending)
@@ -831,7 +831,7 @@ public sealed partial class SecurityScanner : CleanerBase
 			this.databaseLoader.bpa<string>(ref this.FolderNames, eSecScanType.Folders, false, "");
 			if (this.basePaths == null)
 			{
-				this.basePaths = PathHelper.cey(false);
+				this.basePaths = PathHelper.GetBaseFolders(false);
 			}
 			context.Candidates = new List<string>();
 			List<string> list = this.basePaths;
@@ -861,7 +861,7 @@ public sealed partial class SecurityScanner : CleanerBase
 			this.databaseLoader.bpa<string>(ref this.ServiceNames, eSecScanType.Services, false, "");
 			// The list of installed services is read once, and each service name from the database
 			// is then checked against it.
-			context.Services = ServiceInfo.fto().ToList<ServiceInfo>();
+			context.Services = ServiceInfo.GetInstalledServices().ToList<ServiceInfo>();
 			List<string> list = this.ServiceNames;
 			list.ForEach(new Action<string>(context.eef));
 		}
@@ -976,7 +976,7 @@ public sealed partial class SecurityScanner : CleanerBase
 				// Names are lower-cased here so that later comparisons do not depend on case. The
 				// list is replaced only when the database read succeeds.
 				items = new List<string>(context.Items.ConvertAll<string>((string x) => x.ToLower()));
-				CacheHelper.cbx();
+				CacheHelper.ReleaseMemory();
 			}
 		}
 		catch (Exception ex)
@@ -1009,7 +1009,7 @@ public sealed partial class SecurityScanner : CleanerBase
 					dictionary.All(new Func<KeyValuePair<int, List<string>>, bool>(context.eey));
 				}
 				folders = new List<string>(context.Items.ConvertAll<string>((string x) => x.ToLower()));
-				CacheHelper.cbx();
+				CacheHelper.ReleaseMemory();
 			}
 		}
 		catch (Exception ex)
@@ -1054,7 +1054,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		{
 			if (this.basePaths == null)
 			{
-				this.basePaths = PathHelper.cey(false);
+				this.basePaths = PathHelper.GetBaseFolders(false);
 			}
 			// Startup folder names are loaded only if no folder list exists yet. A list left by
 			// ScanFolders in the same run is reused as it is.
@@ -1136,7 +1136,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		{
 			this.databaseLoader.bpa<string>(ref this.FireFoxExtensionNames, eSecScanType.FireFoxExtensions, false, "");
 			context.Candidates = new List<string>();
-			List<string> list = PathHelper.cez();
+			List<string> list = PathHelper.GetFirefoxProfileFolders();
 			list.ForEach(new Action<string>(context.egv));
 			list = context.Candidates;
 			list.ForEach(new Action<string>(this.ScanFireFoxExtensionEntry));
@@ -1163,7 +1163,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		{
 			this.databaseLoader.bpa<string>(ref this.FireFoxFileNames, eSecScanType.FireFoxFiles, false, "");
 			context.Candidates = new List<string>();
-			List<string> list = PathHelper.cez();
+			List<string> list = PathHelper.GetFirefoxProfileFolders();
 			list.ForEach(new Action<string>(context.ehf));
 			list = context.Candidates;
 			list.ForEach(new Action<string>(this.ScanFireFoxFileEntry));
@@ -1253,9 +1253,9 @@ public sealed partial class SecurityScanner : CleanerBase
 			context.ScanKey = new Action<cRegMainLight.ROOT_KEY, string, RegistryFlagsHolder.RegistryFlags>(context.ScanKeyValues);
 			RegistryLocations.dce.ForEach(new Action<string>(context.ScanCurrentUserKey));
 			RegistryLocations.dcf.ForEach(new Action<string>(context.ScanLocalMachineKey));
-			// The 32-bit view locations are scanned only when kzs() casts to 0. The same guard
+			// The 32-bit view locations are scanned only when GetWindowsArchitecture() casts to 0. The same guard
 			// appears in every scan that has a 32-bit location list.
-			if ((int)SizeFormatter.kzs() == 0)
+			if ((int)SizeFormatter.GetWindowsArchitecture() == 0)
 			{
 				List<string> list = RegistryLocations.dcg;
 				list.ForEach(new Action<string>(context.ScanLocalMachine32Key));
@@ -1468,9 +1468,9 @@ public sealed partial class SecurityScanner : CleanerBase
 		RegistryKey registryKey = null;
 		try
 		{
-			// The 32-bit view is used only when kzs() casts to 0 and the result was found in that
+			// The 32-bit view is used only when GetWindowsArchitecture() casts to 0 and the result was found in that
 			// view. Every other result is reopened through Open.
-			if ((int)SizeFormatter.kzs() == 0 && result.Registry32BitView)
+			if ((int)SizeFormatter.GetWindowsArchitecture() == 0 && result.Registry32BitView)
 			{
 				registryKey = RegistryHelper.cci(AppContext.Utilities.GetHive(result.Root), result.Registry32BitView ? RegistryHelper.RegistryViewKind.Registry32 : RegistryHelper.RegistryViewKind.Registry64).OpenSubKey(result.Key, true);
 			}
@@ -1563,7 +1563,7 @@ public sealed partial class SecurityScanner : CleanerBase
 				{
 					this.itemScanning(path, eSecScanType.Folders);
 				}
-				if (PathHelper.cfb(path))
+				if (PathHelper.FolderExists(path))
 				{
 					// A matching folder is reported only if it holds at least one file directly.
 					// Empty folders are ignored.
@@ -1621,10 +1621,10 @@ public sealed partial class SecurityScanner : CleanerBase
 			else
 			{
 				// Each CLSID entry is looked up under the current-user and local-machine
-				// locations. The 32-bit location is added only when kzs() casts to 0.
+				// locations. The 32-bit location is added only when GetWindowsArchitecture() casts to 0.
 				this.CheckRegistryLocations(RegistryLocations.dbv, eSecScanType.RegCLSID, eSubTypes.Sec_Registry, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, entry, false);
 				this.CheckRegistryLocations(RegistryLocations.dbu, eSecScanType.RegCLSID, eSubTypes.Sec_Registry, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, false);
-				if ((int)SizeFormatter.kzs() == 0)
+				if ((int)SizeFormatter.GetWindowsArchitecture() == 0)
 				{
 					this.CheckRegistryLocations(RegistryLocations.dbw, eSecScanType.RegCLSID, eSubTypes.Sec_Registry, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, true);
 				}
@@ -1648,7 +1648,7 @@ public sealed partial class SecurityScanner : CleanerBase
 			{
 				// Products are looked up only under local machine.
 				this.CheckRegistryLocations(RegistryLocations.dby, eSecScanType.Products, eSubTypes.Sec_Softwares, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, false);
-				if ((int)SizeFormatter.kzs() == 0)
+				if ((int)SizeFormatter.GetWindowsArchitecture() == 0)
 				{
 					this.CheckRegistryLocations(RegistryLocations.dbz, eSecScanType.Products, eSubTypes.Sec_Softwares, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, true);
 				}
@@ -1674,7 +1674,7 @@ public sealed partial class SecurityScanner : CleanerBase
 				// 32-bit local-machine location under the same guard.
 				this.CheckRegistryLocations(RegistryLocations.dca, eSecScanType.Softwares, eSubTypes.Sec_Softwares, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, entry, false);
 				this.CheckRegistryLocations(RegistryLocations.dcb, eSecScanType.Softwares, eSubTypes.Sec_Softwares, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, false);
-				if ((int)SizeFormatter.kzs() == 0)
+				if ((int)SizeFormatter.GetWindowsArchitecture() == 0)
 				{
 					this.CheckRegistryLocations(RegistryLocations.dcd, eSecScanType.Softwares, eSubTypes.Sec_Softwares, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, true);
 				}
@@ -1755,7 +1755,7 @@ public sealed partial class SecurityScanner : CleanerBase
 				{
 					this.itemScanning(path, eSecScanType.ChromeExtensions);
 				}
-				if (PathHelper.cfb(path))
+				if (PathHelper.FolderExists(path))
 				{
 					this.AddFileResult(path, eSubTypes.Sec_GC, eSecScanType.ChromeExtensions, null);
 				}

@@ -14,7 +14,7 @@ public sealed class ServiceInfo
     /// <summary>
     /// The installed services (the Windows service manager).
     /// </summary>
-    public static IEnumerable<ServiceInfo> fto()
+    public static IEnumerable<ServiceInfo> GetInstalledServices()
     {
         return ServiceController.GetServices().Select((ServiceController s) => new ServiceInfo
         {

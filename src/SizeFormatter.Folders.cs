@@ -6,14 +6,14 @@ using ElraRo.Base;
 /// </summary>
 public static partial class SizeFormatter
 {
-    public static string ctu(cEnumsAll.akp folder)
+    public static string ctu(cEnumsAll.SystemFolder folder)
     {
         return Environment.GetFolderPath(Environment.SpecialFolder.SystemX86);
     }
 
     public static string GetSpecialFolder(cEnumsAll.FolderType folder)
     {
-        return ctu((cEnumsAll.akp)folder);
+        return ctu((cEnumsAll.SystemFolder)folder);
     }
 }
 
@@ -24,7 +24,7 @@ namespace ElraRo.Base
         /// <summary>
         /// The 32-bit system folder (SysWOW64 on a 64-bit Windows), under both callers' names.
         /// </summary>
-        public enum akp
+        public enum SystemFolder
         {
             SysWOW64,
             Reg32 = SysWOW64

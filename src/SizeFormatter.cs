@@ -9,14 +9,9 @@ public static partial class SizeFormatter
     /// <summary>
     /// The Windows architecture (X64 on a 64-bit system).
     /// </summary>
-    public static cEnumsAll.ProcessorArchitecture kzs()
-    {
-        return Environment.Is64BitOperatingSystem ? cEnumsAll.ProcessorArchitecture.X64 : cEnumsAll.ProcessorArchitecture.X86;
-    }
-
     public static cEnumsAll.ProcessorArchitecture GetWindowsArchitecture()
     {
-        return kzs();
+        return Environment.Is64BitOperatingSystem ? cEnumsAll.ProcessorArchitecture.X64 : cEnumsAll.ProcessorArchitecture.X86;
     }
 
     /// <summary>

@@ -36,13 +36,8 @@ public sealed class SystemInfo
     /// <summary>
     /// The product name shown in "... for Windows".
     /// </summary>
-    public string kpu()
-    {
-        return AppContext.GetProductName();
-    }
-
     public string GetProductSmallName()
     {
-        return kpu();
+        return AppContext.GetProductName();
     }
 }

@@ -229,11 +229,11 @@ public class BrowserExtension
 				}
 				break;
 			case eBrowserType.Firefox:
-				if (PathHelper.cez().Count == 0)
+				if (PathHelper.GetFirefoxProfileFolders().Count == 0)
 				{
 					return (int)eExtensionStatus.BrowserNotInstalled;
 				}
-				found = id != "" && PathHelper.cez().Any(p => File.Exists(Path.Combine(p, "extensions", id + ".xpi")));
+				found = id != "" && PathHelper.GetFirefoxProfileFolders().Any(p => File.Exists(Path.Combine(p, "extensions", id + ".xpi")));
 				break;
 			case eBrowserType.GoogleChrome:
 				if (PathHelper.cfa().Count == 0)

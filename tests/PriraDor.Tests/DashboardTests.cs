@@ -63,7 +63,7 @@ public sealed class DashboardTests : IDisposable
         foreach (int level in new[] { last.RegPercent, last.JunkPercent, last.SecurityPercent, last.WebPercent, -1, 25, last.GetFinalLevel() })
         {
             Assert.True(Enum.IsDefined(typeof(ScanStates.ScanLevel), level));
-            Assert.NotEqual("N-A", LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo((ScanStates.ScanLevel)level)));
+            Assert.NotEqual("N-A", LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey((ScanStates.ScanLevel)level)));
         }
         // A category with a small share of the findings is still above Low; one with none reads Low.
         Assert.Equal(new[] { ScanStates.ScanLevel.Moderate, ScanStates.ScanLevel.Moderate, ScanStates.ScanLevel.Severe, ScanStates.ScanLevel.Low },

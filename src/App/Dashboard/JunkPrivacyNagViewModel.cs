@@ -264,7 +264,7 @@ namespace App.Dashboard
 				// The stored junk percentage is cast straight to a ScanLevel, so its numeric value
 				// must match an enum member. The else branch below overrides it.
 				this.EFinalLevel = (ScanStates.ScanLevel)cLastScanSettings.JunkPercent;
-				this.Title = string.Format(LocalizedStrings.GetLocalizedString("IDS_APP_FOR_WIN"), AppContext.WinInfo.kpu());
+				this.Title = string.Format(LocalizedStrings.GetLocalizedString("IDS_APP_FOR_WIN"), AppContext.WinInfo.GetProductSmallName());
 				this.ViewJunkPrivacy = LocalizedStrings.GetLocalizedString("IDS_PERFORM_SCAN_NOW");
 				// A count above zero shows the "found N items" texts. Zero or less shows the clean
 				// texts and forces the level to Low.
@@ -387,7 +387,7 @@ namespace App.Dashboard
 						resultItemState.Item = new ScanResultItem();
 						// The localized area name comes from the resource key resolved for the
 						// subcategory. Each type branch below overrides the default icon glyph.
-						resultItemState.Item.ScanArea = LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo((Enum)current.SubCategory));
+						resultItemState.Item.ScanArea = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey((Enum)current.SubCategory));
 						resultItemState.Item.IconFont = "ჩ";
 						// Every item takes the level already set in ResetData. That is why
 						// ResetData assigns EFinalLevel before it calls this method.

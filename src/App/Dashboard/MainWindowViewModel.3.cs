@@ -118,7 +118,7 @@ namespace App.Dashboard
 				// line then throws, and the catch below only logs it.
 				Scan_Type_Results scan_Type_Results = this.ScanDataContext.cwt.FirstOrDefault((Scan_Type_Results a) => a.SubCatagory == SecurityScanner.SubTypeOf(scanType));
 				this.ScanSummary.MainScanSection = scan_Type_Results.MainCatagory;
-				this.ScanSummary.ScanSectionText = LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo(scan_Type_Results.SubCatagory));
+				this.ScanSummary.ScanSectionText = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(scan_Type_Results.SubCatagory));
 				this.ScanSummary.ScanSubSection = scan_Type_Results.SubCatagory;
 				this.RefreshView();
 			}
@@ -150,7 +150,7 @@ namespace App.Dashboard
 				Scan_Type_Results scan_Type_Results = this.ScanDataContext.cwt.FirstOrDefault((Scan_Type_Results a) => a.Index == index);
 				this.ScanSummary.MainScanSection = scan_Type_Results.MainCatagory;
 				this.ScanSummary.eSecurityScanStatus = ScanStates.ScannerState.ScanStarted;
-				this.ScanSummary.ScanSectionText = LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo(scan_Type_Results.SubCatagory));
+				this.ScanSummary.ScanSectionText = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(scan_Type_Results.SubCatagory));
 				this.ScanSummary.CurrentScanPath = LocalizedStrings.GetLocalizedString("IDS_INITIAL_SCANSEC");
 				this.ScanSummary.ScanSubSection = scan_Type_Results.SubCatagory;
 				Dispatcher dispatcher = System.Windows.Application.Current.Dispatcher;
@@ -281,7 +281,7 @@ namespace App.Dashboard
 		{
 			try
 			{
-				this.ScanSummary.ScanSectionText = LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo(eBaseSection));
+				this.ScanSummary.ScanSectionText = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(eBaseSection));
 			}
 			catch
 			{
@@ -687,7 +687,7 @@ namespace App.Dashboard
 				where a.SubCatagory == subCat
 				select a).FirstOrDefault<Scan_Type_Results>().MainCatagory;
 				this.ScanSummary.eRegScanStatus = ScanStates.ScannerState.ScanStarted;
-				this.ScanSummary.ScanSectionText = LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo(rrt));
+				this.ScanSummary.ScanSectionText = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(rrt));
 				this.ScanSummary.ScanSubSection = subCat;
 				this.RefreshView();
 			}

@@ -489,7 +489,7 @@ namespace App.Dashboard
                         SectionNavigator.gml(true);
                     }
                 }
-                CacheHelper.cbx();
+                CacheHelper.ReleaseMemory();
                 if (!isWebScan)
                 {
                     // Web-only runs leave the trial clean flags in place.

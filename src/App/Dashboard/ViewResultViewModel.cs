@@ -496,7 +496,7 @@ namespace App.Dashboard
         private void BgLoadResult_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             try {
-                CacheHelper.cbx();
+                CacheHelper.ReleaseMemory();
             }
             catch (Exception ex)
             {
@@ -571,7 +571,7 @@ namespace App.Dashboard
                     resultsCleared(null, null);
                 }
                 lstResult.Clear();
-                CacheHelper.cbx();
+                CacheHelper.ReleaseMemory();
             }
             catch (Exception ex) {
                 AppContext.Log.Write("ViewResultViewModel|HideResult|", ex);
@@ -753,12 +753,12 @@ namespace App.Dashboard
                     cRegMainLight regHelper = new cRegMainLight();
                     AppContext.Utilities.Open("regedit");
                     // regedit is started above in every case. For startup entries from the 32-bit
-                    // registry view, the regedit.exe under the akp.SysWOW64 folder is also started
+                    // registry view, the regedit.exe under the SystemFolder.SysWOW64 folder is also started
                     // if lzn accepts the path. For all other entries, kkv is called if lzn accepts
                     // it.
                     if (scanResult.SubCategory == eSubTypes.Sec_Startup && scanResult.StartupType == StartupManager.eStartupType.Registry32View) {
                         if (regHelper.lzn(keyPath)) {
-                            string regeditPath = Path.Combine(SizeFormatter.ctu(cEnumsAll.akp.SysWOW64), "regedit.exe");
+                            string regeditPath = Path.Combine(SizeFormatter.ctu(cEnumsAll.SystemFolder.SysWOW64), "regedit.exe");
                             AppContext.Utilities.Open(regeditPath, "", false, true, false);
                         }
                     }
@@ -859,7 +859,7 @@ namespace App.Dashboard
                         Point2 = string.Format(LocalizedStrings.GetLocalizedString("IDS_INFECTED_REGISTRY"), lastScan.SecRegistryCount);
                         // Read after EItemColor has been set so the text follows the new level.
                         // Every branch keeps this order.
-                        ThreatLevel = LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo(EItemColor));
+                        ThreatLevel = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(EItemColor));
                         Description = LocalizedStrings.GetLocalizedString("IDS_MALWARE_DECRIPTION");
                         CommonTitle = string.Format(LocalizedStrings.GetLocalizedString("IDS_INFECTION_FOUND"), lastScan.SecCount);
                         IsShowContextMenu = true;
@@ -873,7 +873,7 @@ namespace App.Dashboard
                         Point1 = string.Format(LocalizedStrings.GetLocalizedString("IDS_JUNK_DATA_FOUND"), SizeFormatter.ctu(lastScan.JunkPrivSize));
                         EPoint2Color = (ScanStates.ScanLevel)((lastScan.JunkPrivCount >= 1) ? lastScan.JunkPercent : -1);
                         Point2 = string.Format(LocalizedStrings.GetLocalizedString("IDS_PRIVACY_DATA_FOUND"), lastScan.JunkPrivCount);
-                        ThreatLevel = LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo(EItemColor));
+                        ThreatLevel = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(EItemColor));
                         Description = LocalizedStrings.GetLocalizedString("IDS_DISC_SPEEDUP_DECRIPTION");
                         CommonTitle = string.Format(LocalizedStrings.GetLocalizedString("IDS_SPACE_RECOVER"), SizeFormatter.ctu(lastScan.JunkPrivSize));
                         IsShowContextMenu = false;
@@ -886,7 +886,7 @@ namespace App.Dashboard
                         Point1 = string.Format(LocalizedStrings.GetLocalizedString("IDS_INVALID_REGISTRY_FOUND"), lastScan.RegOnlyCount);
                         EPoint2Color = (ScanStates.ScanLevel)((lastScan.RegStartupDisplayCount >= 1) ? lastScan.RegPercent : -1);
                         Point2 = string.Format(LocalizedStrings.GetLocalizedString("IDS_STARTUP_ITEM_FOUND"), lastScan.RegStartupDisplayCount);
-                        ThreatLevel = LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo(EItemColor));
+                        ThreatLevel = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(EItemColor));
                         Description = LocalizedStrings.GetLocalizedString("IDS_SYSTEM_SPEEDUP_DECRIPTION");
                         CommonTitle = string.Format(LocalizedStrings.GetLocalizedString("IDS_ITEM_FOUND"), lastScan.RegCount);
                         IsShowContextMenu = true;
@@ -901,7 +901,7 @@ namespace App.Dashboard
                         Point1 = string.Format(LocalizedStrings.GetLocalizedString("IDS_NOT_PROCTECTED_FOUND"), lastScan.WebSecCount);
                         EPoint2Color = (ScanStates.ScanLevel)lastScan.WebPercent;
                         Point2 = "";
-                        ThreatLevel = LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo(EItemColor));
+                        ThreatLevel = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(EItemColor));
                         Description = (AppContext.IsChromeExtensionSupported()) ? LocalizedStrings.GetLocalizedString("IDS_WEB_PROTECTION_DECRIPTION") : LocalizedStrings.GetLocalizedString("IDS_WEB_PROTECTION_DECRIPTION_NEW");
                         CommonTitle = string.Format(LocalizedStrings.GetLocalizedString("IDS_ACT_REQUIRED"), lastScan.WebSecCount);
                         IsShowContextMenu = false;
@@ -927,7 +927,7 @@ namespace App.Dashboard
                 if (bgLoadResult.IsBusy) {
                     this.CancelWorker();
                     lstResult.Clear();
-                    CacheHelper.cbx();
+                    CacheHelper.ReleaseMemory();
                 }
             }
             catch (Exception ex) {
@@ -959,7 +959,7 @@ namespace App.Dashboard
                         var loadContext = new SecurityLoadContext();
                         loadContext.itemContext = itemContext;
                         loadContext.owner = this;
-                        loadContext.phaseName = LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo(itemContext.scanResult.SubCategory));
+                        loadContext.phaseName = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(itemContext.scanResult.SubCategory));
                         // Cancellation is cooperative. CancelAsync only sets CancellationPending,
                         // which is checked once per result before anything is dispatched, so an
                         // item already being added still completes.
@@ -1028,7 +1028,7 @@ namespace App.Dashboard
                         var loadContext = new DiskLoadContext();
                         loadContext.itemContext = itemContext;
                         loadContext.owner = this;
-                        loadContext.phaseName = LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo(itemContext.scanResult.SubCategory));
+                        loadContext.phaseName = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(itemContext.scanResult.SubCategory));
                         if (bgLoadResult.CancellationPending) {
                             break;
                         }

@@ -321,13 +321,13 @@ namespace App.Dashboard
 
         /// <summary>
         /// RunWorkerCompleted is raised on success, cancellation and error alike, so
-        /// CacheHelper.cbx runs after every load.
+        /// CacheHelper.ReleaseMemory runs after every load.
         /// </summary>
         private void bgLoadResult_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             try
             {
-                CacheHelper.cbx();
+                CacheHelper.ReleaseMemory();
             }
             catch (Exception Ex)
             {
@@ -402,7 +402,7 @@ namespace App.Dashboard
 
                 // Cleared in place, so holders of the current instance see it empty.
                 lstResult.Clear();
-                CacheHelper.cbx();
+                CacheHelper.ReleaseMemory();
             }
             catch (Exception Ex)
             {
@@ -589,7 +589,7 @@ namespace App.Dashboard
                     {
                         if (regmain.lzn(keyPath))
                         {
-                            string regEdit32FilePath = Path.Combine(SizeFormatter.ctu(cEnumsAll.akp.Reg32), "regedit.exe");
+                            string regEdit32FilePath = Path.Combine(SizeFormatter.ctu(cEnumsAll.SystemFolder.Reg32), "regedit.exe");
                             AppContext.Utilities.Open(regEdit32FilePath, "", false, true, false);
                         }
                     }
@@ -734,7 +734,7 @@ namespace App.Dashboard
 
                         // ThreatLevel reads EItemColor, so it must stay after EItemColor is
                         // assigned. The same holds in every case below.
-                        ThreatLevel = LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo(EItemColor));
+                        ThreatLevel = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(EItemColor));
 
                         Description = LocalizedStrings.GetLocalizedString("IDS_MALWARE_DECRIPTION");
                         CommonTitle = string.Format(LocalizedStrings.GetLocalizedString("IDS_INFECTION_FOUND"), lastScanSetting.SecCount);
@@ -759,7 +759,7 @@ namespace App.Dashboard
                         EPoint2Color = (ScanStates.ScanLevel)(lastScanSetting.JunkPrivCount >= 1 ? lastScanSetting.JunkPercent : -1);
                         Point2 = string.Format(LocalizedStrings.GetLocalizedString("IDS_PRIVACY_DATA_FOUND"), lastScanSetting.JunkPrivCount);
 
-                        ThreatLevel = LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo(EItemColor));
+                        ThreatLevel = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(EItemColor));
 
                         Description = LocalizedStrings.GetLocalizedString("IDS_DISC_SPEEDUP_DECRIPTION");
                         CommonTitle = string.Format(LocalizedStrings.GetLocalizedString("IDS_SPACE_RECOVER"), SizeFormatter.ctu(lastScanSetting.JunkPrivSize));
@@ -781,7 +781,7 @@ namespace App.Dashboard
                         EPoint2Color = (ScanStates.ScanLevel)(lastScanSetting.RegStartupDisplayCount >= 1 ? lastScanSetting.RegPercent : -1);
                         Point2 = string.Format(LocalizedStrings.GetLocalizedString("IDS_STARTUP_ITEM_FOUND"), lastScanSetting.RegStartupDisplayCount);
 
-                        ThreatLevel = LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo(EItemColor));
+                        ThreatLevel = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(EItemColor));
 
                         Description = LocalizedStrings.GetLocalizedString("IDS_SYSTEM_SPEEDUP_DECRIPTION");
                         CommonTitle = string.Format(LocalizedStrings.GetLocalizedString("IDS_ITEM_FOUND"), lastScanSetting.RegCount);
@@ -805,7 +805,7 @@ namespace App.Dashboard
                         EPoint2Color = (ScanStates.ScanLevel)(lastScanSetting.WebPercent);
                         Point2 = "";
 
-                        ThreatLevel = LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo(EItemColor));
+                        ThreatLevel = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(EItemColor));
 
                         // Uses the same AppContext.IsChromeExtensionSupported() value that sets IsGoogleChromeExtShow.
                         Description = AppContext.IsChromeExtensionSupported() ? LocalizedStrings.GetLocalizedString("IDS_WEB_PROTECTION_DECRIPTION") : LocalizedStrings.GetLocalizedString("IDS_WEB_PROTECTION_DECRIPTION_NEW");
@@ -837,7 +837,7 @@ namespace App.Dashboard
                 {
                     this.CancelLoading();
                     lstResult.Clear();
-                    CacheHelper.cbx();
+                    CacheHelper.ReleaseMemory();
                 }
             }
             catch (Exception Ex)
@@ -881,7 +881,7 @@ namespace App.Dashboard
                                 loadContext.group = group;
                                 loadContext.owner = this;
                                 item.result = ScanResultHelper.alu(group.results);
-                                loadContext.label = LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo(item.result.SubCategory));
+                                loadContext.label = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(item.result.SubCategory));
 
                                 // This break leaves the foreach over groups, not the switch. Rows
                                 // already dispatched stay in lstResult. CancelAsync only sets
@@ -962,7 +962,7 @@ namespace App.Dashboard
                             try
                             {
                                 items = ScanResultHelper.alu(Results);
-                                string scanPhase = LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo(items.SubCategory));
+                                string scanPhase = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(items.SubCategory));
 
                                 if (bgLoadResult.CancellationPending) break;
 
@@ -1101,7 +1101,7 @@ namespace App.Dashboard
                             try
                             {
                                 items = ScanResultHelper.alu(Results);
-                                string scanPhase = LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo(items.SubCategory));
+                                string scanPhase = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(items.SubCategory));
                                 if (bgLoadResult.CancellationPending) break;
 
                                 switch (items.SubCategory)

@@ -34,7 +34,7 @@ namespace ElraRo.Base.StartupManager
             {
                 this.cdy.Clear();
             }
-            bool is64 = (int)SizeFormatter.kzs() == 0;
+            bool is64 = (int)SizeFormatter.GetWindowsArchitecture() == 0;
             foreach (string runKey in RunKeys)
             {
                 this.ReadRunKey(cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, runKey, RegistryHelper.RegistryViewKind.Default, eStartupType.RegistryDefault_64_32_view);
