@@ -118,7 +118,7 @@ public sealed partial class TileMenuItem : ToolStripMenuItem
                 // the icon and text.
                 graphics.FillRectangle(new SolidBrush(headerBackColor), area);
                 // Icon 32 by 32 at a 5 px left inset, with text starting at 40 px to clear it.
-                graphics.DrawIcon(fw.bym(), new Rectangle(area.Left + 5, area.Top + 10, 32, 32));
+                graphics.DrawIcon(ProgramIcon.Extract(), new Rectangle(area.Left + 5, area.Top + 10, 32, 32));
                 graphics.DrawString(Text, Font, Brushes.Black, new PointF(area.Left + 40, area.Top + 15));
             }
             else

@@ -133,7 +133,7 @@ namespace App.Dashboard
             this.progressTimer.Tick += (s, e) => this.ScanSummary.LoadSettings(null);
             this.SetTimerInterval(ref this.progressTimer, "progresstime");
             this.SubscribeEngine();
-            this.trayIcon.Icon = fw.bym();
+            this.trayIcon.Icon = ProgramIcon.Extract();
             this.trayIcon.Text = AppContext.GetProductName();
             this.trayIcon.Click += (s, e) => this.HideApplication(false);
             this.trayIcon.Visible = true;

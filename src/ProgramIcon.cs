@@ -5,9 +5,9 @@ using System.Reflection;
 /// <summary>
 /// The program's own icon, as drawn on the menu header.
 /// </summary>
-public static class fw
+public static class ProgramIcon
 {
-    public static Icon bym()
+    public static Icon Extract()
     {
         try
         {
@@ -15,7 +15,7 @@ public static class fw
         }
         catch (Exception ex)
         {
-            AppContext.Log.Write("fw|bym|", ex);
+            AppContext.Log.Write("ProgramIcon|Extract|", ex);
             return SystemIcons.Application;
         }
     }
