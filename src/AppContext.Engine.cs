@@ -2,20 +2,10 @@ public static partial class AppContext
 {
     public static readonly AppUtilities Utilities = new AppUtilities();
 
-    public static AppUtilities RegistryUtil
-    {
-        get { return Utilities; }
-    }
-
     /// <summary>
     /// The scan's folder list, null while no scan is limited to folders.
     /// </summary>
     public static ScanPathList ScanPaths;
-
-    public static AppUtilities ProcessHelper
-    {
-        get { return Utilities; }
-    }
 }
 
 /// <summary>

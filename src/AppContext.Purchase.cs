@@ -14,8 +14,6 @@ public static partial class AppContext
     /// </summary>
     public static bool fdy;
 
-    public static ElraRo.Settings.LastScanStore SettingsStore { get { return LastScanStore; } }
-
     /// <summary>
     /// Splits a price rounded to cents into its whole part and its cents: 59.40 gives 59 and 40.
     /// </summary>

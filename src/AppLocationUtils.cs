@@ -22,7 +22,7 @@ public sealed class AppLocationUtils
 		}
 		catch (Exception ex)
 		{
-			AppContext.Helper.WriteLog("cAppLocationUtils|cAppLocationUtils|", ex);
+			AppContext.Log.WriteLog("cAppLocationUtils|cAppLocationUtils|", ex);
 		}
 	}
 
@@ -36,7 +36,7 @@ public sealed class AppLocationUtils
 		}
 		catch (Exception ex)
 		{
-			AppContext.Helper.WriteLog("cAppLocationUtils|PrepaireAppPaths|", ex);
+			AppContext.Log.WriteLog("cAppLocationUtils|PrepaireAppPaths|", ex);
 		}
 	}
 
@@ -50,7 +50,7 @@ public sealed class AppLocationUtils
 		}
 		catch (Exception ex)
 		{
-			AppContext.Helper.WriteLog("cAppLocationUtils|PrepaireAppRegistry|", ex);
+			AppContext.Log.WriteLog("cAppLocationUtils|PrepaireAppRegistry|", ex);
 		}
 	}
 
@@ -72,7 +72,7 @@ public sealed class AppLocationUtils
 		}
 		catch (Exception ex)
 		{
-			AppContext.Helper.WriteLog("cAppLocationUtils|IsApplicationPath|", ex);
+			AppContext.Log.WriteLog("cAppLocationUtils|IsApplicationPath|", ex);
 		}
 		return result;
 	}
@@ -95,7 +95,7 @@ public sealed class AppLocationUtils
 		}
 		catch (Exception ex)
 		{
-			AppContext.Helper.WriteLog("cAppLocationUtils|IsApplicationRegistry|", ex);
+			AppContext.Log.WriteLog("cAppLocationUtils|IsApplicationRegistry|", ex);
 		}
 		return result;
 	}

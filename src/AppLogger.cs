@@ -12,11 +12,11 @@ public static partial class AppLogger
 
     public static XmlStore Serializer { get { return AppContext.Serializer; } }
 
-    public static ElraRo.Settings.LastScanStore SettingsStore { get { return AppContext.LastScanStore; } }
+    public static ElraRo.Settings.LastScanStore LastScanStore { get { return AppContext.LastScanStore; } }
 
     public static ProgramSettings Settings { get { return AppContext.Settings; } }
 
-    public static RegistrySettingsStore Reminder { get { return AppContext.Reminder; } }
+    public static RegistrySettingsStore Store { get { return AppContext.Store; } }
 
     public static T GetSetting<T>(string name, T def)
     {

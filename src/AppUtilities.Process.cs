@@ -1,6 +1,6 @@
 /// <summary>
-/// The process launcher's other names: ProcessLauncher.Start and ProcessManager.Execute hand on to
-/// Utilities.Open (AppUtilities.cs), as ProcessHelper.StartProcessExecution does.
+/// The process launcher's other names: Start and Execute hand on to Open (AppUtilities.cs), as
+/// StartProcessExecution does.
 /// </summary>
 public partial class AppUtilities
 {
@@ -18,10 +18,4 @@ public partial class AppUtilities
     {
         return Open(fileName, arguments, wait, useShellExecute, asUser);
     }
-}
-
-public static partial class AppContext
-{
-    public static AppUtilities ProcessLauncher { get { return Utilities; } }
-    public static AppUtilities ProcessManager { get { return Utilities; } }
 }

@@ -1,7 +1,7 @@
 using Microsoft.Win32;
 
 /// <summary>
-/// Program-wide helpers reached through AppContext.Utilities (AppContext.RegistryUtil): the hive and
+/// Program-wide helpers reached through AppContext.Utilities: the hive and
 /// base key of a registry root. Other helpers of AppContext.Utilities sit in other partial files.
 /// </summary>
 public partial class AppUtilities
@@ -30,7 +30,7 @@ public partial class AppUtilities
     }
 
     /// <summary>
-    /// The process launcher (ProcessHelper.StartProcessExecution): starts file with arguments, waiting when asked.
+    /// The process launcher (also StartProcessExecution): starts file with arguments, waiting when asked.
     /// </summary>
     public bool Open(string file, string arguments = "", bool waitForExit = false, bool useShellExecute = true, bool logErrors = true)
     {

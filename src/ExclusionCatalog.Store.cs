@@ -50,7 +50,7 @@ public sealed partial class ExclusionCatalog
     }
 
     /// <summary>
-    /// RegistryExclusions.Add: saves a registry rule (hive, key, match type).
+    /// Exclusions.Add: saves a registry rule (hive, key, match type).
     /// </summary>
     public ExclusionResult bwa(ExclusionItem item)
     {
@@ -67,7 +67,7 @@ public sealed partial class ExclusionCatalog
     }
 
     /// <summary>
-    /// PrivacyLogUpdater.AddExclusion: saves a found item so later scans skip it.
+    /// Exclusions.AddExclusion: saves a found item so later scans skip it.
     /// </summary>
     public ExclusionResult dgf(ScanResult result)
     {

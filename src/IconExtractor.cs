@@ -148,7 +148,7 @@ public sealed class IconExtractor
 		}
 		catch (Exception ex)
 		{
-			AppContext.Helper.WriteLog("cIconExtractor|CreateIconFromImage|", ex);
+			AppContext.Log.WriteLog("cIconExtractor|CreateIconFromImage|", ex);
 		}
 		return result;
 	}

@@ -24,7 +24,7 @@ public sealed class ProxyHelper<TIn, TOut> where TOut : class
         {
             client.Abort();
             result = false;
-            AppContext.Helper.WriteLog("ProxyHelper|ProductLastScanDetails|" + operation, ex);
+            AppContext.Log.WriteLog("ProxyHelper|ProductLastScanDetails|" + operation, ex);
             return null;
         }
     }

@@ -83,7 +83,7 @@ public sealed class RuntimeParamsLoader
     /// the address, the timestamp and the fetch flag, and writes defaults if the download did not
     /// succeed.
     /// </summary>
-    public void DownloadAllRuntimeParams2()
+    public void DownloadAllRuntimeParams()
     {
         TrackingParams pageParams = null;
         Dictionary<String, String> pgParams;

@@ -51,7 +51,7 @@ public sealed class ScanStatusService
 		catch (Exception ex)
 		{
 			result = false;
-			AppContext.Helper.WriteLog("cScanStatusService|SaveScanStatus|", ex);
+			AppContext.Log.WriteLog("cScanStatusService|SaveScanStatus|", ex);
 		}
 		return result;
 	}

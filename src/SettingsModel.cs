@@ -92,14 +92,14 @@ public sealed class SettingsModel : NotifyBase
         }
         catch (Exception ex)
         {
-            AppContext.ErrorHandler.WindowsErrorReporting("SettingsModel|SettingsModel|", ex);
+            AppContext.Log.WindowsErrorReporting("SettingsModel|SettingsModel|", ex);
         }
         // A new list is created on each construction. Assigning it does not raise a change
         // notification, so bindings must read it after the constructor finishes.
         LangCollection = new List<LanguageItem>();
         // All is used only to visit each entry. The lambda always returns true, so the iteration
         // never stops early.
-        AppContext.LanguageConfig.Languages.All((ScanEntry lg) =>
+        AppContext.Settings.Languages.All((ScanEntry lg) =>
         {
             LangCollection.Add(new LanguageItem()
             {
@@ -575,7 +575,7 @@ public sealed class SettingsModel : NotifyBase
         catch (Exception ex)
         {
             // The error is reported and swallowed, so the constructor's own catch does not see it.
-            AppContext.ErrorHandler.WindowsErrorReporting("SettingsModel|LoadLanguageStrings|", ex);
+            AppContext.Log.WindowsErrorReporting("SettingsModel|LoadLanguageStrings|", ex);
         }
     }
 }

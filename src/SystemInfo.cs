@@ -2,7 +2,7 @@ using System;
 using Microsoft.Win32;
 
 /// <summary>
-/// What the program shows of the system (AppContext.WinInfo = AppContext.WinInfo = AppContext.oLog).
+/// What the program shows of the system (AppContext.WinInfo).
 /// </summary>
 public sealed class SystemInfo
 {

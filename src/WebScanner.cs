@@ -20,7 +20,7 @@ public sealed partial class WebScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.Helper.WriteLog("cWebScanner|cWebScanner", ex);
+			AppContext.Log.WriteLog("cWebScanner|cWebScanner", ex);
 		}
 	}
 
@@ -189,7 +189,7 @@ public sealed partial class WebScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.Helper.WriteLog("cWebScanner|GetScanSectionCount", ex);
+			AppContext.Log.WriteLog("cWebScanner|GetScanSectionCount", ex);
 		}
 		return num;
 	}
@@ -229,7 +229,7 @@ public sealed partial class WebScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.Helper.WriteLog("cWebScanner|StartWebScan", ex);
+			AppContext.Log.WriteLog("cWebScanner|StartWebScan", ex);
 		}
 		finally
 		{
@@ -277,7 +277,7 @@ public sealed partial class WebScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.Helper.WriteLog("cWebScanner|GetExtensionActionStat", ex);
+			AppContext.Log.WriteLog("cWebScanner|GetExtensionActionStat", ex);
 		}
 		return result;
 	}
@@ -303,7 +303,7 @@ public sealed partial class WebScanner : CleanerBase
 		catch (Exception ex)
 		{
 			// The full input is written to the log on failure.
-			AppContext.Helper.WriteLog("cWebScanner|ParseJson|input" + strValue, ex);
+			AppContext.Log.WriteLog("cWebScanner|ParseJson|input" + strValue, ex);
 		}
 		return default(T);
 	}
@@ -321,7 +321,7 @@ public sealed partial class WebScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.Helper.WriteLog("cWebScanner|GetSingleExtensionStatus", ex);
+			AppContext.Log.WriteLog("cWebScanner|GetSingleExtensionStatus", ex);
 			return result;
 		}
 		finally
@@ -342,13 +342,13 @@ public sealed partial class WebScanner : CleanerBase
 				switch (browserType)
 				{
 				case eBrowserType.InternetExplorer:
-					AppContext.ProcessHelper.StartProcessExecution("iexplore.exe", "", false, true, true);
+					AppContext.Utilities.StartProcessExecution("iexplore.exe", "", false, true, true);
 					break;
 				case eBrowserType.Firefox:
-					AppContext.ProcessHelper.StartProcessExecution("firefox.exe", "about:addons", false, true, true);
+					AppContext.Utilities.StartProcessExecution("firefox.exe", "about:addons", false, true, true);
 					break;
 				case eBrowserType.GoogleChrome:
-					AppContext.ProcessHelper.StartProcessExecution("chrome.exe", "", false, true, true);
+					AppContext.Utilities.StartProcessExecution("chrome.exe", "", false, true, true);
 					break;
 				}
 			}
@@ -357,20 +357,20 @@ public sealed partial class WebScanner : CleanerBase
 				switch (browserType)
 				{
 				case eBrowserType.InternetExplorer:
-					AppContext.ProcessHelper.StartProcessExecution("iexplore.exe", AppContext.ExtensionUrl, false, true, true);
+					AppContext.Utilities.StartProcessExecution("iexplore.exe", AppContext.ExtensionUrl, false, true, true);
 					break;
 				case eBrowserType.Firefox:
-					AppContext.ProcessHelper.StartProcessExecution("firefox.exe", AppContext.ExtensionUrl, false, true, true);
+					AppContext.Utilities.StartProcessExecution("firefox.exe", AppContext.ExtensionUrl, false, true, true);
 					break;
 				case eBrowserType.GoogleChrome:
-					AppContext.ProcessHelper.StartProcessExecution("chrome.exe", AppContext.ExtensionUrl, false, true, true);
+					AppContext.Utilities.StartProcessExecution("chrome.exe", AppContext.ExtensionUrl, false, true, true);
 					break;
 				}
 			}
 		}
 		catch (Exception ex)
 		{
-			AppContext.Helper.WriteLog("cWebScanner|SetSingleExtensionStatus", ex);
+			AppContext.Log.WriteLog("cWebScanner|SetSingleExtensionStatus", ex);
 		}
 		// The value is never changed, so the result is always None.
 		return eExtensionStatus;
@@ -390,7 +390,7 @@ public sealed partial class WebScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.Helper.WriteLog("GeneralSettingsViewModel|GetSingleExtensionStatus", ex);
+			AppContext.Log.WriteLog("GeneralSettingsViewModel|GetSingleExtensionStatus", ex);
 			return result;
 		}
 		finally
@@ -423,7 +423,7 @@ public sealed partial class WebScanner : CleanerBase
 		}
 		catch (Exception ex)
 		{
-			AppContext.Helper.WriteLog("cWebScanner|FixAllExtensionIssues", ex);
+			AppContext.Log.WriteLog("cWebScanner|FixAllExtensionIssues", ex);
 		}
 		// True when every result was handled without a stop.
 		return result;
@@ -504,19 +504,19 @@ public sealed partial class WebScanner : CleanerBase
 			switch (browserType)
 			{
 			case eBrowserType.InternetExplorer:
-				AppContext.ProcessHelper.StartProcessExecution("iexplore.exe", AppContext.ExtensionUrl, false, true, true);
+				AppContext.Utilities.StartProcessExecution("iexplore.exe", AppContext.ExtensionUrl, false, true, true);
 				break;
 			case eBrowserType.Firefox:
-				AppContext.ProcessHelper.StartProcessExecution("firefox.exe", AppContext.ExtensionUrl, false, true, true);
+				AppContext.Utilities.StartProcessExecution("firefox.exe", AppContext.ExtensionUrl, false, true, true);
 				break;
 			case eBrowserType.GoogleChrome:
-				AppContext.ProcessHelper.StartProcessExecution("chrome.exe", AppContext.ExtensionUrl, false, true, true);
+				AppContext.Utilities.StartProcessExecution("chrome.exe", AppContext.ExtensionUrl, false, true, true);
 				break;
 			}
 		}
 		catch (Exception ex)
 		{
-			AppContext.Helper.WriteLog("cWebScanner|InstallExtensionByBrowser", ex);
+			AppContext.Log.WriteLog("cWebScanner|InstallExtensionByBrowser", ex);
 		}
 	}
 

@@ -4,8 +4,7 @@ using System.IO;
 using System.Xml.Serialization;
 
 /// <summary>
-/// The program's one XML serializer, behind AppContext.Serializer, XmlHelper, XmlFunctions and
-/// AppLogger.Serializer.
+/// The program's one XML serializer, behind AppContext.Serializer and AppLogger.Serializer.
 /// </summary>
 public sealed class XmlStore
 {

@@ -141,7 +141,7 @@ public sealed class RuntimeParamsTests : IDisposable
             "[page]\nutm_medium=mail\nppid=5\nshwtutrl=2\n[more]\nUTM_MEDIUM=post\nUTM_CAMPAIGN=spring\n");
         AppContext.SetRegistryValue("runcam", 1, RegistryValueKind.DWord);
 
-        new RuntimeParamsLoader().DownloadAllRuntimeParams2();
+        new RuntimeParamsLoader().DownloadAllRuntimeParams();
 
         Assert.Equal("uk", AppContext.GetSetting("cd", ""));
         Assert.Equal("0123", AppContext.GetSupportPhone());
@@ -156,7 +156,7 @@ public sealed class RuntimeParamsTests : IDisposable
     [Fact]
     public void MissingParameterFileLeavesTheDefaults()
     {
-        new RuntimeParamsLoader().DownloadAllRuntimeParams2();
+        new RuntimeParamsLoader().DownloadAllRuntimeParams();
 
         Assert.Equal("0", AppContext.GetSetting("ftc", ""));
         Assert.Equal(AppContext.GetDefaultUtmSource(), AppContext.GetSetting("utm_source", "none"));

@@ -33,7 +33,7 @@ public class ExclusionTests : IDisposable
     public void RegistryExclusionIsAddedOnceAndKeptAcrossReload()
     {
         Assert.Equal(ExclusionResult.Added, AppContext.Exclusions.bwa(Rule(@"software\foo")));
-        Assert.Equal(ExclusionResult.AlreadyExists, AppContext.RegistryExclusions.Add(Rule(@"software\foo")));
+        Assert.Equal(ExclusionResult.AlreadyExists, AppContext.Exclusions.Add(Rule(@"software\foo")));
         // Another key is a new exclusion, not a duplicate.
         Assert.Equal(ExclusionResult.Added, AppContext.Exclusions.bwa(Rule(@"software\bar")));
 

@@ -994,7 +994,7 @@ namespace App.Dashboard
         this.TitleDescription2 = string.Empty;
         // The trail clean setting takes priority and chooses the wording from the clean count
         // alone, without checking the error count.
-        if (AppContext.SettingsStore.GetSettings().IsTrailClean)
+        if (AppContext.LastScanStore.GetSettings().IsTrailClean)
         {
           // The cleanable count here is read twice, from the cached LastScanSettings for the test
           // and from the store for the shown number, so the two can differ if the store changed

@@ -68,7 +68,7 @@ namespace App.Dashboard
                 AppContext.fdc.kuh();
                 NotificationService.dik.ela(AppContext.fdc.kug());
                 AppContext.Utilities.CloseTrayWindows(false);
-                new System.Threading.Thread(new RuntimeParamsLoader().DownloadAllRuntimeParams2) { IsBackground = true }.Start();
+                new System.Threading.Thread(new RuntimeParamsLoader().DownloadAllRuntimeParams) { IsBackground = true }.Start();
                 if (!AppContext.LastScanStore.arc())
                 {
                     AppContext.LastScanStore.aqo(AppContext.fdc.kug().lys());

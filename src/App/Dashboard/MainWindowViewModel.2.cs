@@ -779,7 +779,7 @@ namespace App.Dashboard
                 // days from now.
                 if (!AppLogger.IsActivated())
                 {
-                    AppLogger.Reminder.SetNextReminder(DateTime.Now.AddDays(7.0));
+                    AppLogger.Store.SetNextReminder(DateTime.Now.AddDays(7.0));
                 }
                 this.ScanDataContext.StartScan();
                 AppLogger.Log.Write("StartCompleteScan inside", new object[0]);

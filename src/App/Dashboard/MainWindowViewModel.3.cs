@@ -637,7 +637,7 @@ namespace App.Dashboard
 			{
 				this.updateRequested = false;
 				bool? replaced = (bool?)e.Result;
-				MessageBoxService.Show(AppContext.GetAppTitle(), LocalizedStrings.GetLocalizedString(replaced == null ? "IDS_INTERNET_ERROR" : replaced.Value ? "IDS_DB_UPDATED" : "IDS_DB_UPTODATE"), MessageButtons.OK, null);
+				MessageBoxService.Show(AppContext.GetProductName(), LocalizedStrings.GetLocalizedString(replaced == null ? "IDS_INTERNET_ERROR" : replaced.Value ? "IDS_DB_UPDATED" : "IDS_DB_UPTODATE"), MessageButtons.OK, null);
 			}
 		}
 

@@ -19,12 +19,12 @@ namespace App.Dashboard
             {
                 try
                 {
-                    trialStats = AppLogger.SettingsStore.GetTrialCleanStats();
+                    trialStats = AppLogger.LastScanStore.GetTrialCleanStats();
                     trialStats.SetSecurityCleaned(false);
                     trialStats.SetRegistryCleaned(false);
                     trialStats.SetJunkCleaned(false);
                     trialStats.SetWebCleaned(false);
-                    AppLogger.SettingsStore.SaveSettings(trialStats);
+                    AppLogger.LastScanStore.SaveSettings(trialStats);
                 }
                 catch (Exception ex)
                 {
@@ -46,7 +46,7 @@ namespace App.Dashboard
             try
             {
                 foundCount = 0;
-                trialStats = AppLogger.SettingsStore.GetTrialCleanStats();
+                trialStats = AppLogger.LastScanStore.GetTrialCleanStats();
                 if (ScanDataContext.Data != null)
                 {
                     // Filter before saving so that the file on disk and every count below use the
@@ -59,7 +59,7 @@ namespace App.Dashboard
                     foundCount += ScanDataContext.Data.Count(IsFoundResult);
                 }
 
-                settings = AppLogger.SettingsStore.LoadLastScanSettings();
+                settings = AppLogger.LastScanStore.LoadLastScanSettings();
                 if (settings.CleanStatus == cEnumsAll.eCleanStatus.CompletePending)
                 {
                     // foundCount is above zero only when Data was non-null, so Data can be
@@ -130,7 +130,7 @@ namespace App.Dashboard
                         // This is the total shown as errors. For example, 10 registry, 2 security,
                         // 300 junk, 20 privacy and 1 web give 333.
                         settings.TotalErrorCount = settings.RegCount + settings.SecCount + settings.GetJunkCount() + settings.GetPrivCount() + settings.WebSecCount;
-                        AppLogger.SettingsStore.SaveSettings(settings);
+                        AppLogger.LastScanStore.SaveSettings(settings);
                     }
                     else
                     {
@@ -195,7 +195,7 @@ namespace App.Dashboard
                         }
 
                         settings.TotalErrorCount = settings.RegCount + settings.SecCount + settings.GetJunkCount() + settings.GetPrivCount() + settings.WebSecCount;
-                        AppLogger.SettingsStore.SaveSettings(settings);
+                        AppLogger.LastScanStore.SaveSettings(settings);
                     }
                 }
 
@@ -226,7 +226,7 @@ namespace App.Dashboard
             {
                 if (useSavedSettings)
                 {
-                    settings = AppLogger.SettingsStore.LoadLastScanSettings();
+                    settings = AppLogger.LastScanStore.LoadLastScanSettings();
                     // The enum's default value is treated as "no status stored yet", so a fresh
                     // scan is recorded as pending.
                     if (settings.CleanStatus == default(cEnumsAll.eCleanStatus))
@@ -460,7 +460,7 @@ namespace App.Dashboard
                 {
                     ScanDataContext.Data.Clear();
                 }
-                status = AppLogger.SettingsStore.LoadLastScanSettings().CleanStatus;
+                status = AppLogger.LastScanStore.LoadLastScanSettings().CleanStatus;
                 if (status == cEnumsAll.eCleanStatus.CleanComplete || status == cEnumsAll.eCleanStatus.NoTracesFound)
                 {
                     return status;
@@ -570,7 +570,7 @@ namespace App.Dashboard
                     SaveLastScanResults(false, false, false);
                     ResetScanResults();
                     LoadLastScanResults();
-                    settings = AppLogger.SettingsStore.LoadLastScanSettings();
+                    settings = AppLogger.LastScanStore.LoadLastScanSettings();
                     UpdateSectionStates(false, true);
                     // A registered licence goes to Finish only when the stored status is
                     // CleanComplete, and to Overview otherwise.

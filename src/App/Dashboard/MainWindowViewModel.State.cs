@@ -619,7 +619,7 @@ namespace App.Dashboard
                 }
                 if (!AppLogger.IsActivated())
                 {
-                    AppLogger.Reminder.SetNextReminder(DateTime.Now.AddDays(7.0));
+                    AppLogger.Store.SetNextReminder(DateTime.Now.AddDays(7.0));
                 }
                 this.SetTimerInterval(ref this.progressTimer, "progresstime");
                 this.CloseSettingsIfVisible();

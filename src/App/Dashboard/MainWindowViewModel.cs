@@ -17,8 +17,8 @@ namespace App.Dashboard {
         /// </summary>
         private void ApplyStartupState(object b) {
             try {
-                if (AppContext.NagOrigin == 0) {
-                    AppContext.NagOrigin = ElraRo.Base.cEnumsAll.NagSource.From_MainWindow;
+                if (AppContext.CurrentNagSource == 0) {
+                    AppContext.CurrentNagSource = ElraRo.Base.cEnumsAll.NagSource.From_MainWindow;
                 }
                 switch (AppContext.CurrentLicense) {
                     case ElraRo.Base.cEnumsAll.LicenseType.Union_NotRegistered:
@@ -127,7 +127,7 @@ namespace App.Dashboard {
                         this.recommendWorker.RunWorkerAsync();
                     } else {
                         ControlExtensions.ActivateWindow("MainWindowWindow", true);
-                        MessageBoxService.Show(AppContext.GetAppTitle(), LocalizedStrings.GetLocalizedString("IDS_INTERNET_ERROR"), MessageButtons.OK, null);
+                        MessageBoxService.Show(AppContext.GetProductName(), LocalizedStrings.GetLocalizedString("IDS_INTERNET_ERROR"), MessageButtons.OK, null);
                     }
                 }
             } catch (Exception e) {
@@ -358,7 +358,7 @@ namespace App.Dashboard {
                             // web protection goes to the manual prompt; 7 total with 5 web
                             // protection shows the clean nag; 0 total with 0 web protection shows
                             // neither.
-                            if (AppContext.ScanData.GetTotals().TotalErrorCount > AppContext.GetCategoryErrorCount(ElraRo.Base.cEnumsAll.ScanCategories.WebProtection)) {
+                            if (AppContext.LastScanStore.GetTotals().TotalErrorCount > AppContext.GetCategoryErrorCount(ElraRo.Base.cEnumsAll.ScanCategories.WebProtection)) {
                                 CleanAction jdgDia = MessageBoxService.Show(CleanSteps.CleanNag, true, null);
                                 if (jdgDia == CleanAction.CleanNow) {
                                     this.CloseOpenSlider(true);
@@ -373,7 +373,7 @@ namespace App.Dashboard {
                                     this.cleanWorker.RunWorkerAsync(ElraRo.Base.cEnumsAll.ScanCategories.All);
                                 }
                             } else if (AppContext.GetCategoryErrorCount(ElraRo.Base.cEnumsAll.ScanCategories.WebProtection) > 0) {
-                                DialogChoice jdg = MessageBoxService.Show(AppContext.GetAppTitle(), LocalizedStrings.GetLocalizedString("IDS_MANUAL_REMOVE_MGS"), MessageButtons.YesNo, null);
+                                DialogChoice jdg = MessageBoxService.Show(AppContext.GetProductName(), LocalizedStrings.GetLocalizedString("IDS_MANUAL_REMOVE_MGS"), MessageButtons.YesNo, null);
                                 if (jdg == DialogChoice.Yes) {
                                     this.SectionClicked(ViewStates.ScanCategory.WebProtection, null);
                                 }
@@ -565,7 +565,7 @@ namespace App.Dashboard {
                     if (daySRemaingDia == CleanAction.CleanNow) {
                         try {
                             // Nothing left to clean, so the user returns to the overview.
-                            if (AppContext.ScanData.GetTotals().TotalErrorCount == 0) {
+                            if (AppContext.LastScanStore.GetTotals().TotalErrorCount == 0) {
                                 this.ChangeScreen(ElraRo.Base.cEnumsAll.WindowPage.Overview, ViewStates.ScanCategory.Overview, false, null, false);
                             }
                             if (AppContext.GetRemainingTrialDays() == 0) {

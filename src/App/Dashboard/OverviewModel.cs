@@ -86,7 +86,7 @@ namespace App.Dashboard
         public static OverviewModel GetOverviewModel(out bool isFixAllIssues)
         {
             OverviewModel model = new OverviewModel();
-            model.LastScanDetails = AppContext.om_cReadWriteDb.ReadIssuesCounts();
+            model.LastScanDetails = AppContext.LastScanStore.ReadIssuesCounts();
             isFixAllIssues = model.LastScanDetails.TotalErrorCount > 0 && model.LastScanDetails.TotalErrorCount == model.LastScanDetails.WebSecCount;
             return model;
         }

@@ -41,7 +41,7 @@ namespace App.Dashboard
             {
                 oOverviewModel = new OverviewModel();
                 bIsImgShield = false;
-                WebProtDescrption = AppContext.IsHigherOSOrWnSvr() ? LocalizedStrings.GetLocalizedString("IDS_WEB_PROTECTION_DECRIPTION") : LocalizedStrings.GetLocalizedString("IDS_WEB_PROTECTION_DECRIPTION_NEW");
+                WebProtDescrption = AppContext.IsChromeExtensionSupported() ? LocalizedStrings.GetLocalizedString("IDS_WEB_PROTECTION_DECRIPTION") : LocalizedStrings.GetLocalizedString("IDS_WEB_PROTECTION_DECRIPTION_NEW");
             }
             catch (Exception ex)
             {
@@ -164,7 +164,7 @@ namespace App.Dashboard
             try
             {
                 lastScanSettings = new cLastScanSettings();
-                lastScanSettings = AppContext.om_cReadWriteDb.ReadIssuesCounts();
+                lastScanSettings = AppContext.LastScanStore.ReadIssuesCounts();
                 if (lastScanSettings.SecCount == 0) { lastScanSettings.SecurityPercent = -1; }
                 if (lastScanSettings.RegCount == 0) { lastScanSettings.RegPercent = -1; }
                 if (lastScanSettings.JunkPrivCount == 0) { lastScanSettings.JunkPercent = -1; }
@@ -189,7 +189,7 @@ namespace App.Dashboard
                 this.IsFullPCScan = false;
                 this.bIsScanComplete = isScanFinished;
                 this.oOverviewModel.LastScanDetails = null;
-                this.oOverviewModel.LastScanDetails = AppContext.om_cReadWriteDb.ReadIssuesCounts();              
+                this.oOverviewModel.LastScanDetails = AppContext.LastScanStore.ReadIssuesCounts();              
                 this.oOverviewModel.EFinalLevel = this.oOverviewModel.LastScanDetails.CleanStatus == default(eCleanStatus) ? default(ScanStates.ScanLevel) : (ScanStates.ScanLevel)this.oOverviewModel.LastScanDetails.GetFinalLevel();
                 this.oOverviewModel.ScanCleanFinalLevel = (ScanStates.ScanCleanStage)this.oOverviewModel.LastScanDetails.GetScanCleanFinalLevel();
                 this.IsShowRescanNow = this.oOverviewModel.LastScanDetails.CleanStatus == eCleanStatus.CompletePending;
@@ -331,10 +331,10 @@ namespace App.Dashboard
             cTrialCleanStats trialCleanStats = null;
             try
             {
-                lastScanSettings = AppContext.om_cReadWriteDb.ReadIssuesCounts();
+                lastScanSettings = AppContext.LastScanStore.ReadIssuesCounts();
                 if (lastScanSettings.TotalTotalCount == 0 && AppContext.om_cRegDetails.GetRegistration().GetRegStatus() != eRegStats.Registered)
                 {
-                    trialCleanStats = AppContext.om_cReadWriteDb.ReadTrialCleanStats();
+                    trialCleanStats = AppContext.LastScanStore.ReadTrialCleanStats();
                     if (trialCleanStats.IsCleanDone())
                     {
                         if (trialCleanStats.GetTotalSize() > 0)
@@ -558,7 +558,7 @@ namespace App.Dashboard
             cLastScanSettings lastScanSettings = null;
             try
             {
-                lastScanSettings = AppContext.om_cReadWriteDb.ReadIssuesCounts();
+                lastScanSettings = AppContext.LastScanStore.ReadIssuesCounts();
                 Action<int> action = delegate (int errorCount)
                 {
                     base.OnSetCurrentView(sender, null);
@@ -613,7 +613,7 @@ namespace App.Dashboard
             cLastScanSettings lastScanSettings = null;
             try
             {
-                lastScanSettings = AppContext.om_cReadWriteDb.ReadIssuesCounts();
+                lastScanSettings = AppContext.LastScanStore.ReadIssuesCounts();
                 Action<int> action = delegate (int errorCount)
                 {
                     base.OnSetCurrentView(sender, null);
@@ -667,7 +667,7 @@ namespace App.Dashboard
         {
             try
             {
-                if (parameter is ViewStates.ScanCategory && AppContext.om_cReadWriteDb.ReadIssuesCounts().TotalErrorCount > 0)
+                if (parameter is ViewStates.ScanCategory && AppContext.LastScanStore.ReadIssuesCounts().TotalErrorCount > 0)
                 {
                     base.OnSetCurrentView(parameter, null);
                 }
@@ -682,9 +682,9 @@ namespace App.Dashboard
         {
             try
             {
-                if (AppContext.enFrom == default(NagSource))
+                if (AppContext.CurrentNagSource == default(NagSource))
                 {
-                    AppContext.enFrom = NagSource.From_OverviewUpgardeNow;
+                    AppContext.CurrentNagSource = NagSource.From_OverviewUpgardeNow;
                 }
                 this.BuyNowCommand.Execute(null);
             }
@@ -696,7 +696,7 @@ namespace App.Dashboard
 
         private void GotoLastScanTab(object sender)
         {
-            if (AppContext.om_cReadWriteDb.ReadIssuesCounts().TotalErrorCount > 0)
+            if (AppContext.LastScanStore.ReadIssuesCounts().TotalErrorCount > 0)
             {
                 base.OnSetCurrentView(WindowPage.ScanResult, null);
             }

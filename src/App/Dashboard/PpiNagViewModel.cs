@@ -20,7 +20,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.objLogger.LogTheError("WindowPPINagViewModel|WindowPPINagViewModel()|", ex);
+                AppContext.Log.LogTheError("WindowPPINagViewModel|WindowPPINagViewModel()|", ex);
             }
         }
         #endregion
@@ -387,7 +387,7 @@ namespace App.Dashboard
         {
             try
             {
-                AppContext.ecmStatusType = cEnumsAll.NagSource.From_CenterPPINag;
+                AppContext.CurrentNagSource = cEnumsAll.NagSource.From_CenterPPINag;
                 ControlExtensions.CloseWindow(((FrameworkElement)ControlExtensions.GetView(this)).Name);
                 ControlExtensions.ShowStatus();
                 if (IsOnlyWebSecCount == true)
@@ -404,7 +404,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.objLogger.LogTheError("WindowPPINagViewModel|StartScan|", ex);
+                AppContext.Log.LogTheError("WindowPPINagViewModel|StartScan|", ex);
             }
         }
 
@@ -466,7 +466,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.objLogger.LogTheError("WindowPPINagViewModel|SetLastScanStatus()|", ex);
+                AppContext.Log.LogTheError("WindowPPINagViewModel|SetLastScanStatus()|", ex);
             }
 
         }

@@ -38,7 +38,7 @@ namespace App.Dashboard
             {
                 oScanResultModel = new ScanResultModel();
                 bIsImgShield = false;
-                WebProtDescrption = AppContext.IsClassicMode() ?
+                WebProtDescrption = AppContext.IsChromeExtensionSupported() ?
                                         LocalizedStrings.GetLocalizedString("IDS_WEB_PROTECTION_DECRIPTION") :
                                         LocalizedStrings.GetLocalizedString("IDS_WEB_PROTECTION_DECRIPTION_NEW");
             }
@@ -145,11 +145,11 @@ namespace App.Dashboard
             cLastScanSettings oLastScanSettings = null;
             try
             {
-                oLastScanSettings = AppContext.OptimizeModel.GetLastScanSettings();
+                oLastScanSettings = AppContext.LastScanStore.GetLastScanSettings();
 
                 if (oLastScanSettings.TotalTotalCount > 0)
                 {
-                    AppContext.ScanFrom = (AppContext.ScanFrom == cEnumsAll.NagSource.Unknown) ? cEnumsAll.NagSource.From_ResultWindow : AppContext.ScanFrom;
+                    AppContext.CurrentNagSource = (AppContext.CurrentNagSource == cEnumsAll.NagSource.Unknown) ? cEnumsAll.NagSource.From_ResultWindow : AppContext.CurrentNagSource;
 
                     if (AppContext.RegManager.GetRegModel().GetRegStat() == eRegStats.Registered)
                     {
@@ -242,7 +242,7 @@ namespace App.Dashboard
 
                 if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
-                    AppContext.XmlFunctions.SaveLogDetails(oLogList, dialog.FileName, true);
+                    AppContext.Serializer.SaveLogDetails(oLogList, dialog.FileName, true);
                 }
             }
             catch (Exception ex)
@@ -428,7 +428,7 @@ namespace App.Dashboard
             try
             {
                 SliderResult = null;
-                if (AppContext.OptimizeModel.GetLastScanSettings().TotalErrorCount <= 0)
+                if (AppContext.LastScanStore.GetLastScanSettings().TotalErrorCount <= 0)
                 {
                     Navigate(cEnumsAll.WindowPage.Overview, null);
                 }
@@ -496,7 +496,7 @@ namespace App.Dashboard
             {
                 if (AppContext.IsFullVersion)
                 {
-                    if (AppContext.OptimizeModel.GetLastScanSettings().TotalErrorCount > 0)
+                    if (AppContext.LastScanStore.GetLastScanSettings().TotalErrorCount > 0)
                     {
                         if (!sliderModel.IsProblemFound)
                         {
@@ -549,7 +549,7 @@ namespace App.Dashboard
             context.settingsSnapshot = null;
             try
             {
-                context.settingsSnapshot = AppContext.OptimizeModel.GetLastScanSettings();
+                context.settingsSnapshot = AppContext.LastScanStore.GetLastScanSettings();
 
                 DispatcherHelper.BeginInvoke(Application.Current.Dispatcher, new Action(context.RefreshScanStatus));
 
@@ -613,7 +613,7 @@ namespace App.Dashboard
 
             try
             {
-                oLastScanSettings = AppContext.OptimizeModel.GetLastScanSettings();
+                oLastScanSettings = AppContext.LastScanStore.GetLastScanSettings();
 
                 oScanResultModel.EFinalLevel = (ScanStates.ScanLevel)(oLastScanSettings.TotalErrorCount > 0 ?
                                                         oLastScanSettings.GetProblemLevel() :

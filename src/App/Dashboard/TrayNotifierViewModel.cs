@@ -34,14 +34,14 @@ namespace App.Dashboard
                 // The theme follows the Windows app theme at construction time and is not re-read
                 // later.
                 SetThemeColor(AppContext.IsWinThemeBlack() == true ? ThemeKind.Dark : ThemeKind.Light);
-                Heading = String.Format(LocalizedStrings.GetLocalizedString("IDS_APP_FOR_WIN"), AppContext.oLog.GetProductSmallName());
+                Heading = String.Format(LocalizedStrings.GetLocalizedString("IDS_APP_FOR_WIN"), AppContext.WinInfo.GetProductSmallName());
 
                 // This text is shown until the first TimerElaspedEvent tick overwrites TimeLeft.
                 TimeLeft = "00:59:59";
             }
             catch (Exception ex)
             {
-                AppContext.objLogger.LogTheError("WindowTrayNotifierNewViewModel|WindowTrayNotifierNewViewModel|", ex);
+                AppContext.Log.LogTheError("WindowTrayNotifierNewViewModel|WindowTrayNotifierNewViewModel|", ex);
             }
         }
         #endregion
@@ -252,13 +252,13 @@ namespace App.Dashboard
                 CloseThis(parameter);
                 if (IsDiscountNag == true)
                 {
-                    AppContext.ecmStatusType = cEnumsAll.NagSource.From_TrayNotifierDiscountNag;
+                    AppContext.CurrentNagSource = cEnumsAll.NagSource.From_TrayNotifierDiscountNag;
                     MainApplication.activationSource = compleTrayType;
                     PurchaseLauncher.LaunchPurchase("", MainApplication.activationSource, ActionSource.Unknown, ActionOptions.None);
                 }
                 else
                 {
-                    AppContext.ecmStatusType = cEnumsAll.NagSource.From_TrayNotifierUpgraded;
+                    AppContext.CurrentNagSource = cEnumsAll.NagSource.From_TrayNotifierUpgraded;
                     if (IsCleanNag == false)
                     {
                         // The main window's data is reset on the UI dispatcher before the purchase
@@ -277,7 +277,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.objLogger.LogTheError("WindowTrayNotifierNewViewModel|AcceptClicked|", ex);
+                AppContext.Log.LogTheError("WindowTrayNotifierNewViewModel|AcceptClicked|", ex);
             }
 
         }
@@ -293,13 +293,13 @@ namespace App.Dashboard
                 CloseThis(parameter);
                 if (IsDiscountNag == true)
                 {
-                    AppContext.ecmStatusType = cEnumsAll.NagSource.From_TrayNotifierDiscountNag;
+                    AppContext.CurrentNagSource = cEnumsAll.NagSource.From_TrayNotifierDiscountNag;
                     MainApplication.activationSource = compleTrayType;
                     PurchaseLauncher.LaunchPurchase("", MainApplication.activationSource, ActionSource.Unknown, ActionOptions.None);
                 }
                 else if (IsCleanNag == false)
                 {
-                    AppContext.ecmStatusType = cEnumsAll.NagSource.From_TrayNotifierUpgraded;
+                    AppContext.CurrentNagSource = cEnumsAll.NagSource.From_TrayNotifierUpgraded;
                     Application.Current.Dispatcher.DoInvokeAction(delegate
                     {
                         ((MainWindowViewModel)MainApplication.StartupWindow.DataContext).ResetData();
@@ -312,7 +312,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.objLogger.LogTheError("WindowTrayNotifierNewViewModel|AcceptClicked|", ex);
+                AppContext.Log.LogTheError("WindowTrayNotifierNewViewModel|AcceptClicked|", ex);
             }
 
         }
@@ -337,7 +337,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.objLogger.LogTheError("WindowTrayNotifierNewViewModel|CloseThis|", ex);
+                AppContext.Log.LogTheError("WindowTrayNotifierNewViewModel|CloseThis|", ex);
             }
 
         }
@@ -442,7 +442,7 @@ namespace App.Dashboard
                     }
                     catch (Exception ex)
                     {
-                        AppContext.objLogger.LogTheError("WindowTrayNotifierNewViewModel|ResetData|TrialCleanStats|", ex);
+                        AppContext.Log.LogTheError("WindowTrayNotifierNewViewModel|ResetData|TrialCleanStats|", ex);
                     }
 
                 }
@@ -463,7 +463,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.objLogger.LogTheError("WindowTrayNotifierNewViewModel|ResetData|", ex);
+                AppContext.Log.LogTheError("WindowTrayNotifierNewViewModel|ResetData|", ex);
             }
         }
 
@@ -479,7 +479,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.objLogger.LogTheError("WindowTrayNotifierNewViewModel|oCountdownTimer_CloseThis|", ex);
+                AppContext.Log.LogTheError("WindowTrayNotifierNewViewModel|oCountdownTimer_CloseThis|", ex);
             }
 
         }
@@ -496,7 +496,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.objLogger.LogTheError("WindowTrayNotifierNewViewModel|ResetCoundownTime|", ex);
+                AppContext.Log.LogTheError("WindowTrayNotifierNewViewModel|ResetCoundownTime|", ex);
             }
 
         }
@@ -553,7 +553,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.objLogger.LogTheError("WindowTrayNotifierNewViewModel|SetThemeColor|", ex);
+                AppContext.Log.LogTheError("WindowTrayNotifierNewViewModel|SetThemeColor|", ex);
             }
         }
         #endregion

@@ -273,7 +273,7 @@ namespace App.Dashboard {
                                     case ePathType.Folder:
                                         // For a folder, FileDetails holds a serialized list of
                                         // file paths, and each one gets its own row.
-                                        var privacyFiles = AppContext.XmlHelper.Deserialize<string>(scanResult.PrivacyFoundItem.FileDetails).ToList();
+                                        var privacyFiles = AppContext.Serializer.Deserialize<string>(scanResult.PrivacyFoundItem.FileDetails).ToList();
                                         privacyFiles.ForEach(context.ShowPrivacyItem);
                                         break;
                                 }
@@ -292,7 +292,7 @@ namespace App.Dashboard {
                                         Application.Current.Dispatcher.Invoke(DispatcherPriority.Background , new Action(context.ShowJunkItem));
                                         break;
                                     case ePathType.Folder:
-                                        var junkFiles = AppContext.XmlHelper.Deserialize<string>(scanResult.JunkFoundItem.FileDetails).ToList();
+                                        var junkFiles = AppContext.Serializer.Deserialize<string>(scanResult.JunkFoundItem.FileDetails).ToList();
                                         junkFiles.ForEach(context.ShowJunkItem);
                                         break;
                                 }
@@ -396,7 +396,7 @@ namespace App.Dashboard {
                         // System findings are excluded by registry key; the others go through the
                         // privacy log updater.
                         if (scanResultDi.secScanType != ElraRo.SecBase.eSecScanType.Registry) {
-                            AppContext.PrivacyLogUpdater.AddExclusion(scanResultF);
+                            AppContext.Exclusions.AddExclusion(scanResultF);
                         } else {
                             var objEx = new ExclusionItem();
                             objEx.RegHive = scanResultDi.Root;
@@ -405,7 +405,7 @@ namespace App.Dashboard {
                             objEx.RegKey = scanResultDi.Key.ToLower();
                             objEx.isManual = true;
                             objEx.ExclusionType = eExclusionType.KeyContains;
-                            AppContext.RegistryExclusions.Add(objEx);
+                            AppContext.Exclusions.Add(objEx);
                         }
 
                         if (this.CurrentSelection == eSuperSections.DiskSpeedup) {
@@ -434,12 +434,12 @@ namespace App.Dashboard {
                 objFileDialog.Filter = "XML file (.xml)|*.xml";
                 // Default name is the app name plus "_Log.xml", e.g. "Tool_Log.xml" when the app
                 // name is "Tool".
-                objFileDialog.FileName = String.Format("{0}_Log.xml" , AppContext.GetAppName());
+                objFileDialog.FileName = String.Format("{0}_Log.xml" , AppContext.GetProductName());
                 objFileDialog.DefaultExt = ".xml";
                 objFileDialog.OverwritePrompt = true;
                 objFileDialog.InitialDirectory = Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop);
                 if (objFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK) {
-                    AppContext.XmlHelper.SerializeToFile(scanResults , objFileDialog.FileName , true);
+                    AppContext.Serializer.SerializeToFile(scanResults , objFileDialog.FileName , true);
                 }
                 objFileDialog.Dispose();
             } catch (Exception exc) {
@@ -463,7 +463,7 @@ namespace App.Dashboard {
                     if (scanResult.SubCategory == eSubTypes.Sec_Startup && scanResult.StartupType == StartupManager.eStartupType.Registry32View) {
                         if (ps32.SetLastKey(keyValue)) {
                             var regeditPath = System.IO.Path.Combine(SizeFormatter.GetSpecialFolder(cEnumsAll.FolderType.SystemX86) , "regedit.exe");
-                            AppContext.ProcessManager.Execute(regeditPath , "" , false , true , false);
+                            AppContext.Utilities.Execute(regeditPath , "" , false , true , false);
                         }
                     } else if (ps32.SetLastKey(keyValue)) {
                         ps32.OpenWithShell("regedit" , cRegMainLight.OpenMode.e_Reg_Default_OpenKeyDisp);

@@ -59,7 +59,7 @@ namespace App.Dashboard
                     }
                 }
                 owner.EFinalColorLevel = owner.GetFinalStatus(results);
-                owner.LastScanSettings = AppContext.Database.GetScanSummary();
+                owner.LastScanSettings = AppContext.LastScanStore.GetScanSummary();
                 owner.EFinalLevel = (ScanStates.ScanLevel)(owner.LastScanSettings.WebSecCount > 0 ? owner.LastScanSettings.WebPercent : -1);
             }
         }

@@ -82,7 +82,7 @@ namespace App.Dashboard
         {
             try
             {
-                if (AppContext.Database.GetScanSummary().WebSecCount > 0)
+                if (AppContext.LastScanStore.GetScanSummary().WebSecCount > 0)
                 {
                     this.SetWebResultScreen(null);
                     return;
@@ -96,7 +96,7 @@ namespace App.Dashboard
                 }
 
                 System.Collections.Generic.List<ElraRo.Base.Scan_Type_Results> list;
-                list = AppContext.Database.GetScanTypeResults();
+                list = AppContext.LastScanStore.GetScanTypeResults();
                 if (System.Linq.Enumerable.Count(list, IsWebProtectionSelected) > 0)
                 {
                     this.RefreshWebResults(null);
@@ -198,13 +198,13 @@ namespace App.Dashboard
                 switch ((ElraRo.WebBase.eBrowserType)System.Enum.Parse(typeof(ElraRo.WebBase.eBrowserType), obj.ToString()))
                 {
                     case ElraRo.WebBase.eBrowserType.InternetExplorer:
-                        AppContext.ProcessLauncher.Start("iexplore.exe", "", false, true, true);
+                        AppContext.Utilities.Start("iexplore.exe", "", false, true, true);
                         break;
                     case ElraRo.WebBase.eBrowserType.Firefox:
-                        AppContext.ProcessLauncher.Start("firefox.exe", "about:addons", false, true, true);
+                        AppContext.Utilities.Start("firefox.exe", "about:addons", false, true, true);
                         break;
                     case ElraRo.WebBase.eBrowserType.GoogleChrome:
-                        AppContext.ProcessLauncher.Start("chrome.exe", "", false, true, true);
+                        AppContext.Utilities.Start("chrome.exe", "", false, true, true);
                         break;
                     default:
                         return;

@@ -30,7 +30,7 @@ namespace App.Dashboard
 
             catch (Exception ex)
             {
-                AppContext.objLogger.LogTheError("WindowTrayJunkPrivacy|WindowTraySecutiry|", ex);
+                AppContext.Log.LogTheError("WindowTrayJunkPrivacy|WindowTraySecutiry|", ex);
             }
         }
         #endregion
@@ -49,7 +49,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.objLogger.LogTheError("WindowTrayJunkPrivacy|MainWindow_Loaded|", ex);
+                AppContext.Log.LogTheError("WindowTrayJunkPrivacy|MainWindow_Loaded|", ex);
             }
         }
 
@@ -63,7 +63,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.objLogger.LogTheError("WindowTrayJunkPrivacy|Window_SourceInitialized|", ex);
+                AppContext.Log.LogTheError("WindowTrayJunkPrivacy|Window_SourceInitialized|", ex);
             }
         }
 
@@ -92,7 +92,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.objLogger.LogTheError("WindowTrayJunkPrivacy|WindowProc|", ex);
+                AppContext.Log.LogTheError("WindowTrayJunkPrivacy|WindowProc|", ex);
             }
             return IntPtr.Zero;
         }

@@ -16,7 +16,7 @@ namespace App.Dashboard
 
         public static DialogChoice Show(Window owner, string text, MessageButtons buttons, object param)
         {
-            return Show(owner, global::AppContext.GetAppTitle(), text, buttons);
+            return Show(owner, global::AppContext.GetProductName(), text, buttons);
         }
 
         public static DialogChoice fbz(string title, string text, MessageButtons buttons, object owner)
