@@ -58,11 +58,6 @@ public sealed class AppLog
         Write(tag, ex);
     }
 
-    public void LogRunTime(string tag, Exception ex)
-    {
-        Write(tag, ex);
-    }
-
     public void Error(string tag, Exception ex)
     {
         Write(tag, ex);
@@ -74,11 +69,6 @@ public sealed class AppLog
     }
 
     public void WriteLog(string tag, Exception ex)
-    {
-        Write(tag, ex);
-    }
-
-    public void WindowsErrorReporting(string tag, Exception ex)
     {
         Write(tag, ex);
     }

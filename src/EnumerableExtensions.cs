@@ -11,16 +11,16 @@ using System.Text;
 public static class EnumerableExtensions
 {
     /// <summary>
-    /// Reads a date and time written by ToDateTimeString; DateTime.MinValue when the text is not one.
-    /// </summary>
-    /// <summary>
     /// The first count items.
     /// </summary>
-    public static IEnumerable<T> ie<T>(this IEnumerable<T> items, int count)
+    public static IEnumerable<T> TakeFirst<T>(this IEnumerable<T> items, int count)
     {
         return items.Take(count);
     }
 
+    /// <summary>
+    /// Reads a date and time written by ToDateTimeString; DateTime.MinValue when the text is not one.
+    /// </summary>
     public static DateTime ParseDateTime(string text)
     {
         DateTime value;

@@ -46,7 +46,7 @@ public sealed class AppTrackingUtils
             // The flag decides whether the appended query is URL-encoded. The first endpoint
             // carries its query inside an already-encoded "q" value, so the appended part must be
             // encoded to match.
-            Boolean IsHttps = true;
+            Boolean encodeQuery = true;
             switch (eventName)
             {
                 case OfferSlot.SliderFreeClean:
@@ -54,12 +54,12 @@ public sealed class AppTrackingUtils
                     strPyxl = "http://events.tracker.example/tracker.svc/trackOffersView/?q=pxl%3DWGF5325_WGF5207_WGF2680%26x-count%3D1%26";
                     break;
                 case OfferSlot.SliderUpgradeNow:
-                    IsHttps = false;
+                    encodeQuery = false;
                     strPyxl = "https://www.offers.example/inw/mtrack/?metd=trackWebOffersView&x-fetch=1&x-count=1&pxl=WGU5326_WGU5208_WGU2681&";
 
                     break;
                 case OfferSlot.SliderAfterCleanUpgradeNow:
-                    IsHttps = false;
+                    encodeQuery = false;
                     strPyxl = "https://www.offers.example/inw/mtrack/?metd=trackWebOffersAccepted&x-fetch=1&x-count=1&pxl=WGA5327_WGA5209_WGA2682&";
 
                     break;
@@ -76,7 +76,7 @@ public sealed class AppTrackingUtils
             if (!String.IsNullOrEmpty(strPyxl))
             {
 
-                FirePixelInWeb(strPyxl, IsHttps);
+                FirePixelInWeb(strPyxl, encodeQuery);
             }
         }
         catch (Exception ex)
@@ -89,7 +89,7 @@ public sealed class AppTrackingUtils
     /// Builds the full URL by taking the publisher query from the site URL and appending it to the
     /// base URL. The request runs on the thread pool, so the caller never waits for the network.
     /// </summary>
-    private void FirePixelInWeb(String strURL, bool IsHttps)
+    private void FirePixelInWeb(String strURL, bool encodeQuery)
     {
         try
         {
@@ -99,7 +99,7 @@ public sealed class AppTrackingUtils
             // "&pxl=" to "&offerpxl=" keeps the publisher value from clashing with the pxl already
             // in the base URL. For example, "?a=1&pxl=7" becomes "a=1&offerpxl=7".
             String pyXldata = uri.Query.Substring(1).Replace("&pxl=", "&offerpxl=");
-            if (IsHttps)
+            if (encodeQuery)
                 pyXldata = System.Web.HttpUtility.UrlEncode(pyXldata);
             String fullUrl = strURL + pyXldata;
 

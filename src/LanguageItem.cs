@@ -3,11 +3,11 @@
 /// </summary>
 public sealed class LanguageItem
 {
-    public int enum_Languages { get; set; }
+    public int LanguageId { get; set; }
 
     public string Lang { get; set; }
 
-    public string strLang { get; set; }
+    public string DisplayName { get; set; }
 
     public string GetCode()
     {

@@ -4,60 +4,60 @@
 /// </summary>
 public sealed class NagCounter
 {
-    private int _iCheckNotify;
-    private ElraRo.NagBase.eNagType _strCheckNotify;
-    private int _iCheckNotifyMax;
-    private int _intToIndefinitely;
-    private bool _bSearchTicker;
+    private int _level;
+    private ElraRo.NagBase.eNagType _kind;
+    private int _threshold;
+    private int _count;
+    private bool _enabled;
 
     public int GetLevel()
     {
-        return _iCheckNotify;
+        return _level;
     }
 
     public void SetLevel(int value)
     {
-        _iCheckNotify = value;
+        _level = value;
     }
 
     public ElraRo.NagBase.eNagType GetKind()
     {
-        return _strCheckNotify;
+        return _kind;
     }
 
     public void SetKind(ElraRo.NagBase.eNagType value)
     {
-        _strCheckNotify = value;
+        _kind = value;
     }
 
     public int GetThreshold()
     {
-        return _iCheckNotifyMax;
+        return _threshold;
     }
 
     public void SetThreshold(int value)
     {
-        _iCheckNotifyMax = value;
+        _threshold = value;
     }
 
     public int GetCount()
     {
-        return _intToIndefinitely;
+        return _count;
     }
 
     public void SetCount(int value)
     {
-        _intToIndefinitely = value;
+        _count = value;
     }
 
     public bool GetEnabled()
     {
-        return _bSearchTicker;
+        return _enabled;
     }
 
     public void SetEnabled(bool value)
     {
-        _bSearchTicker = value;
+        _enabled = value;
     }
 
     /// <summary>

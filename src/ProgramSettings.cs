@@ -61,7 +61,7 @@ public sealed class ProgramSettings
         get
         {
             ScanEntry entry = CurrentLanguage;
-            return new LanguageItem { enum_Languages = (int)entry.Language, Lang = entry.Signature, strLang = entry.FullName };
+            return new LanguageItem { LanguageId = (int)entry.Language, Lang = entry.Signature, DisplayName = entry.FullName };
         }
     }
 

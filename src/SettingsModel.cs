@@ -92,7 +92,7 @@ public sealed class SettingsModel : NotifyBase
         }
         catch (Exception ex)
         {
-            AppContext.Log.WindowsErrorReporting("SettingsModel|SettingsModel|", ex);
+            AppContext.Log.Write("SettingsModel|SettingsModel|", ex);
         }
         // A new list is created on each construction. Assigning it does not raise a change
         // notification, so bindings must read it after the constructor finishes.
@@ -103,9 +103,9 @@ public sealed class SettingsModel : NotifyBase
         {
             LangCollection.Add(new LanguageItem()
             {
-                enum_Languages = (int)lg.ActionType(),
+                LanguageId = (int)lg.ActionType(),
                 Lang = lg.Signature,
-                strLang = lg.FullName,
+                DisplayName = lg.FullName,
             });
             return true;
         });
@@ -575,7 +575,7 @@ public sealed class SettingsModel : NotifyBase
         catch (Exception ex)
         {
             // The error is reported and swallowed, so the constructor's own catch does not see it.
-            AppContext.Log.WindowsErrorReporting("SettingsModel|LoadLanguageStrings|", ex);
+            AppContext.Log.Write("SettingsModel|LoadLanguageStrings|", ex);
         }
     }
 }

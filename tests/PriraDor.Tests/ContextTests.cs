@@ -69,7 +69,7 @@ public sealed class ContextTests : IDisposable
         SettingsModel model = new SettingsModel();
 
         LanguageItem english = model.LangCollection.Single(l => l.Lang == "en");
-        Assert.Equal((int)cEnumsAll.Language.English, english.enum_Languages);
+        Assert.Equal((int)cEnumsAll.Language.English, english.LanguageId);
         Assert.Equal("en", AppLogger.Settings.Language.GetCode());
         Assert.Equal(cEnumsAll.Language.English, AppLogger.Settings.CurrentLanguage.ActionType());
     }

@@ -605,8 +605,8 @@ namespace App.Dashboard
 						else if (AppContext.ScanPaths != null)
 						{
 							// When a path source exists, the stored path is the first part of its
-							// list (as selected by ie(10)), joined with CRLF.
-							saveLastResult.Path = string.Join("\r\n", AppContext.ScanPaths.GetPaths().ie(10).ToArray<string>());
+							// list (as selected by TakeFirst(10)), joined with CRLF.
+							saveLastResult.Path = string.Join("\r\n", AppContext.ScanPaths.GetPaths().TakeFirst(10).ToArray<string>());
 						}
 						else
 						{

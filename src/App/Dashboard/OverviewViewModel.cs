@@ -45,7 +45,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.LogRunTime("OverviewViewModel|OverviewViewModel|", ex);
+                AppContext.Logger.Write("OverviewViewModel|OverviewViewModel|", ex);
             }
         }
         #endregion
@@ -172,7 +172,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.LogRunTime("OverviewViewModel|GetLastSetting", ex);
+                AppContext.Logger.Write("OverviewViewModel|GetLastSetting", ex);
             }
             return lastScanSettings;
         }
@@ -312,7 +312,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.LogRunTime("OverviewViewModel|SetStatusScreen", ex);
+                AppContext.Logger.Write("OverviewViewModel|SetStatusScreen", ex);
             }
         }
 
@@ -346,7 +346,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.LogRunTime("OverviewViewModel|IsTrialCleanCompleted", ex);
+                AppContext.Logger.Write("OverviewViewModel|IsTrialCleanCompleted", ex);
             }
             finally
             {
@@ -403,7 +403,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.LogRunTime("OverviewViewModel|GetResultTitleText", ex);
+                AppContext.Logger.Write("OverviewViewModel|GetResultTitleText", ex);
             }
             return sResultTitle;
         }
@@ -416,7 +416,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.LogRunTime("CustomToolTipViewModel|MouseHoverOnMalware|", ex);
+                AppContext.Logger.Write("CustomToolTipViewModel|MouseHoverOnMalware|", ex);
             }
         }
 
@@ -428,7 +428,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.LogRunTime("CustomToolTipViewModel|MouseHoverOnDisk|", ex);
+                AppContext.Logger.Write("CustomToolTipViewModel|MouseHoverOnDisk|", ex);
             }
         }
 
@@ -440,7 +440,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.LogRunTime("CustomToolTipViewModel|MouseHoverOnSystem|", ex);
+                AppContext.Logger.Write("CustomToolTipViewModel|MouseHoverOnSystem|", ex);
             }
         }
 
@@ -452,7 +452,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.LogRunTime("CustomToolTipViewModel|MouseHoverOnSystem|", ex);
+                AppContext.Logger.Write("CustomToolTipViewModel|MouseHoverOnSystem|", ex);
             }
         }
 
@@ -494,7 +494,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.LogRunTime("CustomToolTipViewModel|ToolTipButton|", ex);
+                AppContext.Logger.Write("CustomToolTipViewModel|ToolTipButton|", ex);
             }
         }
 
@@ -532,7 +532,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.LogRunTime("CustomToolTipViewModel|ToolTipButton|", ex);
+                AppContext.Logger.Write("CustomToolTipViewModel|ToolTipButton|", ex);
             }
         }
 
@@ -544,7 +544,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.LogRunTime("OverviewViewModel|Finish", ex);
+                AppContext.Logger.Write("OverviewViewModel|Finish", ex);
             }
         }
 
@@ -600,7 +600,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.LogRunTime("OverviewViewModel|CircleClick", ex);
+                AppContext.Logger.Write("OverviewViewModel|CircleClick", ex);
             }
             finally
             {
@@ -655,7 +655,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.LogRunTime("OverviewViewModel|CircleClick", ex);
+                AppContext.Logger.Write("OverviewViewModel|CircleClick", ex);
             }
             finally
             {
@@ -674,7 +674,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.LogRunTime("OverviewViewModel|CleanNow", ex);
+                AppContext.Logger.Write("OverviewViewModel|CleanNow", ex);
             }
         }
 
@@ -690,7 +690,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.LogRunTime("OverviewViewModel| UpgradeNow", ex);
+                AppContext.Logger.Write("OverviewViewModel| UpgradeNow", ex);
             }
         }
 
