@@ -2,9 +2,9 @@ using System;
 using System.IO;
 
 /// <summary>
-/// The program's one logger. Every logger name of AppContext and AppLogger (Log, Logger) holds
-/// this one instance; every method writes through Write, which appends
-/// "time | tag | message | exception" lines to AppContext.LogFilePath() through RegistryLogWriter.
+/// The program's one logger, AppContext.Log (also AppLogger.Log); every method writes through Write,
+/// which appends "time | tag | message | exception" lines to AppContext.LogFilePath() through
+/// RegistryLogWriter.
 /// </summary>
 public sealed class AppLog
 {

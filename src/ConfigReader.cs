@@ -22,7 +22,7 @@ public sealed class ConfigReader
         }
         catch (Exception ex)
         {
-            AppContext.Logger.WriteEvent("ConfigReader|GetFileContent|" + url, ex);
+            AppContext.Log.WriteEvent("ConfigReader|GetFileContent|" + url, ex);
             return false;
         }
     }

@@ -72,7 +72,7 @@ public sealed class AppTrackingUtils
 
             }
 
-            AppContext.Logger.WriteEvent("StartAppButtonTracking: {0}", eventName.ToString());
+            AppContext.Log.WriteEvent("StartAppButtonTracking: {0}", eventName.ToString());
             if (!String.IsNullOrEmpty(strPyxl))
             {
 
@@ -81,7 +81,7 @@ public sealed class AppTrackingUtils
         }
         catch (Exception ex)
         {
-            AppContext.Logger.WriteEvent("cAppTrackingUtils|StartAppTracking|", ex);
+            AppContext.Log.WriteEvent("cAppTrackingUtils|StartAppTracking|", ex);
         }
     }
 
@@ -109,20 +109,20 @@ public sealed class AppTrackingUtils
             {
                 try
                 {
-                    AppContext.Logger.WriteEvent("GetHtmlCodeFromWebPage| Start " + fullUrl);
+                    AppContext.Log.WriteEvent("GetHtmlCodeFromWebPage| Start " + fullUrl);
                     AppContext.GetHtmlCodeFromWebPage(fullUrl, false);
-                    AppContext.Logger.WriteEvent("GetHtmlCodeFromWebPage| End");
+                    AppContext.Log.WriteEvent("GetHtmlCodeFromWebPage| End");
 
                 }
                 catch (Exception ex)
                 {
-                    AppContext.Logger.WriteEvent("cAppTrackingUtils|FirePixelInWeb|ThreadStart", ex);
+                    AppContext.Log.WriteEvent("cAppTrackingUtils|FirePixelInWeb|ThreadStart", ex);
                 }
             }));
         }
         catch (System.Exception ex)
         {
-            AppContext.Logger.WriteEvent("cAppTrackingUtils|FirePixelInWeb|", ex);
+            AppContext.Log.WriteEvent("cAppTrackingUtils|FirePixelInWeb|", ex);
         }
     }
 }

@@ -59,7 +59,7 @@ internal DateTime GetLastRebootTime()
         catch (Exception e)
         {
             //log  error
-            AppContext.Logger.LogError("cSystemStartTime|GetLastRebootTime", e);
+            AppContext.Log.LogError("cSystemStartTime|GetLastRebootTime", e);
         }
 
         return retVal;

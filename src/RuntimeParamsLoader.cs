@@ -21,10 +21,10 @@ public sealed class RuntimeParamsLoader
         {
             String strCountryCode = string.Empty;
             strCountryCode = AppContext.GetRegistryValue<string>("cd", string.Empty);
-            AppContext.Logger.WriteEvent("Country Code is {0}", strCountryCode);
+            AppContext.Log.WriteEvent("Country Code is {0}", strCountryCode);
             if (String.IsNullOrEmpty(strCountryCode))
             {
-                AppContext.Logger.WriteEvent("Read Country Code");
+                AppContext.Log.WriteEvent("Read Country Code");
                 // need to get country code
                 const string DefaultCountry = "us";
                 if (_configReader.GetFileContent(AppContext.GetCountryCodeUrl(), out strCountryCode))
@@ -36,11 +36,11 @@ public sealed class RuntimeParamsLoader
                     // The fetched value is written before it is checked, so an invalid code is
                     // briefly stored until the fallback below overwrites it.
                     AppContext.SetRegistryValue<string>("cd", strCountryCode, RegistryValueKind.String);
-                    AppContext.Logger.WriteEvent("SetCountryCodeAndPhoneFromWeb| country code from web {0}", strCountryCode);
+                    AppContext.Log.WriteEvent("SetCountryCodeAndPhoneFromWeb| country code from web {0}", strCountryCode);
 
                     if (strCountryCode.Length > 4 || String.IsNullOrEmpty(strCountryCode))
                     {
-                        AppContext.Logger.WriteEvent("SetCountryCodeAndPhoneFromWeb| somef thing wrong invalid country code {0}", strCountryCode);
+                        AppContext.Log.WriteEvent("SetCountryCodeAndPhoneFromWeb| somef thing wrong invalid country code {0}", strCountryCode);
                         strCountryCode = DefaultCountry;
                         AppContext.SetRegistryValue<string>("cd", strCountryCode, RegistryValueKind.String);
                     }
@@ -49,7 +49,7 @@ public sealed class RuntimeParamsLoader
                 }
                 else
                 {
-                    AppContext.Logger.WriteEvent("SetCountryCodeAndPhoneFromWeb| unable to fetch country code from web");
+                    AppContext.Log.WriteEvent("SetCountryCodeAndPhoneFromWeb| unable to fetch country code from web");
                     strCountryCode = DefaultCountry;
                     AppContext.SetRegistryValue<string>("cd", strCountryCode, RegistryValueKind.String);
 
@@ -73,7 +73,7 @@ public sealed class RuntimeParamsLoader
         }
         catch (Exception ex)
         {
-            AppContext.Logger.WriteEvent("SetCountryCodeAndPhoneFromWeb", ex);
+            AppContext.Log.WriteEvent("SetCountryCodeAndPhoneFromWeb", ex);
         }
     }
 
@@ -112,7 +112,7 @@ public sealed class RuntimeParamsLoader
 
                     if (!_configReader.GetFileContent(strURL, out strSalesWebIpData))
                     {
-                        AppContext.Logger.WriteEvent("DownloadAllRuntimeParams()|no params found for downloading.. " + strURL);
+                        AppContext.Log.WriteEvent("DownloadAllRuntimeParams()|no params found for downloading.. " + strURL);
                         // This return still runs the finally block. Because bFetchWasSuccessful is
                         // still false, the defaults are written.
                         return;
@@ -121,7 +121,7 @@ public sealed class RuntimeParamsLoader
                     bFetchWasSuccessful = true;
                     // The raw response is saved to the debug params file so that the section
                     // reader, which only reads from a path, can parse it.
-                    AppContext.Logger.WriteLogLine(strSalesWebIpData, AppContext.GetDebugServerParamsPath(), false);
+                    AppContext.Log.WriteLogLine(strSalesWebIpData, AppContext.GetDebugServerParamsPath(), false);
                     ParamSectionReader sectionReader = new ParamSectionReader(AppContext.GetDebugServerParamsPath());
                     // IEnumerable.ToDictionary() won't work because some keys may appear twice.
                     // Write own logic to find section info. Compress to one single section.
@@ -142,7 +142,7 @@ public sealed class RuntimeParamsLoader
                         }
                         catch (Exception exIns)
                         {
-                            AppContext.Logger.WriteEvent("DownloadAllRuntimeParams()|inner ex : section : " + section, exIns);
+                            AppContext.Log.WriteEvent("DownloadAllRuntimeParams()|inner ex : section : " + section, exIns);
                         }
                     }
 
@@ -276,13 +276,13 @@ public sealed class RuntimeParamsLoader
             }
             catch (Exception ex1)
             {
-                AppContext.Logger.WriteEvent(@"DownloadAllRuntimeParams inside trying to download ip page ", ex1);
+                AppContext.Log.WriteEvent(@"DownloadAllRuntimeParams inside trying to download ip page ", ex1);
             }
             #endregion
         }
         catch (Exception ex)
         {
-            AppContext.Logger.WriteEvent(@"DownloadAllRuntimeParams", ex);
+            AppContext.Log.WriteEvent(@"DownloadAllRuntimeParams", ex);
         }
         finally
         {
@@ -316,7 +316,7 @@ public sealed class RuntimeParamsLoader
             }
             catch (Exception exxx)
             {
-                AppContext.Logger.WriteEvent("unable to write ip and date", exxx);
+                AppContext.Log.WriteEvent("unable to write ip and date", exxx);
             }
         }
     }

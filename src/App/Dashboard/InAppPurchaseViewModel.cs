@@ -87,7 +87,7 @@ namespace App.Dashboard
       }
       catch (Exception ex)
       {
-        AppContext.Logger.LogError("InAppPurchaseViewModel|FinishPlanViewModel|", ex);
+        AppContext.Log.LogError("InAppPurchaseViewModel|FinishPlanViewModel|", ex);
       }
     }
 
@@ -707,7 +707,7 @@ namespace App.Dashboard
       }
       catch (Exception ex)
       {
-        AppContext.Logger.LogError("InAppPurchaseViewModel|PremiumPlusGridClick|", ex);
+        AppContext.Log.LogError("InAppPurchaseViewModel|PremiumPlusGridClick|", ex);
       }
     }
 
@@ -722,7 +722,7 @@ namespace App.Dashboard
       }
       catch (Exception ex)
       {
-        AppContext.Logger.LogError("InAppPurchaseViewModel|PremiumGridClick|", ex);
+        AppContext.Log.LogError("InAppPurchaseViewModel|PremiumGridClick|", ex);
       }
     }
 
@@ -737,7 +737,7 @@ namespace App.Dashboard
       }
       catch (Exception ex)
       {
-        AppContext.Logger.LogError("InAppPurchaseViewModel|StandardGridClick|", ex);
+        AppContext.Log.LogError("InAppPurchaseViewModel|StandardGridClick|", ex);
       }
     }
 
@@ -752,7 +752,7 @@ namespace App.Dashboard
       }
       catch (Exception ex)
       {
-        AppContext.Logger.LogError("InAppPurchaseViewModel|BasicGridClick|", ex);
+        AppContext.Log.LogError("InAppPurchaseViewModel|BasicGridClick|", ex);
       }
     }
 
@@ -775,7 +775,7 @@ namespace App.Dashboard
       }
       catch (Exception ex)
       {
-        AppContext.Logger.LogError("InAppPurchaseViewModel|InstantActivate|", ex);
+        AppContext.Log.LogError("InAppPurchaseViewModel|InstantActivate|", ex);
       }
     }
 
@@ -808,7 +808,7 @@ namespace App.Dashboard
       }
       catch (Exception ex)
       {
-        AppContext.Logger.LogError("InAppPurchaseViewModel|BackToResult|", ex);
+        AppContext.Log.LogError("InAppPurchaseViewModel|BackToResult|", ex);
       }
       finally
       {
@@ -868,7 +868,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-              AppContext.Logger.LogError("InAppPurchaseViewModel|ResetPlanInfo| in split mcafee price|", ex);
+              AppContext.Log.LogError("InAppPurchaseViewModel|ResetPlanInfo| in split mcafee price|", ex);
             }
           }
           else
@@ -965,7 +965,7 @@ namespace App.Dashboard
       }
       catch (Exception ex)
       {
-        AppContext.Logger.LogError("InAppPurchaseViewModel|ResetData|", ex);
+        AppContext.Log.LogError("InAppPurchaseViewModel|ResetData|", ex);
       }
     }
 
@@ -1052,7 +1052,7 @@ namespace App.Dashboard
       }
       catch (Exception ex)
       {
-        AppContext.Logger.LogError("InAppPurchaseViewModel|SetTitleDescription|", ex);
+        AppContext.Log.LogError("InAppPurchaseViewModel|SetTitleDescription|", ex);
       }
     }
 
@@ -1184,7 +1184,7 @@ namespace App.Dashboard
       }
       catch (Exception ex)
       {
-        AppContext.Logger.LogError("InAppPurchaseViewModel|SetPlanDetails|", ex);
+        AppContext.Log.LogError("InAppPurchaseViewModel|SetPlanDetails|", ex);
       }
     }
 
@@ -1219,7 +1219,7 @@ namespace App.Dashboard
       }
       catch (Exception ex)
       {
-        AppContext.Logger.LogError("InAppPurchaseViewModel|FormatTopPrice|", ex);
+        AppContext.Log.LogError("InAppPurchaseViewModel|FormatTopPrice|", ex);
       }
 
       // The result is always non-null.
@@ -1255,7 +1255,7 @@ namespace App.Dashboard
       {
         // This logs under the FormatTopPrice tag, so errors from both formatters appear under the
         // same name in the log.
-        AppContext.Logger.LogError("InAppPurchaseViewModel|FormatTopPrice|", ex);
+        AppContext.Log.LogError("InAppPurchaseViewModel|FormatTopPrice|", ex);
       }
 
       return strReturn;
@@ -1292,7 +1292,7 @@ namespace App.Dashboard
       }
       catch (Exception ex)
       {
-        AppContext.Logger.LogError("InAppPurchaseViewModel|FormatBottomDiscountedPrice|", ex);
+        AppContext.Log.LogError("InAppPurchaseViewModel|FormatBottomDiscountedPrice|", ex);
       }
 
       return strReturn;

@@ -27,7 +27,7 @@ namespace App.Dashboard {
                 this.Description = "Recommended Install";
                 this.Decription2 = LocalizedStrings.GetLocalizedString("IDS_AGREE_TO_INSTALL_APP");
             } catch (Exception xcp) {
-                AppContext.Logger.Log("OfferAppDialogViewModel|OfferAppDialogViewModel|" , xcp);
+                AppContext.Log.Log("OfferAppDialogViewModel|OfferAppDialogViewModel|" , xcp);
             }
         }
 
@@ -88,7 +88,7 @@ namespace App.Dashboard {
                 // still see false.
                 this.IsAccepted = true;
             } catch (Exception xcp) {
-                AppContext.Logger.Log("OfferAppDialogViewModel|ClickedInstalled|" , xcp);
+                AppContext.Log.Log("OfferAppDialogViewModel|ClickedInstalled|" , xcp);
             }
         }
         private void Cancel(object widow) {
@@ -99,21 +99,21 @@ namespace App.Dashboard {
                     });
                 }
             } catch (Exception xcp) {
-                AppContext.Logger.Log("OfferAppDialogViewModel|ClickedInstalled|" , xcp);
+                AppContext.Log.Log("OfferAppDialogViewModel|ClickedInstalled|" , xcp);
             }
         }
         private void OpenEula(object obj) {
             try {
                 NotificationService.OpenEula();
             } catch (Exception xcp) {
-                AppContext.Logger.Log("OfferAppDialogViewModel|EulaClicked|" , xcp);
+                AppContext.Log.Log("OfferAppDialogViewModel|EulaClicked|" , xcp);
             }
         }
         private void OpenPrivacy(object obj) {
             try {
                 NotificationService.OpenPrivacyPolicy();
             } catch (Exception xcp) {
-                AppContext.Logger.Log("OfferAppDialogViewModel|PrivacyClicked|" , xcp);
+                AppContext.Log.Log("OfferAppDialogViewModel|PrivacyClicked|" , xcp);
             }
         }
 
@@ -125,7 +125,7 @@ namespace App.Dashboard {
                 this.Title = Title;
                 this.Description = Description;
             } catch (Exception xcp) {
-                AppContext.Logger.Log("OfferAppDialogViewModel|SetContent|" , xcp);
+                AppContext.Log.Log("OfferAppDialogViewModel|SetContent|" , xcp);
             }
         }
 

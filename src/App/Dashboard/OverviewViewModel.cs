@@ -45,7 +45,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.Write("OverviewViewModel|OverviewViewModel|", ex);
+                AppContext.Log.Write("OverviewViewModel|OverviewViewModel|", ex);
             }
         }
         #endregion
@@ -172,7 +172,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.Write("OverviewViewModel|GetLastSetting", ex);
+                AppContext.Log.Write("OverviewViewModel|GetLastSetting", ex);
             }
             return lastScanSettings;
         }
@@ -312,7 +312,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.Write("OverviewViewModel|SetStatusScreen", ex);
+                AppContext.Log.Write("OverviewViewModel|SetStatusScreen", ex);
             }
         }
 
@@ -346,7 +346,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.Write("OverviewViewModel|IsTrialCleanCompleted", ex);
+                AppContext.Log.Write("OverviewViewModel|IsTrialCleanCompleted", ex);
             }
             finally
             {
@@ -403,7 +403,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.Write("OverviewViewModel|GetResultTitleText", ex);
+                AppContext.Log.Write("OverviewViewModel|GetResultTitleText", ex);
             }
             return sResultTitle;
         }
@@ -416,7 +416,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.Write("CustomToolTipViewModel|MouseHoverOnMalware|", ex);
+                AppContext.Log.Write("CustomToolTipViewModel|MouseHoverOnMalware|", ex);
             }
         }
 
@@ -428,7 +428,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.Write("CustomToolTipViewModel|MouseHoverOnDisk|", ex);
+                AppContext.Log.Write("CustomToolTipViewModel|MouseHoverOnDisk|", ex);
             }
         }
 
@@ -440,7 +440,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.Write("CustomToolTipViewModel|MouseHoverOnSystem|", ex);
+                AppContext.Log.Write("CustomToolTipViewModel|MouseHoverOnSystem|", ex);
             }
         }
 
@@ -452,7 +452,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.Write("CustomToolTipViewModel|MouseHoverOnSystem|", ex);
+                AppContext.Log.Write("CustomToolTipViewModel|MouseHoverOnSystem|", ex);
             }
         }
 
@@ -494,7 +494,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.Write("CustomToolTipViewModel|ToolTipButton|", ex);
+                AppContext.Log.Write("CustomToolTipViewModel|ToolTipButton|", ex);
             }
         }
 
@@ -532,7 +532,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.Write("CustomToolTipViewModel|ToolTipButton|", ex);
+                AppContext.Log.Write("CustomToolTipViewModel|ToolTipButton|", ex);
             }
         }
 
@@ -544,7 +544,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.Write("OverviewViewModel|Finish", ex);
+                AppContext.Log.Write("OverviewViewModel|Finish", ex);
             }
         }
 
@@ -600,7 +600,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.Write("OverviewViewModel|CircleClick", ex);
+                AppContext.Log.Write("OverviewViewModel|CircleClick", ex);
             }
             finally
             {
@@ -655,7 +655,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.Write("OverviewViewModel|CircleClick", ex);
+                AppContext.Log.Write("OverviewViewModel|CircleClick", ex);
             }
             finally
             {
@@ -674,7 +674,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.Write("OverviewViewModel|CleanNow", ex);
+                AppContext.Log.Write("OverviewViewModel|CleanNow", ex);
             }
         }
 
@@ -690,7 +690,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.Write("OverviewViewModel| UpgradeNow", ex);
+                AppContext.Log.Write("OverviewViewModel| UpgradeNow", ex);
             }
         }
 

@@ -44,7 +44,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.LogException("ScanResultViewModel|ScanResultViewModel|", ex);
+                AppContext.Log.LogException("ScanResultViewModel|ScanResultViewModel|", ex);
             }
         }
 
@@ -183,7 +183,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.LogException("ScanResultViewModel|StartScan|", ex);
+                AppContext.Log.LogException("ScanResultViewModel|StartScan|", ex);
             }
             finally
             {
@@ -203,7 +203,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.LogException("GeneralSettingsViewModel|ExportLog|", ex);
+                AppContext.Log.LogException("GeneralSettingsViewModel|ExportLog|", ex);
             }
         }
 
@@ -219,7 +219,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.LogException("GeneralSettingsViewModel|EnableProtection|", ex);
+                AppContext.Log.LogException("GeneralSettingsViewModel|EnableProtection|", ex);
             }
         }
 
@@ -247,7 +247,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.LogException("ViewIssuesViewModel|ExportLog|", ex);
+                AppContext.Log.LogException("ViewIssuesViewModel|ExportLog|", ex);
             }
         }
 
@@ -290,7 +290,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.LogException("GeneralSettingsViewModel|InstallExtension|", ex);
+                AppContext.Log.LogException("GeneralSettingsViewModel|InstallExtension|", ex);
             }
         }
 
@@ -352,7 +352,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.LogException("GeneralSettingsViewModel|LoadSliderResultTrial|", ex);
+                AppContext.Log.LogException("GeneralSettingsViewModel|LoadSliderResultTrial|", ex);
             }
             finally
             {
@@ -415,7 +415,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.LogException("GeneralSettingsViewModel|LoadSliderResultRegister|", ex);
+                AppContext.Log.LogException("GeneralSettingsViewModel|LoadSliderResultRegister|", ex);
             }
             finally
             {
@@ -435,7 +435,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.LogException("GeneralSettingsViewModel|oViewResultViewModel_CloseResultWindow", ex);
+                AppContext.Log.LogException("GeneralSettingsViewModel|oViewResultViewModel_CloseResultWindow", ex);
             }
         }
 
@@ -447,7 +447,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.LogException("GeneralSettingsViewModel|oViewResultViewModel_RefreshScanResult|", ex);
+                AppContext.Log.LogException("GeneralSettingsViewModel|oViewResultViewModel_RefreshScanResult|", ex);
             }
         }
 
@@ -481,7 +481,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.LogException("GeneralSettingsViewModel|oViewResultViewModelTrail_eViewAndClean|", ex);
+                AppContext.Log.LogException("GeneralSettingsViewModel|oViewResultViewModelTrail_eViewAndClean|", ex);
             }
             finally
             {
@@ -515,7 +515,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.LogException("GeneralSettingsViewModel|oWOneToOneCleanViewModel_eCleanCompleted|", ex);
+                AppContext.Log.LogException("GeneralSettingsViewModel|oWOneToOneCleanViewModel_eCleanCompleted|", ex);
             }
         }
 
@@ -534,7 +534,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.LogException("GeneralSettingsViewModel|oWOneToOneCleanViewModel_eCleanCompleted|", ex);
+                AppContext.Log.LogException("GeneralSettingsViewModel|oWOneToOneCleanViewModel_eCleanCompleted|", ex);
             }
         }
 
@@ -561,7 +561,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.LogException("ScanResultViewModel|SetErrorDetails|", ex);
+                AppContext.Log.LogException("ScanResultViewModel|SetErrorDetails|", ex);
             }
         }
 
@@ -599,7 +599,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.LogException("ScanResultViewModel|SetBrowserStatus|", ex);
+                AppContext.Log.LogException("ScanResultViewModel|SetBrowserStatus|", ex);
             }
             return browserItem;
         }
@@ -659,7 +659,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.LogException("ScanResultViewModel|SetStatusScreen", ex);
+                AppContext.Log.LogException("ScanResultViewModel|SetStatusScreen", ex);
             }
         }
 
@@ -712,7 +712,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.LogException("ScanResultViewModel|GetResultTitleText", ex);
+                AppContext.Log.LogException("ScanResultViewModel|GetResultTitleText", ex);
             }
             return LastScanStatusText;
         }

@@ -39,7 +39,7 @@ namespace App.Dashboard {
                 this.loadWorker.DoWork += new System.ComponentModel.DoWorkEventHandler(LoadWorker_DoWork);
                 this.loadWorker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(LoadWorker_RunWorkerCompleted);
             } catch (System.Exception xcp) {
-                AppContext.Logger.Log("ViewIssuesViewModel|ViewIssuesViewModel" , xcp);
+                AppContext.Log.Log("ViewIssuesViewModel|ViewIssuesViewModel" , xcp);
             }
         }
         public bool IsVisibleLoader {
@@ -124,7 +124,7 @@ namespace App.Dashboard {
                 }
                 this.IsVisibleLoader = false;
             } catch (Exception xcp) {
-                AppContext.Logger.Log("ViewIssuesViewModel|bgLoaddata_RunWorkerCompleted" , xcp);
+                AppContext.Log.Log("ViewIssuesViewModel|bgLoaddata_RunWorkerCompleted" , xcp);
             }
         }
         /// <summary>
@@ -167,7 +167,7 @@ namespace App.Dashboard {
                         break;
                 }
             } catch (Exception xcp) {
-                AppContext.Logger.Log("ViewIssuesViewModel|bgLoaddata_DoWork" , xcp);
+                AppContext.Log.Log("ViewIssuesViewModel|bgLoaddata_DoWork" , xcp);
             }
         }
 
@@ -207,7 +207,7 @@ namespace App.Dashboard {
                     SaveLog(scanResultsF);
                 }
             } catch (Exception exc) {
-                AppContext.Logger.Log("ViewIssuesViewModel|ExportLog|" , exc);
+                AppContext.Log.Log("ViewIssuesViewModel|ExportLog|" , exc);
             }
         }
         /// <summary>
@@ -229,7 +229,7 @@ namespace App.Dashboard {
                     this.loadWorker.RunWorkerAsync();
                 }
             } catch (Exception xcp) {
-                AppContext.Logger.Log("ViewIssuesViewModel|LoadResults|" , xcp);
+                AppContext.Log.Log("ViewIssuesViewModel|LoadResults|" , xcp);
             }
         }
         /// <summary>
@@ -238,7 +238,7 @@ namespace App.Dashboard {
         /// </summary>
         private void LoadJunkPrivacyDetails(ref System.Collections.Generic.List<ElraRo.Base.ScanResult> scanResults)  {
             try {
-                AppContext.Logger.Log("inr view details before loop");
+                AppContext.Log.Log("inr view details before loop");
                 var headers = new DetailHeaders();
                 headers.RootKeyLabel = LocalizedStrings.GetLocalizedString("IDS_ROOTKEY");
                 var IDS_KEY = LocalizedStrings.GetLocalizedString("IDS_KEY");
@@ -300,9 +300,9 @@ namespace App.Dashboard {
                             break;
                     }
                 }
-                AppContext.Logger.Log("inr view details completed loop");
+                AppContext.Log.Log("inr view details completed loop");
             } catch (Exception xcp) {
-                AppContext.Logger.Log("ViewIssuesViewModel|LoadResultDetails|" , xcp);
+                AppContext.Log.Log("ViewIssuesViewModel|LoadResultDetails|" , xcp);
             }
         }
         /// <summary>
@@ -311,7 +311,7 @@ namespace App.Dashboard {
         /// </summary>
         private void LoadResultDetails(ref System.Collections.Generic.List<ElraRo.Base.ScanResult> scanResults)  {
             try {
-                AppContext.Logger.Log("inr view details before loop");
+                AppContext.Log.Log("inr view details before loop");
                 var lsKeyToBeExportedRootKey = LocalizedStrings.GetLocalizedString("IDS_ROOTKEY");
                 var IDS_KEY = LocalizedStrings.GetLocalizedString("IDS_KEY");
                 var IDS_VALUE = LocalizedStrings.GetLocalizedString("IDS_VALUE");
@@ -357,9 +357,9 @@ namespace App.Dashboard {
                             break;
                     }
                 }
-                AppContext.Logger.Log("inr view details completed loop");
+                AppContext.Log.Log("inr view details completed loop");
             } catch (Exception xcp) {
-                AppContext.Logger.Log("ViewIssuesViewModel|LoadResultDetails|" , xcp);
+                AppContext.Log.Log("ViewIssuesViewModel|LoadResultDetails|" , xcp);
             }
         }
         private void GoToKey(object parameter) {
@@ -368,7 +368,7 @@ namespace App.Dashboard {
                     this.OpenKey((ScanResult) parameter);
                 }
             } catch (Exception xcp) {
-                AppContext.Logger.Log("ViewIssuesViewModel|GoToKey" , xcp);
+                AppContext.Log.Log("ViewIssuesViewModel|GoToKey" , xcp);
             }
         }
         private void GoToFolder(object parameter) {
@@ -377,7 +377,7 @@ namespace App.Dashboard {
                     this.OpenFolder((ScanResult) parameter);
                 }
             } catch (Exception xcp) {
-                AppContext.Logger.Log("ViewIssuesViewModel|GoToFolder" , xcp);
+                AppContext.Log.Log("ViewIssuesViewModel|GoToFolder" , xcp);
             }
         }
         /// <summary>
@@ -419,7 +419,7 @@ namespace App.Dashboard {
                     }
                 }
             } catch (Exception xcp) {
-                AppContext.Logger.Log("ViewIssuesViewModel|AddToExclustion" , xcp);
+                AppContext.Log.Log("ViewIssuesViewModel|AddToExclustion" , xcp);
             }
         }
 
@@ -443,7 +443,7 @@ namespace App.Dashboard {
                 }
                 objFileDialog.Dispose();
             } catch (Exception exc) {
-                AppContext.Logger.Log("ViewIssuesViewModel|ExportLog|" , exc);
+                AppContext.Log.Log("ViewIssuesViewModel|ExportLog|" , exc);
             }
         }
         /// <summary>
@@ -470,7 +470,7 @@ namespace App.Dashboard {
                     }
                 }
             } catch (Exception xcp) {
-                AppContext.Logger.Log("OpenKey" , xcp);
+                AppContext.Log.Log("OpenKey" , xcp);
             }
         }
         /// <summary>

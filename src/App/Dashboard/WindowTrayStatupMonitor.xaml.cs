@@ -20,7 +20,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.Write("WindowTrayStatupMonitor|WindowTrayNotifier|", ex);
+                AppContext.Log.Write("WindowTrayStatupMonitor|WindowTrayNotifier|", ex);
             }
         }
 
@@ -33,7 +33,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Logger.Write("WindowTrayStatupMonitor|MainWindow_Loaded|", ex);
+                AppContext.Log.Write("WindowTrayStatupMonitor|MainWindow_Loaded|", ex);
             }
         }
 

@@ -78,7 +78,7 @@ namespace FENRIREL.ViewModel.Utils {
         // On any exception the error is logged and the tab shows red.
         const string color = "Red";
 
-        AppContext.Logger.LogException("cColorSetterResultTabs|Convert", e);
+        AppContext.Log.LogException("cColorSetterResultTabs|Convert", e);
         return color;
       }
 
