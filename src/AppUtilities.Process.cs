@@ -1,21 +1,10 @@
 /// <summary>
-/// The process launcher's other names: Start and Execute hand on to Open (AppUtilities.cs), as
-/// StartProcessExecution does.
+/// The process launcher under another name: Start hands on to Open (AppUtilities.cs).
 /// </summary>
 public partial class AppUtilities
 {
-    public bool Start(string fileName, string arguments, bool wait, bool useShellExecute, bool asUser)
+    public bool Start(string fileName, string arguments, bool wait, bool useShellExecute, bool logErrors)
     {
-        return Open(fileName, arguments, wait, useShellExecute, asUser);
-    }
-
-    public bool Execute(string fileName)
-    {
-        return Open(fileName);
-    }
-
-    public bool Execute(string fileName, string arguments, bool wait, bool useShellExecute, bool asUser)
-    {
-        return Open(fileName, arguments, wait, useShellExecute, asUser);
+        return Open(fileName, arguments, wait, useShellExecute, logErrors);
     }
 }

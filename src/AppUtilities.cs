@@ -24,13 +24,8 @@ public partial class AppUtilities
         return RegistryHelper.cci(this.GetHive(root), RegistryHelper.RegistryViewKind.Default);
     }
 
-    public RegistryKey GetRealRegKeyFromMainRoot(cRegMainLight.ROOT_KEY root)
-    {
-        return this.Open(root);
-    }
-
     /// <summary>
-    /// The process launcher (also StartProcessExecution): starts file with arguments, waiting when asked.
+    /// The process launcher: starts file with arguments, waiting when asked.
     /// </summary>
     public bool Open(string file, string arguments = "", bool waitForExit = false, bool useShellExecute = true, bool logErrors = true)
     {
@@ -53,10 +48,5 @@ public partial class AppUtilities
             }
             return false;
         }
-    }
-
-    public bool StartProcessExecution(string file, string arguments, bool waitForExit, bool useShellExecute, bool logErrors)
-    {
-        return this.Open(file, arguments, waitForExit, useShellExecute, logErrors);
     }
 }

@@ -10,9 +10,4 @@ public static class CacheHelper
         GC.Collect();
         GC.WaitForPendingFinalizers();
     }
-
-    public static void Cleanup()
-    {
-        ReleaseMemory();
-    }
 }

@@ -14,27 +14,12 @@ public static class EnumKeyResolver
         return CallEnumExtensions("GetCustomValue", value);
     }
 
-    public static string GetTextKey(Enum value)
-    {
-        return GetKey(value);
-    }
-
-    public static string GetTitleKey(Enum value)
-    {
-        return GetKey(value);
-    }
-
     /// <summary>
     /// The member's [Description], through EnumExtensions.GetDescription; null when it has none.
     /// </summary>
     public static string GetDetailKey(Enum value)
     {
         return CallEnumExtensions("GetDescription", value);
-    }
-
-    public static string GetDescriptionKey(Enum value)
-    {
-        return GetDetailKey(value);
     }
 
     /// <summary>

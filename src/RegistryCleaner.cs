@@ -146,7 +146,7 @@ public sealed partial class RegistryCleaner : CleanerBase
                                 if (!fix)
                                 {
                                     RegistryKey key_x;
-                                    using (key_x = AppContext.Utilities.GetRealRegKeyFromMainRoot(item.Root).OpenSubKey(item.Key, true))
+                                    using (key_x = AppContext.Utilities.Open(item.Root).OpenSubKey(item.Key, true))
                                     if (key_x != null)
                                     {
                                         // DeleteValue throws when the value is missing, which the
@@ -179,7 +179,7 @@ public sealed partial class RegistryCleaner : CleanerBase
                             if (!fix)
                             {
                                 RegistryKey key_x;
-                                using (key_x = AppContext.Utilities.GetRealRegKeyFromMainRoot(item.Root).OpenSubKey(item.Key, true))
+                                using (key_x = AppContext.Utilities.Open(item.Root).OpenSubKey(item.Key, true))
                                 if (key_x != null)
                                 {
                                     // DeleteSubKeyTree with an empty name targets the opened key

@@ -35,7 +35,7 @@ public sealed class ScanStatusService
 			Objproductinfomapped.TotalCount = new int?(_scanresult.TotalErrorCount);
 			// The scan size sent is only the junk and privacy size, as formatted text, with the
 			// raw value sent next to it.
-			Objproductinfomapped.Scansize = SizeFormatter.GetFormatedBytes(_scanresult.JunkPrivSize);
+			Objproductinfomapped.Scansize = SizeFormatter.FormatSize(_scanresult.JunkPrivSize);
 			Objproductinfomapped.JunkPrivacySize = _scanresult.JunkPrivSize;
 			Objproductinfomapped.MalwareScanTime = scanTimeDetails.SecurityTime;
 			Objproductinfomapped.DiskSpeedupScanTime = scanTimeDetails.JunkTime;

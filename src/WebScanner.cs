@@ -342,13 +342,13 @@ public sealed partial class WebScanner : CleanerBase
 				switch (browserType)
 				{
 				case eBrowserType.InternetExplorer:
-					AppContext.Utilities.StartProcessExecution("iexplore.exe", "", false, true, true);
+					AppContext.Utilities.Open("iexplore.exe", "", false, true, true);
 					break;
 				case eBrowserType.Firefox:
-					AppContext.Utilities.StartProcessExecution("firefox.exe", "about:addons", false, true, true);
+					AppContext.Utilities.Open("firefox.exe", "about:addons", false, true, true);
 					break;
 				case eBrowserType.GoogleChrome:
-					AppContext.Utilities.StartProcessExecution("chrome.exe", "", false, true, true);
+					AppContext.Utilities.Open("chrome.exe", "", false, true, true);
 					break;
 				}
 			}
@@ -357,13 +357,13 @@ public sealed partial class WebScanner : CleanerBase
 				switch (browserType)
 				{
 				case eBrowserType.InternetExplorer:
-					AppContext.Utilities.StartProcessExecution("iexplore.exe", AppContext.ExtensionUrl, false, true, true);
+					AppContext.Utilities.Open("iexplore.exe", AppContext.ExtensionUrl, false, true, true);
 					break;
 				case eBrowserType.Firefox:
-					AppContext.Utilities.StartProcessExecution("firefox.exe", AppContext.ExtensionUrl, false, true, true);
+					AppContext.Utilities.Open("firefox.exe", AppContext.ExtensionUrl, false, true, true);
 					break;
 				case eBrowserType.GoogleChrome:
-					AppContext.Utilities.StartProcessExecution("chrome.exe", AppContext.ExtensionUrl, false, true, true);
+					AppContext.Utilities.Open("chrome.exe", AppContext.ExtensionUrl, false, true, true);
 					break;
 				}
 			}
@@ -504,13 +504,13 @@ public sealed partial class WebScanner : CleanerBase
 			switch (browserType)
 			{
 			case eBrowserType.InternetExplorer:
-				AppContext.Utilities.StartProcessExecution("iexplore.exe", AppContext.ExtensionUrl, false, true, true);
+				AppContext.Utilities.Open("iexplore.exe", AppContext.ExtensionUrl, false, true, true);
 				break;
 			case eBrowserType.Firefox:
-				AppContext.Utilities.StartProcessExecution("firefox.exe", AppContext.ExtensionUrl, false, true, true);
+				AppContext.Utilities.Open("firefox.exe", AppContext.ExtensionUrl, false, true, true);
 				break;
 			case eBrowserType.GoogleChrome:
-				AppContext.Utilities.StartProcessExecution("chrome.exe", AppContext.ExtensionUrl, false, true, true);
+				AppContext.Utilities.Open("chrome.exe", AppContext.ExtensionUrl, false, true, true);
 				break;
 			}
 		}

@@ -92,14 +92,4 @@ public sealed class XmlStore
         }
         return list ?? new List<T>();
     }
-
-    public bool SerializeToFile<T>(T obj, string path, bool overwrite)
-    {
-        return SaveToFile(obj, path, overwrite);
-    }
-
-    public bool SaveLogDetails<T>(T obj, string path, bool overwrite)
-    {
-        return SaveToFile(obj, path, overwrite);
-    }
 }

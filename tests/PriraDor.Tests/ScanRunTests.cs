@@ -251,7 +251,7 @@ public sealed class ScanRunTests : IDisposable
         Assert.Equal(this.engine.Data.Count, this.engine.Data.Select(r => r.sGuid).Distinct().Count());
 
         string log = Path.Combine(this.folder, "log.xml");
-        Assert.True(AppContext.Serializer.SerializeToFile(this.engine.Data, log, true));
+        Assert.True(AppContext.Serializer.SaveToFile(this.engine.Data, log, true));
         Assert.Equal(this.engine.Data.Select(r => r.uniqueKey + r.MainCategory + r.SizeFValueEx), AppContext.Serializer.Deserialize<ScanResult>(log).Select(r => r.uniqueKey + r.MainCategory + r.SizeFValueEx));
     }
 

@@ -24,7 +24,7 @@ namespace App.Dashboard
                         switch (mode)
                         {
                             case 1:
-                                result = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetTextKey(value as System.Enum));
+                                result = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(value as System.Enum));
                                 break;
                             case 2:
                                 result = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetDetailKey(value as System.Enum));
@@ -45,7 +45,7 @@ namespace App.Dashboard
                     }
                     else
                     {
-                        result = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetTextKey(value as System.Enum));
+                        result = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(value as System.Enum));
                     }
                 }
                 catch (System.Exception)
@@ -58,7 +58,7 @@ namespace App.Dashboard
                 try
                 {
                     level = (ScanStates.ScanLevel)value;
-                    result = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetTextKey(level));
+                    result = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(level));
                 }
                 catch (System.Exception)
                 {

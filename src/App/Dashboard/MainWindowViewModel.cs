@@ -545,7 +545,7 @@ namespace App.Dashboard {
                         break;
                 }
                 // Runs after every handled page, but not when an exception was raised earlier.
-                CacheHelper.Cleanup();
+                CacheHelper.ReleaseMemory();
             } catch (Exception ex) {
                 AppContext.Log.Error("MainWindowViewModel|ChangeScreen|", ex);
             }

@@ -372,7 +372,7 @@ namespace App.Dashboard
                 }
                 else if (lastScanSettings.SecCount == 0 && lastScanSettings.JunkPrivSize > 0)
                 {
-                    sResultTitle = string.Format(LocalizedStrings.GetLocalizedString("IDS_ATTENTION_ITEM_JUNK"), lastScanSettings.TotalErrorCount, SizeFormatter.GetBytesReadable(lastScanSettings.JunkPrivSize));
+                    sResultTitle = string.Format(LocalizedStrings.GetLocalizedString("IDS_ATTENTION_ITEM_JUNK"), lastScanSettings.TotalErrorCount, SizeFormatter.FormatSize(lastScanSettings.JunkPrivSize));
                 }
                 else if (lastScanSettings.SecCount > 0 && lastScanSettings.JunkPrivSize == 0)
                 {
@@ -380,7 +380,7 @@ namespace App.Dashboard
                 }
                 else if (lastScanSettings.SecCount > 0 && lastScanSettings.JunkPrivSize > 0)
                 {
-                    sResultTitle = string.Format(LocalizedStrings.GetLocalizedString("IDS_ATTENTION_ALL"), lastScanSettings.SecCount, lastScanSettings.TotalErrorCount - lastScanSettings.SecCount, SizeFormatter.GetBytesReadable(lastScanSettings.JunkPrivSize));
+                    sResultTitle = string.Format(LocalizedStrings.GetLocalizedString("IDS_ATTENTION_ALL"), lastScanSettings.SecCount, lastScanSettings.TotalErrorCount - lastScanSettings.SecCount, SizeFormatter.FormatSize(lastScanSettings.JunkPrivSize));
                 }
                 else if (lastScanSettings.TotalErrorCount == lastScanSettings.WebSecCount)
                 {
@@ -525,8 +525,8 @@ namespace App.Dashboard
                         break;
                 }
                 this.IsShowToolTipButton = true;
-                this.sToolTipTitle = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetTitleKey(this.CustomToolTipSection));
-                this.sToolTipDesc = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetDescriptionKey(this.CustomToolTipSection));
+                this.sToolTipTitle = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(this.CustomToolTipSection));
+                this.sToolTipDesc = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetDetailKey(this.CustomToolTipSection));
                 this.sToolTipButton = LocalizedStrings.GetLocalizedString(this.oOverviewModel.LastScanDetails.TotalErrorCount > 0 ? "IDS_FIX_PROBLEMS" : "IDS_SCAN_NOW");
 
             }

@@ -242,7 +242,7 @@ namespace App.Dashboard
 
                 if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
-                    AppContext.Serializer.SaveLogDetails(oLogList, dialog.FileName, true);
+                    AppContext.Serializer.SaveToFile(oLogList, dialog.FileName, true);
                 }
             }
             catch (Exception ex)
@@ -643,7 +643,7 @@ namespace App.Dashboard
                     oScanResultModel.EMalwareLevel1 = (ScanStates.ScanLevel)(oLastScanSettings.SecFileFolderCount >= 1 ? oLastScanSettings.SecurityPercent : -1);
                     oScanResultModel.EMalwareLevel2 = (ScanStates.ScanLevel)(oLastScanSettings.SecRegistryCount >= 1 ? oLastScanSettings.SecurityPercent : -1);
 
-                    oScanResultModel.DiscSpeedupTitle = string.Format(LocalizedStrings.GetLocalizedString("IDS_SPACE_RECOVER"), SizeFormatter.BytesToString(oLastScanSettings.JunkPrivSize));
+                    oScanResultModel.DiscSpeedupTitle = string.Format(LocalizedStrings.GetLocalizedString("IDS_SPACE_RECOVER"), SizeFormatter.FormatSize(oLastScanSettings.JunkPrivSize));
                     oScanResultModel.EDiscSpeedupLevel = (ScanStates.ScanLevel)(oLastScanSettings.JunkPrivCount >= 1 ? oLastScanSettings.JunkPercent : -1);
 
                     oScanResultModel.SystemSpeedupTitle = string.Format(LocalizedStrings.GetLocalizedString("IDS_ITEM_FOUND"), oLastScanSettings.RegCount);
@@ -688,7 +688,7 @@ namespace App.Dashboard
                 {
                     LastScanStatusText = string.Format(LocalizedStrings.GetLocalizedString("IDS_ATTENTION_ITEM_JUNK"),
                                                        (oLastScanSettings.TotalErrorCount),
-                                                       SizeFormatter.BytesToString(oLastScanSettings.JunkPrivSize));
+                                                       SizeFormatter.FormatSize(oLastScanSettings.JunkPrivSize));
                 }
                 else if (oLastScanSettings.SecCount > 0 && oLastScanSettings.JunkPrivSize == 0)
                 {
@@ -701,7 +701,7 @@ namespace App.Dashboard
                     LastScanStatusText = string.Format(LocalizedStrings.GetLocalizedString("IDS_ATTENTION_ALL"),
                                                        (oLastScanSettings.SecCount),
                                                        oLastScanSettings.TotalErrorCount - oLastScanSettings.SecCount,
-                                                       SizeFormatter.BytesToString(oLastScanSettings.JunkPrivSize));
+                                                       SizeFormatter.FormatSize(oLastScanSettings.JunkPrivSize));
                 }
                 else if (oLastScanSettings.TotalErrorCount == oLastScanSettings.WebSecCount)
                 {

@@ -19,7 +19,7 @@ namespace App.Dashboard
             try
             {
                 stage = (ScanStates.ScanCleanStage)value;
-                text = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetTextKey(stage));
+                text = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(stage));
                 if (parameter != null)
                 {
                     try

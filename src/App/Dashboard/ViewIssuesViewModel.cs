@@ -439,7 +439,7 @@ namespace App.Dashboard {
                 objFileDialog.OverwritePrompt = true;
                 objFileDialog.InitialDirectory = Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop);
                 if (objFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK) {
-                    AppContext.Serializer.SerializeToFile(scanResults , objFileDialog.FileName , true);
+                    AppContext.Serializer.SaveToFile(scanResults , objFileDialog.FileName , true);
                 }
                 objFileDialog.Dispose();
             } catch (Exception exc) {
@@ -463,7 +463,7 @@ namespace App.Dashboard {
                     if (scanResult.SubCategory == eSubTypes.Sec_Startup && scanResult.StartupType == StartupManager.eStartupType.Registry32View) {
                         if (ps32.SetLastKey(keyValue)) {
                             var regeditPath = System.IO.Path.Combine(SizeFormatter.GetSpecialFolder(cEnumsAll.FolderType.SystemX86) , "regedit.exe");
-                            AppContext.Utilities.Execute(regeditPath , "" , false , true , false);
+                            AppContext.Utilities.Open(regeditPath , "" , false , true , false);
                         }
                     } else if (ps32.SetLastKey(keyValue)) {
                         ps32.OpenWithShell("regedit" , cRegMainLight.OpenMode.e_Reg_Default_OpenKeyDisp);
