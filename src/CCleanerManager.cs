@@ -7,7 +7,7 @@ public static class CCleanerManager
 {
     public static bool SaveLastScanResult(cLastScanSettings settings)
     {
-        AppContext.fdb.aqo(settings);
+        AppContext.fdb.SaveLastScanSettings(settings);
         return new ScanStatusService().SaveScanStatus(settings, settings.TotalErrorCount > 0, new ScanTimeLog());
     }
 }

@@ -101,7 +101,7 @@ public sealed class ProgramSettings
 
     public cLastScanSettings GetLastScanSettings()
     {
-        return AppContext.fdb.ktt();
+        return AppContext.fdb.LoadLastScanSettings();
     }
 
     public cTrialCleanStats GetTrialCleanConfigStats()

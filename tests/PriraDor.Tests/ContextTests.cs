@@ -47,8 +47,8 @@ public sealed class ContextTests : IDisposable
     public void UnreadableLastScanFileGivesNewSettings()
     {
         File.WriteAllText(Path.Combine(this.folder, "LastScan.xml"), "<not-closed");
-        Assert.Equal(cEnumsAll.eCleanStatus.NotScanned, AppContext.fdb.ktt().CleanStatus);
-        Assert.Equal(0, AppContext.fdb.ktt().TotalErrorCount);
+        Assert.Equal(cEnumsAll.eCleanStatus.NotScanned, AppContext.fdb.LoadLastScanSettings().CleanStatus);
+        Assert.Equal(0, AppContext.fdb.LoadLastScanSettings().TotalErrorCount);
     }
 
     [Fact]

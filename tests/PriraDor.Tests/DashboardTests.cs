@@ -34,12 +34,12 @@ public sealed class DashboardTests : IDisposable
         Assert.Equal(0, OverviewModelLoader.GetOverviewModel(out onlyWeb).LastScanDetails.TotalErrorCount);
         Assert.False(onlyWeb);
 
-        AppContext.fdb.aqo(new cLastScanSettings { TotalErrorCount = 2, WebSecCount = 2 });
+        AppContext.fdb.SaveLastScanSettings(new cLastScanSettings { TotalErrorCount = 2, WebSecCount = 2 });
         Assert.Equal(2, OverviewModelLoader.GetOverviewModel(out onlyWeb).LastScanDetails.WebSecCount);
         // Only web protection issues are left: the clean cannot fix them.
         Assert.True(onlyWeb);
 
-        AppContext.fdb.aqo(new cLastScanSettings { TotalErrorCount = 5, WebSecCount = 2, RegCount = 3 });
+        AppContext.fdb.SaveLastScanSettings(new cLastScanSettings { TotalErrorCount = 5, WebSecCount = 2, RegCount = 3 });
         Assert.Equal(3, OverviewModelLoader.GetOverviewModel(out onlyWeb).LastScanDetails.RegCount);
         Assert.False(onlyWeb);
     }

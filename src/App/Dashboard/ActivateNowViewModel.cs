@@ -45,9 +45,9 @@ namespace App.Dashboard
 
         #region Public Property
 
-        private ElraRo.Base.we activateNowModel;
+        private ElraRo.Base.ActivateNowTexts activateNowModel;
 
-        public ElraRo.Base.we oActivateNowModel
+        public ElraRo.Base.ActivateNowTexts oActivateNowModel
         {
             get { return this.activateNowModel; }
             set { this.activateNowModel = value; }
@@ -140,7 +140,7 @@ namespace App.Dashboard
             try
             {
                 this.ActivationKey = string.Empty;
-                this.oActivateNowModel = new we();
+                this.oActivateNowModel = new ActivateNowTexts();
             }
             catch (Exception ex)
             {

@@ -260,7 +260,7 @@ namespace App.Dashboard
 			try
 			{
 				this.bIsImgShield = false;
-				cLastScanSettings = AppContext.fdb.ktt();
+				cLastScanSettings = AppContext.fdb.LoadLastScanSettings();
 				// The stored junk percentage is cast straight to a ScanLevel, so its numeric value
 				// must match an enum member. The else branch below overrides it.
 				this.EFinalLevel = (ScanStates.ScanLevel)cLastScanSettings.JunkPercent;
@@ -362,7 +362,7 @@ namespace App.Dashboard
 				AppContext.fda.emu("GetDisplayData after MainWindowReference.DataContext", new object[0]);
 				// The settings are read again here instead of being passed in. The branch
 				// therefore follows the count stored at call time.
-				if (AppContext.fdb.ktt().JunkPrivCount > 0)
+				if (AppContext.fdb.LoadLastScanSettings().JunkPrivCount > 0)
 				{
 					list = new List<ScanResult>(displayState.MainViewModel.ScanDataContext.Data.Where(displayState.ily));
 				}

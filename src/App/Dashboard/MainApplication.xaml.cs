@@ -69,9 +69,9 @@ namespace App.Dashboard
                 NotificationService.dik.ela(AppContext.fdc.kug());
                 AppContext.fde.lkx(false);
                 new System.Threading.Thread(new RuntimeParamsLoader().DownloadAllRuntimeParams2) { IsBackground = true }.Start();
-                if (!AppContext.fdb.arc())
+                if (!AppContext.fdb.HasLastScanSettings())
                 {
-                    AppContext.fdb.aqo(AppContext.fdc.kug().lys());
+                    AppContext.fdb.SaveLastScanSettings(AppContext.fdc.kug().lys());
                     AppContext.fdd.dny<List<ElraRo.Base.ScanResult>>(AppContext.fdc.kug().lyt(), AppContext.fil(), true);
                 }
             }

@@ -470,7 +470,7 @@ namespace App.Dashboard
 				this.ScanSummary.hdh();
 				ControlExtensions.dto(true);
 				this.ChangeScreen(cEnumsAll.WindowPage.ScanResult, ViewStates.ScanCategory.Overview, true, null, true);
-				cLastScanSettings = AppContext.fdb.ktt();
+				cLastScanSettings = AppContext.fdb.LoadLastScanSettings();
 				// The tray message is shown only when scan data exists and the saved settings
 				// report at least one error. With zero errors no balloon is raised.
 				if ((this.ScanDataContext.Data != null) && (cLastScanSettings.TotalErrorCount > 0))
@@ -557,7 +557,7 @@ namespace App.Dashboard
 			bool quickScanE = false;
 			try
 			{
-				saveLastResult = AppContext.fdb.ktt();
+				saveLastResult = AppContext.fdb.LoadLastScanSettings();
 				// Saving happens only on a first or "sillaunch" launch, and only when no date is
 				// stored yet, meaning it is null or DateTime.MinValue. Once a date has been
 				// written, later scans skip this whole block.

@@ -58,7 +58,7 @@ namespace App.Dashboard
                     // keepStored reuses the stored settings as they are. Otherwise
                     // GetLastScanSettings builds them and may set isCleanPending.
                     if (keepStored)
-                        LastScan = AppContext.fdb.ktt();
+                        LastScan = AppContext.fdb.LoadLastScanSettings();
                     else
                         LastScan = GetLastScanSettings(ref isCleanPending, isWebScan);
                 }
@@ -68,7 +68,7 @@ namespace App.Dashboard
                     // Data is used below without a null check. This path expects scan results to
                     // be present after a clean.
                     isCleanPending = ScanDataContext.cyy();
-                    LastScan = AppContext.fdb.ktt();
+                    LastScan = AppContext.fdb.LoadLastScanSettings();
 
                     // knn holds the startup savings plus the duplicate savings added further
                     // down, and both count when CleanTotalCount is summed below.
@@ -119,7 +119,7 @@ namespace App.Dashboard
                         }
                     }
                 }
-                // Every path below ends by saving through aqo, so the stored settings always
+                // Every path below ends by saving through SaveLastScanSettings, so the stored settings always
                 // reflect this call.
                 if (LastScan.CleanStatus == cEnumsAll.eCleanStatus.CompletePending)
                 {
@@ -130,7 +130,7 @@ namespace App.Dashboard
                         // scan.
                         if (isWebScan)
                         {
-                            LastScan = AppContext.fdb.ktt();
+                            LastScan = AppContext.fdb.LoadLastScanSettings();
                             LastScan.CleanStatus = cEnumsAll.eCleanStatus.CompletePending;
                             LastScan.knd(new DateTime?(DateTime.Now));
                             // This replaces the pending flag worked out above. It is later passed
@@ -160,11 +160,11 @@ namespace App.Dashboard
                                     LastScan.knp(4);
                                     LastScan.ScanCleanWebPercent = ScanDataContext.cwx.lnd() > 0 ? 5 : 1;
                                 }
-                                AppContext.fdb.aqo(LastScan);
+                                AppContext.fdb.SaveLastScanSettings(LastScan);
                             }
                             else
                             {
-                                AppContext.fdb.aqo(InitializeScanSettings(isCleanPending, LastScan, isWebScan));
+                                AppContext.fdb.SaveLastScanSettings(InitializeScanSettings(isCleanPending, LastScan, isWebScan));
                             }
                         }
                         else
@@ -344,21 +344,21 @@ namespace App.Dashboard
                                             : 1;
                                     }
                                 }
-                                AppContext.fdb.aqo(LastScan);
+                                AppContext.fdb.SaveLastScanSettings(LastScan);
                             }
                             else
                             {
-                                AppContext.fdb.aqo(InitializeScanSettings(isCleanPending, LastScan, isWebScan));
+                                AppContext.fdb.SaveLastScanSettings(InitializeScanSettings(isCleanPending, LastScan, isWebScan));
                             }
                         }
                     }
                     else if (isScan && isWebScan)
                     {
-                        AppContext.fdb.aqo(InitializeScanSettings(isCleanPending, LastScan, isWebScan));
+                        AppContext.fdb.SaveLastScanSettings(InitializeScanSettings(isCleanPending, LastScan, isWebScan));
                     }
                     else
                     {
-                        AppContext.fdb.aqo(InitializeScanSettings(isCleanPending, null, isWebScan));
+                        AppContext.fdb.SaveLastScanSettings(InitializeScanSettings(isCleanPending, null, isWebScan));
                     }
                 }
                 else
@@ -471,7 +471,7 @@ namespace App.Dashboard
                             }
                         }
                     }
-                    AppContext.fdb.aqo(LastScan);
+                    AppContext.fdb.SaveLastScanSettings(LastScan);
                 }
 
                 // Everything below refreshes the UI and must run after the settings are stored.

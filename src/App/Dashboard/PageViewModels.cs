@@ -39,7 +39,7 @@ namespace App.Dashboard
 
         public void Reset()
         {
-            this.LastScan = AppContext.fdb.ktt();
+            this.LastScan = AppContext.fdb.LoadLastScanSettings();
             this.LoadSettings(null);
         }
     }
@@ -54,7 +54,7 @@ namespace App.Dashboard
 
         public void Reset()
         {
-            this.LastScan = AppContext.fdb.ktt();
+            this.LastScan = AppContext.fdb.LoadLastScanSettings();
             this.RemainingTrialDays = AppContext.GetRemainingTrialDays();
             this.LoadSettings(null);
         }

@@ -36,7 +36,7 @@ namespace ElraRo.Cleaner
     {
         public static bool SaveLastScanResult(ElraRo.Settings.cLastScanSettings settings)
         {
-            return AppContext.fdb.aqo(settings);
+            return AppContext.fdb.SaveLastScanSettings(settings);
         }
     }
 }

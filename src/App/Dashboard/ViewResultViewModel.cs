@@ -725,7 +725,7 @@ namespace App.Dashboard
                             refreshAction = new Action(this.RefreshResultData);
                         }
                         // RefreshResultData goes through the dispatcher and rebuilds the header
-                        // counts from AppContext.fdb.ktt(), after SaveLastScanResults has been
+                        // counts from AppContext.fdb.LoadLastScanSettings(), after SaveLastScanResults has been
                         // called.
                         DispatcherHelper.est(dispatcher, refreshAction);
                         if (exclusionApplied != null) {
@@ -842,9 +842,9 @@ namespace App.Dashboard
         {
             cLastScanSettings lastScan = null;
             try {
-                // If ktt() returns null, the first read of lastScan throws and the catch logs it.
+                // If LoadLastScanSettings() returns null, the first read of lastScan throws and the catch logs it.
                 // By then only Icon and Title have changed.
-                lastScan = AppContext.fdb.ktt();
+                lastScan = AppContext.fdb.LoadLastScanSettings();
                 switch (scanCategory) {
                     case ViewStates.ScanCategory.Malware:
                         Icon = "w";

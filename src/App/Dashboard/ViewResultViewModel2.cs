@@ -712,7 +712,7 @@ namespace App.Dashboard
             cLastScanSettings lastScanSetting = null;
             try
             {
-                lastScanSetting = AppContext.fdb.ktt();
+                lastScanSetting = AppContext.fdb.LoadLastScanSettings();
 
                 switch (currentScanType)
                 {

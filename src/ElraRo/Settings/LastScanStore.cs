@@ -24,7 +24,7 @@ namespace ElraRo.Settings
         /// <summary>
         /// True when last-scan settings have been saved.
         /// </summary>
-        public bool arc()
+        public bool HasLastScanSettings()
         {
             return File.Exists(LastScanPath);
         }
@@ -32,13 +32,13 @@ namespace ElraRo.Settings
         /// <summary>
         /// The saved last-scan settings; new (not scanned) ones when none are saved or the file is unreadable.
         /// </summary>
-        public cLastScanSettings ktt()
+        public cLastScanSettings LoadLastScanSettings()
         {
             cLastScanSettings settings = null;
             return AppContext.fdd.LoadFromFile(ref settings, LastScanPath) && settings != null ? settings : new cLastScanSettings();
         }
 
-        public bool aqo(cLastScanSettings settings)
+        public bool SaveLastScanSettings(cLastScanSettings settings)
         {
             return AppContext.fdd.dny(settings, LastScanPath, true);
         }
@@ -59,27 +59,22 @@ namespace ElraRo.Settings
 
         public cLastScanSettings GetLastScanSettings()
         {
-            return ktt();
-        }
-
-        public cLastScanSettings LoadLastScanSettings()
-        {
-            return ktt();
+            return LoadLastScanSettings();
         }
 
         public cLastScanSettings ReadIssuesCounts()
         {
-            return ktt();
+            return LoadLastScanSettings();
         }
 
         public cLastScanSettings GetTotals()
         {
-            return ktt();
+            return LoadLastScanSettings();
         }
 
         public cLastScanSettings GetScanSummary()
         {
-            return ktt();
+            return LoadLastScanSettings();
         }
 
         public cTrialCleanStats GetTrialCleanStats()
@@ -105,7 +100,7 @@ namespace ElraRo.Settings
         /// </summary>
         public int GetCategoryErrorCount(ElraRo.Base.cEnumsAll.ScanCategories category)
         {
-            cLastScanSettings last = ktt();
+            cLastScanSettings last = LoadLastScanSettings();
             switch (category)
             {
                 case ElraRo.Base.cEnumsAll.ScanCategories.Security:
@@ -127,7 +122,7 @@ namespace ElraRo.Settings
         public bool SaveSettings(object settings)
         {
             cTrialCleanStats stats = settings as cTrialCleanStats;
-            return stats != null ? SaveTrialCleanStats(stats) : aqo(settings as cLastScanSettings);
+            return stats != null ? SaveTrialCleanStats(stats) : SaveLastScanSettings(settings as cLastScanSettings);
         }
     }
 }

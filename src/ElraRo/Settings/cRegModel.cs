@@ -55,7 +55,7 @@ namespace ElraRo.Settings
         /// </summary>
         public cLastScanSettings lys()
         {
-            return AppContext.fdb.ktt();
+            return AppContext.fdb.LoadLastScanSettings();
         }
 
         /// <summary>

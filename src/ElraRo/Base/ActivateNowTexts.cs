@@ -4,7 +4,7 @@ namespace ElraRo.Base
     /// The activate-now slider's texts (ActivateNowViewModel.oActivateNowModel): the activate
     /// button's caption, which shows a wait text while a key is being checked.
     /// </summary>
-    public sealed class we : NotifyBase
+    public sealed class ActivateNowTexts : NotifyBase
     {
         private string activateNow = LocalizedStrings.GetLocalizedString("IDS_ACTIVATE_NOW");
 
