@@ -9,11 +9,11 @@ using ElraRo.SecBase;
 
 public sealed class ScanDatabaseLoader
 {
-	private readonly ScanState cmd;
+	private readonly SignatureDatabase cmd;
 
 	public ScanDatabaseLoader()
 	{
-		cmd = new ScanState();
+		cmd = new SignatureDatabase();
 	}
 
 	/// <summary>
@@ -22,24 +22,24 @@ public sealed class ScanDatabaseLoader
 	public int GetDatabaseVersion(string path = null)
 	{
 		path = path ?? AppContext.fiv();
-		ScanState currentCmd = null;
+		SignatureDatabase currentCmd = null;
 		int dbVer = 0;
 		try
 		{
 			if (PathHelper.kye(path))
 			{
-				currentCmd = new ScanState();
-				currentCmd.chf(path, false, true, true, "", "");
-				dbVer = currentCmd.kza("select Version from DatabaseDetail");
-				if (currentCmd.chg().State == ConnectionState.Open)
+				currentCmd = new SignatureDatabase();
+				currentCmd.OpenConnection(path, false, true, true, "", "");
+				dbVer = currentCmd.ReadInt("select Version from DatabaseDetail");
+				if (currentCmd.GetConnection().State == ConnectionState.Open)
 				{
-					currentCmd.chg().Close();
+					currentCmd.GetConnection().Close();
 				}
 			}
 		}
 		catch (Exception ex)
 		{
-			currentCmd?.chg()?.Close();
+			currentCmd?.GetConnection()?.Close();
 			currentCmd = null;
 			AppContext.fda.emu("cDataLoader|GetDatabaseVersion|", ex);
 			dbVer = 0;
@@ -81,14 +81,6 @@ public sealed class ScanDatabaseLoader
 	}
 
 	/// <summary>
-	/// The security scanner's name for FillDataFromDb.
-	/// </summary>
-	public bool bpa<T>(ref List<T> datalist1, eSecScanType listName, bool convertToLower, string conditionClause)
-	{
-		return this.FillDataFromDb<T>(ref datalist1, listName, convertToLower, conditionClause);
-	}
-
-	/// <summary>
 	/// The list is always created or cleared first, so on false it is empty. Only string elements
 	/// are added; other types of T read rows but add nothing.
 	/// </summary>
@@ -109,9 +101,9 @@ public sealed class ScanDatabaseLoader
 			{
 				return false;
 			}
-			cmd.chg(AppContext.fiv());
+			cmd.GetConnection(AppContext.fiv());
 			// conditionClause is appended after the table name as raw SQL text.
-			sqlReader = cmd.kyz("select d from " + EnumKeyResolver.epo(listName) + " " + conditionClause);
+			sqlReader = cmd.ExecuteReader("select d from " + EnumKeyResolver.epo(listName) + " " + conditionClause);
 			int counter = 0;
 			while (sqlReader.Read())
 			{
@@ -139,9 +131,9 @@ public sealed class ScanDatabaseLoader
 			{
 				sqlReader.Dispose();
 			}
-			if (cmd.chg() != null)
+			if (cmd.GetConnection() != null)
 			{
-				cmd.chg().Close();
+				cmd.GetConnection().Close();
 			}
 		}
 		GC.Collect();

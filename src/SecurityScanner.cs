@@ -487,7 +487,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		try
 		{
 			this.databaseLoader = new ScanDatabaseLoader();
-			this.scanState = new ScanState();
+			this.signatureDatabase = new SignatureDatabase();
 			this.worker = worker;
 			// This runs before scanStarted is raised and before the counters and Results are
 			// reset.
@@ -806,7 +806,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		context.Candidates = null;
 		try
 		{
-			this.databaseLoader.bpa<string>(ref this.FileNames, eSecScanType.Files, false, "");
+			this.databaseLoader.FillDataFromDb<string>(ref this.FileNames, eSecScanType.Files, false, "");
 			context.Candidates = new List<string>();
 			List<string> list = this.basePaths;
 			list.ForEach(new Action<string>(context.AddCandidates));
@@ -828,7 +828,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		context.Candidates = null;
 		try
 		{
-			this.databaseLoader.bpa<string>(ref this.FolderNames, eSecScanType.Folders, false, "");
+			this.databaseLoader.FillDataFromDb<string>(ref this.FolderNames, eSecScanType.Folders, false, "");
 			if (this.basePaths == null)
 			{
 				this.basePaths = PathHelper.cey(false);
@@ -858,7 +858,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		context.Services = null;
 		try
 		{
-			this.databaseLoader.bpa<string>(ref this.ServiceNames, eSecScanType.Services, false, "");
+			this.databaseLoader.FillDataFromDb<string>(ref this.ServiceNames, eSecScanType.Services, false, "");
 			// The list of installed services is read once, and each service name from the database
 			// is then checked against it.
 			context.Services = ServiceInfo.fto().ToList<ServiceInfo>();
@@ -881,7 +881,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		bool result = false;
 		try
 		{
-			this.databaseLoader.bpa<string>(ref this.RegKeyValNames, eSecScanType.RegKeyVal, false, "");
+			this.databaseLoader.FillDataFromDb<string>(ref this.RegKeyValNames, eSecScanType.RegKeyVal, false, "");
 			List<string> list = this.RegKeyValNames;
 			list.ForEach(new Action<string>(this.ScanRegKeyValueEntry));
 		}
@@ -897,7 +897,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		bool result = false;
 		try
 		{
-			this.databaseLoader.bpa<string>(ref this.RegClsidNames, eSecScanType.RegCLSID, false, "");
+			this.databaseLoader.FillDataFromDb<string>(ref this.RegClsidNames, eSecScanType.RegCLSID, false, "");
 			List<string> list = this.RegClsidNames;
 			list.ForEach(new Action<string>(this.ScanRegClsidEntry));
 		}
@@ -913,7 +913,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		bool result = false;
 		try
 		{
-			this.databaseLoader.bpa<string>(ref this.ProductNames, eSecScanType.Products, false, "");
+			this.databaseLoader.FillDataFromDb<string>(ref this.ProductNames, eSecScanType.Products, false, "");
 			List<string> list = this.ProductNames;
 			list.ForEach(new Action<string>(this.ScanProductEntry));
 		}
@@ -929,7 +929,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		bool result = false;
 		try
 		{
-			this.databaseLoader.bpa<string>(ref this.SoftwareNames, eSecScanType.Softwares, false, "");
+			this.databaseLoader.FillDataFromDb<string>(ref this.SoftwareNames, eSecScanType.Softwares, false, "");
 			List<string> list = this.SoftwareNames;
 			list.ForEach(new Action<string>(this.ScanSoftwareEntry));
 		}
@@ -1134,7 +1134,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		context.Candidates = null;
 		try
 		{
-			this.databaseLoader.bpa<string>(ref this.FireFoxExtensionNames, eSecScanType.FireFoxExtensions, false, "");
+			this.databaseLoader.FillDataFromDb<string>(ref this.FireFoxExtensionNames, eSecScanType.FireFoxExtensions, false, "");
 			context.Candidates = new List<string>();
 			List<string> list = PathHelper.cez();
 			list.ForEach(new Action<string>(context.egv));
@@ -1161,7 +1161,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		context.Candidates = null;
 		try
 		{
-			this.databaseLoader.bpa<string>(ref this.FireFoxFileNames, eSecScanType.FireFoxFiles, false, "");
+			this.databaseLoader.FillDataFromDb<string>(ref this.FireFoxFileNames, eSecScanType.FireFoxFiles, false, "");
 			context.Candidates = new List<string>();
 			List<string> list = PathHelper.cez();
 			list.ForEach(new Action<string>(context.ehf));
@@ -1186,7 +1186,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		context.Candidates = null;
 		try
 		{
-			this.databaseLoader.bpa<string>(ref this.ChromeExtensionNames, eSecScanType.ChromeExtensions, false, "");
+			this.databaseLoader.FillDataFromDb<string>(ref this.ChromeExtensionNames, eSecScanType.ChromeExtensions, false, "");
 			context.Candidates = new List<string>();
 			List<string> list = PathHelper.cfa();
 			list.ForEach(new Action<string>(context.AddCandidates));
@@ -1211,7 +1211,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		context.Candidates = null;
 		try
 		{
-			this.databaseLoader.bpa<string>(ref this.ChromeFileNames, eSecScanType.ChromeFiles, false, "");
+			this.databaseLoader.FillDataFromDb<string>(ref this.ChromeFileNames, eSecScanType.ChromeFiles, false, "");
 			context.Candidates = new List<string>();
 			List<string> list = PathHelper.cfa();
 			list.ForEach(new Action<string>(context.AddCandidates));
@@ -1237,7 +1237,7 @@ public sealed partial class SecurityScanner : CleanerBase
 			SecurityScanner.InternetExplorerScanContext context = new SecurityScanner.InternetExplorerScanContext();
 			context.Scanner = this;
 			// Returning here skips the IE scan entirely when the url list could not be loaded.
-			if (!this.databaseLoader.bpa<string>(ref this.IeUrls, eSecScanType.IEUrls, false, ""))
+			if (!this.databaseLoader.FillDataFromDb<string>(ref this.IeUrls, eSecScanType.IEUrls, false, ""))
 			{
 				return false;
 			}
@@ -1844,7 +1844,7 @@ public sealed partial class SecurityScanner : CleanerBase
 
 	private ScanDatabaseLoader databaseLoader;
 
-	private ScanState scanState;
+	private SignatureDatabase signatureDatabase;
 
 	private int fileCount;
 

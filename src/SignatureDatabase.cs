@@ -5,7 +5,7 @@ using System.Data.SQLite;
 /// <summary>
 /// The SQLite connection to a signature database file and the queries run on it.
 /// </summary>
-public sealed class ScanState
+public sealed class SignatureDatabase
 {
     private SQLiteConnection connection;
 
@@ -13,7 +13,7 @@ public sealed class ScanState
     /// Opens the database at path. create allows a missing file to be made; readOnly opens it for
     /// reading only. The two texts are empty at every call.
     /// </summary>
-    public SQLiteConnection chf(string path, bool create, bool readOnly, bool open, string password, string options)
+    public SQLiteConnection OpenConnection(string path, bool create, bool readOnly, bool open, string password, string options)
     {
         this.Close();
         string connectionString = "Data Source=" + path + ";FailIfMissing=" + (!create) + (readOnly ? ";Read Only=True" : "");
@@ -28,7 +28,7 @@ public sealed class ScanState
     /// <summary>
     /// The current connection (null before one is opened).
     /// </summary>
-    public SQLiteConnection chg()
+    public SQLiteConnection GetConnection()
     {
         return this.connection;
     }
@@ -36,15 +36,15 @@ public sealed class ScanState
     /// <summary>
     /// Opens the existing database at path for reading.
     /// </summary>
-    public SQLiteConnection chg(string path)
+    public SQLiteConnection GetConnection(string path)
     {
-        return this.chf(path, false, true, true, "", "");
+        return this.OpenConnection(path, false, true, true, "", "");
     }
 
     /// <summary>
     /// The first column of the first row as a number; 0 when there is no row.
     /// </summary>
-    public int kza(string sql)
+    public int ReadInt(string sql)
     {
         using (SQLiteCommand command = new SQLiteCommand(sql, this.Open()))
         {
@@ -53,7 +53,7 @@ public sealed class ScanState
         }
     }
 
-    public SQLiteDataReader kyz(string sql)
+    public SQLiteDataReader ExecuteReader(string sql)
     {
         // The command stays undisposed: the reader returned uses it until the reader is disposed.
         return new SQLiteCommand(sql, this.Open()).ExecuteReader();
