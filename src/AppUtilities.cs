@@ -21,7 +21,7 @@ public partial class AppUtilities
 
     public RegistryKey fsv(cRegMainLight.ROOT_KEY root)
     {
-        return RegistryHelper.cci(this.lkt(root), RegistryHelper.RegistryViewKind.Default);
+        return RegistryHelper.OpenHive(this.lkt(root), RegistryHelper.RegistryViewKind.Default);
     }
 
     public RegistryKey GetRealRegKeyFromMainRoot(cRegMainLight.ROOT_KEY root)

@@ -12,7 +12,7 @@ public static class RegistryHelper
         Default
     }
 
-    public static RegistryKey cci(RegistryHive hive, RegistryViewKind view)
+    public static RegistryKey OpenHive(RegistryHive hive, RegistryViewKind view)
     {
         RegistryView registryView = (view == RegistryViewKind.Registry32) ? RegistryView.Registry32 : ((view == RegistryViewKind.Registry64) ? RegistryView.Registry64 : RegistryView.Default);
         return RegistryKey.OpenBaseKey(hive, registryView);

@@ -74,28 +74,28 @@ public sealed partial class RegistrySectionCleaner
                                 result.Value = "";
                                 AppContext.fda.emu("trying to clean |isempty:{4} key:{0}\\{1} --  {2}\tdata:{3} ",
                                     result.Root.ToString(), result.Key, result.Value, result.Data,
-                                    regAccess.kkx(result.Root, result.Key));
+                                    regAccess.hasSubKeys(result.Root, result.Key));
 
                                 // The whole key is deleted only when its default value is empty
-                                // and kkx reports it has nothing else left.
-                                if (string.IsNullOrEmpty(regAccess.klc(result.Root, result.Key, result.Value)))
+                                // and hasSubKeys reports it has nothing else left.
+                                if (string.IsNullOrEmpty(regAccess.getRegValueStr(result.Root, result.Key, result.Value)))
                                     // only if the key's default value is empty
-                                    if (regAccess.kkx(result.Root,
+                                    if (regAccess.hasSubKeys(result.Root,
                                         result.Key)) // and the key is left empty without any subs aswell
                                     {
-                                        allIsGood = regAccess.klb(result.Root, result.Key);
+                                        allIsGood = regAccess.RemoveKeyTree(result.Root, result.Key);
                                     }
                             }
 
                             if (!allIsGood)
                             {
-                                // lzt is tried twice before falling back to a direct DeleteValue
+                                // removeStringValue is tried twice before falling back to a direct DeleteValue
                                 // through a writable handle.
-                                allIsGood = regAccess.lzt(result.Root, result.Key,
+                                allIsGood = regAccess.removeStringValue(result.Root, result.Key,
                                     result.Value);
                                 if (!allIsGood)
                                 {
-                                    allIsGood = regAccess.lzt(result.Root, result.Key,
+                                    allIsGood = regAccess.removeStringValue(result.Root, result.Key,
                                         result.Value);
                                     if (!allIsGood)
                                     {
@@ -126,7 +126,7 @@ public sealed partial class RegistrySectionCleaner
                             AppContext.fda.emu("trying to clean |type:{4} key:{0}\\{1} --  {2}\tdata:{3} ",
                                 result.Root.ToString(), result.Key, result.Value, result.Data, resType);
 
-                            allIsGood = regAccess.klb(result.Root, result.Key);
+                            allIsGood = regAccess.RemoveKeyTree(result.Root, result.Key);
                             if (!allIsGood)
                             {
                                 using (RegistryKey subKey = AppContext.fde.fsv(result.Root)
@@ -141,7 +141,7 @@ public sealed partial class RegistrySectionCleaner
                             }
 
                             if (!allIsGood)
-                                allIsGood = regAccess.lzt(result.Root, result.Key,
+                                allIsGood = regAccess.removeStringValue(result.Root, result.Key,
                                     result.Value);
 
                             totalDone++;
@@ -150,9 +150,9 @@ public sealed partial class RegistrySectionCleaner
                             break;
 
                         case REG_RESULT_TYPE.Vdf:
-                            allIsGood = regAccess.lzt(result.Root, result.Key, result.Value);
+                            allIsGood = regAccess.removeStringValue(result.Root, result.Key, result.Value);
                             // Runs whether or not the removal succeeded.
-                            regAccess.kkw(result.Root, result.Key, "VDD", "");
+                            regAccess.setStringValue(result.Root, result.Key, "VDD", "");
                             totalDone++;
                             result.Cleaned = allIsGood ? 1 : 0;
                             Report(totalDone, result);

@@ -946,7 +946,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		try
 		{
 			this.startupManager.ceb(true, false);
-			List<cStartupItem> items = this.startupManager.cdy;
+			List<cStartupItem> items = this.startupManager.StartupItems;
 			this.ScanStartupItems(ref items, true);
 		}
 		catch (Exception ex)
@@ -1314,7 +1314,7 @@ public sealed partial class SecurityScanner : CleanerBase
 				// same view.
 				if (flags == RegistryFlagsHolder.RegistryFlags.KEY_WOW64_32KEY)
 				{
-					RegistryKey registryKey = RegistryHelper.cci(AppContext.fde.lkt(root), RegistryHelper.RegistryViewKind.Registry32).OpenSubKey(text, false);
+					RegistryKey registryKey = RegistryHelper.OpenHive(AppContext.fde.lkt(root), RegistryHelper.RegistryViewKind.Registry32).OpenSubKey(text, false);
 					if (string.IsNullOrEmpty(text2))
 					{
 						if (registryKey != null)
@@ -1348,7 +1348,7 @@ public sealed partial class SecurityScanner : CleanerBase
 				}
 				else if (string.IsNullOrEmpty(text2))
 				{
-					if (this.registry.lzj(root, text))
+					if (this.registry.KeyExists(root, text))
 					{
 						ScanResult keyResult2 = new ScanResult
 						{
@@ -1360,7 +1360,7 @@ public sealed partial class SecurityScanner : CleanerBase
 						this.AddResult(keyResult2, scanType);
 					}
 				}
-				else if (this.registry.lzr(root, text, text2))
+				else if (this.registry.ValueExists(root, text, text2))
 				{
 					ScanResult valueResult2 = new ScanResult
 					{
@@ -1472,7 +1472,7 @@ public sealed partial class SecurityScanner : CleanerBase
 			// view. Every other result is reopened through fsv.
 			if ((int)SizeFormatter.kzs() == 0 && result.Registry32BitView)
 			{
-				registryKey = RegistryHelper.cci(AppContext.fde.lkt(result.Root), result.Registry32BitView ? RegistryHelper.RegistryViewKind.Registry32 : RegistryHelper.RegistryViewKind.Registry64).OpenSubKey(result.Key, true);
+				registryKey = RegistryHelper.OpenHive(AppContext.fde.lkt(result.Root), result.Registry32BitView ? RegistryHelper.RegistryViewKind.Registry32 : RegistryHelper.RegistryViewKind.Registry64).OpenSubKey(result.Key, true);
 			}
 			else
 			{
@@ -1595,7 +1595,7 @@ public sealed partial class SecurityScanner : CleanerBase
 				// returns -1, Substring throws, and the catch below logs the entry and goes on to
 				// the next one.
 				string text = entry.Substring(0, entry.IndexOf("\\"));
-				cRegMainLight.ROOT_KEY root = cRegMainLight.lzo(text);
+				cRegMainLight.ROOT_KEY root = cRegMainLight.ParseRoot(text);
 				string text2 = entry.Substring(entry.IndexOf("\\") + 1);
 				this.CheckRegistryExists(root, text2, eSecScanType.RegKeyVal, eSubTypes.Sec_Registry, RegistryFlagsHolder.RegistryFlags.KEY_WOW64_64KEY);
 				if (this.itemScanning != null)
@@ -2105,7 +2105,7 @@ public sealed partial class SecurityScanner : CleanerBase
 			closure.Root = root;
 			closure.SubKey = subKey;
 			closure.Flags = flags;
-			closure.Key = RegistryHelper.cci(AppContext.fde.lkt(closure.Root), (closure.Flags == RegistryFlagsHolder.RegistryFlags.KEY_WOW64_32KEY) ? RegistryHelper.RegistryViewKind.Registry32 : RegistryHelper.RegistryViewKind.Default).OpenSubKey(closure.SubKey, false);
+			closure.Key = RegistryHelper.OpenHive(AppContext.fde.lkt(closure.Root), (closure.Flags == RegistryFlagsHolder.RegistryFlags.KEY_WOW64_32KEY) ? RegistryHelper.RegistryViewKind.Registry32 : RegistryHelper.RegistryViewKind.Default).OpenSubKey(closure.SubKey, false);
 			if (closure.Key != null)
 			{
 				// Value names are lower-cased before the name filter, so the name regex only has

@@ -2,8 +2,7 @@ using System;
 using Microsoft.Win32;
 
 /// <summary>
-/// Light registry access by root and key path, on Microsoft.Win32.Registry. The readable and the
-/// short names of each operation hand on to one implementation.
+/// Light registry access by root and key path, on Microsoft.Win32.Registry.
 /// </summary>
 public class cRegMainLight
 {
@@ -14,7 +13,7 @@ public class cRegMainLight
         HKEY_LOCAL_MACHINE
     }
 
-    public enum alt
+    public enum WindowShowMode
     {
         FirstItem,
         ShowNormal
@@ -28,7 +27,7 @@ public class cRegMainLight
     /// <summary>
     /// Root from its name, long ("HKEY_CURRENT_USER") or short ("HKCU").
     /// </summary>
-    public static ROOT_KEY lzo(string root)
+    public static ROOT_KEY ParseRoot(string root)
     {
         switch (root.Trim().ToUpperInvariant())
         {
@@ -51,7 +50,7 @@ public class cRegMainLight
     public static string SplitRoot(string path, out ROOT_KEY root)
     {
         int split = path.IndexOf('\\');
-        root = lzo(path.Substring(0, split));
+        root = ParseRoot(path.Substring(0, split));
         return path.Substring(split + 1);
     }
 
@@ -63,7 +62,7 @@ public class cRegMainLight
     /// <summary>
     /// True when the key exists.
     /// </summary>
-    public bool lzj(ROOT_KEY root, string key)
+    public bool KeyExists(ROOT_KEY root, string key)
     {
         using (RegistryKey registryKey = Open(root, key, false))
         {
@@ -74,7 +73,7 @@ public class cRegMainLight
     /// <summary>
     /// True when the key holds the named value.
     /// </summary>
-    public bool lzr(ROOT_KEY root, string key, string value)
+    public bool ValueExists(ROOT_KEY root, string key, string value)
     {
         using (RegistryKey registryKey = Open(root, key, false))
         {
@@ -82,15 +81,10 @@ public class cRegMainLight
         }
     }
 
-    public bool hasSubKeys(ROOT_KEY root, string key)
-    {
-        return this.kkx(root, key);
-    }
-
     /// <summary>
     /// True when the key exists and has subkeys.
     /// </summary>
-    public bool kkx(ROOT_KEY root, string key)
+    public bool hasSubKeys(ROOT_KEY root, string key)
     {
         using (RegistryKey registryKey = Open(root, key, false))
         {
@@ -98,15 +92,10 @@ public class cRegMainLight
         }
     }
 
-    public string getRegValueStr(ROOT_KEY root, string key, string value)
-    {
-        return this.klc(root, key, value);
-    }
-
     /// <summary>
     /// The value as text; empty when the key or the value is missing.
     /// </summary>
-    public string klc(ROOT_KEY root, string key, string value)
+    public string getRegValueStr(ROOT_KEY root, string key, string value)
     {
         using (RegistryKey registryKey = Open(root, key, false))
         {
@@ -115,15 +104,10 @@ public class cRegMainLight
         }
     }
 
-    public bool RemoveKeyTree(ROOT_KEY root, string key)
-    {
-        return this.klb(root, key);
-    }
-
     /// <summary>
     /// Deletes the key with all its subkeys; false when it is missing or cannot be deleted.
     /// </summary>
-    public bool klb(ROOT_KEY root, string key)
+    public bool RemoveKeyTree(ROOT_KEY root, string key)
     {
         try
         {
@@ -137,15 +121,10 @@ public class cRegMainLight
         }
     }
 
-    public bool removeStringValue(ROOT_KEY root, string key, string value)
-    {
-        return this.lzt(root, key, value);
-    }
-
     /// <summary>
     /// Deletes one value; false when the key or the value is missing.
     /// </summary>
-    public bool lzt(ROOT_KEY root, string key, string value)
+    public bool removeStringValue(ROOT_KEY root, string key, string value)
     {
         try
         {
@@ -166,15 +145,10 @@ public class cRegMainLight
         }
     }
 
-    public bool setStringValue(ROOT_KEY root, string key, string name, string data)
-    {
-        return this.kkw(root, key, name, data);
-    }
-
     /// <summary>
     /// Writes a string value, creating the key when needed.
     /// </summary>
-    public bool kkw(ROOT_KEY root, string key, string name, string data)
+    public bool setStringValue(ROOT_KEY root, string key, string name, string data)
     {
         try
         {
@@ -191,7 +165,7 @@ public class cRegMainLight
         }
     }
 
-    public bool kkv(string path, alt mode)
+    public bool OpenWithShell(string path, WindowShowMode mode)
     {
         return this.OpenWithShell(path, OpenMode.e_Reg_Default_OpenKeyDisp);
     }
@@ -202,11 +176,6 @@ public class cRegMainLight
     public bool OpenWithShell(string path, OpenMode mode)
     {
         return AppContext.fde.fsv(path);
-    }
-
-    public bool lzn(string keyPath)
-    {
-        return this.SetLastKey(keyPath);
     }
 
     /// <summary>

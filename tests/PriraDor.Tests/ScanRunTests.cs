@@ -280,11 +280,11 @@ public sealed class ScanRunTests : IDisposable
         }
         StartupManager2 manager = new StartupManager2(true);
         manager.ceb(true, false);
-        cStartupItem item = manager.cdy.Single(i => i.DisplayName == this.name);
+        cStartupItem item = manager.StartupItems.Single(i => i.DisplayName == this.name);
 
         Assert.True(manager.ceb(item, false, true));
 
-        Assert.DoesNotContain(manager.cdy, i => i.DisplayName == this.name);
+        Assert.DoesNotContain(manager.StartupItems, i => i.DisplayName == this.name);
         using (RegistryKey run = Registry.CurrentUser.OpenSubKey(RunKey))
         {
             Assert.Null(run.GetValue(this.name));

@@ -78,7 +78,7 @@ namespace App.Dashboard
     {
         private readonly StartupManager2 manager = new StartupManager2(false);
 
-        public List<cStartupItem> Items { get { return new List<cStartupItem>(this.manager.cdy); } }
+        public List<cStartupItem> Items { get { return new List<cStartupItem>(this.manager.StartupItems); } }
 
         public cStartupItem SelectedItem { get; set; }
 

@@ -754,16 +754,16 @@ namespace App.Dashboard
                     AppContext.fde.fsv("regedit");
                     // regedit is started above in every case. For startup entries from the 32-bit
                     // registry view, the regedit.exe under the akp.SysWOW64 folder is also started
-                    // if lzn accepts the path. For all other entries, kkv is called if lzn accepts
+                    // if SetLastKey accepts the path. For all other entries, OpenWithShell is called if SetLastKey accepts
                     // it.
                     if (scanResult.SubCategory == eSubTypes.Sec_Startup && scanResult.StartupType == StartupManager.eStartupType.Registry32View) {
-                        if (regHelper.lzn(keyPath)) {
+                        if (regHelper.SetLastKey(keyPath)) {
                             string regeditPath = Path.Combine(SizeFormatter.ctu(cEnumsAll.akp.SysWOW64), "regedit.exe");
                             AppContext.fde.fsv(regeditPath, "", false, true, false);
                         }
                     }
-                    else if (regHelper.lzn(keyPath)) {
-                        regHelper.kkv("regedit", cRegMainLight.alt.ShowNormal);
+                    else if (regHelper.SetLastKey(keyPath)) {
+                        regHelper.OpenWithShell("regedit", cRegMainLight.WindowShowMode.ShowNormal);
                     }
                 }
             }
@@ -787,7 +787,7 @@ namespace App.Dashboard
             }
             if (folderPath.Length > 0 && folderPath.Contains(":\\")) {
                 cRegMainLight regHelper = new cRegMainLight();
-                regHelper.kkv(folderPath, cRegMainLight.alt.ShowNormal);
+                regHelper.OpenWithShell(folderPath, cRegMainLight.WindowShowMode.ShowNormal);
             }
         }
 

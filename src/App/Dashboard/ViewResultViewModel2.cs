@@ -580,14 +580,14 @@ namespace App.Dashboard
                     keyPath = scanResult.Root + @"\" + scanResult.Key;
                     cRegMainLight regmain = new cRegMainLight();
 
-                    // regedit is launched before either branch, even when lzn returns false below.
+                    // regedit is launched before either branch, even when SetLastKey returns false below.
                     AppContext.fde.fsv("regedit");
 
                     // Startup entries in the 32-bit registry view open regedit.exe from the folder
-                    // given by SizeFormatter.ctu instead of going through kkv.
+                    // given by SizeFormatter.ctu instead of going through OpenWithShell.
                     if (scanResult.SubCategory == eSubTypes.Sec_Startup && scanResult.StartupType == StartupManager.eStartupType.Registry32View)
                     {
-                        if (regmain.lzn(keyPath))
+                        if (regmain.SetLastKey(keyPath))
                         {
                             string regEdit32FilePath = Path.Combine(SizeFormatter.ctu(cEnumsAll.akp.Reg32), "regedit.exe");
                             AppContext.fde.fsv(regEdit32FilePath, "", false, true, false);
@@ -595,8 +595,8 @@ namespace App.Dashboard
                     }
                     else
                     {
-                        if (regmain.lzn(keyPath))
-                            regmain.kkv("regedit", cRegMainLight.alt.FirstItem);
+                        if (regmain.SetLastKey(keyPath))
+                            regmain.OpenWithShell("regedit", cRegMainLight.WindowShowMode.FirstItem);
                     }
                 }
             }
@@ -619,7 +619,7 @@ namespace App.Dashboard
             if (regDirPath.Length > 0 && regDirPath.Contains(@":\"))
             {
                 cRegMainLight regmain = new cRegMainLight();
-                regmain.kkv(regDirPath, cRegMainLight.alt.FirstItem);
+                regmain.OpenWithShell(regDirPath, cRegMainLight.WindowShowMode.FirstItem);
             }
         }
 

@@ -19,20 +19,20 @@ namespace ElraRo.Base.StartupManager
             @"Software\Microsoft\Windows\CurrentVersion\RunOnce"
         };
 
-        public List<cStartupItem> cdy = new List<cStartupItem>();
+        public List<cStartupItem> StartupItems = new List<cStartupItem>();
 
         public StartupManager2(bool load)
         {
         }
 
         /// <summary>
-        /// Fills cdy (cleared first when reload is set).
+        /// Fills StartupItems (cleared first when reload is set).
         /// </summary>
         public bool ceb(bool reload, bool withIcons)
         {
             if (reload)
             {
-                this.cdy.Clear();
+                this.StartupItems.Clear();
             }
             bool is64 = (int)SizeFormatter.kzs() == 0;
             foreach (string runKey in RunKeys)
@@ -69,7 +69,7 @@ namespace ElraRo.Base.StartupManager
                     cRegMainLight.ROOT_KEY root;
                     string keyPath = cRegMainLight.SplitRoot(item.Location, out root);
                     RegistryHelper.RegistryViewKind view = (item.StartupType == eStartupType.Registry32View) ? RegistryHelper.RegistryViewKind.Registry32 : RegistryHelper.RegistryViewKind.Default;
-                    using (RegistryKey key = RegistryHelper.cci(AppContext.fde.lkt(root), view).OpenSubKey(keyPath, true))
+                    using (RegistryKey key = RegistryHelper.OpenHive(AppContext.fde.lkt(root), view).OpenSubKey(keyPath, true))
                     {
                         if (key != null && key.GetValue(item.ValueName) != null)
                         {
@@ -93,7 +93,7 @@ namespace ElraRo.Base.StartupManager
                 default:
                     return false;
                 }
-                this.cdy.RemoveAll((cStartupItem x) => x.sGuid == item.sGuid);
+                this.StartupItems.RemoveAll((cStartupItem x) => x.sGuid == item.sGuid);
                 return true;
             }
             catch (Exception ex)
@@ -107,7 +107,7 @@ namespace ElraRo.Base.StartupManager
         {
             try
             {
-                using (RegistryKey key = RegistryHelper.cci(AppContext.fde.lkt(root), view).OpenSubKey(keyPath, false))
+                using (RegistryKey key = RegistryHelper.OpenHive(AppContext.fde.lkt(root), view).OpenSubKey(keyPath, false))
                 {
                     if (key == null)
                     {
@@ -116,7 +116,7 @@ namespace ElraRo.Base.StartupManager
                     foreach (string valueName in key.GetValueNames().Where((string n) => n.Length > 0))
                     {
                         string command = Convert.ToString(key.GetValue(valueName));
-                        this.cdy.Add(new cStartupItem
+                        this.StartupItems.Add(new cStartupItem
                         {
                             Name = valueName,
                             DisplayName = valueName,
@@ -144,7 +144,7 @@ namespace ElraRo.Base.StartupManager
             }
             foreach (string file in Directory.GetFiles(folder).Where((string f) => !f.EndsWith("desktop.ini", StringComparison.OrdinalIgnoreCase)))
             {
-                this.cdy.Add(new cStartupItem
+                this.StartupItems.Add(new cStartupItem
                 {
                     Name = System.IO.Path.GetFileNameWithoutExtension(file),
                     DisplayName = System.IO.Path.GetFileNameWithoutExtension(file),
@@ -170,12 +170,12 @@ namespace ElraRo.Base.StartupManager
             foreach (string line in output.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
             {
                 string taskPath = line.Split(new string[] { "\",\"" }, StringSplitOptions.None)[0].Trim('"');
-                if (!taskPath.StartsWith("\\") || this.cdy.Any((cStartupItem x) => x.StartupType == eStartupType.TaskSchedule && x.Path == taskPath))
+                if (!taskPath.StartsWith("\\") || this.StartupItems.Any((cStartupItem x) => x.StartupType == eStartupType.TaskSchedule && x.Path == taskPath))
                 {
                     continue;
                 }
                 string name = taskPath.Substring(taskPath.LastIndexOf('\\') + 1);
-                this.cdy.Add(new cStartupItem
+                this.StartupItems.Add(new cStartupItem
                 {
                     Name = name,
                     DisplayName = name,
