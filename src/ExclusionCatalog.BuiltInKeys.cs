@@ -18,7 +18,7 @@ public sealed partial class ExclusionCatalog
 {
 		/// <summary>
 		/// Builds the full set of registry keys to be marked as excluded. The inline entries come
-		/// first, then the kvw() entries under HKEY_LOCAL_MACHINE, and finally every entry is
+		/// first, then the OwnMachineKeys() entries under HKEY_LOCAL_MACHINE, and finally every entry is
 		/// flagged with Exclude = true. The method returns a new list on each call.
 		/// </summary>
 		private List<ExclusionItem> BuildExclusionList()
@@ -931,13 +931,13 @@ public sealed partial class ExclusionCatalog
 			},
 		};
 
-		// Each string from kvw() is added under HKEY_LOCAL_MACHINE, whatever hive the string
+		// Each string from OwnMachineKeys() is added under HKEY_LOCAL_MACHINE, whatever hive the string
 		// itself might suggest. It is added as it comes, with no ToLower() applied, unlike every
 		// inline entry above. These entries are appended after the fixed ones, so list order puts
 		// the inline keys first. Nothing here removes repeats, so a key that is already in the
-		// list, or that kvw() yields twice, becomes a second entry. If kvw() yields nothing, the
+		// list, or that OwnMachineKeys() yields twice, becomes a second entry. If OwnMachineKeys() yields nothing, the
 		// list holds only the inline entries.
-		kvw().ForEach(value => exclusionItems.Add(new ExclusionItem()
+		OwnMachineKeys().ForEach(value => exclusionItems.Add(new ExclusionItem()
 		{
 			RegHive = cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE,
 			RegKey = value,
@@ -945,7 +945,7 @@ public sealed partial class ExclusionCatalog
 		}));
 
 		// Exclude is set on every entry in one pass after the list is complete, so the inline
-		// entries and the kvw() entries come out the same. Any entry added after this line would
+		// entries and the OwnMachineKeys() entries come out the same. Any entry added after this line would
 		// keep its default Exclude value. Any later addition therefore belongs above this pass.
 		exclusionItems.ForEach(exItem => exItem.Exclude = true);
 

@@ -7,15 +7,15 @@ using ElraRo.Settings;
 public sealed partial class ExclusionCatalog
 {
     /// <summary>
-    /// Builds the skip list for the classes-root scan. Every entry, including those from kvw()
+    /// Builds the skip list for the classes-root scan. Every entry, including those from OwnMachineKeys()
     /// stored under HKEY_LOCAL_MACHINE, leaves with Category set to ClassesRoot.
     /// </summary>
     public List<ExclusionItem> BuildClassesRootExclusions()
     {
         List<ExclusionItem> vc = new List<ExclusionItem>();
-        // Each string from kvw() becomes an exact-key exclusion under HKEY_LOCAL_MACHINE rather
+        // Each string from OwnMachineKeys() becomes an exact-key exclusion under HKEY_LOCAL_MACHINE rather
         // than HKEY_CLASSES_ROOT. The string is lowercased before it is stored.
-        kvw().ForEach((img) =>
+        OwnMachineKeys().ForEach((img) =>
         {
             vc.Add(new ExclusionItem
             {
@@ -191,7 +191,7 @@ public sealed partial class ExclusionCatalog
             ValueData = @"C:\Windows\system32\sharemediacpl.cpl".ToLower(),
             ExclusionType = eExclusionType.OnlyValueDataExtact
         });
-        // Category is assigned last, after the whole list is built. That way the kvw() entries and
+        // Category is assigned last, after the whole list is built. That way the OwnMachineKeys() entries and
         // the literal entries all end up in the same category without each initializer setting it.
         vc.ForEach((x) =>
         {

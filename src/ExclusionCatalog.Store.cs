@@ -7,9 +7,9 @@ using ElraRo.Base;
 using ElraRo.Settings;
 
 /// <summary>
-/// The one exclusion store: the user's exclusions (registry rules from fdk.bwa and excluded
-/// scan results from fdm.dgf) saved through AppContext.fdd at AppContext.fis(), and the
-/// is-excluded check fdm.dgg that the scans call.
+/// The one exclusion store: the user's exclusions (registry rules from fdk.Add and excluded
+/// scan results from fdm.AddExclusion) saved through AppContext.fdd at AppContext.fis(), and the
+/// is-excluded check fdm.IsExcluded that the scans call.
 /// </summary>
 public sealed partial class ExclusionCatalog
 {
@@ -43,16 +43,16 @@ public sealed partial class ExclusionCatalog
     /// <summary>
     /// The program's own HKEY_LOCAL_MACHINE keys, which the registry scan must never report.
     /// </summary>
-    private List<string> kvw()
+    private List<string> OwnMachineKeys()
     {
         string exe = Path.GetFileName(Process.GetCurrentProcess().MainModule.FileName);
         return new List<string> { @"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\" + exe };
     }
 
     /// <summary>
-    /// RegistryExclusions.Add: saves a registry rule (hive, key, match type).
+    /// Saves a registry rule (hive, key, match type); AppContext.RegistryExclusions calls it.
     /// </summary>
-    public ExclusionResult bwa(ExclusionItem item)
+    public ExclusionResult Add(ExclusionItem item)
     {
         if (item.extension == null)
         {
@@ -61,15 +61,10 @@ public sealed partial class ExclusionCatalog
         return TryAddExclusion(item);
     }
 
-    public ExclusionResult Add(ExclusionItem item)
-    {
-        return bwa(item);
-    }
-
     /// <summary>
-    /// PrivacyLogUpdater.AddExclusion: saves a found item so later scans skip it.
+    /// Saves a found item so later scans skip it; AppContext.PrivacyLogUpdater calls it.
     /// </summary>
-    public ExclusionResult dgf(ScanResult result)
+    public ExclusionResult AddExclusion(ScanResult result)
     {
         return TryAddExclusion(new ExclusionItem
         {
@@ -85,19 +80,14 @@ public sealed partial class ExclusionCatalog
         });
     }
 
-    public ExclusionResult AddExclusion(ScanResult result)
-    {
-        return dgf(result);
-    }
-
     /// <summary>
     /// True when a saved exclusion covers the result: the same excluded item, or a
     /// registry rule whose key equals (KeyExact, with its value name when it names one) or is
     /// contained in (KeyContains) the result's key.
     /// </summary>
-    public bool dgg(ScanResult result)
+    public bool IsExcluded(ScanResult result)
     {
-        return this.dgg(result, LoadSavedExclusions());
+        return this.IsExcluded(result, LoadSavedExclusions());
     }
 
     /// <summary>
@@ -109,7 +99,7 @@ public sealed partial class ExclusionCatalog
             .Concat(GetExclusionList5()).Concat(GetExclusionList6()).Concat(GetExclusionList7()).Concat(GetExclusionList8()).ToList();
     }
 
-    public bool dgg(ScanResult result, IEnumerable<ExclusionItem> rules)
+    public bool IsExcluded(ScanResult result, IEnumerable<ExclusionItem> rules)
     {
         try
         {

@@ -178,7 +178,7 @@ public sealed class JunkScanner : CleanerBase
         {
             result.JunkFoundItem = item;
         }
-        if (AppContext.fdm.dgg(result))
+        if (AppContext.fdm.IsExcluded(result))
         {
             return;
         }

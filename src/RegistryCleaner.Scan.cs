@@ -375,7 +375,7 @@ public sealed partial class RegistryCleaner
                         continue;
                     }
                     ScanResult result = new ScanResult { secScanType = eSecScanType.Registry, SubCategory = section.Item1, Root = section.Item3, Key = key, Value = name == "" ? winDefault : name, Data = data ?? "", Id = (int)section.Item2 };
-                    if (!AppContext.fdm.dgg(result, rules))
+                    if (!AppContext.fdm.IsExcluded(result, rules))
                     {
                         this.Data.Add(result);
                         if (this.MatchItem != null)

@@ -769,8 +769,8 @@ public sealed partial class SecurityScanner : CleanerBase
 				DisplayName = displayName,
 				SubCategory = subType
 			};
-			// When dgg returns true, the result is dropped and no resultFound event is raised.
-			bool flag = AppContext.fdm.dgg(scanResult);
+			// When IsExcluded returns true, the result is dropped and no resultFound event is raised.
+			bool flag = AppContext.fdm.IsExcluded(scanResult);
 			if (!flag)
 			{
 				this.Results.Add(scanResult);
@@ -786,7 +786,7 @@ public sealed partial class SecurityScanner : CleanerBase
 	{
 		if (!this.cce(true))
 		{
-			bool flag = AppContext.fdm.dgg(result);
+			bool flag = AppContext.fdm.IsExcluded(result);
 			if (!flag)
 			{
 				this.Results.Add(result);

@@ -82,7 +82,7 @@ public sealed partial class WebScanner
 		item.IsActionRequired = item.ExtensionActionStat != eExtensionStatActionRequired.None;
 		this.MarkIssue(item, status);
 		ScanResult result = new ScanResult { SubCategory = app.SubType, DisplayName = app.Browser.ToString(), WebResults = item };
-		if (AppContext.fdm.dgg(result))
+		if (AppContext.fdm.IsExcluded(result))
 		{
 			return;
 		}

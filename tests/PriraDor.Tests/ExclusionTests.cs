@@ -32,10 +32,10 @@ public class ExclusionTests : IDisposable
     [Fact]
     public void RegistryExclusionIsAddedOnceAndKeptAcrossReload()
     {
-        Assert.Equal(ExclusionResult.Added, AppContext.fdk.bwa(Rule(@"software\foo")));
+        Assert.Equal(ExclusionResult.Added, AppContext.fdk.Add(Rule(@"software\foo")));
         Assert.Equal(ExclusionResult.AlreadyExists, AppContext.RegistryExclusions.Add(Rule(@"software\foo")));
         // Another key is a new exclusion, not a duplicate.
-        Assert.Equal(ExclusionResult.Added, AppContext.fdk.bwa(Rule(@"software\bar")));
+        Assert.Equal(ExclusionResult.Added, AppContext.fdk.Add(Rule(@"software\bar")));
 
         ExclusionCatalog reloaded = new ExclusionCatalog();
         Assert.Equal(new[] { @"software\foo", @"software\bar" }, reloaded.LoadSavedExclusions().Select(x => x.RegKey).ToArray());
@@ -47,11 +47,11 @@ public class ExclusionTests : IDisposable
     {
         ScanResult underRule = new ScanResult { secScanType = eSecScanType.RegKeyVal, Root = cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, Key = @"Software\Foo\Sub", Value = "v" };
         ScanResult otherHive = new ScanResult { secScanType = eSecScanType.RegKeyVal, Root = cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, Key = @"Software\Foo\Sub", Value = "v" };
-        // An excluded scan result (fdm.dgf) is skipped by the scan: ScanRunTests.ResultsExcludedFromTheResultPageAreSkippedByTheNextScan.
-        AppContext.fdk.bwa(Rule(@"software\foo"));
+        // An excluded scan result (fdm.AddExclusion) is skipped by the scan: ScanRunTests.ResultsExcludedFromTheResultPageAreSkippedByTheNextScan.
+        AppContext.fdk.Add(Rule(@"software\foo"));
 
-        Assert.True(AppContext.fdm.dgg(underRule));
-        Assert.False(AppContext.fdm.dgg(otherHive));
+        Assert.True(AppContext.fdm.IsExcluded(underRule));
+        Assert.False(AppContext.fdm.IsExcluded(otherHive));
     }
 
     [Fact]

@@ -260,10 +260,10 @@ public sealed class ScanRunTests : IDisposable
     {
         this.Plant();
         this.Scan();
-        // ViewResultViewModel2.AddToExclusion: each result that is not a quick-scan one goes to fdm.dgf.
+        // ViewResultViewModel2.AddToExclusion: each result that is not a quick-scan one goes to fdm.AddExclusion.
         foreach (ScanResult result in new[] { this.Found(r => r.FileName == "junk.tmp"), this.Found(r => r.Value == this.name), this.Found(r => r.secScanType == eSecScanType.Files) })
         {
-            AppContext.fdm.dgf(result);
+            AppContext.fdm.AddExclusion(result);
         }
 
         this.Scan();

@@ -703,20 +703,20 @@ namespace App.Dashboard
                         // results no longer hold it.
                         mainViewModel.ScanDataContext.Data.Remove(scanResult);
                         if (scanResult.secScanType != eSecScanType.Registry) {
-                            AppContext.fdm.dgf(scanResult);
+                            AppContext.fdm.AddExclusion(scanResult);
                         }
                         else {
                             exclusionItem = new ExclusionItem();
                             exclusionItem.RegHive = scanResult.Root;
                             // Registry exclusions keep the hive and a lowercased key and match by
                             // KeyContains; for example, "SOFTWARE\Foo" is stored as
-                            // "software\foo". All other result types go to dgf as the whole
+                            // "software\foo". All other result types go to AddExclusion as the whole
                             // ScanResult.
                             exclusionItem.RegKey = scanResult.Key.ToLower();
                             exclusionItem.isManual = true;
                             exclusionItem.ExclusionType = eExclusionType.KeyContains;
                             ExclusionItem newExclusion = exclusionItem;
-                            AppContext.fdk.bwa(newExclusion);
+                            AppContext.fdk.Add(newExclusion);
                         }
                         lstResult.Remove(context.resultItem);
                         mainViewModel.SaveLastScanResults(true, true, false);

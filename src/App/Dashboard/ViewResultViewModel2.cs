@@ -531,11 +531,11 @@ namespace App.Dashboard
                         // results and the summary are left as they were.
                         mainViewModel.ScanDataContext.Data.Remove(scanResult);
 
-                        // Non-Quick scans hand the whole result to fdm.dgf. Quick scans record a
+                        // Non-Quick scans hand the whole result to fdm.AddExclusion. Quick scans record a
                         // manual KeyContains exclusion from the root and the lower-cased key.
                         if (scanResult.secScanType != eSecScanType.Quick)
                         {
-                            AppContext.fdm.dgf(scanResult);
+                            AppContext.fdm.AddExclusion(scanResult);
                         }
                         else
                         {
@@ -545,7 +545,7 @@ namespace App.Dashboard
                             exc.RegKey = scanResult.Key.ToLower();
                             exc.isManual = true;
                             exc.ExclusionType = eExclusionType.KeyContains;
-                            AppContext.fdk.bwa(exc);
+                            AppContext.fdk.Add(exc);
                         }
 
                         lstResult.Remove(context.item);
