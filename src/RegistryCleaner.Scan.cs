@@ -98,8 +98,6 @@ public sealed partial class RegistryCleaner
     /// </summary>
     public List<Scan_Type_Results> ScanTypes { get; private set; }
 
-    public List<Scan_Type_Results> cwt { get { return this.ScanTypes; } }
-
     public SecurityOptions SecurityOptions { get; } = new SecurityOptions();
 
     public JunkScanner DiskScan { get; private set; }
@@ -108,8 +106,6 @@ public sealed partial class RegistryCleaner
 
     public WebScanner WebScan { get; private set; }
 
-    public WebScanner cwx { get { return this.WebScan; } }
-
     public WebScanner ScanEngine { get { return this.WebScan; } }
 
     /// <summary>
@@ -117,9 +113,7 @@ public sealed partial class RegistryCleaner
     /// </summary>
     public int ScanMode { get; private set; }
 
-    public int cxf { get { return this.ScanMode; } }
-
-    public bool cyy()
+    public bool IsQuickScan()
     {
         return this.ScanMode == 1;
     }
@@ -211,11 +205,6 @@ public sealed partial class RegistryCleaner
         return part == null ? eBaseSections.None : part.MainCatagory;
     }
 
-    public eBaseSections cyh(eSubTypes subType)
-    {
-        return this.GetCategory(subType);
-    }
-
     public eSuperSections GetSuperSection(eSubTypes subType)
     {
         return SuperOf(this.GetCategory(subType));
@@ -229,11 +218,6 @@ public sealed partial class RegistryCleaner
     public string GetSubCategoryName(eSubTypes subType)
     {
         return LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo(subType));
-    }
-
-    public string lbg(eSubTypes subType)
-    {
-        return this.GetSubCategoryName(subType);
     }
 
     public int GetRegistryFoundCount()

@@ -22,11 +22,6 @@ public sealed partial class WebScanner
 		return this.ScanResults.Count(r => r.WebResults != null && r.WebResults.IsIssue && r.Cleaned == 0);
 	}
 
-	public int lnd()
-	{
-		return this.GetFoundCount();
-	}
-
 	public void SetIEAddons(bool on)
 	{
 		this.ScanConfig.Set(eSubTypes.Web_AddonIE, on);
@@ -203,7 +198,7 @@ public class BrowserExtension
 
 	public eExtensionStatus Status { get; set; }
 
-	public eBrowserType lhi()
+	public eBrowserType GetBrowserType()
 	{
 		return this.BrowserType;
 	}

@@ -116,7 +116,7 @@ namespace App.Dashboard
 			{
 				// FirstOrDefault returns null when no entry matches the sub-category. The next
 				// line then throws, and the catch below only logs it.
-				Scan_Type_Results scan_Type_Results = this.ScanDataContext.cwt.FirstOrDefault((Scan_Type_Results a) => a.SubCatagory == SecurityScanner.SubTypeOf(scanType));
+				Scan_Type_Results scan_Type_Results = this.ScanDataContext.ScanTypes.FirstOrDefault((Scan_Type_Results a) => a.SubCatagory == SecurityScanner.SubTypeOf(scanType));
 				this.ScanSummary.MainScanSection = scan_Type_Results.MainCatagory;
 				this.ScanSummary.ScanSectionText = LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo(scan_Type_Results.SubCatagory));
 				this.ScanSummary.ScanSubSection = scan_Type_Results.SubCatagory;
@@ -147,7 +147,7 @@ namespace App.Dashboard
 			{
 				// If no entry matches the index, the result is null and the handler stops at the
 				// next line, leaving the status unchanged.
-				Scan_Type_Results scan_Type_Results = this.ScanDataContext.cwt.FirstOrDefault((Scan_Type_Results a) => a.Index == index);
+				Scan_Type_Results scan_Type_Results = this.ScanDataContext.ScanTypes.FirstOrDefault((Scan_Type_Results a) => a.Index == index);
 				this.ScanSummary.MainScanSection = scan_Type_Results.MainCatagory;
 				this.ScanSummary.eSecurityScanStatus = ScanStates.ScannerState.ScanStarted;
 				this.ScanSummary.ScanSectionText = LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo(scan_Type_Results.SubCatagory));
@@ -190,8 +190,8 @@ namespace App.Dashboard
 				this.Scanner.cbk(j.SubCategory);
 				// The current path is set again further down: registry-style security items show
 				// root\key and the value name, every other item its full path.
-				this.Scanner.cbk(this.ScanDataContext.cyh(j.SubCategory));
-				this.Scanner.cbk(this.ScanDataContext.lbg(j.SubCategory));
+				this.Scanner.cbk(this.ScanDataContext.GetCategory(j.SubCategory));
+				this.Scanner.cbk(this.ScanDataContext.GetSubCategoryName(j.SubCategory));
 				switch (j.SubCategory)
 				{
 				case eSubTypes.Sec_File_Folders:
@@ -571,7 +571,7 @@ namespace App.Dashboard
 					saveLastResult.knd(new DateTime?(DateTime.Now));
 					if ((this.ScanDataContext.Data != null) && (this.ScanDataContext.Data.Count > 0))
 					{
-						if (this.ScanDataContext.cxf == 1)
+						if (this.ScanDataContext.ScanMode == 1)
 						{
 							quickScanE = true;
 						}
@@ -683,7 +683,7 @@ namespace App.Dashboard
 			{
 				// A sub-category with no entry makes FirstOrDefault null, and reading MainCatagory
 				// throws into the log.
-				this.ScanSummary.MainScanSection = (from a in this.ScanDataContext.cwt
+				this.ScanSummary.MainScanSection = (from a in this.ScanDataContext.ScanTypes
 				where a.SubCatagory == subCat
 				select a).FirstOrDefault<Scan_Type_Results>().MainCatagory;
 				this.ScanSummary.eRegScanStatus = ScanStates.ScannerState.ScanStarted;

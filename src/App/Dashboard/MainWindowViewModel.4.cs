@@ -67,7 +67,7 @@ namespace App.Dashboard
                     ift(false, false);
                     // Data is used below without a null check. This path expects scan results to
                     // be present after a clean.
-                    isCleanPending = ScanDataContext.cyy();
+                    isCleanPending = ScanDataContext.IsQuickScan();
                     LastScan = AppContext.fdb.LoadLastScanSettings();
 
                     // knn holds the startup savings plus the duplicate savings added further
@@ -135,7 +135,7 @@ namespace App.Dashboard
                             LastScan.knd(new DateTime?(DateTime.Now));
                             // This replaces the pending flag worked out above. It is later passed
                             // to InitializeScanSettings when no errors remain.
-                            isCleanPending = ScanDataContext.cxf == 1;
+                            isCleanPending = ScanDataContext.ScanMode == 1;
                             LastScan.WebSecCount = ScanDataContext.Data.Where(x =>
                                 x.SubTypeEx == eScanResultSubType.RegistryWeb ||
                                 x.TypeEx == eScanResultType.WebPrivacy).Count();
@@ -151,14 +151,14 @@ namespace App.Dashboard
                                 if (AppContext.fdc.kug().kjf() == eRegStats.Registered)
                                 {
                                     LastScan.knp(6);
-                                    // The web section gets the scanned stage only when lnd() is
+                                    // The web section gets the scanned stage only when GetFoundCount() is
                                     // positive; otherwise it gets 1.
-                                    LastScan.ScanCleanWebPercent = ScanDataContext.cwx.lnd() > 0 ? 6 : 1;
+                                    LastScan.ScanCleanWebPercent = ScanDataContext.WebScan.GetFoundCount() > 0 ? 6 : 1;
                                 }
                                 else
                                 {
                                     LastScan.knp(4);
-                                    LastScan.ScanCleanWebPercent = ScanDataContext.cwx.lnd() > 0 ? 5 : 1;
+                                    LastScan.ScanCleanWebPercent = ScanDataContext.WebScan.GetFoundCount() > 0 ? 5 : 1;
                                 }
                                 AppContext.fdb.SaveLastScanSettings(LastScan);
                             }
@@ -251,7 +251,7 @@ namespace App.Dashboard
                                 // finished scanning to "issues remain" (6 registered, 4 trial) or
                                 // "cleaned" (9 registered, 7 trial). Sections that are not done
                                 // keep their stage.
-                                if (!isScan && ScanDataContext.cyy())
+                                if (!isScan && ScanDataContext.IsQuickScan())
                                 {
 
                                     if (AppContext.fdc.kug().kjf() == eRegStats.Registered)
@@ -428,8 +428,8 @@ namespace App.Dashboard
                             }
 
                             // Outside a scan the web stage stays as it was. After a scan it
-                            // depends on lnd().
-                            LastScan.ScanCleanWebPercent = (isScan ? ScanDataContext.cwx.lnd() > 0 ? registeredStage : 1 : LastScan.ScanCleanWebPercent);
+                            // depends on GetFoundCount().
+                            LastScan.ScanCleanWebPercent = (isScan ? ScanDataContext.WebScan.GetFoundCount() > 0 ? registeredStage : 1 : LastScan.ScanCleanWebPercent);
                         }
                     }
                     else
@@ -452,7 +452,7 @@ namespace App.Dashboard
                         {
                             // The trial web stage is set before the counts, and it is set whether
                             // or not any web items were cleaned.
-                            LastScan.ScanCleanWebPercent = (isScan ? ScanDataContext.cwx.lnd() > 0 ? trialWebStage : 1 : LastScan.ScanCleanWebPercent);
+                            LastScan.ScanCleanWebPercent = (isScan ? ScanDataContext.WebScan.GetFoundCount() > 0 ? trialWebStage : 1 : LastScan.ScanCleanWebPercent);
 
                             int WebSecCount = ScanDataContext.Data.Count(x =>
                                 x.TypeEx == eScanResultType.WebPrivacy && x.CleanCount > 0);

@@ -1188,7 +1188,7 @@ namespace App.Dashboard
                 else {
                     // This branch is reached only when no list came in and none was loaded, so all
                     // three entries come from the extension list alone. The Browser filters test
-                    // the same lhi() value as the Extension filters above. If llp() returns null,
+                    // the same GetBrowserType() value as the Extension filters above. If llp() returns null,
                     // FirstOrDefault throws, the catch logs it, and the remaining detail
                     // properties stay as they were.
                     List<BrowserExtension> chromeExtensions = extensions;
@@ -1333,7 +1333,7 @@ namespace App.Dashboard
 
         private static bool IsChromeExtension(BrowserExtension extension)
         {
-            return extension.lhi() == eBrowserType.GoogleChrome;
+            return extension.GetBrowserType() == eBrowserType.GoogleChrome;
         }
 
         private static bool IsFirefoxResult(ScanResult scanResult)
@@ -1343,7 +1343,7 @@ namespace App.Dashboard
 
         private static bool IsFirefoxExtension(BrowserExtension extension)
         {
-            return extension.lhi() == eBrowserType.Firefox;
+            return extension.GetBrowserType() == eBrowserType.Firefox;
         }
 
         private static bool IsInternetExplorerResult(ScanResult scanResult)
@@ -1353,22 +1353,22 @@ namespace App.Dashboard
 
         private static bool IsInternetExplorerExtension(BrowserExtension extension)
         {
-            return extension.lhi() == eBrowserType.InternetExplorer;
+            return extension.GetBrowserType() == eBrowserType.InternetExplorer;
         }
 
         private static bool IsChromeBrowser(BrowserExtension extension)
         {
-            return extension.lhi() == eBrowserType.GoogleChrome;
+            return extension.GetBrowserType() == eBrowserType.GoogleChrome;
         }
 
         private static bool IsFirefoxBrowser(BrowserExtension extension)
         {
-            return extension.lhi() == eBrowserType.Firefox;
+            return extension.GetBrowserType() == eBrowserType.Firefox;
         }
 
         private static bool IsInternetExplorerBrowser(BrowserExtension extension)
         {
-            return extension.lhi() == eBrowserType.InternetExplorer;
+            return extension.GetBrowserType() == eBrowserType.InternetExplorer;
         }
 
         private static bool HasSecurityResult(ScanResult scanResult)

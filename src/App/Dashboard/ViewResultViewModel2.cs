@@ -1322,27 +1322,27 @@ namespace App.Dashboard
                     WebGCResultDetail = scanResult.Where(i => i.SubCategory == eSubTypes.Web_AddonGC).FirstOrDefault();
                     if (WebGCResultDetail == null)
                     {
-                        WebGCResultDetail = SetBrowserStatus(eBrowserType.GoogleChrome, lstSpyBrowser.Where(p => p.lhi() == eBrowserType.GoogleChrome).FirstOrDefault() == null ? false : true);
+                        WebGCResultDetail = SetBrowserStatus(eBrowserType.GoogleChrome, lstSpyBrowser.Where(p => p.GetBrowserType() == eBrowserType.GoogleChrome).FirstOrDefault() == null ? false : true);
                     }
 
                     WebFFResultDetail = scanResult.Where(i => i.SubCategory == eSubTypes.Web_AddonFF).FirstOrDefault();
                     if (WebFFResultDetail == null)
                     {
-                        WebFFResultDetail = SetBrowserStatus(eBrowserType.Firefox, lstSpyBrowser.Where(p => p.lhi() == eBrowserType.Firefox).FirstOrDefault() == null ? false : true);
+                        WebFFResultDetail = SetBrowserStatus(eBrowserType.Firefox, lstSpyBrowser.Where(p => p.GetBrowserType() == eBrowserType.Firefox).FirstOrDefault() == null ? false : true);
                     }
 
                     WebIEResultDetail = scanResult.Where(i => i.SubCategory == eSubTypes.Web_AddonIE).FirstOrDefault();
                     if (WebIEResultDetail == null)
                     {
-                        WebIEResultDetail = SetBrowserStatus(eBrowserType.InternetExplorer, lstSpyBrowser.Where(p => p.lhi() == eBrowserType.InternetExplorer).FirstOrDefault() == null ? false : true);
+                        WebIEResultDetail = SetBrowserStatus(eBrowserType.InternetExplorer, lstSpyBrowser.Where(p => p.GetBrowserType() == eBrowserType.InternetExplorer).FirstOrDefault() == null ? false : true);
                     }
                 }
                 else
                 {
                     // Without scan data, all three details come from the llp() list alone.
-                    WebGCResultDetail = SetBrowserStatus(eBrowserType.GoogleChrome, lstSpyBrowser.Where(p => p.lhi() == eBrowserType.GoogleChrome).FirstOrDefault() == null ? false : true);
-                    WebFFResultDetail = SetBrowserStatus(eBrowserType.Firefox, lstSpyBrowser.Where(p => p.lhi() == eBrowserType.Firefox).FirstOrDefault() == null ? false : true);
-                    WebIEResultDetail = SetBrowserStatus(eBrowserType.InternetExplorer, lstSpyBrowser.Where(p => p.lhi() == eBrowserType.InternetExplorer).FirstOrDefault() == null ? false : true);
+                    WebGCResultDetail = SetBrowserStatus(eBrowserType.GoogleChrome, lstSpyBrowser.Where(p => p.GetBrowserType() == eBrowserType.GoogleChrome).FirstOrDefault() == null ? false : true);
+                    WebFFResultDetail = SetBrowserStatus(eBrowserType.Firefox, lstSpyBrowser.Where(p => p.GetBrowserType() == eBrowserType.Firefox).FirstOrDefault() == null ? false : true);
+                    WebIEResultDetail = SetBrowserStatus(eBrowserType.InternetExplorer, lstSpyBrowser.Where(p => p.GetBrowserType() == eBrowserType.InternetExplorer).FirstOrDefault() == null ? false : true);
                 }
             }
             catch (Exception ex)
