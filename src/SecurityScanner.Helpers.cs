@@ -32,7 +32,7 @@ public sealed partial class SecurityScanner
         /// <summary>
         /// Reports the listed service when it is installed.
         /// </summary>
-        public void eef(string serviceName)
+        public void ScanService(string serviceName)
         {
             SecurityScanner.ServiceScanContext.ServiceScanNode node = new SecurityScanner.ServiceScanContext.ServiceScanNode();
             node.Context = this;
@@ -58,7 +58,7 @@ public sealed partial class SecurityScanner
     {
         internal sealed partial class FileMatchClosure
         {
-            public string eeo(string fileName)
+            public string FilePath(string fileName)
             {
                 return Path.Combine(this.BasePath, fileName);
             }
@@ -67,7 +67,7 @@ public sealed partial class SecurityScanner
 
     private sealed partial class StartupDbContext
     {
-        public bool eeq(KeyValuePair<int, List<string>> entry)
+        public bool AddEntryItems(KeyValuePair<int, List<string>> entry)
         {
             this.Items.AddRange(entry.Value);
             return true;
@@ -76,7 +76,7 @@ public sealed partial class SecurityScanner
 
     private sealed partial class StartupFolderDbContext
     {
-        public bool eey(KeyValuePair<int, List<string>> entry)
+        public bool AddEntryItems(KeyValuePair<int, List<string>> entry)
         {
             this.Items.AddRange(entry.Value);
             return true;
@@ -88,7 +88,7 @@ public sealed partial class SecurityScanner
         /// <summary>
         /// Reports a startup item whose name or program file is listed.
         /// </summary>
-        public void efz(cStartupItem item)
+        public void ScanStartupItem(cStartupItem item)
         {
             SecurityScanner.StartupScanContext.StartupItemClosureTwo closure = new SecurityScanner.StartupScanContext.StartupItemClosureTwo();
             closure.Context = this;
@@ -126,7 +126,7 @@ public sealed partial class SecurityScanner
             return this.Paths.Any((string folder) => path.StartsWith(folder + System.IO.Path.DirectorySeparatorChar) || path.StartsWith(folder + "\\"));
         }
 
-        public bool efj(cStartupItem item)
+        public bool ReportStartupItem(cStartupItem item)
         {
             this.Scanner.AddResult(this.Scanner.StartupResult(item), eSecScanType.Startuptasks);
             return true;
@@ -135,7 +135,7 @@ public sealed partial class SecurityScanner
 
     private sealed partial class FireFoxScanContext
     {
-        public void egv(string profilePath)
+        public void AddExtensionCandidates(string profilePath)
         {
             SecurityScanner.FireFoxScanContext.FireFoxFileClosure closure = new SecurityScanner.FireFoxScanContext.FireFoxFileClosure();
             closure.Context = this;
@@ -146,7 +146,7 @@ public sealed partial class SecurityScanner
 
     private sealed partial class FireFoxFilesContext
     {
-        public void ehf(string profilePath)
+        public void AddFileCandidates(string profilePath)
         {
             SecurityScanner.FireFoxFilesContext.FireFoxFileEntryClosure closure = new SecurityScanner.FireFoxFilesContext.FireFoxFileEntryClosure();
             closure.Context = this;
@@ -159,7 +159,7 @@ public sealed partial class SecurityScanner
     {
         internal sealed partial class ChromeExtensionMatchClosure
         {
-            public string eew(string extensionId)
+            public string ExtensionPath(string extensionId)
             {
                 return Path.Combine(this.ProfilePath, "Extensions", extensionId);
             }
@@ -170,7 +170,7 @@ public sealed partial class SecurityScanner
     {
         internal sealed partial class ChromeFileMatchClosure
         {
-            public bool efe(string fileName)
+            public bool AddFileCandidate(string fileName)
             {
                 this.Context.Candidates.Add(Path.Combine(this.ProfilePath, fileName));
                 return true;
@@ -185,7 +185,7 @@ public sealed partial class SecurityScanner
             /// <summary>
             /// True for the value names that can hold a start or search page.
             /// </summary>
-            public bool egs(string valueName)
+            public bool IsPageValueName(string valueName)
             {
                 return this.Context.ValueNameRegex.IsMatch(valueName);
             }
@@ -193,7 +193,7 @@ public sealed partial class SecurityScanner
             /// <summary>
             /// Reports a value whose text matches a listed url.
             /// </summary>
-            public void lfl(string valueName)
+            public void ReportMatchingUrl(string valueName)
             {
                 string data = this.Key.GetValue(valueName) as string;
                 if (!string.IsNullOrEmpty(data) && this.Context.UrlRegex.IsMatch(data))
@@ -217,7 +217,7 @@ public sealed partial class SecurityScanner
     {
         internal sealed partial class FolderMatchClosure
         {
-            public string eho(string folderName)
+            public string FolderPath(string folderName)
             {
                 return Path.Combine(this.BasePath, folderName);
             }

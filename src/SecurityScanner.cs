@@ -863,7 +863,7 @@ public sealed partial class SecurityScanner : CleanerBase
 			// is then checked against it.
 			context.Services = ServiceInfo.fto().ToList<ServiceInfo>();
 			List<string> list = this.ServiceNames;
-			list.ForEach(new Action<string>(context.eef));
+			list.ForEach(new Action<string>(context.ScanService));
 		}
 		catch (Exception ex)
 		{
@@ -967,11 +967,11 @@ public sealed partial class SecurityScanner : CleanerBase
 			database = new StartupDatabase();
 			context.Items = new List<string>();
 			dictionary = new Dictionary<int, List<string>>();
-			if (database.exy<Dictionary<int, List<string>>>(ref dictionary, cEnumsAll.eDatabaseUpdateTables.StartupTask))
+			if (database.ReadNames<Dictionary<int, List<string>>>(ref dictionary, cEnumsAll.eDatabaseUpdateTables.StartupTask))
 			{
 				if (dictionary.Count > 0)
 				{
-					dictionary.All(new Func<KeyValuePair<int, List<string>>, bool>(context.eeq));
+					dictionary.All(new Func<KeyValuePair<int, List<string>>, bool>(context.AddEntryItems));
 				}
 				// Names are lower-cased here so that later comparisons do not depend on case. The
 				// list is replaced only when the database read succeeds.
@@ -1002,11 +1002,11 @@ public sealed partial class SecurityScanner : CleanerBase
 			database = new StartupDatabase();
 			context.Items = new List<string>();
 			dictionary = new Dictionary<int, List<string>>();
-			if (database.exy<Dictionary<int, List<string>>>(ref dictionary, cEnumsAll.eDatabaseUpdateTables.FolderNames))
+			if (database.ReadNames<Dictionary<int, List<string>>>(ref dictionary, cEnumsAll.eDatabaseUpdateTables.FolderNames))
 			{
 				if (dictionary.Count > 0)
 				{
-					dictionary.All(new Func<KeyValuePair<int, List<string>>, bool>(context.eey));
+					dictionary.All(new Func<KeyValuePair<int, List<string>>, bool>(context.AddEntryItems));
 				}
 				folders = new List<string>(context.Items.ConvertAll<string>((string x) => x.ToLower()));
 				CacheHelper.cbx();
@@ -1034,7 +1034,7 @@ public sealed partial class SecurityScanner : CleanerBase
 			// The startup names are reloaded from the database on every call and lower-cased.
 			this.LoadStartupItemsFromDatabase(ref this.StartupItemNames);
 			List<cStartupItem> list = rejectList;
-			list.ForEach(new Action<cStartupItem>(context.efz));
+			list.ForEach(new Action<cStartupItem>(context.ScanStartupItem));
 			this.ScanStartupFolders(rejectList, true);
 		}
 		catch (Exception ex)
@@ -1065,9 +1065,9 @@ public sealed partial class SecurityScanner : CleanerBase
 			context.Paths = new List<string>();
 			List<string> list = this.basePaths;
 			list.ForEach(new Action<string>(context.efi));
-			// Only the startup items that pass the folder filter are handed on to efj.
+			// Only the startup items that pass the folder filter are handed on to ReportStartupItem.
 			IEnumerable<cStartupItem> items = rejectList.Where(new Func<cStartupItem, bool>(context.efi));
-			items.All(new Func<cStartupItem, bool>(context.efj));
+			items.All(new Func<cStartupItem, bool>(context.ReportStartupItem));
 		}
 		catch (Exception ex)
 		{
@@ -1137,7 +1137,7 @@ public sealed partial class SecurityScanner : CleanerBase
 			this.databaseLoader.FillDataFromDb<string>(ref this.FireFoxExtensionNames, eSecScanType.FireFoxExtensions, false, "");
 			context.Candidates = new List<string>();
 			List<string> list = PathHelper.cez();
-			list.ForEach(new Action<string>(context.egv));
+			list.ForEach(new Action<string>(context.AddExtensionCandidates));
 			list = context.Candidates;
 			list.ForEach(new Action<string>(this.ScanFireFoxExtensionEntry));
 		}
@@ -1164,7 +1164,7 @@ public sealed partial class SecurityScanner : CleanerBase
 			this.databaseLoader.FillDataFromDb<string>(ref this.FireFoxFileNames, eSecScanType.FireFoxFiles, false, "");
 			context.Candidates = new List<string>();
 			List<string> list = PathHelper.cez();
-			list.ForEach(new Action<string>(context.ehf));
+			list.ForEach(new Action<string>(context.AddFileCandidates));
 			list = context.Candidates;
 			list.ForEach(new Action<string>(this.ScanFireFoxFileEntry));
 		}
@@ -1251,13 +1251,13 @@ public sealed partial class SecurityScanner : CleanerBase
 			// against the url pattern.
 			context.ValueNameRegex = new Regex(".*?page.*?$|.*?url.*?$|.*page.*?$|.*start.*?$|.*search.*?$", RegexOptions.Compiled);
 			context.ScanKey = new Action<cRegMainLight.ROOT_KEY, string, RegistryFlagsHolder.RegistryFlags>(context.ScanKeyValues);
-			RegistryLocations.dce.ForEach(new Action<string>(context.ScanCurrentUserKey));
-			RegistryLocations.dcf.ForEach(new Action<string>(context.ScanLocalMachineKey));
+			RegistryLocations.IePageKeysCurrentUser.ForEach(new Action<string>(context.ScanCurrentUserKey));
+			RegistryLocations.IePageKeysLocalMachine.ForEach(new Action<string>(context.ScanLocalMachineKey));
 			// The 32-bit view locations are scanned only when kzs() casts to 0. The same guard
 			// appears in every scan that has a 32-bit location list.
 			if ((int)SizeFormatter.kzs() == 0)
 			{
-				List<string> list = RegistryLocations.dcg;
+				List<string> list = RegistryLocations.IePageKeysLocalMachine32;
 				list.ForEach(new Action<string>(context.ScanLocalMachine32Key));
 			}
 		}
@@ -1622,11 +1622,11 @@ public sealed partial class SecurityScanner : CleanerBase
 			{
 				// Each CLSID entry is looked up under the current-user and local-machine
 				// locations. The 32-bit location is added only when kzs() casts to 0.
-				this.CheckRegistryLocations(RegistryLocations.dbv, eSecScanType.RegCLSID, eSubTypes.Sec_Registry, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, entry, false);
-				this.CheckRegistryLocations(RegistryLocations.dbu, eSecScanType.RegCLSID, eSubTypes.Sec_Registry, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, false);
+				this.CheckRegistryLocations(RegistryLocations.ClsidKeysCurrentUser, eSecScanType.RegCLSID, eSubTypes.Sec_Registry, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, entry, false);
+				this.CheckRegistryLocations(RegistryLocations.ClsidKeysLocalMachine, eSecScanType.RegCLSID, eSubTypes.Sec_Registry, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, false);
 				if ((int)SizeFormatter.kzs() == 0)
 				{
-					this.CheckRegistryLocations(RegistryLocations.dbw, eSecScanType.RegCLSID, eSubTypes.Sec_Registry, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, true);
+					this.CheckRegistryLocations(RegistryLocations.ClsidKeysLocalMachine32, eSecScanType.RegCLSID, eSubTypes.Sec_Registry, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, true);
 				}
 			}
 		}
@@ -1647,10 +1647,10 @@ public sealed partial class SecurityScanner : CleanerBase
 			else
 			{
 				// Products are looked up only under local machine.
-				this.CheckRegistryLocations(RegistryLocations.dby, eSecScanType.Products, eSubTypes.Sec_Softwares, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, false);
+				this.CheckRegistryLocations(RegistryLocations.ProductKeysLocalMachine, eSecScanType.Products, eSubTypes.Sec_Softwares, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, false);
 				if ((int)SizeFormatter.kzs() == 0)
 				{
-					this.CheckRegistryLocations(RegistryLocations.dbz, eSecScanType.Products, eSubTypes.Sec_Softwares, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, true);
+					this.CheckRegistryLocations(RegistryLocations.ProductKeysLocalMachine32, eSecScanType.Products, eSubTypes.Sec_Softwares, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, true);
 				}
 			}
 		}
@@ -1672,11 +1672,11 @@ public sealed partial class SecurityScanner : CleanerBase
 			{
 				// Software entries are looked up under current user and local machine, plus the
 				// 32-bit local-machine location under the same guard.
-				this.CheckRegistryLocations(RegistryLocations.dca, eSecScanType.Softwares, eSubTypes.Sec_Softwares, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, entry, false);
-				this.CheckRegistryLocations(RegistryLocations.dcb, eSecScanType.Softwares, eSubTypes.Sec_Softwares, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, false);
+				this.CheckRegistryLocations(RegistryLocations.SoftwareKeysCurrentUser, eSecScanType.Softwares, eSubTypes.Sec_Softwares, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, entry, false);
+				this.CheckRegistryLocations(RegistryLocations.SoftwareKeysLocalMachine, eSecScanType.Softwares, eSubTypes.Sec_Softwares, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, false);
 				if ((int)SizeFormatter.kzs() == 0)
 				{
-					this.CheckRegistryLocations(RegistryLocations.dcd, eSecScanType.Softwares, eSubTypes.Sec_Softwares, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, true);
+					this.CheckRegistryLocations(RegistryLocations.SoftwareKeysLocalMachine32, eSecScanType.Softwares, eSubTypes.Sec_Softwares, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, true);
 				}
 			}
 		}
@@ -1945,7 +1945,7 @@ public sealed partial class SecurityScanner : CleanerBase
 			closure.BasePath = basePath;
 			// One candidate is built for each pair of base path and file name, so N base paths and
 			// M names give N×M paths to check.
-			this.Candidates.AddRange(this.Scanner.FileNames.Select(new Func<string, string>(closure.eeo)));
+			this.Candidates.AddRange(this.Scanner.FileNames.Select(new Func<string, string>(closure.FilePath)));
 		}
 
 		public List<string> Candidates;
@@ -1972,7 +1972,7 @@ public sealed partial class SecurityScanner : CleanerBase
 			SecurityScanner.ChromeExtensionScanContext.ChromeExtensionMatchClosure closure = new SecurityScanner.ChromeExtensionScanContext.ChromeExtensionMatchClosure();
 			closure.Context = this;
 			closure.ProfilePath = profilePath;
-			this.Candidates.AddRange(this.Scanner.ChromeExtensionNames.Select(new Func<string, string>(closure.eew)));
+			this.Candidates.AddRange(this.Scanner.ChromeExtensionNames.Select(new Func<string, string>(closure.ExtensionPath)));
 		}
 
 		public List<string> Candidates;
@@ -2000,8 +2000,8 @@ public sealed partial class SecurityScanner : CleanerBase
 			closure.Context = this;
 			closure.ProfilePath = profilePath;
 			// Unlike the other AddCandidates methods, this one does not add to Candidates itself.
-			// It walks the file names with All, which stops at the first false returned by efe.
-			this.Scanner.ChromeFileNames.All(new Func<string, bool>(closure.efe));
+			// It walks the file names with All, which stops at the first false returned by AddFileCandidate.
+			this.Scanner.ChromeFileNames.All(new Func<string, bool>(closure.AddFileCandidate));
 		}
 
 		public List<string> Candidates;
@@ -2110,8 +2110,8 @@ public sealed partial class SecurityScanner : CleanerBase
 			{
 				// Value names are lower-cased before the name filter, so the name regex only has
 				// to match lower-case text.
-				List<string> list = closure.Key.GetValueNames().Select((string x) => x.ToLower()).Where(new Func<string, bool>(closure.egs)).ToList<string>();
-				list.ForEach(new Action<string>(closure.lfl));
+				List<string> list = closure.Key.GetValueNames().Select((string x) => x.ToLower()).Where(new Func<string, bool>(closure.IsPageValueName)).ToList<string>();
+				list.ForEach(new Action<string>(closure.ReportMatchingUrl));
 				closure.Key.Close();
 			}
 		}
@@ -2276,7 +2276,7 @@ public sealed partial class SecurityScanner : CleanerBase
 			closure.Context = this;
 			closure.BasePath = basePath;
 			// Folder candidates are built the same way: one per pair of base path and folder name.
-			this.Candidates.AddRange(this.Scanner.FolderNames.Select(new Func<string, string>(closure.eho)));
+			this.Candidates.AddRange(this.Scanner.FolderNames.Select(new Func<string, string>(closure.FolderPath)));
 		}
 
 		public List<string> Candidates;

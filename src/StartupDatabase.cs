@@ -11,7 +11,7 @@ public sealed class StartupDatabase
     /// <summary>
     /// Fills data (a Dictionary&lt;int, List&lt;string&gt;&gt; keyed by table) with the names; false when they cannot be read.
     /// </summary>
-    public bool exy<T>(ref T data, cEnumsAll.eDatabaseUpdateTables table)
+    public bool ReadNames<T>(ref T data, cEnumsAll.eDatabaseUpdateTables table)
     {
         eSecScanType scanType;
         switch (table)
