@@ -561,7 +561,7 @@ namespace App.Dashboard
 				// Saving happens only on a first or "sillaunch" launch, and only when no date is
 				// stored yet, meaning it is null or DateTime.MinValue. Once a date has been
 				// written, later scans skip this whole block.
-				if ((AppContext.fez().Contains("flaunch") || AppContext.fez().Contains("sillaunch")) && (saveLastResult.lzx() == DateTime.MinValue || saveLastResult.lzx() == null))
+				if ((AppContext.fez().Contains("flaunch") || AppContext.fez().Contains("sillaunch")) && (saveLastResult.GetLastScanDate() == DateTime.MinValue || saveLastResult.GetLastScanDate() == null))
 				{
 					AppContext.fda.emu("Save Result on First Launch", new object[0]);
 					saveLastResult.CleanStatus = cEnumsAll.eCleanStatus.CompletePending;

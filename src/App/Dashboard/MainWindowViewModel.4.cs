@@ -74,7 +74,7 @@ namespace App.Dashboard
                     // down, and both count when CleanTotalCount is summed below.
                     LastScan.knn((int)(ScanDataContext.Data.Where(x =>
                         ScanResultExtensions.IsStartupEx(x) && x.CleanCount > 0).Sum(x => x.SizeSavingsEx)));
-                    LastScan.knf(ScanDataContext.Data.Where(x =>
+                    LastScan.SetSecServiceCount(ScanDataContext.Data.Where(x =>
                         ScanResultExtensions.IsTempEx(x) && x.CleanCount > 0).Sum(x => x.SizeSavingsEx));
                     LastScan.CleanRegCount = ScanDataContext.Data.Count(x =>
                         ScanResultExtensions.IsRegLKUEx(x) && x.CleanCount > 0);
@@ -99,7 +99,7 @@ namespace App.Dashboard
                         if (!isCleanPending)
                         {
                             LastScan.CleanStatus = cEnumsAll.eCleanStatus.CleanComplete;
-                            AppContext.fez(LastScan.maa());
+                            AppContext.fez(LastScan.CurrentSummary());
                         }
                     }
                     else
@@ -111,11 +111,11 @@ namespace App.Dashboard
                         if ((num41 == LastScan.TotalErrorCount) && !isCleanPending)
                         {
                             LastScan.CleanStatus = cEnumsAll.eCleanStatus.CleanComplete;
-                            AppContext.fez(LastScan.maa());
+                            AppContext.fez(LastScan.CurrentSummary());
                         }
                         if ((num41 > 0) && !isCleanPending)
                         {
-                            AppContext.fez(LastScan.maa());
+                            AppContext.fez(LastScan.CurrentSummary());
                         }
                     }
                 }
@@ -150,14 +150,14 @@ namespace App.Dashboard
                             {
                                 if (AppContext.fdc.kug().kjf() == eRegStats.Registered)
                                 {
-                                    LastScan.knp(6);
+                                    LastScan.SetScanCleanOverallPercent(6);
                                     // The web section gets the scanned stage only when GetFoundCount() is
                                     // positive; otherwise it gets 1.
                                     LastScan.ScanCleanWebPercent = ScanDataContext.WebScan.GetFoundCount() > 0 ? 6 : 1;
                                 }
                                 else
                                 {
-                                    LastScan.knp(4);
+                                    LastScan.SetScanCleanOverallPercent(4);
                                     LastScan.ScanCleanWebPercent = ScanDataContext.WebScan.GetFoundCount() > 0 ? 5 : 1;
                                 }
                                 AppContext.fdb.SaveLastScanSettings(LastScan);
@@ -174,13 +174,13 @@ namespace App.Dashboard
                             // junk files are counted by the junk filter further down.
                             LastScan.RegCount = ScanDataContext.Data.Count(x =>
                                 ScanResultExtensions.IsRegLKUEx(x) && x.CleanCount == 0);
-                            LastScan.kng(ScanDataContext.Data.Where(x =>
+                            LastScan.SetRegSystemCount(ScanDataContext.Data.Where(x =>
                                 (x.SubTypeComputed() == eScanResultSubType.RegistryRootkit) &&
                                 x.TypeEx == eScanResultType.Registry && x.CleanCount > 0).Count());
-                            LastScan.knh(ScanDataContext.Data.Where(x =>
+                            LastScan.SetRegSoftwareCount(ScanDataContext.Data.Where(x =>
                                 x.TypeEx == eScanResultType.Registry && x.SubTypeEx == eScanResultSubType.Unused &&
                                 x.CleanCount == 0).Count());
-                            LastScan.kni(ScanDataContext.Data.Where(x =>
+                            LastScan.SetRegHistoryCount(ScanDataContext.Data.Where(x =>
                                 x.TypeEx == eScanResultType.Registry && x.SubTypeEx == eScanResultSubType.Unused &&
                                 x.CleanCount > 0).Count());
                             LastScan.RegStartupDisplayCount = ScanDataContext.Data.Count(x =>
@@ -198,7 +198,7 @@ namespace App.Dashboard
                             LastScan.kne(ScanDataContext.Data.Where(x =>
                                 x.TypeEx == eScanResultType.Temporary && x.SubTypeEx != eScanResultSubType.Unused &&
                                 x.TypeEx == eScanResultType.AntiVirus && x.CleanCount > 0).Count());
-                            LastScan.knf(ScanDataContext.Data.Where(x =>
+                            LastScan.SetSecServiceCount(ScanDataContext.Data.Where(x =>
                                 x.TypeEx == eScanResultType.Registry && x.SubTypeEx == eScanResultSubType.RootKey &&
                                 x.CleanCount > 0).Count());
                             // kne and knd are each set twice in a row. Only the later size-sum
@@ -225,11 +225,11 @@ namespace App.Dashboard
 
                             // ScanSummary must get its totals before the percentages below are
                             // read. The Found percents are read from it after these assignments.
-                            ScanSummary.JunkSize = LastScan.lzw();
+                            ScanSummary.JunkSize = LastScan.GetJunkSize();
                             ScanSummary.JunkValue = LastScan.knj();
-                            ScanSummary.PrivSize = LastScan.lzz();
+                            ScanSummary.PrivSize = LastScan.GetPrivSize();
                             ScanSummary.PrivValue = LastScan.knk();
-                            ScanSummary.JunkTotalSize = LastScan.lzw() + LastScan.lzz();
+                            ScanSummary.JunkTotalSize = LastScan.GetJunkSize() + LastScan.GetPrivSize();
                             ScanSummary.JunkTotalValue = LastScan.knj() + LastScan.knk();
                             ScanSummary.RegTotalValue = LastScan.RegCount;
                             ScanSummary.SecurityTotalValue = LastScan.SecCount;
@@ -256,7 +256,7 @@ namespace App.Dashboard
 
                                     if (AppContext.fdc.kug().kjf() == eRegStats.Registered)
                                     {
-                                        LastScan.knp(6);
+                                        LastScan.SetScanCleanOverallPercent(6);
                                         LastScan.ScanCleanSecurityPercent =
                                             IsScanStateDone(LastScan.ScanCleanSecurityPercent)
                                                 ? (LastScan.SecCount > 0
@@ -289,7 +289,7 @@ namespace App.Dashboard
                                     }
                                     else
                                     {
-                                        LastScan.knp(4);
+                                        LastScan.SetScanCleanOverallPercent(4);
                                         LastScan.ScanCleanSecurityPercent = IsScanStateDone(LastScan.ScanCleanSecurityPercent)
                                             ? (LastScan.SecCount > 0 ? 4 : 7)
                                             : LastScan.ScanCleanSecurityPercent;
@@ -313,7 +313,7 @@ namespace App.Dashboard
                                     // IsSectionScanned holds, otherwise 1.
                                     if (AppContext.fdc.kug().kjf() == eRegStats.Registered)
                                     {
-                                        LastScan.knp(6);
+                                        LastScan.SetScanCleanOverallPercent(6);
                                         LastScan.ScanCleanSecurityPercent = IsSectionScanned(ViewStates.ScanCategory.Malware, LastScan.ScanCleanSecurityPercent)
                                              ? 6
                                             : 1;
@@ -329,7 +329,7 @@ namespace App.Dashboard
                                     }
                                     else
                                     {
-                                        LastScan.knp(4);
+                                        LastScan.SetScanCleanOverallPercent(4);
                                         LastScan.ScanCleanSecurityPercent = IsSectionScanned(ViewStates.ScanCategory.Malware, LastScan.ScanCleanSecurityPercent)
                                              ? 4
                                             : 1;
@@ -372,10 +372,10 @@ namespace App.Dashboard
                     LastScan.RegCount = 0;
                     LastScan.TotalErrorCount = 0;
                     LastScan.knd((long)LastScan.TotalErrorCount);
-                    LastScan.kng(0);
-                    LastScan.knh(0);
-                    LastScan.kni(0);
-                    LastScan.knf(0);
+                    LastScan.SetRegSystemCount(0);
+                    LastScan.SetRegSoftwareCount(0);
+                    LastScan.SetRegHistoryCount(0);
+                    LastScan.SetSecServiceCount(0);
                     LastScan.SecFileCount = 0;
                     LastScan.SecRegistryCount = 0;
                     LastScan.knd(0);
@@ -398,7 +398,7 @@ namespace App.Dashboard
                         registeredStage = (isScan ? 6 : 9);
                         if (!isWebScan)
                         {
-                            LastScan.knp(registeredStage);
+                            LastScan.SetScanCleanOverallPercent(registeredStage);
                             LastScan.ScanCleanSecurityPercent = (IsScanStateDone(LastScan.ScanCleanSecurityPercent)
                                 ? (LastScan.CleanSecCount > 0 ? registeredStage : LastScan.ScanCleanSecurityPercent)
                                 : LastScan.ScanCleanSecurityPercent);
@@ -418,7 +418,7 @@ namespace App.Dashboard
                             // CompletePending. TotalErrorCount then holds only the web count.
                             if (WebSecCount > 0)
                             {
-                                LastScan.knp(registeredStage);
+                                LastScan.SetScanCleanOverallPercent(registeredStage);
                                 if (LastScan.CleanStatus == cEnumsAll.eCleanStatus.CleanComplete)
                                 {
                                     LastScan.CleanStatus = cEnumsAll.eCleanStatus.CompletePending;
@@ -438,7 +438,7 @@ namespace App.Dashboard
                         trialWebStage = (isScan ? 5 : 8);
                         if (!isWebScan)
                         {
-                            LastScan.knp(trialStage);
+                            LastScan.SetScanCleanOverallPercent(trialStage);
                             LastScan.ScanCleanSecurityPercent =
                                 (IsScanStateDone(LastScan.ScanCleanSecurityPercent) ? trialStage : LastScan.ScanCleanSecurityPercent);
                             LastScan.ScanCleanJunkPercent =
@@ -461,7 +461,7 @@ namespace App.Dashboard
                             {
                                 // trialStage is used here instead of trialWebStage, which matches
                                 // the non-web sections.
-                                LastScan.knp(trialStage);
+                                LastScan.SetScanCleanOverallPercent(trialStage);
                                 if (LastScan.CleanStatus == cEnumsAll.eCleanStatus.CleanComplete)
                                 {
                                     LastScan.CleanStatus = cEnumsAll.eCleanStatus.CompletePending;

@@ -153,19 +153,9 @@ namespace ElraRo.Settings
             PrivCount = value;
         }
 
-        public long lzw()
-        {
-            return JunkSize;
-        }
-
         public void kne(long value)
         {
             PrivSize = value;
-        }
-
-        public long lzz()
-        {
-            return PrivSize;
         }
 
         public void knd(long value)
@@ -173,7 +163,7 @@ namespace ElraRo.Settings
             JunkSize = value;
         }
 
-        public DateTime? lzx()
+        public DateTime? GetLastScanDate()
         {
             return LastScanDate;
         }
@@ -188,21 +178,6 @@ namespace ElraRo.Settings
             LastCleanDate = value ?? DateTime.MinValue;
         }
 
-        public void kng(int value)
-        {
-            RegSystemCount = value;
-        }
-
-        public void knh(int value)
-        {
-            RegSoftwareCount = value;
-        }
-
-        public void kni(int value)
-        {
-            RegHistoryCount = value;
-        }
-
         public void knd(int value)
         {
             SecProcessCount = value;
@@ -211,11 +186,6 @@ namespace ElraRo.Settings
         public void kne(int value)
         {
             SecStartupCount = value;
-        }
-
-        public void knf(int value)
-        {
-            SecServiceCount = value;
         }
 
         public int knn()
@@ -238,15 +208,10 @@ namespace ElraRo.Settings
             CleanPrivCount = value;
         }
 
-        public void knp(int value)
-        {
-            ScanCleanOverallPercent = value;
-        }
-
         /// <summary>
         /// The summary as it stands, to report once a clean is complete (AppContext.fez).
         /// </summary>
-        public cLastScanSettings maa()
+        public cLastScanSettings CurrentSummary()
         {
             return this;
         }
