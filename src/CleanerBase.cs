@@ -53,7 +53,7 @@ public partial class CleanerBase
             string path = item.FullPath;
             if (orFolder && Directory.Exists(path))
             {
-                return this.ccf(item);
+                return this.DeleteFolder(item);
             }
             if (File.Exists(path))
             {
@@ -112,7 +112,7 @@ public partial class CleanerBase
     /// <summary>
     /// Deletes a found folder with everything in it.
     /// </summary>
-    public bool ccf(ScanResult item)
+    public bool DeleteFolder(ScanResult item)
     {
         try
         {

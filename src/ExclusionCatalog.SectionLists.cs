@@ -12,22 +12,19 @@ public sealed partial class ExclusionCatalog
     /// </summary>
     public List<ExclusionItem> BuildClassesRootExclusions()
     {
-        List<ExclusionItem> vc = new List<ExclusionItem>();
+        List<ExclusionItem> exclusions = new List<ExclusionItem>();
         // Each string from OwnMachineKeys() becomes an exact-key exclusion under HKEY_LOCAL_MACHINE rather
         // than HKEY_CLASSES_ROOT. The string is lowercased before it is stored.
-        OwnMachineKeys().ForEach((img) =>
+        OwnMachineKeys().ForEach((keyPath) =>
         {
-            vc.Add(new ExclusionItem
+            exclusions.Add(new ExclusionItem
             {
                 RegHive = cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE,
-                RegKey = img.ToLower(),
+                RegKey = keyPath.ToLower(),
                 ExclusionType = eExclusionType.KeyExact
             });
         });
-        // Every outN variable refers to the same list as vc, so each Add below appends to the one
-        // list that is returned.
-        List<ExclusionItem> out1 = vc;
-        out1.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT,
             RegKey = "Connection Manager Profile\\shell\\open\\command".ToLower(),
@@ -36,156 +33,135 @@ public sealed partial class ExclusionCatalog
         // Every key and value in this catalog is stored in lowercase. Any matcher that reads these
         // entries has to lowercase the registry text it compares, or mixed-case paths will never
         // match.
-        List<ExclusionItem> out2 = vc;
-        out2.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT,
             RegKey = "Connection Manager Profile\\shell\\Settings...\\command".ToLower(),
             ExclusionType = eExclusionType.KeyExact
         });
-        List<ExclusionItem> out3 = vc;
-        out3.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT,
             RegKey = "Microsoft.InformationCard\\shell\\open\\command".ToLower(),
             ExclusionType = eExclusionType.KeyExact
         });
-        List<ExclusionItem> out4 = vc;
-        out4.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT,
             RegKey = "Microsoft.WindowsCardSpaceBackup\\shell\\open\\command".ToLower(),
             ExclusionType = eExclusionType.KeyExact
         });
-        List<ExclusionItem> out5 = vc;
-        out5.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT,
             RegKey = "Microsoft.Workfolders\\shell\\open\\command".ToLower(),
             ExclusionType = eExclusionType.KeyExact
         });
-        List<ExclusionItem> out6 = vc;
         // This differs from the earlier InformationCard entry only in the case of "Shell". After
         // ToLower() the two strings are identical, so the list holds the same exclusion twice.
-        out6.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT,
             RegKey = "Microsoft.InformationCard\\Shell\\open\\command".ToLower(),
             ExclusionType = eExclusionType.KeyExact
         });
-        List<ExclusionItem> out7 = vc;
         // The VSTA entries that follow all share the ".8.0\shell\open\command" suffix. Each one is
         // an exact-key match, so a different version number in a key needs its own entry.
-        out7.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT,
             RegKey = "VSTA.config.8.0\\shell\\Open\\Command".ToLower(),
             ExclusionType = eExclusionType.KeyExact
         });
-        List<ExclusionItem> out8 = vc;
-        out8.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT,
             RegKey = "VSTA.cs.8.0\\shell\\Open\\Command".ToLower(),
             ExclusionType = eExclusionType.KeyExact
         });
-        List<ExclusionItem> out9 = vc;
-        out9.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT,
             RegKey = "VSTA.datasource.8.0\\shell\\Open\\Command".ToLower(),
             ExclusionType = eExclusionType.KeyExact
         });
-        List<ExclusionItem> out10 = vc;
-        out10.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT,
             RegKey = "VSTA.disco.8.0\\shell\\Open\\Command".ToLower(),
             ExclusionType = eExclusionType.KeyExact
         });
-        List<ExclusionItem> out11 = vc;
-        out11.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT,
             RegKey = "VSTA.dtd.8.0\\shell\\Open\\Command".ToLower(),
             ExclusionType = eExclusionType.KeyExact
         });
-        List<ExclusionItem> out12 = vc;
-        out12.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT,
             RegKey = "VSTA.sdl.8.0\\shell\\Open\\Command".ToLower(),
             ExclusionType = eExclusionType.KeyExact
         });
-        List<ExclusionItem> out13 = vc;
-        out13.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT,
             RegKey = "VSTA.snippet.8.0\\shell\\Open\\Command".ToLower(),
             ExclusionType = eExclusionType.KeyExact
         });
-        List<ExclusionItem> out14 = vc;
-        out14.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT,
             RegKey = "VSTA.vb.8.0\\shell\\Open\\Command".ToLower(),
             ExclusionType = eExclusionType.KeyExact
         });
-        List<ExclusionItem> out15 = vc;
-        out15.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT,
             RegKey = "VSTA.vstemplate.8.0\\shell\\Open\\Command".ToLower(),
             ExclusionType = eExclusionType.KeyExact
         });
-        List<ExclusionItem> out16 = vc;
-        out16.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT,
             RegKey = "VSTA.wsdl.8.0\\shell\\Open\\Command".ToLower(),
             ExclusionType = eExclusionType.KeyExact
         });
-        List<ExclusionItem> out17 = vc;
-        out17.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT,
             RegKey = "VSTA.xdr.8.0\\shell\\Open\\Command".ToLower(),
             ExclusionType = eExclusionType.KeyExact
         });
-        List<ExclusionItem> out18 = vc;
-        out18.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT,
             RegKey = "VSTA.xml.8.0\\shell\\Open\\Command".ToLower(),
             ExclusionType = eExclusionType.KeyExact
         });
-        List<ExclusionItem> out19 = vc;
-        out19.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT,
             RegKey = "VSTA.xsl.8.0\\shell\\Open\\Command".ToLower(),
             ExclusionType = eExclusionType.KeyExact
         });
-        List<ExclusionItem> out20 = vc;
-        out20.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT,
             RegKey = "VSTA.xslt.8.0\\shell\\Open\\Command".ToLower(),
             ExclusionType = eExclusionType.KeyExact
         });
-        List<ExclusionItem> out21 = vc;
         // This entry has no RegKey. It matches on value data alone: any value whose data contains
         // "c:\program files\common files" is skipped wherever it sits under this hive.
-        out21.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT,
             ValueData = @"C:\PROGRAM FILES\COMMON FILES".ToLower(),
             ExclusionType = eExclusionType.OnlyValueDataContains
         });
-        List<ExclusionItem> out22 = vc;
         // This matches only when the value data is exactly this path, lowercased. The enum member
         // is named OnlyValueDataExtact and is used as it stands.
-        out22.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT,
             ValueData = @"C:\Windows\system32\sharemediacpl.cpl".ToLower(),
@@ -193,11 +169,11 @@ public sealed partial class ExclusionCatalog
         });
         // Category is assigned last, after the whole list is built. That way the OwnMachineKeys() entries and
         // the literal entries all end up in the same category without each initializer setting it.
-        vc.ForEach((x) =>
+        exclusions.ForEach((x) =>
         {
             x.Category = eSubTypes.ClassesRoot;
         });
-        return vc;
+        return exclusions;
     }
     /// <summary>
     /// Builds the skip list for the current-user scan. Unlike the classes-root list, each entry
@@ -205,45 +181,31 @@ public sealed partial class ExclusionCatalog
     /// </summary>
     private List<ExclusionItem> BuildCurrentUserExclusions()
     {
-        List<ExclusionItem> vc = new List<ExclusionItem>();
-        List<ExclusionItem> out1 = vc;
+        List<ExclusionItem> exclusions = new List<ExclusionItem>();
         // The two MUICache entries set no ExclusionType, so they use whatever default
         // ExclusionItem gives that property.
-        out1.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             Category = eSubTypes.CurrentUser,
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER,
             RegKey = @"Software\Microsoft\Windows\ShellNoRoam\MUICache".ToLower()
         });
-        List<ExclusionItem> out2 = vc;
-        out2.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             Category = eSubTypes.CurrentUser,
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER,
             RegKey = @"Software\Classes\Local Settings\Software\Microsoft\Windows\Shell\MuiCache".ToLower()
         });
-        List<ExclusionItem> out3 = vc;
-        // out3 through out11 are all aliases of vc declared ahead of use. Declaring them in a
-        // block does not change the order of the entries, which is set by the order of the Add
-        // calls.
-        List<ExclusionItem> out4 = vc;
-        List<ExclusionItem> out5 = vc;
-        List<ExclusionItem> out6 = vc;
-        List<ExclusionItem> out7 = vc;
-        List<ExclusionItem> out8 = vc;
-        List<ExclusionItem> out9 = vc;
-        List<ExclusionItem> out10 = vc;
-        List<ExclusionItem> out11 = vc;
         // KeyContains skips any key whose path contains this text, so everything beneath "Local
         // Settings" is covered as well. That includes the MuiCache key added just above.
-        out3.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             Category = eSubTypes.CurrentUser,
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER,
             RegKey = @"Software\Classes\Local Settings".ToLower(),
             ExclusionType = eExclusionType.KeyContains
         });
-        out4.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             Category = eSubTypes.CurrentUser,
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER,
@@ -252,7 +214,7 @@ public sealed partial class ExclusionCatalog
         });
         // This entry names a key, a value name and a value data. Only the "local page" value is
         // skipped, and only while its data is exactly the lowercased blank.htm path.
-        out5.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             Category = eSubTypes.CurrentUser,
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER,
@@ -263,28 +225,28 @@ public sealed partial class ExclusionCatalog
         });
         // This matches on value data alone, with no key. Any current-user value whose data
         // contains the WindowsApps folder path is skipped.
-        out6.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             Category = eSubTypes.CurrentUser,
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER,
             ValueData = @"C:\Program Files\WindowsApps".ToLower(),
             ExclusionType = eExclusionType.OnlyValueDataContains
         });
-        out7.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             Category = eSubTypes.CurrentUser,
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER,
             RegKey = @"Software\Microsoft\Windows\CurrentVersion\ImmersiveShell\Grid".ToLower(),
             ExclusionType = eExclusionType.KeyExact
         });
-        out8.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             Category = eSubTypes.CurrentUser,
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER,
             RegKey = @"Software\Microsoft\Windows Media\WMSDK\Namespace".ToLower(),
             ExclusionType = eExclusionType.KeyExact
         });
-        out9.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             Category = eSubTypes.CurrentUser,
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER,
@@ -294,7 +256,7 @@ public sealed partial class ExclusionCatalog
         // The GUID in this MountPoints2 path is fixed in the text, so the entry matches only a key
         // under that exact identifier. The value name comes from AppContext.fho() and is
         // lowercased before it is stored.
-        out10.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             Category = eSubTypes.CurrentUser,
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER,
@@ -304,7 +266,7 @@ public sealed partial class ExclusionCatalog
         });
         // This pairs an exact key with a value name taken from AppContext.fho(). The name is read
         // each time this method runs, not held over from an earlier call.
-        out11.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             Category = eSubTypes.CurrentUser,
             RegHive = cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER,
@@ -312,7 +274,7 @@ public sealed partial class ExclusionCatalog
             ValueName = AppContext.fho().ToLower(),
             ExclusionType = eExclusionType.KeyExact
         });
-        return vc;
+        return exclusions;
     }
     /// <summary>
     /// Builds the deep-scan skip list. Every entry is an exact key under HKEY_LOCAL_MACHINE with
@@ -320,91 +282,81 @@ public sealed partial class ExclusionCatalog
     /// </summary>
     private List<ExclusionItem> BuildDeepScanExclusions()
     {
-        List<ExclusionItem> vc = new List<ExclusionItem>();
-        List<ExclusionItem> out1 = vc;
+        List<ExclusionItem> exclusions = new List<ExclusionItem>();
         // KeyExact matches only this key path, not its subkeys. To cover subkeys such as the
         // packages under Component Based Servicing, the match type would need to be KeyContains.
-        out1.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             Category = eSubTypes.DeepScan,
             RegHive = cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE,
             RegKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Component Based Servicing".ToLower(),
             ExclusionType = eExclusionType.KeyExact
         });
-        List<ExclusionItem> out2 = vc;
-        out2.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             Category = eSubTypes.DeepScan,
             RegHive = cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE,
             RegKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Installer".ToLower(),
             ExclusionType = eExclusionType.KeyExact
         });
-        List<ExclusionItem> out3 = vc;
-        out3.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             Category = eSubTypes.DeepScan,
             RegHive = cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE,
             RegKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Control Panel".ToLower(),
             ExclusionType = eExclusionType.KeyExact
         });
-        List<ExclusionItem> out4 = vc;
-        out4.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             Category = eSubTypes.DeepScan,
             RegHive = cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE,
             RegKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Appx".ToLower(),
             ExclusionType = eExclusionType.KeyExact
         });
-        List<ExclusionItem> out5 = vc;
-        out5.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             Category = eSubTypes.DeepScan,
             RegHive = cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE,
             RegKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Parental Controls".ToLower(),
             ExclusionType = eExclusionType.KeyExact
         });
-        List<ExclusionItem> out6 = vc;
         // This is an exact match on PnpLockdownFiles under Setup, lowercased like every other path
         // so that it compares with matchers that lowercase their input.
-        out6.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             Category = eSubTypes.DeepScan,
             RegHive = cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE,
             RegKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Setup\PnpLockdownFiles".ToLower(),
             ExclusionType = eExclusionType.KeyExact
         });
-        List<ExclusionItem> out7 = vc;
-        out7.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             Category = eSubTypes.DeepScan,
             RegHive = cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE,
             RegKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\WindowsUpdate".ToLower(),
             ExclusionType = eExclusionType.KeyExact
         });
-        List<ExclusionItem> out8 = vc;
-        out8.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             Category = eSubTypes.DeepScan,
             RegHive = cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE,
             RegKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\SideBySide\PatchedComponents".ToLower(),
             ExclusionType = eExclusionType.KeyExact
         });
-        List<ExclusionItem> out9 = vc;
-        out9.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             Category = eSubTypes.DeepScan,
             RegHive = cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE,
             RegKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Applets\DeluxeCD\Providers".ToLower(),
             ExclusionType = eExclusionType.KeyExact
         });
-        List<ExclusionItem> out10 = vc;
-        out10.Add(new ExclusionItem()
+        exclusions.Add(new ExclusionItem()
         {
             Category = eSubTypes.DeepScan,
             RegHive = cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE,
             RegKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Explorer\WebView\TemplateMacros".ToLower(),
             ExclusionType = eExclusionType.KeyExact
         });
-        return vc;
+        return exclusions;
     }
 }

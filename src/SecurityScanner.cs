@@ -2220,7 +2220,7 @@ public sealed partial class SecurityScanner : CleanerBase
 				item.Cleaned = (this.Scanner.cce(item, false) ? 1 : 0);
 				break;
 			case eSecScanType.Folders:
-				item.Cleaned = (this.Scanner.ccf(item) ? 1 : 0);
+				item.Cleaned = (this.Scanner.DeleteFolder(item) ? 1 : 0);
 				break;
 			case eSecScanType.Services:
 				item.Cleaned = (this.Scanner.cce(item) ? 1 : 0);
@@ -2236,7 +2236,7 @@ public sealed partial class SecurityScanner : CleanerBase
 				item.Cleaned = (this.Scanner.DeleteStartup(item) ? 1 : 0);
 				break;
 			case eSecScanType.ChromeExtensions:
-				item.Cleaned = (this.Scanner.ccf(item) ? 1 : 0);
+				item.Cleaned = (this.Scanner.DeleteFolder(item) ? 1 : 0);
 				break;
 			case eSecScanType.ChromeFiles:
 			case eSecScanType.FireFoxFiles:
