@@ -13,8 +13,8 @@ using ElraRo.Settings;
 /// </summary>
 public sealed partial class ExclusionCatalog
 {
-    // The first commit holds no built-in entries for lists 1 and 2; list 1 carries the user's
-    // saved exclusions so the registry scan that reads the lists honours them.
+    // Lists 1 and 2 have no built-in entries; list 1 carries the user's saved exclusions so the
+    // registry scan that reads the lists honours them.
     private List<ExclusionItem> BuildExclusionList1()
     {
         return LoadSavedExclusions();

@@ -770,8 +770,7 @@ public sealed partial class SecurityScanner : CleanerBase
 				SubCategory = subType
 			};
 			// When IsExcluded returns true, the result is dropped and no resultFound event is raised.
-			bool flag = AppContext.fdm.IsExcluded(scanResult);
-			if (!flag)
+			if (!AppContext.fdm.IsExcluded(scanResult))
 			{
 				this.Results.Add(scanResult);
 				if (this.resultFound != null)
@@ -786,8 +785,7 @@ public sealed partial class SecurityScanner : CleanerBase
 	{
 		if (!this.cce(true))
 		{
-			bool flag = AppContext.fdm.IsExcluded(result);
-			if (!flag)
+			if (!AppContext.fdm.IsExcluded(result))
 			{
 				this.Results.Add(result);
 				if (this.resultFound != null)
@@ -808,10 +806,8 @@ public sealed partial class SecurityScanner : CleanerBase
 		{
 			this.databaseLoader.FillDataFromDb<string>(ref this.FileNames, eSecScanType.Files, false, "");
 			context.Candidates = new List<string>();
-			List<string> list = this.basePaths;
-			list.ForEach(new Action<string>(context.AddCandidates));
-			List<string> list2 = context.Candidates;
-			list2.ForEach(new Action<string>(this.ScanFileEntry));
+			this.basePaths.ForEach(new Action<string>(context.AddCandidates));
+			context.Candidates.ForEach(new Action<string>(this.ScanFileEntry));
 		}
 		catch (Exception ex)
 		{
@@ -834,10 +830,8 @@ public sealed partial class SecurityScanner : CleanerBase
 				this.basePaths = PathHelper.cey(false);
 			}
 			context.Candidates = new List<string>();
-			List<string> list = this.basePaths;
-			list.ForEach(new Action<string>(context.AddCandidates));
-			List<string> list2 = context.Candidates;
-			list2.ForEach(new Action<string>(this.ScanFolderEntry));
+			this.basePaths.ForEach(new Action<string>(context.AddCandidates));
+			context.Candidates.ForEach(new Action<string>(this.ScanFolderEntry));
 		}
 		catch (Exception ex)
 		{
@@ -862,8 +856,7 @@ public sealed partial class SecurityScanner : CleanerBase
 			// The list of installed services is read once, and each service name from the database
 			// is then checked against it.
 			context.Services = ServiceInfo.fto().ToList<ServiceInfo>();
-			List<string> list = this.ServiceNames;
-			list.ForEach(new Action<string>(context.ScanService));
+			this.ServiceNames.ForEach(new Action<string>(context.ScanService));
 		}
 		catch (Exception ex)
 		{
@@ -882,8 +875,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		try
 		{
 			this.databaseLoader.FillDataFromDb<string>(ref this.RegKeyValNames, eSecScanType.RegKeyVal, false, "");
-			List<string> list = this.RegKeyValNames;
-			list.ForEach(new Action<string>(this.ScanRegKeyValueEntry));
+			this.RegKeyValNames.ForEach(new Action<string>(this.ScanRegKeyValueEntry));
 		}
 		catch (Exception ex)
 		{
@@ -898,8 +890,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		try
 		{
 			this.databaseLoader.FillDataFromDb<string>(ref this.RegClsidNames, eSecScanType.RegCLSID, false, "");
-			List<string> list = this.RegClsidNames;
-			list.ForEach(new Action<string>(this.ScanRegClsidEntry));
+			this.RegClsidNames.ForEach(new Action<string>(this.ScanRegClsidEntry));
 		}
 		catch (Exception ex)
 		{
@@ -914,8 +905,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		try
 		{
 			this.databaseLoader.FillDataFromDb<string>(ref this.ProductNames, eSecScanType.Products, false, "");
-			List<string> list = this.ProductNames;
-			list.ForEach(new Action<string>(this.ScanProductEntry));
+			this.ProductNames.ForEach(new Action<string>(this.ScanProductEntry));
 		}
 		catch (Exception ex)
 		{
@@ -930,8 +920,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		try
 		{
 			this.databaseLoader.FillDataFromDb<string>(ref this.SoftwareNames, eSecScanType.Softwares, false, "");
-			List<string> list = this.SoftwareNames;
-			list.ForEach(new Action<string>(this.ScanSoftwareEntry));
+			this.SoftwareNames.ForEach(new Action<string>(this.ScanSoftwareEntry));
 		}
 		catch (Exception ex)
 		{
@@ -1033,8 +1022,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		{
 			// The startup names are reloaded from the database on every call and lower-cased.
 			this.LoadStartupItemsFromDatabase(ref this.StartupItemNames);
-			List<cStartupItem> list = rejectList;
-			list.ForEach(new Action<cStartupItem>(context.ScanStartupItem));
+			rejectList.ForEach(new Action<cStartupItem>(context.ScanStartupItem));
 			this.ScanStartupFolders(rejectList, true);
 		}
 		catch (Exception ex)
@@ -1063,8 +1051,7 @@ public sealed partial class SecurityScanner : CleanerBase
 				this.LoadStartupFoldersFromDatabase(ref this.FolderNames);
 			}
 			context.Paths = new List<string>();
-			List<string> list = this.basePaths;
-			list.ForEach(new Action<string>(context.efi));
+			this.basePaths.ForEach(new Action<string>(context.efi));
 			// Only the startup items that pass the folder filter are handed on to ReportStartupItem.
 			IEnumerable<cStartupItem> items = rejectList.Where(new Func<cStartupItem, bool>(context.efi));
 			items.All(new Func<cStartupItem, bool>(context.ReportStartupItem));
@@ -1136,10 +1123,8 @@ public sealed partial class SecurityScanner : CleanerBase
 		{
 			this.databaseLoader.FillDataFromDb<string>(ref this.FireFoxExtensionNames, eSecScanType.FireFoxExtensions, false, "");
 			context.Candidates = new List<string>();
-			List<string> list = PathHelper.cez();
-			list.ForEach(new Action<string>(context.AddExtensionCandidates));
-			list = context.Candidates;
-			list.ForEach(new Action<string>(this.ScanFireFoxExtensionEntry));
+			PathHelper.cez().ForEach(new Action<string>(context.AddExtensionCandidates));
+			context.Candidates.ForEach(new Action<string>(this.ScanFireFoxExtensionEntry));
 		}
 		catch (Exception ex)
 		{
@@ -1163,10 +1148,8 @@ public sealed partial class SecurityScanner : CleanerBase
 		{
 			this.databaseLoader.FillDataFromDb<string>(ref this.FireFoxFileNames, eSecScanType.FireFoxFiles, false, "");
 			context.Candidates = new List<string>();
-			List<string> list = PathHelper.cez();
-			list.ForEach(new Action<string>(context.AddFileCandidates));
-			list = context.Candidates;
-			list.ForEach(new Action<string>(this.ScanFireFoxFileEntry));
+			PathHelper.cez().ForEach(new Action<string>(context.AddFileCandidates));
+			context.Candidates.ForEach(new Action<string>(this.ScanFireFoxFileEntry));
 		}
 		catch (Exception ex)
 		{
@@ -1188,10 +1171,8 @@ public sealed partial class SecurityScanner : CleanerBase
 		{
 			this.databaseLoader.FillDataFromDb<string>(ref this.ChromeExtensionNames, eSecScanType.ChromeExtensions, false, "");
 			context.Candidates = new List<string>();
-			List<string> list = PathHelper.cfa();
-			list.ForEach(new Action<string>(context.AddCandidates));
-			list = context.Candidates;
-			list.ForEach(new Action<string>(this.ScanChromeExtensionEntry));
+			PathHelper.cfa().ForEach(new Action<string>(context.AddCandidates));
+			context.Candidates.ForEach(new Action<string>(this.ScanChromeExtensionEntry));
 		}
 		catch (Exception ex)
 		{
@@ -1213,10 +1194,8 @@ public sealed partial class SecurityScanner : CleanerBase
 		{
 			this.databaseLoader.FillDataFromDb<string>(ref this.ChromeFileNames, eSecScanType.ChromeFiles, false, "");
 			context.Candidates = new List<string>();
-			List<string> list = PathHelper.cfa();
-			list.ForEach(new Action<string>(context.AddCandidates));
-			list = context.Candidates;
-			list.ForEach(new Action<string>(this.ScanChromeFileEntry));
+			PathHelper.cfa().ForEach(new Action<string>(context.AddCandidates));
+			context.Candidates.ForEach(new Action<string>(this.ScanChromeFileEntry));
 		}
 		catch (Exception ex)
 		{
@@ -1257,8 +1236,7 @@ public sealed partial class SecurityScanner : CleanerBase
 			// appears in every scan that has a 32-bit location list.
 			if ((int)SizeFormatter.kzs() == 0)
 			{
-				List<string> list = RegistryLocations.IePageKeysLocalMachine32;
-				list.ForEach(new Action<string>(context.ScanLocalMachine32Key));
+				RegistryLocations.IePageKeysLocalMachine32.ForEach(new Action<string>(context.ScanLocalMachine32Key));
 			}
 		}
 		catch (Exception ex)
