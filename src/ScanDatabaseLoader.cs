@@ -9,11 +9,11 @@ using ElraRo.SecBase;
 
 public sealed class ScanDatabaseLoader
 {
-	private readonly SignatureDatabase cmd;
+	private readonly SignatureDatabase database;
 
 	public ScanDatabaseLoader()
 	{
-		cmd = new SignatureDatabase();
+		database = new SignatureDatabase();
 	}
 
 	/// <summary>
@@ -22,25 +22,25 @@ public sealed class ScanDatabaseLoader
 	public int GetDatabaseVersion(string path = null)
 	{
 		path = path ?? AppContext.fiv();
-		SignatureDatabase currentCmd = null;
+		SignatureDatabase versionDatabase = null;
 		int dbVer = 0;
 		try
 		{
 			if (PathHelper.kye(path))
 			{
-				currentCmd = new SignatureDatabase();
-				currentCmd.OpenConnection(path, false, true, true, "", "");
-				dbVer = currentCmd.ReadInt("select Version from DatabaseDetail");
-				if (currentCmd.GetConnection().State == ConnectionState.Open)
+				versionDatabase = new SignatureDatabase();
+				versionDatabase.OpenConnection(path, false, true, true, "", "");
+				dbVer = versionDatabase.ReadInt("select Version from DatabaseDetail");
+				if (versionDatabase.GetConnection().State == ConnectionState.Open)
 				{
-					currentCmd.GetConnection().Close();
+					versionDatabase.GetConnection().Close();
 				}
 			}
 		}
 		catch (Exception ex)
 		{
-			currentCmd?.GetConnection()?.Close();
-			currentCmd = null;
+			versionDatabase?.GetConnection()?.Close();
+			versionDatabase = null;
 			AppContext.fda.emu("cDataLoader|GetDatabaseVersion|", ex);
 			dbVer = 0;
 		}
@@ -101,9 +101,9 @@ public sealed class ScanDatabaseLoader
 			{
 				return false;
 			}
-			cmd.GetConnection(AppContext.fiv());
+			database.GetConnection(AppContext.fiv());
 			// conditionClause is appended after the table name as raw SQL text.
-			sqlReader = cmd.ExecuteReader("select d from " + EnumKeyResolver.epo(listName) + " " + conditionClause);
+			sqlReader = database.ExecuteReader("select d from " + EnumKeyResolver.epo(listName) + " " + conditionClause);
 			int counter = 0;
 			while (sqlReader.Read())
 			{
@@ -131,9 +131,9 @@ public sealed class ScanDatabaseLoader
 			{
 				sqlReader.Dispose();
 			}
-			if (cmd.GetConnection() != null)
+			if (database.GetConnection() != null)
 			{
-				cmd.GetConnection().Close();
+				database.GetConnection().Close();
 			}
 		}
 		GC.Collect();

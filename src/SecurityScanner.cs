@@ -426,60 +426,60 @@ public sealed partial class SecurityScanner : CleanerBase
 	/// </summary>
 	public int CountEnabledScans()
 	{
-		int num = 0;
+		int count = 0;
 		if (this.IsFilesEnabled())
 		{
-			num++;
+			count++;
 		}
 		if (this.IsFoldersEnabled())
 		{
-			num++;
+			count++;
 		}
 		if (this.IsServicesEnabled())
 		{
-			num++;
+			count++;
 		}
 		if (this.IsSoftwaresEnabled())
 		{
-			num++;
+			count++;
 		}
 		if (this.IsProductsEnabled())
 		{
-			num++;
+			count++;
 		}
 		if (this.IsRegKeyValuesEnabled())
 		{
-			num++;
+			count++;
 		}
 		if (this.IsRegClsidsEnabled())
 		{
-			num++;
+			count++;
 		}
 		if (this.IsStartupTasksEnabled())
 		{
-			num++;
+			count++;
 		}
 		if (this.IsInternetExplorerEnabled())
 		{
-			num++;
+			count++;
 		}
 		if (this.IsFireFoxFilesEnabled())
 		{
-			num++;
+			count++;
 		}
 		if (this.IsFireFoxExtensionsEnabled())
 		{
-			num++;
+			count++;
 		}
 		if (this.IsChromeFilesEnabled())
 		{
-			num++;
+			count++;
 		}
 		if (this.IsChromeExtensionsEnabled())
 		{
-			num++;
+			count++;
 		}
-		return num;
+		return count;
 	}
 
 	public void StartSecurityScan(ref BackgroundWorker worker)
@@ -1545,8 +1545,8 @@ public sealed partial class SecurityScanner : CleanerBase
 				{
 					// A matching folder is reported only if it holds at least one file directly.
 					// Empty folders are ignored.
-					long num = Directory.GetFiles(path).LongCount<string>();
-					if (num > 0L)
+					long count = Directory.GetFiles(path).LongCount<string>();
+					if (count > 0L)
 					{
 						this.AddFileResult(path, eSubTypes.Sec_File_Folders, eSecScanType.Folders, null);
 					}

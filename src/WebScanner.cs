@@ -171,27 +171,27 @@ public sealed partial class WebScanner : CleanerBase
 	/// </summary>
 	public int GetScanSectionCount()
 	{
-		int num = 0;
+		int count = 0;
 		try
 		{
 			if (this.ExtensionsSectionEnabled)
 			{
-				num++;
+				count++;
 			}
 			if (this.PluginsSectionEnabled)
 			{
-				num++;
+				count++;
 			}
 			if (this.SettingsSectionEnabled)
 			{
-				num++;
+				count++;
 			}
 		}
 		catch (Exception ex)
 		{
 			AppContext.Helper.WriteLog("cWebScanner|GetScanSectionCount", ex);
 		}
-		return num;
+		return count;
 	}
 
 	/// <summary>
