@@ -1232,9 +1232,9 @@ public sealed partial class SecurityScanner : CleanerBase
 			context.ScanKey = new Action<cRegMainLight.ROOT_KEY, string, RegistryFlagsHolder.RegistryFlags>(context.ScanKeyValues);
 			RegistryLocations.IePageKeysCurrentUser.ForEach(new Action<string>(context.ScanCurrentUserKey));
 			RegistryLocations.IePageKeysLocalMachine.ForEach(new Action<string>(context.ScanLocalMachineKey));
-			// The 32-bit view locations are scanned only when kzs() casts to 0. The same guard
+			// The 32-bit view locations are scanned only when kzs() returns X64. The same guard
 			// appears in every scan that has a 32-bit location list.
-			if ((int)SizeFormatter.kzs() == 0)
+			if (SizeFormatter.kzs() == cEnumsAll.ProcessorArchitecture.X64)
 			{
 				RegistryLocations.IePageKeysLocalMachine32.ForEach(new Action<string>(context.ScanLocalMachine32Key));
 			}
@@ -1446,9 +1446,9 @@ public sealed partial class SecurityScanner : CleanerBase
 		RegistryKey registryKey = null;
 		try
 		{
-			// The 32-bit view is used only when kzs() casts to 0 and the result was found in that
+			// The 32-bit view is used only when kzs() returns X64 and the result was found in that
 			// view. Every other result is reopened through fsv.
-			if ((int)SizeFormatter.kzs() == 0 && result.Registry32BitView)
+			if (SizeFormatter.kzs() == cEnumsAll.ProcessorArchitecture.X64 && result.Registry32BitView)
 			{
 				registryKey = RegistryHelper.OpenHive(AppContext.fde.lkt(result.Root), result.Registry32BitView ? RegistryHelper.RegistryViewKind.Registry32 : RegistryHelper.RegistryViewKind.Registry64).OpenSubKey(result.Key, true);
 			}
@@ -1599,10 +1599,10 @@ public sealed partial class SecurityScanner : CleanerBase
 			else
 			{
 				// Each CLSID entry is looked up under the current-user and local-machine
-				// locations. The 32-bit location is added only when kzs() casts to 0.
+				// locations. The 32-bit location is added only when kzs() returns X64.
 				this.CheckRegistryLocations(RegistryLocations.ClsidKeysCurrentUser, eSecScanType.RegCLSID, eSubTypes.Sec_Registry, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, entry, false);
 				this.CheckRegistryLocations(RegistryLocations.ClsidKeysLocalMachine, eSecScanType.RegCLSID, eSubTypes.Sec_Registry, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, false);
-				if ((int)SizeFormatter.kzs() == 0)
+				if (SizeFormatter.kzs() == cEnumsAll.ProcessorArchitecture.X64)
 				{
 					this.CheckRegistryLocations(RegistryLocations.ClsidKeysLocalMachine32, eSecScanType.RegCLSID, eSubTypes.Sec_Registry, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, true);
 				}
@@ -1626,7 +1626,7 @@ public sealed partial class SecurityScanner : CleanerBase
 			{
 				// Products are looked up only under local machine.
 				this.CheckRegistryLocations(RegistryLocations.ProductKeysLocalMachine, eSecScanType.Products, eSubTypes.Sec_Softwares, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, false);
-				if ((int)SizeFormatter.kzs() == 0)
+				if (SizeFormatter.kzs() == cEnumsAll.ProcessorArchitecture.X64)
 				{
 					this.CheckRegistryLocations(RegistryLocations.ProductKeysLocalMachine32, eSecScanType.Products, eSubTypes.Sec_Softwares, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, true);
 				}
@@ -1652,7 +1652,7 @@ public sealed partial class SecurityScanner : CleanerBase
 				// 32-bit local-machine location under the same guard.
 				this.CheckRegistryLocations(RegistryLocations.SoftwareKeysCurrentUser, eSecScanType.Softwares, eSubTypes.Sec_Softwares, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, entry, false);
 				this.CheckRegistryLocations(RegistryLocations.SoftwareKeysLocalMachine, eSecScanType.Softwares, eSubTypes.Sec_Softwares, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, false);
-				if ((int)SizeFormatter.kzs() == 0)
+				if (SizeFormatter.kzs() == cEnumsAll.ProcessorArchitecture.X64)
 				{
 					this.CheckRegistryLocations(RegistryLocations.SoftwareKeysLocalMachine32, eSecScanType.Softwares, eSubTypes.Sec_Softwares, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, true);
 				}

@@ -34,7 +34,7 @@ namespace ElraRo.Base.StartupManager
             {
                 this.StartupItems.Clear();
             }
-            bool is64 = (int)SizeFormatter.kzs() == 0;
+            bool is64 = SizeFormatter.kzs() == cEnumsAll.ProcessorArchitecture.X64;
             foreach (string runKey in RunKeys)
             {
                 this.ReadRunKey(cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, runKey, RegistryHelper.RegistryViewKind.Default, eStartupType.RegistryDefault_64_32_view);
