@@ -133,7 +133,7 @@ namespace App.Dashboard
                 this.barFigure.StartPoint = this.startPoint;
                 this.barArc.Point = this.barEndPoint;
                 this.barArc.Size = new Size(this.radiusX, this.radiusY);
-                // WPF needs the large-HasLastScanSettings flag whenever the sweep is over 180 degrees, otherwise
+                // WPF needs the large-arc flag whenever the sweep is over 180 degrees, otherwise
                 // it draws the short way round; at 75 percent the sweep is 232.5 degrees.
                 this.barArc.IsLargeArc = this.progressAngle > 180;
 
