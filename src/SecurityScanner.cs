@@ -1886,7 +1886,7 @@ public sealed partial class SecurityScanner : CleanerBase
 
 	public delegate void ScanTypeStartedHandler(eSecScanType ScanTypeIn);
 
-	public delegate void ItemScanningHandler(string rk, eSecScanType type);
+	public delegate void ItemScanningHandler(string itemName, eSecScanType type);
 
 	public delegate void ScanTypeCompletedHandler(eSecScanType ScanTypeIn);
 
