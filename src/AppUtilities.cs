@@ -21,7 +21,7 @@ public partial class AppUtilities
 
     public RegistryKey Open(cRegMainLight.ROOT_KEY root)
     {
-        return RegistryHelper.cci(this.GetHive(root), RegistryHelper.RegistryViewKind.Default);
+        return RegistryHelper.OpenHive(this.GetHive(root), RegistryHelper.RegistryViewKind.Default);
     }
 
     /// <summary>

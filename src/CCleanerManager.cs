@@ -7,7 +7,7 @@ public static class CCleanerManager
 {
     public static bool SaveLastScanResult(cLastScanSettings settings)
     {
-        AppContext.LastScanStore.aqo(settings);
+        AppContext.LastScanStore.SaveLastScanSettings(settings);
         return new ScanStatusService().SaveScanStatus(settings, settings.TotalErrorCount > 0, new ScanTimeLog());
     }
 }

@@ -7,14 +7,14 @@ using ElraRo.Base;
 using ElraRo.Settings;
 
 /// <summary>
-/// The one exclusion store: the user's exclusions (registry rules from Exclusions.bwa and excluded
-/// scan results from Exclusions.dgf) saved through AppContext.Serializer at AppContext.GetExclusionsFilePath(), and the
-/// is-excluded check Exclusions.dgg that the scans call.
+/// The one exclusion store: the user's exclusions (registry rules from Exclusions.Add and excluded
+/// scan results from Exclusions.AddExclusion) saved through AppContext.Serializer at AppContext.GetExclusionsFilePath(), and the
+/// is-excluded check Exclusions.IsExcluded that the scans call.
 /// </summary>
 public sealed partial class ExclusionCatalog
 {
-    // The first commit holds no built-in entries for lists 1 and 2; list 1 carries the user's
-    // saved exclusions so the registry scan that reads the lists honours them.
+    // Lists 1 and 2 have no built-in entries; list 1 carries the user's saved exclusions so the
+    // registry scan that reads the lists honours them.
     private List<ExclusionItem> BuildExclusionList1()
     {
         return LoadSavedExclusions();
@@ -43,16 +43,16 @@ public sealed partial class ExclusionCatalog
     /// <summary>
     /// The program's own HKEY_LOCAL_MACHINE keys, which the registry scan must never report.
     /// </summary>
-    private List<string> kvw()
+    private List<string> OwnMachineKeys()
     {
         string exe = Path.GetFileName(Process.GetCurrentProcess().MainModule.FileName);
         return new List<string> { @"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\" + exe };
     }
 
     /// <summary>
-    /// Exclusions.Add: saves a registry rule (hive, key, match type).
+    /// Saves a registry rule (hive, key, match type); AppContext.Exclusions calls it.
     /// </summary>
-    public ExclusionResult bwa(ExclusionItem item)
+    public ExclusionResult Add(ExclusionItem item)
     {
         if (item.extension == null)
         {
@@ -61,15 +61,10 @@ public sealed partial class ExclusionCatalog
         return TryAddExclusion(item);
     }
 
-    public ExclusionResult Add(ExclusionItem item)
-    {
-        return bwa(item);
-    }
-
     /// <summary>
-    /// Exclusions.AddExclusion: saves a found item so later scans skip it.
+    /// Saves a found item so later scans skip it; AppContext.Exclusions calls it.
     /// </summary>
-    public ExclusionResult dgf(ScanResult result)
+    public ExclusionResult AddExclusion(ScanResult result)
     {
         return TryAddExclusion(new ExclusionItem
         {
@@ -85,19 +80,14 @@ public sealed partial class ExclusionCatalog
         });
     }
 
-    public ExclusionResult AddExclusion(ScanResult result)
-    {
-        return dgf(result);
-    }
-
     /// <summary>
     /// True when a saved exclusion covers the result: the same excluded item, or a
     /// registry rule whose key equals (KeyExact, with its value name when it names one) or is
     /// contained in (KeyContains) the result's key.
     /// </summary>
-    public bool dgg(ScanResult result)
+    public bool IsExcluded(ScanResult result)
     {
-        return this.dgg(result, LoadSavedExclusions());
+        return this.IsExcluded(result, LoadSavedExclusions());
     }
 
     /// <summary>
@@ -109,7 +99,7 @@ public sealed partial class ExclusionCatalog
             .Concat(GetExclusionList5()).Concat(GetExclusionList6()).Concat(GetExclusionList7()).Concat(GetExclusionList8()).ToList();
     }
 
-    public bool dgg(ScanResult result, IEnumerable<ExclusionItem> rules)
+    public bool IsExcluded(ScanResult result, IEnumerable<ExclusionItem> rules)
     {
         try
         {

@@ -178,7 +178,7 @@ public sealed class JunkScanner : CleanerBase
         {
             result.JunkFoundItem = item;
         }
-        if (AppContext.Exclusions.dgg(result))
+        if (AppContext.Exclusions.IsExcluded(result))
         {
             return;
         }

@@ -101,7 +101,7 @@ public sealed class ProgramSettings
 
     public cLastScanSettings GetLastScanSettings()
     {
-        return AppContext.LastScanStore.ktt();
+        return AppContext.LastScanStore.LoadLastScanSettings();
     }
 
     public cTrialCleanStats GetTrialCleanConfigStats()

@@ -9,11 +9,11 @@ using ElraRo.SecBase;
 
 public sealed class ScanDatabaseLoader
 {
-	private readonly ScanState cmd;
+	private readonly SignatureDatabase database;
 
 	public ScanDatabaseLoader()
 	{
-		cmd = new ScanState();
+		database = new SignatureDatabase();
 	}
 
 	/// <summary>
@@ -22,25 +22,25 @@ public sealed class ScanDatabaseLoader
 	public int GetDatabaseVersion(string path = null)
 	{
 		path = path ?? AppContext.GetSignaturesDbPath();
-		ScanState currentCmd = null;
+		SignatureDatabase versionDatabase = null;
 		int dbVer = 0;
 		try
 		{
 			if (PathHelper.FileExists(path))
 			{
-				currentCmd = new ScanState();
-				currentCmd.chf(path, false, true, true, "", "");
-				dbVer = currentCmd.kza("select Version from DatabaseDetail");
-				if (currentCmd.chg().State == ConnectionState.Open)
+				versionDatabase = new SignatureDatabase();
+				versionDatabase.OpenConnection(path, false, true, true, "", "");
+				dbVer = versionDatabase.ReadInt("select Version from DatabaseDetail");
+				if (versionDatabase.GetConnection().State == ConnectionState.Open)
 				{
-					currentCmd.chg().Close();
+					versionDatabase.GetConnection().Close();
 				}
 			}
 		}
 		catch (Exception ex)
 		{
-			currentCmd?.chg()?.Close();
-			currentCmd = null;
+			versionDatabase?.GetConnection()?.Close();
+			versionDatabase = null;
 			AppContext.Log.Write("cDataLoader|GetDatabaseVersion|", ex);
 			dbVer = 0;
 		}
@@ -81,14 +81,6 @@ public sealed class ScanDatabaseLoader
 	}
 
 	/// <summary>
-	/// The security scanner's name for FillDataFromDb.
-	/// </summary>
-	public bool bpa<T>(ref List<T> datalist1, eSecScanType listName, bool convertToLower, string conditionClause)
-	{
-		return this.FillDataFromDb<T>(ref datalist1, listName, convertToLower, conditionClause);
-	}
-
-	/// <summary>
 	/// The list is always created or cleared first, so on false it is empty. Only string elements
 	/// are added; other types of T read rows but add nothing.
 	/// </summary>
@@ -109,9 +101,9 @@ public sealed class ScanDatabaseLoader
 			{
 				return false;
 			}
-			cmd.chg(AppContext.GetSignaturesDbPath());
+			database.GetConnection(AppContext.GetSignaturesDbPath());
 			// conditionClause is appended after the table name as raw SQL text.
-			sqlReader = cmd.kyz("select d from " + EnumKeyResolver.GetKey(listName) + " " + conditionClause);
+			sqlReader = database.ExecuteReader("select d from " + EnumKeyResolver.GetKey(listName) + " " + conditionClause);
 			int counter = 0;
 			while (sqlReader.Read())
 			{
@@ -139,9 +131,9 @@ public sealed class ScanDatabaseLoader
 			{
 				sqlReader.Dispose();
 			}
-			if (cmd.chg() != null)
+			if (database.GetConnection() != null)
 			{
-				cmd.chg().Close();
+				database.GetConnection().Close();
 			}
 		}
 		GC.Collect();

@@ -426,60 +426,60 @@ public sealed partial class SecurityScanner : CleanerBase
 	/// </summary>
 	public int CountEnabledScans()
 	{
-		int num = 0;
+		int count = 0;
 		if (this.IsFilesEnabled())
 		{
-			num++;
+			count++;
 		}
 		if (this.IsFoldersEnabled())
 		{
-			num++;
+			count++;
 		}
 		if (this.IsServicesEnabled())
 		{
-			num++;
+			count++;
 		}
 		if (this.IsSoftwaresEnabled())
 		{
-			num++;
+			count++;
 		}
 		if (this.IsProductsEnabled())
 		{
-			num++;
+			count++;
 		}
 		if (this.IsRegKeyValuesEnabled())
 		{
-			num++;
+			count++;
 		}
 		if (this.IsRegClsidsEnabled())
 		{
-			num++;
+			count++;
 		}
 		if (this.IsStartupTasksEnabled())
 		{
-			num++;
+			count++;
 		}
 		if (this.IsInternetExplorerEnabled())
 		{
-			num++;
+			count++;
 		}
 		if (this.IsFireFoxFilesEnabled())
 		{
-			num++;
+			count++;
 		}
 		if (this.IsFireFoxExtensionsEnabled())
 		{
-			num++;
+			count++;
 		}
 		if (this.IsChromeFilesEnabled())
 		{
-			num++;
+			count++;
 		}
 		if (this.IsChromeExtensionsEnabled())
 		{
-			num++;
+			count++;
 		}
-		return num;
+		return count;
 	}
 
 	public void StartSecurityScan(ref BackgroundWorker worker)
@@ -487,7 +487,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		try
 		{
 			this.databaseLoader = new ScanDatabaseLoader();
-			this.scanState = new ScanState();
+			this.signatureDatabase = new SignatureDatabase();
 			this.worker = worker;
 			// This runs before scanStarted is raised and before the counters and Results are
 			// reset.
@@ -769,9 +769,8 @@ public sealed partial class SecurityScanner : CleanerBase
 				DisplayName = displayName,
 				SubCategory = subType
 			};
-			// When dgg returns true, the result is dropped and no resultFound event is raised.
-			bool flag = AppContext.Exclusions.dgg(scanResult);
-			if (!flag)
+			// When IsExcluded returns true, the result is dropped and no resultFound event is raised.
+			if (!AppContext.Exclusions.IsExcluded(scanResult))
 			{
 				this.Results.Add(scanResult);
 				if (this.resultFound != null)
@@ -786,8 +785,7 @@ public sealed partial class SecurityScanner : CleanerBase
 	{
 		if (!this.cce(true))
 		{
-			bool flag = AppContext.Exclusions.dgg(result);
-			if (!flag)
+			if (!AppContext.Exclusions.IsExcluded(result))
 			{
 				this.Results.Add(result);
 				if (this.resultFound != null)
@@ -806,12 +804,10 @@ public sealed partial class SecurityScanner : CleanerBase
 		context.Candidates = null;
 		try
 		{
-			this.databaseLoader.bpa<string>(ref this.FileNames, eSecScanType.Files, false, "");
+			this.databaseLoader.FillDataFromDb<string>(ref this.FileNames, eSecScanType.Files, false, "");
 			context.Candidates = new List<string>();
-			List<string> list = this.basePaths;
-			list.ForEach(new Action<string>(context.AddCandidates));
-			List<string> list2 = context.Candidates;
-			list2.ForEach(new Action<string>(this.ScanFileEntry));
+			this.basePaths.ForEach(new Action<string>(context.AddCandidates));
+			context.Candidates.ForEach(new Action<string>(this.ScanFileEntry));
 		}
 		catch (Exception ex)
 		{
@@ -828,16 +824,14 @@ public sealed partial class SecurityScanner : CleanerBase
 		context.Candidates = null;
 		try
 		{
-			this.databaseLoader.bpa<string>(ref this.FolderNames, eSecScanType.Folders, false, "");
+			this.databaseLoader.FillDataFromDb<string>(ref this.FolderNames, eSecScanType.Folders, false, "");
 			if (this.basePaths == null)
 			{
 				this.basePaths = PathHelper.GetBaseFolders(false);
 			}
 			context.Candidates = new List<string>();
-			List<string> list = this.basePaths;
-			list.ForEach(new Action<string>(context.AddCandidates));
-			List<string> list2 = context.Candidates;
-			list2.ForEach(new Action<string>(this.ScanFolderEntry));
+			this.basePaths.ForEach(new Action<string>(context.AddCandidates));
+			context.Candidates.ForEach(new Action<string>(this.ScanFolderEntry));
 		}
 		catch (Exception ex)
 		{
@@ -858,12 +852,11 @@ public sealed partial class SecurityScanner : CleanerBase
 		context.Services = null;
 		try
 		{
-			this.databaseLoader.bpa<string>(ref this.ServiceNames, eSecScanType.Services, false, "");
+			this.databaseLoader.FillDataFromDb<string>(ref this.ServiceNames, eSecScanType.Services, false, "");
 			// The list of installed services is read once, and each service name from the database
 			// is then checked against it.
 			context.Services = ServiceInfo.GetInstalledServices().ToList<ServiceInfo>();
-			List<string> list = this.ServiceNames;
-			list.ForEach(new Action<string>(context.eef));
+			this.ServiceNames.ForEach(new Action<string>(context.ScanService));
 		}
 		catch (Exception ex)
 		{
@@ -881,9 +874,8 @@ public sealed partial class SecurityScanner : CleanerBase
 		bool result = false;
 		try
 		{
-			this.databaseLoader.bpa<string>(ref this.RegKeyValNames, eSecScanType.RegKeyVal, false, "");
-			List<string> list = this.RegKeyValNames;
-			list.ForEach(new Action<string>(this.ScanRegKeyValueEntry));
+			this.databaseLoader.FillDataFromDb<string>(ref this.RegKeyValNames, eSecScanType.RegKeyVal, false, "");
+			this.RegKeyValNames.ForEach(new Action<string>(this.ScanRegKeyValueEntry));
 		}
 		catch (Exception ex)
 		{
@@ -897,9 +889,8 @@ public sealed partial class SecurityScanner : CleanerBase
 		bool result = false;
 		try
 		{
-			this.databaseLoader.bpa<string>(ref this.RegClsidNames, eSecScanType.RegCLSID, false, "");
-			List<string> list = this.RegClsidNames;
-			list.ForEach(new Action<string>(this.ScanRegClsidEntry));
+			this.databaseLoader.FillDataFromDb<string>(ref this.RegClsidNames, eSecScanType.RegCLSID, false, "");
+			this.RegClsidNames.ForEach(new Action<string>(this.ScanRegClsidEntry));
 		}
 		catch (Exception ex)
 		{
@@ -913,9 +904,8 @@ public sealed partial class SecurityScanner : CleanerBase
 		bool result = false;
 		try
 		{
-			this.databaseLoader.bpa<string>(ref this.ProductNames, eSecScanType.Products, false, "");
-			List<string> list = this.ProductNames;
-			list.ForEach(new Action<string>(this.ScanProductEntry));
+			this.databaseLoader.FillDataFromDb<string>(ref this.ProductNames, eSecScanType.Products, false, "");
+			this.ProductNames.ForEach(new Action<string>(this.ScanProductEntry));
 		}
 		catch (Exception ex)
 		{
@@ -929,9 +919,8 @@ public sealed partial class SecurityScanner : CleanerBase
 		bool result = false;
 		try
 		{
-			this.databaseLoader.bpa<string>(ref this.SoftwareNames, eSecScanType.Softwares, false, "");
-			List<string> list = this.SoftwareNames;
-			list.ForEach(new Action<string>(this.ScanSoftwareEntry));
+			this.databaseLoader.FillDataFromDb<string>(ref this.SoftwareNames, eSecScanType.Softwares, false, "");
+			this.SoftwareNames.ForEach(new Action<string>(this.ScanSoftwareEntry));
 		}
 		catch (Exception ex)
 		{
@@ -946,7 +935,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		try
 		{
 			this.startupManager.ceb(true, false);
-			List<cStartupItem> items = this.startupManager.cdy;
+			List<cStartupItem> items = this.startupManager.StartupItems;
 			this.ScanStartupItems(ref items, true);
 		}
 		catch (Exception ex)
@@ -967,11 +956,11 @@ public sealed partial class SecurityScanner : CleanerBase
 			database = new StartupDatabase();
 			context.Items = new List<string>();
 			dictionary = new Dictionary<int, List<string>>();
-			if (database.exy<Dictionary<int, List<string>>>(ref dictionary, cEnumsAll.eDatabaseUpdateTables.StartupTask))
+			if (database.ReadNames<Dictionary<int, List<string>>>(ref dictionary, cEnumsAll.eDatabaseUpdateTables.StartupTask))
 			{
 				if (dictionary.Count > 0)
 				{
-					dictionary.All(new Func<KeyValuePair<int, List<string>>, bool>(context.eeq));
+					dictionary.All(new Func<KeyValuePair<int, List<string>>, bool>(context.AddEntryItems));
 				}
 				// Names are lower-cased here so that later comparisons do not depend on case. The
 				// list is replaced only when the database read succeeds.
@@ -1002,11 +991,11 @@ public sealed partial class SecurityScanner : CleanerBase
 			database = new StartupDatabase();
 			context.Items = new List<string>();
 			dictionary = new Dictionary<int, List<string>>();
-			if (database.exy<Dictionary<int, List<string>>>(ref dictionary, cEnumsAll.eDatabaseUpdateTables.FolderNames))
+			if (database.ReadNames<Dictionary<int, List<string>>>(ref dictionary, cEnumsAll.eDatabaseUpdateTables.FolderNames))
 			{
 				if (dictionary.Count > 0)
 				{
-					dictionary.All(new Func<KeyValuePair<int, List<string>>, bool>(context.eey));
+					dictionary.All(new Func<KeyValuePair<int, List<string>>, bool>(context.AddEntryItems));
 				}
 				folders = new List<string>(context.Items.ConvertAll<string>((string x) => x.ToLower()));
 				CacheHelper.ReleaseMemory();
@@ -1033,8 +1022,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		{
 			// The startup names are reloaded from the database on every call and lower-cased.
 			this.LoadStartupItemsFromDatabase(ref this.StartupItemNames);
-			List<cStartupItem> list = rejectList;
-			list.ForEach(new Action<cStartupItem>(context.efz));
+			rejectList.ForEach(new Action<cStartupItem>(context.ScanStartupItem));
 			this.ScanStartupFolders(rejectList, true);
 		}
 		catch (Exception ex)
@@ -1063,11 +1051,10 @@ public sealed partial class SecurityScanner : CleanerBase
 				this.LoadStartupFoldersFromDatabase(ref this.FolderNames);
 			}
 			context.Paths = new List<string>();
-			List<string> list = this.basePaths;
-			list.ForEach(new Action<string>(context.efi));
-			// Only the startup items that pass the folder filter are handed on to efj.
+			this.basePaths.ForEach(new Action<string>(context.efi));
+			// Only the startup items that pass the folder filter are handed on to ReportStartupItem.
 			IEnumerable<cStartupItem> items = rejectList.Where(new Func<cStartupItem, bool>(context.efi));
-			items.All(new Func<cStartupItem, bool>(context.efj));
+			items.All(new Func<cStartupItem, bool>(context.ReportStartupItem));
 		}
 		catch (Exception ex)
 		{
@@ -1134,12 +1121,10 @@ public sealed partial class SecurityScanner : CleanerBase
 		context.Candidates = null;
 		try
 		{
-			this.databaseLoader.bpa<string>(ref this.FireFoxExtensionNames, eSecScanType.FireFoxExtensions, false, "");
+			this.databaseLoader.FillDataFromDb<string>(ref this.FireFoxExtensionNames, eSecScanType.FireFoxExtensions, false, "");
 			context.Candidates = new List<string>();
-			List<string> list = PathHelper.GetFirefoxProfileFolders();
-			list.ForEach(new Action<string>(context.egv));
-			list = context.Candidates;
-			list.ForEach(new Action<string>(this.ScanFireFoxExtensionEntry));
+			PathHelper.GetFirefoxProfileFolders().ForEach(new Action<string>(context.AddExtensionCandidates));
+			context.Candidates.ForEach(new Action<string>(this.ScanFireFoxExtensionEntry));
 		}
 		catch (Exception ex)
 		{
@@ -1161,12 +1146,10 @@ public sealed partial class SecurityScanner : CleanerBase
 		context.Candidates = null;
 		try
 		{
-			this.databaseLoader.bpa<string>(ref this.FireFoxFileNames, eSecScanType.FireFoxFiles, false, "");
+			this.databaseLoader.FillDataFromDb<string>(ref this.FireFoxFileNames, eSecScanType.FireFoxFiles, false, "");
 			context.Candidates = new List<string>();
-			List<string> list = PathHelper.GetFirefoxProfileFolders();
-			list.ForEach(new Action<string>(context.ehf));
-			list = context.Candidates;
-			list.ForEach(new Action<string>(this.ScanFireFoxFileEntry));
+			PathHelper.GetFirefoxProfileFolders().ForEach(new Action<string>(context.AddFileCandidates));
+			context.Candidates.ForEach(new Action<string>(this.ScanFireFoxFileEntry));
 		}
 		catch (Exception ex)
 		{
@@ -1186,12 +1169,10 @@ public sealed partial class SecurityScanner : CleanerBase
 		context.Candidates = null;
 		try
 		{
-			this.databaseLoader.bpa<string>(ref this.ChromeExtensionNames, eSecScanType.ChromeExtensions, false, "");
+			this.databaseLoader.FillDataFromDb<string>(ref this.ChromeExtensionNames, eSecScanType.ChromeExtensions, false, "");
 			context.Candidates = new List<string>();
-			List<string> list = PathHelper.cfa();
-			list.ForEach(new Action<string>(context.AddCandidates));
-			list = context.Candidates;
-			list.ForEach(new Action<string>(this.ScanChromeExtensionEntry));
+			PathHelper.cfa().ForEach(new Action<string>(context.AddCandidates));
+			context.Candidates.ForEach(new Action<string>(this.ScanChromeExtensionEntry));
 		}
 		catch (Exception ex)
 		{
@@ -1211,12 +1192,10 @@ public sealed partial class SecurityScanner : CleanerBase
 		context.Candidates = null;
 		try
 		{
-			this.databaseLoader.bpa<string>(ref this.ChromeFileNames, eSecScanType.ChromeFiles, false, "");
+			this.databaseLoader.FillDataFromDb<string>(ref this.ChromeFileNames, eSecScanType.ChromeFiles, false, "");
 			context.Candidates = new List<string>();
-			List<string> list = PathHelper.cfa();
-			list.ForEach(new Action<string>(context.AddCandidates));
-			list = context.Candidates;
-			list.ForEach(new Action<string>(this.ScanChromeFileEntry));
+			PathHelper.cfa().ForEach(new Action<string>(context.AddCandidates));
+			context.Candidates.ForEach(new Action<string>(this.ScanChromeFileEntry));
 		}
 		catch (Exception ex)
 		{
@@ -1237,7 +1216,7 @@ public sealed partial class SecurityScanner : CleanerBase
 			SecurityScanner.InternetExplorerScanContext context = new SecurityScanner.InternetExplorerScanContext();
 			context.Scanner = this;
 			// Returning here skips the IE scan entirely when the url list could not be loaded.
-			if (!this.databaseLoader.bpa<string>(ref this.IeUrls, eSecScanType.IEUrls, false, ""))
+			if (!this.databaseLoader.FillDataFromDb<string>(ref this.IeUrls, eSecScanType.IEUrls, false, ""))
 			{
 				return false;
 			}
@@ -1251,14 +1230,13 @@ public sealed partial class SecurityScanner : CleanerBase
 			// against the url pattern.
 			context.ValueNameRegex = new Regex(".*?page.*?$|.*?url.*?$|.*page.*?$|.*start.*?$|.*search.*?$", RegexOptions.Compiled);
 			context.ScanKey = new Action<cRegMainLight.ROOT_KEY, string, RegistryFlagsHolder.RegistryFlags>(context.ScanKeyValues);
-			RegistryLocations.dce.ForEach(new Action<string>(context.ScanCurrentUserKey));
-			RegistryLocations.dcf.ForEach(new Action<string>(context.ScanLocalMachineKey));
-			// The 32-bit view locations are scanned only when GetWindowsArchitecture() casts to 0. The same guard
+			RegistryLocations.IePageKeysCurrentUser.ForEach(new Action<string>(context.ScanCurrentUserKey));
+			RegistryLocations.IePageKeysLocalMachine.ForEach(new Action<string>(context.ScanLocalMachineKey));
+			// The 32-bit view locations are scanned only when GetWindowsArchitecture() returns X64. The same guard
 			// appears in every scan that has a 32-bit location list.
-			if ((int)SizeFormatter.GetWindowsArchitecture() == 0)
+			if (SizeFormatter.GetWindowsArchitecture() == cEnumsAll.ProcessorArchitecture.X64)
 			{
-				List<string> list = RegistryLocations.dcg;
-				list.ForEach(new Action<string>(context.ScanLocalMachine32Key));
+				RegistryLocations.IePageKeysLocalMachine32.ForEach(new Action<string>(context.ScanLocalMachine32Key));
 			}
 		}
 		catch (Exception ex)
@@ -1314,7 +1292,7 @@ public sealed partial class SecurityScanner : CleanerBase
 				// same view.
 				if (flags == RegistryFlagsHolder.RegistryFlags.KEY_WOW64_32KEY)
 				{
-					RegistryKey registryKey = RegistryHelper.cci(AppContext.Utilities.GetHive(root), RegistryHelper.RegistryViewKind.Registry32).OpenSubKey(text, false);
+					RegistryKey registryKey = RegistryHelper.OpenHive(AppContext.Utilities.GetHive(root), RegistryHelper.RegistryViewKind.Registry32).OpenSubKey(text, false);
 					if (string.IsNullOrEmpty(text2))
 					{
 						if (registryKey != null)
@@ -1348,7 +1326,7 @@ public sealed partial class SecurityScanner : CleanerBase
 				}
 				else if (string.IsNullOrEmpty(text2))
 				{
-					if (this.registry.lzj(root, text))
+					if (this.registry.KeyExists(root, text))
 					{
 						ScanResult keyResult2 = new ScanResult
 						{
@@ -1360,7 +1338,7 @@ public sealed partial class SecurityScanner : CleanerBase
 						this.AddResult(keyResult2, scanType);
 					}
 				}
-				else if (this.registry.lzr(root, text, text2))
+				else if (this.registry.ValueExists(root, text, text2))
 				{
 					ScanResult valueResult2 = new ScanResult
 					{
@@ -1468,11 +1446,11 @@ public sealed partial class SecurityScanner : CleanerBase
 		RegistryKey registryKey = null;
 		try
 		{
-			// The 32-bit view is used only when GetWindowsArchitecture() casts to 0 and the result was found in that
+			// The 32-bit view is used only when GetWindowsArchitecture() returns X64 and the result was found in that
 			// view. Every other result is reopened through Open.
-			if ((int)SizeFormatter.GetWindowsArchitecture() == 0 && result.Registry32BitView)
+			if (SizeFormatter.GetWindowsArchitecture() == cEnumsAll.ProcessorArchitecture.X64 && result.Registry32BitView)
 			{
-				registryKey = RegistryHelper.cci(AppContext.Utilities.GetHive(result.Root), result.Registry32BitView ? RegistryHelper.RegistryViewKind.Registry32 : RegistryHelper.RegistryViewKind.Registry64).OpenSubKey(result.Key, true);
+				registryKey = RegistryHelper.OpenHive(AppContext.Utilities.GetHive(result.Root), result.Registry32BitView ? RegistryHelper.RegistryViewKind.Registry32 : RegistryHelper.RegistryViewKind.Registry64).OpenSubKey(result.Key, true);
 			}
 			else
 			{
@@ -1567,8 +1545,8 @@ public sealed partial class SecurityScanner : CleanerBase
 				{
 					// A matching folder is reported only if it holds at least one file directly.
 					// Empty folders are ignored.
-					long num = Directory.GetFiles(path).LongCount<string>();
-					if (num > 0L)
+					long count = Directory.GetFiles(path).LongCount<string>();
+					if (count > 0L)
 					{
 						this.AddFileResult(path, eSubTypes.Sec_File_Folders, eSecScanType.Folders, null);
 					}
@@ -1595,7 +1573,7 @@ public sealed partial class SecurityScanner : CleanerBase
 				// returns -1, Substring throws, and the catch below logs the entry and goes on to
 				// the next one.
 				string text = entry.Substring(0, entry.IndexOf("\\"));
-				cRegMainLight.ROOT_KEY root = cRegMainLight.lzo(text);
+				cRegMainLight.ROOT_KEY root = cRegMainLight.ParseRoot(text);
 				string text2 = entry.Substring(entry.IndexOf("\\") + 1);
 				this.CheckRegistryExists(root, text2, eSecScanType.RegKeyVal, eSubTypes.Sec_Registry, RegistryFlagsHolder.RegistryFlags.KEY_WOW64_64KEY);
 				if (this.itemScanning != null)
@@ -1621,12 +1599,12 @@ public sealed partial class SecurityScanner : CleanerBase
 			else
 			{
 				// Each CLSID entry is looked up under the current-user and local-machine
-				// locations. The 32-bit location is added only when GetWindowsArchitecture() casts to 0.
-				this.CheckRegistryLocations(RegistryLocations.dbv, eSecScanType.RegCLSID, eSubTypes.Sec_Registry, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, entry, false);
-				this.CheckRegistryLocations(RegistryLocations.dbu, eSecScanType.RegCLSID, eSubTypes.Sec_Registry, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, false);
-				if ((int)SizeFormatter.GetWindowsArchitecture() == 0)
+				// locations. The 32-bit location is added only when GetWindowsArchitecture() returns X64.
+				this.CheckRegistryLocations(RegistryLocations.ClsidKeysCurrentUser, eSecScanType.RegCLSID, eSubTypes.Sec_Registry, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, entry, false);
+				this.CheckRegistryLocations(RegistryLocations.ClsidKeysLocalMachine, eSecScanType.RegCLSID, eSubTypes.Sec_Registry, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, false);
+				if (SizeFormatter.GetWindowsArchitecture() == cEnumsAll.ProcessorArchitecture.X64)
 				{
-					this.CheckRegistryLocations(RegistryLocations.dbw, eSecScanType.RegCLSID, eSubTypes.Sec_Registry, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, true);
+					this.CheckRegistryLocations(RegistryLocations.ClsidKeysLocalMachine32, eSecScanType.RegCLSID, eSubTypes.Sec_Registry, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, true);
 				}
 			}
 		}
@@ -1647,10 +1625,10 @@ public sealed partial class SecurityScanner : CleanerBase
 			else
 			{
 				// Products are looked up only under local machine.
-				this.CheckRegistryLocations(RegistryLocations.dby, eSecScanType.Products, eSubTypes.Sec_Softwares, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, false);
-				if ((int)SizeFormatter.GetWindowsArchitecture() == 0)
+				this.CheckRegistryLocations(RegistryLocations.ProductKeysLocalMachine, eSecScanType.Products, eSubTypes.Sec_Softwares, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, false);
+				if (SizeFormatter.GetWindowsArchitecture() == cEnumsAll.ProcessorArchitecture.X64)
 				{
-					this.CheckRegistryLocations(RegistryLocations.dbz, eSecScanType.Products, eSubTypes.Sec_Softwares, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, true);
+					this.CheckRegistryLocations(RegistryLocations.ProductKeysLocalMachine32, eSecScanType.Products, eSubTypes.Sec_Softwares, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, true);
 				}
 			}
 		}
@@ -1672,11 +1650,11 @@ public sealed partial class SecurityScanner : CleanerBase
 			{
 				// Software entries are looked up under current user and local machine, plus the
 				// 32-bit local-machine location under the same guard.
-				this.CheckRegistryLocations(RegistryLocations.dca, eSecScanType.Softwares, eSubTypes.Sec_Softwares, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, entry, false);
-				this.CheckRegistryLocations(RegistryLocations.dcb, eSecScanType.Softwares, eSubTypes.Sec_Softwares, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, false);
-				if ((int)SizeFormatter.GetWindowsArchitecture() == 0)
+				this.CheckRegistryLocations(RegistryLocations.SoftwareKeysCurrentUser, eSecScanType.Softwares, eSubTypes.Sec_Softwares, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, entry, false);
+				this.CheckRegistryLocations(RegistryLocations.SoftwareKeysLocalMachine, eSecScanType.Softwares, eSubTypes.Sec_Softwares, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, false);
+				if (SizeFormatter.GetWindowsArchitecture() == cEnumsAll.ProcessorArchitecture.X64)
 				{
-					this.CheckRegistryLocations(RegistryLocations.dcd, eSecScanType.Softwares, eSubTypes.Sec_Softwares, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, true);
+					this.CheckRegistryLocations(RegistryLocations.SoftwareKeysLocalMachine32, eSecScanType.Softwares, eSubTypes.Sec_Softwares, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, entry, true);
 				}
 			}
 		}
@@ -1844,7 +1822,7 @@ public sealed partial class SecurityScanner : CleanerBase
 
 	private ScanDatabaseLoader databaseLoader;
 
-	private ScanState scanState;
+	private SignatureDatabase signatureDatabase;
 
 	private int fileCount;
 
@@ -1908,7 +1886,7 @@ public sealed partial class SecurityScanner : CleanerBase
 
 	public delegate void ScanTypeStartedHandler(eSecScanType ScanTypeIn);
 
-	public delegate void ItemScanningHandler(string rk, eSecScanType type);
+	public delegate void ItemScanningHandler(string itemName, eSecScanType type);
 
 	public delegate void ScanTypeCompletedHandler(eSecScanType ScanTypeIn);
 
@@ -1945,7 +1923,7 @@ public sealed partial class SecurityScanner : CleanerBase
 			closure.BasePath = basePath;
 			// One candidate is built for each pair of base path and file name, so N base paths and
 			// M names give N×M paths to check.
-			this.Candidates.AddRange(this.Scanner.FileNames.Select(new Func<string, string>(closure.eeo)));
+			this.Candidates.AddRange(this.Scanner.FileNames.Select(new Func<string, string>(closure.FilePath)));
 		}
 
 		public List<string> Candidates;
@@ -1972,7 +1950,7 @@ public sealed partial class SecurityScanner : CleanerBase
 			SecurityScanner.ChromeExtensionScanContext.ChromeExtensionMatchClosure closure = new SecurityScanner.ChromeExtensionScanContext.ChromeExtensionMatchClosure();
 			closure.Context = this;
 			closure.ProfilePath = profilePath;
-			this.Candidates.AddRange(this.Scanner.ChromeExtensionNames.Select(new Func<string, string>(closure.eew)));
+			this.Candidates.AddRange(this.Scanner.ChromeExtensionNames.Select(new Func<string, string>(closure.ExtensionPath)));
 		}
 
 		public List<string> Candidates;
@@ -2000,8 +1978,8 @@ public sealed partial class SecurityScanner : CleanerBase
 			closure.Context = this;
 			closure.ProfilePath = profilePath;
 			// Unlike the other AddCandidates methods, this one does not add to Candidates itself.
-			// It walks the file names with All, which stops at the first false returned by efe.
-			this.Scanner.ChromeFileNames.All(new Func<string, bool>(closure.efe));
+			// It walks the file names with All, which stops at the first false returned by AddFileCandidate.
+			this.Scanner.ChromeFileNames.All(new Func<string, bool>(closure.AddFileCandidate));
 		}
 
 		public List<string> Candidates;
@@ -2105,13 +2083,13 @@ public sealed partial class SecurityScanner : CleanerBase
 			closure.Root = root;
 			closure.SubKey = subKey;
 			closure.Flags = flags;
-			closure.Key = RegistryHelper.cci(AppContext.Utilities.GetHive(closure.Root), (closure.Flags == RegistryFlagsHolder.RegistryFlags.KEY_WOW64_32KEY) ? RegistryHelper.RegistryViewKind.Registry32 : RegistryHelper.RegistryViewKind.Default).OpenSubKey(closure.SubKey, false);
+			closure.Key = RegistryHelper.OpenHive(AppContext.Utilities.GetHive(closure.Root), (closure.Flags == RegistryFlagsHolder.RegistryFlags.KEY_WOW64_32KEY) ? RegistryHelper.RegistryViewKind.Registry32 : RegistryHelper.RegistryViewKind.Default).OpenSubKey(closure.SubKey, false);
 			if (closure.Key != null)
 			{
 				// Value names are lower-cased before the name filter, so the name regex only has
 				// to match lower-case text.
-				List<string> list = closure.Key.GetValueNames().Select((string x) => x.ToLower()).Where(new Func<string, bool>(closure.egs)).ToList<string>();
-				list.ForEach(new Action<string>(closure.lfl));
+				List<string> list = closure.Key.GetValueNames().Select((string x) => x.ToLower()).Where(new Func<string, bool>(closure.IsPageValueName)).ToList<string>();
+				list.ForEach(new Action<string>(closure.ReportMatchingUrl));
 				closure.Key.Close();
 			}
 		}
@@ -2220,7 +2198,7 @@ public sealed partial class SecurityScanner : CleanerBase
 				item.Cleaned = (this.Scanner.cce(item, false) ? 1 : 0);
 				break;
 			case eSecScanType.Folders:
-				item.Cleaned = (this.Scanner.ccf(item) ? 1 : 0);
+				item.Cleaned = (this.Scanner.DeleteFolder(item) ? 1 : 0);
 				break;
 			case eSecScanType.Services:
 				item.Cleaned = (this.Scanner.cce(item) ? 1 : 0);
@@ -2236,7 +2214,7 @@ public sealed partial class SecurityScanner : CleanerBase
 				item.Cleaned = (this.Scanner.DeleteStartup(item) ? 1 : 0);
 				break;
 			case eSecScanType.ChromeExtensions:
-				item.Cleaned = (this.Scanner.ccf(item) ? 1 : 0);
+				item.Cleaned = (this.Scanner.DeleteFolder(item) ? 1 : 0);
 				break;
 			case eSecScanType.ChromeFiles:
 			case eSecScanType.FireFoxFiles:
@@ -2276,7 +2254,7 @@ public sealed partial class SecurityScanner : CleanerBase
 			closure.Context = this;
 			closure.BasePath = basePath;
 			// Folder candidates are built the same way: one per pair of base path and folder name.
-			this.Candidates.AddRange(this.Scanner.FolderNames.Select(new Func<string, string>(closure.eho)));
+			this.Candidates.AddRange(this.Scanner.FolderNames.Select(new Func<string, string>(closure.FolderPath)));
 		}
 
 		public List<string> Candidates;

@@ -69,9 +69,9 @@ namespace App.Dashboard
                 NotificationService.dik.ela(AppContext.fdc.kug());
                 AppContext.Utilities.CloseTrayWindows(false);
                 new System.Threading.Thread(new RuntimeParamsLoader().DownloadAllRuntimeParams) { IsBackground = true }.Start();
-                if (!AppContext.LastScanStore.arc())
+                if (!AppContext.LastScanStore.HasLastScanSettings())
                 {
-                    AppContext.LastScanStore.aqo(AppContext.fdc.kug().lys());
+                    AppContext.LastScanStore.SaveLastScanSettings(AppContext.fdc.kug().lys());
                     AppContext.Serializer.SaveToFile<List<ElraRo.Base.ScanResult>>(AppContext.fdc.kug().lyt(), AppContext.GetScanResultsFilePath(), true);
                 }
             }

@@ -39,7 +39,7 @@ namespace App.Dashboard
 
         public void Reset()
         {
-            this.LastScan = AppContext.LastScanStore.ktt();
+            this.LastScan = AppContext.LastScanStore.LoadLastScanSettings();
             this.LoadSettings(null);
         }
     }
@@ -54,7 +54,7 @@ namespace App.Dashboard
 
         public void Reset()
         {
-            this.LastScan = AppContext.LastScanStore.ktt();
+            this.LastScan = AppContext.LastScanStore.LoadLastScanSettings();
             this.RemainingTrialDays = AppContext.GetRemainingTrialDays();
             this.LoadSettings(null);
         }
@@ -78,7 +78,7 @@ namespace App.Dashboard
     {
         private readonly StartupManager2 manager = new StartupManager2(false);
 
-        public List<cStartupItem> Items { get { return new List<cStartupItem>(this.manager.cdy); } }
+        public List<cStartupItem> Items { get { return new List<cStartupItem>(this.manager.StartupItems); } }
 
         public cStartupItem SelectedItem { get; set; }
 

@@ -703,20 +703,20 @@ namespace App.Dashboard
                         // results no longer hold it.
                         mainViewModel.ScanDataContext.Data.Remove(scanResult);
                         if (scanResult.secScanType != eSecScanType.Registry) {
-                            AppContext.Exclusions.dgf(scanResult);
+                            AppContext.Exclusions.AddExclusion(scanResult);
                         }
                         else {
                             exclusionItem = new ExclusionItem();
                             exclusionItem.RegHive = scanResult.Root;
                             // Registry exclusions keep the hive and a lowercased key and match by
                             // KeyContains; for example, "SOFTWARE\Foo" is stored as
-                            // "software\foo". All other result types go to dgf as the whole
+                            // "software\foo". All other result types go to AddExclusion as the whole
                             // ScanResult.
                             exclusionItem.RegKey = scanResult.Key.ToLower();
                             exclusionItem.isManual = true;
                             exclusionItem.ExclusionType = eExclusionType.KeyContains;
                             ExclusionItem newExclusion = exclusionItem;
-                            AppContext.Exclusions.bwa(newExclusion);
+                            AppContext.Exclusions.Add(newExclusion);
                         }
                         lstResult.Remove(context.resultItem);
                         mainViewModel.SaveLastScanResults(true, true, false);
@@ -725,7 +725,7 @@ namespace App.Dashboard
                             refreshAction = new Action(this.RefreshResultData);
                         }
                         // RefreshResultData goes through the dispatcher and rebuilds the header
-                        // counts from AppContext.LastScanStore.ktt(), after SaveLastScanResults has been
+                        // counts from AppContext.LastScanStore.LoadLastScanSettings(), after SaveLastScanResults has been
                         // called.
                         DispatcherHelper.est(dispatcher, refreshAction);
                         if (exclusionApplied != null) {
@@ -754,16 +754,16 @@ namespace App.Dashboard
                     AppContext.Utilities.Open("regedit");
                     // regedit is started above in every case. For startup entries from the 32-bit
                     // registry view, the regedit.exe under the SystemFolder.SysWOW64 folder is also started
-                    // if lzn accepts the path. For all other entries, kkv is called if lzn accepts
+                    // if SetLastKey accepts the path. For all other entries, OpenWithShell is called if SetLastKey accepts
                     // it.
                     if (scanResult.SubCategory == eSubTypes.Sec_Startup && scanResult.StartupType == StartupManager.eStartupType.Registry32View) {
-                        if (regHelper.lzn(keyPath)) {
+                        if (regHelper.SetLastKey(keyPath)) {
                             string regeditPath = Path.Combine(SizeFormatter.ctu(cEnumsAll.SystemFolder.SysWOW64), "regedit.exe");
                             AppContext.Utilities.Open(regeditPath, "", false, true, false);
                         }
                     }
-                    else if (regHelper.lzn(keyPath)) {
-                        regHelper.kkv("regedit", cRegMainLight.alt.ShowNormal);
+                    else if (regHelper.SetLastKey(keyPath)) {
+                        regHelper.OpenWithShell("regedit", cRegMainLight.WindowShowMode.ShowNormal);
                     }
                 }
             }
@@ -787,7 +787,7 @@ namespace App.Dashboard
             }
             if (folderPath.Length > 0 && folderPath.Contains(":\\")) {
                 cRegMainLight regHelper = new cRegMainLight();
-                regHelper.kkv(folderPath, cRegMainLight.alt.ShowNormal);
+                regHelper.OpenWithShell(folderPath, cRegMainLight.WindowShowMode.ShowNormal);
             }
         }
 
@@ -842,9 +842,9 @@ namespace App.Dashboard
         {
             cLastScanSettings lastScan = null;
             try {
-                // If ktt() returns null, the first read of lastScan throws and the catch logs it.
+                // If LoadLastScanSettings() returns null, the first read of lastScan throws and the catch logs it.
                 // By then only Icon and Title have changed.
-                lastScan = AppContext.LastScanStore.ktt();
+                lastScan = AppContext.LastScanStore.LoadLastScanSettings();
                 switch (scanCategory) {
                     case ViewStates.ScanCategory.Malware:
                         Icon = "w";
@@ -1188,7 +1188,7 @@ namespace App.Dashboard
                 else {
                     // This branch is reached only when no list came in and none was loaded, so all
                     // three entries come from the extension list alone. The Browser filters test
-                    // the same lhi() value as the Extension filters above. If llp() returns null,
+                    // the same GetBrowserType() value as the Extension filters above. If llp() returns null,
                     // FirstOrDefault throws, the catch logs it, and the remaining detail
                     // properties stay as they were.
                     List<BrowserExtension> chromeExtensions = extensions;
@@ -1333,7 +1333,7 @@ namespace App.Dashboard
 
         private static bool IsChromeExtension(BrowserExtension extension)
         {
-            return extension.lhi() == eBrowserType.GoogleChrome;
+            return extension.GetBrowserType() == eBrowserType.GoogleChrome;
         }
 
         private static bool IsFirefoxResult(ScanResult scanResult)
@@ -1343,7 +1343,7 @@ namespace App.Dashboard
 
         private static bool IsFirefoxExtension(BrowserExtension extension)
         {
-            return extension.lhi() == eBrowserType.Firefox;
+            return extension.GetBrowserType() == eBrowserType.Firefox;
         }
 
         private static bool IsInternetExplorerResult(ScanResult scanResult)
@@ -1353,22 +1353,22 @@ namespace App.Dashboard
 
         private static bool IsInternetExplorerExtension(BrowserExtension extension)
         {
-            return extension.lhi() == eBrowserType.InternetExplorer;
+            return extension.GetBrowserType() == eBrowserType.InternetExplorer;
         }
 
         private static bool IsChromeBrowser(BrowserExtension extension)
         {
-            return extension.lhi() == eBrowserType.GoogleChrome;
+            return extension.GetBrowserType() == eBrowserType.GoogleChrome;
         }
 
         private static bool IsFirefoxBrowser(BrowserExtension extension)
         {
-            return extension.lhi() == eBrowserType.Firefox;
+            return extension.GetBrowserType() == eBrowserType.Firefox;
         }
 
         private static bool IsInternetExplorerBrowser(BrowserExtension extension)
         {
-            return extension.lhi() == eBrowserType.InternetExplorer;
+            return extension.GetBrowserType() == eBrowserType.InternetExplorer;
         }
 
         private static bool HasSecurityResult(ScanResult scanResult)

@@ -531,11 +531,11 @@ namespace App.Dashboard
                         // results and the summary are left as they were.
                         mainViewModel.ScanDataContext.Data.Remove(scanResult);
 
-                        // Non-Quick scans hand the whole result to Exclusions.dgf. Quick scans record a
+                        // Non-Quick scans hand the whole result to Exclusions.AddExclusion. Quick scans record a
                         // manual KeyContains exclusion from the root and the lower-cased key.
                         if (scanResult.secScanType != eSecScanType.Quick)
                         {
-                            AppContext.Exclusions.dgf(scanResult);
+                            AppContext.Exclusions.AddExclusion(scanResult);
                         }
                         else
                         {
@@ -545,7 +545,7 @@ namespace App.Dashboard
                             exc.RegKey = scanResult.Key.ToLower();
                             exc.isManual = true;
                             exc.ExclusionType = eExclusionType.KeyContains;
-                            AppContext.Exclusions.bwa(exc);
+                            AppContext.Exclusions.Add(exc);
                         }
 
                         lstResult.Remove(context.item);
@@ -580,14 +580,14 @@ namespace App.Dashboard
                     keyPath = scanResult.Root + @"\" + scanResult.Key;
                     cRegMainLight regmain = new cRegMainLight();
 
-                    // regedit is launched before either branch, even when lzn returns false below.
+                    // regedit is launched before either branch, even when SetLastKey returns false below.
                     AppContext.Utilities.Open("regedit");
 
                     // Startup entries in the 32-bit registry view open regedit.exe from the folder
-                    // given by SizeFormatter.ctu instead of going through kkv.
+                    // given by SizeFormatter.ctu instead of going through OpenWithShell.
                     if (scanResult.SubCategory == eSubTypes.Sec_Startup && scanResult.StartupType == StartupManager.eStartupType.Registry32View)
                     {
-                        if (regmain.lzn(keyPath))
+                        if (regmain.SetLastKey(keyPath))
                         {
                             string regEdit32FilePath = Path.Combine(SizeFormatter.ctu(cEnumsAll.SystemFolder.Reg32), "regedit.exe");
                             AppContext.Utilities.Open(regEdit32FilePath, "", false, true, false);
@@ -595,8 +595,8 @@ namespace App.Dashboard
                     }
                     else
                     {
-                        if (regmain.lzn(keyPath))
-                            regmain.kkv("regedit", cRegMainLight.alt.FirstItem);
+                        if (regmain.SetLastKey(keyPath))
+                            regmain.OpenWithShell("regedit", cRegMainLight.WindowShowMode.FirstItem);
                     }
                 }
             }
@@ -619,7 +619,7 @@ namespace App.Dashboard
             if (regDirPath.Length > 0 && regDirPath.Contains(@":\"))
             {
                 cRegMainLight regmain = new cRegMainLight();
-                regmain.kkv(regDirPath, cRegMainLight.alt.FirstItem);
+                regmain.OpenWithShell(regDirPath, cRegMainLight.WindowShowMode.FirstItem);
             }
         }
 
@@ -712,7 +712,7 @@ namespace App.Dashboard
             cLastScanSettings lastScanSetting = null;
             try
             {
-                lastScanSetting = AppContext.LastScanStore.ktt();
+                lastScanSetting = AppContext.LastScanStore.LoadLastScanSettings();
 
                 switch (currentScanType)
                 {
@@ -1322,27 +1322,27 @@ namespace App.Dashboard
                     WebGCResultDetail = scanResult.Where(i => i.SubCategory == eSubTypes.Web_AddonGC).FirstOrDefault();
                     if (WebGCResultDetail == null)
                     {
-                        WebGCResultDetail = SetBrowserStatus(eBrowserType.GoogleChrome, lstSpyBrowser.Where(p => p.lhi() == eBrowserType.GoogleChrome).FirstOrDefault() == null ? false : true);
+                        WebGCResultDetail = SetBrowserStatus(eBrowserType.GoogleChrome, lstSpyBrowser.Where(p => p.GetBrowserType() == eBrowserType.GoogleChrome).FirstOrDefault() == null ? false : true);
                     }
 
                     WebFFResultDetail = scanResult.Where(i => i.SubCategory == eSubTypes.Web_AddonFF).FirstOrDefault();
                     if (WebFFResultDetail == null)
                     {
-                        WebFFResultDetail = SetBrowserStatus(eBrowserType.Firefox, lstSpyBrowser.Where(p => p.lhi() == eBrowserType.Firefox).FirstOrDefault() == null ? false : true);
+                        WebFFResultDetail = SetBrowserStatus(eBrowserType.Firefox, lstSpyBrowser.Where(p => p.GetBrowserType() == eBrowserType.Firefox).FirstOrDefault() == null ? false : true);
                     }
 
                     WebIEResultDetail = scanResult.Where(i => i.SubCategory == eSubTypes.Web_AddonIE).FirstOrDefault();
                     if (WebIEResultDetail == null)
                     {
-                        WebIEResultDetail = SetBrowserStatus(eBrowserType.InternetExplorer, lstSpyBrowser.Where(p => p.lhi() == eBrowserType.InternetExplorer).FirstOrDefault() == null ? false : true);
+                        WebIEResultDetail = SetBrowserStatus(eBrowserType.InternetExplorer, lstSpyBrowser.Where(p => p.GetBrowserType() == eBrowserType.InternetExplorer).FirstOrDefault() == null ? false : true);
                     }
                 }
                 else
                 {
                     // Without scan data, all three details come from the llp() list alone.
-                    WebGCResultDetail = SetBrowserStatus(eBrowserType.GoogleChrome, lstSpyBrowser.Where(p => p.lhi() == eBrowserType.GoogleChrome).FirstOrDefault() == null ? false : true);
-                    WebFFResultDetail = SetBrowserStatus(eBrowserType.Firefox, lstSpyBrowser.Where(p => p.lhi() == eBrowserType.Firefox).FirstOrDefault() == null ? false : true);
-                    WebIEResultDetail = SetBrowserStatus(eBrowserType.InternetExplorer, lstSpyBrowser.Where(p => p.lhi() == eBrowserType.InternetExplorer).FirstOrDefault() == null ? false : true);
+                    WebGCResultDetail = SetBrowserStatus(eBrowserType.GoogleChrome, lstSpyBrowser.Where(p => p.GetBrowserType() == eBrowserType.GoogleChrome).FirstOrDefault() == null ? false : true);
+                    WebFFResultDetail = SetBrowserStatus(eBrowserType.Firefox, lstSpyBrowser.Where(p => p.GetBrowserType() == eBrowserType.Firefox).FirstOrDefault() == null ? false : true);
+                    WebIEResultDetail = SetBrowserStatus(eBrowserType.InternetExplorer, lstSpyBrowser.Where(p => p.GetBrowserType() == eBrowserType.InternetExplorer).FirstOrDefault() == null ? false : true);
                 }
             }
             catch (Exception ex)

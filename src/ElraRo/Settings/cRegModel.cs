@@ -55,7 +55,7 @@ namespace ElraRo.Settings
         /// </summary>
         public cLastScanSettings lys()
         {
-            return AppContext.LastScanStore.ktt();
+            return AppContext.LastScanStore.LoadLastScanSettings();
         }
 
         /// <summary>
