@@ -8,7 +8,7 @@ using Xunit;
 
 /// <summary>
 /// The start: the registration state that InitializeEngine loads (AppContext.fdc) and the single
-/// instance (ef&lt;T&gt;). Each test uses a data folder and settings key of its own.
+/// instance (SingleInstance&lt;T&gt;). Each test uses a data folder and settings key of its own.
 /// </summary>
 [Collection("AppContext")]
 public class StartTests : IDisposable
@@ -47,9 +47,9 @@ public class StartTests : IDisposable
         Assert.False(AppContext.IsFullVersion);
     }
 
-    private sealed class TestApplication : vq
+    private sealed class TestApplication : ISingleInstanceApp
     {
-        public bool __nf834f8da871f195ea673aeca(IList<string> external_cmd)
+        public bool SignalExternalCommandLineArgs(IList<string> external_cmd)
         {
             return true;
         }
@@ -60,17 +60,17 @@ public class StartTests : IDisposable
     {
         string id = Guid.NewGuid().ToString();
 
-        Assert.True(ef<TestApplication>.box(id));
+        Assert.True(SingleInstance<TestApplication>.InitializeAsFirstInstance(id));
         try
         {
             // A second launch hands its command line to the first copy and is told to end.
-            Assert.False(ef<TestApplication>.box(id));
+            Assert.False(SingleInstance<TestApplication>.InitializeAsFirstInstance(id));
         }
         finally
         {
-            ef<TestApplication>.kve();
+            SingleInstance<TestApplication>.Cleanup();
         }
-        Assert.True(ef<TestApplication>.box(id));
-        ef<TestApplication>.kve();
+        Assert.True(SingleInstance<TestApplication>.InitializeAsFirstInstance(id));
+        SingleInstance<TestApplication>.Cleanup();
     }
 }

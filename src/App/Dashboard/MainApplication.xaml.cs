@@ -16,7 +16,7 @@ namespace App.Dashboard
     /// <summary>
     /// Interaction logic for App.xaml
     /// </summary>
-    public sealed partial class MainApplication : System.Windows.Application, vq
+    public sealed partial class MainApplication : System.Windows.Application, ISingleInstanceApp
     {
         #region statics
 
@@ -46,13 +46,13 @@ namespace App.Dashboard
                 }
 
 
-                if (ef<MainApplication>.box(uniqueAppId))
+                if (SingleInstance<MainApplication>.InitializeAsFirstInstance(uniqueAppId))
                 {
                     InitializeEngine();
                     MainApplication app = new MainApplication();
                     app.InitializeComponent();
                     app.Run();
-                    ef<MainApplication>.kve();
+                    SingleInstance<MainApplication>.Cleanup();
                 }
             }
             catch (Exception ex)
@@ -83,9 +83,9 @@ namespace App.Dashboard
 
         #endregion
 
-        #region vq members
+        #region ISingleInstanceApp members
 
-        public bool __nf834f8da871f195ea673aeca(IList<string> external_cmd)
+        public bool SignalExternalCommandLineArgs(IList<string> external_cmd)
         {
             List<string> cmds = null;
             try

@@ -4,10 +4,10 @@ namespace App.Dashboard
 
     /// <summary>
     /// An application that runs as a single instance: the first copy receives the command line of
-    /// every later launch (see ef&lt;T&gt;).
+    /// every later launch (see SingleInstance&lt;T&gt;).
     /// </summary>
-    public interface vq
+    public interface ISingleInstanceApp
     {
-        bool __nf834f8da871f195ea673aeca(IList<string> external_cmd);
+        bool SignalExternalCommandLineArgs(IList<string> external_cmd);
     }
 }

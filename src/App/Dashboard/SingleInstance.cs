@@ -11,9 +11,9 @@ namespace App.Dashboard
     /// <summary>
     /// Single instance of the application T. The first copy owns a named mutex and listens on a
     /// named pipe, both named from the unique id; a later copy sends its command line through the
-    /// pipe and is told to end. The first copy hands the lines to T's vq member on its UI thread.
+    /// pipe and is told to end. The first copy hands the lines to T's ISingleInstanceApp member on its UI thread.
     /// </summary>
-    public static class ef<T> where T : class, vq
+    public static class SingleInstance<T> where T : class, ISingleInstanceApp
     {
         private static Mutex singleInstanceMutex;
         private static string channelName;
@@ -23,7 +23,7 @@ namespace App.Dashboard
         /// <summary>
         /// True for the first copy; a later copy forwards its arguments and gets false.
         /// </summary>
-        public static bool box(string uniqueName)
+        public static bool InitializeAsFirstInstance(string uniqueName)
         {
             bool firstInstance;
             string applicationIdentifier = uniqueName + Environment.UserName;
@@ -47,7 +47,7 @@ namespace App.Dashboard
         /// <summary>
         /// Releases the mutex and closes the channel on exit.
         /// </summary>
-        public static void kve()
+        public static void Cleanup()
         {
             Mutex mutex = singleInstanceMutex;
             singleInstanceMutex = null;
@@ -123,7 +123,7 @@ namespace App.Dashboard
             T application = System.Windows.Application.Current as T;
             if (application != null)
             {
-                application.__nf834f8da871f195ea673aeca((IList<string>)args);
+                application.SignalExternalCommandLineArgs((IList<string>)args);
             }
             return null;
         }
