@@ -61,7 +61,7 @@ namespace App.Dashboard
             set
             {
                 this.activationKey = value;
-                this.brw("ActivationKey");
+                this.OnPropertyChanged("ActivationKey");
             }
         }
 
@@ -298,7 +298,7 @@ namespace App.Dashboard
                                 MessageBoxService.fbz(AppContext.fho(), string.Format(LocalizedStrings.GetLocalizedString("IDS_REG_SUCCESS"), NotificationService.dik.ela().lyy().ToLongDateString()), MessageButtons.OK, null);
                                 AppContext.fde.lkx(true);/// close all secondary trays
                                 NotificationService.dij.cox(TrayNotifier.NotifierKind.TrayNotifierSTPostReg, DiscountKind.Unknown, null, true);
-                                this.__n88680c4df66cc5f322cd849c(ViewStates.ViewCommand.SetActivateState, null);
+                                this.OnStateChanged(ViewStates.ViewCommand.SetActivateState, null);
                             }
                             else if (AppContext.fdc.kug().IsTrailClean)
                             {
@@ -316,7 +316,7 @@ namespace App.Dashboard
                                 }
                                 else
                                 {
-                                    this.__n88680c4df66cc5f322cd849c(ViewStates.ViewCommand.SetActivateState, null);
+                                    this.OnStateChanged(ViewStates.ViewCommand.SetActivateState, null);
                                 }
                             }
 

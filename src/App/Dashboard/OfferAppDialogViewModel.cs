@@ -55,7 +55,7 @@ namespace App.Dashboard
             set
             {
                 this.isDoNotShowAgain = value;
-                this.brw("IsDoNotShowAgain");
+                this.OnPropertyChanged("IsDoNotShowAgain");
             }
         }
 
@@ -67,7 +67,7 @@ namespace App.Dashboard
             set
             {
                 this.title = value;
-                this.brw("Title");
+                this.OnPropertyChanged("Title");
             }
         }
 
@@ -79,7 +79,7 @@ namespace App.Dashboard
             set
             {
                 this.description = value;
-                this.brw("Description");
+                this.OnPropertyChanged("Description");
             }
         }
 

@@ -6,16 +6,6 @@ namespace App.Dashboard
     /// </summary>
     public partial class ViewModelBase : NotifierViewModel
     {
-        public void __n88680c4df66cc5f322cd849c(object sender, System.EventArgs e)
-        {
-            this.OnStateChanged(sender, e);
-        }
-
-        public void brw(string propertyName)
-        {
-            this.RaisePropertyChanged(propertyName);
-        }
-
         public void OnPropertyChanged(string propertyName)
         {
             this.RaisePropertyChanged(propertyName);

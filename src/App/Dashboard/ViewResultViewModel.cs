@@ -146,7 +146,7 @@ namespace App.Dashboard
         }
 
         /// <summary>
-        /// Each setter below stores the value and then passes its own property name to brw. Keep
+        /// Each setter below stores the value and then passes its own property name to OnPropertyChanged. Keep
         /// that string in step when renaming a property.
         /// </summary>
         public ObservableCollection<IssueItem> lstResult
@@ -159,7 +159,7 @@ namespace App.Dashboard
             set
             {
                 resultList = value;
-                brw("lstResult");
+                OnPropertyChanged("lstResult");
             }
         }
 
@@ -173,7 +173,7 @@ namespace App.Dashboard
             set
             {
                 point1Color = value;
-                brw("EPoint1Color");
+                OnPropertyChanged("EPoint1Color");
             }
         }
 
@@ -187,7 +187,7 @@ namespace App.Dashboard
             set
             {
                 point2Color = value;
-                brw("EPoint2Color");
+                OnPropertyChanged("EPoint2Color");
             }
         }
 
@@ -201,7 +201,7 @@ namespace App.Dashboard
             set
             {
                 itemColor = value;
-                brw("EItemColor");
+                OnPropertyChanged("EItemColor");
             }
         }
 
@@ -215,7 +215,7 @@ namespace App.Dashboard
             set
             {
                 isWebProtection = value;
-                brw("IsWebProtection");
+                OnPropertyChanged("IsWebProtection");
             }
         }
 
@@ -229,7 +229,7 @@ namespace App.Dashboard
             set
             {
                 isMalwareResult = value;
-                brw("IsMalwareResult");
+                OnPropertyChanged("IsMalwareResult");
             }
         }
 
@@ -243,7 +243,7 @@ namespace App.Dashboard
             set
             {
                 isProblemFound = value;
-                brw("IsProblemFound");
+                OnPropertyChanged("IsProblemFound");
             }
         }
 
@@ -257,7 +257,7 @@ namespace App.Dashboard
             set
             {
                 isShowContextMenu = value;
-                brw("IsShowContextMenu");
+                OnPropertyChanged("IsShowContextMenu");
             }
         }
 
@@ -271,7 +271,7 @@ namespace App.Dashboard
             set
             {
                 icon = value;
-                brw("Icon");
+                OnPropertyChanged("Icon");
             }
         }
 
@@ -285,7 +285,7 @@ namespace App.Dashboard
             set
             {
                 isGoogleChromeExtShow = value;
-                brw("IsGoogleChromeExtShow");
+                OnPropertyChanged("IsGoogleChromeExtShow");
             }
         }
 
@@ -299,7 +299,7 @@ namespace App.Dashboard
             set
             {
                 title = value;
-                brw("Title");
+                OnPropertyChanged("Title");
             }
         }
 
@@ -313,7 +313,7 @@ namespace App.Dashboard
             set
             {
                 point1 = value;
-                brw("Point1");
+                OnPropertyChanged("Point1");
             }
         }
 
@@ -327,7 +327,7 @@ namespace App.Dashboard
             set
             {
                 point2 = value;
-                brw("Point2");
+                OnPropertyChanged("Point2");
             }
         }
 
@@ -341,7 +341,7 @@ namespace App.Dashboard
             set
             {
                 threatLevel = value;
-                brw("ThreatLevel");
+                OnPropertyChanged("ThreatLevel");
             }
         }
 
@@ -355,7 +355,7 @@ namespace App.Dashboard
             set
             {
                 description = value;
-                brw("Description");
+                OnPropertyChanged("Description");
             }
         }
 
@@ -369,7 +369,7 @@ namespace App.Dashboard
             set
             {
                 isImgShield = value;
-                brw("bIsImgShield");
+                OnPropertyChanged("bIsImgShield");
             }
         }
 
@@ -383,7 +383,7 @@ namespace App.Dashboard
             set
             {
                 webFFResultDetail = value;
-                brw("WebFFResultDetail");
+                OnPropertyChanged("WebFFResultDetail");
             }
         }
 
@@ -397,7 +397,7 @@ namespace App.Dashboard
             set
             {
                 webIEResultDetail = value;
-                brw("WebIEResultDetail");
+                OnPropertyChanged("WebIEResultDetail");
             }
         }
 
@@ -411,7 +411,7 @@ namespace App.Dashboard
             set
             {
                 webGCResultDetail = value;
-                brw("WebGCResultDetail");
+                OnPropertyChanged("WebGCResultDetail");
             }
         }
 
@@ -425,7 +425,7 @@ namespace App.Dashboard
             set
             {
                 commonTitle = value;
-                brw("CommonTitle");
+                OnPropertyChanged("CommonTitle");
             }
         }
 

@@ -73,93 +73,93 @@ namespace App.Dashboard
         public ObservableCollection<CleanOptions> lstResult
         {
             get { return this.resultList; }
-            set { this.resultList = value; this.brw(nameof(lstResult)); }
+            set { this.resultList = value; this.OnPropertyChanged(nameof(lstResult)); }
         }
 
         public ScanStates.ScanLevel EPoint1Color
         {
             get { return this.point1Color; }
-            set { this.point1Color = value; this.brw(nameof(EPoint1Color)); }
+            set { this.point1Color = value; this.OnPropertyChanged(nameof(EPoint1Color)); }
         }
 
         public ScanStates.ScanLevel EPoint2Color
         {
             get { return this.point2Color; }
-            set { this.point2Color = value; this.brw(nameof(EPoint2Color)); }
+            set { this.point2Color = value; this.OnPropertyChanged(nameof(EPoint2Color)); }
         }
 
         public ScanStates.ScanLevel EItemColor
         {
             get { return this.itemColor; }
-            set { this.itemColor = value; this.brw(nameof(EItemColor)); }
+            set { this.itemColor = value; this.OnPropertyChanged(nameof(EItemColor)); }
         }
 
         public bool IsWebProtection
         {
             get { return this.isWebProtection; }
-            set { this.isWebProtection = value; this.brw(nameof(IsWebProtection)); }
+            set { this.isWebProtection = value; this.OnPropertyChanged(nameof(IsWebProtection)); }
         }
 
         public bool IsMalwareResult
         {
             get { return this.isMalwareResult; }
-            set { this.isMalwareResult = value; this.brw(nameof(IsMalwareResult)); }
+            set { this.isMalwareResult = value; this.OnPropertyChanged(nameof(IsMalwareResult)); }
         }
 
         public bool IsProblemFound
         {
             get { return this.isProblemFound; }
-            set { this.isProblemFound = value; this.brw(nameof(IsProblemFound)); }
+            set { this.isProblemFound = value; this.OnPropertyChanged(nameof(IsProblemFound)); }
         }
 
         public bool IsShowContextMenu
         {
             get { return this.isShowContextMenu; }
-            set { this.isShowContextMenu = value; this.brw(nameof(IsShowContextMenu)); }
+            set { this.isShowContextMenu = value; this.OnPropertyChanged(nameof(IsShowContextMenu)); }
         }
 
-        public string Icon { get { return this.icon; } set { this.icon = value; this.brw(nameof(Icon)); } }
+        public string Icon { get { return this.icon; } set { this.icon = value; this.OnPropertyChanged(nameof(Icon)); } }
 
         public bool IsGoogleChromeExtShow
         {
             get { return this.isGoogleChromeExtShow; }
-            set { this.isGoogleChromeExtShow = value; this.brw(nameof(IsGoogleChromeExtShow)); }
+            set { this.isGoogleChromeExtShow = value; this.OnPropertyChanged(nameof(IsGoogleChromeExtShow)); }
         }
 
-        public string Title { get { return this.title; } set { this.title = value; this.brw(nameof(Title)); } }
+        public string Title { get { return this.title; } set { this.title = value; this.OnPropertyChanged(nameof(Title)); } }
 
-        public string Point1 { get { return this.point1; } set { this.point1 = value; this.brw(nameof(Point1)); } }
+        public string Point1 { get { return this.point1; } set { this.point1 = value; this.OnPropertyChanged(nameof(Point1)); } }
 
-        public string Point2 { get { return this.point2; } set { this.point2 = value; this.brw(nameof(Point2)); } }
+        public string Point2 { get { return this.point2; } set { this.point2 = value; this.OnPropertyChanged(nameof(Point2)); } }
 
-        public string ThreatLevel { get { return this.threatLevel; } set { this.threatLevel = value; this.brw(nameof(ThreatLevel)); } }
+        public string ThreatLevel { get { return this.threatLevel; } set { this.threatLevel = value; this.OnPropertyChanged(nameof(ThreatLevel)); } }
 
-        public string Description { get { return this.description; } set { this.description = value; this.brw(nameof(Description)); } }
+        public string Description { get { return this.description; } set { this.description = value; this.OnPropertyChanged(nameof(Description)); } }
 
-        public bool bIsImgShield { get { return this.isImgShield; } set { this.isImgShield = value; this.brw(nameof(bIsImgShield)); } }
+        public bool bIsImgShield { get { return this.isImgShield; } set { this.isImgShield = value; this.OnPropertyChanged(nameof(bIsImgShield)); } }
 
         public ScanResult WebFFResultDetail
         {
             get { return this.webFFResultDetail; }
-            set { this.webFFResultDetail = value; this.brw(nameof(WebFFResultDetail)); }
+            set { this.webFFResultDetail = value; this.OnPropertyChanged(nameof(WebFFResultDetail)); }
         }
 
         public ScanResult WebIEResultDetail
         {
             get { return this.webIEResultDetail; }
-            set { this.webIEResultDetail = value; this.brw(nameof(WebIEResultDetail)); }
+            set { this.webIEResultDetail = value; this.OnPropertyChanged(nameof(WebIEResultDetail)); }
         }
 
         public ScanResult WebGCResultDetail
         {
             get { return this.webGCResultDetail; }
-            set { this.webGCResultDetail = value; this.brw(nameof(WebGCResultDetail)); }
+            set { this.webGCResultDetail = value; this.OnPropertyChanged(nameof(WebGCResultDetail)); }
         }
 
         public string CommonTitle
         {
             get { return this.commonTitle; }
-            set { this.commonTitle = value; this.brw(nameof(CommonTitle)); }
+            set { this.commonTitle = value; this.OnPropertyChanged(nameof(CommonTitle)); }
         }
         #endregion
 
