@@ -109,7 +109,7 @@ namespace App.Dashboard
         {
             try
             {
-                NotificationService.din("", DiscountKind.Unknown, ActionSource.Unknown);
+                NotificationService.OpenPurchase("", DiscountKind.Unknown, ActionSource.Unknown);
             }
             catch (Exception ex)
             {
@@ -297,7 +297,7 @@ namespace App.Dashboard
                                 ControlExtensions.dtp();
                                 MessageBoxService.fbz(AppContext.fho(), string.Format(LocalizedStrings.GetLocalizedString("IDS_REG_SUCCESS"), NotificationService.dik.ela().lyy().ToLongDateString()), MessageButtons.OK, null);
                                 AppContext.fde.lkx(true);/// close all secondary trays
-                                NotificationService.dij.cox(TrayNotifier.NotifierKind.TrayNotifierSTPostReg, DiscountKind.Unknown, null, true);
+                                NotificationService.Notifier.Show(TrayNotifier.NotifierKind.TrayNotifierSTPostReg, DiscountKind.Unknown, null, true);
                                 this.OnStateChanged(ViewStates.ViewCommand.SetActivateState, null);
                             }
                             else if (AppContext.fdc.kug().IsTrailClean)

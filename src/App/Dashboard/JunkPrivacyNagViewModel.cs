@@ -214,7 +214,7 @@ namespace App.Dashboard
 				}
 				else
 				{
-					NotificationService.din("", DiscountKind.Unknown, ActionSource.Unknown, ActionOptions.None);
+					NotificationService.OpenPurchase("", DiscountKind.Unknown, ActionSource.Unknown, ActionOptions.None);
 				}
 			}
 			catch (Exception exception)
@@ -237,11 +237,11 @@ namespace App.Dashboard
 					{
 						((MainWindowViewModel)MainApplication.StartupWindow.DataContext).ihv();
 					}));
-					NotificationService.din("", DiscountKind.Unknown, ActionSource.Unknown, ActionOptions.None);
+					NotificationService.OpenPurchase("", DiscountKind.Unknown, ActionSource.Unknown, ActionOptions.None);
 				}
 				else
 				{
-					NotificationService.din("", DiscountKind.Unknown, ActionSource.Unknown, ActionOptions.None);
+					NotificationService.OpenPurchase("", DiscountKind.Unknown, ActionSource.Unknown, ActionOptions.None);
 				}
 			}
 			catch (Exception exception)

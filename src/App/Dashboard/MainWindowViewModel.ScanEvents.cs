@@ -503,11 +503,11 @@ namespace App.Dashboard
 							break;
 						case cEnumsAll.NagPopup.PPINag:
 							this.UpdateTrayStatus();
-							NotificationService.dij.cox(TrayNotifier.NotifierKind.StartupToaster2, DiscountKind.Unknown, true, true);
+							NotificationService.Notifier.Show(TrayNotifier.NotifierKind.StartupToaster2, DiscountKind.Unknown, true, true);
 							break;
 						case cEnumsAll.NagPopup.OldPPINag:
 							this.UpdateTrayStatus();
-							NotificationService.dij.cox(TrayNotifier.NotifierKind.PPINag, DiscountKind.Unknown, null, true);
+							NotificationService.Notifier.Show(TrayNotifier.NotifierKind.PPINag, DiscountKind.Unknown, null, true);
 							break;
 						default:
 							this.ihl();

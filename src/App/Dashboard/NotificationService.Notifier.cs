@@ -7,31 +7,25 @@ namespace App.Dashboard
     public static partial class NotificationService
     {
         /// <summary>
-        /// The notifier service; dij is the same one.
+        /// The notifier service.
         /// </summary>
         public static readonly TrayNotifier Notifier = new TrayNotifier();
-        public static readonly TrayNotifier dij = Notifier;
 
         // The tray windows' other names for the placement helpers of PurchaseLauncher. The junk/privacy
         // window's Width animation takes widths: it grows from nothing to its own width.
-        public static double dim(double width)
+        public static double GetSlideInStartLeft(double width)
         {
-            return PurchaseLauncher.dim(width);
+            return PurchaseLauncher.GetSlideInStartLeft(width);
         }
 
-        public static double din(double width)
+        public static double GetSlideInEndLeft(double width)
         {
-            return PurchaseLauncher.din(width);
+            return PurchaseLauncher.GetSlideInEndLeft(width);
         }
 
-        public static double dio(double width)
+        public static double GetSlideInTop(double height)
         {
-            return PurchaseLauncher.dio(width);
-        }
-
-        public static double dip(double height)
-        {
-            return PurchaseLauncher.dip(height);
+            return PurchaseLauncher.GetSlideInTop(height);
         }
 
         public static double SecuritySizeInAnimation(double width)
@@ -46,32 +40,32 @@ namespace App.Dashboard
 
         public static double WindowXLocationCenter(double width)
         {
-            return PurchaseLauncher.dio(width);
+            return PurchaseLauncher.GetSlideInEndLeft(width);
         }
 
         public static double WindowYLocationAbove(double height)
         {
-            return PurchaseLauncher.dip(height);
+            return PurchaseLauncher.GetSlideInTop(height);
         }
 
         public static double GetResolutionWidth(double width)
         {
-            return PurchaseLauncher.dim(width);
+            return PurchaseLauncher.GetSlideInStartLeft(width);
         }
 
         public static double GetResolutionWidthToleft(double width)
         {
-            return PurchaseLauncher.din(width);
+            return PurchaseLauncher.GetSlideInEndLeft(width);
         }
 
         public static double GetResolutionWidthLeft(double width)
         {
-            return PurchaseLauncher.dio(width);
+            return PurchaseLauncher.GetSlideInEndLeft(width);
         }
 
         public static double GetResolutionHeightTop(double height)
         {
-            return PurchaseLauncher.dip(height);
+            return PurchaseLauncher.GetSlideInTop(height);
         }
     }
 
@@ -107,11 +101,6 @@ namespace App.Dashboard
         public void Show(NotifierKind kind, DiscountKind discount, bool? imageShield, bool dispatch)
         {
             Run(dispatch, delegate { Open(kind, discount, imageShield); });
-        }
-
-        public void cox(NotifierKind kind, DiscountKind discount, bool? imageShield, bool dispatch)
-        {
-            Show(kind, discount, imageShield, dispatch);
         }
 
         /// <summary>

@@ -20,12 +20,7 @@ namespace App.Dashboard
             PurchaseLauncher.LaunchPurchase(url, discount, source, options);
         }
 
-        public static void din(string url, DiscountKind discount, ActionSource source, ActionOptions options)
-        {
-            PurchaseLauncher.LaunchPurchase(url, discount, source, options);
-        }
-
-        public static void din(string url, DiscountKind discount, ActionSource source)
+        public static void OpenPurchase(string url, DiscountKind discount, ActionSource source)
         {
             PurchaseLauncher.LaunchPurchase(url, discount, source, ActionOptions.None);
         }

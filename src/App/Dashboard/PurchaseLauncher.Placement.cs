@@ -11,7 +11,7 @@ namespace App.Dashboard
         /// <summary>
         /// Left at the start of the slide: the window just off the screen.
         /// </summary>
-        public static double dim(double width)
+        public static double GetSlideInStartLeft(double width)
         {
             return SystemParameters.WorkArea.Right;
         }
@@ -19,20 +19,15 @@ namespace App.Dashboard
         /// <summary>
         /// Left at the end of the slide: the window against the right edge.
         /// </summary>
-        public static double din(double width)
+        public static double GetSlideInEndLeft(double width)
         {
             return SystemParameters.WorkArea.Right - width;
-        }
-
-        public static double dio(double width)
-        {
-            return din(width);
         }
 
         /// <summary>
         /// Top: the window's bottom on the work area's bottom.
         /// </summary>
-        public static double dip(double height)
+        public static double GetSlideInTop(double height)
         {
             return SystemParameters.WorkArea.Bottom - height;
         }

@@ -17,8 +17,8 @@ namespace App.Dashboard
 				this.Height = DpiHelper.fxv(this.Height);
 				// The storyboard starts on Loaded, so From and To must be set here, after Width
 				// has been scaled for DPI.
-				slideAnimation.From = new double?(PurchaseLauncher.dim(Width));
-				this.slideAnimation.To = new double?(PurchaseLauncher.din(Width));
+				slideAnimation.From = new double?(PurchaseLauncher.GetSlideInStartLeft(Width));
+				this.slideAnimation.To = new double?(PurchaseLauncher.GetSlideInEndLeft(Width));
 				this.Loaded += new RoutedEventHandler(this.OnLoaded);
 				this.SourceInitialized += new EventHandler(this.OnSourceInitialized);
 			}
@@ -31,8 +31,8 @@ namespace App.Dashboard
 		{
 			try
 			{
-				base.Left = PurchaseLauncher.dio(Width);
-				base.Top = PurchaseLauncher.dip(Height);
+				base.Left = PurchaseLauncher.GetSlideInEndLeft(Width);
+				base.Top = PurchaseLauncher.GetSlideInTop(Height);
 			}
 			catch (Exception ex)
 			{

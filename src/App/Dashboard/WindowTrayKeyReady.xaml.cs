@@ -16,8 +16,8 @@ namespace App.Dashboard
 				// The slide runs on Left, from one screen-derived x to another, using the width
 				// after DPI scaling. The scaling must happen first or the offsets will not match
 				// the window's real size.
-				this.ReadyAnimation.From = new double?(NotificationService.dim(base.Width));
-				this.ReadyAnimation.To = new double?(NotificationService.din(base.Width));
+				this.ReadyAnimation.From = new double?(NotificationService.GetSlideInStartLeft(base.Width));
+				this.ReadyAnimation.To = new double?(NotificationService.GetSlideInEndLeft(base.Width));
 				base.Loaded += this.MainWindow_Loaded;
 				// The hook needs a window handle, which exists only from SourceInitialized onward.
 				base.SourceInitialized += delegate(object sender, EventArgs e)
@@ -37,8 +37,8 @@ namespace App.Dashboard
 			try
 			{
 				// Position is set once layout has loaded, placing the window by its scaled size.
-				base.Left = NotificationService.dio(base.Width);
-				base.Top = NotificationService.dip(base.Height);
+				base.Left = NotificationService.GetSlideInEndLeft(base.Width);
+				base.Top = NotificationService.GetSlideInTop(base.Height);
 			}
 			catch (Exception ex)
 			{

@@ -27,8 +27,8 @@ namespace App.Dashboard
 
                 // The slide-in start and end positions depend on the width, so they must be set
                 // after the DPI scaling above.
-                this.sliderAnimation.From = new double?(NotificationService.dim(this.Width));
-                this.sliderAnimation.To = new double?(NotificationService.din(this.Width));
+                this.sliderAnimation.From = new double?(NotificationService.GetSlideInStartLeft(this.Width));
+                this.sliderAnimation.To = new double?(NotificationService.GetSlideInEndLeft(this.Width));
 
                 this.Loaded += OnLoaded;
                 this.SourceInitialized += OnSourceInitialized;
@@ -44,10 +44,10 @@ namespace App.Dashboard
             try
             {
                 //Position the window to the right edge of the screen.
-                this.Left = NotificationService.dio(this.Width);
+                this.Left = NotificationService.GetSlideInEndLeft(this.Width);
                 // Set on Loaded, when the final size is known; the storyboard then animates Left
                 // from the From value.
-                this.Top = NotificationService.dip(this.Height);
+                this.Top = NotificationService.GetSlideInTop(this.Height);
             }
             catch (Exception ex)
             {
