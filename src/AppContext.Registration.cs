@@ -28,7 +28,7 @@ public static partial class AppContext
 
     /// <summary>
     /// The launch arguments (fez()): those this copy was started with, or those a later launch
-    /// handed over to it (MainWindowViewModel.ift).
+    /// handed over to it (MainWindowViewModel.ApplyExternalCommandLine).
     /// </summary>
     public static string LaunchArguments = string.Join(" ", System.Environment.GetCommandLineArgs().Skip(1));
 }

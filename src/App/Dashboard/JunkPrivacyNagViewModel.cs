@@ -209,7 +209,7 @@ namespace App.Dashboard
 				{
 					DispatcherHelper.est(Application.Current.Dispatcher, new Action(delegate
 					{
-						((MainWindowViewModel)MainApplication.StartupWindow.DataContext).ihv();
+						((MainWindowViewModel)MainApplication.StartupWindow.DataContext).ShowScanResults();
 					}));
 				}
 				else
@@ -235,7 +235,7 @@ namespace App.Dashboard
 				{
 					DispatcherHelper.est(Application.Current.Dispatcher, new Action(delegate
 					{
-						((MainWindowViewModel)MainApplication.StartupWindow.DataContext).ihv();
+						((MainWindowViewModel)MainApplication.StartupWindow.DataContext).ShowScanResults();
 					}));
 					NotificationService.OpenPurchase("", DiscountKind.Unknown, ActionSource.Unknown, ActionOptions.None);
 				}

@@ -96,7 +96,7 @@ namespace App.Dashboard
                     cmds = external_cmd.Select(ToLowerArgument).ToList();
                     cmds.Remove(AppContext.fhz().ToLower());
                 }
-                ((MainWindowViewModel)this.MainWindow.DataContext).ift(cmds);
+                ((MainWindowViewModel)this.MainWindow.DataContext).ApplyExternalCommandLine(cmds);
             }
             catch (Exception ex)
             {

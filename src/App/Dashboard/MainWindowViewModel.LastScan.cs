@@ -52,7 +52,7 @@ namespace App.Dashboard
                     // report to the server.
                     if (!isWebScan)
                     {
-                        ift(true, false);
+                        UpdateSectionStates(true, false);
                         SaveFirstScanOnServer();
                     }
                     // keepStored reuses the stored settings as they are. Otherwise
@@ -64,7 +64,7 @@ namespace App.Dashboard
                 }
                 else
                 {
-                    ift(false, false);
+                    UpdateSectionStates(false, false);
                     // Data is used below without a null check. This path expects scan results to
                     // be present after a clean.
                     isCleanPending = ScanDataContext.cyy();
@@ -477,8 +477,8 @@ namespace App.Dashboard
                 // Everything below refreshes the UI and must run after the settings are stored.
                 LastScanSettings = LastScan;
                 RefreshStatus();
-                igf(false);
-                ifw();
+                SetBusy(false);
+                UpdateOverview();
                 AppContext.fez(ScanDataContext.Data);
                 // The navigator call is made only after a clean on a trial copy whose licence type
                 // is Startup.

@@ -82,7 +82,7 @@ namespace App.Dashboard
 			{
 				this.ScanSummary.SecurityTotalValue++;
 				Dispatcher dispatcher = System.Windows.Application.Current.Dispatcher;
-				DispatcherHelper.est(dispatcher, new Action(this.iig));
+				DispatcherHelper.est(dispatcher, new Action(this.ShowFoundItems));
 			}
 			catch (Exception ex)
 			{
@@ -154,7 +154,7 @@ namespace App.Dashboard
 				this.ScanSummary.CurrentScanPath = LocalizedStrings.GetLocalizedString("IDS_INITIAL_SCANSEC");
 				this.ScanSummary.ScanSubSection = scan_Type_Results.SubCatagory;
 				Dispatcher dispatcher = System.Windows.Application.Current.Dispatcher;
-				DispatcherHelper.est(dispatcher, new Action(this.iih));
+				DispatcherHelper.est(dispatcher, new Action(this.ShowFirstSuspectItem));
 				this.RefreshView();
 				this.ScanSummary.SecurityStatusText = LocalizedStrings.GetLocalizedString("IDS_NOTIFY_TITLE2");
 			}
@@ -168,7 +168,7 @@ namespace App.Dashboard
 		{
 			try
 			{
-				this.ift(CleanStage.Completed);
+				this.SetCleanStage(CleanStage.Completed);
 			}
 			catch (Exception ex)
 			{
@@ -211,7 +211,7 @@ namespace App.Dashboard
 					this.Scanner.CurrentScanPath = j.FullPath;
 					break;
 				}
-				this.ift(CleanStage.InProgress);
+				this.SetCleanStage(CleanStage.InProgress);
 			}
 			catch (Exception ex)
 			{
@@ -230,7 +230,7 @@ namespace App.Dashboard
 				// The total item count for the clean is stored before the stage is set to
 				// Initiated.
 				this.Scanner.SecurityTotalValue = total;
-				this.ift(CleanStage.Initiated);
+				this.SetCleanStage(CleanStage.Initiated);
 			}
 			catch (Exception ex)
 			{
@@ -244,9 +244,9 @@ namespace App.Dashboard
 			{
 				this.ScanSummary.MainScanSection = eBaseSections.Disk_Junk_Cleaner;
 				this.ScanSummary.eJunkScanStatus = ScanStates.ScannerState.ScanStarted;
-				Directory.GetFiles(AppContext.fhh()).ToList<string>().ForEach(new Action<string>(lqe));
+				Directory.GetFiles(AppContext.fhh()).ToList<string>().ForEach(new Action<string>(DeleteTempFile));
 				Dispatcher dispatcher = System.Windows.Application.Current.Dispatcher;
-				DispatcherHelper.est(dispatcher, new Action(this.iii));
+				DispatcherHelper.est(dispatcher, new Action(this.ShowFirstSuspectItem));
 				this.ScanSummary.DiskSpeedupStatusText = LocalizedStrings.GetLocalizedString("IDS_NOTIFY_TITLE2");
 			}
 			catch (Exception ex)
@@ -322,7 +322,7 @@ namespace App.Dashboard
 				this.ScanSummary.JunkTotalSize = this.ScanSummary.JunkSize + this.ScanSummary.PrivSize;
 				this.junkItemCount++;
 				Dispatcher dispatcher = System.Windows.Application.Current.Dispatcher;
-				DispatcherHelper.est(dispatcher, new Action(this.iij));
+				DispatcherHelper.est(dispatcher, new Action(this.ShowFoundItems));
 			}
 			catch (Exception ex)
 			{
@@ -337,7 +337,7 @@ namespace App.Dashboard
 				this.ScanSummary.WebSecTotalValue = 0;
 				this.ScanSummary.MainScanSection = eBaseSections.Web_Protection_Addn;
 				this.ScanSummary.eWebScanStatus = ScanStates.ScannerState.ScanStarted;
-				DispatcherHelper.esu(System.Windows.Application.Current.Dispatcher, new Action(this.iik));
+				DispatcherHelper.esu(System.Windows.Application.Current.Dispatcher, new Action(this.ShowFirstSuspectItem));
 				this.ScanSummary.WebProtectionStatusText = LocalizedStrings.GetLocalizedString("IDS_NOTIFY_TITLE2");
 			}
 			catch (Exception ex)
@@ -351,7 +351,7 @@ namespace App.Dashboard
 			try
 			{
 				this.ScanSummary.WebSecTotalValue++;
-				DispatcherHelper.esu(System.Windows.Application.Current.Dispatcher, new Action(this.iil));
+				DispatcherHelper.esu(System.Windows.Application.Current.Dispatcher, new Action(this.ShowFoundItems));
 			}
 			catch (Exception ex)
 			{
@@ -388,7 +388,7 @@ namespace App.Dashboard
 			try
 			{
 				this.ScanSummary.eRegScanStatus = ScanStates.ScannerState.ScanStarted;
-				DispatcherHelper.est(System.Windows.Application.Current.Dispatcher, new Action(this.iim));
+				DispatcherHelper.est(System.Windows.Application.Current.Dispatcher, new Action(this.ShowFirstSuspectItem));
 				this.ScanSummary.RegistryStatusText = LocalizedStrings.GetLocalizedString("IDS_NOTIFY_TITLE2");
 			}
 			catch (Exception ex)
@@ -457,7 +457,7 @@ namespace App.Dashboard
 			string text = string.Empty;
 			try
 			{
-				this.iho();
+				this.EndScanProgress();
 				AppContext.fea = false;
 				// A fixed 107 ms pause between clearing the flag above and saving the results.
 				// Removing it changes the timing of the save relative to the work queued earlier.
@@ -466,7 +466,7 @@ namespace App.Dashboard
 				// before the summary is rebuilt below, so whatever is written here reflects the
 				// counts as they stood when the scan ended.
 				this.SaveLastScanResults(true, false, false);
-				DispatcherHelper.est(System.Windows.Application.Current.Dispatcher, new Action(this.iin));
+				DispatcherHelper.est(System.Windows.Application.Current.Dispatcher, new Action(this.ClearScanElements));
 				this.ScanSummary.hdh();
 				ControlExtensions.dto(true);
 				this.ChangeScreen(cEnumsAll.WindowPage.ScanResult, ViewStates.ScanCategory.Overview, true, null, true);
@@ -475,7 +475,7 @@ namespace App.Dashboard
 				// report at least one error. With zero errors no balloon is raised.
 				if ((this.ScanDataContext.Data != null) && (cLastScanSettings.TotalErrorCount > 0))
 				{
-					this.ift(cLastScanSettings.TotalErrorCount, cLastScanSettings.WebSecCount);
+					this.SetTrayFoundCount(cLastScanSettings.TotalErrorCount, cLastScanSettings.WebSecCount);
 					text = string.Format(LocalizedStrings.GetLocalizedString("IDS_SCAN_TRAY_MESSAGE"), cLastScanSettings.TotalErrorCount);
 					// When every error found is a web add-on item, this web-specific message
 					// replaces the general count message. Example: 4 total errors and 4 web items
@@ -484,7 +484,7 @@ namespace App.Dashboard
 					{
 						text = string.Format(LocalizedStrings.GetLocalizedString("IDS_ISSUE_FOUND_FIVE"), cLastScanSettings.WebSecCount);
 					}
-					this.ift(3, AppContext.fho(), text, ToolTipIcon.Warning, text);
+					this.ShowTrayBalloon(3, AppContext.fho(), text, ToolTipIcon.Warning, text);
 				}
 				// The follow-up prompt path is taken only when this flag is set and no system scan
 				// was started from this view model. Every other branch falls back to the same
@@ -499,7 +499,7 @@ namespace App.Dashboard
 						switch (AppContext.ljk())
 						{
 						case cEnumsAll.NagPopup.NeverShow:
-							this.ihl();
+							this.UpdateTrayStatus();
 							break;
 						case cEnumsAll.NagPopup.PPINag:
 							this.UpdateTrayStatus();
@@ -510,7 +510,7 @@ namespace App.Dashboard
 							NotificationService.Notifier.Show(TrayNotifier.NotifierKind.PPINag, DiscountKind.Unknown, null, true);
 							break;
 						default:
-							this.ihl();
+							this.UpdateTrayStatus();
 							break;
 						}
 						// After a prompt choice has been made, this value is written back to the
@@ -519,12 +519,12 @@ namespace App.Dashboard
 					}
 					else
 					{
-						this.ihl();
+						this.UpdateTrayStatus();
 					}
 				}
 				else
 				{
-					this.ihl();
+					this.UpdateTrayStatus();
 				}
 			}
 			catch (Exception ex)
@@ -669,7 +669,7 @@ namespace App.Dashboard
 			try
 			{
 				this.ScanSummary.RegTotalValue++;
-				DispatcherHelper.esu(System.Windows.Application.Current.Dispatcher, new Action(this.iio));
+				DispatcherHelper.esu(System.Windows.Application.Current.Dispatcher, new Action(this.ShowFoundItems));
 			}
 			catch (Exception ex)
 			{

@@ -15,7 +15,7 @@ namespace App.Dashboard
         /// A later launch of the program handed its command line to this copy (MainApplication's ISingleInstanceApp
         /// member): they become the launch arguments (AppContext.fez()) and the main window is shown.
         /// </summary>
-        public void ift(List<string> cmds)
+        public void ApplyExternalCommandLine(List<string> cmds)
         {
             try
             {
@@ -24,7 +24,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("MainWindowViewModel|ift|", ex);
+                AppContext.fda.emu("MainWindowViewModel|ApplyExternalCommandLine|", ex);
             }
         }
 

@@ -273,19 +273,9 @@ namespace App.Dashboard
             this.OnPropertyChanged("BusyText");
         }
 
-        public void ift(bool busy, string text)
-        {
-            this.SetWaitStatus(busy, text);
-        }
-
         private void SetBusy(bool busy)
         {
             this.SetWaitStatus(busy, string.Empty);
-        }
-
-        private void igf(bool busy)
-        {
-            this.SetBusy(busy);
         }
 
         /// <summary>
@@ -297,19 +287,9 @@ namespace App.Dashboard
             this.overviewScreen.SetStatusScreen(isScan);
         }
 
-        public void ift(bool isScan, bool refresh)
-        {
-            this.UpdateSectionStates(isScan, refresh);
-        }
-
         private void UpdateOverview()
         {
             this.overviewScreen.LoadSettings(null);
-        }
-
-        private void ifw()
-        {
-            this.UpdateOverview();
         }
 
         private void UpdateStatus()
@@ -320,11 +300,6 @@ namespace App.Dashboard
         private void SetCleanStage(CleanStage stage)
         {
             this.ScanProgressTracker.Stage = stage;
-        }
-
-        public void ift(CleanStage stage)
-        {
-            this.SetCleanStage(stage);
         }
 
         private void UpdateCleanButtons(bool enabled)
@@ -340,7 +315,7 @@ namespace App.Dashboard
         /// <summary>
         /// The tray shows the found count after a scan.
         /// </summary>
-        public void ift(int errorCount, int webCount)
+        public void SetTrayFoundCount(int errorCount, int webCount)
         {
             this.SetNotifyTitle(string.Format("{0} - {1}", AppContext.fho(), errorCount));
         }
@@ -353,7 +328,7 @@ namespace App.Dashboard
         /// <summary>
         /// A balloon from the tray icon.
         /// </summary>
-        public void ift(int seconds, string title, string text, ToolTipIcon icon, string tip)
+        public void ShowTrayBalloon(int seconds, string title, string text, ToolTipIcon icon, string tip)
         {
             this.SetNotifyTitle(tip);
             this.trayIcon.ShowBalloonTip(seconds * 1000, title, text, icon);
@@ -437,7 +412,7 @@ namespace App.Dashboard
             this.ChangeScreen(WindowPage.Overview, ViewStates.ScanCategory.Overview, false, null, false);
         }
 
-        public void ihv()
+        public void ShowScanResults()
         {
             this.ChangeScreen(WindowPage.ScanResult, ViewStates.ScanCategory.Overview, false, null, false);
         }
@@ -493,19 +468,11 @@ namespace App.Dashboard
         /// <summary>
         /// The end of a scan: the progress timer stops and the scan is no longer running.
         /// </summary>
-        private void iho()
+        private void EndScanProgress()
         {
             this.progressTimer.Stop();
             AppLogger.ScanInProgress = false;
             ControlExtensions.EnableMenu(true);
-        }
-
-        /// <summary>
-        /// After a scan that needs no prompt: the tray shows the program's name again.
-        /// </summary>
-        private void ihl()
-        {
-            this.UpdateTrayStatus();
         }
 
         private bool IsSectionSelected(Scan_Type_Results result)
@@ -531,47 +498,7 @@ namespace App.Dashboard
             this.scanController.SetSectionAnimations(this.ScanSummary.SuperSection);
         }
 
-        private void iig()
-        {
-            this.ShowFoundItems();
-        }
-
-        private void iih()
-        {
-            this.ShowFirstSuspectItem();
-        }
-
-        private void iii()
-        {
-            this.ShowFirstSuspectItem();
-        }
-
-        private void iij()
-        {
-            this.ShowFoundItems();
-        }
-
-        private void iik()
-        {
-            this.ShowFirstSuspectItem();
-        }
-
-        private void iil()
-        {
-            this.ShowFoundItems();
-        }
-
-        private void iim()
-        {
-            this.ShowFirstSuspectItem();
-        }
-
-        private void iio()
-        {
-            this.ShowFoundItems();
-        }
-
-        private void iin()
+        private void ClearScanElements()
         {
             this.scanController.RemoveElementsNamed(null);
         }
@@ -579,7 +506,7 @@ namespace App.Dashboard
         /// <summary>
         /// The junk scan starts on an empty temp folder of the program.
         /// </summary>
-        private void lqe(string path)
+        private void DeleteTempFile(string path)
         {
             try
             {
@@ -587,7 +514,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.fda.emu("MainWindowViewModel|lqe|", ex);
+                AppContext.fda.emu("MainWindowViewModel|DeleteTempFile|", ex);
             }
         }
 

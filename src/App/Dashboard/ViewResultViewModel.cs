@@ -1479,7 +1479,7 @@ namespace App.Dashboard
 
             private static void ShowWaitMessage()
             {
-                ((MainWindowViewModel)MainApplication.StartupWindow.DataContext).ift(true, LocalizedStrings.GetLocalizedString("IDS_WAIT_FOR_ISSUES"));
+                ((MainWindowViewModel)MainApplication.StartupWindow.DataContext).SetWaitStatus(true, LocalizedStrings.GetLocalizedString("IDS_WAIT_FOR_ISSUES"));
             }
 
             private static void WaitAfterInstall(Task task)

@@ -1487,7 +1487,7 @@ namespace App.Dashboard
 
                 DispatcherHelper.est(Application.Current.Dispatcher, new Action(() =>
                 {
-                    ((MainWindowViewModel)MainApplication.StartupWindow.DataContext).ift(true, LocalizedStrings.GetLocalizedString("IDS_WAIT_FOR_ISSUES"));
+                    ((MainWindowViewModel)MainApplication.StartupWindow.DataContext).SetWaitStatus(true, LocalizedStrings.GetLocalizedString("IDS_WAIT_FOR_ISSUES"));
                 }));
 
                 // Three steps: task.irg(), then a 3000 ms Thread.Sleep on a pool thread, then the
