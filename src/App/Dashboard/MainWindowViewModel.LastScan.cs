@@ -486,7 +486,7 @@ namespace App.Dashboard
                 {
                     if (AppContext.fdc.kug().kjf() == ElraRo.Base.eRegStats.Trial)
                     {
-                        SectionNavigator.gml(true);
+                        SectionNavigator.SetStatusScreen(true);
                     }
                 }
                 CacheHelper.cbx();

@@ -185,13 +185,13 @@ namespace App.Dashboard
 				{
 					return;
 				}
-				this.Scanner.cbm(i);
-				this.Scanner.cbl((long)i);
-				this.Scanner.cbk(j.SubCategory);
+				this.Scanner.SetCleanedCount(i);
+				this.Scanner.SetProcessedSize((long)i);
+				this.Scanner.SetSubCategory(j.SubCategory);
 				// The current path is set again further down: registry-style security items show
 				// root\key and the value name, every other item its full path.
-				this.Scanner.cbk(this.ScanDataContext.cyh(j.SubCategory));
-				this.Scanner.cbk(this.ScanDataContext.lbg(j.SubCategory));
+				this.Scanner.SetCategory(this.ScanDataContext.cyh(j.SubCategory));
+				this.Scanner.SetCategoryText(this.ScanDataContext.lbg(j.SubCategory));
 				switch (j.SubCategory)
 				{
 				case eSubTypes.Sec_File_Folders:
@@ -467,7 +467,7 @@ namespace App.Dashboard
 				// counts as they stood when the scan ended.
 				this.SaveLastScanResults(true, false, false);
 				DispatcherHelper.est(System.Windows.Application.Current.Dispatcher, new Action(this.ClearScanElements));
-				this.ScanSummary.hdh();
+				this.ScanSummary.SetProgressComplete();
 				ControlExtensions.dto(true);
 				this.ChangeScreen(cEnumsAll.WindowPage.ScanResult, ViewStates.ScanCategory.Overview, true, null, true);
 				cLastScanSettings = AppContext.fdb.ktt();

@@ -88,30 +88,5 @@ namespace App.Dashboard
             this.CategoryText = text;
             this.OnPropertyChanged("CategoryText");
         }
-
-        public void cbm(int count)
-        {
-            this.SetCleanedCount(count);
-        }
-
-        public void cbl(long size)
-        {
-            this.SetProcessedSize(size);
-        }
-
-        public void cbk(eSubTypes sub)
-        {
-            this.SetSubCategory(sub);
-        }
-
-        public void cbk(eBaseSections category)
-        {
-            this.SetCategory(category);
-        }
-
-        public void cbk(string text)
-        {
-            this.SetCategoryText(text);
-        }
     }
 }

@@ -9,7 +9,7 @@ namespace App.Dashboard
         /// <summary>
         /// The result a grouped row shows: the group's first.
         /// </summary>
-        public static ScanResult alu(List<ScanResult> results)
+        public static ScanResult GetGroupResult(List<ScanResult> results)
         {
             return results.First();
         }

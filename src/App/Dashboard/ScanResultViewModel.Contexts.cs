@@ -2,14 +2,6 @@ namespace App.Dashboard
 {
     public sealed partial class ScanResultViewModel
     {
-        /// <summary>
-        /// Refreshes the summary (MainWindowViewModel calls it after a trial clean).
-        /// </summary>
-        internal void gml(bool bFlag)
-        {
-            SetStatusScreen(bFlag);
-        }
-
         private sealed partial class ErrorDetailsContext
         {
             /// <summary>

@@ -91,7 +91,7 @@ namespace App.Dashboard
         /// <summary>
         /// The scan ended: the progress is full.
         /// </summary>
-        public void hdh()
+        public void SetProgressComplete()
         {
             this.CurrentProgressValue = this.TotalProgressValue;
             this.LoadSettings(null);

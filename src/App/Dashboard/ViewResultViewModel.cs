@@ -1126,7 +1126,7 @@ namespace App.Dashboard
             extensions = null;
             try {
                 analyzer = new ThreatAnalyzer();
-                extensions = analyzer.llp();
+                extensions = analyzer.GetEnabledExtensions();
                 // With no list passed in, results are taken from the main window's
                 // ScanDataContext.Data through the dispatcher, because a window's DataContext may
                 // only be read on its own thread.
@@ -1139,7 +1139,7 @@ namespace App.Dashboard
                     DispatcherHelper.est(dispatcher, loadAction);
                 }
                 // For each browser, the first scan result with its Web_Addon subcategory is shown.
-                // Only when none exists is an entry built from whether analyzer.llp() lists an
+                // Only when none exists is an entry built from whether analyzer.GetEnabledExtensions() lists an
                 // extension of that browser type.
                 if (listContext.scanResults != null) {
                     List<ScanResult> chromeResults = listContext.scanResults;
@@ -1188,7 +1188,7 @@ namespace App.Dashboard
                 else {
                     // This branch is reached only when no list came in and none was loaded, so all
                     // three entries come from the extension list alone. The Browser filters test
-                    // the same lhi() value as the Extension filters above. If llp() returns null,
+                    // the same lhi() value as the Extension filters above. If GetEnabledExtensions() returns null,
                     // FirstOrDefault throws, the catch logs it, and the remaining detail
                     // properties stay as they were.
                     List<BrowserExtension> chromeExtensions = extensions;

@@ -880,7 +880,7 @@ namespace App.Dashboard
                                 loadContext.count = count;
                                 loadContext.group = group;
                                 loadContext.owner = this;
-                                item.result = ScanResultHelper.alu(group.results);
+                                item.result = ScanResultHelper.GetGroupResult(group.results);
                                 loadContext.label = LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo(item.result.SubCategory));
 
                                 // This break leaves the foreach over groups, not the switch. Rows
@@ -961,7 +961,7 @@ namespace App.Dashboard
                             ScanResult items = null;
                             try
                             {
-                                items = ScanResultHelper.alu(Results);
+                                items = ScanResultHelper.GetGroupResult(Results);
                                 string scanPhase = LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo(items.SubCategory));
 
                                 if (bgLoadResult.CancellationPending) break;
@@ -1100,7 +1100,7 @@ namespace App.Dashboard
                             ScanResult items = null;
                             try
                             {
-                                items = ScanResultHelper.alu(Results);
+                                items = ScanResultHelper.GetGroupResult(Results);
                                 string scanPhase = LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo(items.SubCategory));
                                 if (bgLoadResult.CancellationPending) break;
 
@@ -1307,7 +1307,7 @@ namespace App.Dashboard
             try
             {
                 sbrg = new ThreatAnalyzer();
-                lstSpyBrowser = sbrg.llp();
+                lstSpyBrowser = sbrg.GetEnabledExtensions();
 
                 // A null list is replaced by the main window's ScanDataContext.Data, read through
                 // the dispatcher.
@@ -1317,7 +1317,7 @@ namespace App.Dashboard
                 if (scanResult != null)
                 {
                     // For each browser, the scan's own Web_Addon result wins. Otherwise one is
-                    // built from whether llp() returned an entry for that browser. The order is
+                    // built from whether GetEnabledExtensions() returned an entry for that browser. The order is
                     // Chrome, Firefox, then IE.
                     WebGCResultDetail = scanResult.Where(i => i.SubCategory == eSubTypes.Web_AddonGC).FirstOrDefault();
                     if (WebGCResultDetail == null)
@@ -1339,7 +1339,7 @@ namespace App.Dashboard
                 }
                 else
                 {
-                    // Without scan data, all three details come from the llp() list alone.
+                    // Without scan data, all three details come from the GetEnabledExtensions() list alone.
                     WebGCResultDetail = SetBrowserStatus(eBrowserType.GoogleChrome, lstSpyBrowser.Where(p => p.lhi() == eBrowserType.GoogleChrome).FirstOrDefault() == null ? false : true);
                     WebFFResultDetail = SetBrowserStatus(eBrowserType.Firefox, lstSpyBrowser.Where(p => p.lhi() == eBrowserType.Firefox).FirstOrDefault() == null ? false : true);
                     WebIEResultDetail = SetBrowserStatus(eBrowserType.InternetExplorer, lstSpyBrowser.Where(p => p.lhi() == eBrowserType.InternetExplorer).FirstOrDefault() == null ? false : true);

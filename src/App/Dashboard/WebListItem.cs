@@ -29,7 +29,7 @@ namespace App.Dashboard
     /// </summary>
     public sealed class ThreatAnalyzer
     {
-        public List<BrowserExtension> llp()
+        public List<BrowserExtension> GetEnabledExtensions()
         {
             return new WebResultsProvider().GetItems().Where(i => i.Status == eExtensionStatus.InstalledEnable || i.Status == eExtensionStatus.InstalledEnableGPO).ToList<BrowserExtension>();
         }
