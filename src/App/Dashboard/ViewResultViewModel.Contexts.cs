@@ -15,7 +15,7 @@ namespace App.Dashboard
 
         private sealed partial class KeyResultContext
         {
-            public bool hfh(ScanResult result)
+            public bool MatchesResult(ScanResult result)
             {
                 return resultItem.Matches(result);
             }
@@ -23,7 +23,7 @@ namespace App.Dashboard
 
         private sealed partial class FolderResultContext
         {
-            public bool hfn(ScanResult result)
+            public bool MatchesResult(ScanResult result)
             {
                 return resultItem.Matches(result);
             }
@@ -31,7 +31,7 @@ namespace App.Dashboard
 
         private sealed partial class ExclusionContext
         {
-            public bool hfr(ScanResult result)
+            public bool MatchesResult(ScanResult result)
             {
                 return resultItem.Matches(result);
             }
@@ -42,49 +42,49 @@ namespace App.Dashboard
         /// </summary>
         private sealed partial class SecurityLoadContext
         {
-            public void hgf()
+            public void AddFileRow()
             {
                 AddRow(owner, itemContext.scanResult, "N", phaseName, itemContext.scanResult.FullPath);
             }
 
-            public void hgg()
+            public void AddStartupKeyRow()
             {
                 AddRow(owner, itemContext.scanResult, ";", phaseName, IssueItem.KeyText(itemContext.scanResult));
             }
 
-            public void hgh()
+            public void AddStartupPathRow()
             {
                 AddRow(owner, itemContext.scanResult, ";", phaseName, itemContext.scanResult.FullPath);
             }
 
-            public void hgi()
+            public void AddTraceKeyRow()
             {
                 AddRow(owner, itemContext.scanResult, "w", phaseName, IssueItem.KeyText(itemContext.scanResult));
             }
         }
 
         /// <summary>
-        /// Privacy rows (hgo) and junk rows (hgp): the shell folder's size or the found file, or one
+        /// Privacy rows (AddPrivacyRow) and junk rows (AddJunkRow): the shell folder's size or the found file, or one
         /// row per file of a found folder (called on the worker, so added through the dispatcher).
         /// </summary>
         private sealed partial class DiskLoadContext
         {
-            public void hgo()
+            public void AddPrivacyRow()
             {
                 AddRow(owner, itemContext.scanResult, "\uE003", phaseName, string.Format(LocalizedStrings.GetLocalizedString("IDS_SYSTEM_JUNK_DATA_FOUND"), SizeFormatter.ctu(itemContext.scanResult.PrivacyFoundItem.FileSize)));
             }
 
-            public void hgo(string path)
+            public void AddPrivacyRow(string path)
             {
                 Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, new Action(() => AddRow(owner, itemContext.scanResult, "a", phaseName, path)));
             }
 
-            public void hgp()
+            public void AddJunkRow()
             {
                 AddRow(owner, itemContext.scanResult, "P", phaseName, itemContext.scanResult.JunkFoundItem.FileDetails);
             }
 
-            public void hgp(string path)
+            public void AddJunkRow(string path)
             {
                 Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, new Action(() => AddRow(owner, itemContext.scanResult, "P", phaseName, path)));
             }
@@ -94,12 +94,12 @@ namespace App.Dashboard
         {
             internal sealed partial class InstallExtensionState
             {
-                public void hgb()
+                public void Install()
                 {
                     ViewResultViewModel2.InstallBrowserExtension(owner.scanViewModel, owner.browserType, webItem);
                 }
 
-                public void hgb(Task task)
+                public void RefreshAfterInstall(Task task)
                 {
                     ViewResultViewModel2.RefreshBrowserExtension(owner.scanViewModel, owner.browserType, webItem);
                 }

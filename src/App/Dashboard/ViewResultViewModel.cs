@@ -661,7 +661,7 @@ namespace App.Dashboard
                     context.resultItem = (IssueItem)parameter;
                     // FirstOrDefault yields null when no scan result matches, and OpenKey's own
                     // catch then logs the failure.
-                    ScanResult scanResult = mainViewModel.ScanDataContext.Data.Where(context.hfh).FirstOrDefault();
+                    ScanResult scanResult = mainViewModel.ScanDataContext.Data.Where(context.MatchesResult).FirstOrDefault();
                     this.OpenKey(scanResult);
                 }
             }
@@ -676,7 +676,7 @@ namespace App.Dashboard
                 if (parameter is IssueItem) {
                     var context = new FolderResultContext();
                     context.resultItem = (IssueItem)parameter;
-                    ScanResult scanResult = mainViewModel.ScanDataContext.Data.Where(context.hfn).FirstOrDefault();
+                    ScanResult scanResult = mainViewModel.ScanDataContext.Data.Where(context.MatchesResult).FirstOrDefault();
                     this.OpenFolder(scanResult);
                 }
             }
@@ -695,7 +695,7 @@ namespace App.Dashboard
                 if (parameter is IssueItem) {
                     context = new ExclusionContext();
                     context.resultItem = (IssueItem)parameter;
-                    scanResult = mainViewModel.ScanDataContext.Data.Where(context.hfr).FirstOrDefault();
+                    scanResult = mainViewModel.ScanDataContext.Data.Where(context.MatchesResult).FirstOrDefault();
                     // When no scan result matches, nothing changes and exclusionApplied is not
                     // raised.
                     if (scanResult != null) {
@@ -975,24 +975,24 @@ namespace App.Dashboard
                                 // item has been added on the UI thread before it checks
                                 // cancellation and moves on. Background priority lets input and
                                 // rendering run ahead of each addition.
-                                Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, fileAction ?? (fileAction = loadContext.hgf));
+                                Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, fileAction ?? (fileAction = loadContext.AddFileRow));
                                 break;
                             case eSubTypes.Sec_Startup:
                                 // Startup entries of any type not listed here add no row.
                                 switch (itemContext.scanResult.StartupType) {
                                     case StartupManager.eStartupType.RegistryDefault_64_32_view:
                                     case StartupManager.eStartupType.Registry32View:
-                                        Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, registryStartupAction ?? (registryStartupAction = loadContext.hgg));
+                                        Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, registryStartupAction ?? (registryStartupAction = loadContext.AddStartupKeyRow));
                                         break;
                                     case StartupManager.eStartupType.TaskSchedule:
                                     case StartupManager.eStartupType.StartupFolder:
-                                        Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, otherStartupAction ?? (otherStartupAction = loadContext.hgh));
+                                        Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, otherStartupAction ?? (otherStartupAction = loadContext.AddStartupPathRow));
                                         break;
                                 }
                                 break;
                             default:
-                                // Every subcategory not named above goes through hgi.
-                                Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, defaultAction ?? (defaultAction = loadContext.hgi));
+                                // Every subcategory not named above goes through AddTraceKeyRow.
+                                Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, defaultAction ?? (defaultAction = loadContext.AddTraceKeyRow));
                                 break;
                         }
                     }
@@ -1051,7 +1051,7 @@ namespace App.Dashboard
                                         case ePathType.Sqlite:
                                             break;
                                         case ePathType.ShellFolder:
-                                            Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, shellFolderAction ?? (shellFolderAction = loadContext.hgo));
+                                            Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, shellFolderAction ?? (shellFolderAction = loadContext.AddPrivacyRow));
                                             break;
                                         case ePathType.File:
                                         case ePathType.FileStartsWith:
@@ -1072,12 +1072,12 @@ namespace App.Dashboard
                                             break;
                                         case ePathType.Folder:
                                             // dnz turns the folder entry's FileDetails into a list
-                                            // of strings, and each string is passed to hgo
+                                            // of strings, and each string is passed to AddPrivacyRow
                                             // directly on the worker thread. This differs from the
                                             // file and shell folder branches, which go through
                                             // Dispatcher.Invoke.
                                             List<string> folderItems = AppContext.fdd.dnz<string>(itemContext.scanResult.PrivacyFoundItem.FileDetails).ToList<string>();
-                                            folderItems.ForEach(privacyFolderAction ?? (privacyFolderAction = loadContext.hgo));
+                                            folderItems.ForEach(privacyFolderAction ?? (privacyFolderAction = loadContext.AddPrivacyRow));
                                             break;
                                     }
                                 }
@@ -1096,11 +1096,11 @@ namespace App.Dashboard
                                             break;
                                         case ePathType.File:
                                         case ePathType.FileStartsWith:
-                                            Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, junkFileAction ?? (junkFileAction = loadContext.hgp));
+                                            Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, junkFileAction ?? (junkFileAction = loadContext.AddJunkRow));
                                             break;
                                         case ePathType.Folder:
                                             List<string> folderItems = AppContext.fdd.dnz<string>(itemContext.scanResult.JunkFoundItem.FileDetails).ToList<string>();
-                                            folderItems.ForEach(junkFolderAction ?? (junkFolderAction = loadContext.hgp));
+                                            folderItems.ForEach(junkFolderAction ?? (junkFolderAction = loadContext.AddJunkRow));
                                             break;
                                     }
                                 }
@@ -1467,14 +1467,14 @@ namespace App.Dashboard
                     showWaitAction = new Action(BrowserExtensionContext.ShowWaitMessage);
                 }
                 DispatcherHelper.est(dispatcher, showWaitAction);
-                Task installTask = Task.Factory.StartNew(new Action(state.hgb));
+                Task installTask = Task.Factory.StartNew(new Action(state.Install));
                 if (waitContinuation == null) {
                     waitContinuation = new Action<Task>(BrowserExtensionContext.WaitAfterInstall);
                 }
-                // ContinueWith runs the 3000 ms pause and then the second hgb whether the install
+                // ContinueWith runs the 3000 ms pause and then RefreshAfterInstall whether the install
                 // task completed, faulted or was cancelled. WaitAfterInstall blocks a thread-pool
                 // thread for those 3 seconds.
-                installTask.ContinueWith(waitContinuation).ContinueWith(new Action<Task>(state.hgb));
+                installTask.ContinueWith(waitContinuation).ContinueWith(new Action<Task>(state.RefreshAfterInstall));
             }
 
             private static void ShowWaitMessage()
@@ -1492,8 +1492,6 @@ namespace App.Dashboard
                 public BrowserExtensionContext owner;
 
                 public cWebItem webItem;
-
-                private static Action hga;
             }
         }
 

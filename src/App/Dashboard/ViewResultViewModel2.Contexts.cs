@@ -28,7 +28,7 @@ namespace App.Dashboard
 
         private sealed partial class GoToKeyContext
         {
-            public bool iqq(ScanResult result)
+            public bool MatchesResult(ScanResult result)
             {
                 return item.Matches(result);
             }
@@ -36,7 +36,7 @@ namespace App.Dashboard
 
         private sealed partial class GoToFolderContext
         {
-            public bool iqv(ScanResult result)
+            public bool MatchesResult(ScanResult result)
             {
                 return item.Matches(result);
             }
@@ -44,7 +44,7 @@ namespace App.Dashboard
 
         private sealed partial class RemoveResultContext
         {
-            public bool iri(ScanResult result)
+            public bool MatchesResult(ScanResult result)
             {
                 return item.Matches(result);
             }
@@ -55,7 +55,7 @@ namespace App.Dashboard
             /// <summary>
             /// Files, folders, services and browser extensions: the path.
             /// </summary>
-            public void isl()
+            public void AddFileRow()
             {
                 Add("N", item.result.FullPath);
             }
@@ -63,7 +63,7 @@ namespace App.Dashboard
             /// <summary>
             /// Startup entries in the registry: the key.
             /// </summary>
-            public void ism()
+            public void AddStartupKeyRow()
             {
                 Add(";", IssueItem.KeyText(item.result));
             }
@@ -71,7 +71,7 @@ namespace App.Dashboard
             /// <summary>
             /// Scheduled tasks and startup folder entries: the path.
             /// </summary>
-            public void isn()
+            public void AddStartupPathRow()
             {
                 Add(";", item.result.FullPath);
             }
@@ -79,7 +79,7 @@ namespace App.Dashboard
             /// <summary>
             /// Other malware traces (registry keys and values): the key.
             /// </summary>
-            public void iso()
+            public void AddTraceKeyRow()
             {
                 Add("w", IssueItem.KeyText(item.result));
             }
@@ -96,12 +96,12 @@ namespace App.Dashboard
         {
             internal sealed partial class InstallExtensionTask
             {
-                public void irg()
+                public void Install()
                 {
                     InstallBrowserExtension(owner.viewModel, owner.browserType, webItem);
                 }
 
-                public void irg(Task task)
+                public void RefreshAfterInstall(Task task)
                 {
                     RefreshBrowserExtension(owner.viewModel, owner.browserType, webItem);
                 }

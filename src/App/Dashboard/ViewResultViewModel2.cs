@@ -486,7 +486,7 @@ namespace App.Dashboard
                     context.item = (IssueItem)param;
                     // FirstOrDefault gives null when nothing matches, and OpenKey's own catch then
                     // logs it.
-                    ScanResult scanResult = this.mainViewModel.ScanDataContext.Data.Where(context.iqq).FirstOrDefault();
+                    ScanResult scanResult = this.mainViewModel.ScanDataContext.Data.Where(context.MatchesResult).FirstOrDefault();
                     this.OpenKey(scanResult);
                 }
             }
@@ -504,7 +504,7 @@ namespace App.Dashboard
                 {
                     GoToFolderContext context = new GoToFolderContext();
                     context.item = (IssueItem)param;
-                    ScanResult scanResult = this.mainViewModel.ScanDataContext.Data.Where(context.iqv).FirstOrDefault();
+                    ScanResult scanResult = this.mainViewModel.ScanDataContext.Data.Where(context.MatchesResult).FirstOrDefault();
                     this.OpenFolder(scanResult);
                 }
             }
@@ -523,7 +523,7 @@ namespace App.Dashboard
                     RemoveResultContext context = new RemoveResultContext();
                     context.item = (CleanOptions)param;
                     // With no matching result, nothing changes and no handler is raised.
-                    ScanResult scanResult = this.mainViewModel.ScanDataContext.Data.Where(context.iri).FirstOrDefault();
+                    ScanResult scanResult = this.mainViewModel.ScanDataContext.Data.Where(context.MatchesResult).FirstOrDefault();
                     if (scanResult != null)
                     {
                         // The result leaves ScanDataContext.Data before the exclusion is recorded.
@@ -890,7 +890,7 @@ namespace App.Dashboard
                                 if (bgLoadResult.CancellationPending) break;
 
                                 // A startup entry whose startup type is not listed below adds no
-                                // row. Every other subcategory goes to iso.
+                                // row. Every other subcategory goes to AddTraceKeyRow.
                                 switch (item.result.SubCategory)
                                 {
                                     case eSubTypes.Sec_File_Folders:
@@ -901,23 +901,23 @@ namespace App.Dashboard
                                         // The worker waits while the UI thread handles input and
                                         // rendering first, so rows arrive one at a time and
                                         // lstResult is only touched on the UI thread.
-                                        Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, new Action(loadContext.isl));
+                                        Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, new Action(loadContext.AddFileRow));
                                         break;
                                     case eSubTypes.Sec_Startup:
                                         switch (item.result.StartupType)
                                         {
                                             case StartupManager.eStartupType.RegistryDefault_64_32_view:
                                             case StartupManager.eStartupType.Registry32View:
-                                                Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, new Action(loadContext.ism));
+                                                Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, new Action(loadContext.AddStartupKeyRow));
                                                 break;
                                             case StartupManager.eStartupType.TaskSchedule:
                                             case StartupManager.eStartupType.StartupFolder:
-                                                Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, new Action(loadContext.isn));
+                                                Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, new Action(loadContext.AddStartupPathRow));
                                                 break;
                                         }
                                         break;
                                     default:
-                                        Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, new Action(loadContext.iso));
+                                        Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, new Action(loadContext.AddTraceKeyRow));
                                         break;
                                 }
                             }
@@ -1490,13 +1490,13 @@ namespace App.Dashboard
                     ((MainWindowViewModel)MainApplication.StartupWindow.DataContext).SetWaitStatus(true, LocalizedStrings.GetLocalizedString("IDS_WAIT_FOR_ISSUES"));
                 }));
 
-                // Three steps: task.irg(), then a 3000 ms Thread.Sleep on a pool thread, then the
-                // Task overload of task.irg. ContinueWith with default options runs each step
+                // Three steps: task.Install(), then a 3000 ms Thread.Sleep on a pool thread, then the
+                // task.RefreshAfterInstall. ContinueWith with default options runs each step
                 // whatever the outcome of the one before, so the last call happens even when the
                 // first faults. The UI thread does not wait.
-                Task.Factory.StartNew(new Action(task.irg))
+                Task.Factory.StartNew(new Action(task.Install))
                     .ContinueWith((sbg) => { Thread.Sleep(3000); })
-                    .ContinueWith(new Action<Task>(task.irg));
+                    .ContinueWith(new Action<Task>(task.RefreshAfterInstall));
             }
 
             internal sealed partial class InstallExtensionTask
