@@ -10,7 +10,7 @@ namespace App.Dashboard
     {
         private sealed partial class DispatchState
         {
-            public void ilv()
+            public void CloseWindow()
             {
                 ControlExtensions.CloseWindow(((FrameworkElement)ControlExtensions.GetView(Owner)).Name);
             }
@@ -21,14 +21,9 @@ namespace App.Dashboard
             /// <summary>
             /// A result of the junk or privacy scan.
             /// </summary>
-            public bool ily(ScanResult result)
+            public bool IsJunkOrPrivacyResult(ScanResult result)
             {
                 return result.JunkFoundItem != null || result.PrivacyFoundItem != null;
-            }
-
-            public bool ilz(ScanResult result)
-            {
-                return ily(result);
             }
         }
 
@@ -37,7 +32,7 @@ namespace App.Dashboard
             /// <summary>
             /// A privacy folder entry; false stops the walk once the limit is passed.
             /// </summary>
-            public bool ilr(string path)
+            public bool AddPrivacyEntry(string path)
             {
                 return Add(path, "a");
             }
@@ -45,7 +40,7 @@ namespace App.Dashboard
             /// <summary>
             /// A junk folder entry.
             /// </summary>
-            public bool ils(string path)
+            public bool AddJunkEntry(string path)
             {
                 return Add(path, "P");
             }

@@ -326,7 +326,7 @@ namespace App.Dashboard
 			dispatchState.Owner = this;
 			try
 			{
-				DispatcherHelper.est(Application.Current.Dispatcher, new Action(dispatchState.ilv));
+				DispatcherHelper.est(Application.Current.Dispatcher, new Action(dispatchState.CloseWindow));
 			}
 			catch (Exception exception)
 			{
@@ -364,11 +364,11 @@ namespace App.Dashboard
 				// therefore follows the count stored at call time.
 				if (AppContext.fdb.ktt().JunkPrivCount > 0)
 				{
-					list = new List<ScanResult>(displayState.MainViewModel.ScanDataContext.Data.Where(displayState.ily));
+					list = new List<ScanResult>(displayState.MainViewModel.ScanDataContext.Data.Where(displayState.IsJunkOrPrivacyResult));
 				}
 				else
 				{
-					list = new List<ScanResult>(AppContext.fdc.kug().lyt().Where(displayState.ilz));
+					list = new List<ScanResult>(AppContext.fdc.kug().lyt().Where(displayState.IsJunkOrPrivacyResult));
 				}
 				scanLimitState.LimitReached = false;
 				foreach (ScanResult current in list)
@@ -440,7 +440,7 @@ namespace App.Dashboard
 										// string is handed to a callback that may add items. A
 										// parse failure is logged and only this entry is skipped.
 										List<string> list2 = AppContext.fdd.dnz<string>(current.PrivacyFoundItem.FileDetails).ToList<string>();
-										list2.All(resultItemState.ilr);
+										list2.All(resultItemState.AddPrivacyEntry);
 									}
 									catch (Exception exception)
 									{
@@ -478,7 +478,7 @@ namespace App.Dashboard
 									try
 									{
 										List<string> list3 = AppContext.fdd.dnz<string>(current.JunkFoundItem.FileDetails).ToList<string>();
-										list3.All(resultItemState.ils);
+										list3.All(resultItemState.AddJunkEntry);
 									}
 									catch (Exception exception2)
 									{
