@@ -300,21 +300,21 @@ namespace App.Dashboard
 			}
 		}
 
-		private void HandleJunkItemFound(ScanResult qw)
+		private void HandleJunkItemFound(ScanResult foundResult)
 		{
 			try
 			{
 				// Each found item adds to either the junk totals or the privacy totals. A result
 				// with neither item set makes PrivacyFoundItem null, and the exception is logged.
-				if (qw.JunkFoundItem != null)
+				if (foundResult.JunkFoundItem != null)
 				{
-					this.ScanSummary.JunkValue += (int)qw.JunkFoundItem.TotalItem;
-					this.ScanSummary.JunkSize += qw.JunkFoundItem.FileSize;
+					this.ScanSummary.JunkValue += (int)foundResult.JunkFoundItem.TotalItem;
+					this.ScanSummary.JunkSize += foundResult.JunkFoundItem.FileSize;
 				}
 				else
 				{
-					this.ScanSummary.PrivValue += (int)qw.PrivacyFoundItem.TotalItem;
-					this.ScanSummary.PrivSize += qw.PrivacyFoundItem.FileSize;
+					this.ScanSummary.PrivValue += (int)foundResult.PrivacyFoundItem.TotalItem;
+					this.ScanSummary.PrivSize += foundResult.PrivacyFoundItem.FileSize;
 				}
 				// The combined totals are recomputed from the parts rather than incremented, so
 				// they always equal junk plus privacy.
@@ -346,7 +346,7 @@ namespace App.Dashboard
 			}
 		}
 
-		private void HandleWebItemFound(ScanResult qw)
+		private void HandleWebItemFound(ScanResult foundResult)
 		{
 			try
 			{

@@ -373,8 +373,8 @@ namespace App.Dashboard {
                                     this.cleanWorker.RunWorkerAsync(ElraRo.Base.cEnumsAll.ScanCategories.All);
                                 }
                             } else if (AppContext.GetCategoryErrorCount(ElraRo.Base.cEnumsAll.ScanCategories.WebProtection) > 0) {
-                                DialogChoice jdg = MessageBoxService.Show(AppContext.GetAppTitle(), LocalizedStrings.GetLocalizedString("IDS_MANUAL_REMOVE_MGS"), MessageButtons.YesNo, null);
-                                if (jdg == DialogChoice.Yes) {
+                                DialogChoice choice = MessageBoxService.Show(AppContext.GetAppTitle(), LocalizedStrings.GetLocalizedString("IDS_MANUAL_REMOVE_MGS"), MessageButtons.YesNo, null);
+                                if (choice == DialogChoice.Yes) {
                                     this.SectionClicked(ViewStates.ScanCategory.WebProtection, null);
                                 }
                             }

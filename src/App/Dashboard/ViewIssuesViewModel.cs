@@ -457,16 +457,16 @@ namespace App.Dashboard {
                     // "Software\X" give "HKEY_CURRENT_USER\Software\X".
                     keyValue = scanResult.Root + "\\" + scanResult.Key;
 
-                    var ps32 = new cRegMainLight();
+                    var regLight = new cRegMainLight();
                     // A startup entry from the 32-bit registry view is opened with the regedit
                     // under the SystemX86 folder, so the key shown is in that view.
                     if (scanResult.SubCategory == eSubTypes.Sec_Startup && scanResult.StartupType == StartupManager.eStartupType.Registry32View) {
-                        if (ps32.SetLastKey(keyValue)) {
+                        if (regLight.SetLastKey(keyValue)) {
                             var regeditPath = System.IO.Path.Combine(SizeFormatter.GetSpecialFolder(cEnumsAll.FolderType.SystemX86) , "regedit.exe");
                             AppContext.ProcessManager.Execute(regeditPath , "" , false , true , false);
                         }
-                    } else if (ps32.SetLastKey(keyValue)) {
-                        ps32.OpenWithShell("regedit" , cRegMainLight.OpenMode.e_Reg_Default_OpenKeyDisp);
+                    } else if (regLight.SetLastKey(keyValue)) {
+                        regLight.OpenWithShell("regedit" , cRegMainLight.OpenMode.e_Reg_Default_OpenKeyDisp);
                     }
                 }
             } catch (Exception xcp) {

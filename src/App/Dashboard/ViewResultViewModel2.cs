@@ -1302,12 +1302,12 @@ namespace App.Dashboard
         public void SetWebResultScreen(List<ScanResult> scanResult)
         {
             List<BrowserExtension> lstSpyBrowser = null;
-            ThreatAnalyzer sbrg = null;
+            ThreatAnalyzer analyzer = null;
 
             try
             {
-                sbrg = new ThreatAnalyzer();
-                lstSpyBrowser = sbrg.GetEnabledExtensions();
+                analyzer = new ThreatAnalyzer();
+                lstSpyBrowser = analyzer.GetEnabledExtensions();
 
                 // A null list is replaced by the main window's ScanDataContext.Data, read through
                 // the dispatcher.
@@ -1352,7 +1352,7 @@ namespace App.Dashboard
             finally
             {
                 lstSpyBrowser = null;
-                sbrg = null;
+                analyzer = null;
             }
         }
 
@@ -1495,7 +1495,7 @@ namespace App.Dashboard
                 // whatever the outcome of the one before, so the last call happens even when the
                 // first faults. The UI thread does not wait.
                 Task.Factory.StartNew(new Action(task.Install))
-                    .ContinueWith((sbg) => { Thread.Sleep(3000); })
+                    .ContinueWith((previous) => { Thread.Sleep(3000); })
                     .ContinueWith(new Action<Task>(task.RefreshAfterInstall));
             }
 
