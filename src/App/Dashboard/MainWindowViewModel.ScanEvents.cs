@@ -186,7 +186,7 @@ namespace App.Dashboard
 					return;
 				}
 				this.Scanner.SetCleanedCount(i);
-				this.Scanner.SetProcessedSize((long)i);
+				this.Scanner.SetProcessedSize(i);
 				this.Scanner.SetSubCategory(j.SubCategory);
 				// The current path is set again further down: registry-style security items show
 				// root\key and the value name, every other item its full path.
@@ -582,13 +582,13 @@ namespace App.Dashboard
 						saveLastResult.SecCount = this.ScanDataContext.Data.Count((ScanResult a) => a.MainCategory == ViewStates.ScanCategory.Scanners);
 						// The sums are computed in long and then cast to int. A total above
 						// int.MaxValue wraps around without an error being raised.
-						saveLastResult.knj((int)this.ScanDataContext.Data.Where((ScanResult a) => a.MainCategory == ViewStates.ScanCategory.Cleaners).Sum((ScanResult a) => (long)a.JunkCount));
-						saveLastResult.knk((int)this.ScanDataContext.Data.Where((ScanResult a) => a.MainCategory == ViewStates.ScanCategory.Privacy).Sum((ScanResult a) => (long)a.JunkCount));
+						saveLastResult.knj((int)this.ScanDataContext.Data.Where((ScanResult a) => a.MainCategory == ViewStates.ScanCategory.Cleaners).Sum((ScanResult a) => a.JunkCount));
+						saveLastResult.knk((int)this.ScanDataContext.Data.Where((ScanResult a) => a.MainCategory == ViewStates.ScanCategory.Privacy).Sum((ScanResult a) => a.JunkCount));
 						// Only add-on results whose sub-category is Web_Addons are counted as web
 						// items.
 						saveLastResult.WebSecCount = this.ScanDataContext.Data.Where((ScanResult a) => a.MainCategory == ViewStates.ScanCategory.Addn).Count((ScanResult a) => a.SubCategory == eSubTypes.Web_Addons);
-						saveLastResult.kne(this.ScanDataContext.Data.Where((ScanResult a) => a.MainCategory == ViewStates.ScanCategory.Privacy).Sum((ScanResult a) => (long)a.JunkCount));
-						saveLastResult.knd(this.ScanDataContext.Data.Where((ScanResult a) => a.MainCategory == ViewStates.ScanCategory.Privacy).Sum((ScanResult a) => (long)a.JunkCount));
+						saveLastResult.kne(this.ScanDataContext.Data.Where((ScanResult a) => a.MainCategory == ViewStates.ScanCategory.Privacy).Sum((ScanResult a) => a.JunkCount));
+						saveLastResult.knd(this.ScanDataContext.Data.Where((ScanResult a) => a.MainCategory == ViewStates.ScanCategory.Privacy).Sum((ScanResult a) => a.JunkCount));
 						// The total error count is the sum of five counts. Example: reg 3, sec 2,
 						// junk 10, privacy 5 and web 1 give a total of 21.
 						saveLastResult.TotalErrorCount = saveLastResult.RegCount + saveLastResult.SecCount + saveLastResult.knj() + saveLastResult.knk() + saveLastResult.WebSecCount;

@@ -209,14 +209,14 @@ namespace App.Dashboard {
         /// <summary>
         /// Central screen switch. Before the target page is built, it closes any registered slider
         /// and settings overlay, reconciles the tracked slider control and records the page as
-        /// current. It also moves the menu tab, so every page change keeps the tab in step. d is
-        /// never read here. e is used only for the Tutorial page. i is passed to SetStatusScreen.
+        /// current. It also moves the menu tab, so every page change keeps the tab in step. unusedFlag is
+        /// never read here. e is used only for the Tutorial page. isScanFinished is passed to SetStatusScreen.
         /// Any exception is logged and swallowed, so a failed switch can leave currentScreen
         /// already updated.
         /// </summary>
-        internal void ChangeScreen(ElraRo.Base.cEnumsAll.WindowPage b, ViewStates.ScanCategory c, bool d, object e, bool i) {
-            PaddleDialog zoVar;
-            Action u = null;
+        internal void ChangeScreen(ElraRo.Base.cEnumsAll.WindowPage b, ViewStates.ScanCategory category, bool unusedFlag, object e, bool isScanFinished) {
+            PaddleDialog dialog;
+            Action cleaningNagAction = null;
             new TileMenuItem(false, false);
             try {
                 if (this.SectionNavigator.registeredSliderModel != null) {
@@ -238,11 +238,11 @@ namespace App.Dashboard {
                 // DialogHelper. If a slider is still open it becomes currentControl. Otherwise
                 // currentControl is written back as the open slider, even when it is null.
                 if (!DialogHelper.IsSliderOpen && !DialogHelper.IsSliderClosing) {
-                    UserControl r;
-                    r = DialogHelper.GetOpenSlider();
-                    if (r != null) {
+                    UserControl openSlider;
+                    openSlider = DialogHelper.GetOpenSlider();
+                    if (openSlider != null) {
                         ControlExtensions.SetMenuEnabled(true);
-                        this.currentControl = r;
+                        this.currentControl = openSlider;
                     }
                     DialogHelper.SetOpenSlider(this.currentControl);
                 }
@@ -255,10 +255,10 @@ namespace App.Dashboard {
                 // Cleaning and dialog checks here can never be true for these three pages; they
                 // mirror the condition above.
                 if (b == ElraRo.Base.cEnumsAll.WindowPage.Overview || b == ElraRo.Base.cEnumsAll.WindowPage.Scan || b == ElraRo.Base.cEnumsAll.WindowPage.OverviewWithPurchaseNag) {
-                    UserControl r;
-                    r = DialogHelper.GetOpenSlider();
-                    if (r != null && b != ElraRo.Base.cEnumsAll.WindowPage.Cleaning && !this.IsDialogScreen(b)) {
-                        this.currentControl = r;
+                    UserControl openSlider;
+                    openSlider = DialogHelper.GetOpenSlider();
+                    if (openSlider != null && b != ElraRo.Base.cEnumsAll.WindowPage.Cleaning && !this.IsDialogScreen(b)) {
+                        this.currentControl = openSlider;
                         this.CloseOpenSlider(true);
                     }
                 }
@@ -291,7 +291,7 @@ namespace App.Dashboard {
                         };
                         this.UpdateStatus();
                         this.LoadLastScanResults();
-                        this.overviewScreen.SetStatusScreen(i);
+                        this.overviewScreen.SetStatusScreen(isScanFinished);
                         this.ShowSlider(CleanSteps.Overview);
                         break;
                     case ElraRo.Base.cEnumsAll.WindowPage.Scan:
@@ -323,29 +323,29 @@ namespace App.Dashboard {
                                 break;
                             case ElraRo.Base.cEnumsAll.eCleanStatus.CompletePending:
                                 this.ShowSlider(CleanSteps.ScanResult);
-                                this.SectionNavigator.SetErrorDetails(c);
+                                this.SectionNavigator.SetErrorDetails(category);
                                 this.ShowUserControl = new List<object> {
                                     this.overviewPanel
                                 };
                                 this.UpdateStatus();
                                 this.LoadLastScanResults();
-                                this.overviewScreen.SetStatusScreen(i);
+                                this.overviewScreen.SetStatusScreen(isScanFinished);
                                 break;
                             case ElraRo.Base.cEnumsAll.eCleanStatus.NoTracesFound:
-                                // With i set, a scan that found nothing shows the plain overview
+                                // With isScanFinished set, a scan that found nothing shows the plain overview
                                 // status instead of the result slider.
-                                if (i) {
+                                if (isScanFinished) {
                                     this.oLeftMenuMainScreen = ElraRo.Base.cEnumsAll.WindowPage.Overview;
                                     this.ShowUserControl = new List<object> {
                                         this.overviewPanel
                                     };
                                     this.UpdateStatus();
                                     this.LoadLastScanResults();
-                                    this.overviewScreen.SetStatusScreen(i);
+                                    this.overviewScreen.SetStatusScreen(isScanFinished);
                                     break;
                                 }
                                 this.UpdateStatus();
-                                this.SectionNavigator.SetErrorDetails(c);
+                                this.SectionNavigator.SetErrorDetails(category);
                                 this.ShowSlider(CleanSteps.ScanResult);
                                 break;
                         }
@@ -389,20 +389,20 @@ namespace App.Dashboard {
                                     case ElraRo.Base.cEnumsAll.LicenseType.Union_Registered_No_Plan:
                                     case ElraRo.Base.cEnumsAll.LicenseType.Continental_Off:
                                     case ElraRo.Base.cEnumsAll.LicenseType.Union_Plan_Expired:
-                                        if (u == null) {
-                                            u = new Action(this.ShowCleaningNag);
+                                        if (cleaningNagAction == null) {
+                                            cleaningNagAction = new Action(this.ShowCleaningNag);
                                         }
                                         // Only Type_C goes through the trial-days flow. Type_B and
                                         // any other mode show the cleaning nag.
                                         switch (AppContext.CurrentShowMode) {
                                             case ElraRo.Base.cEnumsAll.ShowMode.Type_B:
-                                                u();
+                                                cleaningNagAction();
                                                 break;
                                             case ElraRo.Base.cEnumsAll.ShowMode.Type_C:
                                                 this.HandleTrialCleaning();
                                                 break;
                                             default:
-                                                u();
+                                                cleaningNagAction();
                                                 break;
                                         }
                                         break;
@@ -499,7 +499,7 @@ namespace App.Dashboard {
                         };
                         this.UpdateStatus();
                         this.LoadLastScanResults();
-                        this.overviewScreen.SetStatusScreen(i);
+                        this.overviewScreen.SetStatusScreen(isScanFinished);
                         // Each licence state has its own purchase surface: the in-app slider, the
                         // payment dialog, or the plans page for all other states. Each dialog
                         // failure is logged separately so the overview already shown stays in
@@ -507,18 +507,18 @@ namespace App.Dashboard {
                         if (AppContext.CurrentLicense == ElraRo.Base.cEnumsAll.LicenseType.Union_Registered_No_Plan) {
                             this.ShowSlider(CleanSteps.InAppPurchaseNag);
                         } else if (AppContext.CurrentLicense == ElraRo.Base.cEnumsAll.LicenseType.Union_Plan_Expired) {
-                            zoVar = null;
+                            dialog = null;
                             try {
-                                zoVar = new PaddleDialog();
-                                zoVar.Open(DiscountKind.Unknown);
+                                dialog = new PaddleDialog();
+                                dialog.Open(DiscountKind.Unknown);
                             } catch (Exception e2) {
                                 AppContext.Log.Error("MainWindowViewModel|ChangeScreen| in open Paddle dialog|", e2);
                             }
                         } else if (AppContext.CurrentLicense == ElraRo.Base.cEnumsAll.LicenseType.Continental_Off) {
-                            zoVar = null;
+                            dialog = null;
                             try {
-                                zoVar = new PaddleDialog();
-                                zoVar.Open(DiscountKind.Unknown);
+                                dialog = new PaddleDialog();
+                                dialog.Open(DiscountKind.Unknown);
                             } catch (Exception e2) {
                                 AppContext.Log.Error("MainWindowViewModel|ChangeScreen| in open Paddle dialog|", e2);
                             }
@@ -592,18 +592,18 @@ namespace App.Dashboard {
                 if (AppContext.CurrentLicense == ElraRo.Base.cEnumsAll.LicenseType.Union_Registered_No_Plan) {
                     this.ShowSlider(CleanSteps.InAppPurchaseNag);
                 } else if (AppContext.CurrentLicense == ElraRo.Base.cEnumsAll.LicenseType.Union_Plan_Expired) {
-                    PaddleDialog zoVar = null;
+                    PaddleDialog dialog = null;
                     try {
-                        zoVar = new PaddleDialog();
-                        zoVar.Open(DiscountKind.Unknown);
+                        dialog = new PaddleDialog();
+                        dialog.Open(DiscountKind.Unknown);
                     } catch (Exception e) {
                         AppContext.Log.Error("MainWindowViewModel|ShowPlanPriceScreen| in open Paddle dialog|", e);
                     }
                 } else if (AppContext.CurrentLicense == ElraRo.Base.cEnumsAll.LicenseType.Continental_Off) {
-                    PaddleDialog zoVar = null;
+                    PaddleDialog dialog = null;
                     try {
-                        zoVar = new PaddleDialog();
-                        zoVar.Open(DiscountKind.Unknown);
+                        dialog = new PaddleDialog();
+                        dialog.Open(DiscountKind.Unknown);
                     } catch (Exception e) {
                         AppContext.Log.Error("MainWindowViewModel|ShowPlanPriceScreen| in open Paddle dialog|", e);
                     }

@@ -4,7 +4,7 @@ namespace App.Dashboard
 
     /// <summary>
     /// The notification, purchase and licence services of the dashboard. Each service's members sit
-    /// in the partial file of its issue.
+    /// in a partial file of its own.
     /// </summary>
     public static partial class NotificationService
     {
