@@ -164,7 +164,7 @@ namespace App.Dashboard
 			}
 		}
 
-		private void HandleCleanCompleted(bool c)
+		private void HandleCleanCompleted(bool completed)
 		{
 			try
 			{
@@ -176,7 +176,7 @@ namespace App.Dashboard
 			}
 		}
 
-		private void HandleCleanProgress(int i, ScanResult j)
+		private void HandleCleanProgress(int count, ScanResult result)
 		{
 			try
 			{
@@ -185,14 +185,14 @@ namespace App.Dashboard
 				{
 					return;
 				}
-				this.Scanner.SetCleanedCount(i);
-				this.Scanner.SetProcessedSize(i);
-				this.Scanner.SetSubCategory(j.SubCategory);
+				this.Scanner.SetCleanedCount(count);
+				this.Scanner.SetProcessedSize(count);
+				this.Scanner.SetSubCategory(result.SubCategory);
 				// The current path is set again further down: registry-style security items show
 				// root\key and the value name, every other item its full path.
-				this.Scanner.SetCategory(this.ScanDataContext.cyh(j.SubCategory));
-				this.Scanner.SetCategoryText(this.ScanDataContext.lbg(j.SubCategory));
-				switch (j.SubCategory)
+				this.Scanner.SetCategory(this.ScanDataContext.cyh(result.SubCategory));
+				this.Scanner.SetCategoryText(this.ScanDataContext.lbg(result.SubCategory));
+				switch (result.SubCategory)
 				{
 				case eSubTypes.Sec_File_Folders:
 				case eSubTypes.Sec_Services:
@@ -200,15 +200,15 @@ namespace App.Dashboard
 				case eSubTypes.Sec_IE:
 				case eSubTypes.Sec_FF:
 				case eSubTypes.Sec_GC:
-					this.Scanner.CurrentScanPath = string.Format("{0}", j.FullPath);
+					this.Scanner.CurrentScanPath = string.Format("{0}", result.FullPath);
 					break;
 				case eSubTypes.Sec_Softwares:
 				case eSubTypes.Sec_Registry:
 					// Registry-style items are shown as root\key followed by the value name.
-					this.Scanner.CurrentScanPath = string.Format("{0}\\{1} {2}", j.Root.ToString(), j.Key, j.Value);
+					this.Scanner.CurrentScanPath = string.Format("{0}\\{1} {2}", result.Root.ToString(), result.Key, result.Value);
 					break;
 				default:
-					this.Scanner.CurrentScanPath = j.FullPath;
+					this.Scanner.CurrentScanPath = result.FullPath;
 					break;
 				}
 				this.SetCleanStage(CleanStage.InProgress);
@@ -330,7 +330,7 @@ namespace App.Dashboard
 			}
 		}
 
-		private void HandleWebScanInitiated(int i)
+		private void HandleWebScanInitiated(int count)
 		{
 			try
 			{
@@ -401,14 +401,14 @@ namespace App.Dashboard
 		/// Receiving the total count resets progress to zero and sets all four status texts to
 		/// unknown before the sections start.
 		/// </summary>
-		private void HandleScanCountKnown(int i)
+		private void HandleScanCountKnown(int count)
 		{
 			try
 			{
 				this.progressTicks = 0;
-				Trace.WriteLine("total :" + i);
+				Trace.WriteLine("total :" + count);
 				this.ScanSummary.CurrentProgressValue = 0L;
-				this.ScanSummary.TotalProgressValue = i;
+				this.ScanSummary.TotalProgressValue = count;
 				this.ScanSummary.SecurityStatusText = LocalizedStrings.GetLocalizedString("IDS_STATUS_UNK");
 				this.ScanSummary.DiskSpeedupStatusText = LocalizedStrings.GetLocalizedString("IDS_STATUS_UNK");
 				this.ScanSummary.RegistryStatusText = LocalizedStrings.GetLocalizedString("IDS_STATUS_UNK");
