@@ -2,7 +2,7 @@ namespace App.Dashboard
 {
     /// <summary>
     /// Base of the view models: the notifier model's commands (BuyNowCommand...), and the
-    /// property-change and state-change raisers of NotifyBase under the names the view models call them by.
+    /// property-change raiser of NotifyBase under the names the view models call it by.
     /// </summary>
     public partial class ViewModelBase : NotifierViewModel
     {
