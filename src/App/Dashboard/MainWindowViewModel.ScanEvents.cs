@@ -664,7 +664,7 @@ namespace App.Dashboard
 			}
 		}
 
-		private void HandleRegistryMatchFound(cRegMainLight.ROOT_KEY root, string key, string value, string data, REG_RESULT_TYPE rrt)
+		private void HandleRegistryMatchFound(cRegMainLight.ROOT_KEY root, string key, string value, string data, REG_RESULT_TYPE resultType)
 		{
 			try
 			{
@@ -677,7 +677,7 @@ namespace App.Dashboard
 			}
 		}
 
-		private void HandleRegistryLabelChanged(string arg1, string eventType, eSubTypes subCat, REG_RESULT_TYPE rrt)
+		private void HandleRegistryLabelChanged(string arg1, string eventType, eSubTypes subCat, REG_RESULT_TYPE resultType)
 		{
 			try
 			{
@@ -687,7 +687,7 @@ namespace App.Dashboard
 				where a.SubCatagory == subCat
 				select a).FirstOrDefault<Scan_Type_Results>().MainCatagory;
 				this.ScanSummary.eRegScanStatus = ScanStates.ScannerState.ScanStarted;
-				this.ScanSummary.ScanSectionText = LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo(rrt));
+				this.ScanSummary.ScanSectionText = LocalizedStrings.GetLocalizedString(EnumKeyResolver.epo(resultType));
 				this.ScanSummary.ScanSubSection = subCat;
 				this.RefreshView();
 			}
