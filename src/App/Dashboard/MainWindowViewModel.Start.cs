@@ -12,8 +12,8 @@ namespace App.Dashboard
     public sealed partial class MainWindowViewModel : ViewModelBase
     {
         /// <summary>
-        /// A later launch of the program handed its command line to this copy (MainApplication's ISingleInstanceApp
-        /// member): they become the launch arguments (AppContext.fez()) and the main window is shown.
+        /// A later launch of the program handed its command line to this copy
+        /// (MainApplication.SignalExternalCommandLineArgs): they become the launch arguments (AppContext.fez()) and the main window is shown.
         /// </summary>
         public void ApplyExternalCommandLine(List<string> cmds)
         {

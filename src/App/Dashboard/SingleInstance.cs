@@ -11,7 +11,7 @@ namespace App.Dashboard
     /// <summary>
     /// Single instance of the application T. The first copy owns a named mutex and listens on a
     /// named pipe, both named from the unique id; a later copy sends its command line through the
-    /// pipe and is told to end. The first copy hands the lines to T's ISingleInstanceApp member on its UI thread.
+    /// pipe and is told to end. The first copy hands the lines to T's SignalExternalCommandLineArgs on its UI thread.
     /// </summary>
     public static class SingleInstance<T> where T : class, ISingleInstanceApp
     {
