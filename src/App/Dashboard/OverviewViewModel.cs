@@ -54,89 +54,89 @@ namespace App.Dashboard
         public string WebProtDescrption
         {
             get { return _WebProtDescrption; }
-            set { _WebProtDescrption = value; Notify(""); }
+            set { _WebProtDescrption = value; OnPropertyChanged(""); }
         }
         public bool IsRegisterVersion
         {
             get { return _IsRegisterVersion; }
-            set { _IsRegisterVersion = value; Notify("IsRegisterVersion"); }
+            set { _IsRegisterVersion = value; OnPropertyChanged("IsRegisterVersion"); }
         }
 
         public bool IsShowRescanNow
         {
             get { return _IsShowRescanNow; }
-            set { _IsShowRescanNow = value; Notify("IsShowRescanNow"); }
+            set { _IsShowRescanNow = value; OnPropertyChanged("IsShowRescanNow"); }
         }
         public bool IsShowUpgradeNow
         {
             get { return _IsShowUpgradeNow; }
-            set { _IsShowUpgradeNow = value; Notify("IsShowUpgradeNow"); }
+            set { _IsShowUpgradeNow = value; OnPropertyChanged("IsShowUpgradeNow"); }
         }
         public bool bIsScanComplete
         {
             get { return _bIsScanComplete; }
-            set { _bIsScanComplete = value; Notify("bIsScanComplete"); }
+            set { _bIsScanComplete = value; OnPropertyChanged("bIsScanComplete"); }
         }
 
         public string Sampletext
         {
             get { return _Sampletext; }
-            set { _Sampletext = value; Notify("Sampletext"); }
+            set { _Sampletext = value; OnPropertyChanged("Sampletext"); }
         }
 
         public OverviewModel oOverviewModel
         {
             get { return _oOverviewModel; }
-            set { _oOverviewModel = value; Notify("oOverviewModel"); }
+            set { _oOverviewModel = value; OnPropertyChanged("oOverviewModel"); }
         }
         public cHardwareDetails ocHardwareDetails
         {
             get { return _ocHardwareDetails; }
-            set { _ocHardwareDetails = value; Notify("ocHardwareDetails"); }
+            set { _ocHardwareDetails = value; OnPropertyChanged("ocHardwareDetails"); }
         }
 
         public bool bIsImgShield
         {
             get { return _bIsImgShield; }
-            set { _bIsImgShield = value; Notify("bIsImgShield"); }
+            set { _bIsImgShield = value; OnPropertyChanged("bIsImgShield"); }
         }
 
         public bool IsFullPCScan
         {
             get { return _IsFullPCScan; }
-            set { _IsFullPCScan = value; Notify("IsFullPCScan"); }
+            set { _IsFullPCScan = value; OnPropertyChanged("IsFullPCScan"); }
         }
 
         public string sToolTipFont
         {
             get { return _sToolTipFont; }
-            set { _sToolTipFont = value; Notify("sToolTipFont"); }
+            set { _sToolTipFont = value; OnPropertyChanged("sToolTipFont"); }
         }
         public string sToolTipTitle
         {
             get { return _sToolTipTitle; }
-            set { _sToolTipTitle = value; Notify("sToolTipTitle"); }
+            set { _sToolTipTitle = value; OnPropertyChanged("sToolTipTitle"); }
         }
         public string sToolTipDesc
         {
             get { return _sToolTipDesc; }
-            set { _sToolTipDesc = value; Notify("sToolTipDesc"); }
+            set { _sToolTipDesc = value; OnPropertyChanged("sToolTipDesc"); }
         }
         public string sToolTipButton
         {
             get { return _sToolTipButton; }
-            set { _sToolTipButton = value; Notify("sToolTipButton"); }
+            set { _sToolTipButton = value; OnPropertyChanged("sToolTipButton"); }
         }
         public bool IsShowToolTipButton
         {
             get { return _isShowToolTipButton; }
-            set { _isShowToolTipButton = value; Notify("IsShowToolTipButton"); }
+            set { _isShowToolTipButton = value; OnPropertyChanged("IsShowToolTipButton"); }
         }
 
         public OverviewTile CustomToolTipSection
         {
             get { return _CustomToolTipSection; }
-            set { _CustomToolTipSection = value; Notify("CustomToolTipSection");ToolTipButton();}
+            set { _CustomToolTipSection = value; OnPropertyChanged("CustomToolTipSection");ToolTipButton();}
         }
         #endregion
 
