@@ -11,7 +11,7 @@ namespace App.Dashboard
         /// </summary>
         public static readonly TrayNotifier Notifier = new TrayNotifier();
 
-        // The tray windows' other names for the placement helpers of PurchaseLauncher. The junk/privacy
+        // The placement helpers of PurchaseLauncher, as the tray windows call them. The junk/privacy
         // window's Width animation takes widths: it grows from nothing to its own width.
         public static double GetSlideInStartLeft(double width)
         {
@@ -36,36 +36,6 @@ namespace App.Dashboard
         public static double SecuritySizeOutAnimation(double width)
         {
             return width;
-        }
-
-        public static double WindowXLocationCenter(double width)
-        {
-            return PurchaseLauncher.GetSlideInEndLeft(width);
-        }
-
-        public static double WindowYLocationAbove(double height)
-        {
-            return PurchaseLauncher.GetSlideInTop(height);
-        }
-
-        public static double GetResolutionWidth(double width)
-        {
-            return PurchaseLauncher.GetSlideInStartLeft(width);
-        }
-
-        public static double GetResolutionWidthToleft(double width)
-        {
-            return PurchaseLauncher.GetSlideInEndLeft(width);
-        }
-
-        public static double GetResolutionWidthLeft(double width)
-        {
-            return PurchaseLauncher.GetSlideInEndLeft(width);
-        }
-
-        public static double GetResolutionHeightTop(double height)
-        {
-            return PurchaseLauncher.GetSlideInTop(height);
         }
     }
 

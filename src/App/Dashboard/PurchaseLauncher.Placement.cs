@@ -4,7 +4,7 @@ namespace App.Dashboard
 {
     /// <summary>
     /// Where the tray windows slide in: from just past the right edge of the work area to its right edge,
-    /// resting on the taskbar. NotificationService's other names for them hand on to these.
+    /// resting on the taskbar. NotificationService hands on to these.
     /// </summary>
     public static partial class PurchaseLauncher
     {

@@ -43,8 +43,8 @@ namespace App.Dashboard
             {
                 // Positioned in Loaded rather than in the constructor, so the scaled Width and
                 // Height are final when the position is computed.
-                Left = NotificationService.WindowXLocationCenter(Width);
-                Top = NotificationService.WindowYLocationAbove(Height);
+                Left = NotificationService.GetSlideInEndLeft(Width);
+                Top = NotificationService.GetSlideInTop(Height);
 
             }
             catch (Exception ex)

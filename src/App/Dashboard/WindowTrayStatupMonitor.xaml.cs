@@ -13,8 +13,8 @@ namespace App.Dashboard
                 InitializeComponent();
                 this.Width = DpiHelper.DrawLogicalSmall(this.Width);
                 this.Height = DpiHelper.DrawLogicalSmall(this.Height);
-                this.trayAnimation.From = NotificationService.GetResolutionWidth(this.Width);
-                this.trayAnimation.To = NotificationService.GetResolutionWidthToleft(this.Width);
+                this.trayAnimation.From = NotificationService.GetSlideInStartLeft(this.Width);
+                this.trayAnimation.To = NotificationService.GetSlideInEndLeft(this.Width);
                 this.Loaded += new RoutedEventHandler(MainWindow_Loaded);
                 this.SourceInitialized += new EventHandler(MainWindow_SourceInitialized);
             }
@@ -28,8 +28,8 @@ namespace App.Dashboard
         {
             try
             {
-                this.Left = NotificationService.GetResolutionWidthLeft(this.Width);
-                this.Top = NotificationService.GetResolutionHeightTop(this.Height);
+                this.Left = NotificationService.GetSlideInEndLeft(this.Width);
+                this.Top = NotificationService.GetSlideInTop(this.Height);
             }
             catch (Exception ex)
             {
