@@ -538,6 +538,9 @@ namespace App.Dashboard
 			}
 		}
 
+		/// <summary>
+		/// After a scan that needs no prompt: the tray shows the program's name again.
+		/// </summary>
 		private void UpdateTrayStatus()
 		{
 			try
