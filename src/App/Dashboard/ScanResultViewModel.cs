@@ -605,7 +605,7 @@ namespace App.Dashboard
         }
 
         /// <summary>
-        /// Set Status Screen
+        /// Refreshes the summary (MainWindowViewModel calls it after a trial clean).
         /// </summary>
         internal void SetStatusScreen(Boolean bFlag)
         {
