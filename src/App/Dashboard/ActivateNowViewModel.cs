@@ -61,7 +61,7 @@ namespace App.Dashboard
             set
             {
                 this.activationKey = value;
-                this.brw("ActivationKey");
+                this.OnPropertyChanged("ActivationKey");
             }
         }
 
@@ -109,7 +109,7 @@ namespace App.Dashboard
         {
             try
             {
-                NotificationService.din("", DiscountKind.Unknown, ActionSource.Unknown);
+                NotificationService.OpenPurchase("", DiscountKind.Unknown, ActionSource.Unknown);
             }
             catch (Exception ex)
             {
@@ -297,8 +297,8 @@ namespace App.Dashboard
                                 ControlExtensions.dtp();
                                 MessageBoxService.fbz(AppContext.GetProductName(), string.Format(LocalizedStrings.GetLocalizedString("IDS_REG_SUCCESS"), NotificationService.dik.ela().lyy().ToLongDateString()), MessageButtons.OK, null);
                                 AppContext.Utilities.CloseTrayWindows(true);/// close all secondary trays
-                                NotificationService.dij.cox(TrayNotifier.NotifierKind.TrayNotifierSTPostReg, DiscountKind.Unknown, null, true);
-                                this.__n88680c4df66cc5f322cd849c(ViewStates.ViewCommand.SetActivateState, null);
+                                NotificationService.Notifier.Show(TrayNotifier.NotifierKind.TrayNotifierSTPostReg, DiscountKind.Unknown, null, true);
+                                this.OnStateChanged(ViewStates.ViewCommand.SetActivateState, null);
                             }
                             else if (AppContext.fdc.kug().IsTrailClean)
                             {
@@ -316,7 +316,7 @@ namespace App.Dashboard
                                 }
                                 else
                                 {
-                                    this.__n88680c4df66cc5f322cd849c(ViewStates.ViewCommand.SetActivateState, null);
+                                    this.OnStateChanged(ViewStates.ViewCommand.SetActivateState, null);
                                 }
                             }
 

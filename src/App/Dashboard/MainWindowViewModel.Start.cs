@@ -12,10 +12,10 @@ namespace App.Dashboard
     public sealed partial class MainWindowViewModel : ViewModelBase
     {
         /// <summary>
-        /// A later launch of the program handed its command line to this copy (MainApplication's vq
-        /// member): they become the launch arguments (AppContext.GetLaunchArguments()) and the main window is shown.
+        /// A later launch of the program handed its command line to this copy
+        /// (MainApplication.SignalExternalCommandLineArgs): they become the launch arguments (AppContext.GetLaunchArguments()) and the main window is shown.
         /// </summary>
-        public void ift(List<string> cmds)
+        public void ApplyExternalCommandLine(List<string> cmds)
         {
             try
             {
@@ -24,7 +24,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Log.Write("MainWindowViewModel|ift|", ex);
+                AppContext.Log.Write("MainWindowViewModel|ApplyExternalCommandLine|", ex);
             }
         }
 

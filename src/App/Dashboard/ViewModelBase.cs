@@ -2,26 +2,11 @@ namespace App.Dashboard
 {
     /// <summary>
     /// Base of the view models: the notifier model's commands (BuyNowCommand...), and the
-    /// property-change and state-change raisers of NotifyBase under the names the view models call them by.
+    /// property-change raiser of NotifyBase under the name the view models call it by.
     /// </summary>
     public partial class ViewModelBase : NotifierViewModel
     {
-        public void __n88680c4df66cc5f322cd849c(object sender, System.EventArgs e)
-        {
-            this.OnStateChanged(sender, e);
-        }
-
-        public void brw(string propertyName)
-        {
-            this.RaisePropertyChanged(propertyName);
-        }
-
         public void OnPropertyChanged(string propertyName)
-        {
-            this.RaisePropertyChanged(propertyName);
-        }
-
-        public void Notify(string propertyName)
         {
             this.RaisePropertyChanged(propertyName);
         }

@@ -146,7 +146,7 @@ namespace App.Dashboard
         }
 
         /// <summary>
-        /// Each setter below stores the value and then passes its own property name to brw. Keep
+        /// Each setter below stores the value and then passes its own property name to OnPropertyChanged. Keep
         /// that string in step when renaming a property.
         /// </summary>
         public ObservableCollection<IssueItem> lstResult
@@ -159,7 +159,7 @@ namespace App.Dashboard
             set
             {
                 resultList = value;
-                brw("lstResult");
+                OnPropertyChanged("lstResult");
             }
         }
 
@@ -173,7 +173,7 @@ namespace App.Dashboard
             set
             {
                 point1Color = value;
-                brw("EPoint1Color");
+                OnPropertyChanged("EPoint1Color");
             }
         }
 
@@ -187,7 +187,7 @@ namespace App.Dashboard
             set
             {
                 point2Color = value;
-                brw("EPoint2Color");
+                OnPropertyChanged("EPoint2Color");
             }
         }
 
@@ -201,7 +201,7 @@ namespace App.Dashboard
             set
             {
                 itemColor = value;
-                brw("EItemColor");
+                OnPropertyChanged("EItemColor");
             }
         }
 
@@ -215,7 +215,7 @@ namespace App.Dashboard
             set
             {
                 isWebProtection = value;
-                brw("IsWebProtection");
+                OnPropertyChanged("IsWebProtection");
             }
         }
 
@@ -229,7 +229,7 @@ namespace App.Dashboard
             set
             {
                 isMalwareResult = value;
-                brw("IsMalwareResult");
+                OnPropertyChanged("IsMalwareResult");
             }
         }
 
@@ -243,7 +243,7 @@ namespace App.Dashboard
             set
             {
                 isProblemFound = value;
-                brw("IsProblemFound");
+                OnPropertyChanged("IsProblemFound");
             }
         }
 
@@ -257,7 +257,7 @@ namespace App.Dashboard
             set
             {
                 isShowContextMenu = value;
-                brw("IsShowContextMenu");
+                OnPropertyChanged("IsShowContextMenu");
             }
         }
 
@@ -271,7 +271,7 @@ namespace App.Dashboard
             set
             {
                 icon = value;
-                brw("Icon");
+                OnPropertyChanged("Icon");
             }
         }
 
@@ -285,7 +285,7 @@ namespace App.Dashboard
             set
             {
                 isGoogleChromeExtShow = value;
-                brw("IsGoogleChromeExtShow");
+                OnPropertyChanged("IsGoogleChromeExtShow");
             }
         }
 
@@ -299,7 +299,7 @@ namespace App.Dashboard
             set
             {
                 title = value;
-                brw("Title");
+                OnPropertyChanged("Title");
             }
         }
 
@@ -313,7 +313,7 @@ namespace App.Dashboard
             set
             {
                 point1 = value;
-                brw("Point1");
+                OnPropertyChanged("Point1");
             }
         }
 
@@ -327,7 +327,7 @@ namespace App.Dashboard
             set
             {
                 point2 = value;
-                brw("Point2");
+                OnPropertyChanged("Point2");
             }
         }
 
@@ -341,7 +341,7 @@ namespace App.Dashboard
             set
             {
                 threatLevel = value;
-                brw("ThreatLevel");
+                OnPropertyChanged("ThreatLevel");
             }
         }
 
@@ -355,7 +355,7 @@ namespace App.Dashboard
             set
             {
                 description = value;
-                brw("Description");
+                OnPropertyChanged("Description");
             }
         }
 
@@ -369,7 +369,7 @@ namespace App.Dashboard
             set
             {
                 isImgShield = value;
-                brw("bIsImgShield");
+                OnPropertyChanged("bIsImgShield");
             }
         }
 
@@ -383,7 +383,7 @@ namespace App.Dashboard
             set
             {
                 webFFResultDetail = value;
-                brw("WebFFResultDetail");
+                OnPropertyChanged("WebFFResultDetail");
             }
         }
 
@@ -397,7 +397,7 @@ namespace App.Dashboard
             set
             {
                 webIEResultDetail = value;
-                brw("WebIEResultDetail");
+                OnPropertyChanged("WebIEResultDetail");
             }
         }
 
@@ -411,7 +411,7 @@ namespace App.Dashboard
             set
             {
                 webGCResultDetail = value;
-                brw("WebGCResultDetail");
+                OnPropertyChanged("WebGCResultDetail");
             }
         }
 
@@ -425,7 +425,7 @@ namespace App.Dashboard
             set
             {
                 commonTitle = value;
-                brw("CommonTitle");
+                OnPropertyChanged("CommonTitle");
             }
         }
 
@@ -661,7 +661,7 @@ namespace App.Dashboard
                     context.resultItem = (IssueItem)parameter;
                     // FirstOrDefault yields null when no scan result matches, and OpenKey's own
                     // catch then logs the failure.
-                    ScanResult scanResult = mainViewModel.ScanDataContext.Data.Where(context.hfh).FirstOrDefault();
+                    ScanResult scanResult = mainViewModel.ScanDataContext.Data.Where(context.MatchesResult).FirstOrDefault();
                     this.OpenKey(scanResult);
                 }
             }
@@ -676,7 +676,7 @@ namespace App.Dashboard
                 if (parameter is IssueItem) {
                     var context = new FolderResultContext();
                     context.resultItem = (IssueItem)parameter;
-                    ScanResult scanResult = mainViewModel.ScanDataContext.Data.Where(context.hfn).FirstOrDefault();
+                    ScanResult scanResult = mainViewModel.ScanDataContext.Data.Where(context.MatchesResult).FirstOrDefault();
                     this.OpenFolder(scanResult);
                 }
             }
@@ -695,7 +695,7 @@ namespace App.Dashboard
                 if (parameter is IssueItem) {
                     context = new ExclusionContext();
                     context.resultItem = (IssueItem)parameter;
-                    scanResult = mainViewModel.ScanDataContext.Data.Where(context.hfr).FirstOrDefault();
+                    scanResult = mainViewModel.ScanDataContext.Data.Where(context.MatchesResult).FirstOrDefault();
                     // When no scan result matches, nothing changes and exclusionApplied is not
                     // raised.
                     if (scanResult != null) {
@@ -975,24 +975,24 @@ namespace App.Dashboard
                                 // item has been added on the UI thread before it checks
                                 // cancellation and moves on. Background priority lets input and
                                 // rendering run ahead of each addition.
-                                Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, fileAction ?? (fileAction = loadContext.hgf));
+                                Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, fileAction ?? (fileAction = loadContext.AddFileRow));
                                 break;
                             case eSubTypes.Sec_Startup:
                                 // Startup entries of any type not listed here add no row.
                                 switch (itemContext.scanResult.StartupType) {
                                     case StartupManager.eStartupType.RegistryDefault_64_32_view:
                                     case StartupManager.eStartupType.Registry32View:
-                                        Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, registryStartupAction ?? (registryStartupAction = loadContext.hgg));
+                                        Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, registryStartupAction ?? (registryStartupAction = loadContext.AddStartupKeyRow));
                                         break;
                                     case StartupManager.eStartupType.TaskSchedule:
                                     case StartupManager.eStartupType.StartupFolder:
-                                        Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, otherStartupAction ?? (otherStartupAction = loadContext.hgh));
+                                        Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, otherStartupAction ?? (otherStartupAction = loadContext.AddStartupPathRow));
                                         break;
                                 }
                                 break;
                             default:
-                                // Every subcategory not named above goes through hgi.
-                                Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, defaultAction ?? (defaultAction = loadContext.hgi));
+                                // Every subcategory not named above goes through AddTraceKeyRow.
+                                Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, defaultAction ?? (defaultAction = loadContext.AddTraceKeyRow));
                                 break;
                         }
                     }
@@ -1051,7 +1051,7 @@ namespace App.Dashboard
                                         case ePathType.Sqlite:
                                             break;
                                         case ePathType.ShellFolder:
-                                            Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, shellFolderAction ?? (shellFolderAction = loadContext.hgo));
+                                            Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, shellFolderAction ?? (shellFolderAction = loadContext.AddPrivacyRow));
                                             break;
                                         case ePathType.File:
                                         case ePathType.FileStartsWith:
@@ -1072,12 +1072,12 @@ namespace App.Dashboard
                                             break;
                                         case ePathType.Folder:
                                             // Deserialize turns the folder entry's FileDetails into a list
-                                            // of strings, and each string is passed to hgo
+                                            // of strings, and each string is passed to AddPrivacyRow
                                             // directly on the worker thread. This differs from the
                                             // file and shell folder branches, which go through
                                             // Dispatcher.Invoke.
                                             List<string> folderItems = AppContext.Serializer.Deserialize<string>(itemContext.scanResult.PrivacyFoundItem.FileDetails).ToList<string>();
-                                            folderItems.ForEach(privacyFolderAction ?? (privacyFolderAction = loadContext.hgo));
+                                            folderItems.ForEach(privacyFolderAction ?? (privacyFolderAction = loadContext.AddPrivacyRow));
                                             break;
                                     }
                                 }
@@ -1096,11 +1096,11 @@ namespace App.Dashboard
                                             break;
                                         case ePathType.File:
                                         case ePathType.FileStartsWith:
-                                            Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, junkFileAction ?? (junkFileAction = loadContext.hgp));
+                                            Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, junkFileAction ?? (junkFileAction = loadContext.AddJunkRow));
                                             break;
                                         case ePathType.Folder:
                                             List<string> folderItems = AppContext.Serializer.Deserialize<string>(itemContext.scanResult.JunkFoundItem.FileDetails).ToList<string>();
-                                            folderItems.ForEach(junkFolderAction ?? (junkFolderAction = loadContext.hgp));
+                                            folderItems.ForEach(junkFolderAction ?? (junkFolderAction = loadContext.AddJunkRow));
                                             break;
                                     }
                                 }
@@ -1126,7 +1126,7 @@ namespace App.Dashboard
             extensions = null;
             try {
                 analyzer = new ThreatAnalyzer();
-                extensions = analyzer.llp();
+                extensions = analyzer.GetEnabledExtensions();
                 // With no list passed in, results are taken from the main window's
                 // ScanDataContext.Data through the dispatcher, because a window's DataContext may
                 // only be read on its own thread.
@@ -1139,7 +1139,7 @@ namespace App.Dashboard
                     DispatcherHelper.est(dispatcher, loadAction);
                 }
                 // For each browser, the first scan result with its Web_Addon subcategory is shown.
-                // Only when none exists is an entry built from whether analyzer.llp() lists an
+                // Only when none exists is an entry built from whether analyzer.GetEnabledExtensions() lists an
                 // extension of that browser type.
                 if (listContext.scanResults != null) {
                     List<ScanResult> chromeResults = listContext.scanResults;
@@ -1188,7 +1188,7 @@ namespace App.Dashboard
                 else {
                     // This branch is reached only when no list came in and none was loaded, so all
                     // three entries come from the extension list alone. The Browser filters test
-                    // the same GetBrowserType() value as the Extension filters above. If llp() returns null,
+                    // the same GetBrowserType() value as the Extension filters above. If GetEnabledExtensions() returns null,
                     // FirstOrDefault throws, the catch logs it, and the remaining detail
                     // properties stay as they were.
                     List<BrowserExtension> chromeExtensions = extensions;
@@ -1467,19 +1467,19 @@ namespace App.Dashboard
                     showWaitAction = new Action(BrowserExtensionContext.ShowWaitMessage);
                 }
                 DispatcherHelper.est(dispatcher, showWaitAction);
-                Task installTask = Task.Factory.StartNew(new Action(state.hgb));
+                Task installTask = Task.Factory.StartNew(new Action(state.Install));
                 if (waitContinuation == null) {
                     waitContinuation = new Action<Task>(BrowserExtensionContext.WaitAfterInstall);
                 }
-                // ContinueWith runs the 3000 ms pause and then the second hgb whether the install
+                // ContinueWith runs the 3000 ms pause and then RefreshAfterInstall whether the install
                 // task completed, faulted or was cancelled. WaitAfterInstall blocks a thread-pool
                 // thread for those 3 seconds.
-                installTask.ContinueWith(waitContinuation).ContinueWith(new Action<Task>(state.hgb));
+                installTask.ContinueWith(waitContinuation).ContinueWith(new Action<Task>(state.RefreshAfterInstall));
             }
 
             private static void ShowWaitMessage()
             {
-                ((MainWindowViewModel)MainApplication.StartupWindow.DataContext).ift(true, LocalizedStrings.GetLocalizedString("IDS_WAIT_FOR_ISSUES"));
+                ((MainWindowViewModel)MainApplication.StartupWindow.DataContext).SetWaitStatus(true, LocalizedStrings.GetLocalizedString("IDS_WAIT_FOR_ISSUES"));
             }
 
             private static void WaitAfterInstall(Task task)
@@ -1492,8 +1492,6 @@ namespace App.Dashboard
                 public BrowserExtensionContext owner;
 
                 public cWebItem webItem;
-
-                private static Action hga;
             }
         }
 

@@ -73,93 +73,93 @@ namespace App.Dashboard
         public ObservableCollection<CleanOptions> lstResult
         {
             get { return this.resultList; }
-            set { this.resultList = value; this.brw(nameof(lstResult)); }
+            set { this.resultList = value; this.OnPropertyChanged(nameof(lstResult)); }
         }
 
         public ScanStates.ScanLevel EPoint1Color
         {
             get { return this.point1Color; }
-            set { this.point1Color = value; this.brw(nameof(EPoint1Color)); }
+            set { this.point1Color = value; this.OnPropertyChanged(nameof(EPoint1Color)); }
         }
 
         public ScanStates.ScanLevel EPoint2Color
         {
             get { return this.point2Color; }
-            set { this.point2Color = value; this.brw(nameof(EPoint2Color)); }
+            set { this.point2Color = value; this.OnPropertyChanged(nameof(EPoint2Color)); }
         }
 
         public ScanStates.ScanLevel EItemColor
         {
             get { return this.itemColor; }
-            set { this.itemColor = value; this.brw(nameof(EItemColor)); }
+            set { this.itemColor = value; this.OnPropertyChanged(nameof(EItemColor)); }
         }
 
         public bool IsWebProtection
         {
             get { return this.isWebProtection; }
-            set { this.isWebProtection = value; this.brw(nameof(IsWebProtection)); }
+            set { this.isWebProtection = value; this.OnPropertyChanged(nameof(IsWebProtection)); }
         }
 
         public bool IsMalwareResult
         {
             get { return this.isMalwareResult; }
-            set { this.isMalwareResult = value; this.brw(nameof(IsMalwareResult)); }
+            set { this.isMalwareResult = value; this.OnPropertyChanged(nameof(IsMalwareResult)); }
         }
 
         public bool IsProblemFound
         {
             get { return this.isProblemFound; }
-            set { this.isProblemFound = value; this.brw(nameof(IsProblemFound)); }
+            set { this.isProblemFound = value; this.OnPropertyChanged(nameof(IsProblemFound)); }
         }
 
         public bool IsShowContextMenu
         {
             get { return this.isShowContextMenu; }
-            set { this.isShowContextMenu = value; this.brw(nameof(IsShowContextMenu)); }
+            set { this.isShowContextMenu = value; this.OnPropertyChanged(nameof(IsShowContextMenu)); }
         }
 
-        public string Icon { get { return this.icon; } set { this.icon = value; this.brw(nameof(Icon)); } }
+        public string Icon { get { return this.icon; } set { this.icon = value; this.OnPropertyChanged(nameof(Icon)); } }
 
         public bool IsGoogleChromeExtShow
         {
             get { return this.isGoogleChromeExtShow; }
-            set { this.isGoogleChromeExtShow = value; this.brw(nameof(IsGoogleChromeExtShow)); }
+            set { this.isGoogleChromeExtShow = value; this.OnPropertyChanged(nameof(IsGoogleChromeExtShow)); }
         }
 
-        public string Title { get { return this.title; } set { this.title = value; this.brw(nameof(Title)); } }
+        public string Title { get { return this.title; } set { this.title = value; this.OnPropertyChanged(nameof(Title)); } }
 
-        public string Point1 { get { return this.point1; } set { this.point1 = value; this.brw(nameof(Point1)); } }
+        public string Point1 { get { return this.point1; } set { this.point1 = value; this.OnPropertyChanged(nameof(Point1)); } }
 
-        public string Point2 { get { return this.point2; } set { this.point2 = value; this.brw(nameof(Point2)); } }
+        public string Point2 { get { return this.point2; } set { this.point2 = value; this.OnPropertyChanged(nameof(Point2)); } }
 
-        public string ThreatLevel { get { return this.threatLevel; } set { this.threatLevel = value; this.brw(nameof(ThreatLevel)); } }
+        public string ThreatLevel { get { return this.threatLevel; } set { this.threatLevel = value; this.OnPropertyChanged(nameof(ThreatLevel)); } }
 
-        public string Description { get { return this.description; } set { this.description = value; this.brw(nameof(Description)); } }
+        public string Description { get { return this.description; } set { this.description = value; this.OnPropertyChanged(nameof(Description)); } }
 
-        public bool bIsImgShield { get { return this.isImgShield; } set { this.isImgShield = value; this.brw(nameof(bIsImgShield)); } }
+        public bool bIsImgShield { get { return this.isImgShield; } set { this.isImgShield = value; this.OnPropertyChanged(nameof(bIsImgShield)); } }
 
         public ScanResult WebFFResultDetail
         {
             get { return this.webFFResultDetail; }
-            set { this.webFFResultDetail = value; this.brw(nameof(WebFFResultDetail)); }
+            set { this.webFFResultDetail = value; this.OnPropertyChanged(nameof(WebFFResultDetail)); }
         }
 
         public ScanResult WebIEResultDetail
         {
             get { return this.webIEResultDetail; }
-            set { this.webIEResultDetail = value; this.brw(nameof(WebIEResultDetail)); }
+            set { this.webIEResultDetail = value; this.OnPropertyChanged(nameof(WebIEResultDetail)); }
         }
 
         public ScanResult WebGCResultDetail
         {
             get { return this.webGCResultDetail; }
-            set { this.webGCResultDetail = value; this.brw(nameof(WebGCResultDetail)); }
+            set { this.webGCResultDetail = value; this.OnPropertyChanged(nameof(WebGCResultDetail)); }
         }
 
         public string CommonTitle
         {
             get { return this.commonTitle; }
-            set { this.commonTitle = value; this.brw(nameof(CommonTitle)); }
+            set { this.commonTitle = value; this.OnPropertyChanged(nameof(CommonTitle)); }
         }
         #endregion
 
@@ -486,7 +486,7 @@ namespace App.Dashboard
                     context.item = (IssueItem)param;
                     // FirstOrDefault gives null when nothing matches, and OpenKey's own catch then
                     // logs it.
-                    ScanResult scanResult = this.mainViewModel.ScanDataContext.Data.Where(context.iqq).FirstOrDefault();
+                    ScanResult scanResult = this.mainViewModel.ScanDataContext.Data.Where(context.MatchesResult).FirstOrDefault();
                     this.OpenKey(scanResult);
                 }
             }
@@ -504,7 +504,7 @@ namespace App.Dashboard
                 {
                     GoToFolderContext context = new GoToFolderContext();
                     context.item = (IssueItem)param;
-                    ScanResult scanResult = this.mainViewModel.ScanDataContext.Data.Where(context.iqv).FirstOrDefault();
+                    ScanResult scanResult = this.mainViewModel.ScanDataContext.Data.Where(context.MatchesResult).FirstOrDefault();
                     this.OpenFolder(scanResult);
                 }
             }
@@ -523,7 +523,7 @@ namespace App.Dashboard
                     RemoveResultContext context = new RemoveResultContext();
                     context.item = (CleanOptions)param;
                     // With no matching result, nothing changes and no handler is raised.
-                    ScanResult scanResult = this.mainViewModel.ScanDataContext.Data.Where(context.iri).FirstOrDefault();
+                    ScanResult scanResult = this.mainViewModel.ScanDataContext.Data.Where(context.MatchesResult).FirstOrDefault();
                     if (scanResult != null)
                     {
                         // The result leaves ScanDataContext.Data before the exclusion is recorded.
@@ -880,7 +880,7 @@ namespace App.Dashboard
                                 loadContext.count = count;
                                 loadContext.group = group;
                                 loadContext.owner = this;
-                                item.result = ScanResultHelper.alu(group.results);
+                                item.result = ScanResultHelper.GetGroupResult(group.results);
                                 loadContext.label = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(item.result.SubCategory));
 
                                 // This break leaves the foreach over groups, not the switch. Rows
@@ -890,7 +890,7 @@ namespace App.Dashboard
                                 if (bgLoadResult.CancellationPending) break;
 
                                 // A startup entry whose startup type is not listed below adds no
-                                // row. Every other subcategory goes to iso.
+                                // row. Every other subcategory goes to AddTraceKeyRow.
                                 switch (item.result.SubCategory)
                                 {
                                     case eSubTypes.Sec_File_Folders:
@@ -901,23 +901,23 @@ namespace App.Dashboard
                                         // The worker waits while the UI thread handles input and
                                         // rendering first, so rows arrive one at a time and
                                         // lstResult is only touched on the UI thread.
-                                        Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, new Action(loadContext.isl));
+                                        Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, new Action(loadContext.AddFileRow));
                                         break;
                                     case eSubTypes.Sec_Startup:
                                         switch (item.result.StartupType)
                                         {
                                             case StartupManager.eStartupType.RegistryDefault_64_32_view:
                                             case StartupManager.eStartupType.Registry32View:
-                                                Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, new Action(loadContext.ism));
+                                                Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, new Action(loadContext.AddStartupKeyRow));
                                                 break;
                                             case StartupManager.eStartupType.TaskSchedule:
                                             case StartupManager.eStartupType.StartupFolder:
-                                                Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, new Action(loadContext.isn));
+                                                Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, new Action(loadContext.AddStartupPathRow));
                                                 break;
                                         }
                                         break;
                                     default:
-                                        Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, new Action(loadContext.iso));
+                                        Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, new Action(loadContext.AddTraceKeyRow));
                                         break;
                                 }
                             }
@@ -961,7 +961,7 @@ namespace App.Dashboard
                             ScanResult items = null;
                             try
                             {
-                                items = ScanResultHelper.alu(Results);
+                                items = ScanResultHelper.GetGroupResult(Results);
                                 string scanPhase = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(items.SubCategory));
 
                                 if (bgLoadResult.CancellationPending) break;
@@ -1100,7 +1100,7 @@ namespace App.Dashboard
                             ScanResult items = null;
                             try
                             {
-                                items = ScanResultHelper.alu(Results);
+                                items = ScanResultHelper.GetGroupResult(Results);
                                 string scanPhase = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(items.SubCategory));
                                 if (bgLoadResult.CancellationPending) break;
 
@@ -1302,12 +1302,12 @@ namespace App.Dashboard
         public void SetWebResultScreen(List<ScanResult> scanResult)
         {
             List<BrowserExtension> lstSpyBrowser = null;
-            ThreatAnalyzer sbrg = null;
+            ThreatAnalyzer analyzer = null;
 
             try
             {
-                sbrg = new ThreatAnalyzer();
-                lstSpyBrowser = sbrg.llp();
+                analyzer = new ThreatAnalyzer();
+                lstSpyBrowser = analyzer.GetEnabledExtensions();
 
                 // A null list is replaced by the main window's ScanDataContext.Data, read through
                 // the dispatcher.
@@ -1317,7 +1317,7 @@ namespace App.Dashboard
                 if (scanResult != null)
                 {
                     // For each browser, the scan's own Web_Addon result wins. Otherwise one is
-                    // built from whether llp() returned an entry for that browser. The order is
+                    // built from whether GetEnabledExtensions() returned an entry for that browser. The order is
                     // Chrome, Firefox, then IE.
                     WebGCResultDetail = scanResult.Where(i => i.SubCategory == eSubTypes.Web_AddonGC).FirstOrDefault();
                     if (WebGCResultDetail == null)
@@ -1339,7 +1339,7 @@ namespace App.Dashboard
                 }
                 else
                 {
-                    // Without scan data, all three details come from the llp() list alone.
+                    // Without scan data, all three details come from the GetEnabledExtensions() list alone.
                     WebGCResultDetail = SetBrowserStatus(eBrowserType.GoogleChrome, lstSpyBrowser.Where(p => p.GetBrowserType() == eBrowserType.GoogleChrome).FirstOrDefault() == null ? false : true);
                     WebFFResultDetail = SetBrowserStatus(eBrowserType.Firefox, lstSpyBrowser.Where(p => p.GetBrowserType() == eBrowserType.Firefox).FirstOrDefault() == null ? false : true);
                     WebIEResultDetail = SetBrowserStatus(eBrowserType.InternetExplorer, lstSpyBrowser.Where(p => p.GetBrowserType() == eBrowserType.InternetExplorer).FirstOrDefault() == null ? false : true);
@@ -1352,7 +1352,7 @@ namespace App.Dashboard
             finally
             {
                 lstSpyBrowser = null;
-                sbrg = null;
+                analyzer = null;
             }
         }
 
@@ -1487,16 +1487,16 @@ namespace App.Dashboard
 
                 DispatcherHelper.est(Application.Current.Dispatcher, new Action(() =>
                 {
-                    ((MainWindowViewModel)MainApplication.StartupWindow.DataContext).ift(true, LocalizedStrings.GetLocalizedString("IDS_WAIT_FOR_ISSUES"));
+                    ((MainWindowViewModel)MainApplication.StartupWindow.DataContext).SetWaitStatus(true, LocalizedStrings.GetLocalizedString("IDS_WAIT_FOR_ISSUES"));
                 }));
 
-                // Three steps: task.irg(), then a 3000 ms Thread.Sleep on a pool thread, then the
-                // Task overload of task.irg. ContinueWith with default options runs each step
+                // Three steps: task.Install(), then a 3000 ms Thread.Sleep on a pool thread, then the
+                // task.RefreshAfterInstall. ContinueWith with default options runs each step
                 // whatever the outcome of the one before, so the last call happens even when the
                 // first faults. The UI thread does not wait.
-                Task.Factory.StartNew(new Action(task.irg))
-                    .ContinueWith((sbg) => { Thread.Sleep(3000); })
-                    .ContinueWith(new Action<Task>(task.irg));
+                Task.Factory.StartNew(new Action(task.Install))
+                    .ContinueWith((previous) => { Thread.Sleep(3000); })
+                    .ContinueWith(new Action<Task>(task.RefreshAfterInstall));
             }
 
             internal sealed partial class InstallExtensionTask

@@ -82,7 +82,7 @@ namespace App.Dashboard
 			{
 				this.ScanSummary.SecurityTotalValue++;
 				Dispatcher dispatcher = System.Windows.Application.Current.Dispatcher;
-				DispatcherHelper.est(dispatcher, new Action(this.iig));
+				DispatcherHelper.est(dispatcher, new Action(this.ShowFoundItems));
 			}
 			catch (Exception ex)
 			{
@@ -154,7 +154,7 @@ namespace App.Dashboard
 				this.ScanSummary.CurrentScanPath = LocalizedStrings.GetLocalizedString("IDS_INITIAL_SCANSEC");
 				this.ScanSummary.ScanSubSection = scan_Type_Results.SubCatagory;
 				Dispatcher dispatcher = System.Windows.Application.Current.Dispatcher;
-				DispatcherHelper.est(dispatcher, new Action(this.iih));
+				DispatcherHelper.est(dispatcher, new Action(this.ShowFirstSuspectItem));
 				this.RefreshView();
 				this.ScanSummary.SecurityStatusText = LocalizedStrings.GetLocalizedString("IDS_NOTIFY_TITLE2");
 			}
@@ -164,11 +164,11 @@ namespace App.Dashboard
 			}
 		}
 
-		private void HandleCleanCompleted(bool c)
+		private void HandleCleanCompleted(bool completed)
 		{
 			try
 			{
-				this.ift(CleanStage.Completed);
+				this.SetCleanStage(CleanStage.Completed);
 			}
 			catch (Exception ex)
 			{
@@ -176,7 +176,7 @@ namespace App.Dashboard
 			}
 		}
 
-		private void HandleCleanProgress(int i, ScanResult j)
+		private void HandleCleanProgress(int count, ScanResult result)
 		{
 			try
 			{
@@ -185,14 +185,14 @@ namespace App.Dashboard
 				{
 					return;
 				}
-				this.Scanner.cbm(i);
-				this.Scanner.cbl((long)i);
-				this.Scanner.cbk(j.SubCategory);
+				this.Scanner.SetCleanedCount(count);
+				this.Scanner.SetProcessedSize(count);
+				this.Scanner.SetSubCategory(result.SubCategory);
 				// The current path is set again further down: registry-style security items show
 				// root\key and the value name, every other item its full path.
-				this.Scanner.cbk(this.ScanDataContext.GetCategory(j.SubCategory));
-				this.Scanner.cbk(this.ScanDataContext.GetSubCategoryName(j.SubCategory));
-				switch (j.SubCategory)
+				this.Scanner.SetCategory(this.ScanDataContext.GetCategory(result.SubCategory));
+				this.Scanner.SetCategoryText(this.ScanDataContext.GetSubCategoryName(result.SubCategory));
+				switch (result.SubCategory)
 				{
 				case eSubTypes.Sec_File_Folders:
 				case eSubTypes.Sec_Services:
@@ -200,18 +200,18 @@ namespace App.Dashboard
 				case eSubTypes.Sec_IE:
 				case eSubTypes.Sec_FF:
 				case eSubTypes.Sec_GC:
-					this.Scanner.CurrentScanPath = string.Format("{0}", j.FullPath);
+					this.Scanner.CurrentScanPath = string.Format("{0}", result.FullPath);
 					break;
 				case eSubTypes.Sec_Softwares:
 				case eSubTypes.Sec_Registry:
 					// Registry-style items are shown as root\key followed by the value name.
-					this.Scanner.CurrentScanPath = string.Format("{0}\\{1} {2}", j.Root.ToString(), j.Key, j.Value);
+					this.Scanner.CurrentScanPath = string.Format("{0}\\{1} {2}", result.Root.ToString(), result.Key, result.Value);
 					break;
 				default:
-					this.Scanner.CurrentScanPath = j.FullPath;
+					this.Scanner.CurrentScanPath = result.FullPath;
 					break;
 				}
-				this.ift(CleanStage.InProgress);
+				this.SetCleanStage(CleanStage.InProgress);
 			}
 			catch (Exception ex)
 			{
@@ -230,7 +230,7 @@ namespace App.Dashboard
 				// The total item count for the clean is stored before the stage is set to
 				// Initiated.
 				this.Scanner.SecurityTotalValue = total;
-				this.ift(CleanStage.Initiated);
+				this.SetCleanStage(CleanStage.Initiated);
 			}
 			catch (Exception ex)
 			{
@@ -244,9 +244,9 @@ namespace App.Dashboard
 			{
 				this.ScanSummary.MainScanSection = eBaseSections.Disk_Junk_Cleaner;
 				this.ScanSummary.eJunkScanStatus = ScanStates.ScannerState.ScanStarted;
-				Directory.GetFiles(AppContext.GetTempFolder()).ToList<string>().ForEach(new Action<string>(lqe));
+				Directory.GetFiles(AppContext.GetTempFolder()).ToList<string>().ForEach(new Action<string>(DeleteTempFile));
 				Dispatcher dispatcher = System.Windows.Application.Current.Dispatcher;
-				DispatcherHelper.est(dispatcher, new Action(this.iii));
+				DispatcherHelper.est(dispatcher, new Action(this.ShowFirstSuspectItem));
 				this.ScanSummary.DiskSpeedupStatusText = LocalizedStrings.GetLocalizedString("IDS_NOTIFY_TITLE2");
 			}
 			catch (Exception ex)
@@ -300,21 +300,21 @@ namespace App.Dashboard
 			}
 		}
 
-		private void HandleJunkItemFound(ScanResult qw)
+		private void HandleJunkItemFound(ScanResult foundResult)
 		{
 			try
 			{
 				// Each found item adds to either the junk totals or the privacy totals. A result
 				// with neither item set makes PrivacyFoundItem null, and the exception is logged.
-				if (qw.JunkFoundItem != null)
+				if (foundResult.JunkFoundItem != null)
 				{
-					this.ScanSummary.JunkValue += (int)qw.JunkFoundItem.TotalItem;
-					this.ScanSummary.JunkSize += qw.JunkFoundItem.FileSize;
+					this.ScanSummary.JunkValue += (int)foundResult.JunkFoundItem.TotalItem;
+					this.ScanSummary.JunkSize += foundResult.JunkFoundItem.FileSize;
 				}
 				else
 				{
-					this.ScanSummary.PrivValue += (int)qw.PrivacyFoundItem.TotalItem;
-					this.ScanSummary.PrivSize += qw.PrivacyFoundItem.FileSize;
+					this.ScanSummary.PrivValue += (int)foundResult.PrivacyFoundItem.TotalItem;
+					this.ScanSummary.PrivSize += foundResult.PrivacyFoundItem.FileSize;
 				}
 				// The combined totals are recomputed from the parts rather than incremented, so
 				// they always equal junk plus privacy.
@@ -322,7 +322,7 @@ namespace App.Dashboard
 				this.ScanSummary.JunkTotalSize = this.ScanSummary.JunkSize + this.ScanSummary.PrivSize;
 				this.junkItemCount++;
 				Dispatcher dispatcher = System.Windows.Application.Current.Dispatcher;
-				DispatcherHelper.est(dispatcher, new Action(this.iij));
+				DispatcherHelper.est(dispatcher, new Action(this.ShowFoundItems));
 			}
 			catch (Exception ex)
 			{
@@ -330,14 +330,14 @@ namespace App.Dashboard
 			}
 		}
 
-		private void HandleWebScanInitiated(int i)
+		private void HandleWebScanInitiated(int count)
 		{
 			try
 			{
 				this.ScanSummary.WebSecTotalValue = 0;
 				this.ScanSummary.MainScanSection = eBaseSections.Web_Protection_Addn;
 				this.ScanSummary.eWebScanStatus = ScanStates.ScannerState.ScanStarted;
-				DispatcherHelper.esu(System.Windows.Application.Current.Dispatcher, new Action(this.iik));
+				DispatcherHelper.esu(System.Windows.Application.Current.Dispatcher, new Action(this.ShowFirstSuspectItem));
 				this.ScanSummary.WebProtectionStatusText = LocalizedStrings.GetLocalizedString("IDS_NOTIFY_TITLE2");
 			}
 			catch (Exception ex)
@@ -346,12 +346,12 @@ namespace App.Dashboard
 			}
 		}
 
-		private void HandleWebItemFound(ScanResult qw)
+		private void HandleWebItemFound(ScanResult foundResult)
 		{
 			try
 			{
 				this.ScanSummary.WebSecTotalValue++;
-				DispatcherHelper.esu(System.Windows.Application.Current.Dispatcher, new Action(this.iil));
+				DispatcherHelper.esu(System.Windows.Application.Current.Dispatcher, new Action(this.ShowFoundItems));
 			}
 			catch (Exception ex)
 			{
@@ -388,7 +388,7 @@ namespace App.Dashboard
 			try
 			{
 				this.ScanSummary.eRegScanStatus = ScanStates.ScannerState.ScanStarted;
-				DispatcherHelper.est(System.Windows.Application.Current.Dispatcher, new Action(this.iim));
+				DispatcherHelper.est(System.Windows.Application.Current.Dispatcher, new Action(this.ShowFirstSuspectItem));
 				this.ScanSummary.RegistryStatusText = LocalizedStrings.GetLocalizedString("IDS_NOTIFY_TITLE2");
 			}
 			catch (Exception ex)
@@ -401,14 +401,14 @@ namespace App.Dashboard
 		/// Receiving the total count resets progress to zero and sets all four status texts to
 		/// unknown before the sections start.
 		/// </summary>
-		private void HandleScanCountKnown(int i)
+		private void HandleScanCountKnown(int count)
 		{
 			try
 			{
 				this.progressTicks = 0;
-				Trace.WriteLine("total :" + i);
+				Trace.WriteLine("total :" + count);
 				this.ScanSummary.CurrentProgressValue = 0L;
-				this.ScanSummary.TotalProgressValue = i;
+				this.ScanSummary.TotalProgressValue = count;
 				this.ScanSummary.SecurityStatusText = LocalizedStrings.GetLocalizedString("IDS_STATUS_UNK");
 				this.ScanSummary.DiskSpeedupStatusText = LocalizedStrings.GetLocalizedString("IDS_STATUS_UNK");
 				this.ScanSummary.RegistryStatusText = LocalizedStrings.GetLocalizedString("IDS_STATUS_UNK");
@@ -457,7 +457,7 @@ namespace App.Dashboard
 			string text = string.Empty;
 			try
 			{
-				this.iho();
+				this.EndScanProgress();
 				AppContext.fea = false;
 				// A fixed 107 ms pause between clearing the flag above and saving the results.
 				// Removing it changes the timing of the save relative to the work queued earlier.
@@ -466,8 +466,8 @@ namespace App.Dashboard
 				// before the summary is rebuilt below, so whatever is written here reflects the
 				// counts as they stood when the scan ended.
 				this.SaveLastScanResults(true, false, false);
-				DispatcherHelper.est(System.Windows.Application.Current.Dispatcher, new Action(this.iin));
-				this.ScanSummary.hdh();
+				DispatcherHelper.est(System.Windows.Application.Current.Dispatcher, new Action(this.ClearScanElements));
+				this.ScanSummary.SetProgressComplete();
 				ControlExtensions.dto(true);
 				this.ChangeScreen(cEnumsAll.WindowPage.ScanResult, ViewStates.ScanCategory.Overview, true, null, true);
 				cLastScanSettings = AppContext.LastScanStore.LoadLastScanSettings();
@@ -475,7 +475,7 @@ namespace App.Dashboard
 				// report at least one error. With zero errors no balloon is raised.
 				if ((this.ScanDataContext.Data != null) && (cLastScanSettings.TotalErrorCount > 0))
 				{
-					this.ift(cLastScanSettings.TotalErrorCount, cLastScanSettings.WebSecCount);
+					this.SetTrayFoundCount(cLastScanSettings.TotalErrorCount, cLastScanSettings.WebSecCount);
 					text = string.Format(LocalizedStrings.GetLocalizedString("IDS_SCAN_TRAY_MESSAGE"), cLastScanSettings.TotalErrorCount);
 					// When every error found is a web add-on item, this web-specific message
 					// replaces the general count message. Example: 4 total errors and 4 web items
@@ -484,7 +484,7 @@ namespace App.Dashboard
 					{
 						text = string.Format(LocalizedStrings.GetLocalizedString("IDS_ISSUE_FOUND_FIVE"), cLastScanSettings.WebSecCount);
 					}
-					this.ift(3, AppContext.GetProductName(), text, ToolTipIcon.Warning, text);
+					this.ShowTrayBalloon(3, AppContext.GetProductName(), text, ToolTipIcon.Warning, text);
 				}
 				// The follow-up prompt path is taken only when this flag is set and no system scan
 				// was started from this view model. Every other branch falls back to the same
@@ -499,18 +499,18 @@ namespace App.Dashboard
 						switch (AppContext.ljk())
 						{
 						case cEnumsAll.NagPopup.NeverShow:
-							this.ihl();
+							this.UpdateTrayStatus();
 							break;
 						case cEnumsAll.NagPopup.PPINag:
 							this.UpdateTrayStatus();
-							NotificationService.dij.cox(TrayNotifier.NotifierKind.StartupToaster2, DiscountKind.Unknown, true, true);
+							NotificationService.Notifier.Show(TrayNotifier.NotifierKind.StartupToaster2, DiscountKind.Unknown, true, true);
 							break;
 						case cEnumsAll.NagPopup.OldPPINag:
 							this.UpdateTrayStatus();
-							NotificationService.dij.cox(TrayNotifier.NotifierKind.PPINag, DiscountKind.Unknown, null, true);
+							NotificationService.Notifier.Show(TrayNotifier.NotifierKind.PPINag, DiscountKind.Unknown, null, true);
 							break;
 						default:
-							this.ihl();
+							this.UpdateTrayStatus();
 							break;
 						}
 						// After a prompt choice has been made, this value is written back to the
@@ -519,12 +519,12 @@ namespace App.Dashboard
 					}
 					else
 					{
-						this.ihl();
+						this.UpdateTrayStatus();
 					}
 				}
 				else
 				{
-					this.ihl();
+					this.UpdateTrayStatus();
 				}
 			}
 			catch (Exception ex)
@@ -538,6 +538,9 @@ namespace App.Dashboard
 			}
 		}
 
+		/// <summary>
+		/// After a scan that needs no prompt: the tray shows the program's name again.
+		/// </summary>
 		private void UpdateTrayStatus()
 		{
 			try
@@ -582,13 +585,13 @@ namespace App.Dashboard
 						saveLastResult.SecCount = this.ScanDataContext.Data.Count((ScanResult a) => a.MainCategory == ViewStates.ScanCategory.Scanners);
 						// The sums are computed in long and then cast to int. A total above
 						// int.MaxValue wraps around without an error being raised.
-						saveLastResult.knj((int)this.ScanDataContext.Data.Where((ScanResult a) => a.MainCategory == ViewStates.ScanCategory.Cleaners).Sum((ScanResult a) => (long)a.JunkCount));
-						saveLastResult.knk((int)this.ScanDataContext.Data.Where((ScanResult a) => a.MainCategory == ViewStates.ScanCategory.Privacy).Sum((ScanResult a) => (long)a.JunkCount));
+						saveLastResult.knj((int)this.ScanDataContext.Data.Where((ScanResult a) => a.MainCategory == ViewStates.ScanCategory.Cleaners).Sum((ScanResult a) => a.JunkCount));
+						saveLastResult.knk((int)this.ScanDataContext.Data.Where((ScanResult a) => a.MainCategory == ViewStates.ScanCategory.Privacy).Sum((ScanResult a) => a.JunkCount));
 						// Only add-on results whose sub-category is Web_Addons are counted as web
 						// items.
 						saveLastResult.WebSecCount = this.ScanDataContext.Data.Where((ScanResult a) => a.MainCategory == ViewStates.ScanCategory.Addn).Count((ScanResult a) => a.SubCategory == eSubTypes.Web_Addons);
-						saveLastResult.kne(this.ScanDataContext.Data.Where((ScanResult a) => a.MainCategory == ViewStates.ScanCategory.Privacy).Sum((ScanResult a) => (long)a.JunkCount));
-						saveLastResult.knd(this.ScanDataContext.Data.Where((ScanResult a) => a.MainCategory == ViewStates.ScanCategory.Privacy).Sum((ScanResult a) => (long)a.JunkCount));
+						saveLastResult.kne(this.ScanDataContext.Data.Where((ScanResult a) => a.MainCategory == ViewStates.ScanCategory.Privacy).Sum((ScanResult a) => a.JunkCount));
+						saveLastResult.knd(this.ScanDataContext.Data.Where((ScanResult a) => a.MainCategory == ViewStates.ScanCategory.Privacy).Sum((ScanResult a) => a.JunkCount));
 						// The total error count is the sum of five counts. Example: reg 3, sec 2,
 						// junk 10, privacy 5 and web 1 give a total of 21.
 						saveLastResult.TotalErrorCount = saveLastResult.RegCount + saveLastResult.SecCount + saveLastResult.knj() + saveLastResult.knk() + saveLastResult.WebSecCount;
@@ -664,12 +667,12 @@ namespace App.Dashboard
 			}
 		}
 
-		private void HandleRegistryMatchFound(cRegMainLight.ROOT_KEY root, string key, string value, string data, REG_RESULT_TYPE rrt)
+		private void HandleRegistryMatchFound(cRegMainLight.ROOT_KEY root, string key, string value, string data, REG_RESULT_TYPE resultType)
 		{
 			try
 			{
 				this.ScanSummary.RegTotalValue++;
-				DispatcherHelper.esu(System.Windows.Application.Current.Dispatcher, new Action(this.iio));
+				DispatcherHelper.esu(System.Windows.Application.Current.Dispatcher, new Action(this.ShowFoundItems));
 			}
 			catch (Exception ex)
 			{
@@ -677,7 +680,7 @@ namespace App.Dashboard
 			}
 		}
 
-		private void HandleRegistryLabelChanged(string arg1, string eventType, eSubTypes subCat, REG_RESULT_TYPE rrt)
+		private void HandleRegistryLabelChanged(string arg1, string eventType, eSubTypes subCat, REG_RESULT_TYPE resultType)
 		{
 			try
 			{
@@ -687,7 +690,7 @@ namespace App.Dashboard
 				where a.SubCatagory == subCat
 				select a).FirstOrDefault<Scan_Type_Results>().MainCatagory;
 				this.ScanSummary.eRegScanStatus = ScanStates.ScannerState.ScanStarted;
-				this.ScanSummary.ScanSectionText = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(rrt));
+				this.ScanSummary.ScanSectionText = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(resultType));
 				this.ScanSummary.ScanSubSection = subCat;
 				this.RefreshView();
 			}
