@@ -3,7 +3,7 @@ using System.Drawing;
 
 /// <summary>
 /// The one DPI scaler: sizes laid out for 96 DPI, scaled to the screen's DPI. Every name the callers
-/// use (lmd, lmc, fxv, Scale, ScaleValue, DrawLogicalSmall) hands on to Factor.
+/// use (Scale, ScaleToInt, ScaleToFloat) hands on to Factor.
 /// </summary>
 public static class DpiHelper
 {
@@ -40,27 +40,12 @@ public static class DpiHelper
         return value * Factor;
     }
 
-    public static double ScaleValue(double value)
-    {
-        return Scale(value);
-    }
-
-    public static double fxv(double value)
-    {
-        return Scale(value);
-    }
-
-    public static double DrawLogicalSmall(double value)
-    {
-        return Scale(value);
-    }
-
-    public static int lmd(double value)
+    public static int ScaleToInt(double value)
     {
         return (int)Math.Round(Scale(value));
     }
 
-    public static float lmc(double value)
+    public static float ScaleToFloat(double value)
     {
         return (float)Scale(value);
     }

@@ -32,15 +32,15 @@ public sealed partial class TileMenuItem : ToolStripMenuItem
             if (isHeaderItem)
             {
                 // Width is scaled for DPI but the height stays in raw pixels.
-                Size = new Size(DpiHelper.lmd(225d), 60);
+                Size = new Size(DpiHelper.ScaleToInt(225d), 60);
                 BackColor = headerBackColor;
-                Font = new Font("Segoe UI", DpiHelper.lmc(14d), FontStyle.Bold);
+                Font = new Font("Segoe UI", DpiHelper.ScaleToFloat(14d), FontStyle.Bold);
             }
             else
             {
-                Size = new Size(DpiHelper.lmd(225d), 40);
+                Size = new Size(DpiHelper.ScaleToInt(225d), 40);
                 BackColor = normalBackColor;
-                Font = new Font("Segoe UI", DpiHelper.lmc(10d));
+                Font = new Font("Segoe UI", DpiHelper.ScaleToFloat(10d));
                 // Only normal items get hover handlers; header items never change color.
                 MouseEnter += OnItemMouseEnter;
                 MouseLeave += OnItemMouseLeave;
@@ -55,10 +55,10 @@ public sealed partial class TileMenuItem : ToolStripMenuItem
     public Font LoadIconFont()
     {
         // The fallback font is built first and kept when the AppContext.fcy family cannot be used.
-        var font = new Font("WinGuardian", DpiHelper.lmc(12d));
+        var font = new Font("WinGuardian", DpiHelper.ScaleToFloat(12d));
         try
         {
-            var iconFont = new Font(AppContext.fcy, DpiHelper.lmc(12d));
+            var iconFont = new Font(AppContext.fcy, DpiHelper.ScaleToFloat(12d));
             font.Dispose();
             font = iconFont;
         }

@@ -154,7 +154,7 @@ namespace App.Dashboard
             {
                 if (param is Window)
                 {
-                    DispatcherHelper.est(Application.Current.Dispatcher, () =>
+                    DispatcherHelper.Invoke(Application.Current.Dispatcher, () =>
                     {
                         Window dlgwindow = param as Window;
 
@@ -188,7 +188,7 @@ namespace App.Dashboard
                     //Check for empty or some other common problem.
                     if (string.IsNullOrEmpty(strUserInput))
                     {
-                        MessageBoxService.fbz(
+                        MessageBoxService.Show(
                             AppContext.fho(),
                             string.Format(LocalizedStrings.GetLocalizedString("IDS_ENTER_REGKEY"), NotificationService.dik.ela().lyy().ToLongDateString()), MessageButtons.OK, null);
                         return;
@@ -198,7 +198,7 @@ namespace App.Dashboard
                     // accepted; the case is ignored.
                     if (!Regex.IsMatch(strUserInput, @"WWGD-\w{0,4}-\w{4,4}-\w{4,4}-\w{4,4}-\w{4,4}-\w{4,4}", RegexOptions.IgnoreCase))
                     {
-                        MessageBoxService.fbz(
+                        MessageBoxService.Show(
                             AppContext.fho(),
                             string.Format(LocalizedStrings.GetLocalizedString("IDS_ENTER_VALIDREGKEY"), NotificationService.dik.ela().lyy().ToLongDateString()), MessageButtons.OK, null);
                         return;
@@ -246,9 +246,9 @@ namespace App.Dashboard
                 // Flag set for the whole request and cleared again in the completion handler.
                 AppContext.fdy = true;
                 // Runs on the worker thread, so the wait text is posted to the UI dispatcher.
-                DispatcherHelper.est(Application.Current.Dispatcher, this.ShowWaitMessage);
+                DispatcherHelper.Invoke(Application.Current.Dispatcher, this.ShowWaitMessage);
 
-                ControlExtensions.dtm(this.activationPanel, false);
+                ControlExtensions.SetControlEnabled(this.activationPanel, false);
                 keydata = e.Argument as string;
                 result = NotificationService.dik.ela(keydata, acb.WinGuardian);
                 // If the call throws, Result stays null and the completion handler shows no
@@ -275,8 +275,8 @@ namespace App.Dashboard
             {
                 // Runs on the UI thread because the worker was started from it; the panel is
                 // re-enabled before any result is shown.
-                ControlExtensions.dtm(this.activationPanel, true);
-                DispatcherHelper.est(Application.Current.Dispatcher, this.RestoreActivateText);
+                ControlExtensions.SetControlEnabled(this.activationPanel, true);
+                DispatcherHelper.Invoke(Application.Current.Dispatcher, this.RestoreActivateText);
               
 
                 if (e.Result != null)
@@ -294,22 +294,22 @@ namespace App.Dashboard
                             // SUCCESS: Upgrade the SR version. Do not reload DQ
                             if (AppContext.fdc.kug().kjf() == eRegStats.Registered)
                             {
-                                ControlExtensions.dtp();
-                                MessageBoxService.fbz(AppContext.fho(), string.Format(LocalizedStrings.GetLocalizedString("IDS_REG_SUCCESS"), NotificationService.dik.ela().lyy().ToLongDateString()), MessageButtons.OK, null);
+                                ControlExtensions.ActivateMainWindow();
+                                MessageBoxService.Show(AppContext.fho(), string.Format(LocalizedStrings.GetLocalizedString("IDS_REG_SUCCESS"), NotificationService.dik.ela().lyy().ToLongDateString()), MessageButtons.OK, null);
                                 AppContext.fde.lkx(true);/// close all secondary trays
                                 NotificationService.dij.cox(TrayNotifier.NotifierKind.TrayNotifierSTPostReg, DiscountKind.Unknown, null, true);
                                 this.__n88680c4df66cc5f322cd849c(ViewStates.ViewCommand.SetActivateState, null);
                             }
                             else if (AppContext.fdc.kug().IsTrailClean)
                             {
-                                MessageBoxService.fbz(AppContext.fho(), string.Format(LocalizedStrings.GetLocalizedString("IDS_FREE_KEY_REG_SUCCESS_CLEAN"), NotificationService.dik.ela().lyy().ToLongDateString()), MessageButtons.OK, null);
+                                MessageBoxService.Show(AppContext.fho(), string.Format(LocalizedStrings.GetLocalizedString("IDS_FREE_KEY_REG_SUCCESS_CLEAN"), NotificationService.dik.ela().lyy().ToLongDateString()), MessageButtons.OK, null);
                                 // The buy flow opens directly, with no choice to stay on the
                                 // activation screen.
                                 this.BuyNowCommand.Execute(null);
                             }
                             else
                             {
-                                mbReuslt = MessageBoxService.fbz(AppContext.fho(), string.Format(LocalizedStrings.GetLocalizedString("IDS_FREE_KEY_REG_SUCCESS"), NotificationService.dik.ela().lyy().ToLongDateString()), MessageButtons.YesNo, null);
+                                mbReuslt = MessageBoxService.Show(AppContext.fho(), string.Format(LocalizedStrings.GetLocalizedString("IDS_FREE_KEY_REG_SUCCESS"), NotificationService.dik.ela().lyy().ToLongDateString()), MessageButtons.YesNo, null);
                                 if (mbReuslt == DialogChoice.Yes)
                                 {
                                     this.BuyNowCommand.Execute(null);
@@ -328,8 +328,8 @@ namespace App.Dashboard
                         case ix.iy.SerialBlkListed:
                         case ix.iy.NoConnection:
                         case ix.iy.Unknown:
-                            ControlExtensions.dtp();
-                            MessageBoxService.fbz(AppContext.fho(), LocalizedStrings.GetLocalizedString(AppContext.ljs() ? "IDS_REG_FAILED" : "IDS_REG_FAILED_MAIL"), MessageButtons.OK, null);
+                            ControlExtensions.ActivateMainWindow();
+                            MessageBoxService.Show(AppContext.fho(), LocalizedStrings.GetLocalizedString(AppContext.ljs() ? "IDS_REG_FAILED" : "IDS_REG_FAILED_MAIL"), MessageButtons.OK, null);
                             break;
                     }
                 }

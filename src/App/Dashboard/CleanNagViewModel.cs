@@ -57,7 +57,7 @@ namespace App.Dashboard
                 // These 2 lines of code are just to mimic an OK Button.
                 if ( paramter is System.Windows.Window)
                 {
-                    DispatcherHelper.est(System.Windows.Application.Current.Dispatcher, ()=> (paramter as System.Windows.Window).Close());
+                    DispatcherHelper.Invoke(System.Windows.Application.Current.Dispatcher, ()=> (paramter as System.Windows.Window).Close());
                 }
             }
             catch ( Exception ex)

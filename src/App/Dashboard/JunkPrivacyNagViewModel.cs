@@ -207,7 +207,7 @@ namespace App.Dashboard
 				// DataContext must be read on that thread.
 				if (!this.IsCleanNag)
 				{
-					DispatcherHelper.est(Application.Current.Dispatcher, new Action(delegate
+					DispatcherHelper.Invoke(Application.Current.Dispatcher, new Action(delegate
 					{
 						((MainWindowViewModel)MainApplication.StartupWindow.DataContext).ihv();
 					}));
@@ -233,7 +233,7 @@ namespace App.Dashboard
 			{
 				if (!this.IsCleanNag)
 				{
-					DispatcherHelper.est(Application.Current.Dispatcher, new Action(delegate
+					DispatcherHelper.Invoke(Application.Current.Dispatcher, new Action(delegate
 					{
 						((MainWindowViewModel)MainApplication.StartupWindow.DataContext).ihv();
 					}));
@@ -326,7 +326,7 @@ namespace App.Dashboard
 			dispatchState.Owner = this;
 			try
 			{
-				DispatcherHelper.est(Application.Current.Dispatcher, new Action(dispatchState.ilv));
+				DispatcherHelper.Invoke(Application.Current.Dispatcher, new Action(dispatchState.ilv));
 			}
 			catch (Exception exception)
 			{

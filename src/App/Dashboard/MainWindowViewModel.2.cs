@@ -109,7 +109,7 @@ namespace App.Dashboard
                 DialogHelper.ShowSlider(this.currentControl, false, action, null, animate);
                 // This re-enables the menu after a slider is shown. StartSystemScan and ShowScreen
                 // disable it while a scan runs.
-                ControlExtensions.EnableMenu(true);
+                ControlExtensions.SetMenuEnabled(true);
             }
             catch (Exception exception)
             {
@@ -396,7 +396,7 @@ namespace App.Dashboard
                         }
                         else
                         {
-                            ControlExtensions.EnableMenu(false);
+                            ControlExtensions.SetMenuEnabled(false);
                             this.ChangeScreen(WindowPage.Scan, ViewStates.ScanCategory.Overview, false, null, false);
                             this.ScanDataContext.StartScan();
                         }
@@ -767,7 +767,7 @@ namespace App.Dashboard
                 AppLogger.StopRequested = false;
                 this.ResetScreens(true);
                 ScanHistory.Clear();
-                ControlExtensions.EnableMenu(false);
+                ControlExtensions.SetMenuEnabled(false);
                 this.systemScanStarted = started;
                 AppLogger.ScanInProgress = true;
                 this.SetNotifyTitle(Localizer.GetLocalizedString("IDS_NOTIFY_TITLE2"));

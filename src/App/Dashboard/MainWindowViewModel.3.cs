@@ -82,7 +82,7 @@ namespace App.Dashboard
 			{
 				this.ScanSummary.SecurityTotalValue++;
 				Dispatcher dispatcher = System.Windows.Application.Current.Dispatcher;
-				DispatcherHelper.est(dispatcher, new Action(this.iig));
+				DispatcherHelper.Invoke(dispatcher, new Action(this.iig));
 			}
 			catch (Exception ex)
 			{
@@ -154,7 +154,7 @@ namespace App.Dashboard
 				this.ScanSummary.CurrentScanPath = LocalizedStrings.GetLocalizedString("IDS_INITIAL_SCANSEC");
 				this.ScanSummary.ScanSubSection = scan_Type_Results.SubCatagory;
 				Dispatcher dispatcher = System.Windows.Application.Current.Dispatcher;
-				DispatcherHelper.est(dispatcher, new Action(this.iih));
+				DispatcherHelper.Invoke(dispatcher, new Action(this.iih));
 				this.RefreshView();
 				this.ScanSummary.SecurityStatusText = LocalizedStrings.GetLocalizedString("IDS_NOTIFY_TITLE2");
 			}
@@ -246,7 +246,7 @@ namespace App.Dashboard
 				this.ScanSummary.eJunkScanStatus = ScanStates.ScannerState.ScanStarted;
 				Directory.GetFiles(AppContext.fhh()).ToList<string>().ForEach(new Action<string>(lqe));
 				Dispatcher dispatcher = System.Windows.Application.Current.Dispatcher;
-				DispatcherHelper.est(dispatcher, new Action(this.iii));
+				DispatcherHelper.Invoke(dispatcher, new Action(this.iii));
 				this.ScanSummary.DiskSpeedupStatusText = LocalizedStrings.GetLocalizedString("IDS_NOTIFY_TITLE2");
 			}
 			catch (Exception ex)
@@ -322,7 +322,7 @@ namespace App.Dashboard
 				this.ScanSummary.JunkTotalSize = this.ScanSummary.JunkSize + this.ScanSummary.PrivSize;
 				this.junkItemCount++;
 				Dispatcher dispatcher = System.Windows.Application.Current.Dispatcher;
-				DispatcherHelper.est(dispatcher, new Action(this.iij));
+				DispatcherHelper.Invoke(dispatcher, new Action(this.iij));
 			}
 			catch (Exception ex)
 			{
@@ -337,7 +337,7 @@ namespace App.Dashboard
 				this.ScanSummary.WebSecTotalValue = 0;
 				this.ScanSummary.MainScanSection = eBaseSections.Web_Protection_Addn;
 				this.ScanSummary.eWebScanStatus = ScanStates.ScannerState.ScanStarted;
-				DispatcherHelper.esu(System.Windows.Application.Current.Dispatcher, new Action(this.iik));
+				DispatcherHelper.BeginInvoke(System.Windows.Application.Current.Dispatcher, new Action(this.iik));
 				this.ScanSummary.WebProtectionStatusText = LocalizedStrings.GetLocalizedString("IDS_NOTIFY_TITLE2");
 			}
 			catch (Exception ex)
@@ -351,7 +351,7 @@ namespace App.Dashboard
 			try
 			{
 				this.ScanSummary.WebSecTotalValue++;
-				DispatcherHelper.esu(System.Windows.Application.Current.Dispatcher, new Action(this.iil));
+				DispatcherHelper.BeginInvoke(System.Windows.Application.Current.Dispatcher, new Action(this.iil));
 			}
 			catch (Exception ex)
 			{
@@ -388,7 +388,7 @@ namespace App.Dashboard
 			try
 			{
 				this.ScanSummary.eRegScanStatus = ScanStates.ScannerState.ScanStarted;
-				DispatcherHelper.est(System.Windows.Application.Current.Dispatcher, new Action(this.iim));
+				DispatcherHelper.Invoke(System.Windows.Application.Current.Dispatcher, new Action(this.iim));
 				this.ScanSummary.RegistryStatusText = LocalizedStrings.GetLocalizedString("IDS_NOTIFY_TITLE2");
 			}
 			catch (Exception ex)
@@ -466,9 +466,9 @@ namespace App.Dashboard
 				// before the summary is rebuilt below, so whatever is written here reflects the
 				// counts as they stood when the scan ended.
 				this.SaveLastScanResults(true, false, false);
-				DispatcherHelper.est(System.Windows.Application.Current.Dispatcher, new Action(this.iin));
+				DispatcherHelper.Invoke(System.Windows.Application.Current.Dispatcher, new Action(this.iin));
 				this.ScanSummary.hdh();
-				ControlExtensions.dto(true);
+				ControlExtensions.SetMenuEnabled(true);
 				this.ChangeScreen(cEnumsAll.WindowPage.ScanResult, ViewStates.ScanCategory.Overview, true, null, true);
 				cLastScanSettings = AppContext.fdb.ktt();
 				// The tray message is shown only when scan data exists and the saved settings
@@ -669,7 +669,7 @@ namespace App.Dashboard
 			try
 			{
 				this.ScanSummary.RegTotalValue++;
-				DispatcherHelper.esu(System.Windows.Application.Current.Dispatcher, new Action(this.iio));
+				DispatcherHelper.BeginInvoke(System.Windows.Application.Current.Dispatcher, new Action(this.iio));
 			}
 			catch (Exception ex)
 			{

@@ -497,7 +497,7 @@ namespace App.Dashboard
         {
             this.progressTimer.Stop();
             AppLogger.ScanInProgress = false;
-            ControlExtensions.EnableMenu(true);
+            ControlExtensions.SetMenuEnabled(true);
         }
 
         /// <summary>

@@ -159,7 +159,7 @@ namespace App.Dashboard
                 // Any parameter that is not a Window is ignored, so the dialog stays open.
                 if (param is Window)
                 {
-                    DispatcherHelper.est(Application.Current.Dispatcher, () =>
+                    DispatcherHelper.Invoke(Application.Current.Dispatcher, () =>
                     {
                         Window remTrayWnd = (Window)param;
                         remTrayWnd.Close();
@@ -181,7 +181,7 @@ namespace App.Dashboard
                 {
                     // The close is sent to the UI dispatcher so the window is always closed on its
                     // owning thread.
-                    DispatcherHelper.est(Application.Current.Dispatcher, () =>
+                    DispatcherHelper.Invoke(Application.Current.Dispatcher, () =>
                     {
                         Window remTrayWnd = (Window)param;
                         remTrayWnd.Close();
@@ -224,7 +224,7 @@ namespace App.Dashboard
 
                 if (param is Window)
                 {
-                    DispatcherHelper.est(Application.Current.Dispatcher, () =>
+                    DispatcherHelper.Invoke(Application.Current.Dispatcher, () =>
                     {
                         Window remTrayWnd = (Window)param;
                         remTrayWnd.Close();

@@ -183,7 +183,7 @@ namespace App.Dashboard
             {
                 IsShowUpgradeNow = false;
                 bool isFixAllIssues = false;
-                DispatcherHelper.DispatchInvoker(Application.Current.Dispatcher, () => { oOverviewModel = OverviewModelLoader.GetOverviewModel(out isFixAllIssues); });
+                DispatcherHelper.Invoke(Application.Current.Dispatcher, () => { oOverviewModel = OverviewModelLoader.GetOverviewModel(out isFixAllIssues); });
                 cLastScanSettings obj = null;
                 base.Execute_DashRiskGraph(obj);
                 this.IsFullPCScan = false;

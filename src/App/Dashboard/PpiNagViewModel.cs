@@ -389,7 +389,7 @@ namespace App.Dashboard
             {
                 AppContext.ecmStatusType = cEnumsAll.NagSource.From_CenterPPINag;
                 ControlExtensions.CloseWindow(((FrameworkElement)ControlExtensions.GetView(this)).Name);
-                ControlExtensions.ShowStatus();
+                ControlExtensions.ActivateMainWindow();
                 if (IsOnlyWebSecCount == true)
                 {
                     Application.Current.Dispatcher.DoInvokeAction(delegate

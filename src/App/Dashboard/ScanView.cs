@@ -425,7 +425,7 @@ namespace App.Dashboard
 			{
 				LabelContext context = new LabelContext();
 				context.isCancelled = false;
-				DispatcherHelper.est(((System.Windows.Threading.DispatcherObject)System.Windows.Application.Current).Dispatcher, new Action(context.hon));
+				DispatcherHelper.Invoke(((System.Windows.Threading.DispatcherObject)System.Windows.Application.Current).Dispatcher, new Action(context.hon));
 				if (!context.isCancelled)
 				{
 					context.label = new System.Windows.Controls.Label();

@@ -13,8 +13,8 @@ namespace App.Dashboard
 			try
 			{
 				InitializeComponent();
-				this.Width = DpiHelper.fxv(this.Width);
-				this.Height = DpiHelper.fxv(this.Height);
+				this.Width = DpiHelper.Scale(this.Width);
+				this.Height = DpiHelper.Scale(this.Height);
 				// The storyboard starts on Loaded, so From and To must be set here, after Width
 				// has been scaled for DPI.
 				slideAnimation.From = new double?(PurchaseLauncher.dim(Width));

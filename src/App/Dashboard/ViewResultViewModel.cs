@@ -727,7 +727,7 @@ namespace App.Dashboard
                         // RefreshResultData goes through the dispatcher and rebuilds the header
                         // counts from AppContext.fdb.ktt(), after SaveLastScanResults has been
                         // called.
-                        DispatcherHelper.est(dispatcher, refreshAction);
+                        DispatcherHelper.Invoke(dispatcher, refreshAction);
                         if (exclusionApplied != null) {
                             // Raised with a null sender and null args, so handlers must not depend
                             // on either.
@@ -945,7 +945,7 @@ namespace App.Dashboard
                 }
                 // Clearing goes through the dispatcher because lstResult is owned by the UI thread
                 // and this method runs on the worker.
-                DispatcherHelper.est(dispatcher, clearAction);
+                DispatcherHelper.Invoke(dispatcher, clearAction);
                 // Security results arrive sorted by threat level. Disk results keep the order they
                 // came in.
                 foreach (ScanResult scanResult in SortResultByThreatLevel(scanResults)) {
@@ -1016,7 +1016,7 @@ namespace App.Dashboard
                 if (clearAction == null) {
                     clearAction = new Action(this.ClearDiskResults);
                 }
-                DispatcherHelper.est(dispatcher, clearAction);
+                DispatcherHelper.Invoke(dispatcher, clearAction);
                 foreach (ScanResult scanResult in scanResults) {
                     var itemContext = new DiskItemContext();
                     itemContext.scanResult = scanResult;
@@ -1136,7 +1136,7 @@ namespace App.Dashboard
                     if (loadAction == null) {
                         loadAction = new Action(listContext.LoadScanResults);
                     }
-                    DispatcherHelper.est(dispatcher, loadAction);
+                    DispatcherHelper.Invoke(dispatcher, loadAction);
                 }
                 // For each browser, the first scan result with its Web_Addon subcategory is shown.
                 // Only when none exists is an entry built from whether analyzer.llp() lists an
@@ -1466,7 +1466,7 @@ namespace App.Dashboard
                 if (showWaitAction == null) {
                     showWaitAction = new Action(BrowserExtensionContext.ShowWaitMessage);
                 }
-                DispatcherHelper.est(dispatcher, showWaitAction);
+                DispatcherHelper.Invoke(dispatcher, showWaitAction);
                 Task installTask = Task.Factory.StartNew(new Action(state.hgb));
                 if (waitContinuation == null) {
                     waitContinuation = new Action<Task>(BrowserExtensionContext.WaitAfterInstall);

@@ -23,7 +23,7 @@ namespace App.Dashboard
         internal static void RefreshBrowserExtension(MainWindowViewModel viewModel, eBrowserType browserType, cWebItem webItem)
         {
             webItem.Status = viewModel.ScanDataContext.WebScan.ApplyExtensionStatus(browserType, webItem.Status, false);
-            DispatcherHelper.est(Application.Current.Dispatcher, new Action(() => viewModel.ift(false, LocalizedStrings.GetLocalizedString("IDS_WAIT_FOR_ISSUES"))));
+            DispatcherHelper.Invoke(Application.Current.Dispatcher, new Action(() => viewModel.ift(false, LocalizedStrings.GetLocalizedString("IDS_WAIT_FOR_ISSUES"))));
         }
 
         private sealed partial class GoToKeyContext

@@ -552,7 +552,7 @@ namespace App.Dashboard
 
                         mainViewModel.SaveLastScanResults(true, true, false);
                         // The summary is recomputed on the UI thread after the results are saved.
-                        DispatcherHelper.est(Application.Current.Dispatcher, new Action(() => { this.UpdateResultData(); }));
+                        DispatcherHelper.Invoke(Application.Current.Dispatcher, new Action(() => { this.UpdateResultData(); }));
 
                         // Raised last, once the list and the saved results have been updated.
                         if (exclusionHandler != null)
@@ -854,7 +854,7 @@ namespace App.Dashboard
             {
                 // While loading, lstResult is changed only through the dispatcher, never directly
                 // from the worker thread.
-                DispatcherHelper.est(Application.Current.Dispatcher, new Action(() => { lstResult.Clear(); }));
+                DispatcherHelper.Invoke(Application.Current.Dispatcher, new Action(() => { lstResult.Clear(); }));
 
                 // Only results with a security payload are loaded, one row per malware id. For
                 // example, four results sharing nMalwareId 12 and one with 30 make two groups, of
@@ -943,7 +943,7 @@ namespace App.Dashboard
         {
             try
             {
-                DispatcherHelper.est(Application.Current.Dispatcher, new Action(() => { lstResult.Clear(); }));
+                DispatcherHelper.Invoke(Application.Current.Dispatcher, new Action(() => { lstResult.Clear(); }));
 
                 // Only results without a security payload are loaded, one row per SubCategory.
                 // DetectedItemCount is the number of results in that subcategory, so five results
@@ -1072,7 +1072,7 @@ namespace App.Dashboard
                 // also runs after a cancelled loop, over the rows added so far. For example,
                 // counts 2, 7, 4 become 7, 4, 2, and ties keep their arrival order because
                 // OrderByDescending is stable.
-                DispatcherHelper.est(Application.Current.Dispatcher, new Action(() => { lstResult = new ObservableCollection<CleanOptions>(lstResult.OrderByDescending(i => i.DetectedItemCount)); }));
+                DispatcherHelper.Invoke(Application.Current.Dispatcher, new Action(() => { lstResult = new ObservableCollection<CleanOptions>(lstResult.OrderByDescending(i => i.DetectedItemCount)); }));
             }
             catch (Exception ex)
             {
@@ -1084,7 +1084,7 @@ namespace App.Dashboard
         {
             try
             {
-                DispatcherHelper.est(Application.Current.Dispatcher, new Action(() => { lstResult.Clear(); }));
+                DispatcherHelper.Invoke(Application.Current.Dispatcher, new Action(() => { lstResult.Clear(); }));
 
                 // All results are grouped by SubCategory, with or without a security payload.
                 foreach (var scanResultItem in scanResult.GroupBy(result => result.SubCategory))
@@ -1289,7 +1289,7 @@ namespace App.Dashboard
 
                 // Same ordering as the system speedup list: the collection is replaced on the UI
                 // thread, highest DetectedItemCount first.
-                DispatcherHelper.est(Application.Current.Dispatcher, new Action(() => { lstResult = new ObservableCollection<CleanOptions>(lstResult.OrderByDescending(i => i.DetectedItemCount)); }));
+                DispatcherHelper.Invoke(Application.Current.Dispatcher, new Action(() => { lstResult = new ObservableCollection<CleanOptions>(lstResult.OrderByDescending(i => i.DetectedItemCount)); }));
             }
             catch (Exception ex)
             {
@@ -1312,7 +1312,7 @@ namespace App.Dashboard
                 // A null list is replaced by the main window's ScanDataContext.Data, read through
                 // the dispatcher.
                 if (scanResult == null)
-                    DispatcherHelper.est(Application.Current.Dispatcher, new Action(() => { scanResult = ((MainWindowViewModel)MainApplication.StartupWindow.DataContext).ScanDataContext.Data; }));
+                    DispatcherHelper.Invoke(Application.Current.Dispatcher, new Action(() => { scanResult = ((MainWindowViewModel)MainApplication.StartupWindow.DataContext).ScanDataContext.Data; }));
 
                 if (scanResult != null)
                 {
@@ -1485,7 +1485,7 @@ namespace App.Dashboard
                 task.owner = this;
                 task.webItem = webItem;
 
-                DispatcherHelper.est(Application.Current.Dispatcher, new Action(() =>
+                DispatcherHelper.Invoke(Application.Current.Dispatcher, new Action(() =>
                 {
                     ((MainWindowViewModel)MainApplication.StartupWindow.DataContext).ift(true, LocalizedStrings.GetLocalizedString("IDS_WAIT_FOR_ISSUES"));
                 }));

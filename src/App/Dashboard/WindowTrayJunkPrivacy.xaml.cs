@@ -20,8 +20,8 @@ namespace App.Dashboard
                 InitializeComponent();
                 // The XAML size is DPI-scaled first, because the slide animation endpoints are
                 // computed from the scaled Width.
-                Width = DpiHelper.ScaleValue(Width);
-                Height = DpiHelper.ScaleValue(Height);
+                Width = DpiHelper.Scale(Width);
+                Height = DpiHelper.Scale(Height);
                 slideAnimation.From = NotificationService.SecuritySizeInAnimation(Width);
                 slideAnimation.To = NotificationService.SecuritySizeOutAnimation(Width);
                 Loaded += MainWindow_Loaded;

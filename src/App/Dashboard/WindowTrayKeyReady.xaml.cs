@@ -11,8 +11,8 @@ namespace App.Dashboard
 			try
 			{
 				this.InitializeComponent();
-				base.Width = DpiHelper.fxv(base.Width);
-				base.Height = DpiHelper.fxv(base.Height);
+				base.Width = DpiHelper.Scale(base.Width);
+				base.Height = DpiHelper.Scale(base.Height);
 				// The slide runs on Left, from one screen-derived x to another, using the width
 				// after DPI scaling. The scaling must happen first or the offsets will not match
 				// the window's real size.

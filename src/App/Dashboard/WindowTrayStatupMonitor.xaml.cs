@@ -11,8 +11,8 @@ namespace App.Dashboard
             try
             {
                 InitializeComponent();
-                this.Width = DpiHelper.DrawLogicalSmall(this.Width);
-                this.Height = DpiHelper.DrawLogicalSmall(this.Height);
+                this.Width = DpiHelper.Scale(this.Width);
+                this.Height = DpiHelper.Scale(this.Height);
                 this.trayAnimation.From = NotificationService.GetResolutionWidth(this.Width);
                 this.trayAnimation.To = NotificationService.GetResolutionWidthToleft(this.Width);
                 this.Loaded += new RoutedEventHandler(MainWindow_Loaded);

@@ -22,8 +22,8 @@ namespace App.Dashboard
 
                 // The fixed XAML size is scaled for the display DPI before the slide animation and
                 // position are computed from it.
-                this.Width = DpiHelper.fxv(this.Width);
-                this.Height = DpiHelper.fxv(this.Height);
+                this.Width = DpiHelper.Scale(this.Width);
+                this.Height = DpiHelper.Scale(this.Height);
 
                 // The slide-in start and end positions depend on the width, so they must be set
                 // after the DPI scaling above.

@@ -43,14 +43,9 @@ namespace App.Dashboard
         /// <summary>
         /// Brings the main window to the front (before a message, after a nag closes).
         /// </summary>
-        public static void dtp()
+        public static void ActivateMainWindow()
         {
             ActivateWindow(Main.Name, true);
-        }
-
-        public static void ShowStatus()
-        {
-            dtp();
         }
 
         /// <summary>
@@ -64,16 +59,6 @@ namespace App.Dashboard
         public static void SetMenuEnabled(bool enabled)
         {
             OnUi(() => Main.MenuPanel.IsEnabled = enabled);
-        }
-
-        public static void EnableMenu(bool enabled)
-        {
-            SetMenuEnabled(enabled);
-        }
-
-        public static void dto(bool enabled)
-        {
-            SetMenuEnabled(enabled);
         }
 
         public static void SetTitleEnabled(bool enabled)
@@ -90,7 +75,7 @@ namespace App.Dashboard
             SetTitleEnabled(enabled);
         }
 
-        public static void dtm(UIElement element, bool enabled)
+        public static void SetControlEnabled(UIElement element, bool enabled)
         {
             if (element != null)
             {

@@ -4,8 +4,8 @@ namespace App.Dashboard
     using System.Windows.Threading;
 
     /// <summary>
-    /// Runs work on a dispatcher's thread: Invoke waits for it (est, DispatchInvoker and the
-    /// DoInvokeAction extension are the same), BeginInvoke queues it (esu is the same).
+    /// Runs work on a dispatcher's thread: Invoke waits for it (the DoInvokeAction extension is
+    /// the same), BeginInvoke queues it.
     /// </summary>
     public static class DispatcherHelper
     {
@@ -26,24 +26,9 @@ namespace App.Dashboard
             dispatcher.BeginInvoke(action);
         }
 
-        public static void est(Dispatcher dispatcher, Action action)
-        {
-            Invoke(dispatcher, action);
-        }
-
-        public static void DispatchInvoker(Dispatcher dispatcher, Action action)
-        {
-            Invoke(dispatcher, action);
-        }
-
         public static void DoInvokeAction(this Dispatcher dispatcher, Action action)
         {
             Invoke(dispatcher, action);
-        }
-
-        public static void esu(Dispatcher dispatcher, Action action)
-        {
-            BeginInvoke(dispatcher, action);
         }
     }
 }

@@ -19,11 +19,6 @@ namespace App.Dashboard
             return Show(owner, global::AppContext.GetAppTitle(), text, buttons);
         }
 
-        public static DialogChoice fbz(string title, string text, MessageButtons buttons, object owner)
-        {
-            return Show(title, text, buttons, owner);
-        }
-
         private static DialogChoice Show(Window owner, string title, string text, MessageButtons buttons)
         {
             MessageBoxButton shown = (MessageBoxButton)Enum.Parse(typeof(MessageBoxButton), buttons.ToString());
