@@ -210,8 +210,7 @@ namespace App.Dashboard
 		{
 			try
 			{
-				ElraRo.Base.eSuperSections eSuperSections = wgeSection;
-				switch ( eSuperSections)
+				switch ( wgeSection)
 				{
                     case ElraRo.Base.eSuperSections.Security:
 						ConfigureAnimation(ref securityTransform1, ref securityPathX1, ref securityPathY1, ref securityStoryboard1, 1, wgeSection);
@@ -273,46 +272,46 @@ namespace App.Dashboard
 			context.sender = obj;
 			try
 			{
-				AnimationStep step1 = securitySteps.FirstOrDefault(new Func<AnimationStep, bool>(context.hop));
+				AnimationStep step1 = securitySteps.FirstOrDefault(new Func<AnimationStep, bool>(context.IsCompletedStep));
 				if (step1 != null)
 				{
-					step1.hpa(false);
-					if (((Panel)StageGrid).Children.IndexOf(step1.lov()) > -1)
+					step1.SetInUse(false);
+					if (StageGrid.Children.IndexOf(step1.GetElement()) > -1)
 					{
-						((Panel)StageGrid).Children.Remove(step1.lov());
+						StageGrid.Children.Remove(step1.GetElement());
 					}
 				}
 				else
 				{
-					AnimationStep step2 = diskSteps.FirstOrDefault(new Func<AnimationStep, bool>(context.hoq));
+					AnimationStep step2 = diskSteps.FirstOrDefault(new Func<AnimationStep, bool>(context.IsCompletedStep));
 					if (step2 != null)
 					{
-						step2.hpa(false);
-						if (((Panel)StageGrid).Children.IndexOf(step2.lov()) > -1)
+						step2.SetInUse(false);
+						if (StageGrid.Children.IndexOf(step2.GetElement()) > -1)
 						{
-							((Panel)StageGrid).Children.Remove(step2.lov());
+							StageGrid.Children.Remove(step2.GetElement());
 						}
 					}
 					else
 					{
-						AnimationStep step3 = systemSteps.FirstOrDefault(new Func<AnimationStep, bool>(context.hor));
+						AnimationStep step3 = systemSteps.FirstOrDefault(new Func<AnimationStep, bool>(context.IsCompletedStep));
 						if (step3 != null)
 						{
-							step3.hpa(false);
-							if (((Panel)StageGrid).Children.IndexOf(step3.lov()) > -1)
+							step3.SetInUse(false);
+							if (StageGrid.Children.IndexOf(step3.GetElement()) > -1)
 							{
-								((Panel)StageGrid).Children.Remove(step3.lov());
+								StageGrid.Children.Remove(step3.GetElement());
 							}
 						}
 						else
 						{
-							AnimationStep step4 = webSteps.FirstOrDefault(new Func<AnimationStep, bool>(context.hos));
+							AnimationStep step4 = webSteps.FirstOrDefault(new Func<AnimationStep, bool>(context.IsCompletedStep));
 							if (step4 != null)
 							{
-								step4.hpa(false);
-								if (((Panel)StageGrid).Children.IndexOf(step4.lov()) > -1)
+								step4.SetInUse(false);
+								if (StageGrid.Children.IndexOf(step4.GetElement()) > -1)
 								{
-									((Panel)StageGrid).Children.Remove(step4.lov());
+									StageGrid.Children.Remove(step4.GetElement());
 								}
 							}
 						}
@@ -349,7 +348,7 @@ namespace App.Dashboard
 			context.owner = this;
 			try
 			{
-				System.Collections.Generic.List<System.Windows.FrameworkElement> list = ((Panel)StageGrid).Children.OfType<System.Windows.FrameworkElement>().Where(new Func<System.Windows.FrameworkElement, bool>(context.hov)).ToList();
+				System.Collections.Generic.List<System.Windows.FrameworkElement> list = StageGrid.Children.OfType<System.Windows.FrameworkElement>().Where(new Func<System.Windows.FrameworkElement, bool>(context.IsSectionLabel)).ToList();
 				if (list != null)
 				{
 					list.All(new Func<System.Windows.FrameworkElement, bool>(RemoveFromStage));
@@ -370,7 +369,7 @@ namespace App.Dashboard
 				translateTransform = null;
 				storyBoard = null;
 				string text = "AnimatedTranslateTransformLbl" + i + superSection;
-				object obj = ((System.Windows.FrameworkElement)StageGrid).FindName(text);
+				object obj = StageGrid.FindName(text);
 				if (obj != null)
 				{
 					translateTransform = (obj as TranslateTransform);
@@ -378,7 +377,7 @@ namespace App.Dashboard
 				else
 				{
 					translateTransform = new TranslateTransform();
-					((System.Windows.FrameworkElement)StageGrid).RegisterName(text, translateTransform);
+					StageGrid.RegisterName(text, translateTransform);
 				}
 				X = (base.FindResource(string.Format("daX{0}_{1}", i, superSection)) as DoubleAnimationUsingPath);
 				Y = (base.FindResource(string.Format("daY{0}_{1}", i, superSection)) as DoubleAnimationUsingPath);
@@ -407,11 +406,11 @@ namespace App.Dashboard
 				Storyboard.SetTargetName(Y, text);
 				Storyboard.SetTargetProperty(Y, new System.Windows.PropertyPath(TranslateTransform.YProperty));
 				storyBoard = new Storyboard();
-				((Timeline)storyBoard).Name = "sboard" + i + superSection;
-				((Timeline)storyBoard).Completed -= new System.EventHandler(OnStoryboardCompleted);
-                ((Timeline)storyBoard).Completed += new EventHandler(OnStoryboardCompleted);
-                ((TimelineGroup)storyBoard).Children.Add(X);
-				((TimelineGroup)storyBoard).Children.Add(Y);
+				storyBoard.Name = "sboard" + i + superSection;
+				storyBoard.Completed -= new System.EventHandler(OnStoryboardCompleted);
+                storyBoard.Completed += new EventHandler(OnStoryboardCompleted);
+                storyBoard.Children.Add(X);
+				storyBoard.Children.Add(Y);
 			}
 			catch (System.Exception ex)
 			{
@@ -425,12 +424,12 @@ namespace App.Dashboard
 			{
 				LabelContext context = new LabelContext();
 				context.isCancelled = false;
-				DispatcherHelper.Invoke(((System.Windows.Threading.DispatcherObject)System.Windows.Application.Current).Dispatcher, new Action(context.hon));
+				DispatcherHelper.Invoke(System.Windows.Application.Current.Dispatcher, new Action(context.ReadStopRequested));
 				if (!context.isCancelled)
 				{
 					context.label = new System.Windows.Controls.Label();
 					string text = Regex.Replace(sectionLabelContent.ToString(), "[^0-9A-Za-z .]", ".");
-					((System.Windows.FrameworkElement)context.label).Name = "myLabel" + superSec.ToString() + text.Replace(' ', '_').Replace('.', '_');
+					context.label.Name = "myLabel" + superSec.ToString() + text.Replace(' ', '_').Replace('.', '_');
 					TranslateTransform translateTransform = null;
 					context.storyboard = null;
 					if (!TryGetSectionTarget(ref translateTransform, ref context.storyboard, context.label, superSec))
@@ -440,12 +439,12 @@ namespace App.Dashboard
 					{
 						context.label.Content = string.Empty;
 						context.label.Content = sectionLabelContent;
-						((System.Windows.FrameworkElement)context.label).HorizontalAlignment =  HorizontalAlignment.Left;
-						((System.Windows.Controls.Control)context.label).Foreground = new BrushConverter().ConvertFrom("#FB7000") as SolidColorBrush;
-						((System.Windows.Controls.Control)context.label).FontWeight = FontWeights.Bold;
-						((System.Windows.UIElement)context.label).RenderTransform = translateTransform;
-						((Panel)StageGrid).Children.Add(context.label);
-						((System.Windows.FrameworkElement)context.label).Loaded += new RoutedEventHandler(context.hon);
+						context.label.HorizontalAlignment =  HorizontalAlignment.Left;
+						context.label.Foreground = new BrushConverter().ConvertFrom("#FB7000") as SolidColorBrush;
+						context.label.FontWeight = FontWeights.Bold;
+						context.label.RenderTransform = translateTransform;
+						StageGrid.Children.Add(context.label);
+						context.label.Loaded += new RoutedEventHandler(context.OnLabelLoaded);
 					}
 				}
 			}
@@ -455,33 +454,32 @@ namespace App.Dashboard
 			}
 		}
 
-		public bool TryGetSectionTarget(ref TranslateTransform translateTransform, ref Storyboard storyboard, System.Windows.UIElement mamu, ElraRo.Base.eSuperSections superSec)
+		public bool TryGetSectionTarget(ref TranslateTransform translateTransform, ref Storyboard storyboard, System.Windows.UIElement element, ElraRo.Base.eSuperSections superSec)
 		{
 			bool result = false;
 			try
 			{
 				AnimationStep step = null;
-				ElraRo.Base.eSuperSections eSuperSections = superSec;
-				switch ( eSuperSections)
+				switch ( superSec)
 				{
                     case ElraRo.Base.eSuperSections.Security:
-                        step = securitySteps.FirstOrDefault(x => !x.lot());
+                        step = securitySteps.FirstOrDefault(x => !x.IsInUse());
                         break;
                     case ElraRo.Base.eSuperSections.DiskSpeedup:
-                        step = diskSteps.FirstOrDefault(x => !x.lot());
+                        step = diskSteps.FirstOrDefault(x => !x.IsInUse());
                         break;
                     case ElraRo.Base.eSuperSections.SystemSpeedup:
-                        step = systemSteps.FirstOrDefault(x => !x.lot());
+                        step = systemSteps.FirstOrDefault(x => !x.IsInUse());
                         break;
                     case ElraRo.Base.eSuperSections.WebProtection:
-                        step = webSteps.FirstOrDefault(x => !x.lot());
+                        step = webSteps.FirstOrDefault(x => !x.IsInUse());
                         break;
                     case ElraRo.Base.eSuperSections.None:
                     break;
 				}
 				if (step != null)
 				{
-					switch ( step.hpa())
+					switch ( step.GetSlotNumber())
 					{
 						case 1:
 							switch ( superSec)
@@ -580,9 +578,9 @@ namespace App.Dashboard
 							storyboard = securityStoryboard1;
 							break;
 					}
-					step.hpa(true);
-					step.hpa(((Timeline)storyboard).Name);
-					step.hpa(mamu);
+					step.SetInUse(true);
+					step.SetStoryboardName(((Timeline)storyboard).Name);
+					step.SetElement(element);
 					result = true;
 					return result;
 				}
@@ -675,11 +673,11 @@ namespace App.Dashboard
 			_contentLoaded = true;
 		}
 
-		private bool RemoveFromStage(System.Windows.FrameworkElement mamu)
+		private bool RemoveFromStage(System.Windows.FrameworkElement element)
 		{
-			if (((Panel)StageGrid).Children.IndexOf(mamu) > -1)
+			if (StageGrid.Children.IndexOf(element) > -1)
 			{
-				((Panel)StageGrid).Children.Remove(mamu);
+				StageGrid.Children.Remove(element);
 			}
 			return true;
 		}
@@ -695,7 +693,7 @@ namespace App.Dashboard
 			/// <summary>
 			/// No new label once the scan is stopped.
 			/// </summary>
-			public void hon()
+			public void ReadStopRequested()
 			{
 				isCancelled = AppContext.StopRequested;
 			}
@@ -703,7 +701,7 @@ namespace App.Dashboard
 			/// <summary>
 			/// The label is on the stage: its slot's path animation starts.
 			/// </summary>
-			public void hon(object sender, RoutedEventArgs e)
+			public void OnLabelLoaded(object sender, RoutedEventArgs e)
 			{
 				storyboard.Begin(label);
 			}
@@ -716,24 +714,9 @@ namespace App.Dashboard
 			/// <summary>
 			/// The step whose storyboard has just completed.
 			/// </summary>
-			public bool hop(AnimationStep step)
+			public bool IsCompletedStep(AnimationStep step)
 			{
-				return step.lot() && step.StoryboardName == ((Clock)sender).Timeline.Name;
-			}
-
-			public bool hoq(AnimationStep step)
-			{
-				return hop(step);
-			}
-
-			public bool hor(AnimationStep step)
-			{
-				return hop(step);
-			}
-
-			public bool hos(AnimationStep step)
-			{
-				return hop(step);
+				return step.IsInUse() && step.StoryboardName == ((Clock)sender).Timeline.Name;
 			}
 		}
 
@@ -746,7 +729,7 @@ namespace App.Dashboard
 			/// <summary>
 			/// A section label on the stage (all of them when no name is given).
 			/// </summary>
-			public bool hov(System.Windows.FrameworkElement element)
+			public bool IsSectionLabel(System.Windows.FrameworkElement element)
 			{
 				return element is System.Windows.Controls.Label && (elementName == null || element.Name == elementName);
 			}
@@ -764,43 +747,43 @@ namespace App.Dashboard
 
 			public AnimationStep(int slot, bool inUse)
 			{
-				hpa(slot);
-				hpa(inUse);
+				SetSlotNumber(slot);
+				SetInUse(inUse);
 			}
 
 			public string StoryboardName { get { return storyboardName; } }
 
-			public int hpa()
+			public int GetSlotNumber()
 			{
 				return slotNumber;
 			}
 
-			public void hpa(int slot)
+			public void SetSlotNumber(int slot)
 			{
 				slotNumber = slot;
 			}
 
-			public void hpa(bool inUse)
+			public void SetInUse(bool inUse)
 			{
 				isInUse = inUse;
 			}
 
-			public void hpa(string name)
+			public void SetStoryboardName(string name)
 			{
 				storyboardName = name;
 			}
 
-			public void hpa(UIElement mamu)
+			public void SetElement(UIElement element)
 			{
-				element = mamu;
+				this.element = element;
 			}
 
-			public bool lot()
+			public bool IsInUse()
 			{
 				return isInUse;
 			}
 
-			public UIElement lov()
+			public UIElement GetElement()
 			{
 				return element;
 			}
