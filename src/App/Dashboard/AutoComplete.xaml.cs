@@ -379,8 +379,8 @@ namespace App.Dashboard
 		{
 			SelectedTextEventArgs selectedTextEventArgs = new SelectedTextEventArgs(this.SelectedContent);
 			base.ItemsSource = this.AutoCompleteItems;
-			base.Text = selectedTextEventArgs.imy();
-			this.EditableTextBox().CaretIndex = selectedTextEventArgs.imy().Length;
+			base.Text = selectedTextEventArgs.GetText();
+			this.EditableTextBox().CaretIndex = selectedTextEventArgs.GetText().Length;
 		}
 
 		/// <summary>
@@ -390,10 +390,10 @@ namespace App.Dashboard
 		private void ShowMatchingSuggestions()
 		{
 			SelectedTextEventArgs selectedTextEventArgs = new SelectedTextEventArgs(base.Text);
-			this.SelectedContent = selectedTextEventArgs.imy();
+			this.SelectedContent = selectedTextEventArgs.GetText();
 			base.ItemsSource = this.AutoCompleteItems;
-			base.Text = selectedTextEventArgs.imy();
-			this.EditableTextBox().CaretIndex = selectedTextEventArgs.imy().Length;
+			base.Text = selectedTextEventArgs.GetText();
+			this.EditableTextBox().CaretIndex = selectedTextEventArgs.GetText().Length;
 			if (!base.IsDropDownOpen)
 			{
 				base.IsDropDownOpen = true;
@@ -431,7 +431,7 @@ namespace App.Dashboard
 				this.text = text;
 			}
 
-			public string imy()
+			public string GetText()
 			{
 				return this.text;
 			}
