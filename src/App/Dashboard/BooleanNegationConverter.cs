@@ -7,7 +7,7 @@ namespace App.Dashboard
     public sealed class BooleanNegationConverter : MarkupExtension, IValueConverter
     {
         public BooleanNegationConverter() { }
-        public override object ProvideValue(IServiceProvider service_provider) => this;
+        public override object ProvideValue(IServiceProvider serviceProvider) => this;
         /// <summary>
         /// Non-bool input, including null, is returned unchanged.
         /// </summary>

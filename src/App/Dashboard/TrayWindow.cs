@@ -59,14 +59,14 @@ namespace App.Dashboard
 		/// </summary>
 		private static IntPtr WndProc(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref Boolean handled)
 		{
-			int num;
+			int command;
 			switch (msg)
 			{
 				case 0x112://0x112==WM_SYSCOMMAND       
 					// The low four bits of the SC_ value are used by the system, so they are
 					// masked off before comparing with SC_CLOSE.
-					num = GetLowWord(wParam.ToInt32()) & 0xFFF0;
-					if (num == 0xF060)//0xF060==SC_CLOSE强行关闭  按下窗口关闭按钮
+					command = GetLowWord(wParam.ToInt32()) & 0xFFF0;
+					if (command == 0xF060)//0xF060==SC_CLOSE强行关闭  按下窗口关闭按钮
 					{
 						// Marking the message handled stops default processing, so the close
 						// button and Alt+F4 never close the window.

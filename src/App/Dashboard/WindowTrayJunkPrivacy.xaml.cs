@@ -57,9 +57,9 @@ namespace App.Dashboard
         {
             try
             {
-                IntPtr lhWnd = new WindowInteropHelper(this).Handle;
+                IntPtr handle = new WindowInteropHelper(this).Handle;
                 // The hook needs an HWND, which exists only from SourceInitialized onwards.
-                HwndSource.FromHwnd(lhWnd).AddHook(WindowProc);
+                HwndSource.FromHwnd(handle).AddHook(WindowProc);
             }
             catch (Exception ex)
             {
@@ -70,9 +70,9 @@ namespace App.Dashboard
         /// <summary>
         /// Keeps the low 16 bits. Example: 0x1F100 gives 0xF100.
         /// </summary>
-        public static int GetLowWord(int itmpnumber1)
+        public static int GetLowWord(int value)
         {
-            return itmpnumber1 & 0xffff;
+            return value & 0xffff;
         }
 
         private static IntPtr WindowProc(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
@@ -84,9 +84,9 @@ namespace App.Dashboard
                     // The low four bits of a system-command code are masked off before comparing.
                     // Setting handled for SC_KEYMENU stops Alt from opening the window's system
                     // menu.
-                    int lthwndVal = GetLowWord(wParam.ToInt32()) & 0xFFF0;
+                    int command = GetLowWord(wParam.ToInt32()) & 0xFFF0;
 
-                    handled = lthwndVal == SC_KEYMENU;
+                    handled = command == SC_KEYMENU;
                 }
 
             }

@@ -52,20 +52,19 @@ namespace App.Dashboard
 		}
 
 		/// <summary>
-		/// Handles WM_SYSCOMMAND (274). When the command masked with 0xFFF0 is SC_MOVE (61696),
-		/// marking it handled stops the user from dragging the window. All other messages pass
-		/// through.
+		/// Handles WM_SYSCOMMAND (274). When the command masked with 0xFFF0 is SC_KEYMENU (61696),
+		/// marking it handled stops Alt or F10 from opening the window's system menu. All other
+		/// messages pass through.
 		/// </summary>
 		private static IntPtr WndProc(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
 		{
-			int num;
-			int num2 = msg;
-			if (num2 == 274)
+			int command;
+			if (msg == 274)
 			{
 				// The low four bits of a system command are used by Windows itself, so they must
 				// be masked off before comparing.
-				num = (TrayKeyReadyWindow.GetLowWord(wParam.ToInt32()) & 65520);
-				handled = (num == 61696);
+				command = (TrayKeyReadyWindow.GetLowWord(wParam.ToInt32()) & 65520);
+				handled = (command == 61696);
 			}
 			return IntPtr.Zero;
 		}

@@ -16,14 +16,14 @@ namespace FENRIREL.Views.Controls {
       // Removing before adding keeps one handler pair when the command changes. RemoveHandler
       // matches by target method, so the new delegate instances remove the earlier ones.
       if (args.OldValue != null) {
-        uiElement.RemoveHandler(UIElement.MouseLeaveEvent, new RoutedEventHandler(HandleMouseOver));
+        uiElement.RemoveHandler(UIElement.MouseLeaveEvent, new RoutedEventHandler(OnMouseLeaveHandler));
         uiElement.RemoveHandler(UIElement.MouseEnterEvent, new RoutedEventHandler(OnMouseEnterHandler));
       }
 
       if (args.NewValue != null) {
         // Enter and leave both run the same command, with the routed event args as parameter. The
         // command must check RoutedEvent to tell them apart.
-        uiElement.AddHandler(UIElement.MouseLeaveEvent, new RoutedEventHandler(HandleMouseOver));
+        uiElement.AddHandler(UIElement.MouseLeaveEvent, new RoutedEventHandler(OnMouseLeaveHandler));
         uiElement.AddHandler(UIElement.MouseEnterEvent, new RoutedEventHandler(OnMouseEnterHandler));
       }
     }
@@ -50,7 +50,7 @@ namespace FENRIREL.Views.Controls {
       OnMouseEnterHandler(sender, (object) eventArgs);
     }
 
-    static void HandleMouseOver(object sender, RoutedEventArgs eventArgs) {
+    static void OnMouseLeaveHandler(object sender, RoutedEventArgs eventArgs) {
       OnMouseEnterHandler(sender, (object) eventArgs);
     }
 
