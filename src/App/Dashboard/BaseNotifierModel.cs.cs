@@ -561,7 +561,7 @@ namespace App.Dashboard
             if(userControl != null)
             {
               this.State = NagState.Closed;
-              DialogHelper.Navigate(userControl, true, DialogAction.InstallationView, null, false);
+              DialogHelper.ShowSlider(userControl, true, DialogAction.InstallationView, null, false);
               this.IsVisisbleClose = false;
             }
           }
@@ -594,7 +594,7 @@ namespace App.Dashboard
             if(userControl != null)
             {
               this.State = NagState.Closed;
-              DialogHelper.Navigate(userControl, true, DialogAction.CloseApplication, null, false);
+              DialogHelper.ShowSlider(userControl, true, DialogAction.CloseApplication, null, false);
               if(Convert.ToBoolean(AppLogger.GetSetting<int>("closeonexit", 0)))
               {
                 // Shutdown is queued on the dispatcher, so the IsVisisbleClose line below still

@@ -91,14 +91,6 @@ namespace App.Dashboard
             }
         }
 
-        /// <summary>
-        /// The notifier pages' name for ShowSlider.
-        /// </summary>
-        public static void Navigate(UserControl control, bool close, DialogAction action, object param, bool animate)
-        {
-            ShowSlider(control, close, action, param, animate);
-        }
-
         private static void Slide(UIElement control, double from, double to, EventHandler done)
         {
             TranslateTransform transform = new TranslateTransform(0, from);
