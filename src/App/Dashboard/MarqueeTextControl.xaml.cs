@@ -29,7 +29,7 @@ namespace App.Dashboard
 		/// any control.
 		/// </summary>
 		private static List<string> cachedItems = new List<string>();
-		public static DependencyProperty AntimatedItemListProperty =  DependencyProperty.Register("AntimatedItemList", typeof(List<string>), typeof(MarqueeTextControl), (PropertyMetadata) new UIPropertyMetadata((object) null, new PropertyChangedCallback(OnAntimatedItemListChanged)));
+		public static DependencyProperty AnimatedItemListProperty =  DependencyProperty.Register("AnimatedItemList", typeof(List<string>), typeof(MarqueeTextControl), (PropertyMetadata) new UIPropertyMetadata((object) null, new PropertyChangedCallback(OnAnimatedItemListChanged)));
 
 		public MarqueeTextControl()
 		{
@@ -216,29 +216,29 @@ namespace App.Dashboard
 		{
 			this.animationDuration = num;
 		}
-		public List<string> AntimatedItemList
+		public List<string> AnimatedItemList
 		{
 			get
 			{
-				return (List<string>)base.GetValue(MarqueeTextControl.AntimatedItemListProperty);
+				return (List<string>)base.GetValue(MarqueeTextControl.AnimatedItemListProperty);
 			}
 			set
 			{
-				base.SetValue(MarqueeTextControl.AntimatedItemListProperty, value);
+				base.SetValue(MarqueeTextControl.AnimatedItemListProperty, value);
 			}
 		}
-		private static void OnAntimatedItemListChanged(DependencyObject dependencyObject, DependencyPropertyChangedEventArgs eventArgs)
+		private static void OnAnimatedItemListChanged(DependencyObject dependencyObject, DependencyPropertyChangedEventArgs eventArgs)
 		{
 			MarqueeTextControl control = null;
 			try
 			{
 				control = (MarqueeTextControl)dependencyObject;
 				// A null or empty list leaves the current text and animation as they are.
-				if(control.AntimatedItemList != null && control.AntimatedItemList.Count > 0)
+				if(control.AnimatedItemList != null && control.AnimatedItemList.Count > 0)
 				{
-					MarqueeTextControl.cachedItems = new List<string>(control.AntimatedItemList);
+					MarqueeTextControl.cachedItems = new List<string>(control.AnimatedItemList);
 					control.MarqueeText.Inlines.Clear();
-					control.MarqueeText.Inlines.Add(string.Join("\n", control.AntimatedItemList.ToArray()));
+					control.MarqueeText.Inlines.Add(string.Join("\n", control.AnimatedItemList.ToArray()));
 					// Lays the new text out so its size is measured, then restarts the animation
 					// for it by reusing the Loaded handler with null arguments.
 					control.UpdateLayout();
