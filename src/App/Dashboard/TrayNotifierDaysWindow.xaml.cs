@@ -7,7 +7,7 @@ using ElraRo.Base;
 namespace App.Dashboard
 {
     /// <summary>
-    /// Interaction logic for windowtraynotifierdays.xaml
+    /// Interaction logic for TrayNotifierDaysWindow.xaml
     /// </summary>
     public sealed partial class TrayNotifierDaysWindow : Window
     {
