@@ -24,33 +24,33 @@ namespace HtmlToXamlConvert
             new UIPropertyMetadata("", OnHtmlTextChanged));
 
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "1", Justification = "/")]
-        public static string GetHtmlText(System.Windows.Controls.TextBlock wb)
+        public static string GetHtmlText(System.Windows.Controls.TextBlock textBlock)
         {
-            return wb.GetValue(HtmlTextProperty) as string;
+            return textBlock.GetValue(HtmlTextProperty) as string;
         }
 
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "1", Justification = "/")]
-        public static void SetHtmlText(System.Windows.Controls.TextBlock wb, string html)
+        public static void SetHtmlText(System.Windows.Controls.TextBlock textBlock, string html)
         {
-            wb.SetValue(HtmlTextProperty, html);
+            textBlock.SetValue(HtmlTextProperty, html);
         }
 
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "1", Justification = "/")]
-        public static string GetHtmlColor(System.Windows.Controls.TextBlock wb)
+        public static string GetHtmlColor(System.Windows.Controls.TextBlock textBlock)
         {
-            return wb.GetValue(HtmlColorProperty) as string;
+            return textBlock.GetValue(HtmlColorProperty) as string;
         }
 
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "1", Justification = "/")]
-        public static void SetHtmlColor(System.Windows.Controls.TextBlock wb, string html)
+        public static void SetHtmlColor(System.Windows.Controls.TextBlock textBlock, string html)
         {
-            wb.SetValue(HtmlColorProperty, html);
+            textBlock.SetValue(HtmlColorProperty, html);
         }
 
         private static void OnHtmlColorChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            System.Windows.Controls.TextBlock wb = d as System.Windows.Controls.TextBlock;
-            if (wb == null)
+            System.Windows.Controls.TextBlock textBlock = d as System.Windows.Controls.TextBlock;
+            if (textBlock == null)
             {
                 return;
             }
@@ -65,8 +65,8 @@ namespace HtmlToXamlConvert
         {
             try
             {
-                System.Windows.Controls.TextBlock wb = d as System.Windows.Controls.TextBlock;
-                if (wb == null)
+                System.Windows.Controls.TextBlock textBlock = d as System.Windows.Controls.TextBlock;
+                if (textBlock == null)
                 {
                     return;
                 }
@@ -76,7 +76,7 @@ namespace HtmlToXamlConvert
                     string html = e.NewValue as string;
 
                     // replace a given color signal with actual value!
-                    string col = Convert.ToString(wb.Tag);
+                    string col = Convert.ToString(textBlock.Tag);
                     // The control's Tag takes precedence over the shared default; when both are
                     // empty, "[value]" stays in the markup as written.
                     if (!String.IsNullOrEmpty(col))
@@ -115,10 +115,10 @@ namespace HtmlToXamlConvert
                     Inline[] dest = new Inline[inlines.Count];
                     inlines.CopyTo(dest, 0);
 
-                    wb.Inlines.Clear();
+                    textBlock.Inlines.Clear();
                     foreach (Inline inline in dest)
                     {
-                        wb.Inlines.Add(inline);
+                        textBlock.Inlines.Add(inline);
                     }
                 }
             }
