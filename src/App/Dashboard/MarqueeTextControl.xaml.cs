@@ -212,9 +212,9 @@ namespace App.Dashboard
 		{
 			return this.animationDuration;
 		}
-		public void SetAnimationDuration(double num)
+		public void SetAnimationDuration(double seconds)
 		{
-			this.animationDuration = num;
+			this.animationDuration = seconds;
 		}
 		public List<string> AnimatedItemList
 		{

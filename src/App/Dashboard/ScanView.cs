@@ -148,7 +148,7 @@ namespace App.Dashboard
 		private volatile bool isActive = true;
 
 		/// <summary>
-		/// bölümler için animasyonlar
+		/// The storyboards of the sections' label slots
 		/// </summary>
         private Storyboard securityStoryboard1 = new Storyboard();
 
@@ -204,7 +204,7 @@ namespace App.Dashboard
 		}
 
         /// <summary>
-        /// bölümleri pozisyonlara yerleştirivor
+        /// Sets up the path animations of the section's four label slots
         /// </summary>
 		public void SetSectionAnimations(ElraRo.Base.eSuperSections wgeSection)
 		{

@@ -4,7 +4,7 @@ using System.Windows.Interop;
 namespace App.Dashboard
 {
 	/// <summary>
-	/// TrayWindow.xaml 的交互逻辑
+	/// Interaction logic for TrayWindow.xaml
 	/// </summary>
 	public sealed partial class TrayWindow : Window
 	{
@@ -40,13 +40,13 @@ namespace App.Dashboard
 			}
 		}
 		/// <summary>
-		/// 处理Window的初始化事件
+		/// Handles the window's SourceInitialized event
 		/// </summary>
 		private void OnSourceInitialized(object sender, EventArgs e)
 		{
 			// The window handle exists only once the source is initialized, so the hook cannot be
 			// added in the constructor.
-			IntPtr handle = new WindowInteropHelper(this).Handle;//获得本窗体的句柄
+			IntPtr handle = new WindowInteropHelper(this).Handle;// this window's handle
 			HwndSource hWndSource = HwndSource.FromHwnd(handle);
 			hWndSource.AddHook(new HwndSourceHook(WndProc));
 		}
@@ -55,7 +55,7 @@ namespace App.Dashboard
 			return value & 0xFFFF;
 		}
 		/// <summary>
-		/// 处理Window的消息
+		/// Handles the window's messages
 		/// </summary>
 		private static IntPtr WndProc(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref Boolean handled)
 		{
@@ -66,7 +66,7 @@ namespace App.Dashboard
 					// The low four bits of the SC_ value are used by the system, so they are
 					// masked off before comparing with SC_CLOSE.
 					command = GetLowWord(wParam.ToInt32()) & 0xFFF0;
-					if (command == 0xF060)//0xF060==SC_CLOSE强行关闭  按下窗口关闭按钮
+					if (command == 0xF060)//0xF060==SC_CLOSE: the window's close button
 					{
 						// Marking the message handled stops default processing, so the close
 						// button and Alt+F4 never close the window.
