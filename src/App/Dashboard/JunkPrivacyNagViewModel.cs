@@ -207,7 +207,7 @@ namespace App.Dashboard
 				// DataContext must be read on that thread.
 				if (!this.IsCleanNag)
 				{
-					DispatcherHelper.est(Application.Current.Dispatcher, new Action(delegate
+					DispatcherHelper.Invoke(Application.Current.Dispatcher, new Action(delegate
 					{
 						((MainWindowViewModel)MainApplication.StartupWindow.DataContext).ShowScanResults();
 					}));
@@ -233,7 +233,7 @@ namespace App.Dashboard
 			{
 				if (!this.IsCleanNag)
 				{
-					DispatcherHelper.est(Application.Current.Dispatcher, new Action(delegate
+					DispatcherHelper.Invoke(Application.Current.Dispatcher, new Action(delegate
 					{
 						((MainWindowViewModel)MainApplication.StartupWindow.DataContext).ShowScanResults();
 					}));
@@ -326,7 +326,7 @@ namespace App.Dashboard
 			dispatchState.Owner = this;
 			try
 			{
-				DispatcherHelper.est(Application.Current.Dispatcher, new Action(dispatchState.CloseWindow));
+				DispatcherHelper.Invoke(Application.Current.Dispatcher, new Action(dispatchState.CloseWindow));
 			}
 			catch (Exception exception)
 			{

@@ -82,7 +82,7 @@ namespace App.Dashboard
 			{
 				this.ScanSummary.SecurityTotalValue++;
 				Dispatcher dispatcher = System.Windows.Application.Current.Dispatcher;
-				DispatcherHelper.est(dispatcher, new Action(this.ShowFoundItems));
+				DispatcherHelper.Invoke(dispatcher, new Action(this.ShowFoundItems));
 			}
 			catch (Exception ex)
 			{
@@ -154,7 +154,7 @@ namespace App.Dashboard
 				this.ScanSummary.CurrentScanPath = LocalizedStrings.GetLocalizedString("IDS_INITIAL_SCANSEC");
 				this.ScanSummary.ScanSubSection = scan_Type_Results.SubCatagory;
 				Dispatcher dispatcher = System.Windows.Application.Current.Dispatcher;
-				DispatcherHelper.est(dispatcher, new Action(this.ShowFirstSuspectItem));
+				DispatcherHelper.Invoke(dispatcher, new Action(this.ShowFirstSuspectItem));
 				this.RefreshView();
 				this.ScanSummary.SecurityStatusText = LocalizedStrings.GetLocalizedString("IDS_NOTIFY_TITLE2");
 			}
@@ -246,7 +246,7 @@ namespace App.Dashboard
 				this.ScanSummary.eJunkScanStatus = ScanStates.ScannerState.ScanStarted;
 				Directory.GetFiles(AppContext.GetTempFolder()).ToList<string>().ForEach(new Action<string>(DeleteTempFile));
 				Dispatcher dispatcher = System.Windows.Application.Current.Dispatcher;
-				DispatcherHelper.est(dispatcher, new Action(this.ShowFirstSuspectItem));
+				DispatcherHelper.Invoke(dispatcher, new Action(this.ShowFirstSuspectItem));
 				this.ScanSummary.DiskSpeedupStatusText = LocalizedStrings.GetLocalizedString("IDS_NOTIFY_TITLE2");
 			}
 			catch (Exception ex)
@@ -322,7 +322,7 @@ namespace App.Dashboard
 				this.ScanSummary.JunkTotalSize = this.ScanSummary.JunkSize + this.ScanSummary.PrivSize;
 				this.junkItemCount++;
 				Dispatcher dispatcher = System.Windows.Application.Current.Dispatcher;
-				DispatcherHelper.est(dispatcher, new Action(this.ShowFoundItems));
+				DispatcherHelper.Invoke(dispatcher, new Action(this.ShowFoundItems));
 			}
 			catch (Exception ex)
 			{
@@ -337,7 +337,7 @@ namespace App.Dashboard
 				this.ScanSummary.WebSecTotalValue = 0;
 				this.ScanSummary.MainScanSection = eBaseSections.Web_Protection_Addn;
 				this.ScanSummary.eWebScanStatus = ScanStates.ScannerState.ScanStarted;
-				DispatcherHelper.esu(System.Windows.Application.Current.Dispatcher, new Action(this.ShowFirstSuspectItem));
+				DispatcherHelper.BeginInvoke(System.Windows.Application.Current.Dispatcher, new Action(this.ShowFirstSuspectItem));
 				this.ScanSummary.WebProtectionStatusText = LocalizedStrings.GetLocalizedString("IDS_NOTIFY_TITLE2");
 			}
 			catch (Exception ex)
@@ -351,7 +351,7 @@ namespace App.Dashboard
 			try
 			{
 				this.ScanSummary.WebSecTotalValue++;
-				DispatcherHelper.esu(System.Windows.Application.Current.Dispatcher, new Action(this.ShowFoundItems));
+				DispatcherHelper.BeginInvoke(System.Windows.Application.Current.Dispatcher, new Action(this.ShowFoundItems));
 			}
 			catch (Exception ex)
 			{
@@ -388,7 +388,7 @@ namespace App.Dashboard
 			try
 			{
 				this.ScanSummary.eRegScanStatus = ScanStates.ScannerState.ScanStarted;
-				DispatcherHelper.est(System.Windows.Application.Current.Dispatcher, new Action(this.ShowFirstSuspectItem));
+				DispatcherHelper.Invoke(System.Windows.Application.Current.Dispatcher, new Action(this.ShowFirstSuspectItem));
 				this.ScanSummary.RegistryStatusText = LocalizedStrings.GetLocalizedString("IDS_NOTIFY_TITLE2");
 			}
 			catch (Exception ex)
@@ -466,9 +466,9 @@ namespace App.Dashboard
 				// before the summary is rebuilt below, so whatever is written here reflects the
 				// counts as they stood when the scan ended.
 				this.SaveLastScanResults(true, false, false);
-				DispatcherHelper.est(System.Windows.Application.Current.Dispatcher, new Action(this.ClearScanElements));
+				DispatcherHelper.Invoke(System.Windows.Application.Current.Dispatcher, new Action(this.ClearScanElements));
 				this.ScanSummary.SetProgressComplete();
-				ControlExtensions.dto(true);
+				ControlExtensions.SetMenuEnabled(true);
 				this.ChangeScreen(cEnumsAll.WindowPage.ScanResult, ViewStates.ScanCategory.Overview, true, null, true);
 				cLastScanSettings = AppContext.LastScanStore.LoadLastScanSettings();
 				// The tray message is shown only when scan data exists and the saved settings
@@ -672,7 +672,7 @@ namespace App.Dashboard
 			try
 			{
 				this.ScanSummary.RegTotalValue++;
-				DispatcherHelper.esu(System.Windows.Application.Current.Dispatcher, new Action(this.ShowFoundItems));
+				DispatcherHelper.BeginInvoke(System.Windows.Application.Current.Dispatcher, new Action(this.ShowFoundItems));
 			}
 			catch (Exception ex)
 			{

@@ -472,7 +472,7 @@ namespace App.Dashboard
         {
             this.progressTimer.Stop();
             AppLogger.ScanInProgress = false;
-            ControlExtensions.EnableMenu(true);
+            ControlExtensions.SetMenuEnabled(true);
         }
 
         private bool IsSectionSelected(Scan_Type_Results result)

@@ -11,8 +11,8 @@ namespace App.Dashboard
             try
             {
                 InitializeComponent();
-                this.Width = DpiHelper.DrawLogicalSmall(this.Width);
-                this.Height = DpiHelper.DrawLogicalSmall(this.Height);
+                this.Width = DpiHelper.Scale(this.Width);
+                this.Height = DpiHelper.Scale(this.Height);
                 this.trayAnimation.From = NotificationService.GetSlideInStartLeft(this.Width);
                 this.trayAnimation.To = NotificationService.GetSlideInEndLeft(this.Width);
                 this.Loaded += new RoutedEventHandler(MainWindow_Loaded);
