@@ -72,7 +72,7 @@ namespace App.Dashboard
 
                     // knn holds the startup savings plus the duplicate savings added further
                     // down, and both count when CleanTotalCount is summed below.
-                    LastScan.knn((int)(ScanDataContext.Data.Where(x =>
+                    LastScan.SetCleanJunkCount((int)(ScanDataContext.Data.Where(x =>
                         ScanResultExtensions.IsStartupEx(x) && x.CleanCount > 0).Sum(x => x.SizeSavingsEx)));
                     LastScan.SetSecServiceCount(ScanDataContext.Data.Where(x =>
                         ScanResultExtensions.IsTempEx(x) && x.CleanCount > 0).Sum(x => x.SizeSavingsEx));
@@ -80,18 +80,18 @@ namespace App.Dashboard
                         ScanResultExtensions.IsRegLKUEx(x) && x.CleanCount > 0);
                     LastScan.CleanSecCount = ScanDataContext.Data.Where(x =>
                         ScanResultExtensions.IsAntivirusEx(x) && x.CleanCount > 0).Count();
-                    LastScan.kno((int)(ScanDataContext.Data.Where(x =>
+                    LastScan.SetCleanPrivCount((int)(ScanDataContext.Data.Where(x =>
                         ScanResultExtensions.IsUnusedEx(x) && x.CleanCount > 0).Sum(x => x.SizeSavingsEx)));
-                    LastScan.knn(LastScan.knn() + (int)(ScanDataContext.Data.Where(x =>
+                    LastScan.SetCleanJunkCount(LastScan.GetCleanJunkCount() + (int)(ScanDataContext.Data.Where(x =>
                         ScanResultExtensions.IsDupeEx(x) && x.CleanCount > 0).Sum(x => x.SizeSavingsEx)));
                     LastScan.CleanWebCount = ScanDataContext.Data.Where(x =>
                         ScanResultExtensions.IsWebEx(x) && x.CleanCount > 0).Count();
 
-                    LastScan.kne(new DateTime?(DateTime.Now));
+                    LastScan.SetLastCleanDate(DateTime.Now);
                     // Mixes item counts with the knn and kno size totals. The result is a display
                     // total, not a count of items.
-                    LastScan.CleanTotalCount = LastScan.CleanRegCount + LastScan.CleanSecCount + LastScan.knn() +
-                                               LastScan.kno() + LastScan.CleanWebCount;
+                    LastScan.CleanTotalCount = LastScan.CleanRegCount + LastScan.CleanSecCount + LastScan.GetCleanJunkCount() +
+                                               LastScan.GetCleanPrivCount() + LastScan.CleanWebCount;
                     // Full-category licences and registered copies mark the clean complete when
                     // nothing is pending. The else branch applies to other copies.
                     if ((EnumExtensions.HasAllFlags(AppContext.GetSelectedCategories(), cEnumsAll.ScanCategories.All) || (AppContext.fdc.kug().kjf() == eRegStats.Registered)))
@@ -132,7 +132,7 @@ namespace App.Dashboard
                         {
                             LastScan = AppContext.LastScanStore.LoadLastScanSettings();
                             LastScan.CleanStatus = cEnumsAll.eCleanStatus.CompletePending;
-                            LastScan.knd(new DateTime?(DateTime.Now));
+                            LastScan.SetLastScanDate(DateTime.Now);
                             // This replaces the pending flag worked out above. It is later passed
                             // to InitializeScanSettings when no errors remain.
                             isCleanPending = ScanDataContext.ScanMode == 1;
@@ -144,8 +144,8 @@ namespace App.Dashboard
                             // The non-web counts here are the stored ones from earlier scans. For
                             // example, stored RegCount 10 and SecCount 2 with 5 web items give 17
                             // in total.
-                            LastScan.TotalErrorCount = LastScan.RegCount + LastScan.SecCount + LastScan.knj() +
-                                                       LastScan.knk() + LastScan.WebSecCount;
+                            LastScan.TotalErrorCount = LastScan.RegCount + LastScan.SecCount + LastScan.GetJunkCount() +
+                                                       LastScan.GetPrivCount() + LastScan.WebSecCount;
                             if (LastScan.TotalErrorCount > 0)
                             {
                                 if (AppContext.fdc.kug().kjf() == eRegStats.Registered)
@@ -189,13 +189,13 @@ namespace App.Dashboard
                                 ScanResultExtensions.IsAntivirusEx(x) && x.CleanCount == 0);
                             LastScan.SecFileCount = ScanDataContext.Data.Where(x =>
                                 x.SubTypeComputed() == eScanResultSubType.WebBrowser && x.CleanCount > 0).Count();
-                            LastScan.knd(ScanDataContext.Data.Where(x =>
+                            LastScan.SetSecProcessCount(ScanDataContext.Data.Where(x =>
                                 x.SubTypeComputed() == eScanResultSubType.WebRoutine && x.CleanCount > 0).Count());
                             LastScan.SecRegistryCount = ScanDataContext.Data.Where(x =>
                                 x.SubTypeComputed() == eScanResultSubType.WebRegistry && x.CleanCount > 0).Count();
                             // This filter asks TypeEx to be both Temporary and AntiVirus, so the
                             // count is always 0. The next kne call replaces it in any case.
-                            LastScan.kne(ScanDataContext.Data.Where(x =>
+                            LastScan.SetSecStartupCount(ScanDataContext.Data.Where(x =>
                                 x.TypeEx == eScanResultType.Temporary && x.SubTypeEx != eScanResultSubType.Unused &&
                                 x.TypeEx == eScanResultType.AntiVirus && x.CleanCount > 0).Count());
                             LastScan.SetSecServiceCount(ScanDataContext.Data.Where(x =>
@@ -203,17 +203,17 @@ namespace App.Dashboard
                                 x.CleanCount > 0).Count());
                             // kne and knd are each set twice in a row. Only the later size-sum
                             // values are kept.
-                            LastScan.kne(ScanDataContext.Data.Where(IsPrivSizeCandidate).Sum(result => GetPrivSizeValue(result)));
-                            LastScan.knd(ScanDataContext.Data.Where(IsJunkSizeCandidate).Sum(result => GetJunkSizeValue(result)));
+                            LastScan.SetPrivSize(ScanDataContext.Data.Where(IsPrivSizeCandidate).Sum(result => GetPrivSizeValue(result)));
+                            LastScan.SetJunkSize(ScanDataContext.Data.Where(IsJunkSizeCandidate).Sum(result => GetJunkSizeValue(result)));
                             
                             // The (int) casts truncate the summed sizes. Totals that do not fit in
                             // an int wrap around.
-                            LastScan.knk((int)(ScanDataContext.Data.Where(x =>
+                            LastScan.SetPrivCount((int)(ScanDataContext.Data.Where(x =>
                                 x.TypeEx == eScanResultType.Registry && x.SubTypeEx == eScanResultSubType.Unused &&
                                 x.CleanCount > 0).Sum(x => x.SizeFValueEx)));
                             
                             
-                            LastScan.knj((int)(ScanDataContext.Data.Where(x =>
+                            LastScan.SetJunkCount((int)(ScanDataContext.Data.Where(x =>
                                 x.TypeEx == eScanResultType.Temporary && x.SubTypeEx != eScanResultSubType.Unused &&
                                 x.CleanCount > 0).Sum(x => x.SizeFValueEx)));
 
@@ -226,11 +226,11 @@ namespace App.Dashboard
                             // ScanSummary must get its totals before the percentages below are
                             // read. The Found percents are read from it after these assignments.
                             ScanSummary.JunkSize = LastScan.GetJunkSize();
-                            ScanSummary.JunkValue = LastScan.knj();
+                            ScanSummary.JunkValue = LastScan.GetJunkCount();
                             ScanSummary.PrivSize = LastScan.GetPrivSize();
-                            ScanSummary.PrivValue = LastScan.knk();
+                            ScanSummary.PrivValue = LastScan.GetPrivCount();
                             ScanSummary.JunkTotalSize = LastScan.GetJunkSize() + LastScan.GetPrivSize();
-                            ScanSummary.JunkTotalValue = LastScan.knj() + LastScan.knk();
+                            ScanSummary.JunkTotalValue = LastScan.GetJunkCount() + LastScan.GetPrivCount();
                             ScanSummary.RegTotalValue = LastScan.RegCount;
                             ScanSummary.SecurityTotalValue = LastScan.SecCount;
                             ScanSummary.WebSecTotalValue = LastScan.WebSecCount;
@@ -241,8 +241,8 @@ namespace App.Dashboard
                             LastScan.SecurityPercent = (int) ScanSummary.SecurityFoundPercent;
                             LastScan.WebPercent = (int) ScanSummary.WebFoundPercent;
 
-                            LastScan.TotalErrorCount = LastScan.RegCount + LastScan.SecCount + LastScan.knj() +
-                                                       LastScan.knk() + LastScan.WebSecCount;
+                            LastScan.TotalErrorCount = LastScan.RegCount + LastScan.SecCount + LastScan.GetJunkCount() +
+                                                       LastScan.GetPrivCount() + LastScan.WebSecCount;
                             // When nothing was found, the settings are reset through
                             // InitializeScanSettings instead of being staged.
                             if (LastScan.TotalErrorCount > 0)
@@ -366,30 +366,30 @@ namespace App.Dashboard
                     // Not pending: the found counters are zeroed and each of the four sections
                     // gets an equal 25 percent share.
                     LastScan.WebSecCount = 0;
-                    LastScan.knk(0);
-                    LastScan.knj(0);
+                    LastScan.SetPrivCount(0);
+                    LastScan.SetJunkCount(0);
                     LastScan.SecCount = 0;
                     LastScan.RegCount = 0;
                     LastScan.TotalErrorCount = 0;
-                    LastScan.knd((long)LastScan.TotalErrorCount);
+                    LastScan.SetJunkSize(LastScan.TotalErrorCount);
                     LastScan.SetRegSystemCount(0);
                     LastScan.SetRegSoftwareCount(0);
                     LastScan.SetRegHistoryCount(0);
                     LastScan.SetSecServiceCount(0);
                     LastScan.SecFileCount = 0;
                     LastScan.SecRegistryCount = 0;
-                    LastScan.knd(0);
-                    LastScan.kne(0);
-                    LastScan.kne(0L);
-                    LastScan.knd(0L);
+                    LastScan.SetSecProcessCount(0);
+                    LastScan.SetSecStartupCount(0);
+                    LastScan.SetPrivSize(0L);
+                    LastScan.SetJunkSize(0L);
                     LastScan.RegStartupDisplayCount = 0;
-                    LastScan.knk(0);
+                    LastScan.SetPrivCount(0);
                     LastScan.WebSecCount = 0;
                     LastScan.RegPercent = 25;
                     LastScan.JunkPercent = 25;
                     LastScan.SecurityPercent = 25;
                     LastScan.WebPercent = 25;
-                    LastScan.kne(new DateTime?(DateTime.Now));
+                    LastScan.SetLastCleanDate(DateTime.Now);
                     if (AppContext.fdc.kug().kjf() == eRegStats.Registered)
                     {
 

@@ -571,7 +571,7 @@ namespace App.Dashboard
 					// The date is stamped before the counts are gathered. With empty scan data the
 					// settings are still marked pending and saved with whatever counts they
 					// already held.
-					saveLastResult.knd(new DateTime?(DateTime.Now));
+					saveLastResult.SetLastScanDate(DateTime.Now);
 					if ((this.ScanDataContext.Data != null) && (this.ScanDataContext.Data.Count > 0))
 					{
 						if (this.ScanDataContext.ScanMode == 1)
@@ -585,16 +585,16 @@ namespace App.Dashboard
 						saveLastResult.SecCount = this.ScanDataContext.Data.Count((ScanResult a) => a.MainCategory == ViewStates.ScanCategory.Scanners);
 						// The sums are computed in long and then cast to int. A total above
 						// int.MaxValue wraps around without an error being raised.
-						saveLastResult.knj((int)this.ScanDataContext.Data.Where((ScanResult a) => a.MainCategory == ViewStates.ScanCategory.Cleaners).Sum((ScanResult a) => a.JunkCount));
-						saveLastResult.knk((int)this.ScanDataContext.Data.Where((ScanResult a) => a.MainCategory == ViewStates.ScanCategory.Privacy).Sum((ScanResult a) => a.JunkCount));
+						saveLastResult.SetJunkCount((int)this.ScanDataContext.Data.Where((ScanResult a) => a.MainCategory == ViewStates.ScanCategory.Cleaners).Sum((ScanResult a) => a.JunkCount));
+						saveLastResult.SetPrivCount((int)this.ScanDataContext.Data.Where((ScanResult a) => a.MainCategory == ViewStates.ScanCategory.Privacy).Sum((ScanResult a) => a.JunkCount));
 						// Only add-on results whose sub-category is Web_Addons are counted as web
 						// items.
 						saveLastResult.WebSecCount = this.ScanDataContext.Data.Where((ScanResult a) => a.MainCategory == ViewStates.ScanCategory.Addn).Count((ScanResult a) => a.SubCategory == eSubTypes.Web_Addons);
-						saveLastResult.kne(this.ScanDataContext.Data.Where((ScanResult a) => a.MainCategory == ViewStates.ScanCategory.Privacy).Sum((ScanResult a) => a.JunkCount));
-						saveLastResult.knd(this.ScanDataContext.Data.Where((ScanResult a) => a.MainCategory == ViewStates.ScanCategory.Privacy).Sum((ScanResult a) => a.JunkCount));
+						saveLastResult.SetPrivSize(this.ScanDataContext.Data.Where((ScanResult a) => a.MainCategory == ViewStates.ScanCategory.Privacy).Sum((ScanResult a) => a.JunkCount));
+						saveLastResult.SetJunkSize(this.ScanDataContext.Data.Where((ScanResult a) => a.MainCategory == ViewStates.ScanCategory.Privacy).Sum((ScanResult a) => a.JunkCount));
 						// The total error count is the sum of five counts. Example: reg 3, sec 2,
 						// junk 10, privacy 5 and web 1 give a total of 21.
-						saveLastResult.TotalErrorCount = saveLastResult.RegCount + saveLastResult.SecCount + saveLastResult.knj() + saveLastResult.knk() + saveLastResult.WebSecCount;
+						saveLastResult.TotalErrorCount = saveLastResult.RegCount + saveLastResult.SecCount + saveLastResult.GetJunkCount() + saveLastResult.GetPrivCount() + saveLastResult.WebSecCount;
 					}
 					// The path text and the persistence run on a new thread, so the UI does not
 					// wait for them. The captured settings object and the quickScanE flag are read

@@ -132,78 +132,32 @@ namespace ElraRo.Settings
             LastScanDate = value;
         }
 
-        // The same members under the short names some callers use.
-        public int knj()
-        {
-            return JunkCount;
-        }
-
-        public void knj(int value)
-        {
-            JunkCount = value;
-        }
-
-        public int knk()
-        {
-            return PrivCount;
-        }
-
-        public void knk(int value)
-        {
-            PrivCount = value;
-        }
-
-        public void kne(long value)
-        {
-            PrivSize = value;
-        }
-
-        public void knd(long value)
-        {
-            JunkSize = value;
-        }
-
         public DateTime? GetLastScanDate()
         {
             return LastScanDate;
         }
 
-        public void knd(DateTime? value)
-        {
-            LastScanDate = value ?? DateTime.MinValue;
-        }
-
-        public void kne(DateTime? value)
+        public void SetLastCleanDate(DateTime? value)
         {
             LastCleanDate = value ?? DateTime.MinValue;
         }
 
-        public void knd(int value)
-        {
-            SecProcessCount = value;
-        }
-
-        public void kne(int value)
-        {
-            SecStartupCount = value;
-        }
-
-        public int knn()
+        public int GetCleanJunkCount()
         {
             return CleanJunkCount;
         }
 
-        public void knn(int value)
+        public void SetCleanJunkCount(int value)
         {
             CleanJunkCount = value;
         }
 
-        public int kno()
+        public int GetCleanPrivCount()
         {
             return CleanPrivCount;
         }
 
-        public void kno(int value)
+        public void SetCleanPrivCount(int value)
         {
             CleanPrivCount = value;
         }
