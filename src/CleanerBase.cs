@@ -26,7 +26,7 @@ public partial class CleanerBase
     /// <summary>
     /// Resets the pause state before a scan or clean (the stop flag is AppContext.StopRequested).
     /// </summary>
-    public void cce()
+    public void ResetPause()
     {
         this.pauseRequested = false;
     }
@@ -34,7 +34,7 @@ public partial class CleanerBase
     /// <summary>
     /// True when the run is stopped; waits out a pause first when asked.
     /// </summary>
-    public bool cce(bool waitWhilePaused)
+    public bool IsStopped(bool waitWhilePaused)
     {
         while (waitWhilePaused && this.PauseApp() && !this.StopApp())
         {
@@ -46,7 +46,7 @@ public partial class CleanerBase
     /// <summary>
     /// Deletes a found file; with orFolder a found folder of that name is deleted too.
     /// </summary>
-    public bool cce(ScanResult item, bool orFolder)
+    public bool DeleteFile(ScanResult item, bool orFolder)
     {
         try
         {
@@ -72,7 +72,7 @@ public partial class CleanerBase
     /// <summary>
     /// Stops a found service and deletes it (FileName holds the service name).
     /// </summary>
-    public bool cce(ScanResult item)
+    public bool DeleteService(ScanResult item)
     {
         try
         {

@@ -131,7 +131,7 @@ public sealed class JunkScanner : CleanerBase
         }
         foreach (Tuple<eSubTypes, string, string> location in Locations.Where(l => this.chosen.Contains(l.Item1)))
         {
-            if (this.cce(true))
+            if (this.IsStopped(true))
             {
                 break;
             }
@@ -146,7 +146,7 @@ public sealed class JunkScanner : CleanerBase
                 {
                     foreach (string file in Directory.EnumerateFiles(folder, location.Item3, SearchOption.AllDirectories))
                     {
-                        if (this.cce(true))
+                        if (this.IsStopped(true))
                         {
                             break;
                         }
@@ -202,12 +202,12 @@ public sealed class JunkScanner : CleanerBase
         }
         foreach (ScanResult item in items)
         {
-            if (this.cce(true))
+            if (this.IsStopped(true))
             {
                 break;
             }
             DiskFoundItem found = item.JunkFoundItem ?? item.PrivacyFoundItem;
-            item.Cleaned = this.cce(item, false) ? 1 : 0;
+            item.Cleaned = this.DeleteFile(item, false) ? 1 : 0;
             freed += item.Cleaned * found.FileSize;
             removed += item.Cleaned;
             if (item.Cleaned == 1 && this.JunkPrivItemCleaned != null)

@@ -48,7 +48,7 @@ public static class PathHelper
     /// <summary>
     /// The Chrome profile folders (Default, Profile N) of the current user.
     /// </summary>
-    public static List<string> cfa()
+    public static List<string> GetChromeProfileFolders()
     {
         string userData = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Google", "Chrome", "User Data");
         return SubFolders(userData, "Default").Concat(SubFolders(userData, "Profile *")).ToList<string>();
@@ -57,7 +57,7 @@ public static class PathHelper
     /// <summary>
     /// True when the file exists.
     /// </summary>
-    public static bool cfa(string path)
+    public static bool FileExists(string path)
     {
         return File.Exists(path);
     }
@@ -68,11 +68,6 @@ public static class PathHelper
     public static bool FolderExists(string path)
     {
         return Directory.Exists(path);
-    }
-
-    public static bool FileExists(string path)
-    {
-        return cfa(path);
     }
 
     private static List<string> SubFolders(string parent, string pattern)

@@ -46,7 +46,7 @@ public sealed partial class RegistryCleaner
     /// </summary>
     public void PrepareForClean()
     {
-        this.cce();
+        this.ResetPause();
         this.SecurityScan.SetPaused(false);
         this.SecurityScan.SetCleanCancelled(false);
     }

@@ -227,7 +227,7 @@ public sealed partial class RegistryCleaner
 
     public void StartScan()
     {
-        this.cce();
+        this.ResetPause();
         this.scanWorker.RunWorkerAsync();
     }
 
@@ -310,7 +310,7 @@ public sealed partial class RegistryCleaner
         List<ElraRo.Settings.ExclusionItem> rules = AppContext.Exclusions.AllExclusionLists();
         foreach (Tuple<eSubTypes, REG_RESULT_TYPE, ROOT, string, string> section in sections)
         {
-            if (this.cce(true))
+            if (this.IsStopped(true))
             {
                 break;
             }
@@ -325,7 +325,7 @@ public sealed partial class RegistryCleaner
             RegistryKey hive = AppContext.Utilities.Open(section.Item3);
             foreach (string key in KeysOf(hive, section.Item4))
             {
-                if (this.cce(true))
+                if (this.IsStopped(true))
                 {
                     break;
                 }

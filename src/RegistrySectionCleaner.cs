@@ -164,7 +164,7 @@ public sealed partial class RegistrySectionCleaner
                             var fPath = result.Key;
                             // The stored Key holds a file path, which is split into folder and
                             // file name.
-                            allIsGood = fileManager.cce(Path.GetDirectoryName(fPath),
+                            allIsGood = fileManager.RemoveLink(Path.GetDirectoryName(fPath),
                                 Path.GetFileName(fPath));
 
                             result.Cleaned = allIsGood ? 1 : 0;

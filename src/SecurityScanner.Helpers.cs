@@ -106,7 +106,7 @@ public sealed partial class SecurityScanner
         /// <summary>
         /// Adds the listed folders under one base folder.
         /// </summary>
-        public void efi(string basePath)
+        public void AddFolders(string basePath)
         {
             SecurityScanner.StartupFolderScanContext.StartupFolderPathClosure closure = new SecurityScanner.StartupFolderScanContext.StartupFolderPathClosure();
             closure.Context = this;
@@ -117,7 +117,7 @@ public sealed partial class SecurityScanner
         /// <summary>
         /// True when the startup item's program lies in one of the listed folders.
         /// </summary>
-        public bool efi(cStartupItem item)
+        public bool IsInListedFolder(cStartupItem item)
         {
             SecurityScanner.StartupFolderScanContext.StartupItemClosure closure = new SecurityScanner.StartupFolderScanContext.StartupItemClosure();
             closure.Context = this;

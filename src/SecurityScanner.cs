@@ -491,7 +491,7 @@ public sealed partial class SecurityScanner : CleanerBase
 			this.worker = worker;
 			// This runs before scanStarted is raised and before the counters and Results are
 			// reset.
-			this.cce();
+			this.ResetPause();
 			if (this.scanStarted != null)
 			{
 				this.scanStarted(this.CountEnabledScans());
@@ -756,8 +756,8 @@ public sealed partial class SecurityScanner : CleanerBase
 
 	private void AddFileResult(string path, eSubTypes subType, eSecScanType scanType, string displayName)
 	{
-		// When cce(true) returns true, nothing is recorded at all.
-		if (!this.cce(true))
+		// When IsStopped(true) returns true, nothing is recorded at all.
+		if (!this.IsStopped(true))
 		{
 			string directoryName = Path.GetDirectoryName(path);
 			string fileName = Path.GetFileName(path);
@@ -783,7 +783,7 @@ public sealed partial class SecurityScanner : CleanerBase
 
 	private void AddResult(ScanResult result, eSecScanType scanType)
 	{
-		if (!this.cce(true))
+		if (!this.IsStopped(true))
 		{
 			if (!AppContext.Exclusions.IsExcluded(result))
 			{
@@ -934,7 +934,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		bool result = false;
 		try
 		{
-			this.startupManager.ceb(true, false);
+			this.startupManager.LoadStartupItems(true, false);
 			List<cStartupItem> items = this.startupManager.StartupItems;
 			this.ScanStartupItems(ref items, true);
 		}
@@ -1051,9 +1051,9 @@ public sealed partial class SecurityScanner : CleanerBase
 				this.LoadStartupFoldersFromDatabase(ref this.FolderNames);
 			}
 			context.Paths = new List<string>();
-			this.basePaths.ForEach(new Action<string>(context.efi));
+			this.basePaths.ForEach(new Action<string>(context.AddFolders));
 			// Only the startup items that pass the folder filter are handed on to ReportStartupItem.
-			IEnumerable<cStartupItem> items = rejectList.Where(new Func<cStartupItem, bool>(context.efi));
+			IEnumerable<cStartupItem> items = rejectList.Where(new Func<cStartupItem, bool>(context.IsInListedFolder));
 			items.All(new Func<cStartupItem, bool>(context.ReportStartupItem));
 		}
 		catch (Exception ex)
@@ -1171,7 +1171,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		{
 			this.databaseLoader.FillDataFromDb<string>(ref this.ChromeExtensionNames, eSecScanType.ChromeExtensions, false, "");
 			context.Candidates = new List<string>();
-			PathHelper.cfa().ForEach(new Action<string>(context.AddCandidates));
+			PathHelper.GetChromeProfileFolders().ForEach(new Action<string>(context.AddCandidates));
 			context.Candidates.ForEach(new Action<string>(this.ScanChromeExtensionEntry));
 		}
 		catch (Exception ex)
@@ -1194,7 +1194,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		{
 			this.databaseLoader.FillDataFromDb<string>(ref this.ChromeFileNames, eSecScanType.ChromeFiles, false, "");
 			context.Candidates = new List<string>();
-			PathHelper.cfa().ForEach(new Action<string>(context.AddCandidates));
+			PathHelper.GetChromeProfileFolders().ForEach(new Action<string>(context.AddCandidates));
 			context.Candidates.ForEach(new Action<string>(this.ScanChromeFileEntry));
 		}
 		catch (Exception ex)
@@ -1431,7 +1431,7 @@ public sealed partial class SecurityScanner : CleanerBase
 				break;
 			}
 			// For eStartupType.None, startupItem stays null and is passed on as null.
-			deleted = this.startupManager.ceb(startupItem, false, true);
+			deleted = this.startupManager.RemoveStartupItem(startupItem, false, true);
 		}
 		catch (Exception ex)
 		{
@@ -1514,7 +1514,7 @@ public sealed partial class SecurityScanner : CleanerBase
 				{
 					this.itemScanning(path, eSecScanType.Files);
 				}
-				if (PathHelper.cfa(path))
+				if (PathHelper.FileExists(path))
 				{
 					this.AddFileResult(path, eSubTypes.Sec_File_Folders, eSecScanType.Files, null);
 				}
@@ -1679,7 +1679,7 @@ public sealed partial class SecurityScanner : CleanerBase
 				{
 					this.itemScanning(path, eSecScanType.FireFoxExtensions);
 				}
-				if (PathHelper.cfa(path))
+				if (PathHelper.FileExists(path))
 				{
 					this.AddFileResult(path, eSubTypes.Sec_FF, eSecScanType.FireFoxExtensions, null);
 				}
@@ -1706,7 +1706,7 @@ public sealed partial class SecurityScanner : CleanerBase
 				{
 					this.itemScanning(path, eSecScanType.FireFoxFiles);
 				}
-				if (PathHelper.cfa(path))
+				if (PathHelper.FileExists(path))
 				{
 					this.AddFileResult(path, eSubTypes.Sec_FF, eSecScanType.FireFoxFiles, null);
 				}
@@ -1760,7 +1760,7 @@ public sealed partial class SecurityScanner : CleanerBase
 				{
 					this.itemScanning(path, eSecScanType.ChromeFiles);
 				}
-				if (PathHelper.cfa(path))
+				if (PathHelper.FileExists(path))
 				{
 					this.AddFileResult(path, eSubTypes.Sec_GC, eSecScanType.ChromeFiles, null);
 				}
@@ -2195,13 +2195,13 @@ public sealed partial class SecurityScanner : CleanerBase
 			switch (item.secScanType)
 			{
 			case eSecScanType.Files:
-				item.Cleaned = (this.Scanner.cce(item, false) ? 1 : 0);
+				item.Cleaned = (this.Scanner.DeleteFile(item, false) ? 1 : 0);
 				break;
 			case eSecScanType.Folders:
 				item.Cleaned = (this.Scanner.DeleteFolder(item) ? 1 : 0);
 				break;
 			case eSecScanType.Services:
-				item.Cleaned = (this.Scanner.cce(item) ? 1 : 0);
+				item.Cleaned = (this.Scanner.DeleteService(item) ? 1 : 0);
 				break;
 			case eSecScanType.Softwares:
 			case eSecScanType.RegKeyVal:
@@ -2218,10 +2218,10 @@ public sealed partial class SecurityScanner : CleanerBase
 				break;
 			case eSecScanType.ChromeFiles:
 			case eSecScanType.FireFoxFiles:
-				item.Cleaned = (this.Scanner.cce(item, false) ? 1 : 0);
+				item.Cleaned = (this.Scanner.DeleteFile(item, false) ? 1 : 0);
 				break;
 			case eSecScanType.FireFoxExtensions:
-				item.Cleaned = (this.Scanner.cce(item, true) ? 1 : 0);
+				item.Cleaned = (this.Scanner.DeleteFile(item, true) ? 1 : 0);
 				break;
 			}
 			return true;

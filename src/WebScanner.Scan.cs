@@ -64,7 +64,7 @@ public sealed partial class WebScanner
 
 	private void ScanApp(AppEntry app, List<ScanProgressItem> items, bool notify)
 	{
-		if (this.cce(true) || !items.Any(i => i.SubType == app.SubType && i.Enabled))
+		if (this.IsStopped(true) || !items.Any(i => i.SubType == app.SubType && i.Enabled))
 		{
 			return;
 		}
@@ -231,11 +231,11 @@ public class BrowserExtension
 				found = id != "" && PathHelper.GetFirefoxProfileFolders().Any(p => File.Exists(Path.Combine(p, "extensions", id + ".xpi")));
 				break;
 			case eBrowserType.GoogleChrome:
-				if (PathHelper.cfa().Count == 0)
+				if (PathHelper.GetChromeProfileFolders().Count == 0)
 				{
 					return (int)eExtensionStatus.BrowserNotInstalled;
 				}
-				found = id != "" && PathHelper.cfa().Any(p => Directory.Exists(Path.Combine(p, "Extensions", id)));
+				found = id != "" && PathHelper.GetChromeProfileFolders().Any(p => Directory.Exists(Path.Combine(p, "Extensions", id)));
 				break;
 			default:
 				return (int)eExtensionStatus.None;

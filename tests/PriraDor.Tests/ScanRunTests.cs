@@ -26,7 +26,7 @@ public sealed class ScanRunTests : IDisposable
     private readonly string name = "prd-" + Guid.NewGuid().ToString("N");
     private readonly string temp;
     private readonly string local;
-    // Mono takes LocalApplicationData (where PathHelper.cfa finds Chrome's profiles) from XDG_DATA_HOME.
+    // Mono takes LocalApplicationData (where PathHelper.GetChromeProfileFolders finds Chrome's profiles) from XDG_DATA_HOME.
     private static readonly string[] Variables = { "TEMP", "LOCALAPPDATA", "XDG_DATA_HOME" };
     private readonly string[] environment = Variables.Select(Environment.GetEnvironmentVariable).ToArray();
     private readonly RegistryCleaner engine = new RegistryCleaner();
@@ -279,10 +279,10 @@ public sealed class ScanRunTests : IDisposable
             run.SetValue(this.name, Path.Combine(this.folder, "tool.exe"));
         }
         StartupManager2 manager = new StartupManager2(true);
-        manager.ceb(true, false);
+        manager.LoadStartupItems(true, false);
         cStartupItem item = manager.StartupItems.Single(i => i.DisplayName == this.name);
 
-        Assert.True(manager.ceb(item, false, true));
+        Assert.True(manager.RemoveStartupItem(item, false, true));
 
         Assert.DoesNotContain(manager.StartupItems, i => i.DisplayName == this.name);
         using (RegistryKey run = Registry.CurrentUser.OpenSubKey(RunKey))

@@ -408,7 +408,7 @@ namespace App.Dashboard
 								case ePathType.ShellFolder:
 									resultItemState.Item.IconFont = "\uE003";
 									// Shell folders show a formatted total size instead of a path.
-									resultItemState.Item.Location = string.Format(LocalizedStrings.GetLocalizedString("IDS_SYSTEM_JUNK_DATA_FOUND"), SizeFormatter.ctu(current.PrivacyFoundItem.FileSize));
+									resultItemState.Item.Location = string.Format(LocalizedStrings.GetLocalizedString("IDS_SYSTEM_JUNK_DATA_FOUND"), SizeFormatter.FormatSize(current.PrivacyFoundItem.FileSize));
 									displayState.Items.Add(resultItemState.Item);
 									break;
 								// Registry and SQLite findings are never shown as samples.

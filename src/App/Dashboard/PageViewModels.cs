@@ -88,7 +88,7 @@ namespace App.Dashboard
         {
             try
             {
-                this.manager.ceb(reload, false);
+                this.manager.LoadStartupItems(reload, false);
             }
             catch (Exception ex)
             {
@@ -100,7 +100,7 @@ namespace App.Dashboard
         private void Remove(object b)
         {
             cStartupItem item = (b as cStartupItem) ?? this.SelectedItem;
-            if (this.manager.ceb(item, false, true))
+            if (this.manager.RemoveStartupItem(item, false, true))
             {
                 this.OnReset(true);
             }

@@ -71,7 +71,7 @@ namespace App.Dashboard
         {
             public void AddPrivacyRow()
             {
-                AddRow(owner, itemContext.scanResult, "\uE003", phaseName, string.Format(LocalizedStrings.GetLocalizedString("IDS_SYSTEM_JUNK_DATA_FOUND"), SizeFormatter.ctu(itemContext.scanResult.PrivacyFoundItem.FileSize)));
+                AddRow(owner, itemContext.scanResult, "\uE003", phaseName, string.Format(LocalizedStrings.GetLocalizedString("IDS_SYSTEM_JUNK_DATA_FOUND"), SizeFormatter.FormatSize(itemContext.scanResult.PrivacyFoundItem.FileSize)));
             }
 
             public void AddPrivacyRow(string path)

@@ -758,7 +758,7 @@ namespace App.Dashboard
                     // it.
                     if (scanResult.SubCategory == eSubTypes.Sec_Startup && scanResult.StartupType == StartupManager.eStartupType.Registry32View) {
                         if (regHelper.SetLastKey(keyPath)) {
-                            string regeditPath = Path.Combine(SizeFormatter.ctu(cEnumsAll.SystemFolder.SysWOW64), "regedit.exe");
+                            string regeditPath = Path.Combine(SizeFormatter.GetSystemFolder(cEnumsAll.SystemFolder.SysWOW64), "regedit.exe");
                             AppContext.Utilities.Open(regeditPath, "", false, true, false);
                         }
                     }
@@ -870,12 +870,12 @@ namespace App.Dashboard
                         EItemColor = (ScanStates.ScanLevel)((lastScan.JunkPrivCount > 0) ? lastScan.JunkPercent : -1);
                         // Both point colors here depend on JunkPrivCount, so they always match.
                         EPoint1Color = (ScanStates.ScanLevel)((lastScan.JunkPrivCount >= 1) ? lastScan.JunkPercent : -1);
-                        Point1 = string.Format(LocalizedStrings.GetLocalizedString("IDS_JUNK_DATA_FOUND"), SizeFormatter.ctu(lastScan.JunkPrivSize));
+                        Point1 = string.Format(LocalizedStrings.GetLocalizedString("IDS_JUNK_DATA_FOUND"), SizeFormatter.FormatSize(lastScan.JunkPrivSize));
                         EPoint2Color = (ScanStates.ScanLevel)((lastScan.JunkPrivCount >= 1) ? lastScan.JunkPercent : -1);
                         Point2 = string.Format(LocalizedStrings.GetLocalizedString("IDS_PRIVACY_DATA_FOUND"), lastScan.JunkPrivCount);
                         ThreatLevel = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(EItemColor));
                         Description = LocalizedStrings.GetLocalizedString("IDS_DISC_SPEEDUP_DECRIPTION");
-                        CommonTitle = string.Format(LocalizedStrings.GetLocalizedString("IDS_SPACE_RECOVER"), SizeFormatter.ctu(lastScan.JunkPrivSize));
+                        CommonTitle = string.Format(LocalizedStrings.GetLocalizedString("IDS_SPACE_RECOVER"), SizeFormatter.FormatSize(lastScan.JunkPrivSize));
                         IsShowContextMenu = false;
                         break;
                     case ViewStates.ScanCategory.SystemSpeedup:

@@ -584,12 +584,12 @@ namespace App.Dashboard
                     AppContext.Utilities.Open("regedit");
 
                     // Startup entries in the 32-bit registry view open regedit.exe from the folder
-                    // given by SizeFormatter.ctu instead of going through OpenWithShell.
+                    // given by SizeFormatter.GetSystemFolder instead of going through OpenWithShell.
                     if (scanResult.SubCategory == eSubTypes.Sec_Startup && scanResult.StartupType == StartupManager.eStartupType.Registry32View)
                     {
                         if (regmain.SetLastKey(keyPath))
                         {
-                            string regEdit32FilePath = Path.Combine(SizeFormatter.ctu(cEnumsAll.SystemFolder.Reg32), "regedit.exe");
+                            string regEdit32FilePath = Path.Combine(SizeFormatter.GetSystemFolder(cEnumsAll.SystemFolder.Reg32), "regedit.exe");
                             AppContext.Utilities.Open(regEdit32FilePath, "", false, true, false);
                         }
                     }
@@ -754,7 +754,7 @@ namespace App.Dashboard
                         // Both point colors follow JunkPrivCount. Point1 shows the total size and
                         // Point2 the count.
                         EPoint1Color = (ScanStates.ScanLevel)(lastScanSetting.JunkPrivCount >= 1 ? lastScanSetting.JunkPercent : -1);
-                        Point1 = string.Format(LocalizedStrings.GetLocalizedString("IDS_JUNK_DATA_FOUND"), SizeFormatter.ctu(lastScanSetting.JunkPrivSize));
+                        Point1 = string.Format(LocalizedStrings.GetLocalizedString("IDS_JUNK_DATA_FOUND"), SizeFormatter.FormatSize(lastScanSetting.JunkPrivSize));
 
                         EPoint2Color = (ScanStates.ScanLevel)(lastScanSetting.JunkPrivCount >= 1 ? lastScanSetting.JunkPercent : -1);
                         Point2 = string.Format(LocalizedStrings.GetLocalizedString("IDS_PRIVACY_DATA_FOUND"), lastScanSetting.JunkPrivCount);
@@ -762,7 +762,7 @@ namespace App.Dashboard
                         ThreatLevel = LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(EItemColor));
 
                         Description = LocalizedStrings.GetLocalizedString("IDS_DISC_SPEEDUP_DECRIPTION");
-                        CommonTitle = string.Format(LocalizedStrings.GetLocalizedString("IDS_SPACE_RECOVER"), SizeFormatter.ctu(lastScanSetting.JunkPrivSize));
+                        CommonTitle = string.Format(LocalizedStrings.GetLocalizedString("IDS_SPACE_RECOVER"), SizeFormatter.FormatSize(lastScanSetting.JunkPrivSize));
 
                         IsShowContextMenu = false;
 
@@ -1138,7 +1138,7 @@ namespace App.Dashboard
                                                             itemViewModel.sGuid = items.sGuid;
                                                             itemViewModel.Icon = "\uE003";
                                                             itemViewModel.ScanPhase = scanPhase;
-                                                            itemViewModel.DetectedItem = string.Format(LocalizedStrings.GetLocalizedString("IDS_SYSTEM_JUNK_DATA_FOUND"), SizeFormatter.ctu(items.PrivacyFoundItem.FileSize));
+                                                            itemViewModel.DetectedItem = string.Format(LocalizedStrings.GetLocalizedString("IDS_SYSTEM_JUNK_DATA_FOUND"), SizeFormatter.FormatSize(items.PrivacyFoundItem.FileSize));
                                                             itemViewModel.DetectedItemCount = Convert.ToInt32(items.PrivacyFoundItem.TotalItem);
                                                             itemViewModel.lstScanResult = new List<ScanResult>(Results);
 

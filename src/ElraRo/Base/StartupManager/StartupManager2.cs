@@ -28,7 +28,7 @@ namespace ElraRo.Base.StartupManager
         /// <summary>
         /// Fills StartupItems (cleared first when reload is set).
         /// </summary>
-        public bool ceb(bool reload, bool withIcons)
+        public bool LoadStartupItems(bool reload, bool withIcons)
         {
             if (reload)
             {
@@ -53,7 +53,7 @@ namespace ElraRo.Base.StartupManager
         /// <summary>
         /// Removes one startup entry.
         /// </summary>
-        public bool ceb(cStartupItem item, bool deleteTarget, bool remove)
+        public bool RemoveStartupItem(cStartupItem item, bool deleteTarget, bool remove)
         {
             if (item == null || !remove)
             {
