@@ -10,7 +10,7 @@ public static partial class AppContext
     /// <summary>
     /// The prompt after a silent launch's scan (setting ppinag).
     /// </summary>
-    public static cEnumsAll.NagPopup ljk()
+    public static cEnumsAll.NagPopup GetNagPopup()
     {
         return (cEnumsAll.NagPopup)GetSetting("ppinag", 0);
     }

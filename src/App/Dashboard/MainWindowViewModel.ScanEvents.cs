@@ -489,14 +489,14 @@ namespace App.Dashboard
 				// The follow-up prompt path is taken only when this flag is set and no system scan
 				// was started from this view model. Every other branch falls back to the same
 				// default call.
-				if (AppContext.feb && !this.systemScanStarted)
+				if (AppContext.ShowNagAfterScan && !this.systemScanStarted)
 				{
 					// The prompt choice runs only for a launch argument containing "sillaunch"
 					// with errors found. Contains is a substring test, so any argument holding
 					// that text matches.
 					if (AppContext.GetLaunchArguments().Contains("sillaunch") && cLastScanSettings.TotalErrorCount > 0)
 					{
-						switch (AppContext.ljk())
+						switch (AppContext.GetNagPopup())
 						{
 						case cEnumsAll.NagPopup.NeverShow:
 							this.UpdateTrayStatus();
