@@ -19,30 +19,29 @@ public sealed class RuntimeParamsLoader
     {
         try
         {
-            String strCountryCode = string.Empty;
-            strCountryCode = AppContext.GetRegistryValue<string>("cd", string.Empty);
-            AppContext.Log.WriteEvent("Country Code is {0}", strCountryCode);
-            if (String.IsNullOrEmpty(strCountryCode))
+            String countryCode = AppContext.GetRegistryValue<string>("cd", string.Empty);
+            AppContext.Log.WriteEvent("Country Code is {0}", countryCode);
+            if (String.IsNullOrEmpty(countryCode))
             {
                 AppContext.Log.WriteEvent("Read Country Code");
                 // need to get country code
                 const string DefaultCountry = "us";
-                if (_configReader.GetFileContent(AppContext.GetCountryCodeUrl(), out strCountryCode))
+                if (_configReader.GetFileContent(AppContext.GetCountryCodeUrl(), out countryCode))
                 {
                     // fetch and set country code
-                    strCountryCode = strCountryCode.Replace("\"", "").ToLower();
-                    if (strCountryCode == "gb")
-                        strCountryCode = "uk";
+                    countryCode = countryCode.Replace("\"", "").ToLower();
+                    if (countryCode == "gb")
+                        countryCode = "uk";
                     // The fetched value is written before it is checked, so an invalid code is
                     // briefly stored until the fallback below overwrites it.
-                    AppContext.SetRegistryValue<string>("cd", strCountryCode, RegistryValueKind.String);
-                    AppContext.Log.WriteEvent("SetCountryCodeAndPhoneFromWeb| country code from web {0}", strCountryCode);
+                    AppContext.SetRegistryValue<string>("cd", countryCode, RegistryValueKind.String);
+                    AppContext.Log.WriteEvent("SetCountryCodeAndPhoneFromWeb| country code from web {0}", countryCode);
 
-                    if (strCountryCode.Length > 4 || String.IsNullOrEmpty(strCountryCode))
+                    if (countryCode.Length > 4 || String.IsNullOrEmpty(countryCode))
                     {
-                        AppContext.Log.WriteEvent("SetCountryCodeAndPhoneFromWeb| somef thing wrong invalid country code {0}", strCountryCode);
-                        strCountryCode = DefaultCountry;
-                        AppContext.SetRegistryValue<string>("cd", strCountryCode, RegistryValueKind.String);
+                        AppContext.Log.WriteEvent("SetCountryCodeAndPhoneFromWeb| somef thing wrong invalid country code {0}", countryCode);
+                        countryCode = DefaultCountry;
+                        AppContext.SetRegistryValue<string>("cd", countryCode, RegistryValueKind.String);
                     }
 
 
@@ -50,21 +49,21 @@ public sealed class RuntimeParamsLoader
                 else
                 {
                     AppContext.Log.WriteEvent("SetCountryCodeAndPhoneFromWeb| unable to fetch country code from web");
-                    strCountryCode = DefaultCountry;
-                    AppContext.SetRegistryValue<string>("cd", strCountryCode, RegistryValueKind.String);
+                    countryCode = DefaultCountry;
+                    AppContext.SetRegistryValue<string>("cd", countryCode, RegistryValueKind.String);
 
                 }
 
             }
 
-            String strKeyPhNo = "PhNo_" + strCountryCode;
-            String strPhoneNo = AppContext.GetRegistryValue<string>(strKeyPhNo, "");
-            AppContext.SetRegistryValue<string>("PhNo", strPhoneNo, RegistryValueKind.String);
+            String phoneKey = "PhNo_" + countryCode;
+            String phoneNumber = AppContext.GetRegistryValue<string>(phoneKey, "");
+            AppContext.SetRegistryValue<string>("PhNo", phoneNumber, RegistryValueKind.String);
             // based on the country code pick up the corresponding phone no and write it to the registry
 
 
-            if (!String.IsNullOrEmpty(strPhoneNo))
-                AppContext.SetRegistryValue<string>("country", strCountryCode, RegistryValueKind.String);
+            if (!String.IsNullOrEmpty(phoneNumber))
+                AppContext.SetRegistryValue<string>("country", countryCode, RegistryValueKind.String);
             else
             {
                 AppContext.SetRegistryValue<string>("country", "", RegistryValueKind.String);
@@ -89,10 +88,10 @@ public sealed class RuntimeParamsLoader
         Dictionary<String, String> pgParams;
         #region Declarations
         TrackingParams objPageParams;
-        Boolean bFetchWasSuccessful = false;
-        String strIpAddress = "";
-        String strLastIpDate = "";
-        bool bChange = false;
+        Boolean fetchSucceeded = false;
+        String ipAddress = "";
+        String lastIpDate = "";
+        bool allWritten = false;
         #endregion
 
         try
@@ -104,24 +103,24 @@ public sealed class RuntimeParamsLoader
             #region Load CityAppData
             try
             {
-                String strSalesWebIpData;
-                if (_configReader.GetFileContent(AppContext.GetIpLookupUrl(), out strSalesWebIpData))
+                String webContent;
+                if (_configReader.GetFileContent(AppContext.GetIpLookupUrl(), out webContent))
                 {
-                    strIpAddress = strSalesWebIpData.Replace('.', '_');
-                    String strURL = String.Format("{0}{1}.txt", AppContext.GetWebIpBaseUrl(), strIpAddress);
+                    ipAddress = webContent.Replace('.', '_');
+                    String paramsUrl = String.Format("{0}{1}.txt", AppContext.GetWebIpBaseUrl(), ipAddress);
 
-                    if (!_configReader.GetFileContent(strURL, out strSalesWebIpData))
+                    if (!_configReader.GetFileContent(paramsUrl, out webContent))
                     {
-                        AppContext.Log.WriteEvent("DownloadAllRuntimeParams()|no params found for downloading.. " + strURL);
-                        // This return still runs the finally block. Because bFetchWasSuccessful is
+                        AppContext.Log.WriteEvent("DownloadAllRuntimeParams()|no params found for downloading.. " + paramsUrl);
+                        // This return still runs the finally block. Because fetchSucceeded is
                         // still false, the defaults are written.
                         return;
                     }
 
-                    bFetchWasSuccessful = true;
+                    fetchSucceeded = true;
                     // The raw response is saved to the debug params file so that the section
                     // reader, which only reads from a path, can parse it.
-                    AppContext.Log.WriteLogLine(strSalesWebIpData, AppContext.GetDebugServerParamsPath(), false);
+                    AppContext.Log.WriteLogLine(webContent, AppContext.GetDebugServerParamsPath(), false);
                     ParamSectionReader sectionReader = new ParamSectionReader(AppContext.GetDebugServerParamsPath());
                     // IEnumerable.ToDictionary() won't work because some keys may appear twice.
                     // Write own logic to find section info. Compress to one single section.
@@ -140,25 +139,25 @@ public sealed class RuntimeParamsLoader
                                 .GroupBy(kvp => kvp.Key.ToLower())
                                 .ToDictionary(grp => grp.Key, grp => grp.First().Value);
                         }
-                        catch (Exception exIns)
+                        catch (Exception sectionEx)
                         {
-                            AppContext.Log.WriteEvent("DownloadAllRuntimeParams()|inner ex : section : " + section, exIns);
+                            AppContext.Log.WriteEvent("DownloadAllRuntimeParams()|inner ex : section : " + section, sectionEx);
                         }
                     }
 
                     // These registry switches decide whether campaign, source, pixel and publisher
                     // values from the file may overwrite the stored ones. Each one is enabled only
                     // when its value is exactly 1.
-                    bool bLogCamParams = AppContext.GetRegistryValue<int>("runcam", 0) == 1;
-                    bool bLogSrcParams = AppContext.GetRegistryValue<int>("runsrc", 0) == 1;
-                    bool bLogPxlParams = AppContext.GetRegistryValue<int>("runpixel", 0) == 1;
-                    bool bLogPubParams = AppContext.GetRegistryValue<int>("runpub", 0) == 1;
+                    bool overwriteCampaign = AppContext.GetRegistryValue<int>("runcam", 0) == 1;
+                    bool overwriteSource = AppContext.GetRegistryValue<int>("runsrc", 0) == 1;
+                    bool overwritePixel = AppContext.GetRegistryValue<int>("runpixel", 0) == 1;
+                    bool overwritePublisher = AppContext.GetRegistryValue<int>("runpub", 0) == 1;
 
                     objPageParams = new TrackingParams();
                     objPageParams.SetUtmSource(pgParams.Value<string, string>("utm_source", ""));
                     objPageParams.SetUtmCampaign(pgParams.Value<string, string>("utm_campaign", ""));
                     // Convert.ToInt32 throws on a non-numeric value. That jumps to the inner
-                    // catch, skipping every write below, so bChange stays false. The fetch flag is
+                    // catch, skipping every write below, so allWritten stays false. The fetch flag is
                     // already true, though, so no defaults are written.
                     objPageParams.SetLandingPageId(Convert.ToInt32(pgParams.Value<string, string>("shwtutrl", "0")));
                     objPageParams.SetPriceId(Convert.ToInt32(pgParams.Value<string, string>("showpriceplan", "4")));
@@ -186,7 +185,7 @@ public sealed class RuntimeParamsLoader
                     pageParams = objPageParams;
                     if (!String.IsNullOrEmpty(pageParams.GetUtmCampaign()))
                     {
-                        if (bLogCamParams)
+                        if (overwriteCampaign)
                         {
                             AppContext.SetRegistryValue<string>("utm_campaign", pageParams.GetUtmCampaign(), RegistryValueKind.String);
                             AppContext.SetConfigValue<string>("utm_campaign", pageParams.GetUtmCampaign(), RegistryValueKind.String);
@@ -195,7 +194,7 @@ public sealed class RuntimeParamsLoader
                     }
                     if (!String.IsNullOrEmpty(pageParams.GetUtmSource()))
                     {
-                        if (bLogSrcParams)
+                        if (overwriteSource)
                         {
                             AppContext.SetRegistryValue<string>("utm_source", pageParams.GetUtmSource(), RegistryValueKind.String);
                             AppContext.SetConfigValue<string>("utm_source", pageParams.GetUtmSource(), RegistryValueKind.String);
@@ -205,7 +204,7 @@ public sealed class RuntimeParamsLoader
 
                     if (!String.IsNullOrEmpty(pageParams.GetPxl()))
                     {
-                        if (bLogPxlParams)
+                        if (overwritePixel)
                         {
                             AppContext.SetRegistryValue<string>("p", pageParams.GetPxl(), RegistryValueKind.String);
                             AppContext.SetConfigValue<string>("p", pageParams.GetPxl(), RegistryValueKind.String);
@@ -214,7 +213,7 @@ public sealed class RuntimeParamsLoader
                     }
                     if (!String.IsNullOrEmpty(pageParams.GetUtmPubId()))
                     {
-                        if (bLogPubParams)
+                        if (overwritePublisher)
                         {
                             AppContext.SetRegistryValue<string>("utm_pubid", pageParams.GetUtmPubId(), RegistryValueKind.String);
                             AppContext.SetConfigValue<string>("utm_pubid", pageParams.GetUtmPubId(), RegistryValueKind.String);
@@ -259,7 +258,7 @@ public sealed class RuntimeParamsLoader
                     AppContext.SetRegistryValue<int>("tcfl", pageParams.GetIsTrialLap(), RegistryValueKind.DWord);
                     AppContext.SetRegistryValue<string>("msclkid", pageParams.GetMsclkid(), RegistryValueKind.String);
                     AppContext.SetRegistryValue<string>("gclid", pageParams.GetGclid(), RegistryValueKind.String);
-                    bChange = true;
+                    allWritten = true;
                 }
                 else
                 {
@@ -272,11 +271,11 @@ public sealed class RuntimeParamsLoader
                 }
                 // The timestamp is set only when no exception occurs before this point, so after a
                 // failure "xdt" is recorded as empty.
-                strLastIpDate = DateTime.UtcNow.ToString("MM-dd-yyy hh:mm:ss tt");
+                lastIpDate = DateTime.UtcNow.ToString("MM-dd-yyy hh:mm:ss tt");
             }
-            catch (Exception ex1)
+            catch (Exception downloadEx)
             {
-                AppContext.Log.WriteEvent(@"DownloadAllRuntimeParams inside trying to download ip page ", ex1);
+                AppContext.Log.WriteEvent(@"DownloadAllRuntimeParams inside trying to download ip page ", downloadEx);
             }
             #endregion
         }
@@ -290,15 +289,15 @@ public sealed class RuntimeParamsLoader
             // finally block.
             try
             {
-                AppContext.SetRegistryValue<string>("xip", strIpAddress, RegistryValueKind.String);
-                AppContext.SetRegistryValue<string>("xdt", strLastIpDate, RegistryValueKind.String);
+                AppContext.SetRegistryValue<string>("xip", ipAddress, RegistryValueKind.String);
+                AppContext.SetRegistryValue<string>("xdt", lastIpDate, RegistryValueKind.String);
                 // "ftc" is "1" only when every parameter from the file was written.
-                AppContext.SetRegistryValue<string>("ftc", ((bChange) ? "1" : "0"), RegistryValueKind.String);
-                AppContext.SetConfigValue<string>("xip", strIpAddress, RegistryValueKind.String);
-                AppContext.SetConfigValue<string>("xdt", strLastIpDate, RegistryValueKind.String);
-                AppContext.SetConfigValue<string>("ftc", ((bChange) ? "1" : "0"), RegistryValueKind.String);
+                AppContext.SetRegistryValue<string>("ftc", ((allWritten) ? "1" : "0"), RegistryValueKind.String);
+                AppContext.SetConfigValue<string>("xip", ipAddress, RegistryValueKind.String);
+                AppContext.SetConfigValue<string>("xdt", lastIpDate, RegistryValueKind.String);
+                AppContext.SetConfigValue<string>("ftc", ((allWritten) ? "1" : "0"), RegistryValueKind.String);
 
-                if (!bFetchWasSuccessful)
+                if (!fetchSucceeded)
                 {
                     AppContext.SetRegistryValue<string>("utm_source", AppContext.GetDefaultUtmSource(), RegistryValueKind.String);
                     AppContext.SetConfigValue<string>("utm_source", AppContext.GetDefaultUtmSource(), RegistryValueKind.String);
@@ -314,9 +313,9 @@ public sealed class RuntimeParamsLoader
 
                 }
             }
-            catch (Exception exxx)
+            catch (Exception writeEx)
             {
-                AppContext.Log.WriteEvent("unable to write ip and date", exxx);
+                AppContext.Log.WriteEvent("unable to write ip and date", writeEx);
             }
         }
     }
