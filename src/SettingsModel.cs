@@ -13,9 +13,9 @@ public sealed class SettingsModel : NotifyBase
     private string _strScanHead;
     private string _strScanDescription;
     private string _strGeneralList;
-    private string _stratupList;
+    private string _strStartup;
     private string _strCheckBoxStart_Window;
-    private string _strCheckBoxCloseOnExist;
+    private string _strCheckBoxCloseOnExit;
     private string _strCheckboxAutoLaunch;
     private string _strCustomizeScan;
     private string _strCheckboxCompressFile;
@@ -41,12 +41,12 @@ public sealed class SettingsModel : NotifyBase
     private string _strBrowse;
     private string _strRemove;
     private string _strSchedule;
-    private string _strSelectSchdule;
+    private string _strSelectSchedule;
     private string _strScheduleType;
-    private string _strReadioButtonRunOnce;
-    private string _strReadioButtonDaily;
-    private string _strReabioButtonWeekly;
-    private string _strReadioButtonNone;
+    private string _strRadioButtonRunOnce;
+    private string _strRadioButtonDaily;
+    private string _strRadioButtonWeekly;
+    private string _strRadioButtonNone;
     private string _strCheckBoxMonday;
     private string _strCheckBoxTuesday;
     private string _strCheckBoxWednesday;
@@ -58,7 +58,7 @@ public sealed class SettingsModel : NotifyBase
     private string _strDateEnable;
     private string _strDateValue;
     private string _strTimeEnable;
-    private DateTime _strTimeValue;
+    private DateTime _timeValue;
     private string _strNextSchedule;
     private string _strNotScheduleSet;
     private string _strStartScan;
@@ -81,7 +81,7 @@ public sealed class SettingsModel : NotifyBase
     private string _strAuthentication;
     private string _strUserName;
     private string _strPassword;
-    private List<LanguageItem> _comBoBoxList;
+    private List<LanguageItem> _langCollection;
     public SettingsModel()
     {
         try
@@ -113,8 +113,8 @@ public sealed class SettingsModel : NotifyBase
 
     public List<LanguageItem> LangCollection
     {
-        get { return _comBoBoxList; }
-        set { _comBoBoxList = value; }
+        get { return _langCollection; }
+        set { _langCollection = value; }
     }
     /// <summary>
     /// Index into LangCollection chosen by the user. Setting it raises a change notification on the
@@ -143,18 +143,18 @@ public sealed class SettingsModel : NotifyBase
     }
     public string Startup
     {
-        get { return _stratupList; }
-        set { _stratupList = value; RaisePropertyChanged("Startup"); }
+        get { return _strStartup; }
+        set { _strStartup = value; RaisePropertyChanged("Startup"); }
     }
     public string CheckBoxStart_Window
     {
         get { return _strCheckBoxStart_Window; }
         set { _strCheckBoxStart_Window = value; RaisePropertyChanged("CheckBoxStart_Window"); }
     }
-    public string CheckBoxCloseOnExist
+    public string CheckBoxCloseOnExit
     {
-        get { return _strCheckBoxCloseOnExist; }
-        set { _strCheckBoxCloseOnExist = value; RaisePropertyChanged("CheckBoxCloseOnExist"); }
+        get { return _strCheckBoxCloseOnExit; }
+        set { _strCheckBoxCloseOnExit = value; RaisePropertyChanged("CheckBoxCloseOnExit"); }
     }
     public string CheckBoxAutoLaunch
     {
@@ -201,10 +201,10 @@ public sealed class SettingsModel : NotifyBase
         get { return _strScan; }
         set { _strScan = value; RaisePropertyChanged("ScanSetting"); }
     }
-    public string Plsease_Select
+    public string PleaseSelect
     {
         get { return _strPleaseSelectCategory; }
-        set { _strPleaseSelectCategory = value; RaisePropertyChanged("Plsease_Select"); }
+        set { _strPleaseSelectCategory = value; RaisePropertyChanged("PleaseSelect"); }
     }
     public string CheckBoxFileFolderCookies
     {
@@ -283,33 +283,33 @@ public sealed class SettingsModel : NotifyBase
     }
     public string SelectSchedule
     {
-        get { return _strSelectSchdule; }
-        set { _strSelectSchdule = value; RaisePropertyChanged("SelectSchedule"); }
+        get { return _strSelectSchedule; }
+        set { _strSelectSchedule = value; RaisePropertyChanged("SelectSchedule"); }
     }
     public string ScheduleType
     {
         get { return _strScheduleType; }
         set { _strScheduleType = value; RaisePropertyChanged("ScheduleType"); }
     }
-    public string ReadioButtonRunOnce
+    public string RadioButtonRunOnce
     {
-        get { return _strReadioButtonRunOnce; }
-        set { _strReadioButtonRunOnce = value; RaisePropertyChanged("ReadioButtonRunOnce"); }
+        get { return _strRadioButtonRunOnce; }
+        set { _strRadioButtonRunOnce = value; RaisePropertyChanged("RadioButtonRunOnce"); }
     }
-    public string ReadioButtonDaily
+    public string RadioButtonDaily
     {
-        get { return _strReadioButtonDaily; }
-        set { _strReadioButtonDaily = value; RaisePropertyChanged("ReadioButtonDaily"); }
+        get { return _strRadioButtonDaily; }
+        set { _strRadioButtonDaily = value; RaisePropertyChanged("RadioButtonDaily"); }
     }
-    public string ReadioButtonWeekly
+    public string RadioButtonWeekly
     {
-        get { return _strReabioButtonWeekly; }
-        set { _strReabioButtonWeekly = value; RaisePropertyChanged("ReadioButtonWeekly"); }
+        get { return _strRadioButtonWeekly; }
+        set { _strRadioButtonWeekly = value; RaisePropertyChanged("RadioButtonWeekly"); }
     }
-    public string ReadioButtonNone
+    public string RadioButtonNone
     {
-        get { return _strReadioButtonNone; }
-        set { _strReadioButtonNone = value; RaisePropertyChanged("ReadioButtonNone"); }
+        get { return _strRadioButtonNone; }
+        set { _strRadioButtonNone = value; RaisePropertyChanged("RadioButtonNone"); }
     }
     public string CheckBoxMonday
     {
@@ -372,8 +372,8 @@ public sealed class SettingsModel : NotifyBase
     /// </summary>
     public DateTime TimeValue
     {
-        get { return _strTimeValue; }
-        set { _strTimeValue = value; RaisePropertyChanged("TimeValue"); }
+        get { return _timeValue; }
+        set { _timeValue = value; RaisePropertyChanged("TimeValue"); }
     }
     public string NextSchedule
     {
@@ -507,7 +507,7 @@ public sealed class SettingsModel : NotifyBase
             GeneralSetting = LocalizedStrings.GetLocalizedString("IDS_GENERAL_LIST");
             Startup = LocalizedStrings.GetLocalizedString("IDS_STARTUP");
             CheckBoxStart_Window = LocalizedStrings.GetLocalizedString("IDS_START_AT_WINDOWS");
-            CheckBoxCloseOnExist = LocalizedStrings.GetLocalizedString("IDS_ON_CLOSE_BUTTON_EXIT");
+            CheckBoxCloseOnExit = LocalizedStrings.GetLocalizedString("IDS_ON_CLOSE_BUTTON_EXIT");
             CheckBoxAutoLaunch = LocalizedStrings.GetLocalizedString("IDS_LAUNCH_AT_WINDOWS_STARTUP_AND");
             Customize_Your = LocalizedStrings.GetLocalizedString("IDS_CUSTOMIZE_YOUR_SCAN_SETTING");
             CheckBoxScanCompressFile = LocalizedStrings.GetLocalizedString("IDS_SCAN_IN_COMPRESSED");
@@ -517,7 +517,7 @@ public sealed class SettingsModel : NotifyBase
             Save = LocalizedStrings.GetLocalizedString("IDS_SAVE");
             ScanAreaSetting = LocalizedStrings.GetLocalizedString("IDS_SCAN_AREA_LIST");
             ScanSetting = LocalizedStrings.GetLocalizedString("IDS_SCAN_SETTINGS");
-            Plsease_Select = LocalizedStrings.GetLocalizedString("IDS_PLEASE_SELECT_THE_CATEGORY");
+            PleaseSelect = LocalizedStrings.GetLocalizedString("IDS_PLEASE_SELECT_THE_CATEGORY");
             CheckBoxFileFolderCookies = LocalizedStrings.GetLocalizedString("IDS_FILE_FOLDER_COOKIES");
             CheckBoxRegistryThreat = LocalizedStrings.GetLocalizedString("IDS_REGISTRY_THREATS");
             CheckBoxSystemMemory = LocalizedStrings.GetLocalizedString("IDS_SYSTEM_MEMORY");
@@ -536,10 +536,10 @@ public sealed class SettingsModel : NotifyBase
             ScheduleSetting = LocalizedStrings.GetLocalizedString("IDS_SCHEDULE_LIST");
             SelectSchedule = LocalizedStrings.GetLocalizedString("IDS_SELECT_SCHEDULER");
             ScheduleType = LocalizedStrings.GetLocalizedString("IDS_SCHEDULE_TYPE");
-            ReadioButtonRunOnce = LocalizedStrings.GetLocalizedString("IDS_RUN_ONCE");
-            ReadioButtonDaily = LocalizedStrings.GetLocalizedString("IDS_DAILY");
-            ReadioButtonWeekly = LocalizedStrings.GetLocalizedString("IDS_WEEKLY");
-            ReadioButtonNone = LocalizedStrings.GetLocalizedString("IDS_NONE");
+            RadioButtonRunOnce = LocalizedStrings.GetLocalizedString("IDS_RUN_ONCE");
+            RadioButtonDaily = LocalizedStrings.GetLocalizedString("IDS_DAILY");
+            RadioButtonWeekly = LocalizedStrings.GetLocalizedString("IDS_WEEKLY");
+            RadioButtonNone = LocalizedStrings.GetLocalizedString("IDS_NONE");
             CheckBoxMonday = LocalizedStrings.GetLocalizedString("IDS_MONDAY");
             CheckBoxTuesday = LocalizedStrings.GetLocalizedString("IDS_TUESDAY");
             CheckBoxWednesday = LocalizedStrings.GetLocalizedString("IDS_WEDNESDAY");
