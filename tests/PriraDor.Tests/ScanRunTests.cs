@@ -129,7 +129,7 @@ public sealed class ScanRunTests : IDisposable
         Assert.Equal((int)REG_RESULT_TYPE.User, user.Id);
         Assert.Single(this.engine.Data, r => r.PrivacyFoundItem != null && r.PrivacyFoundItem.FileSize == 3);
         // SaveLastScanResults' figures after a scan, with its own conditions: RegCount (the three registry
-        // entries, not junk.tmp), SecCount, knj, knk and WebSecCount.
+        // entries, not junk.tmp), SecCount, SetJunkCount, SetPrivCount and WebSecCount.
         List<ScanResult> data = this.engine.Data;
         int[] found =
         {
@@ -152,7 +152,7 @@ public sealed class ScanRunTests : IDisposable
             Assert.Null(run.GetValue(this.name + "-kept"));
         }
         Assert.Equal(new[] { 0, 0, 0 }, new[] { this.engine.SecurityScan.GetFoundCount(), this.engine.JunkScan.GetFoundCount(), this.engine.GetRegistryFoundCount() });
-        // The clean's figures: CleanRegCount, CleanSecCount, knn, kno and CleanWebCount (the browser was not fixed).
+        // The clean's figures: CleanRegCount, CleanSecCount, SetCleanJunkCount, SetCleanPrivCount and CleanWebCount (the browser was not fixed).
         int[] cleaned =
         {
             data.Count(x => ScanResultExtensions.IsRegLKUEx(x) && x.CleanCount > 0),
