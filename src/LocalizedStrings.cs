@@ -5,72 +5,72 @@ using System.Linq;
 
 public sealed class LocalizedStrings
 {
-    public static string GetLocalizedString(string s)
+    public static string GetLocalizedString(string key)
     {
         // IDS_APPNAME bypasses the table lookup and always resolves to the runtime application
         // name.
-        if (s == "IDS_APPNAME")
+        if (key == "IDS_APPNAME")
         {
             return AppContext.GetProductName();
         }
 
-        if (AppContext.TextTable.ContainsKey(s))
+        if (AppContext.TextTable.ContainsKey(key))
         {
-            var v = AppContext.TextTable[s];
+            var text = AppContext.TextTable[key];
             // Placeholders are replaced in a fixed order; a substituted value that itself contains
             // a later token gets that token replaced too.
-            if (v.Contains("IDS_TELEPHONE_NO"))
+            if (text.Contains("IDS_TELEPHONE_NO"))
             {
-                v = v.Replace("IDS_TELEPHONE_NO", AppContext.GetSupportPhone());
+                text = text.Replace("IDS_TELEPHONE_NO", AppContext.GetSupportPhone());
             }
 
-            if (v.Contains("IDS_APPNAME"))
+            if (text.Contains("IDS_APPNAME"))
             {
-                v = v.Replace("IDS_APPNAME", AppContext.GetProductName());
+                text = text.Replace("IDS_APPNAME", AppContext.GetProductName());
             }
 
-            if (v.Contains("IDS_COMPANY_NAME"))
+            if (text.Contains("IDS_COMPANY_NAME"))
             {
-                v = v.Replace("IDS_COMPANY_NAME", GetRawValue("IDS_COMPANY_NAME"));
+                text = text.Replace("IDS_COMPANY_NAME", GetRawValue("IDS_COMPANY_NAME"));
             }
 
-            if (v.Contains("IDS_SUPPORT_MAIL"))
+            if (text.Contains("IDS_SUPPORT_MAIL"))
             {
-                v = v.Replace("IDS_SUPPORT_MAIL", AppContext.GetSupportMail());
+                text = text.Replace("IDS_SUPPORT_MAIL", AppContext.GetSupportMail());
             }
 
-            if (v.Contains("IDS_OSNAME"))
+            if (text.Contains("IDS_OSNAME"))
             {
                 // Falls back to the table's own IDS_OSNAME entry when no OS name is known; that
                 // lookup throws if the key is absent.
-                v = v.Replace("IDS_OSNAME", AppContext.WinInfo.OS ?? AppContext.TextTable["IDS_OSNAME"]);
+                text = text.Replace("IDS_OSNAME", AppContext.WinInfo.OS ?? AppContext.TextTable["IDS_OSNAME"]);
             }
 
-            return v.Trim();
+            return text.Trim();
         }
 
-        System.Diagnostics.Trace.WriteLine("NOT FOUND IN DB : " + s);
+        System.Diagnostics.Trace.WriteLine("NOT FOUND IN DB : " + key);
         // Unknown keys return the literal "N-A" rather than null, so callers never see null here.
         return "N-A";
     }
 
-    private static string GetRawValue(string s)
+    private static string GetRawValue(string key)
     {
         // Returns an empty string when the key is missing, so Replace inserts nothing instead of
         // throwing.
-        string b = "";
+        string value = "";
         try
         {
-            if (AppContext.TextTable.ContainsKey(s))
+            if (AppContext.TextTable.ContainsKey(key))
             {
-                b = AppContext.TextTable[s];
+                value = AppContext.TextTable[key];
             }
         }
         catch (Exception)
         {
-            System.Diagnostics.Trace.WriteLine("NOT FOUND IN DB : " + s);
+            System.Diagnostics.Trace.WriteLine("NOT FOUND IN DB : " + key);
         }
 
-        return b;
+        return value;
     }
 }
