@@ -42,7 +42,7 @@ public sealed class AppTrackingUtils
     {
         try
         {
-            String strPyxl = "";
+            String trackingUrl = "";
             // The flag decides whether the appended query is URL-encoded. The first endpoint
             // carries its query inside an already-encoded "q" value, so the appended part must be
             // encoded to match.
@@ -51,20 +51,20 @@ public sealed class AppTrackingUtils
             {
                 case OfferSlot.SliderFreeClean:
                     // this is to track the Start Button - clean everything completely free click
-                    strPyxl = "http://events.tracker.example/tracker.svc/trackOffersView/?q=pxl%3DWGF5325_WGF5207_WGF2680%26x-count%3D1%26";
+                    trackingUrl = "http://events.tracker.example/tracker.svc/trackOffersView/?q=pxl%3DWGF5325_WGF5207_WGF2680%26x-count%3D1%26";
                     break;
                 case OfferSlot.SliderUpgradeNow:
                     encodeQuery = false;
-                    strPyxl = "https://www.offers.example/inw/mtrack/?metd=trackWebOffersView&x-fetch=1&x-count=1&pxl=WGU5326_WGU5208_WGU2681&";
+                    trackingUrl = "https://www.offers.example/inw/mtrack/?metd=trackWebOffersView&x-fetch=1&x-count=1&pxl=WGU5326_WGU5208_WGU2681&";
 
                     break;
                 case OfferSlot.SliderAfterCleanUpgradeNow:
                     encodeQuery = false;
-                    strPyxl = "https://www.offers.example/inw/mtrack/?metd=trackWebOffersAccepted&x-fetch=1&x-count=1&pxl=WGA5327_WGA5209_WGA2682&";
+                    trackingUrl = "https://www.offers.example/inw/mtrack/?metd=trackWebOffersAccepted&x-fetch=1&x-count=1&pxl=WGA5327_WGA5209_WGA2682&";
 
                     break;
                 case OfferSlot.TrialCleanedUpgradeNow:
-                    strPyxl = "http://events.tracker.example/tracker.svc/trackOffersAccepted/?q=pxl%3DWGT5328_WGT5210_WGT2683%26x-count%3D1%26";
+                    trackingUrl = "http://events.tracker.example/tracker.svc/trackOffersAccepted/?q=pxl%3DWGT5328_WGT5210_WGT2683%26x-count%3D1%26";
 
                     break;
                 default:
@@ -73,10 +73,10 @@ public sealed class AppTrackingUtils
             }
 
             AppContext.Log.WriteEvent("StartAppButtonTracking: {0}", eventName.ToString());
-            if (!String.IsNullOrEmpty(strPyxl))
+            if (!String.IsNullOrEmpty(trackingUrl))
             {
 
-                FirePixelInWeb(strPyxl, encodeQuery);
+                FirePixelInWeb(trackingUrl, encodeQuery);
             }
         }
         catch (Exception ex)
@@ -89,7 +89,7 @@ public sealed class AppTrackingUtils
     /// Builds the full URL by taking the publisher query from the site URL and appending it to the
     /// base URL. The request runs on the thread pool, so the caller never waits for the network.
     /// </summary>
-    private void FirePixelInWeb(String strURL, bool encodeQuery)
+    private void FirePixelInWeb(String baseUrl, bool encodeQuery)
     {
         try
         {
@@ -98,10 +98,10 @@ public sealed class AppTrackingUtils
             // is empty and Substring(1) throws, which the outer catch logs. The rename from
             // "&pxl=" to "&offerpxl=" keeps the publisher value from clashing with the pxl already
             // in the base URL. For example, "?a=1&pxl=7" becomes "a=1&offerpxl=7".
-            String pyXldata = uri.Query.Substring(1).Replace("&pxl=", "&offerpxl=");
+            String publisherQuery = uri.Query.Substring(1).Replace("&pxl=", "&offerpxl=");
             if (encodeQuery)
-                pyXldata = System.Web.HttpUtility.UrlEncode(pyXldata);
-            String fullUrl = strURL + pyXldata;
+                publisherQuery = System.Web.HttpUtility.UrlEncode(publisherQuery);
+            String fullUrl = baseUrl + publisherQuery;
 
             // The worker has its own try/catch because an exception thrown on a pool thread would
             // not be caught by the outer handler and would end the process.
