@@ -47,13 +47,13 @@ internal DateTime GetLastRebootTime()
                     
                 } 
             
-                using EventLog el = new EventLog("System", ".");
-                EventLogEntryCollection eventEntries = el.Entries;
+                using EventLog systemLog = new EventLog("System", ".");
+                EventLogEntryCollection eventEntries = systemLog.Entries;
                 int count = eventEntries.Count;
                 for (int index = count - 1; index >= 0; index--)
                 {
-                    EventLogEntry ele = eventEntries[index];
-                    Trace.WriteLine(ele.Source);
+                    EventLogEntry entry = eventEntries[index];
+                    Trace.WriteLine(entry.Source);
                 }
         }
         catch (Exception e)

@@ -17,10 +17,10 @@ public static class StackTraceHelper
         // Splits on all three line-ending styles so the frames come out the same whatever the
         // source, and blank lines are dropped.
         string[] lines = stackTrace.Split(new[] { "\r\n", "\r", "\n" }, StringSplitOptions.RemoveEmptyEntries);
-        foreach (string i in lines)
+        foreach (string line in lines)
         {
             // A type in the global namespace has a null Namespace, which matches every line.
-            if (i.Contains(obj.GetType().Namespace ?? string.Empty))
+            if (line.Contains(obj.GetType().Namespace ?? string.Empty))
             {
                 matchCount++;
             }
@@ -29,14 +29,14 @@ public static class StackTraceHelper
         // fills it exactly.
         frames = new string[matchCount + 1];
         frames[0] = ex.Message;
-        int iIndex = 0;
-        foreach (string i in lines)
+        int index = 0;
+        foreach (string line in lines)
         {
-            if (i.Contains(obj.GetType().Namespace ?? string.Empty))
+            if (line.Contains(obj.GetType().Namespace ?? string.Empty))
             {
                 // The pre-increment starts the frames at index 1, which leaves index 0 for the
                 // message.
-                frames[++iIndex] = i;
+                frames[++index] = line;
             }
         }
         return frames;
