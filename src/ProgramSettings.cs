@@ -7,7 +7,7 @@ using ElraRo.Settings;
 using Microsoft.Win32;
 
 /// <summary>
-/// The program's settings object (AppContext.Settings = AppContext.Settings = AppLogger.Settings):
+/// The program's settings object (AppContext.Settings, also AppLogger.Settings):
 /// the languages read from Languages/Languages.txt and the chosen one, kept in the settings store;
 /// its last-scan members hand on to the last-scan store.
 /// </summary>
