@@ -36,7 +36,7 @@ public class RegistryCleanTests : IDisposable
 
     private bool Exists(string sub)
     {
-        using (RegistryKey k = Registry.CurrentUser.OpenSubKey(root + "\\" + sub)) return k != null;
+        using (RegistryKey key = Registry.CurrentUser.OpenSubKey(root + "\\" + sub)) return key != null;
     }
 
     private ScanResult Reg(REG_RESULT_TYPE type, string sub, string value)
@@ -47,10 +47,10 @@ public class RegistryCleanTests : IDisposable
     [Fact]
     public void CleanCategoriesFixesEachRegistryStrategy()
     {
-        using (RegistryKey k = Key("value")) { k.SetValue("bad", "x"); k.SetValue("keep", "y"); }
+        using (RegistryKey key = Key("value")) { key.SetValue("bad", "x"); key.SetValue("keep", "y"); }
         Key(@"default\child").Close();
         Key(@"tree\sub").Close();
-        using (RegistryKey k = Key("vdf")) k.SetValue("dev", "1");
+        using (RegistryKey key = Key("vdf")) key.SetValue("dev", "1");
         string link = Path.Combine(AppContext.DataFolder, "gone.lnk");
         File.WriteAllText(link, "");
         string malware = Path.Combine(AppContext.DataFolder, "found.exe");
@@ -79,17 +79,17 @@ public class RegistryCleanTests : IDisposable
         engine.PrepareForClean();
         engine.CleanCategories(ScanCategories.SystemSpeedup);
 
-        using (RegistryKey k = Registry.CurrentUser.OpenSubKey(root + "\\value"))
+        using (RegistryKey key = Registry.CurrentUser.OpenSubKey(root + "\\value"))
         {
-            Assert.Null(k.GetValue("bad"));
-            Assert.Equal("y", k.GetValue("keep"));
+            Assert.Null(key.GetValue("bad"));
+            Assert.Equal("y", key.GetValue("keep"));
         }
         Assert.False(Exists("default"));
         Assert.False(Exists("tree"));
-        using (RegistryKey k = Registry.CurrentUser.OpenSubKey(root + "\\vdf"))
+        using (RegistryKey key = Registry.CurrentUser.OpenSubKey(root + "\\vdf"))
         {
-            Assert.Null(k.GetValue("dev"));
-            Assert.Equal("", k.GetValue("VDD"));
+            Assert.Null(key.GetValue("dev"));
+            Assert.Equal("", key.GetValue("VDD"));
         }
         Assert.False(File.Exists(link));
         Assert.True(File.Exists(malware));
@@ -102,7 +102,7 @@ public class RegistryCleanTests : IDisposable
     [Fact]
     public void StopRequestHaltsTheFixLoop()
     {
-        using (RegistryKey k = Key("stop")) { k.SetValue("a", "1"); k.SetValue("b", "2"); k.SetValue("c", "3"); }
+        using (RegistryKey key = Key("stop")) { key.SetValue("a", "1"); key.SetValue("b", "2"); key.SetValue("c", "3"); }
         RegistryCleaner engine = new RegistryCleaner();
         engine.Data = new List<ScanResult> { Reg(REG_RESULT_TYPE.Mru, "stop", "a"), Reg(REG_RESULT_TYPE.Mru, "stop", "b"), Reg(REG_RESULT_TYPE.Mru, "stop", "c") };
         bool finished = false;
@@ -113,11 +113,11 @@ public class RegistryCleanTests : IDisposable
         engine.PrepareForClean();
         engine.CleanCategories(ScanCategories.All);
 
-        using (RegistryKey k = Registry.CurrentUser.OpenSubKey(root + "\\stop"))
+        using (RegistryKey key = Registry.CurrentUser.OpenSubKey(root + "\\stop"))
         {
-            Assert.Null(k.GetValue("a"));
-            Assert.Equal("2", k.GetValue("b"));
-            Assert.Equal("3", k.GetValue("c"));
+            Assert.Null(key.GetValue("a"));
+            Assert.Equal("2", key.GetValue("b"));
+            Assert.Equal("3", key.GetValue("c"));
         }
         Assert.True(finished);
     }
