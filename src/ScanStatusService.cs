@@ -23,16 +23,16 @@ public sealed class ScanStatusService
 		{
 			FENRIREL.UserPlanInfoService.ProdInfoScanInsert scanInfo = new FENRIREL.UserPlanInfoService.ProdInfoScanInsert();
 			scanInfo.ProductId = AppContext.IS_PRODUCT_SUITE_PERSONAL;
-			scanInfo.OSName = string.Format("{0} {1}", AppContext.WinInfo.OS, SizeFormatter.GetWindowsArchitecture().ToString());
+			scanInfo.OSName = string.Format("{0} {1}", AppContext.WinInfo.OS, SizeFormatter.GetWindowsArchitecture());
 			scanInfo.Source = AppContext.ProductSource;
-			scanInfo.MalwareCount = new int?(lastScan.SecCount);
-			scanInfo.DiscSpeedupCount = new int?(lastScan.JunkPrivCount);
-			scanInfo.SysBoostCount = new int?(lastScan.RegCount);
-			scanInfo.WebProtectionCount = new int?(lastScan.WebSecCount);
+			scanInfo.MalwareCount = lastScan.SecCount;
+			scanInfo.DiscSpeedupCount = lastScan.JunkPrivCount;
+			scanInfo.SysBoostCount = lastScan.RegCount;
+			scanInfo.WebProtectionCount = lastScan.WebSecCount;
 			// Completion is reported as the inverse of finding issues, so a scan with issues is
 			// sent as incomplete.
-			scanInfo.ScanComplete = new bool?(!foundIssues);
-			scanInfo.TotalCount = new int?(lastScan.TotalErrorCount);
+			scanInfo.ScanComplete = !foundIssues;
+			scanInfo.TotalCount = lastScan.TotalErrorCount;
 			// The scan size sent is only the junk and privacy size, as formatted text, with the
 			// raw value sent next to it.
 			scanInfo.Scansize = SizeFormatter.FormatSize(lastScan.JunkPrivSize);
@@ -42,7 +42,7 @@ public sealed class ScanStatusService
 			scanInfo.SystemBoostScanTime = scanTimeDetails.RegistryTime;
 			scanInfo.WebProtectionScanTime = scanTimeDetails.WebProtectionTime;
 			scanInfo.ScanTakenTime = scanTimeDetails.TotalScanTime;
-			scanInfo.AppInstalledDate = new DateTime?(AppContext.InstallSettings.GetInstance().lastInstallDateTime);
+			scanInfo.AppInstalledDate = AppContext.InstallSettings.GetInstance().lastInstallDateTime;
 			ProxyHelper<FENRIREL.UserPlanInfoService.ProdInfoScanInsert, FENRIREL.UserPlanInfoService.cRetCode> proxyHelper = new ProxyHelper<FENRIREL.UserPlanInfoService.ProdInfoScanInsert, FENRIREL.UserPlanInfoService.cRetCode>();
 			// The kind is sent as its enum name, "ProductScanInfo"; renaming the member changes
 			// what the service receives.
