@@ -26,44 +26,44 @@ public static partial class EnumExtensions
         CheckFlagsTypes<T>(true);
 
         // Widening to long lets one routine serve every integer-backed enum.
-        long lValue = Convert.ToInt64(value);
-        long lFlag = Convert.ToInt64(flag);
+        long valueBits = Convert.ToInt64(value);
+        long flagBits = Convert.ToInt64(flag);
         // True if at least one bit is shared. Passing a zero flag always gives false.
-        return (lValue & lFlag) != 0;
+        return (valueBits & flagBits) != 0;
     }
 
     public static bool HasAllFlags<T>(this T value, T flag) where T : struct
     {
         CheckFlagsTypes<T>(true);
-        long lValue = Convert.ToInt64(value);
-        long lFlag = Convert.ToInt64(flag);
+        long valueBits = Convert.ToInt64(value);
+        long flagBits = Convert.ToInt64(flag);
         // True only if every bit of flag is set. Passing a zero flag always gives true.
-        return (lValue & lFlag) == lFlag;
+        return (valueBits & flagBits) == flagBits;
     }
 
     public static IEnumerable<T> GetFlags<T>(this T value) where T : struct
     {
         CheckFlagsTypes<T>(true);
-        return enumIterator<T>(value);
+        return EnumerateFlags<T>(value);
     }
 
     public static T SetFlag<T>(this T value, T flags, bool on) where T : struct
     {
         CheckFlagsTypes<T>(true);
 
-        long lValue = Convert.ToInt64(value);
-        long lFlag = Convert.ToInt64(flags);
+        long valueBits = Convert.ToInt64(value);
+        long flagBits = Convert.ToInt64(flags);
         if (on)
         {
-            lValue |= lFlag;
+            valueBits |= flagBits;
         }
         else
         {
-            lValue &= (~lFlag);
+            valueBits &= (~flagBits);
         }
         // Enum.ToObject converts the combined bits back to T. It does not check that the result is
         // a defined member.
-        return (T)Enum.ToObject(typeof(T), lValue);
+        return (T)Enum.ToObject(typeof(T), valueBits);
     }
 
     public static T AddFlag<T>(this T value, T flags) where T : struct
@@ -83,13 +83,13 @@ public static partial class EnumExtensions
     {
         CheckFlagsTypes<T>(true);
 
-        long lValue = 0;
+        long valueBits = 0;
         foreach (T flag in flags)
         {
-            long lFlag = Convert.ToInt64(flag);
-            lValue |= lFlag;
+            long flagBits = Convert.ToInt64(flag);
+            valueBits |= flagBits;
         }
-        return (T)Enum.ToObject(typeof(T), lValue);
+        return (T)Enum.ToObject(typeof(T), valueBits);
     }
 
     /// <summary>
@@ -104,10 +104,10 @@ public static partial class EnumExtensions
 
         if (name != null)
         {
-            System.Reflection.FieldInfo fi = typeof(T).GetField(name);
-            if (fi != null)
+            System.Reflection.FieldInfo field = typeof(T).GetField(name);
+            if (field != null)
             {
-                DescriptionAttribute attribute = Attribute.GetCustomAttribute(fi, typeof(DescriptionAttribute)) as DescriptionAttribute;
+                DescriptionAttribute attribute = Attribute.GetCustomAttribute(field, typeof(DescriptionAttribute)) as DescriptionAttribute;
 
                 if (attribute != null)
                     return attribute.Description;
@@ -127,10 +127,10 @@ public static partial class EnumExtensions
 
         if (name != null)
         {
-            System.Reflection.FieldInfo fi = typeof(T).GetField(name);
-            if (fi != null)
+            System.Reflection.FieldInfo field = typeof(T).GetField(name);
+            if (field != null)
             {
-                ValueAttribute attribute = Attribute.GetCustomAttribute(fi, typeof(ValueAttribute)) as ValueAttribute;
+                ValueAttribute attribute = Attribute.GetCustomAttribute(field, typeof(ValueAttribute)) as ValueAttribute;
 
                 if (attribute != null)
                     return attribute.Value;
@@ -142,7 +142,7 @@ public static partial class EnumExtensions
     /// <summary>
     /// Yields each defined non-zero member of T whose bits are all set in value.
     /// </summary>
-    private static IEnumerable<T> enumIterator<T>(T value) where T : struct
+    private static IEnumerable<T> EnumerateFlags<T>(T value) where T : struct
     {
         foreach (T flag in Enum.GetValues(typeof(T)))
         {
