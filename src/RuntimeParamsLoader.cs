@@ -85,9 +85,8 @@ public sealed class RuntimeParamsLoader
     public void DownloadAllRuntimeParams()
     {
         TrackingParams pageParams = null;
-        Dictionary<String, String> pgParams;
+        Dictionary<String, String> fileParams;
         #region Declarations
-        TrackingParams objPageParams;
         Boolean fetchSucceeded = false;
         String ipAddress = "";
         String lastIpDate = "";
@@ -99,7 +98,7 @@ public sealed class RuntimeParamsLoader
             // Runs first so the country and phone values are in place even if the parameter
             // download below fails or returns early.
             SetCountryCodeAndPhoneFromWeb();
-            pgParams = new Dictionary<string, string>();
+            fileParams = new Dictionary<string, string>();
             #region Load CityAppData
             try
             {
@@ -132,7 +131,7 @@ public sealed class RuntimeParamsLoader
                             // Within a section, only the first value of a repeated key is kept.
                             // Keys are lower-cased after the Union, and a key that an earlier
                             // section already gave, in any case, keeps its first value.
-                            pgParams = pgParams
+                            fileParams = fileParams
                                 .Union(sectionReader.GetSectionPairs(section)
                                     .GroupBy(kvp => kvp.Key)
                                     .Select(grp => grp.First()))
@@ -153,36 +152,35 @@ public sealed class RuntimeParamsLoader
                     bool overwritePixel = AppContext.GetRegistryValue<int>("runpixel", 0) == 1;
                     bool overwritePublisher = AppContext.GetRegistryValue<int>("runpub", 0) == 1;
 
-                    objPageParams = new TrackingParams();
-                    objPageParams.SetUtmSource(pgParams.Value<string, string>("utm_source", ""));
-                    objPageParams.SetUtmCampaign(pgParams.Value<string, string>("utm_campaign", ""));
+                    pageParams = new TrackingParams();
+                    pageParams.SetUtmSource(fileParams.Value<string, string>("utm_source", ""));
+                    pageParams.SetUtmCampaign(fileParams.Value<string, string>("utm_campaign", ""));
                     // Convert.ToInt32 throws on a non-numeric value. That jumps to the inner
                     // catch, skipping every write below, so allWritten stays false. The fetch flag is
                     // already true, though, so no defaults are written.
-                    objPageParams.SetLandingPageId(Convert.ToInt32(pgParams.Value<string, string>("shwtutrl", "0")));
-                    objPageParams.SetPriceId(Convert.ToInt32(pgParams.Value<string, string>("showpriceplan", "4")));
+                    pageParams.SetLandingPageId(Convert.ToInt32(fileParams.Value<string, string>("shwtutrl", "0")));
+                    pageParams.SetPriceId(Convert.ToInt32(fileParams.Value<string, string>("showpriceplan", "4")));
                     // Defaults to 113 when the key is missing. A value of 0 or less is never
                     // stored, as checked below.
-                    objPageParams.SetPublisherId(Convert.ToInt32(pgParams.Value<string, string>("ppid", "113")));
-                    objPageParams.SetIsTrialLap(Convert.ToInt32(pgParams.Value<string, string>("tcfl", "1")));
-                    objPageParams.SetUpgradeHeartbeatInterval(Convert.ToInt32(pgParams.Value<string, string>("bdlinstm", "120")));
-                    objPageParams.SetUtmPubId(pgParams.Value<string, string>("utm_pubid", ""));
-                    objPageParams.SetUtmMedium(pgParams.Value<string, string>("utm_medium", ""));
-                    objPageParams.SetMsclkid(pgParams.Value<string, string>("msclkid", ""));
-                    objPageParams.SetAt(pgParams.Value<string, string>("at", ""));
-                    objPageParams.SetPxl(pgParams.Value<string, string>("p", ""));
-                    objPageParams.SetCtx(pgParams.Value<string, string>("ctx", ""));
-                    objPageParams.SetPlt(pgParams.Value<string, string>("plt", ""));
-                    objPageParams.SetVa(pgParams.Value<string, string>("va", ""));
-                    objPageParams.SetLpid(pgParams.Value<string, string>("lpid", ""));
-                    objPageParams.SetBtnId(pgParams.Value<string, string>("btnid", ""));
-                    objPageParams.SetVb(pgParams.Value<string, string>("vb", ""));
-                    objPageParams.SetVc(pgParams.Value<string, string>("vc", ""));
-                    objPageParams.SetReferUrl(pgParams.Value<string, string>("referurl", ""));
-                    objPageParams.SetStartPage(Convert.ToInt32(pgParams.Value<string, string>("hdinstpg", "0")));
-                    objPageParams.SetUpgradePage(Convert.ToInt32(pgParams.Value<string, string>("hdunistpg", "0")));
-                    objPageParams.SetGclid(pgParams.Value<string, string>("gclid", ""));
-                    pageParams = objPageParams;
+                    pageParams.SetPublisherId(Convert.ToInt32(fileParams.Value<string, string>("ppid", "113")));
+                    pageParams.SetIsTrialLap(Convert.ToInt32(fileParams.Value<string, string>("tcfl", "1")));
+                    pageParams.SetUpgradeHeartbeatInterval(Convert.ToInt32(fileParams.Value<string, string>("bdlinstm", "120")));
+                    pageParams.SetUtmPubId(fileParams.Value<string, string>("utm_pubid", ""));
+                    pageParams.SetUtmMedium(fileParams.Value<string, string>("utm_medium", ""));
+                    pageParams.SetMsclkid(fileParams.Value<string, string>("msclkid", ""));
+                    pageParams.SetAt(fileParams.Value<string, string>("at", ""));
+                    pageParams.SetPxl(fileParams.Value<string, string>("p", ""));
+                    pageParams.SetCtx(fileParams.Value<string, string>("ctx", ""));
+                    pageParams.SetPlt(fileParams.Value<string, string>("plt", ""));
+                    pageParams.SetVa(fileParams.Value<string, string>("va", ""));
+                    pageParams.SetLpid(fileParams.Value<string, string>("lpid", ""));
+                    pageParams.SetBtnId(fileParams.Value<string, string>("btnid", ""));
+                    pageParams.SetVb(fileParams.Value<string, string>("vb", ""));
+                    pageParams.SetVc(fileParams.Value<string, string>("vc", ""));
+                    pageParams.SetReferUrl(fileParams.Value<string, string>("referurl", ""));
+                    pageParams.SetStartPage(Convert.ToInt32(fileParams.Value<string, string>("hdinstpg", "0")));
+                    pageParams.SetUpgradePage(Convert.ToInt32(fileParams.Value<string, string>("hdunistpg", "0")));
+                    pageParams.SetGclid(fileParams.Value<string, string>("gclid", ""));
                     if (!String.IsNullOrEmpty(pageParams.GetUtmCampaign()))
                     {
                         if (overwriteCampaign)
