@@ -124,14 +124,14 @@ public sealed class IconExtractor
 		return "file://" + fileName.Replace('\\', '/');
 	}
 
-	public string ImageToDataUrl(System.Drawing.Image fav, ImageFormat iFormat)
+	public string ImageToDataUrl(System.Drawing.Image image, ImageFormat format)
 	{
 		MemoryStream memoryStream = new MemoryStream();
 		// The image is written in the given format, which the prefix names.
-		fav.Save(memoryStream, iFormat);
-		string str = Convert.ToBase64String(memoryStream.ToArray());
+		image.Save(memoryStream, format);
+		string base64 = Convert.ToBase64String(memoryStream.ToArray());
 		memoryStream.Close();
-		return string.Format("url(data:image/{0};base64,{1})", iFormat.ToString().ToLower(), str);
+		return string.Format("url(data:image/{0};base64,{1})", format.ToString().ToLower(), base64);
 	}
 
 	public static string SaveBitmapAsPng(Bitmap img)
@@ -140,11 +140,11 @@ public sealed class IconExtractor
 		string result = "";
 		try
 		{
-			string text = Path.Combine(AppContext.AppFavIconPath, Path.GetFileNameWithoutExtension(Path.GetRandomFileName()) + ".png");
+			string pngPath = Path.Combine(AppContext.AppFavIconPath, Path.GetFileNameWithoutExtension(Path.GetRandomFileName()) + ".png");
 			// Bitmap images are scaled to 24x24, unlike icons, which become 32x32.
 			using Bitmap scaled = new Bitmap(img, new System.Drawing.Size(24, 24));
-			scaled.Save(text, ImageFormat.Png);
-			result = "file://" + text.Replace('\\', '/');
+			scaled.Save(pngPath, ImageFormat.Png);
+			result = "file://" + pngPath.Replace('\\', '/');
 		}
 		catch (Exception ex)
 		{
