@@ -9,7 +9,7 @@ using ElraRo;
 /// </summary>
 public sealed class SettingsModel : NotifyBase
 {
-    private int _iLang;
+    private int _langIndex;
     private string _strScanHead;
     private string _strScanDescription;
     private string _strGeneralList;
@@ -122,8 +122,8 @@ public sealed class SettingsModel : NotifyBase
     /// </summary>
     public int LangIndex
     {
-        get { return _iLang; }
-        set { _iLang = value; RaisePropertyChanged("LangIndex"); }
+        get { return _langIndex; }
+        set { _langIndex = value; RaisePropertyChanged("LangIndex"); }
     }
     public string TitleHead
     {

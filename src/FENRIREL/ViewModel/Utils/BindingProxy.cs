@@ -67,8 +67,8 @@ namespace FENRIREL.ViewModel.Utils {
         // negative count shows the Low label.
         if ((MaxText != null) && value != null && (value is int)) {
           ScanStates.ScanLevel e = (ScanStates.ScanLevel) MaxText.Value;
-          int i = (int) value;
-          if (i > 0) {
+          int count = (int) value;
+          if (count > 0) {
             return LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(e));
           }
           return LocalizedStrings.GetLocalizedString(EnumKeyResolver.GetKey(ScanStates.ScanLevel.Low));
