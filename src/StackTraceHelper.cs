@@ -5,10 +5,10 @@ public static class StackTraceHelper
 {
     /// <summary>
     /// Returns the exception message at index 0, followed by only those stack lines that contain
-    /// the namespace of obj's type. For example, 5 lines of which 2 match give an array of length
+    /// the namespace of caller's type. For example, 5 lines of which 2 match give an array of length
     /// 3.
     /// </summary>
-    public static string[] GetStackFrames(object obj, Exception ex)
+    public static string[] GetStackFrames(object caller, Exception ex)
     {
         string[] frames;
         int matchCount = 0;
@@ -20,7 +20,7 @@ public static class StackTraceHelper
         foreach (string line in lines)
         {
             // A type in the global namespace has a null Namespace, which matches every line.
-            if (line.Contains(obj.GetType().Namespace ?? string.Empty))
+            if (line.Contains(caller.GetType().Namespace ?? string.Empty))
             {
                 matchCount++;
             }
@@ -32,7 +32,7 @@ public static class StackTraceHelper
         int index = 0;
         foreach (string line in lines)
         {
-            if (line.Contains(obj.GetType().Namespace ?? string.Empty))
+            if (line.Contains(caller.GetType().Namespace ?? string.Empty))
             {
                 // The pre-increment starts the frames at index 1, which leaves index 0 for the
                 // message.
