@@ -800,7 +800,6 @@ public sealed partial class SecurityScanner : CleanerBase
 	{
 		SecurityScanner.FileScanContext context = new SecurityScanner.FileScanContext();
 		context.Scanner = this;
-		bool result = false;
 		context.Candidates = null;
 		try
 		{
@@ -813,14 +812,13 @@ public sealed partial class SecurityScanner : CleanerBase
 		{
 			AppContext.Log.Write("cMScanner|FileScan", ex);
 		}
-		return result;
+		return false;
 	}
 
 	public bool ScanFolders()
 	{
 		SecurityScanner.FolderScanContext context = new SecurityScanner.FolderScanContext();
 		context.Scanner = this;
-		bool flag = false;
 		context.Candidates = null;
 		try
 		{
@@ -841,12 +839,11 @@ public sealed partial class SecurityScanner : CleanerBase
 		{
 			context.Candidates = null;
 		}
-		return flag;
+		return false;
 	}
 
 	public bool ScanServices()
 	{
-		bool result = false;
 		SecurityScanner.ServiceScanContext context = new SecurityScanner.ServiceScanContext();
 		context.Scanner = this;
 		context.Services = null;
@@ -866,12 +863,11 @@ public sealed partial class SecurityScanner : CleanerBase
 		{
 			context.Services = null;
 		}
-		return result;
+		return false;
 	}
 
 	public bool ScanRegKeyValues()
 	{
-		bool result = false;
 		try
 		{
 			this.databaseLoader.FillDataFromDb<string>(ref this.RegKeyValNames, eSecScanType.RegKeyVal, false, "");
@@ -881,12 +877,11 @@ public sealed partial class SecurityScanner : CleanerBase
 		{
 			AppContext.Log.Write("RegKeyValScan", ex);
 		}
-		return result;
+		return false;
 	}
 
 	public bool ScanRegClsids()
 	{
-		bool result = false;
 		try
 		{
 			this.databaseLoader.FillDataFromDb<string>(ref this.RegClsidNames, eSecScanType.RegCLSID, false, "");
@@ -896,12 +891,11 @@ public sealed partial class SecurityScanner : CleanerBase
 		{
 			AppContext.Log.Write("cMScanner|RegKeyValScan", ex);
 		}
-		return result;
+		return false;
 	}
 
 	public bool ScanProducts()
 	{
-		bool result = false;
 		try
 		{
 			this.databaseLoader.FillDataFromDb<string>(ref this.ProductNames, eSecScanType.Products, false, "");
@@ -911,12 +905,11 @@ public sealed partial class SecurityScanner : CleanerBase
 		{
 			AppContext.Log.Write("cMScanner|ProductScanner|", ex);
 		}
-		return result;
+		return false;
 	}
 
 	public bool ScanSoftwares()
 	{
-		bool result = false;
 		try
 		{
 			this.databaseLoader.FillDataFromDb<string>(ref this.SoftwareNames, eSecScanType.Softwares, false, "");
@@ -926,12 +919,11 @@ public sealed partial class SecurityScanner : CleanerBase
 		{
 			AppContext.Log.Write("cMScanner|SoftwareEntryScanner|", ex);
 		}
-		return result;
+		return false;
 	}
 
 	public bool ScanStartupTasks()
 	{
-		bool result = false;
 		try
 		{
 			this.startupManager.LoadStartupItems(true, false);
@@ -942,7 +934,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		{
 			AppContext.Log.Write("cMScanner|StartupScanner|", ex);
 		}
-		return result;
+		return false;
 	}
 
 	private void LoadStartupItemsFromDatabase(ref List<string> items)
@@ -1036,7 +1028,6 @@ public sealed partial class SecurityScanner : CleanerBase
 		SecurityScanner.StartupFolderScanContext context = new SecurityScanner.StartupFolderScanContext();
 		context.Flag = flag;
 		context.Scanner = this;
-		bool result = false;
 		context.Paths = null;
 		try
 		{
@@ -1064,7 +1055,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		{
 			context.Paths = null;
 		}
-		return result;
+		return false;
 	}
 
 	public ScanResult ToScanResult(cStartupItem item)
@@ -1210,7 +1201,6 @@ public sealed partial class SecurityScanner : CleanerBase
 
 	public bool ScanInternetExplorer()
 	{
-		bool result = false;
 		try
 		{
 			SecurityScanner.InternetExplorerScanContext context = new SecurityScanner.InternetExplorerScanContext();
@@ -1243,7 +1233,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		{
 			AppContext.Log.Write("cMScanner|InternetExplorerScanner|", ex);
 		}
-		return result;
+		return false;
 	}
 
 	public void CheckRegistryLocations(List<string> locations, eSecScanType scanType, eSubTypes subType, cRegMainLight.ROOT_KEY root, string entry, bool use32BitView)
@@ -1273,8 +1263,8 @@ public sealed partial class SecurityScanner : CleanerBase
 			}
 			else
 			{
-				string text = entry;
-				string text2 = string.Empty;
+				string keyPath = entry;
+				string valueName = string.Empty;
 				// An entry of the form "key|value" names a registry value. Without '|' it names a
 				// whole key. For example, "Software\X|Run" splits into key "Software\X" and value
 				// "Run". Only the first two parts are used.
@@ -1284,23 +1274,23 @@ public sealed partial class SecurityScanner : CleanerBase
 					{
 						'|'
 					});
-					text = array[0];
-					text2 = array[1];
+					keyPath = array[0];
+					valueName = array[1];
 				}
 				// Under KEY_WOW64_32KEY the key is opened directly in the 32-bit registry view,
 				// and each result is flagged Registry32BitView so that DeleteRegistry reopens the
 				// same view.
 				if (flags == RegistryFlagsHolder.RegistryFlags.KEY_WOW64_32KEY)
 				{
-					RegistryKey registryKey = RegistryHelper.OpenHive(AppContext.Utilities.GetHive(root), RegistryHelper.RegistryViewKind.Registry32).OpenSubKey(text, false);
-					if (string.IsNullOrEmpty(text2))
+					RegistryKey registryKey = RegistryHelper.OpenHive(AppContext.Utilities.GetHive(root), RegistryHelper.RegistryViewKind.Registry32).OpenSubKey(keyPath, false);
+					if (string.IsNullOrEmpty(valueName))
 					{
 						if (registryKey != null)
 						{
 							ScanResult keyResult = new ScanResult
 							{
 								Root = root,
-								Key = text,
+								Key = keyPath,
 								secScanType = scanType,
 								SubCategory = subType,
 								Registry32BitView = true
@@ -1308,13 +1298,13 @@ public sealed partial class SecurityScanner : CleanerBase
 							this.AddResult(keyResult, scanType);
 						}
 					}
-					else if (registryKey != null && registryKey.GetValue(text2) != null)
+					else if (registryKey != null && registryKey.GetValue(valueName) != null)
 					{
 						ScanResult valueResult = new ScanResult
 						{
 							Root = root,
-							Key = text,
-							Value = text2,
+							Key = keyPath,
+							Value = valueName,
 							secScanType = scanType,
 							SubCategory = subType,
 							Registry32BitView = true
@@ -1324,27 +1314,27 @@ public sealed partial class SecurityScanner : CleanerBase
 					registryKey?.Close();
 					registryKey = null;
 				}
-				else if (string.IsNullOrEmpty(text2))
+				else if (string.IsNullOrEmpty(valueName))
 				{
-					if (this.registry.KeyExists(root, text))
+					if (this.registry.KeyExists(root, keyPath))
 					{
 						ScanResult keyResult2 = new ScanResult
 						{
 							Root = root,
-							Key = text,
+							Key = keyPath,
 							secScanType = scanType,
 							SubCategory = subType
 						};
 						this.AddResult(keyResult2, scanType);
 					}
 				}
-				else if (this.registry.ValueExists(root, text, text2))
+				else if (this.registry.ValueExists(root, keyPath, valueName))
 				{
 					ScanResult valueResult2 = new ScanResult
 					{
 						Root = root,
-						Key = text,
-						Value = text2,
+						Key = keyPath,
+						Value = valueName,
 						secScanType = scanType,
 						SubCategory = subType
 					};
@@ -1572,10 +1562,10 @@ public sealed partial class SecurityScanner : CleanerBase
 				// The entry must start with a root name followed by '\'. Without a '\', IndexOf
 				// returns -1, Substring throws, and the catch below logs the entry and goes on to
 				// the next one.
-				string text = entry.Substring(0, entry.IndexOf("\\"));
-				cRegMainLight.ROOT_KEY root = cRegMainLight.ParseRoot(text);
-				string text2 = entry.Substring(entry.IndexOf("\\") + 1);
-				this.CheckRegistryExists(root, text2, eSecScanType.RegKeyVal, eSubTypes.Sec_Registry, RegistryFlagsHolder.RegistryFlags.KEY_WOW64_64KEY);
+				string rootName = entry.Substring(0, entry.IndexOf("\\"));
+				cRegMainLight.ROOT_KEY root = cRegMainLight.ParseRoot(rootName);
+				string keyPath = entry.Substring(entry.IndexOf("\\") + 1);
+				this.CheckRegistryExists(root, keyPath, eSecScanType.RegKeyVal, eSubTypes.Sec_Registry, RegistryFlagsHolder.RegistryFlags.KEY_WOW64_64KEY);
 				if (this.itemScanning != null)
 				{
 					this.itemScanning(entry, eSecScanType.RegKeyVal);
@@ -1872,23 +1862,23 @@ public sealed partial class SecurityScanner : CleanerBase
 
 	public List<ScanResult> Results = new List<ScanResult>();
 
+	public bool ShowNotifications = true;
+
 	/// <summary>
 	/// BlankPageUrl is the value written over start-page and search values that DeleteRegistry
 	/// resets.
 	/// </summary>
-	public bool ShowNotifications = true;
-
 	public string BlankPageUrl = "about:blank";
 
 	public cLastScanSettings LastScanSettings = new cLastScanSettings();
 
 	public delegate void ScanStartedHandler(int totalcount);
 
-	public delegate void ScanTypeStartedHandler(eSecScanType ScanTypeIn);
+	public delegate void ScanTypeStartedHandler(eSecScanType scanType);
 
 	public delegate void ItemScanningHandler(string itemName, eSecScanType type);
 
-	public delegate void ScanTypeCompletedHandler(eSecScanType ScanTypeIn);
+	public delegate void ScanTypeCompletedHandler(eSecScanType scanType);
 
 	public delegate void ScanCompletedHandler();
 
@@ -1896,7 +1886,7 @@ public sealed partial class SecurityScanner : CleanerBase
 
 	public delegate void CleanStartedHandler(bool started, int count);
 
-	public delegate void ItemCleanedHandler(int id, ScanResult image);
+	public delegate void ItemCleanedHandler(int id, ScanResult item);
 
 	public delegate void CleanCompletedHandler(bool wasCanceled);
 
@@ -2021,22 +2011,22 @@ public sealed partial class SecurityScanner : CleanerBase
 	{
 		public void CheckLocation(string location)
 		{
-			string text = string.Empty;
+			string keyPath = string.Empty;
 			// A location that ends with '|' or '\' is joined to the entry as it stands. Any other
 			// location gets a '\' separator, so "Software\A" plus "B" gives "Software\A\B".
 			if (!location.EndsWith("|") && !location.EndsWith("\\"))
 			{
-				text = location + "\\" + this.Entry;
+				keyPath = location + "\\" + this.Entry;
 			}
 			else
 			{
-				text = location + this.Entry;
+				keyPath = location + this.Entry;
 			}
-			this.Scanner.CheckRegistryExists(this.Root, text, this.ScanType, this.SubType, this.Flags);
+			this.Scanner.CheckRegistryExists(this.Root, keyPath, this.ScanType, this.SubType, this.Flags);
 			if (this.Scanner.itemScanning != null)
 			{
 				// Progress is reported after the existence check, with the root name as a prefix.
-				this.Scanner.itemScanning(this.Root + "\\" + text, this.ScanType);
+				this.Scanner.itemScanning(this.Root + "\\" + keyPath, this.ScanType);
 			}
 		}
 
@@ -2088,8 +2078,7 @@ public sealed partial class SecurityScanner : CleanerBase
 			{
 				// Value names are lower-cased before the name filter, so the name regex only has
 				// to match lower-case text.
-				List<string> list = closure.Key.GetValueNames().Select((string x) => x.ToLower()).Where(new Func<string, bool>(closure.IsPageValueName)).ToList<string>();
-				list.ForEach(new Action<string>(closure.ReportMatchingUrl));
+				closure.Key.GetValueNames().Select((string x) => x.ToLower()).Where(new Func<string, bool>(closure.IsPageValueName)).ToList<string>().ForEach(new Action<string>(closure.ReportMatchingUrl));
 				closure.Key.Close();
 			}
 		}
