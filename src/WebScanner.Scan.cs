@@ -8,7 +8,7 @@ using ElraRo.Base;
 using ElraRo.WebBase;
 
 /// <summary>
-/// The web scan's missing half: each installed browser's state of the program's extension becomes a
+/// The web scan: each installed browser's state of the program's extension becomes a
 /// ScanResult (WebResults); the names the dashboard uses (WebScan, ScanEngine) hand on to one list and one scan.
 /// </summary>
 public sealed partial class WebScanner
@@ -142,7 +142,7 @@ public sealed class ScanProgressItem
 }
 
 /// <summary>
-/// The web scan's state holder; nothing in the scanner reads it yet.
+/// The web scan's state holder; nothing in the scanner reads it.
 /// </summary>
 public sealed class WebScanState
 {
@@ -210,7 +210,7 @@ public class BrowserExtension
 		switch (this.BrowserType)
 		{
 			case eBrowserType.InternetExplorer:
-				const string bho = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Explorer\Browser Helper Objects\";
+				const string helperObjectsKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Explorer\Browser Helper Objects\";
 				using (RegistryKey ie = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Internet Explorer"))
 				{
 					if (ie == null)
@@ -218,7 +218,7 @@ public class BrowserExtension
 						return (int)eExtensionStatus.BrowserNotInstalled;
 					}
 				}
-				using (RegistryKey key = id == "" ? null : Registry.LocalMachine.OpenSubKey(bho + id))
+				using (RegistryKey key = id == "" ? null : Registry.LocalMachine.OpenSubKey(helperObjectsKey + id))
 				{
 					found = key != null;
 				}

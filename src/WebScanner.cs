@@ -246,13 +246,12 @@ public sealed partial class WebScanner : CleanerBase
 	/// Only a missing extension asks for install, and only a disabled or unconfigured one asks for
 	/// enable; browser or framework problems ask for nothing.
 	/// </summary>
-	internal eExtensionStatActionRequired GetExtensionActionRequired(eExtensionStatus _extStatus)
+	internal eExtensionStatActionRequired GetExtensionActionRequired(eExtensionStatus status)
 	{
 		eExtensionStatActionRequired result = eExtensionStatActionRequired.None;
 		try
 		{
-			eExtensionStatus eExtensionStatus = _extStatus;
-			switch (eExtensionStatus)
+			switch (status)
 			{
 			case eExtensionStatus.None:
 			case eExtensionStatus.InstalledEnable:
@@ -282,10 +281,10 @@ public sealed partial class WebScanner : CleanerBase
 		return result;
 	}
 
-	public void MarkIssue(cWebItem _item, eExtensionStatus _extStatus)
+	public void MarkIssue(cWebItem item, eExtensionStatus status)
 	{
 		// Only a missing extension counts as an issue; a disabled one does not.
-		_item.IsIssue = (_extStatus == eExtensionStatus.NotInstalled);
+		item.IsIssue = (status == eExtensionStatus.NotInstalled);
 	}
 
 	/// <summary>
@@ -332,7 +331,6 @@ public sealed partial class WebScanner : CleanerBase
 
 	public eExtensionStatus SetSingleExtensionStatus(eBrowserType browserType, eExtensionStatus exStatus, bool _IsSilent)
 	{
-		eExtensionStatus eExtensionStatus = eExtensionStatus.None;
 		try
 		{
 			// For a disabled extension the browser is opened so the user can enable it (Firefox at
@@ -372,8 +370,7 @@ public sealed partial class WebScanner : CleanerBase
 		{
 			AppContext.Log.WriteLog("cWebScanner|SetSingleExtensionStatus", ex);
 		}
-		// The value is never changed, so the result is always None.
-		return eExtensionStatus;
+		return eExtensionStatus.None;
 	}
 
 	public eExtensionStatus ApplyExtensionStatus(eBrowserType browserType, eExtensionStatus exStatus, bool _IsSilent)
@@ -399,22 +396,22 @@ public sealed partial class WebScanner : CleanerBase
 		}
 	}
 
-	public bool FixAllExtensionIssues(ref List<ScanResult> _scanner_results, ref int sfix)
+	public bool FixAllExtensionIssues(ref List<ScanResult> results, ref int totalFixed)
 	{
 		bool result = false;
 		try
 		{
-			if (_scanner_results != null)
+			if (results != null)
 			{
 				if (this.issueCounted != null)
 				{
-					this.issueCounted(_scanner_results.Count);
+					this.issueCounted(results.Count);
 				}
-				int fixedCount = sfix;
+				int fixedCount = totalFixed;
 				// Each result is handed to FixScanResult with a local copy of the counter, which is
-				// handed back to the caller's sfix. All stops at the first false result.
-				result = _scanner_results.All(e => this.FixScanResult(e, ref fixedCount));
-				sfix = fixedCount;
+				// handed back to the caller's totalFixed. All stops at the first false result.
+				result = results.All(e => this.FixScanResult(e, ref fixedCount));
+				totalFixed = fixedCount;
 				if (this.statusChanged != null)
 				{
 					this.statusChanged(false);
@@ -433,11 +430,10 @@ public sealed partial class WebScanner : CleanerBase
 	/// Flips between installed and not installed; browser-level states map to None. Unlisted values
 	/// fall through and yield InstalledEnable.
 	/// </summary>
-	public eExtensionStatus ToggledExtensionStatus(eExtensionStatus _extStatus, bool bSilentOnUninstall = true)
+	public eExtensionStatus ToggledExtensionStatus(eExtensionStatus status, bool bSilentOnUninstall = true)
 	{
-		eExtensionStatus eExtensionStatus = _extStatus;
 		eExtensionStatus result = eExtensionStatus.InstalledEnable;
-		switch (eExtensionStatus)
+		switch (status)
 		{
 		case eExtensionStatus.None:
 		case eExtensionStatus.NotInstalled:
@@ -463,11 +459,10 @@ public sealed partial class WebScanner : CleanerBase
 	/// Codes: "1" no action or unknown, "2" enabled, "3" disabled or not configured, "4" not
 	/// installed.
 	/// </summary>
-	public string GetExtensionStatusCode(eExtensionStatus _extStatus)
+	public string GetExtensionStatusCode(eExtensionStatus status)
 	{
 		string result = "1";
-		eExtensionStatus eExtensionStatus = _extStatus;
-		switch (eExtensionStatus)
+		switch (status)
 		{
 		case eExtensionStatus.None:
 		case eExtensionStatus.BrowserNotInstalled:
