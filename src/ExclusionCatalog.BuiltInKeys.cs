@@ -21,7 +21,7 @@ public sealed partial class ExclusionCatalog
 		/// first, then the OwnMachineKeys() entries under HKEY_LOCAL_MACHINE, and finally every entry is
 		/// flagged with Exclude = true. The method returns a new list on each call.
 		/// </summary>
-		private List<ExclusionItem> BuildExclusionList()
+		private List<ExclusionItem> BuildBuiltInKeyExclusions()
 		{
 		// Every inline entry uses KeyExact and lowercases its path with ToLower(). A key added
 		// here should follow the same pattern so that all inline keys share one case. The list is

@@ -13,13 +13,7 @@ using ElraRo.Settings;
 /// </summary>
 public sealed partial class ExclusionCatalog
 {
-    // Lists 1 and 2 have no built-in entries; list 1 carries the user's saved exclusions so the
-    // registry scan that reads the lists honours them.
-    private List<ExclusionItem> BuildExclusionList1()
-    {
-        return LoadSavedExclusions();
-    }
-
+    // Lists 2 and 3 have no built-in entries.
     private List<ExclusionItem> BuildExclusionList2()
     {
         return new List<ExclusionItem>();
@@ -91,12 +85,12 @@ public sealed partial class ExclusionCatalog
     }
 
     /// <summary>
-    /// The exclusion lists 1-8 (list 1 is the user's saved exclusions), as the registry scan checks them.
+    /// Every exclusion list (the user's saved exclusions first), as the registry scan checks them.
     /// </summary>
     public List<ExclusionItem> AllExclusionLists()
     {
-        return GetExclusionList1().Concat(GetExclusionList2()).Concat(GetExclusionList3()).Concat(GetExclusionList4())
-            .Concat(GetExclusionList5()).Concat(GetExclusionList6()).Concat(GetExclusionList7()).Concat(GetExclusionList8()).ToList();
+        return GetSavedExclusions().Concat(GetExclusionList2()).Concat(GetExclusionList3()).Concat(GetClassesRootExclusions())
+            .Concat(GetCurrentUserExclusions()).Concat(GetDeepScanExclusions()).Concat(GetBuiltInKeyExclusions()).Concat(GetExclusionList8()).ToList();
     }
 
     public bool IsExcluded(ScanResult result, IEnumerable<ExclusionItem> rules)

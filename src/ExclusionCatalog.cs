@@ -9,13 +9,13 @@ using ElraRo.Settings;
 
 public sealed partial class ExclusionCatalog
   {
-    private List<ExclusionItem> exclusionList1;
+    private List<ExclusionItem> savedExclusions;
     private List<ExclusionItem> exclusionList2;
     private List<ExclusionItem> exclusionList3;
-    private List<ExclusionItem> exclusionList4;
-    private List<ExclusionItem> exclusionList5;
-    private List<ExclusionItem> exclusionList6;
-    private List<ExclusionItem> exclusionList7;
+    private List<ExclusionItem> classesRootExclusions;
+    private List<ExclusionItem> currentUserExclusions;
+    private List<ExclusionItem> deepScanExclusions;
+    private List<ExclusionItem> builtInKeyExclusions;
     private List<ExclusionItem> exclusionList8;
  
     public ExclusionCatalog()
@@ -26,20 +26,20 @@ public sealed partial class ExclusionCatalog
     /// A built list is returned but never stored in the field, so each call rebuilds it until the
     /// setter is used.
     /// </summary>
-    public List<ExclusionItem> GetExclusionList1()
+    public List<ExclusionItem> GetSavedExclusions()
     {
-      if (this.exclusionList1 != null)
-        return this.exclusionList1;
+      if (this.savedExclusions != null)
+        return this.savedExclusions;
       else
-        return this.BuildExclusionList1();
+        return this.LoadSavedExclusions();
     }
  
     /// <summary>
     /// Passing null clears the list, and the next get builds it on demand again.
     /// </summary>
-    public void SetExclusionList1(List<ExclusionItem> b)
+    public void SetSavedExclusions(List<ExclusionItem> exclusions)
     {
-      this.exclusionList1 = b;
+      this.savedExclusions = exclusions;
     }
  
     public List<ExclusionItem> GetExclusionList2()
@@ -50,9 +50,9 @@ public sealed partial class ExclusionCatalog
         return this.BuildExclusionList2();
     }
  
-    public void SetExclusionList2(List<ExclusionItem> b)
+    public void SetExclusionList2(List<ExclusionItem> exclusions)
     {
-      this.exclusionList2 = b;
+      this.exclusionList2 = exclusions;
     }
  
     public List<ExclusionItem> GetExclusionList3()
@@ -63,65 +63,65 @@ public sealed partial class ExclusionCatalog
         return this.BuildExclusionList3();
     }
  
-    public void SetExclusionList3(List<ExclusionItem> b)
+    public void SetExclusionList3(List<ExclusionItem> exclusions)
     {
-      this.exclusionList3 = b;
+      this.exclusionList3 = exclusions;
     }
  
-    public List<ExclusionItem> GetExclusionList4()
+    public List<ExclusionItem> GetClassesRootExclusions()
     {
-      if (this.exclusionList4 != null)
-        return this.exclusionList4;
+      if (this.classesRootExclusions != null)
+        return this.classesRootExclusions;
       else
         return this.BuildClassesRootExclusions();
     }
  
-    public void SetExclusionList4(List<ExclusionItem> b)
+    public void SetClassesRootExclusions(List<ExclusionItem> exclusions)
     {
-      this.exclusionList4 = b;
+      this.classesRootExclusions = exclusions;
     }
  
-    public List<ExclusionItem> GetExclusionList5()
+    public List<ExclusionItem> GetCurrentUserExclusions()
     {
-      if (this.exclusionList5 != null)
-        return this.exclusionList5;
+      if (this.currentUserExclusions != null)
+        return this.currentUserExclusions;
       else
         return this.BuildCurrentUserExclusions();
     }
  
-    public void SetExclusionList5(List<ExclusionItem> b)
+    public void SetCurrentUserExclusions(List<ExclusionItem> exclusions)
     {
-      this.exclusionList5 = b;
+      this.currentUserExclusions = exclusions;
     }
  
-    public List<ExclusionItem> GetExclusionList6()
+    public List<ExclusionItem> GetDeepScanExclusions()
     {
-      if (this.exclusionList6 != null)
-        return this.exclusionList6;
+      if (this.deepScanExclusions != null)
+        return this.deepScanExclusions;
       else
         return this.BuildDeepScanExclusions();
     }
  
-    public void SetExclusionList6(List<ExclusionItem> b)
+    public void SetDeepScanExclusions(List<ExclusionItem> exclusions)
     {
-      this.exclusionList6 = b;
+      this.deepScanExclusions = exclusions;
     }
  
-    public List<ExclusionItem> GetExclusionList7()
+    public List<ExclusionItem> GetBuiltInKeyExclusions()
     {
-      if (this.exclusionList7 != null)
-        return this.exclusionList7;
+      if (this.builtInKeyExclusions != null)
+        return this.builtInKeyExclusions;
       else
-        return this.BuildExclusionList();
+        return this.BuildBuiltInKeyExclusions();
     }
  
-    public void SetExclusionList7(List<ExclusionItem> b)
+    public void SetBuiltInKeyExclusions(List<ExclusionItem> exclusions)
     {
-      this.exclusionList7 = b;
+      this.builtInKeyExclusions = exclusions;
     }
  
     /// <summary>
-    /// List 8 falls back to the same builder as list 6, so both return the deep-scan exclusions
+    /// List 8 falls back to the same builder as the deep-scan list, so both return the deep-scan exclusions
     /// while unset.
     /// </summary>
     public List<ExclusionItem> GetExclusionList8()
@@ -132,12 +132,12 @@ public sealed partial class ExclusionCatalog
         return this.BuildDeepScanExclusions();
     }
  
-    public void SetExclusionList8(List<ExclusionItem> b)
+    public void SetExclusionList8(List<ExclusionItem> exclusions)
     {
-      this.exclusionList8 = b;
+      this.exclusionList8 = exclusions;
     }
  
-    public ExclusionResult TryAddExclusion(ExclusionItem b)
+    public ExclusionResult TryAddExclusion(ExclusionItem newItem)
     {
       // Failed is the default; it is returned when the save call reports false or an exception is
       // caught.
@@ -147,9 +147,9 @@ public sealed partial class ExclusionCatalog
         List<ExclusionItem> exclusionItemList = this.LoadSavedExclusions();
         // Duplicates are matched only on extension, so a new item with a known extension is
         // rejected even if its other fields differ.
-        if (exclusionItemList.Count<ExclusionItem>((Func<ExclusionItem, bool>) (item => item.extension == b.extension)) == 0)
+        if (exclusionItemList.Count<ExclusionItem>(item => item.extension == newItem.extension) == 0)
         {
-          exclusionItemList.Add(b);
+          exclusionItemList.Add(newItem);
           // Added is returned only when the save call succeeds; if it returns false, the item
           // stays only in the local list and the result is Failed.
           if (AppContext.Serializer.SaveListToFile<ExclusionItem>(exclusionItemList, AppContext.GetExclusionsFilePath()))

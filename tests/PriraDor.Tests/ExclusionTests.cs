@@ -39,7 +39,7 @@ public class ExclusionTests : IDisposable
 
         ExclusionCatalog reloaded = new ExclusionCatalog();
         Assert.Equal(new[] { @"software\foo", @"software\bar" }, reloaded.LoadSavedExclusions().Select(x => x.RegKey).ToArray());
-        Assert.Equal(2, reloaded.GetExclusionList1().Count);
+        Assert.Equal(2, reloaded.GetSavedExclusions().Count);
     }
 
     [Fact]
@@ -58,10 +58,10 @@ public class ExclusionTests : IDisposable
     public void CatalogListsLoadForTheRegistryScan()
     {
         ExclusionCatalog catalog = new ExclusionCatalog();
-        Assert.All(catalog.GetExclusionList4(), x => Assert.Equal(eSubTypes.ClassesRoot, x.Category));
-        Assert.Contains(catalog.GetExclusionList4(), x => x.RegHive == cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE && x.RegKey.Contains(@"\app paths\"));
-        Assert.All(catalog.GetExclusionList7(), x => Assert.True(x.Exclude));
-        Assert.All(catalog.GetExclusionList5(), x => Assert.Equal(eSubTypes.CurrentUser, x.Category));
-        Assert.NotEmpty(catalog.GetExclusionList6());
+        Assert.All(catalog.GetClassesRootExclusions(), x => Assert.Equal(eSubTypes.ClassesRoot, x.Category));
+        Assert.Contains(catalog.GetClassesRootExclusions(), x => x.RegHive == cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE && x.RegKey.Contains(@"\app paths\"));
+        Assert.All(catalog.GetBuiltInKeyExclusions(), x => Assert.True(x.Exclude));
+        Assert.All(catalog.GetCurrentUserExclusions(), x => Assert.Equal(eSubTypes.CurrentUser, x.Category));
+        Assert.NotEmpty(catalog.GetDeepScanExclusions());
     }
 }
