@@ -3,7 +3,7 @@ using Microsoft.Win32;
 
 /// <summary>
 /// The program's one settings store: named values under HKCU\AppContext.SettingsKey. Every settings
-/// name of AppContext and AppLogger (GetRegistryValue, SetRegistryValue, SetRegistryValue, SetConfigValue, GetSetting,
+/// name of AppContext and AppLogger (GetRegistryValue, SetRegistryValue, SetConfigValue, GetSetting,
 /// GetKeyValue, ReadSetting, WriteSetting, ...) hands on to Get/Set here.
 /// </summary>
 public sealed class RegistrySettingsStore

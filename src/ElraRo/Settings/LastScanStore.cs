@@ -4,8 +4,7 @@ namespace ElraRo.Settings
 {
     /// <summary>
     /// The one store of the last-scan settings and the trial-clean stats (XML files in the data folder,
-    /// through the serializer). AppContext.LastScanStore, LastScanStore, LastScanStore, Settings, LastScanStore,
-    /// LastScanStore, LastScanStore and AppLogger.LastScanStore all hold this one instance.
+    /// through the serializer). AppContext.LastScanStore and AppLogger.LastScanStore hold this one instance.
     /// </summary>
     public sealed class LastScanStore
     {
