@@ -17,8 +17,8 @@ public sealed class AppLocationUtils
 			this.mAppRegistry = new List<string>();
 			// A failure in either step is logged and leaves the object usable, with whatever
 			// entries were added before the exception.
-			this.PrepaireAppPaths();
-			this.PrepaireAppRegistry();
+			this.PrepareAppPaths();
+			this.PrepareAppRegistry();
 		}
 		catch (Exception ex)
 		{
@@ -26,7 +26,7 @@ public sealed class AppLocationUtils
 		}
 	}
 
-	private void PrepaireAppPaths()
+	private void PrepareAppPaths()
 	{
 		try
 		{
@@ -36,11 +36,11 @@ public sealed class AppLocationUtils
 		}
 		catch (Exception ex)
 		{
-			AppContext.Log.WriteLog("cAppLocationUtils|PrepaireAppPaths|", ex);
+			AppContext.Log.WriteLog("cAppLocationUtils|PrepareAppPaths|", ex);
 		}
 	}
 
-	private void PrepaireAppRegistry()
+	private void PrepareAppRegistry()
 	{
 		try
 		{
@@ -50,7 +50,7 @@ public sealed class AppLocationUtils
 		}
 		catch (Exception ex)
 		{
-			AppContext.Log.WriteLog("cAppLocationUtils|PrepaireAppRegistry|", ex);
+			AppContext.Log.WriteLog("cAppLocationUtils|PrepareAppRegistry|", ex);
 		}
 	}
 

@@ -22,7 +22,7 @@ public sealed partial class RegistryCleaner : CleanerBase
     /// True when the text holds more than one ':' character; any exception is logged and yields
     /// false.
     /// </summary>
-    private bool HasMutilpleRoots(string str)
+    private bool HasMultipleRoots(string str)
     {
         var has = false;
         try
@@ -36,7 +36,7 @@ public sealed partial class RegistryCleaner : CleanerBase
         }
         catch (Exception e)
         {
-            AppContext.Log.WriteLogLine("RegScanners|HasMutilpleRoots|", e);
+            AppContext.Log.WriteLogLine("RegScanners|HasMultipleRoots|", e);
         }
 
         return has;

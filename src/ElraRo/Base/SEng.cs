@@ -1183,7 +1183,7 @@ namespace ElraRo.Base
 
 
 
-        public enum eSystmeRestartType
+        public enum eSystemRestartType
 
         {
 
