@@ -13,23 +13,23 @@ using Microsoft.Win32;
 /// </summary>
 public sealed class ProgramSettings
 {
-    private List<ScanEntry> languages;
-    private ScanEntry currentLanguage;
+    private List<LanguageEntry> languages;
+    private LanguageEntry currentLanguage;
 
-    public List<ScanEntry> Languages
+    public List<LanguageEntry> Languages
     {
         get
         {
             if (languages == null)
             {
-                languages = new List<ScanEntry>();
+                languages = new List<LanguageEntry>();
                 foreach (string line in ReadLines(Path.Combine(Localizer.LanguageFolder, "Languages.txt")))
                 {
                     string[] parts = line.Split('|');
                     cEnumsAll.Language language;
                     if (parts.Length == 3 && !line.StartsWith("#") && Enum.TryParse(parts[2], out language))
                     {
-                        languages.Add(new ScanEntry { Signature = parts[0], FullName = parts[1], Language = language });
+                        languages.Add(new LanguageEntry { Code = parts[0], FullName = parts[1], Language = language });
                     }
                 }
             }
@@ -46,12 +46,12 @@ public sealed class ProgramSettings
         set { AppContext.SetRegistryValue("lang", value, RegistryValueKind.String); }
     }
 
-    public ScanEntry CurrentLanguage
+    public LanguageEntry CurrentLanguage
     {
         get
         {
-            return currentLanguage ?? Languages.FirstOrDefault(l => l.Signature == LanguageCode)
-                ?? new ScanEntry { Signature = "en", FullName = "English", Language = cEnumsAll.Language.English };
+            return currentLanguage ?? Languages.FirstOrDefault(l => l.Code == LanguageCode)
+                ?? new LanguageEntry { Code = "en", FullName = "English", Language = cEnumsAll.Language.English };
         }
         set { currentLanguage = value; }
     }
@@ -60,8 +60,8 @@ public sealed class ProgramSettings
     {
         get
         {
-            ScanEntry entry = CurrentLanguage;
-            return new LanguageItem { LanguageId = (int)entry.Language, Lang = entry.Signature, DisplayName = entry.FullName };
+            LanguageEntry entry = CurrentLanguage;
+            return new LanguageItem { LanguageId = (int)entry.Language, Lang = entry.Code, DisplayName = entry.FullName };
         }
     }
 
@@ -72,7 +72,7 @@ public sealed class ProgramSettings
     {
         if (currentLanguage != null)
         {
-            LanguageCode = currentLanguage.Signature;
+            LanguageCode = currentLanguage.Code;
         }
         new Localizer().Load();
     }

@@ -99,12 +99,12 @@ public sealed class SettingsModel : NotifyBase
         LangCollection = new List<LanguageItem>();
         // All is used only to visit each entry. The lambda always returns true, so the iteration
         // never stops early.
-        AppContext.Settings.Languages.All((ScanEntry lg) =>
+        AppContext.Settings.Languages.All((LanguageEntry lg) =>
         {
             LangCollection.Add(new LanguageItem()
             {
-                LanguageId = (int)lg.ActionType(),
-                Lang = lg.Signature,
+                LanguageId = (int)lg.GetLanguage(),
+                Lang = lg.Code,
                 DisplayName = lg.FullName,
             });
             return true;

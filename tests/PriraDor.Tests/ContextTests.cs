@@ -71,7 +71,7 @@ public sealed class ContextTests : IDisposable
         LanguageItem english = model.LangCollection.Single(l => l.Lang == "en");
         Assert.Equal((int)cEnumsAll.Language.English, english.LanguageId);
         Assert.Equal("en", AppLogger.Settings.Language.GetCode());
-        Assert.Equal(cEnumsAll.Language.English, AppLogger.Settings.CurrentLanguage.ActionType());
+        Assert.Equal(cEnumsAll.Language.English, AppLogger.Settings.CurrentLanguage.GetLanguage());
     }
 
     [Fact]

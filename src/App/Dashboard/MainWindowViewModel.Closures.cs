@@ -49,9 +49,9 @@ namespace App.Dashboard
         {
             public LanguageItem Language;
 
-            internal bool Matches(ScanEntry entry)
+            internal bool Matches(LanguageEntry entry)
             {
-                return entry.Signature == this.Language.Lang;
+                return entry.Code == this.Language.Lang;
             }
         }
     }

@@ -482,7 +482,7 @@ namespace App.Dashboard
 
         private bool IsCurrentLanguage(LanguageItem item)
         {
-            return item.Lang == AppLogger.Settings.CurrentLanguage.Signature;
+            return item.Lang == AppLogger.Settings.CurrentLanguage.Code;
         }
 
         /// <summary>

@@ -3,15 +3,15 @@ using ElraRo.Base;
 /// <summary>
 /// One language the program offers, as listed in Languages/Languages.txt.
 /// </summary>
-public sealed class ScanEntry
+public sealed class LanguageEntry
 {
-    public string Signature { get; set; }
+    public string Code { get; set; }
 
     public string FullName { get; set; }
 
     public cEnumsAll.Language Language { get; set; }
 
-    public cEnumsAll.Language ActionType()
+    public cEnumsAll.Language GetLanguage()
     {
         return Language;
     }
