@@ -133,10 +133,10 @@ public sealed class ScanRunTests : IDisposable
         List<ScanResult> data = this.engine.Data;
         int[] found =
         {
-            data.Count(x => ScanResultExtensions.IsRegLKUEx(x) && x.CleanCount == 0),
+            data.Count(x => ScanResultExtensions.IsRegistryEx(x) && x.CleanCount == 0),
             data.Count(x => ScanResultExtensions.IsAntivirusEx(x) && x.CleanCount == 0),
-            (int)data.Where(x => x.TypeEx == eScanResultType.Temporary && x.SubTypeEx != eScanResultSubType.Unused && x.CleanCount > 0).Sum(x => x.SizeFValueEx),
-            (int)data.Where(x => x.TypeEx == eScanResultType.Registry && x.SubTypeEx == eScanResultSubType.Unused && x.CleanCount > 0).Sum(x => x.SizeFValueEx),
+            (int)data.Where(x => x.TypeEx == eScanResultType.Temporary && x.SubTypeEx != eScanResultSubType.Unused && x.CleanCount > 0).Sum(x => x.RemainingFileCountEx),
+            (int)data.Where(x => x.TypeEx == eScanResultType.Registry && x.SubTypeEx == eScanResultSubType.Unused && x.CleanCount > 0).Sum(x => x.RemainingFileCountEx),
             data.Count(x => x.TypeEx == eScanResultType.WebPrivacy && x.SubTypeEx == eScanResultSubType.WebDefaultHomepage)
         };
         Assert.Equal(new[] { 3, 1, 1, 1, 1 }, found);
@@ -155,10 +155,10 @@ public sealed class ScanRunTests : IDisposable
         // The clean's figures: CleanRegCount, CleanSecCount, knn, kno and CleanWebCount (the browser was not fixed).
         int[] cleaned =
         {
-            data.Count(x => ScanResultExtensions.IsRegLKUEx(x) && x.CleanCount > 0),
+            data.Count(x => ScanResultExtensions.IsRegistryEx(x) && x.CleanCount > 0),
             data.Count(x => ScanResultExtensions.IsAntivirusEx(x) && x.CleanCount > 0),
-            data.Where(x => ScanResultExtensions.IsDupeEx(x) && x.CleanCount > 0).Sum(x => x.SizeSavingsEx),
-            data.Where(x => ScanResultExtensions.IsUnusedEx(x) && x.CleanCount > 0).Sum(x => x.SizeSavingsEx),
+            data.Where(x => ScanResultExtensions.IsJunkEx(x) && x.CleanCount > 0).Sum(x => x.CleanedFileCountEx),
+            data.Where(x => ScanResultExtensions.IsPrivacyEx(x) && x.CleanCount > 0).Sum(x => x.CleanedFileCountEx),
             data.Count(x => ScanResultExtensions.IsWebEx(x) && x.CleanCount > 0)
         };
         Assert.Equal(new[] { 3, 1, 1, 1, 0 }, cleaned);
@@ -241,7 +241,7 @@ public sealed class ScanRunTests : IDisposable
         Assert.Equal(new[] { ViewStates.ScanCategory.Cleaners, ViewStates.ScanCategory.Privacy, ViewStates.ScanCategory.Registry, ViewStates.ScanCategory.Registry, ViewStates.ScanCategory.Scanners },
             found.Select(r => r.MainCategory).ToArray());
         // The clean counts' predicates: junk, privacy trace, startup entry, other registry entry, malware.
-        Func<ScanResult, bool>[] rules = { r => r.IsDupeEx(), r => r.IsUnusedEx(), r => r.IsStartupEx(), r => r.IsRegLKUEx(), r => r.IsMalwareEx() };
+        Func<ScanResult, bool>[] rules = { r => r.IsJunkEx(), r => r.IsPrivacyEx(), r => r.IsStartupEx(), r => r.IsRegistryEx(), r => r.IsMalwareEx() };
         Assert.Equal(new[] { "10000", "01000", "00110", "00010", "00001" }, found.Select(r => string.Concat(rules.Select(rule => rule(r) ? 1 : 0))).ToArray());
         // The malware list's entry of the listed file; OpenFolder's path (Value when it holds one, else Directory).
         cSecurityScanResult malware = found[4].oSecurityScanResult;
@@ -252,7 +252,7 @@ public sealed class ScanRunTests : IDisposable
 
         string log = Path.Combine(this.folder, "log.xml");
         Assert.True(AppContext.Serializer.SaveToFile(this.engine.Data, log, true));
-        Assert.Equal(this.engine.Data.Select(r => r.uniqueKey + r.MainCategory + r.SizeFValueEx), AppContext.Serializer.Deserialize<ScanResult>(log).Select(r => r.uniqueKey + r.MainCategory + r.SizeFValueEx));
+        Assert.Equal(this.engine.Data.Select(r => r.uniqueKey + r.MainCategory + r.RemainingFileCountEx), AppContext.Serializer.Deserialize<ScanResult>(log).Select(r => r.uniqueKey + r.MainCategory + r.RemainingFileCountEx));
     }
 
     [Fact]

@@ -27,7 +27,7 @@ namespace App.Dashboard
 
         private static bool IsRegistryCountResult(ScanResult result)
         {
-            return result.IsRegLKUEx() && IsFoundResult(result);
+            return result.IsRegistryEx() && IsFoundResult(result);
         }
 
         private static bool IsRegSystemCandidate(ScanResult result)

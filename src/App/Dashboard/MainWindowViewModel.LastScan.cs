@@ -73,17 +73,17 @@ namespace App.Dashboard
                     // knn holds the startup savings plus the duplicate savings added further
                     // down, and both count when CleanTotalCount is summed below.
                     LastScan.SetCleanJunkCount((int)(ScanDataContext.Data.Where(x =>
-                        ScanResultExtensions.IsStartupEx(x) && x.CleanCount > 0).Sum(x => x.SizeSavingsEx)));
+                        ScanResultExtensions.IsStartupEx(x) && x.CleanCount > 0).Sum(x => x.CleanedFileCountEx)));
                     LastScan.SetSecServiceCount(ScanDataContext.Data.Where(x =>
-                        ScanResultExtensions.IsTempEx(x) && x.CleanCount > 0).Sum(x => x.SizeSavingsEx));
+                        ScanResultExtensions.IsTempEx(x) && x.CleanCount > 0).Sum(x => x.CleanedFileCountEx));
                     LastScan.CleanRegCount = ScanDataContext.Data.Count(x =>
-                        ScanResultExtensions.IsRegLKUEx(x) && x.CleanCount > 0);
+                        ScanResultExtensions.IsRegistryEx(x) && x.CleanCount > 0);
                     LastScan.CleanSecCount = ScanDataContext.Data.Where(x =>
                         ScanResultExtensions.IsAntivirusEx(x) && x.CleanCount > 0).Count();
                     LastScan.SetCleanPrivCount((int)(ScanDataContext.Data.Where(x =>
-                        ScanResultExtensions.IsUnusedEx(x) && x.CleanCount > 0).Sum(x => x.SizeSavingsEx)));
+                        ScanResultExtensions.IsPrivacyEx(x) && x.CleanCount > 0).Sum(x => x.CleanedFileCountEx)));
                     LastScan.SetCleanJunkCount(LastScan.GetCleanJunkCount() + (int)(ScanDataContext.Data.Where(x =>
-                        ScanResultExtensions.IsDupeEx(x) && x.CleanCount > 0).Sum(x => x.SizeSavingsEx)));
+                        ScanResultExtensions.IsJunkEx(x) && x.CleanCount > 0).Sum(x => x.CleanedFileCountEx)));
                     LastScan.CleanWebCount = ScanDataContext.Data.Where(x =>
                         ScanResultExtensions.IsWebEx(x) && x.CleanCount > 0).Count();
 
@@ -173,7 +173,7 @@ namespace App.Dashboard
                             // Registry totals count the registry problems not yet cleaned; the
                             // junk files are counted by the junk filter further down.
                             LastScan.RegCount = ScanDataContext.Data.Count(x =>
-                                ScanResultExtensions.IsRegLKUEx(x) && x.CleanCount == 0);
+                                ScanResultExtensions.IsRegistryEx(x) && x.CleanCount == 0);
                             LastScan.SetRegSystemCount(ScanDataContext.Data.Where(x =>
                                 (x.SubTypeComputed() == eScanResultSubType.RegistryRootkit) &&
                                 x.TypeEx == eScanResultType.Registry && x.CleanCount > 0).Count());
@@ -210,12 +210,12 @@ namespace App.Dashboard
                             // an int wrap around.
                             LastScan.SetPrivCount((int)(ScanDataContext.Data.Where(x =>
                                 x.TypeEx == eScanResultType.Registry && x.SubTypeEx == eScanResultSubType.Unused &&
-                                x.CleanCount > 0).Sum(x => x.SizeFValueEx)));
+                                x.CleanCount > 0).Sum(x => x.RemainingFileCountEx)));
                             
                             
                             LastScan.SetJunkCount((int)(ScanDataContext.Data.Where(x =>
                                 x.TypeEx == eScanResultType.Temporary && x.SubTypeEx != eScanResultSubType.Unused &&
-                                x.CleanCount > 0).Sum(x => x.SizeFValueEx)));
+                                x.CleanCount > 0).Sum(x => x.RemainingFileCountEx)));
 
                             LastScan.WebSecCount = ScanDataContext.Data.Count(x =>
                                 x.TypeEx == eScanResultType.WebPrivacy &&

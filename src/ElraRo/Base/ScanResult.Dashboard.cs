@@ -132,12 +132,12 @@ namespace ElraRo.Base
         /// <summary>
         /// The files a junk or privacy result still stands for (0 once cleaned): the junk and privacy counts.
         /// </summary>
-        public double SizeFValueEx { get { return this.Cleaned == 0 ? this.JunkCount : 0; } }
+        public double RemainingFileCountEx { get { return this.Cleaned == 0 ? this.JunkCount : 0; } }
 
         /// <summary>
         /// The files cleaning a junk or privacy result removed (0 until cleaned).
         /// </summary>
-        public int SizeSavingsEx { get { return this.Cleaned == 0 ? 0 : (int)this.JunkCount; } }
+        public int CleanedFileCountEx { get { return this.Cleaned == 0 ? 0 : (int)this.JunkCount; } }
 
         /// <summary>
         /// A junk or privacy result: its files (found or cleaned); any other result: 1 once the clean removed or fixed it (Cleaned), else 0.
@@ -167,7 +167,7 @@ namespace ElraRo.Base
         /// </summary>
         public static bool IsStartupEx(this ScanResult result)
         {
-            return result.IsRegLKUEx() && result.SubCategory == eSubTypes.Startup;
+            return result.IsRegistryEx() && result.SubCategory == eSubTypes.Startup;
         }
 
         public static bool IsTempEx(this ScanResult result)
@@ -178,7 +178,7 @@ namespace ElraRo.Base
         /// <summary>
         /// A junk file (a disk result that is not a privacy trace).
         /// </summary>
-        public static bool IsDupeEx(this ScanResult result)
+        public static bool IsJunkEx(this ScanResult result)
         {
             return result.JunkFoundItem != null;
         }
@@ -186,7 +186,7 @@ namespace ElraRo.Base
         /// <summary>
         /// A privacy trace file.
         /// </summary>
-        public static bool IsUnusedEx(this ScanResult result)
+        public static bool IsPrivacyEx(this ScanResult result)
         {
             return result.PrivacyFoundItem != null;
         }
@@ -194,7 +194,7 @@ namespace ElraRo.Base
         /// <summary>
         /// A registry problem found by the registry scan.
         /// </summary>
-        public static bool IsRegLKUEx(this ScanResult result)
+        public static bool IsRegistryEx(this ScanResult result)
         {
             return result.MainCategory == ViewStates.ScanCategory.Registry;
         }
