@@ -195,8 +195,7 @@ public sealed partial class RegistryCleaner
 
     public static eSuperSections SuperOf(eBaseSections section)
     {
-        int s = (int)section;
-        return s == 0 ? eSuperSections.None : s <= 5 ? eSuperSections.Security : s <= 8 ? eSuperSections.SystemSpeedup : s <= 10 ? eSuperSections.DiskSpeedup : eSuperSections.WebProtection;
+        return section == eBaseSections.None ? eSuperSections.None : section <= eBaseSections.Security_Services ? eSuperSections.Security : section <= eBaseSections.Reg_Start_uninstall ? eSuperSections.SystemSpeedup : section <= eBaseSections.Disk_Junk_Cleaner ? eSuperSections.DiskSpeedup : eSuperSections.WebProtection;
     }
 
     public eBaseSections GetCategory(eSubTypes subType)
@@ -343,12 +342,12 @@ public sealed partial class RegistryCleaner
     {
         try
         {
-            using (RegistryKey k = hive.OpenSubKey(key))
+            using (RegistryKey subKey = hive.OpenSubKey(key))
             {
                 string spec = section.Item5;
-                foreach (string name in k == null ? new string[0] : spec == null || spec == "*" ? k.GetValueNames() : new[] { spec })
+                foreach (string name in subKey == null ? new string[0] : spec == null || spec == "*" ? subKey.GetValueNames() : new[] { spec })
                 {
-                    object raw = k.GetValue(name);
+                    object raw = subKey.GetValue(name);
                     string data = raw is string[] ? ((string[])raw).FirstOrDefault() : raw as string;
                     if (this.CurrentPath != null)
                     {
@@ -387,9 +386,9 @@ public sealed partial class RegistryCleaner
             return new[] { pattern };
         }
         string parent = pattern.Substring(0, star).TrimEnd('\\');
-        using (RegistryKey k = hive.OpenSubKey(parent))
+        using (RegistryKey parentKey = hive.OpenSubKey(parent))
         {
-            string[] names = k == null ? new string[0] : k.GetSubKeyNames();
+            string[] names = parentKey == null ? new string[0] : parentKey.GetSubKeyNames();
             return names.SelectMany(n => KeysOf(hive, parent + "\\" + n + pattern.Substring(star + 1))).ToList();
         }
     }

@@ -220,14 +220,14 @@ namespace ElraRo.Base.StartupManager
         /// </summary>
         private static string ProgramPath(string command)
         {
-            string text = (command ?? string.Empty).Trim();
-            if (text.StartsWith("\""))
+            string commandLine = (command ?? string.Empty).Trim();
+            if (commandLine.StartsWith("\""))
             {
-                int end = text.IndexOf('"', 1);
-                return (end > 0) ? text.Substring(1, end - 1) : text.Trim('"');
+                int end = commandLine.IndexOf('"', 1);
+                return (end > 0) ? commandLine.Substring(1, end - 1) : commandLine.Trim('"');
             }
-            int space = text.IndexOf(' ');
-            return (space > 0 && !File.Exists(text)) ? text.Substring(0, space) : text;
+            int space = commandLine.IndexOf(' ');
+            return (space > 0 && !File.Exists(commandLine)) ? commandLine.Substring(0, space) : commandLine;
         }
     }
 }
