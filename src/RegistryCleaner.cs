@@ -145,13 +145,13 @@ public sealed partial class RegistryCleaner : CleanerBase
                                 }
                                 if (!fix)
                                 {
-                                    RegistryKey key_x;
-                                    using (key_x = AppContext.Utilities.Open(item.Root).OpenSubKey(item.Key, true))
-                                    if (key_x != null)
+                                    RegistryKey subKey;
+                                    using (subKey = AppContext.Utilities.Open(item.Root).OpenSubKey(item.Key, true))
+                                    if (subKey != null)
                                     {
                                         // DeleteValue throws when the value is missing, which the
                                         // per-item catch absorbs.
-                                        key_x.DeleteValue(item.Value);
+                                        subKey.DeleteValue(item.Value);
                                         fix = true;
                                     }
                                 }
@@ -178,14 +178,14 @@ public sealed partial class RegistryCleaner : CleanerBase
                             fix = regMain.RemoveKeyTree(item.Root, item.Key);
                             if (!fix)
                             {
-                                RegistryKey key_x;
-                                using (key_x = AppContext.Utilities.Open(item.Root).OpenSubKey(item.Key, true))
-                                if (key_x != null)
+                                RegistryKey subKey;
+                                using (subKey = AppContext.Utilities.Open(item.Root).OpenSubKey(item.Key, true))
+                                if (subKey != null)
                                 {
                                     // DeleteSubKeyTree with an empty name targets the opened key
                                     // itself; fix is set only if that call returns without
                                     // throwing.
-                                    key_x.DeleteSubKeyTree(String.Empty);
+                                    subKey.DeleteSubKeyTree(String.Empty);
                                     fix = true;
                                 }
                             }
@@ -221,10 +221,10 @@ public sealed partial class RegistryCleaner : CleanerBase
                         case REG_RESULT_TYPE.FileSystemShortcuts:
 
                             errorsCount += 1;
-                            var fullfile = item.Key;
+                            var filePath = item.Key;
                             // Key holds a full file path here, split into folder and file name for
                             // the shortcut removal.
-                            fix = ShortcutHelper.TryRemoveLink(Path.GetDirectoryName(fullfile), Path.GetFileName(fullfile));
+                            fix = ShortcutHelper.TryRemoveLink(Path.GetDirectoryName(filePath), Path.GetFileName(filePath));
                          
 
                             item.Cleaned = fix ? 1 : 0;

@@ -84,15 +84,15 @@ public sealed class ScanDatabaseLoader
 	/// The list is always created or cleared first, so on false it is empty. Only string elements
 	/// are added; other types of T read rows but add nothing.
 	/// </summary>
-	public bool FillDataFromDb<T>(ref List<T> datalist1, eSecScanType listName, bool convertToLower, string conditionClause)
+	public bool FillDataFromDb<T>(ref List<T> items, eSecScanType listName, bool convertToLower, string conditionClause)
 	{
-		if (datalist1 == null)
+		if (items == null)
 		{
-			datalist1 = new List<T>();
+			items = new List<T>();
 		}
 		else
 		{
-			datalist1.Clear();
+			items.Clear();
 		}
 		SQLiteDataReader sqlReader = null;
 		try
@@ -115,7 +115,7 @@ public sealed class ScanDatabaseLoader
 					{
 						stringVal = stringVal.ToLower();
 					}
-					datalist1.Add((T)Convert.ChangeType(stringVal, typeof(string)));
+					items.Add((T)Convert.ChangeType(stringVal, typeof(string)));
 				}
 			}
 		}

@@ -2049,7 +2049,7 @@ public sealed partial class SecurityScanner : CleanerBase
 
 		public bool Flag;
 
-		internal sealed class StartupItemClosureTwo
+		internal sealed class StartupItemMatchClosure
 		{
 			public SecurityScanner.StartupScanContext Context;
 
