@@ -113,8 +113,8 @@ public sealed partial class ExclusionCatalog
         }
     }
 
-    private static string ResultKey(ScanResult r)
+    private static string ResultKey(ScanResult result)
     {
-        return string.Join("|", r.secScanType, r.SubCategory, r.Root, r.Key, r.Value, r.Directory, r.FileName, r.StartupName);
+        return string.Join("|", result.secScanType, result.SubCategory, result.Root, result.Key, result.Value, result.Directory, result.FileName, result.StartupName);
     }
 }
