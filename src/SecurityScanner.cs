@@ -1780,7 +1780,7 @@ public sealed partial class SecurityScanner : CleanerBase
 
 	private SecurityScanner.CleanCompletedHandler cleanCompleted;
 
-	private StartupManager2 startupManager = new StartupManager2(false);
+	private StartupItemManager startupManager = new StartupItemManager(false);
 
 	internal List<string> FileNames;
 
