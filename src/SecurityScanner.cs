@@ -1044,8 +1044,7 @@ public sealed partial class SecurityScanner : CleanerBase
 			context.Paths = new List<string>();
 			this.basePaths.ForEach(new Action<string>(context.AddFolders));
 			// Only the startup items that pass the folder filter are handed on to ReportStartupItem.
-			IEnumerable<cStartupItem> items = rejectList.Where(new Func<cStartupItem, bool>(context.IsInListedFolder));
-			items.All(new Func<cStartupItem, bool>(context.ReportStartupItem));
+			rejectList.Where(new Func<cStartupItem, bool>(context.IsInListedFolder)).All(new Func<cStartupItem, bool>(context.ReportStartupItem));
 		}
 		catch (Exception ex)
 		{
@@ -1318,19 +1317,19 @@ public sealed partial class SecurityScanner : CleanerBase
 				{
 					if (this.registry.KeyExists(root, keyPath))
 					{
-						ScanResult keyResult2 = new ScanResult
+						ScanResult keyResult = new ScanResult
 						{
 							Root = root,
 							Key = keyPath,
 							secScanType = scanType,
 							SubCategory = subType
 						};
-						this.AddResult(keyResult2, scanType);
+						this.AddResult(keyResult, scanType);
 					}
 				}
 				else if (this.registry.ValueExists(root, keyPath, valueName))
 				{
-					ScanResult valueResult2 = new ScanResult
+					ScanResult valueResult = new ScanResult
 					{
 						Root = root,
 						Key = keyPath,
@@ -1338,7 +1337,7 @@ public sealed partial class SecurityScanner : CleanerBase
 						secScanType = scanType,
 						SubCategory = subType
 					};
-					this.AddResult(valueResult2, scanType);
+					this.AddResult(valueResult, scanType);
 				}
 			}
 		}
@@ -1535,8 +1534,7 @@ public sealed partial class SecurityScanner : CleanerBase
 				{
 					// A matching folder is reported only if it holds at least one file directly.
 					// Empty folders are ignored.
-					long count = Directory.GetFiles(path).LongCount<string>();
-					if (count > 0L)
+					if (Directory.GetFiles(path).LongCount<string>() > 0L)
 					{
 						this.AddFileResult(path, eSubTypes.Sec_File_Folders, eSecScanType.Folders, null);
 					}
