@@ -79,7 +79,7 @@ public sealed partial class RegistryCleaner : CleanerBase
                     {
                         // Leaves the loop at once; the remaining items get no result callback, but
                         // the finish callback still fires.
-                        break; //abortiere
+                        break;
                     }
 
                     // A short sleep per item spaces out the progress callbacks.

@@ -9,7 +9,7 @@ using ElraRo.Base;
 public sealed partial class RegistrySectionCleaner
 {
     /// <summary>
-    /// FixAllRegistryIssues
+    /// Fixes each registry result by its type; totalDone counts the results handled.
     /// </summary>
     private void FixAllRegistryIssues(List<ScanResult> sResults, ref int totalDone, ref bool resultOk)
     {
