@@ -121,7 +121,7 @@ public sealed class ScanDatabaseLoader
 		}
 		catch (Exception ex)
 		{
-			AppContext.Log.Write(string.Format("FilldataFromDB|"), ex);
+			AppContext.Log.Write("FilldataFromDB|", ex);
 			return false;
 		}
 		finally

@@ -380,7 +380,6 @@ public sealed partial class WebScanner : CleanerBase
 		try
 		{
 			// The incoming status is returned only if reading the real status fails.
-			result = exStatus;
 			extensionManager = new ExtensionManager();
 			result = (eExtensionStatus)extensionManager.GetBrowserExtension(browserType).GetStatus();
 			return result;
