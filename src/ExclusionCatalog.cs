@@ -139,9 +139,6 @@ public sealed partial class ExclusionCatalog
  
     public ExclusionResult TryAddExclusion(ExclusionItem newItem)
     {
-      // Failed is the default; it is returned when the save call reports false or an exception is
-      // caught.
-      ExclusionResult result = ExclusionResult.Failed;
       try
       {
         List<ExclusionItem> exclusionItemList = this.LoadSavedExclusions();
@@ -164,6 +161,7 @@ public sealed partial class ExclusionCatalog
         // rather than propagating.
         AppContext.Log.Write("cRegExclusion|AddItemToExclusion|", ex);
       }
-      return result;
+      // Failed is returned when the save call reports false or an exception is caught.
+      return ExclusionResult.Failed;
     }
   }
