@@ -57,9 +57,9 @@ public sealed partial class WebScanner
 		this.SetChromeAddons(on);
 	}
 
-	public void ScanWebBrowsers(ref BackgroundWorker worker, bool IsNotify, bool IsUninit)
+	public void ScanWebBrowsers(ref BackgroundWorker worker, bool notify, bool uninit)
 	{
-		this.StartWebScan(ref worker, IsNotify, IsUninit);
+		this.StartWebScan(ref worker, notify, uninit);
 	}
 
 	private void ScanApp(AppEntry app, List<ScanProgressItem> items, bool notify)

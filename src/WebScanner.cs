@@ -198,15 +198,15 @@ public sealed partial class WebScanner : CleanerBase
 	/// Results are cleared before the early return, so a scan with no sections enabled still leaves
 	/// an empty list.
 	/// </summary>
-	public void StartWebScan(ref BackgroundWorker mWorker, bool IsNotify = true, bool IsUninit = true)
+	public void StartWebScan(ref BackgroundWorker worker, bool notify = true, bool uninit = true)
 	{
 		try
 		{
 			int scanSectionCount = this.GetScanSectionCount();
-			this.mScanWorker = mWorker;
-			// Listeners are notified only when IsNotify is true; with it false the scan runs
+			this.mScanWorker = worker;
+			// Listeners are notified only when notify is true; with it false the scan runs
 			// silently, including completion.
-			if (this.sectionCountChanged != null && IsNotify)
+			if (this.sectionCountChanged != null && notify)
 			{
 				this.sectionCountChanged(scanSectionCount);
 			}
@@ -225,7 +225,7 @@ public sealed partial class WebScanner : CleanerBase
 			List<AppEntry> allApps = new ExtensionManager().GetAllApps();
 			List<ScanProgressItem> items = this.ScanConfig.GetItems();
 			// Every app is checked against the same progress item list, read once per scan.
-			allApps.ForEach(app => this.ScanApp(app, items, IsNotify));
+			allApps.ForEach(app => this.ScanApp(app, items, notify));
 		}
 		catch (Exception ex)
 		{
@@ -235,7 +235,7 @@ public sealed partial class WebScanner : CleanerBase
 		{
 			// Completion is raised in finally, so listeners hear it even after an early return or
 			// a logged exception.
-			if (this.scanCompleted != null && IsNotify)
+			if (this.scanCompleted != null && notify)
 			{
 				this.scanCompleted();
 			}
