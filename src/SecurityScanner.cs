@@ -1005,7 +1005,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		}
 	}
 
-	public void ScanStartupItems(ref List<cStartupItem> rejectList, bool flag)
+	public void ScanStartupItems(ref List<cStartupItem> startupItems, bool flag)
 	{
 		SecurityScanner.StartupScanContext context = new SecurityScanner.StartupScanContext();
 		context.Flag = flag;
@@ -1014,8 +1014,8 @@ public sealed partial class SecurityScanner : CleanerBase
 		{
 			// The startup names are reloaded from the database on every call and lower-cased.
 			this.LoadStartupItemsFromDatabase(ref this.StartupItemNames);
-			rejectList.ForEach(new Action<cStartupItem>(context.ScanStartupItem));
-			this.ScanStartupFolders(rejectList, true);
+			startupItems.ForEach(new Action<cStartupItem>(context.ScanStartupItem));
+			this.ScanStartupFolders(startupItems, true);
 		}
 		catch (Exception ex)
 		{
@@ -1023,7 +1023,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		}
 	}
 
-	public bool ScanStartupFolders(List<cStartupItem> rejectList, bool flag)
+	public bool ScanStartupFolders(List<cStartupItem> startupItems, bool flag)
 	{
 		SecurityScanner.StartupFolderScanContext context = new SecurityScanner.StartupFolderScanContext();
 		context.Flag = flag;
@@ -1044,7 +1044,7 @@ public sealed partial class SecurityScanner : CleanerBase
 			context.Paths = new List<string>();
 			this.basePaths.ForEach(new Action<string>(context.AddFolders));
 			// Only the startup items that pass the folder filter are handed on to ReportStartupItem.
-			rejectList.Where(new Func<cStartupItem, bool>(context.IsInListedFolder)).All(new Func<cStartupItem, bool>(context.ReportStartupItem));
+			startupItems.Where(new Func<cStartupItem, bool>(context.IsInListedFolder)).All(new Func<cStartupItem, bool>(context.ReportStartupItem));
 		}
 		catch (Exception ex)
 		{
