@@ -57,8 +57,8 @@ public sealed class RegistrySettingsStore
                 }
                 if (type == typeof(bool) && value is string)
                 {
-                    string text = (string)value;
-                    return (T)(object)(text == "1" || text.Equals("true", StringComparison.OrdinalIgnoreCase));
+                    string storedText = (string)value;
+                    return (T)(object)(storedText == "1" || storedText.Equals("true", StringComparison.OrdinalIgnoreCase));
                 }
                 return (T)Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
             }
