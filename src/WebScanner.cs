@@ -329,13 +329,13 @@ public sealed partial class WebScanner : CleanerBase
 		}
 	}
 
-	public eExtensionStatus SetSingleExtensionStatus(eBrowserType browserType, eExtensionStatus exStatus, bool _IsSilent)
+	public eExtensionStatus SetSingleExtensionStatus(eBrowserType browserType, eExtensionStatus status, bool silent)
 	{
 		try
 		{
 			// For a disabled extension the browser is opened so the user can enable it (Firefox at
 			// its add-ons page); other states open the extension page for install.
-			if (exStatus == eExtensionStatus.InstalledDisable)
+			if (status == eExtensionStatus.InstalledDisable)
 			{
 				switch (browserType)
 				{
@@ -373,9 +373,9 @@ public sealed partial class WebScanner : CleanerBase
 		return eExtensionStatus.None;
 	}
 
-	public eExtensionStatus ApplyExtensionStatus(eBrowserType browserType, eExtensionStatus exStatus, bool _IsSilent)
+	public eExtensionStatus ApplyExtensionStatus(eBrowserType browserType, eExtensionStatus status, bool silent)
 	{
-		eExtensionStatus result = exStatus;
+		eExtensionStatus result = status;
 		ExtensionManager extensionManager = null;
 		try
 		{
@@ -429,7 +429,7 @@ public sealed partial class WebScanner : CleanerBase
 	/// Flips between installed and not installed; browser-level states map to None. Unlisted values
 	/// fall through and yield InstalledEnable.
 	/// </summary>
-	public eExtensionStatus ToggledExtensionStatus(eExtensionStatus status, bool bSilentOnUninstall = true)
+	public eExtensionStatus ToggledExtensionStatus(eExtensionStatus status, bool silentOnUninstall = true)
 	{
 		eExtensionStatus result = eExtensionStatus.InstalledEnable;
 		switch (status)
