@@ -3,7 +3,7 @@ using Microsoft.Win32;
 
 /// <summary>
 /// The program's one settings store: named values under HKCU\AppContext.SettingsKey. Every settings
-/// name of AppContext and AppLogger (GetRegistryValue, SetRegistryValue, SetRegistryValue, SetConfigValue, GetSetting,
+/// name of AppContext and AppLogger (GetRegistryValue, SetRegistryValue, SetConfigValue, GetSetting,
 /// GetKeyValue, ReadSetting, WriteSetting, ...) hands on to Get/Set here.
 /// </summary>
 public sealed class RegistrySettingsStore
@@ -57,8 +57,8 @@ public sealed class RegistrySettingsStore
                 }
                 if (type == typeof(bool) && value is string)
                 {
-                    string text = (string)value;
-                    return (T)(object)(text == "1" || text.Equals("true", StringComparison.OrdinalIgnoreCase));
+                    string storedText = (string)value;
+                    return (T)(object)(storedText == "1" || storedText.Equals("true", StringComparison.OrdinalIgnoreCase));
                 }
                 return (T)Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
             }

@@ -198,15 +198,15 @@ public sealed partial class WebScanner : CleanerBase
 	/// Results are cleared before the early return, so a scan with no sections enabled still leaves
 	/// an empty list.
 	/// </summary>
-	public void StartWebScan(ref BackgroundWorker mWorker, bool IsNotify = true, bool IsUninit = true)
+	public void StartWebScan(ref BackgroundWorker worker, bool notify = true, bool uninit = true)
 	{
 		try
 		{
 			int scanSectionCount = this.GetScanSectionCount();
-			this.mScanWorker = mWorker;
-			// Listeners are notified only when IsNotify is true; with it false the scan runs
+			this.mScanWorker = worker;
+			// Listeners are notified only when notify is true; with it false the scan runs
 			// silently, including completion.
-			if (this.sectionCountChanged != null && IsNotify)
+			if (this.sectionCountChanged != null && notify)
 			{
 				this.sectionCountChanged(scanSectionCount);
 			}
@@ -225,7 +225,7 @@ public sealed partial class WebScanner : CleanerBase
 			List<AppEntry> allApps = new ExtensionManager().GetAllApps();
 			List<ScanProgressItem> items = this.ScanConfig.GetItems();
 			// Every app is checked against the same progress item list, read once per scan.
-			allApps.ForEach(app => this.ScanApp(app, items, IsNotify));
+			allApps.ForEach(app => this.ScanApp(app, items, notify));
 		}
 		catch (Exception ex)
 		{
@@ -235,7 +235,7 @@ public sealed partial class WebScanner : CleanerBase
 		{
 			// Completion is raised in finally, so listeners hear it even after an early return or
 			// a logged exception.
-			if (this.scanCompleted != null && IsNotify)
+			if (this.scanCompleted != null && notify)
 			{
 				this.scanCompleted();
 			}
@@ -246,13 +246,12 @@ public sealed partial class WebScanner : CleanerBase
 	/// Only a missing extension asks for install, and only a disabled or unconfigured one asks for
 	/// enable; browser or framework problems ask for nothing.
 	/// </summary>
-	internal eExtensionStatActionRequired GetExtensionActionRequired(eExtensionStatus _extStatus)
+	internal eExtensionStatActionRequired GetExtensionActionRequired(eExtensionStatus status)
 	{
 		eExtensionStatActionRequired result = eExtensionStatActionRequired.None;
 		try
 		{
-			eExtensionStatus eExtensionStatus = _extStatus;
-			switch (eExtensionStatus)
+			switch (status)
 			{
 			case eExtensionStatus.None:
 			case eExtensionStatus.InstalledEnable:
@@ -282,10 +281,10 @@ public sealed partial class WebScanner : CleanerBase
 		return result;
 	}
 
-	public void MarkIssue(cWebItem _item, eExtensionStatus _extStatus)
+	public void MarkIssue(cWebItem item, eExtensionStatus status)
 	{
 		// Only a missing extension counts as an issue; a disabled one does not.
-		_item.IsIssue = (_extStatus == eExtensionStatus.NotInstalled);
+		item.IsIssue = (status == eExtensionStatus.NotInstalled);
 	}
 
 	/// <summary>
@@ -330,14 +329,13 @@ public sealed partial class WebScanner : CleanerBase
 		}
 	}
 
-	public eExtensionStatus SetSingleExtensionStatus(eBrowserType browserType, eExtensionStatus exStatus, bool _IsSilent)
+	public eExtensionStatus SetSingleExtensionStatus(eBrowserType browserType, eExtensionStatus status, bool silent)
 	{
-		eExtensionStatus eExtensionStatus = eExtensionStatus.None;
 		try
 		{
 			// For a disabled extension the browser is opened so the user can enable it (Firefox at
 			// its add-ons page); other states open the extension page for install.
-			if (exStatus == eExtensionStatus.InstalledDisable)
+			if (status == eExtensionStatus.InstalledDisable)
 			{
 				switch (browserType)
 				{
@@ -372,18 +370,16 @@ public sealed partial class WebScanner : CleanerBase
 		{
 			AppContext.Log.WriteLog("cWebScanner|SetSingleExtensionStatus", ex);
 		}
-		// The value is never changed, so the result is always None.
-		return eExtensionStatus;
+		return eExtensionStatus.None;
 	}
 
-	public eExtensionStatus ApplyExtensionStatus(eBrowserType browserType, eExtensionStatus exStatus, bool _IsSilent)
+	public eExtensionStatus ApplyExtensionStatus(eBrowserType browserType, eExtensionStatus status, bool silent)
 	{
-		eExtensionStatus result = exStatus;
+		eExtensionStatus result = status;
 		ExtensionManager extensionManager = null;
 		try
 		{
 			// The incoming status is returned only if reading the real status fails.
-			result = exStatus;
 			extensionManager = new ExtensionManager();
 			result = (eExtensionStatus)extensionManager.GetBrowserExtension(browserType).GetStatus();
 			return result;
@@ -399,22 +395,22 @@ public sealed partial class WebScanner : CleanerBase
 		}
 	}
 
-	public bool FixAllExtensionIssues(ref List<ScanResult> _scanner_results, ref int sfix)
+	public bool FixAllExtensionIssues(ref List<ScanResult> results, ref int totalFixed)
 	{
 		bool result = false;
 		try
 		{
-			if (_scanner_results != null)
+			if (results != null)
 			{
 				if (this.issueCounted != null)
 				{
-					this.issueCounted(_scanner_results.Count);
+					this.issueCounted(results.Count);
 				}
-				int fixedCount = sfix;
+				int fixedCount = totalFixed;
 				// Each result is handed to FixScanResult with a local copy of the counter, which is
-				// handed back to the caller's sfix. All stops at the first false result.
-				result = _scanner_results.All(e => this.FixScanResult(e, ref fixedCount));
-				sfix = fixedCount;
+				// handed back to the caller's totalFixed. All stops at the first false result.
+				result = results.All(e => this.FixScanResult(e, ref fixedCount));
+				totalFixed = fixedCount;
 				if (this.statusChanged != null)
 				{
 					this.statusChanged(false);
@@ -433,11 +429,10 @@ public sealed partial class WebScanner : CleanerBase
 	/// Flips between installed and not installed; browser-level states map to None. Unlisted values
 	/// fall through and yield InstalledEnable.
 	/// </summary>
-	public eExtensionStatus ToggledExtensionStatus(eExtensionStatus _extStatus, bool bSilentOnUninstall = true)
+	public eExtensionStatus ToggledExtensionStatus(eExtensionStatus status, bool silentOnUninstall = true)
 	{
-		eExtensionStatus eExtensionStatus = _extStatus;
 		eExtensionStatus result = eExtensionStatus.InstalledEnable;
-		switch (eExtensionStatus)
+		switch (status)
 		{
 		case eExtensionStatus.None:
 		case eExtensionStatus.NotInstalled:
@@ -463,11 +458,10 @@ public sealed partial class WebScanner : CleanerBase
 	/// Codes: "1" no action or unknown, "2" enabled, "3" disabled or not configured, "4" not
 	/// installed.
 	/// </summary>
-	public string GetExtensionStatusCode(eExtensionStatus _extStatus)
+	public string GetExtensionStatusCode(eExtensionStatus status)
 	{
 		string result = "1";
-		eExtensionStatus eExtensionStatus = _extStatus;
-		switch (eExtensionStatus)
+		switch (status)
 		{
 		case eExtensionStatus.None:
 		case eExtensionStatus.BrowserNotInstalled:

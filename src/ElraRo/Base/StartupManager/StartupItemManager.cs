@@ -11,7 +11,7 @@ namespace ElraRo.Base.StartupManager
     /// The programs Windows starts: the Run keys, the startup folders and the scheduled tasks.
     /// Registry items keep the root-qualified key in Location and the value name in Name.
     /// </summary>
-    public class StartupManager2
+    public class StartupItemManager
     {
         private static readonly string[] RunKeys = new string[]
         {
@@ -21,7 +21,7 @@ namespace ElraRo.Base.StartupManager
 
         public List<cStartupItem> StartupItems = new List<cStartupItem>();
 
-        public StartupManager2(bool load)
+        public StartupItemManager(bool load)
         {
         }
 
@@ -220,14 +220,14 @@ namespace ElraRo.Base.StartupManager
         /// </summary>
         private static string ProgramPath(string command)
         {
-            string text = (command ?? string.Empty).Trim();
-            if (text.StartsWith("\""))
+            string commandLine = (command ?? string.Empty).Trim();
+            if (commandLine.StartsWith("\""))
             {
-                int end = text.IndexOf('"', 1);
-                return (end > 0) ? text.Substring(1, end - 1) : text.Trim('"');
+                int end = commandLine.IndexOf('"', 1);
+                return (end > 0) ? commandLine.Substring(1, end - 1) : commandLine.Trim('"');
             }
-            int space = text.IndexOf(' ');
-            return (space > 0 && !File.Exists(text)) ? text.Substring(0, space) : text;
+            int space = commandLine.IndexOf(' ');
+            return (space > 0 && !File.Exists(commandLine)) ? commandLine.Substring(0, space) : commandLine;
         }
     }
 }
