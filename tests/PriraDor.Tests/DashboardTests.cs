@@ -77,8 +77,8 @@ public sealed class DashboardTests : IDisposable
         CountdownTimer timer = new CountdownTimer();
         List<string> shown = new List<string>();
         int ranOut = 0;
-        timer.TimerElaspedEvent += shown.Add;
-        timer.CountdownElaspedEvent += () => ranOut++;
+        timer.TimerElapsedEvent += shown.Add;
+        timer.CountdownElapsedEvent += () => ranOut++;
 
         for (int i = 0; i < 3598; i++)
         {

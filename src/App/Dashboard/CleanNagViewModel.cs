@@ -44,8 +44,8 @@ namespace App.Dashboard
         /// <summary>
         /// do the command action
         /// </summary>
-        /// <param name="paramter"></param>
-        private void AcceptMethod( object paramter)
+        /// <param name="parameter"></param>
+        private void AcceptMethod( object parameter)
         {
 
             try
@@ -55,9 +55,9 @@ namespace App.Dashboard
                 TargetState = NagState.Accepted;
 
                 // These 2 lines of code are just to mimic an OK Button.
-                if ( paramter is System.Windows.Window)
+                if ( parameter is System.Windows.Window)
                 {
-                    DispatcherHelper.Invoke(System.Windows.Application.Current.Dispatcher, ()=> (paramter as System.Windows.Window).Close());
+                    DispatcherHelper.Invoke(System.Windows.Application.Current.Dispatcher, ()=> (parameter as System.Windows.Window).Close());
                 }
             }
             catch ( Exception ex)
@@ -70,9 +70,9 @@ namespace App.Dashboard
         /// <summary>
         /// will indicate if CanExecute
         /// </summary>
-        /// <param name="paramter">sending command source</param>
+        /// <param name="parameter">sending command source</param>
         /// <returns>CanExecute</returns>
-        private bool CanAcceptMethod( object paramter)
+        private bool CanAcceptMethod( object parameter)
         {
             // Availability follows the base CanExecute flag only; the parameter is ignored.
             return CanExecute;

@@ -13,9 +13,9 @@ namespace App.Dashboard
 
         public TimeSpan TimeLeft = new TimeSpan(0, 59, 59);
 
-        public event Action<string> TimerElaspedEvent;
+        public event Action<string> TimerElapsedEvent;
 
-        public event Action CountdownElaspedEvent;
+        public event Action CountdownElapsedEvent;
 
         public CountdownTimer()
         {
@@ -35,16 +35,16 @@ namespace App.Dashboard
         public void Tick()
         {
             TimeLeft -= TimeSpan.FromSeconds(1);
-            if (TimerElaspedEvent != null)
+            if (TimerElapsedEvent != null)
             {
-                TimerElaspedEvent(TimeLeft.ToString(@"hh\:mm\:ss"));
+                TimerElapsedEvent(TimeLeft.ToString(@"hh\:mm\:ss"));
             }
             if (TimeLeft <= TimeSpan.Zero)
             {
                 CloseThis();
-                if (CountdownElaspedEvent != null)
+                if (CountdownElapsedEvent != null)
                 {
-                    CountdownElaspedEvent();
+                    CountdownElapsedEvent();
                 }
             }
         }

@@ -61,7 +61,7 @@ namespace App.Dashboard
       // reached keeps its default value.
       try
       {
-        this.IsVisisbleClose = true;
+        this.IsCloseVisible = true;
         // Last scan settings are loaded first so they are ready before any description is built
         // from them.
         this.LoadLastScanSettings();

@@ -382,7 +382,7 @@ namespace App.Dashboard {
                             // Zero selected categories means there is nothing to clean, so a tray
                             // notice replaces any purchase or trial prompt.
                             if (AppContext.GetSelectedCategories() == 0) {
-                                NotificationService.Notifier.Show(TrayNotifier.NotifierMode.NoDiskProblemAvailble);
+                                NotificationService.Notifier.Show(TrayNotifier.NotifierMode.NoDiskProblemAvailable);
                             } else {
                                 switch (AppContext.CurrentLicense) {
                                     case ElraRo.Base.cEnumsAll.LicenseType.Union_NotRegistered:
@@ -559,10 +559,10 @@ namespace App.Dashboard {
         private void HandleTrialCleaning() {
             try {
                 if (AppContext.GetRemainingTrialDays() > 0) {
-                    CleanAction daySRemaingDia;
-                    daySRemaingDia = MessageBoxService.Show(CleanSteps.TrialNag, true, null);
+                    CleanAction trialNagChoice;
+                    trialNagChoice = MessageBoxService.Show(CleanSteps.TrialNag, true, null);
                     this.SectionNavigator.SetErrorDetails(ViewStates.ScanCategory.Overview);
-                    if (daySRemaingDia == CleanAction.CleanNow) {
+                    if (trialNagChoice == CleanAction.CleanNow) {
                         try {
                             // Nothing left to clean, so the user returns to the overview.
                             if (AppContext.LastScanStore.GetTotals().TotalErrorCount == 0) {

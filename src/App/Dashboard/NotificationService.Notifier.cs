@@ -62,7 +62,7 @@ namespace App.Dashboard
 
         public enum NotifierMode
         {
-            NoDiskProblemAvailble
+            NoDiskProblemAvailable
         }
 
         /// <summary>

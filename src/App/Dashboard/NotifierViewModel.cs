@@ -56,7 +56,7 @@ namespace App.Dashboard
         EFinalLevel = (ScanStates.ScanLevel) LastScanSettings.GetFinalLevel();        
       }
     }
-    public bool IsVisisbleClose
+    public bool IsCloseVisible
     {
       get
       {
@@ -65,7 +65,7 @@ namespace App.Dashboard
       set
       {
         isCloseVisible = value;
-        RaisePropertyChanged("IsVisisbleClose");
+        RaisePropertyChanged("IsCloseVisible");
       }
     }
     public string MoneyBackLogo
@@ -201,14 +201,14 @@ namespace App.Dashboard
       }
     }
 
-    public ICommand OpneEULACommand
+    public ICommand OpenEULACommand
     {
       get
       {
         return new RelayCommand(new Action<object>(this.OnEulaClicked), new Predicate<object>(this.CanOpenEula));
       }
     }
-    public ICommand OpnePrivacyPolicyCommand
+    public ICommand OpenPrivacyPolicyCommand
     {
       get
       {
@@ -216,7 +216,7 @@ namespace App.Dashboard
       }
     }
 
-    public ICommand OpenGenralSettingCommand
+    public ICommand OpenGeneralSettingCommand
     {
       get
       {
@@ -528,7 +528,7 @@ namespace App.Dashboard
               this.State = NagState.AlreadyPurchased;
               FrameworkElement frameworkElement = MainApplication.StartupWindow as FrameworkElement;
               ((MainWindowViewModel)frameworkElement.DataContext).ChangeScreen(cEnumsAll.WindowPage.ActivateNow, ViewStates.ScanCategory.Overview, false, null, false);
-              this.IsVisisbleClose = false;
+              this.IsCloseVisible = false;
             }
             else
             {
@@ -562,7 +562,7 @@ namespace App.Dashboard
             {
               this.State = NagState.Closed;
               DialogHelper.ShowSlider(userControl, true, DialogAction.InstallationView, null, false);
-              this.IsVisisbleClose = false;
+              this.IsCloseVisible = false;
             }
           }
           catch(Exception ex)
@@ -597,7 +597,7 @@ namespace App.Dashboard
               DialogHelper.ShowSlider(userControl, true, DialogAction.CloseApplication, null, false);
               if(Convert.ToBoolean(AppLogger.GetSetting<int>("closeonexit", 0)))
               {
-                // Shutdown is queued on the dispatcher, so the IsVisisbleClose line below still
+                // Shutdown is queued on the dispatcher, so the IsCloseVisible line below still
                 // runs.
                 Application.Current.Shutdown();
               }
@@ -607,7 +607,7 @@ namespace App.Dashboard
                 ((MainWindowViewModel)frameworkElement.DataContext).HideApplication(true);
               }
 
-              this.IsVisisbleClose = false;
+              this.IsCloseVisible = false;
             }
           }
           catch(Exception ex)

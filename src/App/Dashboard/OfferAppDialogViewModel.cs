@@ -35,7 +35,7 @@ namespace App.Dashboard
             {
                 Title = "Recommended Install";
                 Description = "Recommended Install";
-                Decription2 = LocalizedStrings.GetLocalizedString("IDS_AGREE_TO_INSTALL_APP");
+                Description2 = LocalizedStrings.GetLocalizedString("IDS_AGREE_TO_INSTALL_APP");
             }
             catch (Exception ex)
             {
@@ -89,7 +89,7 @@ namespace App.Dashboard
         /// Raises no change notification, so a binding only picks up the value present when it
         /// first reads the property.
         /// </summary>
-        public string Decription2
+        public string Description2
         {
             get { return this.description2; }
             set { this.description2 = value; }

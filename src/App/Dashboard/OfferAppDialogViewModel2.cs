@@ -25,7 +25,7 @@ namespace App.Dashboard {
             try {
                 this.Title = "Recommended Install";
                 this.Description = "Recommended Install";
-                this.Decription2 = LocalizedStrings.GetLocalizedString("IDS_AGREE_TO_INSTALL_APP");
+                this.Description2 = LocalizedStrings.GetLocalizedString("IDS_AGREE_TO_INSTALL_APP");
             } catch (Exception xcp) {
                 AppContext.Log.Log("OfferAppDialogViewModel|OfferAppDialogViewModel|" , xcp);
             }
@@ -51,7 +51,7 @@ namespace App.Dashboard {
         /// Raises no change notification, so a later assignment will not reach a binding that has
         /// already read it.
         /// </summary>
-        public string Decription2 {
+        public string Description2 {
             get { return description2; }
             set { description2 = value; }
         }
@@ -75,13 +75,13 @@ namespace App.Dashboard {
         /// The command parameter is expected to be the dialog window; any other value skips the
         /// close but still marks the offer accepted.
         /// </summary>
-        private void Accept(object widow) {
+        private void Accept(object window) {
             try {
-                if (widow is Window) {
+                if (window is Window) {
                     // Close runs through the application dispatcher because a Window may only be
                     // touched from its UI thread.
                     DispatcherHelper.Invoke(System.Windows.Application.Current.Dispatcher, delegate {
-                        (widow as Window).Close();
+                        (window as Window).Close();
                     });
                 }
                 // Set after the close request, so code that runs while the window is closing may
@@ -91,11 +91,11 @@ namespace App.Dashboard {
                 AppContext.Log.Log("OfferAppDialogViewModel|ClickedInstalled|" , xcp);
             }
         }
-        private void Cancel(object widow) {
+        private void Cancel(object window) {
             try {
-                if (widow is Window) {
+                if (window is Window) {
                     DispatcherHelper.Invoke(System.Windows.Application.Current.Dispatcher, delegate {
-                        (widow as Window).Close();
+                        (window as Window).Close();
                     });
                 }
             } catch (Exception xcp) {

@@ -13,7 +13,7 @@ namespace App.Dashboard
         private cLastScanSettings lastScanDetails;
         private ScanStates.ScanLevel finalLevel;
         private ScanStates.ScanCleanStage scanCleanFinalLevel;
-        private string pcHelth;
+        private string pcHealth;
         private string lastScanText;
         private string lastScanStatusText;
         private string lastScanStatusTitle;
@@ -24,7 +24,7 @@ namespace App.Dashboard
         public cLastScanSettings LastScanDetails { get { return lastScanDetails; } set { Set(ref lastScanDetails, value); } }
         public ScanStates.ScanLevel EFinalLevel { get { return finalLevel; } set { Set(ref finalLevel, value); } }
         public ScanStates.ScanCleanStage ScanCleanFinalLevel { get { return scanCleanFinalLevel; } set { Set(ref scanCleanFinalLevel, value); } }
-        public string PCHelth { get { return pcHelth; } set { Set(ref pcHelth, value); } }
+        public string PCHealth { get { return pcHealth; } set { Set(ref pcHealth, value); } }
         public string LastScanText { get { return lastScanText; } set { Set(ref lastScanText, value); } }
         public string LastScanStatusText { get { return lastScanStatusText; } set { Set(ref lastScanStatusText, value); } }
         public string LastScanStatusTitle { get { return lastScanStatusTitle; } set { Set(ref lastScanStatusTitle, value); } }

@@ -11,7 +11,7 @@ namespace App.Dashboard
     {
         private const int TrialScannedLevel = 7;
 
-        private string _WebProtDescrption;
+        private string _webProtDescription;
         private bool _IsRegisterVersion;
 
         private bool _IsShowRescanNow;
@@ -41,7 +41,7 @@ namespace App.Dashboard
             {
                 oOverviewModel = new OverviewModel();
                 bIsImgShield = false;
-                WebProtDescrption = AppContext.IsChromeExtensionSupported() ? LocalizedStrings.GetLocalizedString("IDS_WEB_PROTECTION_DECRIPTION") : LocalizedStrings.GetLocalizedString("IDS_WEB_PROTECTION_DECRIPTION_NEW");
+                WebProtDescription = AppContext.IsChromeExtensionSupported() ? LocalizedStrings.GetLocalizedString("IDS_WEB_PROTECTION_DECRIPTION") : LocalizedStrings.GetLocalizedString("IDS_WEB_PROTECTION_DECRIPTION_NEW");
             }
             catch (Exception ex)
             {
@@ -51,10 +51,10 @@ namespace App.Dashboard
         #endregion
 
         #region "PROPERTY"
-        public string WebProtDescrption
+        public string WebProtDescription
         {
-            get { return _WebProtDescrption; }
-            set { _WebProtDescrption = value; OnPropertyChanged(""); }
+            get { return _webProtDescription; }
+            set { _webProtDescription = value; OnPropertyChanged(""); }
         }
         public bool IsRegisterVersion
         {
@@ -193,7 +193,7 @@ namespace App.Dashboard
                 this.oOverviewModel.EFinalLevel = this.oOverviewModel.LastScanDetails.CleanStatus == default(eCleanStatus) ? default(ScanStates.ScanLevel) : (ScanStates.ScanLevel)this.oOverviewModel.LastScanDetails.GetFinalLevel();
                 this.oOverviewModel.ScanCleanFinalLevel = (ScanStates.ScanCleanStage)this.oOverviewModel.LastScanDetails.GetScanCleanFinalLevel();
                 this.IsShowRescanNow = this.oOverviewModel.LastScanDetails.CleanStatus == eCleanStatus.CompletePending;
-                this.oOverviewModel.PCHelth = LocalizedStrings.GetLocalizedString("IDS_SYSTEMSTATUS");
+                this.oOverviewModel.PCHealth = LocalizedStrings.GetLocalizedString("IDS_SYSTEMSTATUS");
                 switch (this.oOverviewModel.LastScanDetails.CleanStatus)
                 {
                     case eCleanStatus.NotScanned:

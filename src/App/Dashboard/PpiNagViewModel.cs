@@ -96,10 +96,10 @@ namespace App.Dashboard
 
         #endregion
 
-        #region LastScanStatusDecription
+        #region LastScanStatusDescription
 
         public string lastScanStatusDescription;
-        public string LastScanStatusDecription
+        public string LastScanStatusDescription
         {
             get
             {
@@ -108,7 +108,7 @@ namespace App.Dashboard
             set
             {
                 lastScanStatusDescription = value;
-                RaisePropertyChanged("LastScanStatusDecription");
+                RaisePropertyChanged("LastScanStatusDescription");
             }
         }
 
@@ -423,7 +423,7 @@ namespace App.Dashboard
                 bIsImgShield = false;
                 oLastScanSettings = AppContext.Settings.GetLastScanSettings();
                 FixUpgradeNow = LocalizedStrings.GetLocalizedString("IDS_FIX_ALL_ISSU");
-                LastScanStatusDecription = LocalizedStrings.GetLocalizedString("IDS_FIX_THE_PROBLEMS");
+                LastScanStatusDescription = LocalizedStrings.GetLocalizedString("IDS_FIX_THE_PROBLEMS");
                 // A total of one uses the _ONE string; any other total uses the other.
                 TitleDescription = (oLastScanSettings.TotalErrorCount != 1) ? String.Format(LocalizedStrings.GetLocalizedString("IDS_CLOSE_TITLE_DESCRIPTION"), oLastScanSettings.TotalErrorCount) : String.Format(LocalizedStrings.GetLocalizedString("IDS_CLOSE_TITLE_DESCRIPTION_ONE"), oLastScanSettings.TotalErrorCount);
                 MalwareTitle = String.Format(LocalizedStrings.GetLocalizedString("IDS_INFECTION_FOUND"), oLastScanSettings.SecCount);
@@ -453,7 +453,7 @@ namespace App.Dashboard
                 {
                     IsOnlyWebSecCount = true;
                     LastScanStatusText = String.Format(LocalizedStrings.GetLocalizedString("IDS_TRAY_WEB_PROTECTION_TITLE"), oLastScanSettings.TotalErrorCount);
-                    LastScanStatusDecription = LocalizedStrings.GetLocalizedString("IDS_OFFER_SCAN_DESC");
+                    LastScanStatusDescription = LocalizedStrings.GetLocalizedString("IDS_OFFER_SCAN_DESC");
                     FixUpgradeNow = LocalizedStrings.GetLocalizedString("IDS_RUN_FULL_SCAN");
                 }
                 else

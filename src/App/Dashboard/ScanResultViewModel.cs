@@ -38,7 +38,7 @@ namespace App.Dashboard
             {
                 oScanResultModel = new ScanResultModel();
                 bIsImgShield = false;
-                WebProtDescrption = AppContext.IsChromeExtensionSupported() ?
+                WebProtDescription = AppContext.IsChromeExtensionSupported() ?
                                         LocalizedStrings.GetLocalizedString("IDS_WEB_PROTECTION_DECRIPTION") :
                                         LocalizedStrings.GetLocalizedString("IDS_WEB_PROTECTION_DECRIPTION_NEW");
             }
@@ -78,7 +78,7 @@ namespace App.Dashboard
             }
         }
 
-        public string WebProtDescrption
+        public string WebProtDescription
         {
             get { return webProtDescrption; }
             set

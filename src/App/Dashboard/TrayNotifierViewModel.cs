@@ -36,7 +36,7 @@ namespace App.Dashboard
                 SetThemeColor(AppContext.IsWinThemeBlack() == true ? ThemeKind.Dark : ThemeKind.Light);
                 Heading = String.Format(LocalizedStrings.GetLocalizedString("IDS_APP_FOR_WIN"), AppContext.WinInfo.GetProductSmallName());
 
-                // This text is shown until the first TimerElaspedEvent tick overwrites TimeLeft.
+                // This text is shown until the first TimerElapsedEvent tick overwrites TimeLeft.
                 TimeLeft = "00:59:59";
             }
             catch (Exception ex)
@@ -451,14 +451,14 @@ namespace App.Dashboard
                 // repeated ResetData calls would leave several timers writing TimeLeft.
                 if (oCountdownTimer != null)
                 {
-                    oCountdownTimer.TimerElaspedEvent -= ResetCoundownTime;
+                    oCountdownTimer.TimerElapsedEvent -= ResetCountdownTime;
                     oCountdownTimer.CloseThis();
                     oCountdownTimer = null;
                 }
                 oCountdownTimer = new CountdownTimer();
-                oCountdownTimer.TimerElaspedEvent += ResetCoundownTime;
+                oCountdownTimer.TimerElapsedEvent += ResetCountdownTime;
                 // When the countdown runs out, the pop-up closes itself.
-                oCountdownTimer.CountdownElaspedEvent += oCountdownTimer_CloseThis;
+                oCountdownTimer.CountdownElapsedEvent += oCountdownTimer_CloseThis;
                 oCountdownTimer.PerformAction();
             }
             catch (Exception ex)
@@ -487,7 +487,7 @@ namespace App.Dashboard
         /// <summary>
         /// The timer passes an already formatted string, which is shown unchanged.
         /// </summary>
-        private void ResetCoundownTime(string betaCountdownTime)
+        private void ResetCountdownTime(string betaCountdownTime)
         {
             try
             {
@@ -496,7 +496,7 @@ namespace App.Dashboard
             }
             catch (Exception ex)
             {
-                AppContext.Log.LogTheError("WindowTrayNotifierNewViewModel|ResetCoundownTime|", ex);
+                AppContext.Log.LogTheError("WindowTrayNotifierNewViewModel|ResetCountdownTime|", ex);
             }
 
         }

@@ -97,7 +97,7 @@ namespace App.Dashboard {
                 return new RelayCommand(new Action<object>(GoToFolder), new Predicate<object>(CanGoToFolder));
             }
         }
-        public ICommand AddToExclustionCommand {
+        public ICommand AddToExclusionCommand {
             get {
                 return new RelayCommand(new Action<object>(AddToExclusion), new Predicate<object>(CanAddToExclusion));
             }
@@ -175,7 +175,7 @@ namespace App.Dashboard {
         /// Collects every finding of the current section, not only the visible ones, then asks
         /// where to save.
         /// </summary>
-        private void ExportLog(object widow) {
+        private void ExportLog(object window) {
             List<ScanResult> scanResultsF = null;
             try {
                 var data = this.mainViewModel.ScanDataContext.Data;
@@ -486,8 +486,8 @@ namespace App.Dashboard {
             }
 
             if (path.Length > 0 && path.Contains(":\\")) {
-                var objct = new cRegMainLight();
-                objct.OpenWithShell(path , cRegMainLight.OpenMode.e_Reg_Default_OpenKeyDisp);
+                var regLight = new cRegMainLight();
+                regLight.OpenWithShell(path , cRegMainLight.OpenMode.e_Reg_Default_OpenKeyDisp);
             }
         }
         private bool CanGoToKey(object arg) {

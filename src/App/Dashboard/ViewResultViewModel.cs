@@ -550,7 +550,7 @@ namespace App.Dashboard
             }
         }
 
-        public ICommand AddToExclustionCommand
+        public ICommand AddToExclusionCommand
         {
             get
             {

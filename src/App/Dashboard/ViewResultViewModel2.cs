@@ -376,7 +376,7 @@ namespace App.Dashboard
             get { return new RelayCommand(this.GoToFolder, this.CanGoToFolder); }
         }
 
-        public ICommand AddToExclustionCommand
+        public ICommand AddToExclusionCommand
         {
             get { return new RelayCommand(this.AddToExclusion, this.CanAddToExclusion); }
         }
@@ -643,7 +643,7 @@ namespace App.Dashboard
         }
         #endregion
 
-        #region Result Loading and Manipulation Fuction
+        #region Result Loading and Manipulation Function
 
         public void ReloadWorker()
         {

@@ -21,7 +21,7 @@ namespace App.Dashboard
         public ElraRo.Base.ScanResult WebIEResultDetail { get => this.webIEResultDetail; set { this.webIEResultDetail = value; this.RaisePropertyChanged("WebIEResultDetail"); } }
         public ElraRo.Base.ScanResult WebGCResultDetail { get => this.webGCResultDetail; set { this.webGCResultDetail = value; this.RaisePropertyChanged("WebGCResultDetail"); } }
         public bool IsGoogleChromeExtShow { get => this.isGoogleChromeExtShow; set { this.isGoogleChromeExtShow = value; this.RaisePropertyChanged("IsGoogleChromeExtShow"); } }
-        public string WebProtDescrption { get => this.webProtDescription; set { this.webProtDescription = value; this.RaisePropertyChanged(""); } }
+        public string WebProtDescription { get => this.webProtDescription; set { this.webProtDescription = value; this.RaisePropertyChanged(""); } }
 
         public WebProtectionViewModel()
         {
@@ -30,7 +30,7 @@ namespace App.Dashboard
             {
                 this.bIsImgShield = false;
                 this.IsGoogleChromeExtShow = AppContext.IsChromeExtensionSupported();
-                this.WebProtDescrption = AppContext.IsChromeExtensionSupported() ? LocalizedStrings.GetLocalizedString("IDS_WEB_PROTECTION_DECRIPTION") : LocalizedStrings.GetLocalizedString("IDS_WEB_PROTECTION_DECRIPTION_NEW");
+                this.WebProtDescription = AppContext.IsChromeExtensionSupported() ? LocalizedStrings.GetLocalizedString("IDS_WEB_PROTECTION_DECRIPTION") : LocalizedStrings.GetLocalizedString("IDS_WEB_PROTECTION_DECRIPTION_NEW");
             }
             catch (System.Exception exc)
             {
