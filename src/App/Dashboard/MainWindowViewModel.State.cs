@@ -228,7 +228,7 @@ namespace App.Dashboard
         public ICommand MinimizeCommand { get { return new RelayCommand(this.Minimize); } }
         public ICommand MaximizeCommand { get { return new RelayCommand(this.ToggleMaximize); } }
         public ICommand CloseCommand { get { return new RelayCommand(this.Close); } }
-        public ICommand SettingsCommand { get { return new RelayCommand(b => this.ShowGeneralSettings()); } }
+        public ICommand SettingsCommand { get { return new RelayCommand(parameter => this.ShowGeneralSettings()); } }
         public ICommand SaveSettingsCommand { get { return new RelayCommand(this.SaveSettings); } }
         public ICommand RecommendedCommand { get { return new RelayCommand(this.RecommendedClick); } }
         public ICommand StopScanCommand { get { return new RelayCommand(this.StopScan); } }
@@ -375,7 +375,7 @@ namespace App.Dashboard
             this.OnPropertyChanged("oOfferType");
         }
 
-        private void BuyNowClicked(object b)
+        private void BuyNowClicked(object parameter)
         {
             NotificationService.OpenPurchase(string.Empty, DiscountKind.Unknown, ActionSource.Unknown, ActionOptions.None);
         }
@@ -390,7 +390,7 @@ namespace App.Dashboard
             this.IsSettingsVisible = false;
         }
 
-        private void RefreshPendingState(object b)
+        private void RefreshPendingState(object parameter)
         {
             this.refreshPending = false;
             this.LoadLastScanResults();
@@ -417,26 +417,26 @@ namespace App.Dashboard
             this.ChangeScreen(WindowPage.ScanResult, ViewStates.ScanCategory.Overview, false, null, false);
         }
 
-        private void SectionClicked(ViewStates.ScanCategory category, object b)
+        private void SectionClicked(ViewStates.ScanCategory category, object parameter)
         {
-            this.ChangeScreen(WindowPage.ScanResult, category, false, b, false);
+            this.ChangeScreen(WindowPage.ScanResult, category, false, parameter, false);
         }
 
-        private void OnCleanupCommand(ViewStates.CleanupCommand command, object b)
+        private void OnCleanupCommand(ViewStates.CleanupCommand command, object parameter)
         {
             switch (command)
             {
                 case ViewStates.CleanupCommand.RemoveAll:
-                    this.ChangeScreen(WindowPage.Cleaning, ViewStates.ScanCategory.Overview, false, b, false);
+                    this.ChangeScreen(WindowPage.Cleaning, ViewStates.ScanCategory.Overview, false, parameter, false);
                     break;
                 case ViewStates.CleanupCommand.Stop:
                     AppLogger.StopRequested = true;
                     break;
                 case ViewStates.CleanupCommand.Activate:
-                    this.ChangeScreen(WindowPage.ActivateNow, ViewStates.ScanCategory.Overview, false, b, false);
+                    this.ChangeScreen(WindowPage.ActivateNow, ViewStates.ScanCategory.Overview, false, parameter, false);
                     break;
                 default:
-                    this.ChangeScreen(WindowPage.Overview, ViewStates.ScanCategory.Overview, false, b, false);
+                    this.ChangeScreen(WindowPage.Overview, ViewStates.ScanCategory.Overview, false, parameter, false);
                     break;
             }
         }
@@ -533,7 +533,7 @@ namespace App.Dashboard
         /// <summary>
         /// The settings dialog's Save: scan types, close on exit, language and the timers.
         /// </summary>
-        private void SaveSettings(object b)
+        private void SaveSettings(object parameter)
         {
             try
             {

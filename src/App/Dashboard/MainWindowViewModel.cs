@@ -15,7 +15,7 @@ namespace App.Dashboard {
         /// purchase window. Registered users without a plan and Continental_Norm get the overview
         /// with a purchase nag. All other states open only the purchase window.
         /// </summary>
-        private void ApplyStartupState(object b) {
+        private void ApplyStartupState(object parameter) {
             try {
                 if (AppContext.CurrentNagSource == 0) {
                     AppContext.CurrentNagSource = ElraRo.Base.cEnumsAll.NagSource.From_MainWindow;
@@ -97,16 +97,16 @@ namespace App.Dashboard {
         /// inside the caller. The state is carried in a context object because the queued action
         /// takes no arguments.
         /// </summary>
-        private void ShowSettingsDispatched(object b) {
-            Action x = null;
+        private void ShowSettingsDispatched(object parameter) {
+            Action closeAction = null;
             SettingsCloseContext context = new SettingsCloseContext();
-            context.State = b;
+            context.State = parameter;
             context.Owner = this;
             try {
-                if (x == null) {
-                    x = new Action(context.Run);
+                if (closeAction == null) {
+                    closeAction = new Action(context.Run);
                 }
-                DispatcherHelper.BeginInvoke(System.Windows.Application.Current.Dispatcher, x);
+                DispatcherHelper.BeginInvoke(System.Windows.Application.Current.Dispatcher, closeAction);
             } catch (Exception e) {
                 AppContext.Log.Error("MainWindowViewModel|ShowSettings|outer|", e);
             }
@@ -118,7 +118,7 @@ namespace App.Dashboard {
         /// status bar. Otherwise an internet connection is required, and without one an error is
         /// shown over the activated main window.
         /// </summary>
-        private void RecommendedClick(object b) {
+        private void RecommendedClick(object parameter) {
             try {
                 if (!AppContext.IsScanning() && !this.recommendWorker.IsBusy) {
                     if (AppContext.Optimizer.IsCompleted()) {
@@ -139,7 +139,7 @@ namespace App.Dashboard {
         /// The parameter is ignored. The offer type comes only from the live registration status,
         /// and the screen is then refreshed to match it.
         /// </summary>
-        internal void SetBottomStatus(ElraRo.Base.cEnumsAll.PopupContent b) {
+        internal void SetBottomStatus(ElraRo.Base.cEnumsAll.PopupContent content) {
             try {
                 if (AppContext.Registration.GetLicense().GetStatus() == ElraRo.Base.eRegStats.Registered) {
                     this.oOfferType = ElraRo.Base.cEnumsAll.PopupContent.ShowRegisteredStatus;
@@ -156,15 +156,15 @@ namespace App.Dashboard {
         /// Opens the link with the shell's default handler. A failure, for example when no browser
         /// is available, is logged rather than raised.
         /// </summary>
-        private void WebSiteClicked(object b) {
+        private void WebSiteClicked(object parameter) {
             try { System.Diagnostics.Process.Start(AppContext.GetWebsiteUrl()); } catch (Exception e) { AppContext.Log.Error("MainWindowViewModel|WebSiteClicked", e); }
         }
 
-        private void FaqsClicked(object b) {
+        private void FaqsClicked(object parameter) {
             try { System.Diagnostics.Process.Start(AppContext.GetFaqUrl()); } catch (Exception e) { AppContext.Log.Error("MainWindowViewModel|WebSiteClicked", e); }
         }
 
-        private void TechnicalSupportClicked(object b) {
+        private void TechnicalSupportClicked(object parameter) {
             try { System.Diagnostics.Process.Start(AppContext.GetSupportUrl()); } catch (Exception e) { AppContext.Log.Error("MainWindowViewModel|WebSiteClicked", e); }
         }
 
@@ -172,7 +172,7 @@ namespace App.Dashboard {
         /// The flag is set before the worker starts, so the completion handler can tell a requested
         /// update apart. A call while the worker is busy does nothing.
         /// </summary>
-        private void UpdateDatabase(object b) {
+        private void UpdateDatabase(object parameter) {
             try {
                 if (!this.updateWorker.IsBusy) {
                     this.updateRequested = true;
@@ -187,9 +187,9 @@ namespace App.Dashboard {
         /// Dialog pages appear over the current content, so ChangeScreen keeps an open slider for
         /// them.
         /// </summary>
-        public bool IsDialogScreen(ElraRo.Base.cEnumsAll.WindowPage b) {
-            bool flag = false;
-            switch (b) {
+        public bool IsDialogScreen(ElraRo.Base.cEnumsAll.WindowPage page) {
+            bool isDialog = false;
+            switch (page) {
                 case ElraRo.Base.cEnumsAll.WindowPage.MessageDialog:
                 case ElraRo.Base.cEnumsAll.WindowPage.Settings:
                 case ElraRo.Base.cEnumsAll.WindowPage.FeedBack:
@@ -197,24 +197,24 @@ namespace App.Dashboard {
                 case ElraRo.Base.cEnumsAll.WindowPage.ViewIssuess:
                 case ElraRo.Base.cEnumsAll.WindowPage.BuyNowSlider:
                 case ElraRo.Base.cEnumsAll.WindowPage.AddExclusion:
-                    flag = true;
+                    isDialog = true;
                     break;
                 default:
-                    flag = false;
+                    isDialog = false;
                     break;
             }
-            return flag;
+            return isDialog;
         }
 
         /// <summary>
         /// Central screen switch. Before the target page is built, it closes any registered slider
         /// and settings overlay, reconciles the tracked slider control and records the page as
         /// current. It also moves the menu tab, so every page change keeps the tab in step. unusedFlag is
-        /// never read here. e is used only for the Tutorial page. isScanFinished is passed to SetStatusScreen.
+        /// never read here. parameter is used only for the Tutorial page. isScanFinished is passed to SetStatusScreen.
         /// Any exception is logged and swallowed, so a failed switch can leave currentScreen
         /// already updated.
         /// </summary>
-        internal void ChangeScreen(ElraRo.Base.cEnumsAll.WindowPage b, ViewStates.ScanCategory category, bool unusedFlag, object e, bool isScanFinished) {
+        internal void ChangeScreen(ElraRo.Base.cEnumsAll.WindowPage page, ViewStates.ScanCategory category, bool unusedFlag, object parameter, bool isScanFinished) {
             PaddleDialog dialog;
             Action cleaningNagAction = null;
             new TileMenuItem(false, false);
@@ -248,16 +248,16 @@ namespace App.Dashboard {
                 }
                 // An open slider stays up for Cleaning and for dialog-style pages, which appear
                 // over it. Any other target closes it first.
-                if (DialogHelper.IsSliderOpen && this.currentControl != null && b != ElraRo.Base.cEnumsAll.WindowPage.Cleaning && !this.IsDialogScreen(b)) {
+                if (DialogHelper.IsSliderOpen && this.currentControl != null && page != ElraRo.Base.cEnumsAll.WindowPage.Cleaning && !this.IsDialogScreen(page)) {
                     this.CloseOpenSlider(true);
                 }
                 // The top-level pages close whatever slider DialogHelper still reports. The
                 // Cleaning and dialog checks here can never be true for these three pages; they
                 // mirror the condition above.
-                if (b == ElraRo.Base.cEnumsAll.WindowPage.Overview || b == ElraRo.Base.cEnumsAll.WindowPage.Scan || b == ElraRo.Base.cEnumsAll.WindowPage.OverviewWithPurchaseNag) {
+                if (page == ElraRo.Base.cEnumsAll.WindowPage.Overview || page == ElraRo.Base.cEnumsAll.WindowPage.Scan || page == ElraRo.Base.cEnumsAll.WindowPage.OverviewWithPurchaseNag) {
                     UserControl openSlider;
                     openSlider = DialogHelper.GetOpenSlider();
-                    if (openSlider != null && b != ElraRo.Base.cEnumsAll.WindowPage.Cleaning && !this.IsDialogScreen(b)) {
+                    if (openSlider != null && page != ElraRo.Base.cEnumsAll.WindowPage.Cleaning && !this.IsDialogScreen(page)) {
                         this.currentControl = openSlider;
                         this.CloseOpenSlider(true);
                     }
@@ -274,9 +274,9 @@ namespace App.Dashboard {
                 // currentScreen is assigned before the page-specific work runs. Pages that then
                 // break out early, such as a skipped scan or result, or Cleaning with no nag
                 // chosen, still count as current and still move the menu tab.
-                this.currentScreen = b;
-                this.GetMainMenuIndex(b);
-                switch (b) {
+                this.currentScreen = page;
+                this.GetMainMenuIndex(page);
+                switch (page) {
                     case ElraRo.Base.cEnumsAll.WindowPage.Unknown:
                         this.oLeftMenuMainScreen = ElraRo.Base.cEnumsAll.WindowPage.Unknown;
                         this.ShowUserControl = new List<object> {
@@ -310,9 +310,9 @@ namespace App.Dashboard {
                         if (this.ShouldSkipScanResult()) {
                             break;
                         }
-                        ElraRo.Base.cEnumsAll.eCleanStatus oRC;
-                        oRC = this.LoadLastScanResults();
-                        switch (oRC) {
+                        ElraRo.Base.cEnumsAll.eCleanStatus cleanStatus;
+                        cleanStatus = this.LoadLastScanResults();
+                        switch (cleanStatus) {
                             case ElraRo.Base.cEnumsAll.eCleanStatus.NotScanned:
                             case ElraRo.Base.cEnumsAll.eCleanStatus.CleanComplete:
                                 // Nothing is pending, either because no scan has run or because
@@ -359,8 +359,8 @@ namespace App.Dashboard {
                             // protection shows the clean nag; 0 total with 0 web protection shows
                             // neither.
                             if (AppContext.LastScanStore.GetTotals().TotalErrorCount > AppContext.GetCategoryErrorCount(ElraRo.Base.cEnumsAll.ScanCategories.WebProtection)) {
-                                CleanAction jdgDia = MessageBoxService.Show(CleanSteps.CleanNag, true, null);
-                                if (jdgDia == CleanAction.CleanNow) {
+                                CleanAction cleanNagChoice = MessageBoxService.Show(CleanSteps.CleanNag, true, null);
+                                if (cleanNagChoice == CleanAction.CleanNow) {
                                     this.CloseOpenSlider(true);
                                     this.oLeftMenuMainScreen = ElraRo.Base.cEnumsAll.WindowPage.Cleaning;
                                     this.ShowUserControl = new List<object> {
@@ -530,7 +530,7 @@ namespace App.Dashboard {
                         this.ShowSlider(CleanSteps.WebProtection);
                         break;
                     case ElraRo.Base.cEnumsAll.WindowPage.Tutorial:
-                        MessageBoxService.Show(CleanSteps.Tutorial, true, e);
+                        MessageBoxService.Show(CleanSteps.Tutorial, true, parameter);
                         break;
                     case ElraRo.Base.cEnumsAll.WindowPage.PsychicReadings:
                         this.ShowSlider(CleanSteps.PsychicReadings);
@@ -622,11 +622,11 @@ namespace App.Dashboard {
         /// TechnicalSuport, FAQs and WebSite leave the tab unchanged. Unknown pages clear it to
         /// None.
         /// </summary>
-        private void GetMainMenuIndex(ElraRo.Base.cEnumsAll.WindowPage b) {
+        private void GetMainMenuIndex(ElraRo.Base.cEnumsAll.WindowPage page) {
             try {
-                bool flag = true;
+                bool changesTab = true;
                 ElraRo.Base.cEnumsAll.MainMenuTab tabIndex = (ElraRo.Base.cEnumsAll.MainMenuTab)this.MainMenuTabIndex;
-                switch (b) {
+                switch (page) {
                     case ElraRo.Base.cEnumsAll.WindowPage.Unknown:
                         tabIndex = ElraRo.Base.cEnumsAll.MainMenuTab.None;
                         break;
@@ -671,13 +671,13 @@ namespace App.Dashboard {
                     case ElraRo.Base.cEnumsAll.WindowPage.TechnicalSuport:
                     case ElraRo.Base.cEnumsAll.WindowPage.FAQs:
                     case ElraRo.Base.cEnumsAll.WindowPage.WebSite:
-                        flag = false;
+                        changesTab = false;
                         break;
                     default:
                         tabIndex = ElraRo.Base.cEnumsAll.MainMenuTab.None;
                         break;
                 }
-                if (flag) {
+                if (changesTab) {
                     // The index is written only when it changes, so no redundant property change
                     // is raised. menuTabState is always kept equal to the mapped tab.
                     if ((int)tabIndex != this.MainMenuTabIndex) {
