@@ -70,7 +70,7 @@ namespace App.Dashboard
                     isCleanPending = ScanDataContext.IsQuickScan();
                     LastScan = AppContext.LastScanStore.LoadLastScanSettings();
 
-                    // knn holds the startup savings plus the duplicate savings added further
+                    // CleanJunkCount holds the startup savings plus the duplicate savings added further
                     // down, and both count when CleanTotalCount is summed below.
                     LastScan.SetCleanJunkCount((int)(ScanDataContext.Data.Where(x =>
                         ScanResultExtensions.IsStartupEx(x) && x.CleanCount > 0).Sum(x => x.SizeSavingsEx)));
@@ -88,7 +88,7 @@ namespace App.Dashboard
                         ScanResultExtensions.IsWebEx(x) && x.CleanCount > 0).Count();
 
                     LastScan.SetLastCleanDate(DateTime.Now);
-                    // Mixes item counts with the knn and kno size totals. The result is a display
+                    // Mixes item counts with the CleanJunkCount and CleanPrivCount size totals. The result is a display
                     // total, not a count of items.
                     LastScan.CleanTotalCount = LastScan.CleanRegCount + LastScan.CleanSecCount + LastScan.GetCleanJunkCount() +
                                                LastScan.GetCleanPrivCount() + LastScan.CleanWebCount;
@@ -104,16 +104,16 @@ namespace App.Dashboard
                     }
                     else
                     {
-                        int num41 = AppContext.GetCleanedItemCount();
+                        int cleanedCount = AppContext.GetCleanedItemCount();
                         // The clean is complete only when the number from GetCleanedItemCount equals the errors
                         // found by the scan, for example 12 fixed out of 12 found. Either way, the
                         // results are still pushed whenever that number is positive.
-                        if ((num41 == LastScan.TotalErrorCount) && !isCleanPending)
+                        if ((cleanedCount == LastScan.TotalErrorCount) && !isCleanPending)
                         {
                             LastScan.CleanStatus = cEnumsAll.eCleanStatus.CleanComplete;
                             AppContext.SaveScanResults(LastScan.CurrentSummary());
                         }
-                        if ((num41 > 0) && !isCleanPending)
+                        if ((cleanedCount > 0) && !isCleanPending)
                         {
                             AppContext.SaveScanResults(LastScan.CurrentSummary());
                         }
@@ -150,15 +150,15 @@ namespace App.Dashboard
                             {
                                 if (AppContext.fdc.kug().kjf() == eRegStats.Registered)
                                 {
-                                    LastScan.SetScanCleanOverallPercent(6);
+                                    LastScan.SetScanCleanOverallPercent((int)ScanStates.ScanCleanStage.RegisterScanned);
                                     // The web section gets the scanned stage only when GetFoundCount() is
                                     // positive; otherwise it gets 1.
-                                    LastScan.ScanCleanWebPercent = ScanDataContext.WebScan.GetFoundCount() > 0 ? 6 : 1;
+                                    LastScan.ScanCleanWebPercent = ScanDataContext.WebScan.GetFoundCount() > 0 ? (int)ScanStates.ScanCleanStage.RegisterScanned : (int)ScanStates.ScanCleanStage.NotScanned;
                                 }
                                 else
                                 {
-                                    LastScan.SetScanCleanOverallPercent(4);
-                                    LastScan.ScanCleanWebPercent = ScanDataContext.WebScan.GetFoundCount() > 0 ? 5 : 1;
+                                    LastScan.SetScanCleanOverallPercent((int)ScanStates.ScanCleanStage.TrialScanned);
+                                    LastScan.ScanCleanWebPercent = ScanDataContext.WebScan.GetFoundCount() > 0 ? (int)ScanStates.ScanCleanStage.TrialFullScanned : (int)ScanStates.ScanCleanStage.NotScanned;
                                 }
                                 AppContext.LastScanStore.SaveLastScanSettings(LastScan);
                             }
@@ -194,15 +194,13 @@ namespace App.Dashboard
                             LastScan.SecRegistryCount = ScanDataContext.Data.Where(x =>
                                 x.SubTypeComputed() == eScanResultSubType.WebRegistry && x.CleanCount > 0).Count();
                             // This filter asks TypeEx to be both Temporary and AntiVirus, so the
-                            // count is always 0. The next kne call replaces it in any case.
+                            // count is always 0.
                             LastScan.SetSecStartupCount(ScanDataContext.Data.Where(x =>
                                 x.TypeEx == eScanResultType.Temporary && x.SubTypeEx != eScanResultSubType.Unused &&
                                 x.TypeEx == eScanResultType.AntiVirus && x.CleanCount > 0).Count());
                             LastScan.SetSecServiceCount(ScanDataContext.Data.Where(x =>
                                 x.TypeEx == eScanResultType.Registry && x.SubTypeEx == eScanResultSubType.RootKey &&
                                 x.CleanCount > 0).Count());
-                            // kne and knd are each set twice in a row. Only the later size-sum
-                            // values are kept.
                             LastScan.SetPrivSize(ScanDataContext.Data.Where(IsPrivSizeCandidate).Sum(result => GetPrivSizeValue(result)));
                             LastScan.SetJunkSize(ScanDataContext.Data.Where(IsJunkSizeCandidate).Sum(result => GetJunkSizeValue(result)));
                             
@@ -256,53 +254,53 @@ namespace App.Dashboard
 
                                     if (AppContext.fdc.kug().kjf() == eRegStats.Registered)
                                     {
-                                        LastScan.SetScanCleanOverallPercent(6);
+                                        LastScan.SetScanCleanOverallPercent((int)ScanStates.ScanCleanStage.RegisterScanned);
                                         LastScan.ScanCleanSecurityPercent =
                                             IsScanStateDone(LastScan.ScanCleanSecurityPercent)
                                                 ? (LastScan.SecCount > 0
-                                                    ? 6
+                                                    ? (int)ScanStates.ScanCleanStage.RegisterScanned
                                                     : LastScan.CleanSecCount > 0
-                                                        ? 9
+                                                        ? (int)ScanStates.ScanCleanStage.RegisterCleanCompleted
                                                         : LastScan.ScanCleanSecurityPercent)
                                                 : LastScan.ScanCleanSecurityPercent;
                                         LastScan.ScanCleanJunkPercent = IsScanStateDone(LastScan.ScanCleanJunkPercent)
                                             ? (LastScan.JunkPrivCount > 0
-                                                ? 6
+                                                ? (int)ScanStates.ScanCleanStage.RegisterScanned
                                                 : LastScan.CleanJunkPrivCount > 0
-                                                    ? 9
+                                                    ? (int)ScanStates.ScanCleanStage.RegisterCleanCompleted
                                                     : LastScan.ScanCleanJunkPercent)
                                             : LastScan.ScanCleanJunkPercent;
                                         LastScan.ScanCleanRegPercent = IsScanStateDone(LastScan.ScanCleanRegPercent)
                                             ? (LastScan.RegCount > 0
-                                                ? 6
+                                                ? (int)ScanStates.ScanCleanStage.RegisterScanned
                                                 : LastScan.CleanRegCount > 0
-                                                    ? 9
+                                                    ? (int)ScanStates.ScanCleanStage.RegisterCleanCompleted
                                                     : LastScan.ScanCleanRegPercent)
                                             : LastScan.ScanCleanRegPercent;
                                         LastScan.ScanCleanWebPercent = IsScanStateDone(LastScan.ScanCleanWebPercent)
                                             ? (LastScan.WebSecCount > 0
-                                                ? 6
+                                                ? (int)ScanStates.ScanCleanStage.RegisterScanned
                                                 : LastScan.CleanWebCount > 0
-                                                    ? 9
+                                                    ? (int)ScanStates.ScanCleanStage.RegisterCleanCompleted
                                                     : LastScan.ScanCleanWebPercent)
                                             : LastScan.ScanCleanWebPercent;
                                     }
                                     else
                                     {
-                                        LastScan.SetScanCleanOverallPercent(4);
+                                        LastScan.SetScanCleanOverallPercent((int)ScanStates.ScanCleanStage.TrialScanned);
                                         LastScan.ScanCleanSecurityPercent = IsScanStateDone(LastScan.ScanCleanSecurityPercent)
-                                            ? (LastScan.SecCount > 0 ? 4 : 7)
+                                            ? (LastScan.SecCount > 0 ? (int)ScanStates.ScanCleanStage.TrialScanned : (int)ScanStates.ScanCleanStage.TrialCleanCompleted)
                                             : LastScan.ScanCleanSecurityPercent;
                                         LastScan.ScanCleanJunkPercent = IsScanStateDone(LastScan.ScanCleanJunkPercent)
-                                            ? (LastScan.JunkPrivCount > 0 ? 4 : 7)
+                                            ? (LastScan.JunkPrivCount > 0 ? (int)ScanStates.ScanCleanStage.TrialScanned : (int)ScanStates.ScanCleanStage.TrialCleanCompleted)
                                             : LastScan.ScanCleanJunkPercent;
                                         LastScan.ScanCleanRegPercent = IsScanStateDone(LastScan.ScanCleanRegPercent)
-                                            ? (LastScan.RegCount > 0 ? 4 : 7)
+                                            ? (LastScan.RegCount > 0 ? (int)ScanStates.ScanCleanStage.TrialScanned : (int)ScanStates.ScanCleanStage.TrialCleanCompleted)
                                             : LastScan.ScanCleanRegPercent;
                                         // On a trial the web section always uses its own codes, 5
                                         // or 8.
                                         LastScan.ScanCleanWebPercent = IsScanStateDone(LastScan.ScanCleanWebPercent)
-                                            ? (LastScan.WebSecCount > 0 ? 5 : 8)
+                                            ? (LastScan.WebSecCount > 0 ? (int)ScanStates.ScanCleanStage.TrialFullScanned : (int)ScanStates.ScanCleanStage.TrialFullCleanCompleted)
                                             : LastScan.ScanCleanWebPercent;
                                     }
                                 }
@@ -313,35 +311,35 @@ namespace App.Dashboard
                                     // IsSectionScanned holds, otherwise 1.
                                     if (AppContext.fdc.kug().kjf() == eRegStats.Registered)
                                     {
-                                        LastScan.SetScanCleanOverallPercent(6);
+                                        LastScan.SetScanCleanOverallPercent((int)ScanStates.ScanCleanStage.RegisterScanned);
                                         LastScan.ScanCleanSecurityPercent = IsSectionScanned(ViewStates.ScanCategory.Malware, LastScan.ScanCleanSecurityPercent)
-                                             ? 6
-                                            : 1;
+                                             ? (int)ScanStates.ScanCleanStage.RegisterScanned
+                                            : (int)ScanStates.ScanCleanStage.NotScanned;
                                         LastScan.ScanCleanJunkPercent = IsSectionScanned(ViewStates.ScanCategory.DiskSpeedup, LastScan.ScanCleanJunkPercent)
-                                             ? 6
-                                            : 1;
+                                             ? (int)ScanStates.ScanCleanStage.RegisterScanned
+                                            : (int)ScanStates.ScanCleanStage.NotScanned;
                                         LastScan.ScanCleanRegPercent = IsSectionScanned(ViewStates.ScanCategory.SystemSpeedup, LastScan.ScanCleanRegPercent)
-                                             ? 6
-                                            : 1;
+                                             ? (int)ScanStates.ScanCleanStage.RegisterScanned
+                                            : (int)ScanStates.ScanCleanStage.NotScanned;
                                         LastScan.ScanCleanWebPercent = IsSectionScanned(ViewStates.ScanCategory.WebProtection, LastScan.ScanCleanWebPercent)
-                                             ? 6
-                                            : 1;
+                                             ? (int)ScanStates.ScanCleanStage.RegisterScanned
+                                            : (int)ScanStates.ScanCleanStage.NotScanned;
                                     }
                                     else
                                     {
-                                        LastScan.SetScanCleanOverallPercent(4);
+                                        LastScan.SetScanCleanOverallPercent((int)ScanStates.ScanCleanStage.TrialScanned);
                                         LastScan.ScanCleanSecurityPercent = IsSectionScanned(ViewStates.ScanCategory.Malware, LastScan.ScanCleanSecurityPercent)
-                                             ? 4
-                                            : 1;
+                                             ? (int)ScanStates.ScanCleanStage.TrialScanned
+                                            : (int)ScanStates.ScanCleanStage.NotScanned;
                                         LastScan.ScanCleanJunkPercent = IsSectionScanned(ViewStates.ScanCategory.DiskSpeedup, LastScan.ScanCleanJunkPercent)
-                                             ? 4
-                                            : 1;
+                                             ? (int)ScanStates.ScanCleanStage.TrialScanned
+                                            : (int)ScanStates.ScanCleanStage.NotScanned;
                                         LastScan.ScanCleanRegPercent = IsSectionScanned(ViewStates.ScanCategory.SystemSpeedup, LastScan.ScanCleanRegPercent)
-                                             ? 4
-                                            : 1;
+                                             ? (int)ScanStates.ScanCleanStage.TrialScanned
+                                            : (int)ScanStates.ScanCleanStage.NotScanned;
                                         LastScan.ScanCleanWebPercent = IsSectionScanned(ViewStates.ScanCategory.WebProtection, LastScan.ScanCleanWebPercent)
-                                             ? 5
-                                            : 1;
+                                             ? (int)ScanStates.ScanCleanStage.TrialFullScanned
+                                            : (int)ScanStates.ScanCleanStage.NotScanned;
                                     }
                                 }
                                 AppContext.LastScanStore.SaveLastScanSettings(LastScan);
@@ -395,7 +393,7 @@ namespace App.Dashboard
 
                         // Registered copies use 6 after a scan and 9 after a clean. A section
                         // moves stage only if it was done and something in it was cleaned.
-                        registeredStage = (isScan ? 6 : 9);
+                        registeredStage = (isScan ? (int)ScanStates.ScanCleanStage.RegisterScanned : (int)ScanStates.ScanCleanStage.RegisterCleanCompleted);
                         if (!isWebScan)
                         {
                             LastScan.SetScanCleanOverallPercent(registeredStage);
@@ -429,13 +427,13 @@ namespace App.Dashboard
 
                             // Outside a scan the web stage stays as it was. After a scan it
                             // depends on GetFoundCount().
-                            LastScan.ScanCleanWebPercent = (isScan ? ScanDataContext.WebScan.GetFoundCount() > 0 ? registeredStage : 1 : LastScan.ScanCleanWebPercent);
+                            LastScan.ScanCleanWebPercent = (isScan ? ScanDataContext.WebScan.GetFoundCount() > 0 ? registeredStage : (int)ScanStates.ScanCleanStage.NotScanned : LastScan.ScanCleanWebPercent);
                         }
                     }
                     else
                     {
-                        trialStage = (isScan ? 4 : 7);
-                        trialWebStage = (isScan ? 5 : 8);
+                        trialStage = (isScan ? (int)ScanStates.ScanCleanStage.TrialScanned : (int)ScanStates.ScanCleanStage.TrialCleanCompleted);
+                        trialWebStage = (isScan ? (int)ScanStates.ScanCleanStage.TrialFullScanned : (int)ScanStates.ScanCleanStage.TrialFullCleanCompleted);
                         if (!isWebScan)
                         {
                             LastScan.SetScanCleanOverallPercent(trialStage);
@@ -452,7 +450,7 @@ namespace App.Dashboard
                         {
                             // The trial web stage is set before the counts, and it is set whether
                             // or not any web items were cleaned.
-                            LastScan.ScanCleanWebPercent = (isScan ? ScanDataContext.WebScan.GetFoundCount() > 0 ? trialWebStage : 1 : LastScan.ScanCleanWebPercent);
+                            LastScan.ScanCleanWebPercent = (isScan ? ScanDataContext.WebScan.GetFoundCount() > 0 ? trialWebStage : (int)ScanStates.ScanCleanStage.NotScanned : LastScan.ScanCleanWebPercent);
 
                             int WebSecCount = ScanDataContext.Data.Count(x =>
                                 x.TypeEx == eScanResultType.WebPrivacy && x.CleanCount > 0);
