@@ -184,8 +184,7 @@ namespace App.Dashboard
                 IsShowUpgradeNow = false;
                 bool isFixAllIssues = false;
                 DispatcherHelper.Invoke(Application.Current.Dispatcher, () => { oOverviewModel = OverviewModelLoader.GetOverviewModel(out isFixAllIssues); });
-                cLastScanSettings obj = null;
-                base.Execute_DashRiskGraph(obj);
+                base.Execute_DashRiskGraph(null);
                 this.IsFullPCScan = false;
                 this.bIsScanComplete = isScanFinished;
                 this.oOverviewModel.LastScanDetails = null;

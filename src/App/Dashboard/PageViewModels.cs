@@ -97,9 +97,9 @@ namespace App.Dashboard
             this.LoadSettings(null);
         }
 
-        private void Remove(object b)
+        private void Remove(object parameter)
         {
-            cStartupItem item = (b as cStartupItem) ?? this.SelectedItem;
+            cStartupItem item = (parameter as cStartupItem) ?? this.SelectedItem;
             if (this.manager.RemoveStartupItem(item, false, true))
             {
                 this.OnReset(true);

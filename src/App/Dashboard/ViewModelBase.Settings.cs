@@ -5,7 +5,7 @@ namespace App.Dashboard
         /// <summary>
         /// Shows the model's values anew: every binding reads them again.
         /// </summary>
-        public void LoadSettings(object b)
+        public void LoadSettings(object parameter)
         {
             this.RaisePropertyChanged(string.Empty);
         }

@@ -95,9 +95,7 @@ namespace App.Dashboard
                     return;
                 }
 
-                System.Collections.Generic.List<ElraRo.Base.Scan_Type_Results> list;
-                list = AppContext.LastScanStore.GetScanTypeResults();
-                if (System.Linq.Enumerable.Count(list, IsWebProtectionSelected) > 0)
+                if (System.Linq.Enumerable.Count(AppContext.LastScanStore.GetScanTypeResults(), IsWebProtectionSelected) > 0)
                 {
                     this.RefreshWebResults(null);
                 }
@@ -227,8 +225,8 @@ namespace App.Dashboard
                     return result;
                 }
 
-                bool flag2 = false;
-                bool flag = false;
+                bool anyNotEnabled = false;
+                bool anyEnabled = false;
                 System.Collections.Generic.IEnumerable<ElraRo.Base.ScanResult> enumerable;
                 enumerable = System.Linq.Enumerable.Where(results, IsWebResult);
                 using (System.Collections.Generic.IEnumerator<ElraRo.Base.ScanResult> enumerator = enumerable.GetEnumerator())
@@ -244,11 +242,11 @@ namespace App.Dashboard
                                 case ElraRo.WebBase.eExtensionStatus.NotInstalled:
                                 case ElraRo.WebBase.eExtensionStatus.InstalledDisable:
                                 case ElraRo.WebBase.eExtensionStatus.InstalledNotConfigured:
-                                    flag2 = true;
+                                    anyNotEnabled = true;
                                     break;
                                 case ElraRo.WebBase.eExtensionStatus.InstalledEnable:
                                 case ElraRo.WebBase.eExtensionStatus.InstalledEnableGPO:
-                                    flag = true;
+                                    anyEnabled = true;
                                     break;
                             }
                         }
@@ -259,13 +257,13 @@ namespace App.Dashboard
                     }
                 }
 
-                if (flag2)
+                if (anyNotEnabled)
                 {
                     result = ElraRo.WebBase.eExtensionStatus.NotInstalled;
                     return result;
                 }
 
-                if (flag)
+                if (anyEnabled)
                 {
                     result = ElraRo.WebBase.eExtensionStatus.InstalledEnable;
                 }
@@ -341,8 +339,7 @@ namespace App.Dashboard
         }
         private static bool IsWebProtectionSelected(ElraRo.Base.Scan_Type_Results item)
         {
-            var flag = item.SuperCatagory == ElraRo.Base.eSuperSections.WebProtection && item.SelectedState;
-            return flag;
+            return item.SuperCatagory == ElraRo.Base.eSuperSections.WebProtection && item.SelectedState;
         }
         private static void ShowWaitStatus()
         {
@@ -403,8 +400,7 @@ namespace App.Dashboard
         }
         private static bool IsWebResult(ElraRo.Base.ScanResult ext)
         {
-            var flag = ext.WebResults != null;
-            return flag;
+            return ext.WebResults != null;
         }
         private sealed partial class BrowserActionContext
         {
