@@ -439,8 +439,7 @@ namespace App.Dashboard
 										// Folder details are parsed into a list of strings. Each
 										// string is handed to a callback that may add items. A
 										// parse failure is logged and only this entry is skipped.
-										List<string> list2 = AppContext.Serializer.Deserialize<string>(current.PrivacyFoundItem.FileDetails).ToList<string>();
-										list2.All(resultItemState.AddPrivacyEntry);
+										AppContext.Serializer.Deserialize<string>(current.PrivacyFoundItem.FileDetails).ToList<string>().All(resultItemState.AddPrivacyEntry);
 									}
 									catch (Exception exception)
 									{
@@ -477,8 +476,7 @@ namespace App.Dashboard
 								case ePathType.Folder:
 									try
 									{
-										List<string> list3 = AppContext.Serializer.Deserialize<string>(current.JunkFoundItem.FileDetails).ToList<string>();
-										list3.All(resultItemState.AddJunkEntry);
+										AppContext.Serializer.Deserialize<string>(current.JunkFoundItem.FileDetails).ToList<string>().All(resultItemState.AddJunkEntry);
 									}
 									catch (Exception exception2)
 									{

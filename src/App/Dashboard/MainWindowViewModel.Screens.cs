@@ -173,26 +173,26 @@ namespace App.Dashboard
                 {
                     return false;
                 }
-                List<cPathItem> list = notifier.NotifierInstallLocation;
+                List<cPathItem> installLocations = notifier.NotifierInstallLocation;
                 bool installed = false;
                 bool checkAllPath = notifier.CheckAllPath;
                 check.Results = new List<bool>();
                 // Each install location is passed to check.Check, which appends to check.Results.
                 // The decision below depends only on how many entries it added.
-                list.ForEach(new Action<cPathItem>(check.Check));
+                installLocations.ForEach(new Action<cPathItem>(check.Check));
                 // With CheckAllPath, the notifier counts as installed unless every install
                 // location added a result, so 3 locations with 3 results means not installed.
                 // Otherwise, any single result means not installed.
                 if (checkAllPath)
                 {
-                    installed = !(check.Results.Count == list.Count);
+                    installed = !(check.Results.Count == installLocations.Count);
                 }
                 else
                 {
                     installed = check.Results.Count <= 0;
                 }
                 check.Results = null;
-                list = null;
+                installLocations = null;
                 result = installed;
             }
             catch (Exception exception)

@@ -519,10 +519,9 @@ namespace App.Dashboard
       {
         DispatcherHelper.Invoke(Application.Current.Dispatcher, new Action(delegate
         {
-          object obj = sender;
           try
           {
-            UserControl userControl = obj as UserControl;
+            UserControl userControl = sender as UserControl;
             if(userControl != null)
             {
               this.State = NagState.AlreadyPurchased;
@@ -554,10 +553,9 @@ namespace App.Dashboard
       {
         DispatcherHelper.Invoke(Application.Current.Dispatcher, new Action(delegate
         {
-          object obj = sender;
           try
           {
-            UserControl userControl = obj as UserControl;
+            UserControl userControl = sender as UserControl;
             if(userControl != null)
             {
               this.State = NagState.Closed;
@@ -587,10 +585,9 @@ namespace App.Dashboard
       {
         DispatcherHelper.Invoke(Application.Current.Dispatcher, new Action(delegate
         {
-          object obj = sender;
           try
           {
-            UserControl userControl = obj as UserControl;
+            UserControl userControl = sender as UserControl;
             if(userControl != null)
             {
               this.State = NagState.Closed;

@@ -214,12 +214,12 @@ namespace App.Dashboard {
         /// Entry point for showing a section; a null parameter means Security, otherwise its text
         /// must parse as a section name.
         /// </summary>
-        public void LoadResults(object obj) {
+        public void LoadResults(object section) {
             try {
                 this.IsVisibleLoader = true;
                 this.CurrentSelection = ElraRo.Base.eSuperSections.Security;
-                if (obj != null) {
-                    this.CurrentSelection = EnumerableExtensions.ParseEnum<ElraRo.Base.eSuperSections>(Convert.ToString(obj));
+                if (section != null) {
+                    this.CurrentSelection = EnumerableExtensions.ParseEnum<ElraRo.Base.eSuperSections>(Convert.ToString(section));
                 }
                 // Taken from the startup window each time, so the view always works on the current
                 // scan data.
