@@ -66,8 +66,8 @@ namespace App.Dashboard {
                         NotificationService.Notifier.Show(TrayNotifier.NotifierKind.TrayNotifier, DiscountKind.Unknown, null, false);
                         NotificationService.Notifier.Show(TrayNotifier.NotifierKind.StartupToaster2, DiscountKind.Unknown, null, false);
                         NotificationService.Notifier.Show(TrayNotifier.NotifierKind.TrayNotifierNew, DiscountKind.Unknown, null, false);
-                        NotificationService.Notifier.Show(TrayNotifier.NotifierKind.TrayNotiferDis, DiscountKind.Dis_60, null, false);
-                        NotificationService.Notifier.Show(TrayNotifier.NotifierKind.TrayNotiferDiscountNew, DiscountKind.Dis_60, null, false);
+                        NotificationService.Notifier.Show(TrayNotifier.NotifierKind.TrayNotifierDis, DiscountKind.Dis_60, null, false);
+                        NotificationService.Notifier.Show(TrayNotifier.NotifierKind.TrayNotifierDiscountNew, DiscountKind.Dis_60, null, false);
                         NotificationService.Notifier.Show(TrayNotifier.NotifierKind.TrayNotifierMalware, DiscountKind.Unknown, null, false);
                         NotificationService.Notifier.Show(TrayNotifier.NotifierKind.TrayNotifierJunkPrivacy, DiscountKind.Unknown, null, false);
                         NotificationService.Notifier.Show(TrayNotifier.NotifierKind.PPINag, DiscountKind.Unknown, null, false);

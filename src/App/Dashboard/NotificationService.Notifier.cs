@@ -49,8 +49,8 @@ namespace App.Dashboard
         {
             TrayNotifier,
             TrayNotifierNew,
-            TrayNotiferDis,
-            TrayNotiferDiscountNew,
+            TrayNotifierDis,
+            TrayNotifierDiscountNew,
             TrayNotifierMalware,
             TrayNotifierJunkPrivacy,
             TrayNotifierSTPostReg,

@@ -469,8 +469,8 @@ namespace App.Dashboard
                 // Set Event
                 viewResultViewModel.FinishCleaning += new ViewAndCleanViewModel.FinishedHandler(scanTrialViewModel_FinishEvent);
                 viewResultViewModel.CloseEvent += new ViewAndCleanViewModel.FinishedHandler(scanTrialViewModel_FinishEvent);
-                viewResultViewModel.FinishCleanEvent += new ViewAndCleanViewModel.FinishCleanEventHandler(viewResultViewModelTrail_eViewAndClean);
-                viewResultViewModel.CloseTabEvent += new ViewAndCleanViewModel.FinishCleanEventHandler(viewResultViewModelTrail_eViewAndClean);
+                viewResultViewModel.FinishCleanEvent += new ViewAndCleanViewModel.FinishCleanEventHandler(viewResultViewModel_FinishCleanEvent);
+                viewResultViewModel.CloseTabEvent += new ViewAndCleanViewModel.FinishCleanEventHandler(viewResultViewModel_FinishCleanEvent);
 
                 // Init View
                 viewResultViewModel.ScanTrialInit(eSteps, options, mainWindowViewModel.ScanDataContext.Data);
@@ -523,7 +523,7 @@ namespace App.Dashboard
         /// viewResult view and clean
         /// </summary>
         /// <param name="category">category</param>
-        void viewResultViewModelTrail_eViewAndClean(ViewStates.ScanCategory category)
+        void viewResultViewModel_FinishCleanEvent(ViewStates.ScanCategory category)
         {
             try
             {
