@@ -161,8 +161,8 @@ namespace App.Dashboard
                 {
                     DispatcherHelper.Invoke(Application.Current.Dispatcher, () =>
                     {
-                        Window remTrayWnd = (Window)param;
-                        remTrayWnd.Close();
+                        Window dialogWindow = (Window)param;
+                        dialogWindow.Close();
                     });
                 }
 
@@ -183,8 +183,8 @@ namespace App.Dashboard
                     // owning thread.
                     DispatcherHelper.Invoke(Application.Current.Dispatcher, () =>
                     {
-                        Window remTrayWnd = (Window)param;
-                        remTrayWnd.Close();
+                        Window dialogWindow = (Window)param;
+                        dialogWindow.Close();
                     });
                 }
 
@@ -226,8 +226,8 @@ namespace App.Dashboard
                 {
                     DispatcherHelper.Invoke(Application.Current.Dispatcher, () =>
                     {
-                        Window remTrayWnd = (Window)param;
-                        remTrayWnd.Close();
+                        Window dialogWindow = (Window)param;
+                        dialogWindow.Close();
                     });
                 }
 

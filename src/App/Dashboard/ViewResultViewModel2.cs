@@ -458,9 +458,9 @@ namespace App.Dashboard
 
                 // Same parse rule as InstallExtension: the parameter's ToString must name an
                 // eBrowserType.
-                eBrowserType sbrgtype = (eBrowserType)Enum.Parse(typeof(eBrowserType), value.ToString());
+                eBrowserType browserType = (eBrowserType)Enum.Parse(typeof(eBrowserType), value.ToString());
 
-                switch (sbrgtype)
+                switch (browserType)
                 {
                     case eBrowserType.InternetExplorer: AppContext.Utilities.Open("iexplore.exe", "", false, true, true); break;
                     // Firefox opens on about:addons. IE and Chrome start with no arguments.
