@@ -15,7 +15,7 @@ namespace App.Dashboard {
         /// purchase window. Registered users without a plan and Continental_Norm get the overview
         /// with a purchase nag. All other states open only the purchase window.
         /// </summary>
-        private void ApplyStartupState(object parameter) {
+        private void ApplyStartupState(object b) {
             try {
                 if (AppContext.CurrentNagSource == 0) {
                     AppContext.CurrentNagSource = ElraRo.Base.cEnumsAll.NagSource.From_MainWindow;
@@ -139,7 +139,7 @@ namespace App.Dashboard {
         /// The parameter is ignored. The offer type comes only from the live registration status,
         /// and the screen is then refreshed to match it.
         /// </summary>
-        internal void SetBottomStatus(ElraRo.Base.cEnumsAll.PopupContent content) {
+        internal void SetBottomStatus(ElraRo.Base.cEnumsAll.PopupContent b) {
             try {
                 if (AppContext.Registration.GetLicense().GetStatus() == ElraRo.Base.eRegStats.Registered) {
                     this.oOfferType = ElraRo.Base.cEnumsAll.PopupContent.ShowRegisteredStatus;
@@ -282,7 +282,7 @@ namespace App.Dashboard {
                         this.ShowUserControl = new List<object> {
                             this.overviewPanel
                         };
-                        ((ViewModelBase)this.overviewScreen).LoadSettings(null);
+                        this.overviewScreen.LoadSettings(null);
                         break;
                     case ElraRo.Base.cEnumsAll.WindowPage.Overview:
                         this.oLeftMenuMainScreen = ElraRo.Base.cEnumsAll.WindowPage.Overview;
@@ -304,7 +304,7 @@ namespace App.Dashboard {
                         };
                         this.ScanSummary.ResetSummary();
                         this.StartSystemScan(false);
-                        ((ViewModelBase)this.ScanSummary).LoadSettings(null);
+                        this.ScanSummary.LoadSettings(null);
                         break;
                     case ElraRo.Base.cEnumsAll.WindowPage.ScanResult:
                         if (this.ShouldSkipScanResult()) {
@@ -367,7 +367,7 @@ namespace App.Dashboard {
                                         this.cleanPanel
                                     };
                                     this.UpdateStatus();
-                                    ((ViewModelBase)this.ScanProgressTracker).LoadSettings(null);
+                                    this.ScanProgressTracker.LoadSettings(null);
                                     // Registered users clean every category. The PurchaseNag path
                                     // cleans only the selected categories.
                                     this.cleanWorker.RunWorkerAsync(ElraRo.Base.cEnumsAll.ScanCategories.All);
@@ -425,7 +425,7 @@ namespace App.Dashboard {
                             this.cleanPanel
                         };
                         this.UpdateStatus();
-                        ((ViewModelBase)this.ScanProgressTracker).LoadSettings(null);
+                        this.ScanProgressTracker.LoadSettings(null);
                         this.cleanWorker.RunWorkerAsync(AppContext.GetSelectedCategories());
                         break;
                     case ElraRo.Base.cEnumsAll.WindowPage.CloseNag:
