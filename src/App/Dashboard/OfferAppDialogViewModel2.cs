@@ -102,14 +102,14 @@ namespace App.Dashboard {
                 AppContext.Log.Log("OfferAppDialogViewModel|ClickedInstalled|" , xcp);
             }
         }
-        private void OpenEula(object obj) {
+        private void OpenEula(object parameter) {
             try {
                 NotificationService.OpenEula();
             } catch (Exception xcp) {
                 AppContext.Log.Log("OfferAppDialogViewModel|EulaClicked|" , xcp);
             }
         }
-        private void OpenPrivacy(object obj) {
+        private void OpenPrivacy(object parameter) {
             try {
                 NotificationService.OpenPrivacyPolicy();
             } catch (Exception xcp) {

@@ -67,7 +67,7 @@ namespace App.Dashboard
                 return new RelayCommand(this.OpenAdBlockerWebsite);
             }
         }
-        private void OpenAdBlockerWebsite(object obj)
+        private void OpenAdBlockerWebsite(object parameter)
         {
             try
             {
@@ -122,7 +122,7 @@ namespace App.Dashboard
 
             return context.isLoading;
         }
-        private void RefreshWebResults(object obj)
+        private void RefreshWebResults(object parameter)
         {
             try
             {
@@ -139,18 +139,18 @@ namespace App.Dashboard
             }
 
         }
-        private void InstallExtension(object obj)
+        private void InstallExtension(object parameter)
         {
             try
             {
                 System.Action<ElraRo.WebBase.cWebItem> install;
                 BrowserActionContext context = new BrowserActionContext();
-                if (obj == null)
+                if (parameter == null)
                 {
                     return;
                 }
 
-                context.BrowserType = (ElraRo.WebBase.eBrowserType)System.Enum.Parse(typeof(ElraRo.WebBase.eBrowserType), obj.ToString());
+                context.BrowserType = (ElraRo.WebBase.eBrowserType)System.Enum.Parse(typeof(ElraRo.WebBase.eBrowserType), parameter.ToString());
                 context.viewModel = (MainWindowViewModel)MainApplication.StartupWindow.DataContext;
                 context.targetStatus = ElraRo.WebBase.eExtensionStatus.InstalledEnable;
                 install = new System.Action<ElraRo.WebBase.cWebItem>(context.InstallForItem);
@@ -184,16 +184,16 @@ namespace App.Dashboard
             }
 
         }
-        private void EnableExtension(object obj)
+        private void EnableExtension(object parameter)
         {
             try
             {
-                if (obj == null)
+                if (parameter == null)
                 {
                     return;
                 }
 
-                switch ((ElraRo.WebBase.eBrowserType)System.Enum.Parse(typeof(ElraRo.WebBase.eBrowserType), obj.ToString()))
+                switch ((ElraRo.WebBase.eBrowserType)System.Enum.Parse(typeof(ElraRo.WebBase.eBrowserType), parameter.ToString()))
                 {
                     case ElraRo.WebBase.eBrowserType.InternetExplorer:
                         AppContext.Utilities.Start("iexplore.exe", "", false, true, true);
