@@ -500,22 +500,22 @@ namespace App.Dashboard
 				// or fewer are returned unchanged.
 				if (displayState.Items.Count<ScanResultItem>() > 3)
 				{
-					BindingList<ScanResultItem> bindingList2 = null;
+					BindingList<ScanResultItem> firstItems = null;
 					try
 					{
-						bindingList2 = new BindingList<ScanResultItem>();
+						firstItems = new BindingList<ScanResultItem>();
 						foreach (ScanResultItem current in displayState.Items.Take(3))
 						{
 							try
 							{
-								bindingList2.Add(current);
+								firstItems.Add(current);
 							}
 							catch (Exception exception4)
 							{
 								AppContext.Log.Write("WindowTrayJunkPrivacyViewModel|GetDisplayData|in take 3 loop|", exception4);
 							}
 						}
-						displayState.Items = bindingList2;
+						displayState.Items = firstItems;
 					}
 					catch (Exception exception5)
 					{
@@ -523,7 +523,7 @@ namespace App.Dashboard
 					}
 					finally
 					{
-						bindingList2 = null;
+						firstItems = null;
 					}
 				}
 				result = displayState.Items;
