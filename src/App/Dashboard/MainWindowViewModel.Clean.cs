@@ -216,10 +216,10 @@ namespace App.Dashboard
         }
 
         /// <summary>
-        /// isDefaultScanMode is written only when the status is set to CompletePending. Otherwise
+        /// isQuickScan is written only when the status is set to CompletePending. Otherwise
         /// the caller's value is left as it was. The result is null if loading throws.
         /// </summary>
-        private cLastScanSettings GetLastScanSettings(ref bool isDefaultScanMode, bool useSavedSettings)
+        private cLastScanSettings GetLastScanSettings(ref bool isQuickScan, bool useSavedSettings)
         {
             cLastScanSettings settings = null;
             try
@@ -233,13 +233,13 @@ namespace App.Dashboard
                     {
                         settings.CleanStatus = cEnumsAll.eCleanStatus.CompletePending;
                         settings.SetLastScanDate(DateTime.Now);
-                        isDefaultScanMode = ScanDataContext.ScanMode == 1;
+                        isQuickScan = ScanDataContext.IsQuickScan();
                     }
                     else if (ScanDataContext.Data != null && ScanDataContext.Data.Count(IsPendingCleanResult) > 0)
                     {
                         settings.CleanStatus = cEnumsAll.eCleanStatus.CompletePending;
                         settings.SetLastScanDate(DateTime.Now);
-                        isDefaultScanMode = ScanDataContext.ScanMode == 1;
+                        isQuickScan = ScanDataContext.IsQuickScan();
                     }
                     else
                     {
@@ -254,7 +254,7 @@ namespace App.Dashboard
                     settings = new cLastScanSettings();
                     settings.CleanStatus = cEnumsAll.eCleanStatus.CompletePending;
                     settings.SetLastScanDate(DateTime.Now);
-                    isDefaultScanMode = ScanDataContext.ScanMode == 1;
+                    isQuickScan = ScanDataContext.IsQuickScan();
                 }
             }
             catch (Exception ex)

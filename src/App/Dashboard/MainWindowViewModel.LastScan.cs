@@ -135,7 +135,7 @@ namespace App.Dashboard
                             LastScan.SetLastScanDate(DateTime.Now);
                             // This replaces the pending flag worked out above. It is later passed
                             // to InitializeScanSettings when no errors remain.
-                            isCleanPending = ScanDataContext.ScanMode == 1;
+                            isCleanPending = ScanDataContext.IsQuickScan();
                             LastScan.WebSecCount = ScanDataContext.Data.Where(x =>
                                 x.SubTypeEx == eScanResultSubType.RegistryWeb ||
                                 x.TypeEx == eScanResultType.WebPrivacy).Count();

@@ -574,7 +574,7 @@ namespace App.Dashboard
 					saveLastResult.SetLastScanDate(DateTime.Now);
 					if ((this.ScanDataContext.Data != null) && (this.ScanDataContext.Data.Count > 0))
 					{
-						if (this.ScanDataContext.ScanMode == 1)
+						if (this.ScanDataContext.IsQuickScan())
 						{
 							quickScanE = true;
 						}

@@ -487,11 +487,11 @@ namespace App.Dashboard
         /// <summary>
         /// The timer passes an already formatted string, which is shown unchanged.
         /// </summary>
-        private void ResetCountdownTime(string betaCountdownTime)
+        private void ResetCountdownTime(string timeLeft)
         {
             try
             {
-                TimeLeft = betaCountdownTime;
+                TimeLeft = timeLeft;
 
             }
             catch (Exception ex)
