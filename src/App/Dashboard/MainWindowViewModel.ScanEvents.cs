@@ -557,7 +557,7 @@ namespace App.Dashboard
 		private void SaveFirstScanOnServer()
 		{
 			cLastScanSettings saveLastResult = null;
-			bool quickScanE = false;
+			bool isQuickScan = false;
 			try
 			{
 				saveLastResult = AppContext.LastScanStore.LoadLastScanSettings();
@@ -576,7 +576,7 @@ namespace App.Dashboard
 					{
 						if (this.ScanDataContext.IsQuickScan())
 						{
-							quickScanE = true;
+							isQuickScan = true;
 						}
 						// Each count filters the scan data by main category. Registry and security
 						// items are counted one per result. Junk and privacy use the sum of
@@ -597,11 +597,11 @@ namespace App.Dashboard
 						saveLastResult.TotalErrorCount = saveLastResult.RegCount + saveLastResult.SecCount + saveLastResult.GetJunkCount() + saveLastResult.GetPrivCount() + saveLastResult.WebSecCount;
 					}
 					// The path text and the persistence run on a new thread, so the UI does not
-					// wait for them. The captured settings object and the quickScanE flag are read
+					// wait for them. The captured settings object and the isQuickScan flag are read
 					// on that thread after this method returns.
 					new Thread(new ThreadStart(delegate
 		            {
-		                if (quickScanE)
+		                if (isQuickScan)
 						{
 							saveLastResult.Path = "Quick Scan";
 						}
