@@ -310,7 +310,7 @@ namespace App.Dashboard
                 sliderView = new TrialResultView();
                 sliderModel = (SliderViewModel)sliderView.DataContext;
 
-                // Set scanTrialViewModel
+                // Hook up the slider model's events
                 sliderModel.FinishCleaning += new EventHandler(scanTrialViewModel_CloseEvent);
                 sliderModel.CloseEvent += new EventHandler(scanTrialViewModel_CloseEvent);
                 sliderModel.FinishRefreshScanResultEvent += new EventHandler(scanTrialViewModel_RefreshScanResult);
@@ -376,7 +376,7 @@ namespace App.Dashboard
                 registeredSliderView = new RegisteredSliderView();
                 registeredSliderModel = (RegisteredSliderViewModel)registeredSliderView.DataContext;
 
-                // Set scanTrialViewModel
+                // Hook up the slider model's events
                 registeredSliderModel.FinishCleaning += new EventHandler(scanTrialViewModel_CloseEvent);
                 registeredSliderModel.CloseEvent += new EventHandler(scanTrialViewModel_CloseEvent);
                 registeredSliderModel.FinishRefreshScanResultEvent += new EventHandler(scanTrialViewModel_RefreshScanResult);
