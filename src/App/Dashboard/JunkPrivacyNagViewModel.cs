@@ -439,8 +439,7 @@ namespace App.Dashboard
 										// Folder details are parsed into a list of strings. Each
 										// string is handed to a callback that may add items. A
 										// parse failure is logged and only this entry is skipped.
-										List<string> list2 = AppContext.Serializer.Deserialize<string>(current.PrivacyFoundItem.FileDetails).ToList<string>();
-										list2.All(resultItemState.AddPrivacyEntry);
+										AppContext.Serializer.Deserialize<string>(current.PrivacyFoundItem.FileDetails).ToList<string>().All(resultItemState.AddPrivacyEntry);
 									}
 									catch (Exception exception)
 									{
@@ -477,8 +476,7 @@ namespace App.Dashboard
 								case ePathType.Folder:
 									try
 									{
-										List<string> list3 = AppContext.Serializer.Deserialize<string>(current.JunkFoundItem.FileDetails).ToList<string>();
-										list3.All(resultItemState.AddJunkEntry);
+										AppContext.Serializer.Deserialize<string>(current.JunkFoundItem.FileDetails).ToList<string>().All(resultItemState.AddJunkEntry);
 									}
 									catch (Exception exception2)
 									{
@@ -502,22 +500,22 @@ namespace App.Dashboard
 				// or fewer are returned unchanged.
 				if (displayState.Items.Count<ScanResultItem>() > 3)
 				{
-					BindingList<ScanResultItem> bindingList2 = null;
+					BindingList<ScanResultItem> firstItems = null;
 					try
 					{
-						bindingList2 = new BindingList<ScanResultItem>();
+						firstItems = new BindingList<ScanResultItem>();
 						foreach (ScanResultItem current in displayState.Items.Take(3))
 						{
 							try
 							{
-								bindingList2.Add(current);
+								firstItems.Add(current);
 							}
 							catch (Exception exception4)
 							{
 								AppContext.Log.Write("WindowTrayJunkPrivacyViewModel|GetDisplayData|in take 3 loop|", exception4);
 							}
 						}
-						displayState.Items = bindingList2;
+						displayState.Items = firstItems;
 					}
 					catch (Exception exception5)
 					{
@@ -525,7 +523,7 @@ namespace App.Dashboard
 					}
 					finally
 					{
-						bindingList2 = null;
+						firstItems = null;
 					}
 				}
 				result = displayState.Items;

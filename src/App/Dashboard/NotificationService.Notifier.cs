@@ -49,8 +49,8 @@ namespace App.Dashboard
         {
             TrayNotifier,
             TrayNotifierNew,
-            TrayNotiferDis,
-            TrayNotiferDiscountNew,
+            TrayNotifierDis,
+            TrayNotifierDiscountNew,
             TrayNotifierMalware,
             TrayNotifierJunkPrivacy,
             TrayNotifierSTPostReg,
@@ -62,7 +62,7 @@ namespace App.Dashboard
 
         public enum NotifierMode
         {
-            NoDiskProblemAvailble
+            NoDiskProblemAvailable
         }
 
         /// <summary>

@@ -38,7 +38,7 @@ namespace App.Dashboard
             {
                 oScanResultModel = new ScanResultModel();
                 bIsImgShield = false;
-                WebProtDescrption = AppContext.IsChromeExtensionSupported() ?
+                WebProtDescription = AppContext.IsChromeExtensionSupported() ?
                                         LocalizedStrings.GetLocalizedString("IDS_WEB_PROTECTION_DECRIPTION") :
                                         LocalizedStrings.GetLocalizedString("IDS_WEB_PROTECTION_DECRIPTION_NEW");
             }
@@ -78,7 +78,7 @@ namespace App.Dashboard
             }
         }
 
-        public string WebProtDescrption
+        public string WebProtDescription
         {
             get { return webProtDescrption; }
             set
@@ -310,7 +310,7 @@ namespace App.Dashboard
                 sliderView = new TrialResultView();
                 sliderModel = (SliderViewModel)sliderView.DataContext;
 
-                // Set scanTrialViewModel
+                // Hook up the slider model's events
                 sliderModel.FinishCleaning += new EventHandler(scanTrialViewModel_CloseEvent);
                 sliderModel.CloseEvent += new EventHandler(scanTrialViewModel_CloseEvent);
                 sliderModel.FinishRefreshScanResultEvent += new EventHandler(scanTrialViewModel_RefreshScanResult);
@@ -376,7 +376,7 @@ namespace App.Dashboard
                 registeredSliderView = new RegisteredSliderView();
                 registeredSliderModel = (RegisteredSliderViewModel)registeredSliderView.DataContext;
 
-                // Set scanTrialViewModel
+                // Hook up the slider model's events
                 registeredSliderModel.FinishCleaning += new EventHandler(scanTrialViewModel_CloseEvent);
                 registeredSliderModel.CloseEvent += new EventHandler(scanTrialViewModel_CloseEvent);
                 registeredSliderModel.FinishRefreshScanResultEvent += new EventHandler(scanTrialViewModel_RefreshScanResult);
@@ -469,8 +469,8 @@ namespace App.Dashboard
                 // Set Event
                 viewResultViewModel.FinishCleaning += new ViewAndCleanViewModel.FinishedHandler(scanTrialViewModel_FinishEvent);
                 viewResultViewModel.CloseEvent += new ViewAndCleanViewModel.FinishedHandler(scanTrialViewModel_FinishEvent);
-                viewResultViewModel.FinishCleanEvent += new ViewAndCleanViewModel.FinishCleanEventHandler(viewResultViewModelTrail_eViewAndClean);
-                viewResultViewModel.CloseTabEvent += new ViewAndCleanViewModel.FinishCleanEventHandler(viewResultViewModelTrail_eViewAndClean);
+                viewResultViewModel.FinishCleanEvent += new ViewAndCleanViewModel.FinishCleanEventHandler(viewResultViewModel_FinishCleanEvent);
+                viewResultViewModel.CloseTabEvent += new ViewAndCleanViewModel.FinishCleanEventHandler(viewResultViewModel_FinishCleanEvent);
 
                 // Init View
                 viewResultViewModel.ScanTrialInit(eSteps, options, mainWindowViewModel.ScanDataContext.Data);
@@ -523,7 +523,7 @@ namespace App.Dashboard
         /// viewResult view and clean
         /// </summary>
         /// <param name="category">category</param>
-        void viewResultViewModelTrail_eViewAndClean(ViewStates.ScanCategory category)
+        void viewResultViewModel_FinishCleanEvent(ViewStates.ScanCategory category)
         {
             try
             {

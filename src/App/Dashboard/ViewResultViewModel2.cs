@@ -376,7 +376,7 @@ namespace App.Dashboard
             get { return new RelayCommand(this.GoToFolder, this.CanGoToFolder); }
         }
 
-        public ICommand AddToExclustionCommand
+        public ICommand AddToExclusionCommand
         {
             get { return new RelayCommand(this.AddToExclusion, this.CanAddToExclusion); }
         }
@@ -458,9 +458,9 @@ namespace App.Dashboard
 
                 // Same parse rule as InstallExtension: the parameter's ToString must name an
                 // eBrowserType.
-                eBrowserType sbrgtype = (eBrowserType)Enum.Parse(typeof(eBrowserType), value.ToString());
+                eBrowserType browserType = (eBrowserType)Enum.Parse(typeof(eBrowserType), value.ToString());
 
-                switch (sbrgtype)
+                switch (browserType)
                 {
                     case eBrowserType.InternetExplorer: AppContext.Utilities.Open("iexplore.exe", "", false, true, true); break;
                     // Firefox opens on about:addons. IE and Chrome start with no arguments.
@@ -643,7 +643,7 @@ namespace App.Dashboard
         }
         #endregion
 
-        #region Result Loading and Manipulation Fuction
+        #region Result Loading and Manipulation Function
 
         public void ReloadWorker()
         {

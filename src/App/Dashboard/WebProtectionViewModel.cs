@@ -21,7 +21,7 @@ namespace App.Dashboard
         public ElraRo.Base.ScanResult WebIEResultDetail { get => this.webIEResultDetail; set { this.webIEResultDetail = value; this.RaisePropertyChanged("WebIEResultDetail"); } }
         public ElraRo.Base.ScanResult WebGCResultDetail { get => this.webGCResultDetail; set { this.webGCResultDetail = value; this.RaisePropertyChanged("WebGCResultDetail"); } }
         public bool IsGoogleChromeExtShow { get => this.isGoogleChromeExtShow; set { this.isGoogleChromeExtShow = value; this.RaisePropertyChanged("IsGoogleChromeExtShow"); } }
-        public string WebProtDescrption { get => this.webProtDescription; set { this.webProtDescription = value; this.RaisePropertyChanged(""); } }
+        public string WebProtDescription { get => this.webProtDescription; set { this.webProtDescription = value; this.RaisePropertyChanged(""); } }
 
         public WebProtectionViewModel()
         {
@@ -30,7 +30,7 @@ namespace App.Dashboard
             {
                 this.bIsImgShield = false;
                 this.IsGoogleChromeExtShow = AppContext.IsChromeExtensionSupported();
-                this.WebProtDescrption = AppContext.IsChromeExtensionSupported() ? LocalizedStrings.GetLocalizedString("IDS_WEB_PROTECTION_DECRIPTION") : LocalizedStrings.GetLocalizedString("IDS_WEB_PROTECTION_DECRIPTION_NEW");
+                this.WebProtDescription = AppContext.IsChromeExtensionSupported() ? LocalizedStrings.GetLocalizedString("IDS_WEB_PROTECTION_DECRIPTION") : LocalizedStrings.GetLocalizedString("IDS_WEB_PROTECTION_DECRIPTION_NEW");
             }
             catch (System.Exception exc)
             {
@@ -67,7 +67,7 @@ namespace App.Dashboard
                 return new RelayCommand(this.OpenAdBlockerWebsite);
             }
         }
-        private void OpenAdBlockerWebsite(object obj)
+        private void OpenAdBlockerWebsite(object parameter)
         {
             try
             {
@@ -95,9 +95,7 @@ namespace App.Dashboard
                     return;
                 }
 
-                System.Collections.Generic.List<ElraRo.Base.Scan_Type_Results> list;
-                list = AppContext.LastScanStore.GetScanTypeResults();
-                if (System.Linq.Enumerable.Count(list, IsWebProtectionSelected) > 0)
+                if (System.Linq.Enumerable.Count(AppContext.LastScanStore.GetScanTypeResults(), IsWebProtectionSelected) > 0)
                 {
                     this.RefreshWebResults(null);
                 }
@@ -124,7 +122,7 @@ namespace App.Dashboard
 
             return context.isLoading;
         }
-        private void RefreshWebResults(object obj)
+        private void RefreshWebResults(object parameter)
         {
             try
             {
@@ -141,18 +139,18 @@ namespace App.Dashboard
             }
 
         }
-        private void InstallExtension(object obj)
+        private void InstallExtension(object parameter)
         {
             try
             {
                 System.Action<ElraRo.WebBase.cWebItem> install;
                 BrowserActionContext context = new BrowserActionContext();
-                if (obj == null)
+                if (parameter == null)
                 {
                     return;
                 }
 
-                context.BrowserType = (ElraRo.WebBase.eBrowserType)System.Enum.Parse(typeof(ElraRo.WebBase.eBrowserType), obj.ToString());
+                context.BrowserType = (ElraRo.WebBase.eBrowserType)System.Enum.Parse(typeof(ElraRo.WebBase.eBrowserType), parameter.ToString());
                 context.viewModel = (MainWindowViewModel)MainApplication.StartupWindow.DataContext;
                 context.targetStatus = ElraRo.WebBase.eExtensionStatus.InstalledEnable;
                 install = new System.Action<ElraRo.WebBase.cWebItem>(context.InstallForItem);
@@ -186,16 +184,16 @@ namespace App.Dashboard
             }
 
         }
-        private void EnableExtension(object obj)
+        private void EnableExtension(object parameter)
         {
             try
             {
-                if (obj == null)
+                if (parameter == null)
                 {
                     return;
                 }
 
-                switch ((ElraRo.WebBase.eBrowserType)System.Enum.Parse(typeof(ElraRo.WebBase.eBrowserType), obj.ToString()))
+                switch ((ElraRo.WebBase.eBrowserType)System.Enum.Parse(typeof(ElraRo.WebBase.eBrowserType), parameter.ToString()))
                 {
                     case ElraRo.WebBase.eBrowserType.InternetExplorer:
                         AppContext.Utilities.Start("iexplore.exe", "", false, true, true);
@@ -227,8 +225,8 @@ namespace App.Dashboard
                     return result;
                 }
 
-                bool flag2 = false;
-                bool flag = false;
+                bool anyNotEnabled = false;
+                bool anyEnabled = false;
                 System.Collections.Generic.IEnumerable<ElraRo.Base.ScanResult> enumerable;
                 enumerable = System.Linq.Enumerable.Where(results, IsWebResult);
                 using (System.Collections.Generic.IEnumerator<ElraRo.Base.ScanResult> enumerator = enumerable.GetEnumerator())
@@ -244,11 +242,11 @@ namespace App.Dashboard
                                 case ElraRo.WebBase.eExtensionStatus.NotInstalled:
                                 case ElraRo.WebBase.eExtensionStatus.InstalledDisable:
                                 case ElraRo.WebBase.eExtensionStatus.InstalledNotConfigured:
-                                    flag2 = true;
+                                    anyNotEnabled = true;
                                     break;
                                 case ElraRo.WebBase.eExtensionStatus.InstalledEnable:
                                 case ElraRo.WebBase.eExtensionStatus.InstalledEnableGPO:
-                                    flag = true;
+                                    anyEnabled = true;
                                     break;
                             }
                         }
@@ -259,13 +257,13 @@ namespace App.Dashboard
                     }
                 }
 
-                if (flag2)
+                if (anyNotEnabled)
                 {
                     result = ElraRo.WebBase.eExtensionStatus.NotInstalled;
                     return result;
                 }
 
-                if (flag)
+                if (anyEnabled)
                 {
                     result = ElraRo.WebBase.eExtensionStatus.InstalledEnable;
                 }
@@ -341,8 +339,7 @@ namespace App.Dashboard
         }
         private static bool IsWebProtectionSelected(ElraRo.Base.Scan_Type_Results item)
         {
-            var flag = item.SuperCatagory == ElraRo.Base.eSuperSections.WebProtection && item.SelectedState;
-            return flag;
+            return item.SuperCatagory == ElraRo.Base.eSuperSections.WebProtection && item.SelectedState;
         }
         private static void ShowWaitStatus()
         {
@@ -403,8 +400,7 @@ namespace App.Dashboard
         }
         private static bool IsWebResult(ElraRo.Base.ScanResult ext)
         {
-            var flag = ext.WebResults != null;
-            return flag;
+            return ext.WebResults != null;
         }
         private sealed partial class BrowserActionContext
         {
