@@ -43,7 +43,7 @@ namespace App.Dashboard
 		private System.Windows.Media.SolidColorBrush normalBrush;
 
 		
-		public static System.Windows.DependencyProperty ForgroundColorCodeProperty;
+		public static System.Windows.DependencyProperty ForegroundColorCodeProperty;
 
 		
 		public TimePickerControl()
@@ -82,7 +82,7 @@ namespace App.Dashboard
 
 			// Registered under the property's spelling as it stands; bindings in XAML must use the
 			// same name.
-			ForgroundColorCodeProperty = System.Windows.DependencyProperty.Register("ForgroundColorCode", typeof(string), typeof(TimePickerControl), new System.Windows.UIPropertyMetadata("#bcbcbc", new System.Windows.PropertyChangedCallback(OnForgroundColorCodeChanged)));
+			ForegroundColorCodeProperty = System.Windows.DependencyProperty.Register("ForegroundColorCode", typeof(string), typeof(TimePickerControl), new System.Windows.UIPropertyMetadata("#bcbcbc", new System.Windows.PropertyChangedCallback(OnForegroundColorCodeChanged)));
 		}
 
 		
@@ -101,13 +101,13 @@ namespace App.Dashboard
 		}
 
 		
-		private static void OnIsAmPmChanged(System.Windows.DependencyObject a, System.Windows.DependencyPropertyChangedEventArgs b)
+		private static void OnIsAmPmChanged(System.Windows.DependencyObject sender, System.Windows.DependencyPropertyChangedEventArgs e)
 		{
 			TimePickerControl control = null;
 
 			try
 			{
-				control = (TimePickerControl)a;
+				control = (TimePickerControl)sender;
 
 				// The new setting takes effect on screen at the next CustomDateTime change, since
 				// this callback does not redraw the parts.
@@ -145,14 +145,14 @@ namespace App.Dashboard
 		
 		
 		
-		private static void OnWaterMarkTextStringChanged(System.Windows.DependencyObject a, System.Windows.DependencyPropertyChangedEventArgs b)
+		private static void OnWaterMarkTextStringChanged(System.Windows.DependencyObject sender, System.Windows.DependencyPropertyChangedEventArgs e)
 		{
 			TimePickerControl control = null;
 
 			try
 			{
 
-				control = (TimePickerControl)a;
+				control = (TimePickerControl)sender;
 
 				control.watermarkText.Text = control.WaterMarkTextString;
 
@@ -209,13 +209,13 @@ namespace App.Dashboard
 		
 		
 		
-		private static void OnCustomDateTimeChanged(System.Windows.DependencyObject a, System.Windows.DependencyPropertyChangedEventArgs b)
+		private static void OnCustomDateTimeChanged(System.Windows.DependencyObject sender, System.Windows.DependencyPropertyChangedEventArgs e)
 		{
 			TimePickerControl control = null;
 
 			try
 			{
-				control = (TimePickerControl)a;
+				control = (TimePickerControl)sender;
 
 				// The parse is delegated to EnumerableExtensions; with a 12-hour display the
 				// digits come from the "hh" format, so 00:xx shows as 12 and 13:xx as 01.
@@ -290,32 +290,32 @@ namespace App.Dashboard
 		
 		
 		
-		public string ForgroundColorCode
+		public string ForegroundColorCode
 		{
 			get
 			{
-				return (string)base.GetValue(ForgroundColorCodeProperty);
+				return (string)base.GetValue(ForegroundColorCodeProperty);
 			}
 			set
 			{
-				base.SetValue(ForgroundColorCodeProperty, value);
+				base.SetValue(ForegroundColorCodeProperty, value);
 			}
 		}
 
 		
 		
 		
-		private static void OnForgroundColorCodeChanged(System.Windows.DependencyObject a, System.Windows.DependencyPropertyChangedEventArgs b)
+		private static void OnForegroundColorCodeChanged(System.Windows.DependencyObject sender, System.Windows.DependencyPropertyChangedEventArgs e)
 		{
 			TimePickerControl control = null;
 
 			try
 			{
-				control = (TimePickerControl)a;
+				control = (TimePickerControl)sender;
 
 				// ColorConverter accepts strings such as "#bcbcbc"; a string it cannot read
 				// throws, and the catch below leaves the previous colours.
-				var brush = new SolidColorBrush((Color)ColorConverter.ConvertFromString(control.ForgroundColorCode));
+				var brush = new SolidColorBrush((Color)ColorConverter.ConvertFromString(control.ForegroundColorCode));
 
 				control.hoursSeparator.Foreground = brush;
 
@@ -353,7 +353,7 @@ namespace App.Dashboard
 		{
 			try
 			{
-				// Starting colours before any ForgroundColorCode change; selectedBrush and
+				// Starting colours before any ForegroundColorCode change; selectedBrush and
 				// normalBrush are only used by the toggle handlers.
 				var brush = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#303030"));
 
@@ -379,7 +379,7 @@ namespace App.Dashboard
 
 				this.selectedBrush = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#ffffff"));
 
-				// Unchecking a part resets its text to this colour; a ForgroundColorCode change
+				// Unchecking a part resets its text to this colour; a ForegroundColorCode change
 				// replaces it with the custom colour.
 				this.normalBrush = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#303030"));
 			}
