@@ -266,10 +266,10 @@ namespace App.Dashboard
 			}
 		}
 
-		private void OnStoryboardCompleted(object obj, System.EventArgs e)
+		private void OnStoryboardCompleted(object sender, System.EventArgs e)
 		{
 			ItemContext context = new ItemContext();
-			context.sender = obj;
+			context.sender = sender;
 			try
 			{
 				AnimationStep step1 = securitySteps.FirstOrDefault(new Func<AnimationStep, bool>(context.IsCompletedStep));
@@ -324,7 +324,7 @@ namespace App.Dashboard
 			}
 		}
 
-		private void OnRoutedEvent(object obj, RoutedEventArgs e)
+		private void OnRoutedEvent(object sender, RoutedEventArgs e)
 		{
 		}
 
@@ -360,57 +360,57 @@ namespace App.Dashboard
 			}
 		}
 
-		private void ConfigureAnimation(ref TranslateTransform translateTransform, ref DoubleAnimationUsingPath X, ref DoubleAnimationUsingPath Y, ref Storyboard storyBoard, int i, ElraRo.Base.eSuperSections superSection)
+		private void ConfigureAnimation(ref TranslateTransform translateTransform, ref DoubleAnimationUsingPath pathX, ref DoubleAnimationUsingPath pathY, ref Storyboard storyBoard, int i, ElraRo.Base.eSuperSections superSection)
 		{
 			try
 			{
 				RemoveElementsNamed(null);
-				X = (Y = null);
+				pathX = (pathY = null);
 				translateTransform = null;
 				storyBoard = null;
-				string text = "AnimatedTranslateTransformLbl" + i + superSection;
-				object obj = StageGrid.FindName(text);
-				if (obj != null)
+				string transformName = "AnimatedTranslateTransformLbl" + i + superSection;
+				object existing = StageGrid.FindName(transformName);
+				if (existing != null)
 				{
-					translateTransform = (obj as TranslateTransform);
+					translateTransform = (existing as TranslateTransform);
 				}
 				else
 				{
 					translateTransform = new TranslateTransform();
-					StageGrid.RegisterName(text, translateTransform);
+					StageGrid.RegisterName(transformName, translateTransform);
 				}
-				X = (base.FindResource(string.Format("daX{0}_{1}", i, superSection)) as DoubleAnimationUsingPath);
-				Y = (base.FindResource(string.Format("daY{0}_{1}", i, superSection)) as DoubleAnimationUsingPath);
-				Y.Duration = (X.Duration = (Duration)TimeSpan.FromSeconds(3.0));
+				pathX = (base.FindResource(string.Format("daX{0}_{1}", i, superSection)) as DoubleAnimationUsingPath);
+				pathY = (base.FindResource(string.Format("daY{0}_{1}", i, superSection)) as DoubleAnimationUsingPath);
+				pathY.Duration = (pathX.Duration = (Duration)TimeSpan.FromSeconds(3.0));
 				switch ( i)
 				{
 					case 1:
-						X.SpeedRatio = (Y.SpeedRatio = 1.0);
+						pathX.SpeedRatio = (pathY.SpeedRatio = 1.0);
 						break;
 					case 2:
-						X.SpeedRatio = (Y.SpeedRatio = 0.75);
+						pathX.SpeedRatio = (pathY.SpeedRatio = 0.75);
 						break;
 					case 3:
-						X.SpeedRatio = (Y.SpeedRatio = 0.5);
+						pathX.SpeedRatio = (pathY.SpeedRatio = 0.5);
 						break;
 					case 4:
-						X.SpeedRatio = (Y.SpeedRatio = 1.25);
+						pathX.SpeedRatio = (pathY.SpeedRatio = 1.25);
 						break;
 				}
-				X.AccelerationRatio = 0.6;
-				X.DecelerationRatio = 0.4;
-				Y.AccelerationRatio = 0.6;
-				Y.DecelerationRatio = 0.4;
-				Storyboard.SetTargetName(X, text);
-				Storyboard.SetTargetProperty(X, new System.Windows.PropertyPath(TranslateTransform.XProperty));
-				Storyboard.SetTargetName(Y, text);
-				Storyboard.SetTargetProperty(Y, new System.Windows.PropertyPath(TranslateTransform.YProperty));
+				pathX.AccelerationRatio = 0.6;
+				pathX.DecelerationRatio = 0.4;
+				pathY.AccelerationRatio = 0.6;
+				pathY.DecelerationRatio = 0.4;
+				Storyboard.SetTargetName(pathX, transformName);
+				Storyboard.SetTargetProperty(pathX, new System.Windows.PropertyPath(TranslateTransform.XProperty));
+				Storyboard.SetTargetName(pathY, transformName);
+				Storyboard.SetTargetProperty(pathY, new System.Windows.PropertyPath(TranslateTransform.YProperty));
 				storyBoard = new Storyboard();
 				storyBoard.Name = "sboard" + i + superSection;
 				storyBoard.Completed -= new System.EventHandler(OnStoryboardCompleted);
                 storyBoard.Completed += new EventHandler(OnStoryboardCompleted);
-                storyBoard.Children.Add(X);
-				storyBoard.Children.Add(Y);
+                storyBoard.Children.Add(pathX);
+				storyBoard.Children.Add(pathY);
 			}
 			catch (System.Exception ex)
 			{
@@ -579,7 +579,7 @@ namespace App.Dashboard
 							break;
 					}
 					step.SetInUse(true);
-					step.SetStoryboardName(((Timeline)storyboard).Name);
+					step.SetStoryboardName(storyboard.Name);
 					step.SetElement(element);
 					result = true;
 					return result;
