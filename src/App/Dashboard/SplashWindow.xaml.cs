@@ -58,7 +58,7 @@ namespace App.Dashboard
             try
             {
                 AppContext.IsSplashCompleted = true;
-                DispatcherHelper.Invoke(System.Windows.Application.Current.Dispatcher, new System.Action(this.CloseWindow));
+                DispatcherHelper.Invoke(System.Windows.Application.Current.Dispatcher, new System.Action(this.ForceClose));
                 if (this.stateChangedHandlers != null)
                 {
                     this.stateChangedHandlers(true);
@@ -88,7 +88,7 @@ namespace App.Dashboard
         }
         public void SetStatusText(string text, StatusKind kind)
         {
-            DispatcherHelper.Invoke(System.Windows.Application.Current.Dispatcher, new System.Action(() => this.UpdateStatusText(text)));
+            DispatcherHelper.Invoke(System.Windows.Application.Current.Dispatcher, new System.Action(() => this.UpdateLoadingText(text)));
             return;
         }
         private void SplashWindow_SourceInitialized(object sender, System.EventArgs e)
@@ -115,7 +115,7 @@ namespace App.Dashboard
 
             return System.IntPtr.Zero;
         }
-        private void CloseWindow()
+        private void ForceClose()
         {
             this.canClose = true;
             this.Close();
@@ -127,18 +127,7 @@ namespace App.Dashboard
             this.Show();
             return;
         }
-        private void ForceClose()
-        {
-            this.canClose = true;
-            this.Close();
-            return;
-        }
         private void UpdateLoadingText(string text)
-        {
-            this.loadingText.Text = text;
-            return;
-        }
-        private void UpdateStatusText(string text)
         {
             this.loadingText.Text = text;
             return;
