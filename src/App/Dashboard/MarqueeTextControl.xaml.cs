@@ -29,7 +29,7 @@ namespace App.Dashboard
 		/// any control.
 		/// </summary>
 		private static List<string> cachedItems = new List<string>();
-		public static DependencyProperty AnimatedItemListProperty =  DependencyProperty.Register("AnimatedItemList", typeof(List<string>), typeof(MarqueeTextControl), (PropertyMetadata) new UIPropertyMetadata((object) null, new PropertyChangedCallback(OnAnimatedItemListChanged)));
+		public static DependencyProperty AnimatedItemListProperty =  DependencyProperty.Register("AnimatedItemList", typeof(List<string>), typeof(MarqueeTextControl), new UIPropertyMetadata(null, new PropertyChangedCallback(OnAnimatedItemListChanged)));
 
 		public MarqueeTextControl()
 		{
@@ -168,11 +168,11 @@ namespace App.Dashboard
 				// and then restarts. Otherwise it makes a full pass like top-to-bottom.
 				if(this.visibleLineCount > 0)
 				{
-					List<string> list = new List<string>(this.MarqueeText.Text.Split(new char[]
+					List<string> lines = new List<string>(this.MarqueeText.Text.Split(new char[]
 					  {
 						'\n'
 					  }));
-					if(list.Count > this.visibleLineCount)
+					if(lines.Count > this.visibleLineCount)
 					{
 						doubleAnimation.From = new double?(-this.HostCanvas.ActualHeight);
 						doubleAnimation.To = new double?(0.0);

@@ -37,7 +37,7 @@ namespace App.Dashboard
         public static readonly DependencyProperty BarColorProperty = DependencyProperty.Register("BarColor", typeof(Brush), typeof(ProgressCircle), new PropertyMetadata(Brushes.Green));
 
         public static readonly DependencyProperty StrokeThicknessProperty =
-            DependencyProperty.Register("StrokeThickness", typeof(double), typeof(ProgressCircle), new PropertyMetadata((double)8.5, OnStrokeThicknessChanged));
+            DependencyProperty.Register("StrokeThickness", typeof(double), typeof(ProgressCircle), new PropertyMetadata(8.5, OnStrokeThicknessChanged));
 
         public static readonly DependencyProperty StartAngleProperty =
             DependencyProperty.Register("StartAngle", typeof(double), typeof(ProgressCircle), new PropertyMetadata((double)0, OnStartAngleChanged, CoerceStartAngle));
