@@ -42,9 +42,9 @@ namespace HtmlToXamlConvert
         }
 
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "1", Justification = "/")]
-        public static void SetHtmlColor(System.Windows.Controls.TextBlock textBlock, string html)
+        public static void SetHtmlColor(System.Windows.Controls.TextBlock textBlock, string color)
         {
-            textBlock.SetValue(HtmlColorProperty, html);
+            textBlock.SetValue(HtmlColorProperty, color);
         }
 
         private static void OnHtmlColorChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
@@ -76,14 +76,14 @@ namespace HtmlToXamlConvert
                     string html = e.NewValue as string;
 
                     // replace a given color signal with actual value!
-                    string col = Convert.ToString(textBlock.Tag);
+                    string color = Convert.ToString(textBlock.Tag);
                     // The control's Tag takes precedence over the shared default; when both are
                     // empty, "[value]" stays in the markup as written.
-                    if (!String.IsNullOrEmpty(col))
+                    if (!String.IsNullOrEmpty(color))
                     {
                         // The colour is upper-cased before replacement, so "red" becomes "RED" in
                         // the markup.
-                        html = html.Replace("[value]", col.ToUpper());
+                        html = html.Replace("[value]", color.ToUpper());
                     }
                     else if (!String.IsNullOrEmpty(m_HtmlColor))
                     {
@@ -97,11 +97,11 @@ namespace HtmlToXamlConvert
                         // Any failure in conversion, parsing or the casts returns before the old
                         // inlines are cleared, so the previous text stays on screen.
                         string xaml = HtmlToXamlConverter.ConvertHtmlToXaml(html, false);
-                        System.Windows.Documents.Section sec = (System.Windows.Documents.Section)System.Windows.Markup.XamlReader.Parse(xaml);
+                        System.Windows.Documents.Section section = (System.Windows.Documents.Section)System.Windows.Markup.XamlReader.Parse(xaml);
                         // Only the first block is read and it is cast to Paragraph, so markup
                         // whose first block is anything else throws here and leaves the text
                         // unchanged.
-                        inlines = ((System.Windows.Documents.Paragraph)sec.Blocks.FirstBlock).Inlines;
+                        inlines = ((System.Windows.Documents.Paragraph)section.Blocks.FirstBlock).Inlines;
                     }
                     catch
                     {
