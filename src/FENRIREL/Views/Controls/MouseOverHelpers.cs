@@ -28,14 +28,14 @@ namespace FENRIREL.Views.Controls {
       }
     }
 
-    static void OnMouseEnterHandler(object sender, object e) {
-      var fe = sender as DependencyObject;
-      if (fe == null) {
+    static void ExecuteMouseOverCommand(object sender, object e) {
+      var element = sender as DependencyObject;
+      if (element == null) {
         return;
       }
 
       // The command is read when the event fires, so rebinding takes effect without re-hooking.
-      var command = fe.GetValue(MouseOverCommand) as ICommand;
+      var command = element.GetValue(MouseOverCommand) as ICommand;
       if (command == null) {
         return;
       }
@@ -47,11 +47,11 @@ namespace FENRIREL.Views.Controls {
 
 
     static void OnMouseEnterHandler(object sender, RoutedEventArgs eventArgs) {
-      OnMouseEnterHandler(sender, (object) eventArgs);
+      ExecuteMouseOverCommand(sender, eventArgs);
     }
 
     static void OnMouseLeaveHandler(object sender, RoutedEventArgs eventArgs) {
-      OnMouseEnterHandler(sender, (object) eventArgs);
+      ExecuteMouseOverCommand(sender, eventArgs);
     }
 
     public static void SetMouseOverCommand(DependencyObject o, ICommand value) {
