@@ -24,7 +24,7 @@ namespace App.Dashboard
                 Height = DpiHelper.Scale(Height);
                 slideAnimation.From = NotificationService.SecuritySizeInAnimation(Width);
                 slideAnimation.To = NotificationService.SecuritySizeOutAnimation(Width);
-                Loaded += MainWindow_Loaded;
+                Loaded += Window_Loaded;
                 SourceInitialized += Window_SourceInitialized;
             }
 
@@ -37,7 +37,7 @@ namespace App.Dashboard
 
         #region Events
 
-        private void MainWindow_Loaded(object sender, RoutedEventArgs e)
+        private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             try
             {

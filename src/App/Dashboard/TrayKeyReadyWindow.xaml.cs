@@ -18,7 +18,7 @@ namespace App.Dashboard
 				// the window's real size.
 				this.ReadyAnimation.From = new double?(NotificationService.GetSlideInStartLeft(base.Width));
 				this.ReadyAnimation.To = new double?(NotificationService.GetSlideInEndLeft(base.Width));
-				base.Loaded += this.MainWindow_Loaded;
+				base.Loaded += this.Window_Loaded;
 				// The hook needs a window handle, which exists only from SourceInitialized onward.
 				base.SourceInitialized += delegate(object sender, EventArgs e)
 				{
@@ -32,7 +32,7 @@ namespace App.Dashboard
 			}
 		}
 
-		private void MainWindow_Loaded(object sender, RoutedEventArgs e)
+		private void Window_Loaded(object sender, RoutedEventArgs e)
 		{
 			try
 			{

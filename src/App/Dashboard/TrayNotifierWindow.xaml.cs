@@ -15,8 +15,8 @@ namespace App.Dashboard
                 this.Height = DpiHelper.Scale(this.Height);
                 this.trayAnimation.From = NotificationService.GetSlideInStartLeft(this.Width);
                 this.trayAnimation.To = NotificationService.GetSlideInEndLeft(this.Width);
-                this.Loaded += new RoutedEventHandler(MainWindow_Loaded);
-                this.SourceInitialized += new EventHandler(MainWindow_SourceInitialized);
+                this.Loaded += new RoutedEventHandler(Window_Loaded);
+                this.SourceInitialized += new EventHandler(Window_SourceInitialized);
             }
             catch (Exception ex)
             {
@@ -24,7 +24,7 @@ namespace App.Dashboard
             }
         }
 
-        private void MainWindow_Loaded(object sender, RoutedEventArgs e)
+        private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -37,7 +37,7 @@ namespace App.Dashboard
             }
         }
 
-        private void MainWindow_SourceInitialized(object sender, EventArgs e)
+        private void Window_SourceInitialized(object sender, EventArgs e)
         {
             IntPtr handle = (new WindowInteropHelper(this)).Handle;
             HwndSource.FromHwnd(handle).AddHook(new HwndSourceHook(WindowProc));
