@@ -39,7 +39,7 @@ namespace App.Dashboard
         {
             try
             {
-                commandLineArgs = Environment.GetCommandLineArgs().Select(NormalizeArgument).ToArray().ToList();
+                commandLineArgs = Environment.GetCommandLineArgs().Select(NormalizeArgument).ToList();
                 if(commandLineArgs.Contains("lgchng"))
                 {
                     System.Threading.Thread.Sleep(1000);

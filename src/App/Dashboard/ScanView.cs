@@ -332,8 +332,7 @@ namespace App.Dashboard
 		{
 			try
 			{
-                TranslateTransform translateTransform = new TranslateTransform(x, y);
-				element.RenderTransform = translateTransform;
+				element.RenderTransform = new TranslateTransform(x, y);
 			}
 			catch (System.Exception ex)
 			{

@@ -563,18 +563,18 @@ namespace App.Dashboard
 						// An hour already two digits long restarts from the typed digit; a
 						// one-digit hour shifts left, e.g. 1 then 5 gives 15, while 3 then 5 would
 						// give 35, which exceeds 23, so the hour becomes 5 instead.
-						selectedTime = this.CreateDateTime(selectedTime.Year, selectedTime.Month, selectedTime.Day, Convert.ToInt32(digit), selectedTime.Minute, selectedTime.Second);
+						selectedTime = this.CreateDateTime(selectedTime.Year, selectedTime.Month, selectedTime.Day, digit, selectedTime.Minute, selectedTime.Second);
 					}
 
 					else
 					{
 						// Works because DateTime.Hour is 0 to 23: only hours 0 to 9 reach here, so
 						// the result is at most 99 and the check below keeps it in range.
-						int hours = (Convert.ToInt32(selectedTime.Hour) * 10) + Convert.ToInt32(digit);
+						int hours = (selectedTime.Hour * 10) + digit;
 
 						if (hours > 23)
 						{
-							selectedTime = this.CreateDateTime(selectedTime.Year, selectedTime.Month, selectedTime.Day, Convert.ToInt32(digit), selectedTime.Minute, selectedTime.Second);
+							selectedTime = this.CreateDateTime(selectedTime.Year, selectedTime.Month, selectedTime.Day, digit, selectedTime.Minute, selectedTime.Second);
 						}
 
 						else
@@ -594,16 +594,16 @@ namespace App.Dashboard
 					// gives 77, which is over 59, so the minute becomes 7.
 					if (selectedTime.Minute > 9)
 					{
-						selectedTime = this.CreateDateTime(selectedTime.Year, selectedTime.Month, selectedTime.Day, selectedTime.Hour, Convert.ToInt32(digit), selectedTime.Second);
+						selectedTime = this.CreateDateTime(selectedTime.Year, selectedTime.Month, selectedTime.Day, selectedTime.Hour, digit, selectedTime.Second);
 					}
 
 					else
 					{
-						int minutes = (Convert.ToInt32(selectedTime.Minute) * 10) + Convert.ToInt32(digit);
+						int minutes = (selectedTime.Minute * 10) + digit;
 
 						if (minutes > 59)
 						{
-							selectedTime = this.CreateDateTime(selectedTime.Year, selectedTime.Month, selectedTime.Day, selectedTime.Hour, Convert.ToInt32(digit), selectedTime.Second);
+							selectedTime = this.CreateDateTime(selectedTime.Year, selectedTime.Month, selectedTime.Day, selectedTime.Hour, digit, selectedTime.Second);
 						}
 
 						else
@@ -620,16 +620,16 @@ namespace App.Dashboard
 					// Same two-digit rule for seconds, capped at 59.
 					if (selectedTime.Second > 9)
 					{
-						selectedTime = this.CreateDateTime(selectedTime.Year, selectedTime.Month, selectedTime.Day, selectedTime.Hour, selectedTime.Minute, Convert.ToInt32(digit));
+						selectedTime = this.CreateDateTime(selectedTime.Year, selectedTime.Month, selectedTime.Day, selectedTime.Hour, selectedTime.Minute, digit);
 					}
 
 					else
 					{
-						int seconds = (Convert.ToInt32(selectedTime.Second) * 10) + Convert.ToInt32(digit);
+						int seconds = (selectedTime.Second * 10) + digit;
 
 						if (seconds > 59)
 						{
-							selectedTime = this.CreateDateTime(selectedTime.Year, selectedTime.Month, selectedTime.Day, selectedTime.Hour, selectedTime.Minute, Convert.ToInt32(digit));
+							selectedTime = this.CreateDateTime(selectedTime.Year, selectedTime.Month, selectedTime.Day, selectedTime.Hour, selectedTime.Minute, digit);
 						}
 
 						else
