@@ -149,8 +149,8 @@ namespace App.Dashboard
         /// Get Coordinates
         /// </summary>
         /// <param name="center">Base point</param>
-        /// <param name="a">A half</param>
-        /// <param name="b">B half</param>
+        /// <param name="a">Horizontal semi-axis (radiusX)</param>
+        /// <param name="b">Vertical semi-axis (radiusY)</param>
         /// <param name="angle">angle</param>
         /// <returns>Coordinate</returns>
         public static Point PointOnArc(Point center, double a, double b, double angle)
