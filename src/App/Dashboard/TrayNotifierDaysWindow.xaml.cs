@@ -62,7 +62,7 @@ namespace App.Dashboard
             HwndSource.FromHwnd(handle).AddHook(WndProc);
         }
 
-        public static int GetLowWord(int wParam) { return wParam & 0xFFFF; }
+        public static int GetLowWord(int value) { return value & 0xFFFF; }
 
         private static IntPtr WndProc(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
         {

@@ -54,12 +54,12 @@ namespace FENRIREL.Views.Controls {
       ExecuteMouseOverCommand(sender, eventArgs);
     }
 
-    public static void SetMouseOverCommand(DependencyObject o, ICommand value) {
-      o.SetValue(MouseOverCommand, value);
+    public static void SetMouseOverCommand(DependencyObject element, ICommand value) {
+      element.SetValue(MouseOverCommand, value);
     }
 
-    public static ICommand GetMouseOverCommand(DependencyObject o) {
-      return o.GetValue(MouseOverCommand) as ICommand;
+    public static ICommand GetMouseOverCommand(DependencyObject element) {
+      return element.GetValue(MouseOverCommand) as ICommand;
     }
     #endregion
   }
