@@ -37,7 +37,7 @@ namespace App.Dashboard
         public static readonly DependencyProperty BarColorProperty = DependencyProperty.Register("BarColor", typeof(Brush), typeof(ProgressCircle), new PropertyMetadata(Brushes.Green));
 
         public static readonly DependencyProperty StrokeThicknessProperty =
-            DependencyProperty.Register("StrokeThickness", typeof(double), typeof(ProgressCircle), new PropertyMetadata((double)8.5, OnStrokeThicknessChanged));
+            DependencyProperty.Register("StrokeThickness", typeof(double), typeof(ProgressCircle), new PropertyMetadata(8.5, OnStrokeThicknessChanged));
 
         public static readonly DependencyProperty StartAngleProperty =
             DependencyProperty.Register("StartAngle", typeof(double), typeof(ProgressCircle), new PropertyMetadata((double)0, OnStartAngleChanged, CoerceStartAngle));
@@ -149,8 +149,8 @@ namespace App.Dashboard
         /// Get Coordinates
         /// </summary>
         /// <param name="center">Base point</param>
-        /// <param name="a">A half</param>
-        /// <param name="b">B half</param>
+        /// <param name="a">Horizontal semi-axis (radiusX)</param>
+        /// <param name="b">Vertical semi-axis (radiusY)</param>
         /// <param name="angle">angle</param>
         /// <returns>Coordinate</returns>
         public static Point PointOnArc(Point center, double a, double b, double angle)
