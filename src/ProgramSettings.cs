@@ -13,23 +13,23 @@ using Microsoft.Win32;
 /// </summary>
 public sealed class ProgramSettings
 {
-    private List<LanguageEntry> languages;
-    private LanguageEntry currentLanguage;
+    private List<ScanEntry> languages;
+    private ScanEntry currentLanguage;
 
-    public List<LanguageEntry> Languages
+    public List<ScanEntry> Languages
     {
         get
         {
             if (languages == null)
             {
-                languages = new List<LanguageEntry>();
+                languages = new List<ScanEntry>();
                 foreach (string line in ReadLines(Path.Combine(Localizer.LanguageFolder, "Languages.txt")))
                 {
                     string[] parts = line.Split('|');
                     cEnumsAll.Language language;
                     if (parts.Length == 3 && !line.StartsWith("#") && Enum.TryParse(parts[2], out language))
                     {
-                        languages.Add(new LanguageEntry { Code = parts[0], FullName = parts[1], Language = language });
+                        languages.Add(new ScanEntry { Code = parts[0], FullName = parts[1], Language = language });
                     }
                 }
             }
@@ -46,12 +46,12 @@ public sealed class ProgramSettings
         set { AppContext.SetRegistryValue("lang", value, RegistryValueKind.String); }
     }
 
-    public LanguageEntry CurrentLanguage
+    public ScanEntry CurrentLanguage
     {
         get
         {
             return currentLanguage ?? Languages.FirstOrDefault(l => l.Code == LanguageCode)
-                ?? new LanguageEntry { Code = "en", FullName = "English", Language = cEnumsAll.Language.English };
+                ?? new ScanEntry { Code = "en", FullName = "English", Language = cEnumsAll.Language.English };
         }
         set { currentLanguage = value; }
     }
@@ -60,7 +60,7 @@ public sealed class ProgramSettings
     {
         get
         {
-            LanguageEntry entry = CurrentLanguage;
+            ScanEntry entry = CurrentLanguage;
             return new LanguageItem { LanguageId = (int)entry.Language, Lang = entry.Code, DisplayName = entry.FullName };
         }
     }

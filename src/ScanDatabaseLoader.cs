@@ -9,11 +9,11 @@ using ElraRo.SecBase;
 
 public sealed class ScanDatabaseLoader
 {
-	private readonly SignatureDatabase database;
+	private readonly ScanState database;
 
 	public ScanDatabaseLoader()
 	{
-		database = new SignatureDatabase();
+		database = new ScanState();
 	}
 
 	/// <summary>
@@ -22,13 +22,13 @@ public sealed class ScanDatabaseLoader
 	public int GetDatabaseVersion(string path = null)
 	{
 		path = path ?? AppContext.GetSignaturesDbPath();
-		SignatureDatabase versionDatabase = null;
+		ScanState versionDatabase = null;
 		int dbVer = 0;
 		try
 		{
 			if (PathHelper.FileExists(path))
 			{
-				versionDatabase = new SignatureDatabase();
+				versionDatabase = new ScanState();
 				versionDatabase.OpenConnection(path, false, true, true, "", "");
 				dbVer = versionDatabase.ReadInt("select Version from DatabaseDetail");
 				if (versionDatabase.GetConnection().State == ConnectionState.Open)

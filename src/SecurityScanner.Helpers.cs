@@ -90,7 +90,7 @@ public sealed partial class SecurityScanner
         /// </summary>
         public void ScanStartupItem(cStartupItem item)
         {
-            SecurityScanner.StartupScanContext.StartupItemMatchClosure closure = new SecurityScanner.StartupScanContext.StartupItemMatchClosure();
+            SecurityScanner.StartupScanContext.StartupItemClosureTwo closure = new SecurityScanner.StartupScanContext.StartupItemClosureTwo();
             closure.Context = this;
             closure.Item = item;
             List<string> names = this.Scanner.StartupItemNames ?? new List<string>();

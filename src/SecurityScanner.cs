@@ -487,7 +487,7 @@ public sealed partial class SecurityScanner : CleanerBase
 		try
 		{
 			this.databaseLoader = new ScanDatabaseLoader();
-			this.signatureDatabase = new SignatureDatabase();
+			this.signatureDatabase = new ScanState();
 			this.worker = worker;
 			// This runs before scanStarted is raised and before the counters and Results are
 			// reset.
@@ -1778,7 +1778,7 @@ public sealed partial class SecurityScanner : CleanerBase
 
 	private SecurityScanner.CleanCompletedHandler cleanCompleted;
 
-	private StartupItemManager startupManager = new StartupItemManager(false);
+	private StartupManager2 startupManager = new StartupManager2(false);
 
 	internal List<string> FileNames;
 
@@ -1810,7 +1810,7 @@ public sealed partial class SecurityScanner : CleanerBase
 
 	private ScanDatabaseLoader databaseLoader;
 
-	private SignatureDatabase signatureDatabase;
+	private ScanState signatureDatabase;
 
 	private int fileCount;
 
@@ -2047,7 +2047,7 @@ public sealed partial class SecurityScanner : CleanerBase
 
 		public bool Flag;
 
-		internal sealed class StartupItemMatchClosure
+		internal sealed class StartupItemClosureTwo
 		{
 			public SecurityScanner.StartupScanContext Context;
 

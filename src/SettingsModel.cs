@@ -99,7 +99,7 @@ public sealed class SettingsModel : NotifyBase
         LangCollection = new List<LanguageItem>();
         // All is used only to visit each entry. The lambda always returns true, so the iteration
         // never stops early.
-        AppContext.Settings.Languages.All((LanguageEntry lg) =>
+        AppContext.Settings.Languages.All((ScanEntry lg) =>
         {
             LangCollection.Add(new LanguageItem()
             {

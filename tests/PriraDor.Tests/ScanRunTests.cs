@@ -278,7 +278,7 @@ public sealed class ScanRunTests : IDisposable
         {
             run.SetValue(this.name, Path.Combine(this.folder, "tool.exe"));
         }
-        StartupItemManager manager = new StartupItemManager(true);
+        StartupManager2 manager = new StartupManager2(true);
         manager.LoadStartupItems(true, false);
         cStartupItem item = manager.StartupItems.Single(i => i.DisplayName == this.name);
 

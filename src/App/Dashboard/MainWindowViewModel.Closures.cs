@@ -49,7 +49,7 @@ namespace App.Dashboard
         {
             public LanguageItem Language;
 
-            internal bool Matches(LanguageEntry entry)
+            internal bool Matches(ScanEntry entry)
             {
                 return entry.Code == this.Language.Lang;
             }

@@ -482,7 +482,7 @@ namespace App.Dashboard
                 if (apply)
                 {
                     AppLogger.Settings.LanguageCode = change.Language.GetCode();
-                    AppLogger.Settings.CurrentLanguage = AppLogger.Settings.Languages.FirstOrDefault<LanguageEntry>(new Func<LanguageEntry, bool>(change.Matches));
+                    AppLogger.Settings.CurrentLanguage = AppLogger.Settings.Languages.FirstOrDefault<ScanEntry>(new Func<ScanEntry, bool>(change.Matches));
                     AppLogger.Settings.Save();
                     // This stores the langreset flag as a DWord of 1 alongside the saved settings
                     // after a language change.

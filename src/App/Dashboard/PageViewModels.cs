@@ -72,11 +72,11 @@ namespace App.Dashboard
     }
 
     /// <summary>
-    /// The startup manager page: StartupItemManager's items, and the removal of the chosen one.
+    /// The startup manager page: StartupManager2's items, and the removal of the chosen one.
     /// </summary>
     public sealed class StartupManagerViewModel : ViewModelBase
     {
-        private readonly StartupItemManager manager = new StartupItemManager(false);
+        private readonly StartupManager2 manager = new StartupManager2(false);
 
         public List<cStartupItem> Items { get { return new List<cStartupItem>(this.manager.StartupItems); } }
 

@@ -5,7 +5,7 @@ using System.Data.SQLite;
 /// <summary>
 /// The SQLite connection to a signature database file and the queries run on it.
 /// </summary>
-public sealed class SignatureDatabase
+public sealed class ScanState
 {
     private SQLiteConnection connection;
 

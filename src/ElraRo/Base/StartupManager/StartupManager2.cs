@@ -11,7 +11,7 @@ namespace ElraRo.Base.StartupManager
     /// The programs Windows starts: the Run keys, the startup folders and the scheduled tasks.
     /// Registry items keep the root-qualified key in Location and the value name in Name.
     /// </summary>
-    public class StartupItemManager
+    public class StartupManager2
     {
         private static readonly string[] RunKeys = new string[]
         {
@@ -21,7 +21,7 @@ namespace ElraRo.Base.StartupManager
 
         public List<cStartupItem> StartupItems = new List<cStartupItem>();
 
-        public StartupItemManager(bool load)
+        public StartupManager2(bool load)
         {
         }
 

@@ -3,7 +3,7 @@ using ElraRo.Base;
 /// <summary>
 /// One language the program offers, as listed in Languages/Languages.txt.
 /// </summary>
-public sealed class LanguageEntry
+public sealed class ScanEntry
 {
     public string Code { get; set; }
 
