@@ -1183,7 +1183,7 @@ namespace ElraRo.Base
 
 
 
-        public enum eSystemRestartType
+        public enum eSystmeRestartType
 
         {
 
