@@ -19,7 +19,7 @@ public partial class AppUtilities
         }
     }
 
-    public RegistryKey Open(cRegMainLight.ROOT_KEY root)
+    public RegistryKey OpenRootKey(cRegMainLight.ROOT_KEY root)
     {
         return RegistryHelper.OpenHive(this.GetHive(root), RegistryHelper.RegistryViewKind.Default);
     }
@@ -27,7 +27,7 @@ public partial class AppUtilities
     /// <summary>
     /// The process launcher: starts file with arguments, waiting when asked.
     /// </summary>
-    public bool Open(string file, string arguments = "", bool waitForExit = false, bool useShellExecute = true, bool logErrors = true)
+    public bool StartProcess(string file, string arguments = "", bool waitForExit = false, bool useShellExecute = true, bool logErrors = true)
     {
         try
         {

@@ -321,7 +321,7 @@ public sealed partial class RegistryCleaner
             {
                 this.LabelChange(section.Item4, "start", section.Item1, section.Item2);
             }
-            RegistryKey hive = AppContext.Utilities.Open(section.Item3);
+            RegistryKey hive = AppContext.Utilities.OpenRootKey(section.Item3);
             foreach (string key in KeysOf(hive, section.Item4))
             {
                 if (this.IsStopped(true))

@@ -146,7 +146,7 @@ public sealed partial class RegistryCleaner : CleanerBase
                                 if (!fix)
                                 {
                                     RegistryKey subKey;
-                                    using (subKey = AppContext.Utilities.Open(item.Root).OpenSubKey(item.Key, true))
+                                    using (subKey = AppContext.Utilities.OpenRootKey(item.Root).OpenSubKey(item.Key, true))
                                     if (subKey != null)
                                     {
                                         // DeleteValue throws when the value is missing, which the
@@ -179,7 +179,7 @@ public sealed partial class RegistryCleaner : CleanerBase
                             if (!fix)
                             {
                                 RegistryKey subKey;
-                                using (subKey = AppContext.Utilities.Open(item.Root).OpenSubKey(item.Key, true))
+                                using (subKey = AppContext.Utilities.OpenRootKey(item.Root).OpenSubKey(item.Key, true))
                                 if (subKey != null)
                                 {
                                     // DeleteSubKeyTree with an empty name targets the opened key

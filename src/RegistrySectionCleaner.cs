@@ -99,7 +99,7 @@ public sealed partial class RegistrySectionCleaner
                                         result.Value);
                                     if (!allIsGood)
                                     {
-                                        using (var key = AppContext.Utilities.Open(result.Root)
+                                        using (var key = AppContext.Utilities.OpenRootKey(result.Root)
                                             .OpenSubKey(result.Key, true))
                                         {
                                             key?.DeleteValue(result.Value);
@@ -129,7 +129,7 @@ public sealed partial class RegistrySectionCleaner
                             allIsGood = regAccess.RemoveKeyTree(result.Root, result.Key);
                             if (!allIsGood)
                             {
-                                using (RegistryKey subKey = AppContext.Utilities.Open(result.Root)
+                                using (RegistryKey subKey = AppContext.Utilities.OpenRootKey(result.Root)
                                     .OpenSubKey(result.Key, true))
                                 if (subKey != null)
                                 {

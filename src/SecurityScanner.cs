@@ -1436,14 +1436,14 @@ public sealed partial class SecurityScanner : CleanerBase
 		try
 		{
 			// The 32-bit view is used only when GetWindowsArchitecture() returns X64 and the result was found in that
-			// view. Every other result is reopened through Open.
+			// view. Every other result is reopened through OpenRootKey in the default view.
 			if (SizeFormatter.GetWindowsArchitecture() == cEnumsAll.ProcessorArchitecture.X64 && result.Registry32BitView)
 			{
 				registryKey = RegistryHelper.OpenHive(AppContext.Utilities.GetHive(result.Root), result.Registry32BitView ? RegistryHelper.RegistryViewKind.Registry32 : RegistryHelper.RegistryViewKind.Registry64).OpenSubKey(result.Key, true);
 			}
 			else
 			{
-				registryKey = AppContext.Utilities.Open(result.Root).OpenSubKey(result.Key, true);
+				registryKey = AppContext.Utilities.OpenRootKey(result.Root).OpenSubKey(result.Key, true);
 			}
 			if (registryKey != null)
 			{

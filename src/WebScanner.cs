@@ -340,13 +340,13 @@ public sealed partial class WebScanner : CleanerBase
 				switch (browserType)
 				{
 				case eBrowserType.InternetExplorer:
-					AppContext.Utilities.Open("iexplore.exe", "", false, true, true);
+					AppContext.Utilities.StartProcess("iexplore.exe", "", false, true, true);
 					break;
 				case eBrowserType.Firefox:
-					AppContext.Utilities.Open("firefox.exe", "about:addons", false, true, true);
+					AppContext.Utilities.StartProcess("firefox.exe", "about:addons", false, true, true);
 					break;
 				case eBrowserType.GoogleChrome:
-					AppContext.Utilities.Open("chrome.exe", "", false, true, true);
+					AppContext.Utilities.StartProcess("chrome.exe", "", false, true, true);
 					break;
 				}
 			}
@@ -355,13 +355,13 @@ public sealed partial class WebScanner : CleanerBase
 				switch (browserType)
 				{
 				case eBrowserType.InternetExplorer:
-					AppContext.Utilities.Open("iexplore.exe", AppContext.ExtensionUrl, false, true, true);
+					AppContext.Utilities.StartProcess("iexplore.exe", AppContext.ExtensionUrl, false, true, true);
 					break;
 				case eBrowserType.Firefox:
-					AppContext.Utilities.Open("firefox.exe", AppContext.ExtensionUrl, false, true, true);
+					AppContext.Utilities.StartProcess("firefox.exe", AppContext.ExtensionUrl, false, true, true);
 					break;
 				case eBrowserType.GoogleChrome:
-					AppContext.Utilities.Open("chrome.exe", AppContext.ExtensionUrl, false, true, true);
+					AppContext.Utilities.StartProcess("chrome.exe", AppContext.ExtensionUrl, false, true, true);
 					break;
 				}
 			}
@@ -498,13 +498,13 @@ public sealed partial class WebScanner : CleanerBase
 			switch (browserType)
 			{
 			case eBrowserType.InternetExplorer:
-				AppContext.Utilities.Open("iexplore.exe", AppContext.ExtensionUrl, false, true, true);
+				AppContext.Utilities.StartProcess("iexplore.exe", AppContext.ExtensionUrl, false, true, true);
 				break;
 			case eBrowserType.Firefox:
-				AppContext.Utilities.Open("firefox.exe", AppContext.ExtensionUrl, false, true, true);
+				AppContext.Utilities.StartProcess("firefox.exe", AppContext.ExtensionUrl, false, true, true);
 				break;
 			case eBrowserType.GoogleChrome:
-				AppContext.Utilities.Open("chrome.exe", AppContext.ExtensionUrl, false, true, true);
+				AppContext.Utilities.StartProcess("chrome.exe", AppContext.ExtensionUrl, false, true, true);
 				break;
 			}
 		}

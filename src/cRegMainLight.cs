@@ -56,7 +56,7 @@ public class cRegMainLight
 
     private static RegistryKey Open(ROOT_KEY root, string key, bool writable)
     {
-        return AppContext.Utilities.Open(root).OpenSubKey(key, writable);
+        return AppContext.Utilities.OpenRootKey(root).OpenSubKey(key, writable);
     }
 
     /// <summary>
@@ -111,7 +111,7 @@ public class cRegMainLight
     {
         try
         {
-            AppContext.Utilities.Open(root).DeleteSubKeyTree(key);
+            AppContext.Utilities.OpenRootKey(root).DeleteSubKeyTree(key);
             return true;
         }
         catch (Exception ex)
@@ -152,7 +152,7 @@ public class cRegMainLight
     {
         try
         {
-            using (RegistryKey registryKey = AppContext.Utilities.Open(root).CreateSubKey(key))
+            using (RegistryKey registryKey = AppContext.Utilities.OpenRootKey(root).CreateSubKey(key))
             {
                 registryKey.SetValue(name, data ?? string.Empty, RegistryValueKind.String);
                 return true;
@@ -175,7 +175,7 @@ public class cRegMainLight
     /// </summary>
     public bool OpenWithShell(string path, OpenMode mode)
     {
-        return AppContext.Utilities.Open(path);
+        return AppContext.Utilities.StartProcess(path);
     }
 
     /// <summary>

@@ -594,7 +594,7 @@ namespace App.Dashboard
             new OfferAppDialogWindow { DataContext = dialog, Owner = MainApplication.StartupWindow }.ShowDialog();
             if (dialog.IsAccepted)
             {
-                AppContext.Utilities.Open(string.IsNullOrEmpty(offer.SWebsite) ? AppContext.GetWebsiteUrl() : offer.SWebsite);
+                AppContext.Utilities.StartProcess(string.IsNullOrEmpty(offer.SWebsite) ? AppContext.GetWebsiteUrl() : offer.SWebsite);
                 AppContext.Optimizer.SetCompleted();
                 this.SetBottomStatus(cEnumsAll.PopupContent.ShowRecommended);
             }

@@ -72,7 +72,7 @@ namespace App.Dashboard
         /// </summary>
         private static void OpenPage(string url)
         {
-            AppContext.Utilities.Open(url);
+            AppContext.Utilities.StartProcess(url);
         }
     }
 

@@ -463,7 +463,7 @@ namespace App.Dashboard {
                     if (scanResult.SubCategory == eSubTypes.Sec_Startup && scanResult.StartupType == StartupManager.eStartupType.Registry32View) {
                         if (regLight.SetLastKey(keyValue)) {
                             var regeditPath = System.IO.Path.Combine(SizeFormatter.GetSpecialFolder(cEnumsAll.FolderType.SystemX86) , "regedit.exe");
-                            AppContext.Utilities.Open(regeditPath , "" , false , true , false);
+                            AppContext.Utilities.StartProcess(regeditPath , "" , false , true , false);
                         }
                     } else if (regLight.SetLastKey(keyValue)) {
                         regLight.OpenWithShell("regedit" , cRegMainLight.OpenMode.e_Reg_Default_OpenKeyDisp);

@@ -634,15 +634,15 @@ namespace App.Dashboard
                 eBrowserType browserType = parsedType;
                 switch (browserType) {
                     case eBrowserType.InternetExplorer:
-                        AppContext.Utilities.Open("iexplore.exe", "", false, true, true);
+                        AppContext.Utilities.StartProcess("iexplore.exe", "", false, true, true);
                         break;
                     case eBrowserType.Firefox:
                         // Only Firefox is given an argument, "about:addons". The other browsers
                         // get an empty string.
-                        AppContext.Utilities.Open("firefox.exe", "about:addons", false, true, true);
+                        AppContext.Utilities.StartProcess("firefox.exe", "about:addons", false, true, true);
                         break;
                     case eBrowserType.GoogleChrome:
-                        AppContext.Utilities.Open("chrome.exe", "", false, true, true);
+                        AppContext.Utilities.StartProcess("chrome.exe", "", false, true, true);
                         break;
                     case eBrowserType.Unknown:
                         break;
@@ -751,7 +751,7 @@ namespace App.Dashboard
                 if (keyPath.Length > 0) {
                     keyPath = scanResult.Root + "\\" + scanResult.Key;
                     cRegMainLight regHelper = new cRegMainLight();
-                    AppContext.Utilities.Open("regedit");
+                    AppContext.Utilities.StartProcess("regedit");
                     // regedit is started above in every case. For startup entries from the 32-bit
                     // registry view, the regedit.exe under the SystemFolder.SysWOW64 folder is also started
                     // if SetLastKey accepts the path. For all other entries, OpenWithShell is called if SetLastKey accepts
@@ -759,7 +759,7 @@ namespace App.Dashboard
                     if (scanResult.SubCategory == eSubTypes.Sec_Startup && scanResult.StartupType == StartupManager.eStartupType.Registry32View) {
                         if (regHelper.SetLastKey(keyPath)) {
                             string regeditPath = Path.Combine(SizeFormatter.GetSystemFolder(cEnumsAll.SystemFolder.SysWOW64), "regedit.exe");
-                            AppContext.Utilities.Open(regeditPath, "", false, true, false);
+                            AppContext.Utilities.StartProcess(regeditPath, "", false, true, false);
                         }
                     }
                     else if (regHelper.SetLastKey(keyPath)) {

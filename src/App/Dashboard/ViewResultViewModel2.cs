@@ -462,10 +462,10 @@ namespace App.Dashboard
 
                 switch (browserType)
                 {
-                    case eBrowserType.InternetExplorer: AppContext.Utilities.Open("iexplore.exe", "", false, true, true); break;
+                    case eBrowserType.InternetExplorer: AppContext.Utilities.StartProcess("iexplore.exe", "", false, true, true); break;
                     // Firefox opens on about:addons. IE and Chrome start with no arguments.
-                    case eBrowserType.Firefox: AppContext.Utilities.Open("firefox.exe", "about:addons", false, true, true); break;
-                    case eBrowserType.GoogleChrome: AppContext.Utilities.Open("chrome.exe", "", false, true, true); break;
+                    case eBrowserType.Firefox: AppContext.Utilities.StartProcess("firefox.exe", "about:addons", false, true, true); break;
+                    case eBrowserType.GoogleChrome: AppContext.Utilities.StartProcess("chrome.exe", "", false, true, true); break;
                     case eBrowserType.Unknown: break;
                 }
             }
@@ -581,7 +581,7 @@ namespace App.Dashboard
                     cRegMainLight regmain = new cRegMainLight();
 
                     // regedit is launched before either branch, even when SetLastKey returns false below.
-                    AppContext.Utilities.Open("regedit");
+                    AppContext.Utilities.StartProcess("regedit");
 
                     // Startup entries in the 32-bit registry view open regedit.exe from the folder
                     // given by SizeFormatter.GetSystemFolder instead of going through OpenWithShell.
@@ -590,7 +590,7 @@ namespace App.Dashboard
                         if (regmain.SetLastKey(keyPath))
                         {
                             string regEdit32FilePath = Path.Combine(SizeFormatter.GetSystemFolder(cEnumsAll.SystemFolder.Reg32), "regedit.exe");
-                            AppContext.Utilities.Open(regEdit32FilePath, "", false, true, false);
+                            AppContext.Utilities.StartProcess(regEdit32FilePath, "", false, true, false);
                         }
                     }
                     else

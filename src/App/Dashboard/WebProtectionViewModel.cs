@@ -196,13 +196,13 @@ namespace App.Dashboard
                 switch ((ElraRo.WebBase.eBrowserType)System.Enum.Parse(typeof(ElraRo.WebBase.eBrowserType), parameter.ToString()))
                 {
                     case ElraRo.WebBase.eBrowserType.InternetExplorer:
-                        AppContext.Utilities.Start("iexplore.exe", "", false, true, true);
+                        AppContext.Utilities.StartProcess("iexplore.exe", "", false, true, true);
                         break;
                     case ElraRo.WebBase.eBrowserType.Firefox:
-                        AppContext.Utilities.Start("firefox.exe", "about:addons", false, true, true);
+                        AppContext.Utilities.StartProcess("firefox.exe", "about:addons", false, true, true);
                         break;
                     case ElraRo.WebBase.eBrowserType.GoogleChrome:
-                        AppContext.Utilities.Start("chrome.exe", "", false, true, true);
+                        AppContext.Utilities.StartProcess("chrome.exe", "", false, true, true);
                         break;
                     default:
                         return;
