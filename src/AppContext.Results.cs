@@ -18,7 +18,7 @@ public static partial class AppContext
     /// <summary>
     /// Saves the last-scan summary and sends its statistics to the notification service.
     /// </summary>
-    public static bool SaveScanResults(cLastScanSettings settings)
+    public static bool SaveLastScanSummary(cLastScanSettings settings)
     {
         return CCleanerManager.SaveLastScanResult(settings);
     }

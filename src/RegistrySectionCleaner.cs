@@ -76,12 +76,12 @@ public sealed partial class RegistrySectionCleaner
                                     result.Root.ToString(), result.Key, result.Value, result.Data,
                                     regAccess.hasSubKeys(result.Root, result.Key));
 
-                                // The whole key is deleted only when its default value is empty
-                                // and hasSubKeys reports it has nothing else left.
+                                // The whole key tree is removed only when its default value is empty
+                                // and the key still has subkeys.
                                 if (string.IsNullOrEmpty(regAccess.getRegValueStr(result.Root, result.Key, result.Value)))
                                     // only if the key's default value is empty
                                     if (regAccess.hasSubKeys(result.Root,
-                                        result.Key)) // and the key is left empty without any subs aswell
+                                        result.Key)) // and the key still has subkeys
                                     {
                                         allIsGood = regAccess.RemoveKeyTree(result.Root, result.Key);
                                     }

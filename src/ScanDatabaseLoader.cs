@@ -101,7 +101,7 @@ public sealed class ScanDatabaseLoader
 			{
 				return false;
 			}
-			database.GetConnection(AppContext.GetSignaturesDbPath());
+			database.OpenForReading(AppContext.GetSignaturesDbPath());
 			// conditionClause is appended after the table name as raw SQL text.
 			sqlReader = database.ExecuteReader("select d from " + EnumKeyResolver.GetKey(listName) + " " + conditionClause);
 			int counter = 0;

@@ -36,7 +36,7 @@ public sealed class ScanState
     /// <summary>
     /// Opens the existing database at path for reading.
     /// </summary>
-    public SQLiteConnection GetConnection(string path)
+    public SQLiteConnection OpenForReading(string path)
     {
         return this.OpenConnection(path, false, true, true, "", "");
     }

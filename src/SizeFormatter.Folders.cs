@@ -6,14 +6,14 @@ using ElraRo.Base;
 /// </summary>
 public static partial class SizeFormatter
 {
-    public static string GetSystemFolder(cEnumsAll.SystemFolder folder)
+    public static string GetSystemX86Folder(cEnumsAll.SystemFolder folder)
     {
         return Environment.GetFolderPath(Environment.SpecialFolder.SystemX86);
     }
 
     public static string GetSpecialFolder(cEnumsAll.FolderType folder)
     {
-        return GetSystemFolder((cEnumsAll.SystemFolder)folder);
+        return GetSystemX86Folder((cEnumsAll.SystemFolder)folder);
     }
 }
 

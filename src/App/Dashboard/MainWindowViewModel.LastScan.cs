@@ -34,7 +34,7 @@ namespace App.Dashboard
             var result = false;
             try
             {
-                bool isCleanPending;
+                bool isQuickScan;
                 if (ScanDataContext.Data != null)
                 {
                     // Only items for which IsMalwareEx holds are passed on. When Data is null this
@@ -44,7 +44,7 @@ namespace App.Dashboard
 
                 // In the scan path this is set only by GetLastScanSettings. When keepStored is
                 // true it stays false.
-                isCleanPending = false;
+                isQuickScan = false;
                 cLastScanSettings LastScan = null;
                 if (isScan)
                 {
@@ -56,22 +56,22 @@ namespace App.Dashboard
                         SaveFirstScanOnServer();
                     }
                     // keepStored reuses the stored settings as they are. Otherwise
-                    // GetLastScanSettings builds them and may set isCleanPending.
+                    // GetLastScanSettings builds them and may set isQuickScan.
                     if (keepStored)
                         LastScan = AppContext.LastScanStore.LoadLastScanSettings();
                     else
-                        LastScan = GetLastScanSettings(ref isCleanPending, isWebScan);
+                        LastScan = GetLastScanSettings(ref isQuickScan, isWebScan);
                 }
                 else
                 {
                     UpdateSectionStates(false, false);
                     // Data is used below without a null check. This path expects scan results to
                     // be present after a clean.
-                    isCleanPending = ScanDataContext.IsQuickScan();
+                    isQuickScan = ScanDataContext.IsQuickScan();
                     LastScan = AppContext.LastScanStore.LoadLastScanSettings();
 
-                    // CleanJunkCount holds the startup savings plus the duplicate savings added further
-                    // down, and both count when CleanTotalCount is summed below.
+                    // CleanJunkCount holds the cleaned files of the startup results plus those of the junk
+                    // results added further down, and both count when CleanTotalCount is summed below.
                     LastScan.SetCleanJunkCount((int)(ScanDataContext.Data.Where(x =>
                         ScanResultExtensions.IsStartupEx(x) && x.CleanCount > 0).Sum(x => x.CleanedFileCountEx)));
                     LastScan.SetSecServiceCount(ScanDataContext.Data.Where(x =>
@@ -88,7 +88,7 @@ namespace App.Dashboard
                         ScanResultExtensions.IsWebEx(x) && x.CleanCount > 0).Count();
 
                     LastScan.SetLastCleanDate(DateTime.Now);
-                    // Mixes item counts with the CleanJunkCount and CleanPrivCount size totals. The result is a display
+                    // Mixes item counts with the CleanJunkCount and CleanPrivCount file counts. The result is a display
                     // total, not a count of items.
                     LastScan.CleanTotalCount = LastScan.CleanRegCount + LastScan.CleanSecCount + LastScan.GetCleanJunkCount() +
                                                LastScan.GetCleanPrivCount() + LastScan.CleanWebCount;
@@ -96,10 +96,10 @@ namespace App.Dashboard
                     // nothing is pending. The else branch applies to other copies.
                     if ((EnumExtensions.HasAllFlags(AppContext.GetSelectedCategories(), cEnumsAll.ScanCategories.All) || (AppContext.fdc.kug().kjf() == eRegStats.Registered)))
                     {
-                        if (!isCleanPending)
+                        if (!isQuickScan)
                         {
                             LastScan.CleanStatus = cEnumsAll.eCleanStatus.CleanComplete;
-                            AppContext.SaveScanResults(LastScan.CurrentSummary());
+                            AppContext.SaveLastScanSummary(LastScan.CurrentSummary());
                         }
                     }
                     else
@@ -108,14 +108,14 @@ namespace App.Dashboard
                         // The clean is complete only when the number from GetCleanedItemCount equals the errors
                         // found by the scan, for example 12 fixed out of 12 found. Either way, the
                         // results are still pushed whenever that number is positive.
-                        if ((cleanedCount == LastScan.TotalErrorCount) && !isCleanPending)
+                        if ((cleanedCount == LastScan.TotalErrorCount) && !isQuickScan)
                         {
                             LastScan.CleanStatus = cEnumsAll.eCleanStatus.CleanComplete;
-                            AppContext.SaveScanResults(LastScan.CurrentSummary());
+                            AppContext.SaveLastScanSummary(LastScan.CurrentSummary());
                         }
-                        if ((cleanedCount > 0) && !isCleanPending)
+                        if ((cleanedCount > 0) && !isQuickScan)
                         {
-                            AppContext.SaveScanResults(LastScan.CurrentSummary());
+                            AppContext.SaveLastScanSummary(LastScan.CurrentSummary());
                         }
                     }
                 }
@@ -135,7 +135,7 @@ namespace App.Dashboard
                             LastScan.SetLastScanDate(DateTime.Now);
                             // This replaces the pending flag worked out above. It is later passed
                             // to InitializeScanSettings when no errors remain.
-                            isCleanPending = ScanDataContext.IsQuickScan();
+                            isQuickScan = ScanDataContext.IsQuickScan();
                             LastScan.WebSecCount = ScanDataContext.Data.Where(x =>
                                 x.SubTypeEx == eScanResultSubType.RegistryWeb ||
                                 x.TypeEx == eScanResultType.WebPrivacy).Count();
@@ -164,7 +164,7 @@ namespace App.Dashboard
                             }
                             else
                             {
-                                AppContext.LastScanStore.SaveLastScanSettings(InitializeScanSettings(isCleanPending, LastScan, isWebScan));
+                                AppContext.LastScanStore.SaveLastScanSettings(InitializeScanSettings(isQuickScan, LastScan, isWebScan));
                             }
                         }
                         else
@@ -346,17 +346,17 @@ namespace App.Dashboard
                             }
                             else
                             {
-                                AppContext.LastScanStore.SaveLastScanSettings(InitializeScanSettings(isCleanPending, LastScan, isWebScan));
+                                AppContext.LastScanStore.SaveLastScanSettings(InitializeScanSettings(isQuickScan, LastScan, isWebScan));
                             }
                         }
                     }
                     else if (isScan && isWebScan)
                     {
-                        AppContext.LastScanStore.SaveLastScanSettings(InitializeScanSettings(isCleanPending, LastScan, isWebScan));
+                        AppContext.LastScanStore.SaveLastScanSettings(InitializeScanSettings(isQuickScan, LastScan, isWebScan));
                     }
                     else
                     {
-                        AppContext.LastScanStore.SaveLastScanSettings(InitializeScanSettings(isCleanPending, null, isWebScan));
+                        AppContext.LastScanStore.SaveLastScanSettings(InitializeScanSettings(isQuickScan, null, isWebScan));
                     }
                 }
                 else

@@ -539,7 +539,7 @@ namespace App.Dashboard
 		}
 
 		/// <summary>
-		/// After a scan that needs no prompt: the tray shows the program's name again.
+		/// After a scan: the tray shows the program's name again.
 		/// </summary>
 		private void UpdateTrayStatus()
 		{

@@ -18,8 +18,8 @@ namespace App.Dashboard
 
     /// <summary>
     /// The main window's state: its pages (views and models, made once), the scan engine, the
-    /// workers, the tray icon and the commands the window binds; and the members the other parts
-    /// call under other names.
+    /// workers, the tray icon and the commands the window binds; and the members the other partial
+    /// files call.
     /// </summary>
     public sealed partial class MainWindowViewModel : ViewModelBase
     {

@@ -98,15 +98,15 @@ namespace App.Dashboard {
         /// takes no arguments.
         /// </summary>
         private void ShowSettingsDispatched(object parameter) {
-            Action closeAction = null;
+            Action toggleSettingsAction = null;
             SettingsCloseContext context = new SettingsCloseContext();
             context.State = parameter;
             context.Owner = this;
             try {
-                if (closeAction == null) {
-                    closeAction = new Action(context.Run);
+                if (toggleSettingsAction == null) {
+                    toggleSettingsAction = new Action(context.Run);
                 }
-                DispatcherHelper.BeginInvoke(System.Windows.Application.Current.Dispatcher, closeAction);
+                DispatcherHelper.BeginInvoke(System.Windows.Application.Current.Dispatcher, toggleSettingsAction);
             } catch (Exception e) {
                 AppContext.Log.Error("MainWindowViewModel|ShowSettings|outer|", e);
             }

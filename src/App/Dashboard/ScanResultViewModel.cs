@@ -20,7 +20,7 @@ namespace App.Dashboard
         private RegisteredSliderView registeredSliderView = null;
         public SliderViewModel sliderModel = null;
         private TrialResultView sliderView = null;
-        private string webProtDescrption = null;
+        private string webProtDescription = null;
         private UserControl sliderResult = null;
         private bool bImgShield = false;
         private ScanResultModel oResultModel = null;
@@ -80,10 +80,10 @@ namespace App.Dashboard
 
         public string WebProtDescription
         {
-            get { return webProtDescrption; }
+            get { return webProtDescription; }
             set
             {
-                webProtDescrption = value;
+                webProtDescription = value;
                 OnPropertyChanged("");
             }
         }

@@ -80,8 +80,6 @@ namespace App.Dashboard
 			// which shows the watermark when one is set.
 			CustomDateTimeProperty = System.Windows.DependencyProperty.Register("CustomDateTime", typeof(string), typeof(TimePickerControl), new System.Windows.UIPropertyMetadata(System.DateTime.MinValue.ToString(), new System.Windows.PropertyChangedCallback(OnCustomDateTimeChanged)));
 
-			// Registered under the property's spelling as it stands; bindings in XAML must use the
-			// same name.
 			ForegroundColorCodeProperty = System.Windows.DependencyProperty.Register("ForegroundColorCode", typeof(string), typeof(TimePickerControl), new System.Windows.UIPropertyMetadata("#bcbcbc", new System.Windows.PropertyChangedCallback(OnForegroundColorCodeChanged)));
 		}
 

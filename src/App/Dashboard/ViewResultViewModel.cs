@@ -758,7 +758,7 @@ namespace App.Dashboard
                     // it.
                     if (scanResult.SubCategory == eSubTypes.Sec_Startup && scanResult.StartupType == StartupManager.eStartupType.Registry32View) {
                         if (regHelper.SetLastKey(keyPath)) {
-                            string regeditPath = Path.Combine(SizeFormatter.GetSystemFolder(cEnumsAll.SystemFolder.SysWOW64), "regedit.exe");
+                            string regeditPath = Path.Combine(SizeFormatter.GetSystemX86Folder(cEnumsAll.SystemFolder.SysWOW64), "regedit.exe");
                             AppContext.Utilities.StartProcess(regeditPath, "", false, true, false);
                         }
                     }

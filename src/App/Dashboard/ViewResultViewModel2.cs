@@ -584,12 +584,12 @@ namespace App.Dashboard
                     AppContext.Utilities.StartProcess("regedit");
 
                     // Startup entries in the 32-bit registry view open regedit.exe from the folder
-                    // given by SizeFormatter.GetSystemFolder instead of going through OpenWithShell.
+                    // given by SizeFormatter.GetSystemX86Folder instead of going through OpenWithShell.
                     if (scanResult.SubCategory == eSubTypes.Sec_Startup && scanResult.StartupType == StartupManager.eStartupType.Registry32View)
                     {
                         if (regmain.SetLastKey(keyPath))
                         {
-                            string regEdit32FilePath = Path.Combine(SizeFormatter.GetSystemFolder(cEnumsAll.SystemFolder.Reg32), "regedit.exe");
+                            string regEdit32FilePath = Path.Combine(SizeFormatter.GetSystemX86Folder(cEnumsAll.SystemFolder.Reg32), "regedit.exe");
                             AppContext.Utilities.StartProcess(regEdit32FilePath, "", false, true, false);
                         }
                     }
