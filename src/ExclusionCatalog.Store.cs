@@ -44,7 +44,7 @@ public sealed partial class ExclusionCatalog
     }
 
     /// <summary>
-    /// Saves a registry rule (hive, key, match type); AppContext.Exclusions calls it.
+    /// Saves a registry rule (hive, key, match type); the result views call it through AppContext.Exclusions.
     /// </summary>
     public ExclusionResult Add(ExclusionItem item)
     {
@@ -56,7 +56,7 @@ public sealed partial class ExclusionCatalog
     }
 
     /// <summary>
-    /// Saves a found item so later scans skip it; AppContext.Exclusions calls it.
+    /// Saves a found item so later scans skip it; the result views call it through AppContext.Exclusions.
     /// </summary>
     public ExclusionResult AddExclusion(ScanResult result)
     {
